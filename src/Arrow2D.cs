@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Arrow2D : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

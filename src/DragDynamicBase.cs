@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+public class DragDynamicBase
+{
+}

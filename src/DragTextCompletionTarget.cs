@@ -1,0 +1,7 @@
+using TMPro;
+using UnityEngine;
+
+public class DragTextCompletionTarget : DragTarget
+{
+    public TMP_Text text;
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class Energy_Sources_Experience_Solar : MonoBehaviour {
+	[HideInInspector]
+	public Energy_Sources_Experience mainScript;
+
+	/// <summary>
+	/// Stops every plant first, so only the panels are running afterwards.
+	/// </summary>
+	private void OnMouseDown()
+	{
+		if (mainScript != null)
+		{
+			mainScript.StopAllPlants();
+			mainScript.RunAllSolars();
+			mainScript.RefreshWord3D(Energy_Sources_Experience.TYPE_ENERGY.SOLAR);
+		}
+	}
+}

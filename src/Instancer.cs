@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class Instancer : MonoBehaviour {
+
+    public GameObject prefab;
+
+    GameObject ob;
+
+    /// <summary>
+    /// The instance is stretched to fill this RectTransform and copies its pivot, size, position,
+    /// rotation and scale, so it lines up with the placeholder.
+    /// </summary>
+    public void Load ()
+    {
+        ob = Instantiate(prefab);
+        RectTransform ob2 = ob.GetComponent<RectTransform>();
+        RectTransform squaredImage2 = this.GetComponent<RectTransform>();
+        ob2.transform.SetParent(squaredImage2);
+        ob2.anchoredPosition = squaredImage2.anchoredPosition;
+        ob2.anchoredPosition3D= squaredImage2.anchoredPosition3D;
+        // Anchors are set before the offsets and sizeDelta, because offsets are relative to the
+        // anchors.
+        ob2.anchorMax = new Vector2(1, 1);
+        ob2.anchorMin = new Vector2(0, 0);
+        ob2.offsetMax = new Vector2(1, 1);
+        ob2.offsetMin = new Vector2(0, 0);
+        ob2.pivot = squaredImage2.pivot;
+        ob2.sizeDelta = squaredImage2.sizeDelta;
+        ob2.position = squaredImage2.position;
+        ob2.rotation = squaredImage2.rotation;
+        ob2.localScale = squaredImage2.localScale;
+    }
+
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Number_8 : Number
+{
+
+    void Awake()
+    {
+
+        // Same 0.6 lift as the other digits 1 to 9.
+        SetInfoNumber("8", 8, 3, 3);
+
+        IncrementYPosition(0.6f);
+
+    }
+
+    /// <summary>
+    /// Counting status is rechecked every frame while this component is enabled.
+    /// </summary>
+    void Update()
+    {
+        CheckStatusCounting();
+    }
+
+}

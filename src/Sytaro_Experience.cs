@@ -1,0 +1,20 @@
+using UnityEngine;
+using TMPro;
+
+public class Sytaro_Experience : Letter
+{
+    /// <summary>
+    /// obj must be a non-null prefab. The copy gets a tap collider and Sytaro_Hub and is returned to
+    /// the caller.
+    /// </summary>
+    public GameObject GetCharacter(GameObject obj = null)
+    {
+        GameObject go = Instantiate(obj);
+        SetScale(go, 1.0f, 1.0f, 1.0f);
+        SetPosition(go, 0.0f, -1.0f, 0.0f);
+        SetRotation(go, 0.0f, 180.0f, 0.0f);
+        AddSphereCollider(go,0.96f,0.0f,0.93f,0.0f);
+        go.AddComponent<Sytaro_Hub>();
+        return go;
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIWindowsAccess : MonoBehaviour {
+
+    [Header("UI")]
+    public Text textTitle;
+    public Text textDescription;
+
+    /// <summary>
+    /// Picks the title by window mode; in DEFAULT mode a user type other than PARENT or SCHOOL
+    /// leaves the title unchanged.
+    /// </summary>
+    public void SetTextLanguage()
+    {
+        if (PleIQInfo.accessWindowsMode == ACCESS_WINDOWS_MODE.DEFAULT)
+        {
+            if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+            {
+                textTitle.text = DataController.instance.GetTextUI("tam_tq_1");
+            }
+            else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+            {
+                textTitle.text = DataController.instance.GetTextUI("tam_tq_2");
+            }
+        }
+        else if (PleIQInfo.accessWindowsMode == ACCESS_WINDOWS_MODE.PlayMore)
+        {
+            textTitle.text = DataController.instance.GetTextUI("ui_play_more");
+        }        
+    }	
+}

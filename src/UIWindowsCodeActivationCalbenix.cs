@@ -1,0 +1,311 @@
+using UnityEngine;
+using UnityEngine.Networking;
+
+/// <summary>
+/// Window where a parent types a code to unlock the Calbenix mode; it sizes itself to the screen and
+/// slides up while the on-screen keyboard is open.
+/// </summary>
+public class UIWindowsCodeActivationCalbenix : MonoBehaviour
+{
+    public RectTransform rectWindows;
+
+    public GameObject antiTouch;
+    public GameObject loader;
+
+    [Header("VIEW 1")]
+    public RectTransform textTitle;
+    public RectTransform textWhereFound;
+    public RectTransform button;
+    public UIButton uiButton;
+
+    [Header("INPUT")]
+    public RectTransform rectInputCode;
+    public UICodeActivation uICodeActivation;
+
+    [Header("AUDIO")]
+    public AudioSource audioSource;
+
+    [HideInInspector]
+    public UIMenuAccountSection uIMenuAccountSection;
+    /// <summary>
+    /// wW and hW are the window width and height; wB and hB are the button width and height set by
+    /// SetSizeUI.
+    /// </summary>
+    private float wW;
+    private float hW;
+    private float wB;
+    private float hB;
+
+    [HideInInspector]
+    public Rect areaKeyboard;
+
+    [HideInInspector]
+    public bool statusMovedCanvas;
+    private float heightCanvas;
+
+    public void Start()
+    {
+        uICodeActivation.ResetText();
+        SetSizeUI();
+    }
+
+    public void Update()
+    {
+        // Runs every frame, but statusMovedCanvas makes the move happen only once per keyboard
+        // opening and the reset only once per closing.
+        if (TouchScreenKeyboard.visible)
+        {
+            MoveCanvasOpenKeyboard(rectWindows);
+        }
+        else
+        {
+            if (statusMovedCanvas)
+            {
+                MoveCanvasClosedKeyboard(rectWindows);
+            }
+        }
+    }
+
+    public void TouchButtonBack()
+    {
+        ResetViewStatus();
+        // Hides the parent object, so the whole pop-up closes and not only this panel.
+        this.gameObject.transform.parent.gameObject.SetActive(false);
+    }
+
+    public void TouchButtonActive()
+    {
+        // An incomplete code never reaches the server; the fields turn to the error colour and the
+        // loader stays hidden.
+        if (uICodeActivation.IsReadyCodeActivation())
+        {
+            // antiTouch blocks other taps while the check runs, and every path that ends the check
+            // hides it again.
+            antiTouch.SetActive(true);
+            loader.SetActive(true);
+
+            // Codes that are not Calbenix codes are turned away here without a request, with a
+            // three-second notice.
+            if (DataController.instance.IsCalbenixCode(uICodeActivation.textCode))
+            {
+                ActivationCalbenix();
+            }
+            else
+            {
+                UIViewsController.instance.DisplayBarAdviceMsg(DataController.instance.GetTextUI("ui_calbenix_not_code"), true, true, 3);
+                antiTouch.SetActive(false);
+                loader.SetActive(false);
+            }
+        }
+        else
+        {
+            UIViewsController.instance.PlayMissingInputData();
+            uICodeActivation.SetAllErrorColor();
+            UIViewsController.instance.DisplayErrorMsg(DataController.instance.GetTextUI("ui_error_code_missing"), true, true, 0);
+            antiTouch.SetActive(false);
+        }
+    }
+
+    public void ActivationCalbenix()
+    {
+        Debug.Log("<api><code><calbenix> - ActivationCalbenix()");
+
+        REST_SignUp _restSignUp = DataController.instance.restSignUp;
+        // The request is built before the connection check; with no connection it is never sent.
+        UnityWebRequest _UWR = _restSignUp.PUT_AddCalbenixCode_UWR(uICodeActivation.textCode);
+
+        if (WelveLorInfo.CheckInternetFast(false, true))
+        {
+            StartCoroutine(_restSignUp.WaitForRequest_AddCalbenixCode_UWR(CASE_ACTIVATION.ACTIVATION, _UWR, (int code)=>
+            {
+                // Every server reply clears the touch blocker first; each case below then decides
+                // whether the loader stays.
+                antiTouch.SetActive(false);
+                switch (code)
+                {
+                    // Code 2 means success: the user data is saved, the activated codes are
+                    // reviewed again, the menu mode is switched on, and the window closes.
+                    case 2:
+                        Debug.Log("<api><code><calbenix> - Account/Item activated");
+
+                        //Update Data and Save in PlayerPrefs
+                        DataController.instance.SaveUserData();
+                        DataController.instance.parent.ReviewCodesActived();
+
+                        uIMenuAccountSection.itemModeCalbenix.SetEnabledMode();
+                        uIMenuAccountSection.modeCalbenixEnabled = true;
+
+                        // Closing here also clears the typed code and hides the loader.
+                        TouchButtonBack();
+
+                        break;
+                    case 0:
+                        Debug.Log("<api><code> - Error Server");
+
+                        //Display Error Msg
+                        UIViewsController.instance.PlayError();
+                        uICodeActivation.SetAllErrorColor();
+                        UIViewsController.instance.DisplayErrorMsg(DataController.instance.GetTextUI("ui_error_server_error"), true, true, 0);
+
+                        //Show/Hide Objects
+                        loader.SetActive(false);
+                        break;
+                    case 11:
+                        Debug.Log("<api><code> - Error Invalid");
+
+                        //Display Error Msg
+                        UIViewsController.instance.PlaySerialInvalid();
+                        uICodeActivation.SetAllErrorColor();
+                        UIViewsController.instance.DisplayErrorMsg(DataController.instance.GetTextUI("ui_error_code_invalid"), true, false, 7);
+
+                        //Show/Hide Objects
+                        loader.SetActive(false);
+                        break;
+                    case 12:
+                        Debug.Log("<api><code> - Error In use");
+
+                        //Display Error Msg
+                        UIViewsController.instance.PlaySerialInvalid();
+                        uICodeActivation.SetAllErrorColor();
+                        UIViewsController.instance.DisplayErrorMsg(DataController.instance.GetTextUI("ui_error_code_in_use"), true, false, 7);
+
+                        //Show/Hide Objects
+                        loader.SetActive(false);
+                        break;
+                    case 13:
+                        Debug.Log("<api><code> - Error License active");
+
+                        //Display Error Msg
+                        uICodeActivation.SetAllErrorColor();
+                        // Code 13 shows the missing-code text and plays no error sound, unlike
+                        // codes 11 and 12.
+                        UIViewsController.instance.DisplayErrorMsg(DataController.instance.GetTextUI("ui_error_code_missing"), true, false, 7);
+
+                        //Show/Hide Objects
+                        loader.SetActive(false);
+                        break;
+                    // On 503 the loader stays visible because the maintenance window takes over.
+                    case 503:
+                        UIViewsController.instance.ShowWindowsMaintenance();
+                        break;
+                }
+            }));
+        }
+        else
+        {
+            // Display Error Msg
+            UIViewsController.instance.PlayNeedInternet();
+            antiTouch.SetActive(false);
+
+            // Show/Hide Objects
+            loader.SetActive(false);
+        }
+    }
+
+    public void ResetViewStatus()
+    {
+        uICodeActivation.ResetText();
+        loader.SetActive(false);
+    }
+
+    public void TouchWhereBuy()
+    {
+        // Spanish and Portuguese users get the root page; every other language gets the English
+        // page.
+        if ((string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase)) ||
+           (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase)))
+        {
+            Application.OpenURL("https://toymaker.example/");
+        }
+        else
+        {
+            Application.OpenURL("https://toymaker.example/en");
+        }
+    }
+
+    /// <summary>
+    /// Phones use 80% of the screen width, tablets 57%. The window is 1.5 times as tall as it is
+    /// wide, and the children sit at fixed fractions of that height, measured down from the top.
+    /// </summary>
+    public void SetSizeUI()
+    {
+        float wScreen = WelveLorInfo.screenWidth;
+        this.heightCanvas = WelveLorInfo.screenHeight;
+
+        //Set size Dimensions
+        if (!WelveLorInfo.IsTablet(wScreen))
+        {
+            // Example for a phone 1000 wide: wW = 800, hW = 1200, wB ≈ 555.6, hB ≈ 396.8.
+            this.wW = wScreen * 80 / 100;
+            this.wB = wScreen / 1.8f;
+            this.hB = this.wB / 1.4f;
+        }
+        else
+        {
+            this.wW = wScreen * 57 / 100;
+            this.wB = wScreen / 2.5f;
+            this.hB = this.wB / 1.4f;
+        }
+
+        this.hW = this.wW * 1.5f;
+        this.rectWindows.sizeDelta = new Vector2(this.wW, this.hW);
+
+        //Set position (Text Title)
+        float yTT = -this.hW * 0.115f;
+        RectTransform _rct1 = this.textTitle;
+        _rct1.sizeDelta = new Vector2(this.wW * 0.9f, UIViewsController.hTextWindowsTitle * 1.5f);
+        _rct1.anchoredPosition = new Vector2(0, yTT);
+
+        //Set position & size (Input Code)
+        float YRIC = -this.hW * 0.58f;
+        RectTransform rectIC = this.rectInputCode;
+        rectIC.sizeDelta = new Vector2(this.wW * 0.8f, this.hB * 0.33f);
+        rectIC.anchoredPosition = new Vector2(0, YRIC);
+
+        //Set position (Text where found)
+        float yRoB = -this.hW * 0.76f;
+        RectTransform _rct = this.textWhereFound;
+        _rct.sizeDelta = new Vector2(this.wW * 0.9f, this.hB * 0.2f);
+        _rct.anchoredPosition = new Vector2(0, yRoB);
+
+        //Set position (Button active)
+        float yB = -this.hW * 0.87f;
+        RectTransform rectB = this.button.GetComponent<RectTransform>();
+        rectB.sizeDelta = new Vector2(this.wB, this.hB / 3);
+        rectB.anchoredPosition = new Vector2(0, yB);
+    }
+
+    public void SetAreaKeyboard()
+    {
+        // The keyboard is assumed to cover 40% of the canvas height, half minus a tenth. For a
+        // height of 2000 that is 800.
+        areaKeyboard = new Rect(0, 0, Screen.width, (this.heightCanvas / 2) - this.heightCanvas / 10);
+    }
+
+    public void MoveCanvasOpenKeyboard(RectTransform r)
+    {
+        SetAreaKeyboard();
+        if (areaKeyboard.height != 0 && !statusMovedCanvas)
+        {
+            statusMovedCanvas = true;
+
+            //Calculando la diferencia de posición
+            float restWindowsKeyboard = this.heightCanvas - areaKeyboard.height;
+
+            // The shift is heightCanvas minus twice the keyboard height. For a height of 2000 it
+            // is 400.
+            r.localPosition = new Vector2(0, restWindowsKeyboard - areaKeyboard.height);
+        }
+    }
+
+    public void MoveCanvasClosedKeyboard(RectTransform r)
+    {
+        if (statusMovedCanvas)
+        {
+            statusMovedCanvas = false;
+            // Closing the keyboard puts the window back at the canvas origin, so any earlier local
+            // offset is lost.
+            r.localPosition = new Vector2(0f, 0f);
+        }
+    }
+}

@@ -1,0 +1,631 @@
+using UnityEngine;
+
+public class WaterCube : MonoBehaviour
+{
+	public int res = 16;
+	public float size = 1f;
+	public float wind = 0.01f;
+	public float hardness = 4f;
+	public float damp = 0.01f;
+	public float velocity = 2f;
+	public float wave_length = 0.04f;
+	public float volume_conservation = 0.02f;
+	public float viscocity = 0.8f;
+	public float deform_factor = 0.65f;
+	public float water_h = 0.3f;
+	public bool launchSplah = true;
+	private AudioSource[] sounds;
+	public int iterations = 2;
+	public float G = 1f;
+	public float gravity = 1f;
+	public float obstacle_perturb = 0.5f;
+	public float max_h = 1f;
+	public float min_h = -1f;
+	public bool click_waves = true;
+	private Mesh m_mesh;
+	private int[] ady;
+	private float[] ou;
+	private float[] u;
+	private float[] v;
+	private float ivol;
+	public Vector3 windDir;
+	public Vector3 wave_origin;
+	public Vector3 wave_origin2;
+	private float[] ul;
+	private Vector3[] overt;
+	private Vector3[] prev_obst;
+	private Vector3[] vertices;
+	public GameObject[] obstacles;
+	private BoxCollider box;
+	private float tt;
+	public GameObject splash;
+
+	public void updateObstacles()
+	{
+		if (obstacles != null)
+		{
+			prev_obst = new Vector3[obstacles.Length];
+			for (int i = 0; i < obstacles.Length; i++)
+			{
+				prev_obst[i] = base.transform.InverseTransformPoint(obstacles[i].transform.position);
+			}
+		}
+	}
+
+	private void Start()
+	{
+		sounds = GetComponents<AudioSource>();
+		box = GetComponent<BoxCollider>();
+		m_mesh = new Mesh();
+		GetComponent<MeshFilter>().mesh = m_mesh;
+		// Vertex count for res 16: two full (res+1)^2 faces (the +z and -z caps) give 578, plus
+		// four side bands of res rows by res-1 columns give 960, so 1538 in all.
+		int num = (res + 1) * (res + 1) * 2 + (res - 1) * res * 4;
+		vertices = new Vector3[num];
+		m_mesh.vertices = vertices;
+		// Each vertex has four neighbour slots: left, right, down, up. Every slot starts as the
+		// vertex itself, so a missing neighbour averages against its own height.
+		ady = new int[num * 4];
+		int[] array = new int[res * res * 6 * 2 * 3];
+		int num2 = 0;
+		ul = new float[num];
+		updateObstacles();
+		for (int i = 0; i < num; i++)
+		{
+			ady[i * 4] = i;
+			ady[i * 4 + 1] = i;
+			ady[i * 4 + 2] = i;
+			ady[i * 4 + 3] = i;
+		}
+		// Cap faces are laid out first, front (j 0, z +size) then back (j 1, x mirrored and z
+		// -size), each as a (res+1) by (res+1) grid indexed l + k*(res+1) + j*(res+1)^2.
+		float num3 = size;
+		for (int j = 0; j < 2; j++)
+		{
+			for (int k = 0; k < res + 1; k++)
+			{
+				for (int l = 0; l < res + 1; l++)
+				{
+					float num4 = (float)l / (float)res * 2f - 1f;
+					float num5 = (float)k / (float)res * 2f - 1f;
+					float num6 = 1f;
+					if (j == 1)
+					{
+						num4 = 0f - num4;
+						num6 = 0f - num6;
+					}
+					vertices[num2] = new Vector3(num4 * num3, num5 * num3, num6 * num3);
+					int num7 = l - 1 + k * (res + 1) + j * (res + 1) * (res + 1);
+					int num8 = l + 1 + k * (res + 1) + j * (res + 1) * (res + 1);
+					int num9 = l + (k - 1) * (res + 1) + j * (res + 1) * (res + 1);
+					int num10 = l + (k + 1) * (res + 1) + j * (res + 1) * (res + 1);
+					// On a cap edge the left/right/down/up neighbour lies in one of the side
+					// bands, whose indices start after 2*(res+1)^2. These offsets must match the
+					// band layout built below, or the viscosity averaging links unrelated
+					// vertices.
+					if (l == 0)
+					{
+						num7 = num2;
+						if (k < res)
+						{
+							if (j == 0)
+							{
+								num7 = (res + 1) * (res + 1) * 2 + 0 * res + (res - 1) * k + res - 2;
+							}
+							else
+							{
+								num7 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + (res - 1) * (res - k);
+							}
+						}
+						else if (j == 0)
+						{
+							num7 = (res + 1) * (res + 1) * 2 + (res - 1) * res + 0 + res - 2;
+						}
+						else
+						{
+							num7 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0;
+						}
+					}
+					if (l == res)
+					{
+						num8 = num2;
+						if (k < res)
+						{
+							if (j == 0)
+							{
+								num8 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + (res - 1) * (res - k) + res - 2;
+							}
+							else
+							{
+								num8 = (res + 1) * (res + 1) * 2 + 0 * res + (res - 1) * k;
+							}
+						}
+						else if (j == 0)
+						{
+							num8 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0 + res - 2;
+						}
+						else
+						{
+							num8 = (res + 1) * (res + 1) * 2 + (res - 1) * res + 0;
+						}
+					}
+					if (k == 0)
+					{
+						num9 = num2;
+						if (j == 0)
+						{
+							if (l > 0)
+							{
+								num9 = (res + 1) * (res + 1) * 2 + 3 * (res - 1) * res + (res - 1) * (res - l) + res - 2;
+							}
+							else
+							{
+								num9 = (res + 1) * (res + 1) * 2 + 0 * res + 0 + res - 2;
+							}
+						}
+						else if (l < res)
+						{
+							num9 = (res + 1) * (res + 1) * 2 + 3 * (res - 1) * res + (res - 1) * l;
+						}
+						else
+						{
+							num9 = (res + 1) * (res + 1) * 2 + 0 * res + 0;
+						}
+					}
+					if (k == res)
+					{
+						num10 = num2;
+						if (j == 0)
+						{
+							if (l < res)
+							{
+								num10 = (res + 1) * (res + 1) * 2 + (res - 1) * res + (res - 1) * l + res - 2;
+							}
+							else
+							{
+								num10 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0 + res - 2;
+							}
+						}
+						else if (l > 0)
+						{
+							num10 = (res + 1) * (res + 1) * 2 + (res - 1) * res + (res - 1) * (res - l);
+						}
+						else
+						{
+							num10 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0;
+						}
+					}
+					ady[num2 * 4] = num7;
+					ady[num2 * 4 + 1] = num8;
+					ady[num2 * 4 + 2] = num9;
+					ady[num2 * 4 + 3] = num10;
+					num2++;
+				}
+			}
+		}
+		// Cap triangles: two per grid cell, six indices each, written into the first 2*res*res*6
+		// slots of the index array.
+		int num11 = 0;
+		int num12 = 0;
+		for (int m = 0; m < 2; m++)
+		{
+			for (int n = 0; n < res; n++)
+			{
+				for (int num13 = 0; num13 < res; num13++)
+				{
+					array[num11++] = num12 + n * (res + 1) + num13;
+					array[num11++] = num12 + n * (res + 1) + num13 + 1;
+					array[num11++] = num12 + (n + 1) * (res + 1) + num13 + 1;
+					array[num11++] = num12 + n * (res + 1) + num13;
+					array[num11++] = num12 + (n + 1) * (res + 1) + num13 + 1;
+					array[num11++] = num12 + (n + 1) * (res + 1) + num13;
+				}
+			}
+			num12 += (res + 1) * (res + 1);
+		}
+		// Side bands 0..3 wrap around the cube as the -x, +y, +x and -y faces. Each holds res rows
+		// (num15) by res-1 inner columns (num16 1..res-1); the cap edge vertices are shared, not
+		// duplicated.
+		for (int num14 = 0; num14 < 4; num14++)
+		{
+			for (int num15 = 0; num15 < res; num15++)
+			{
+				for (int num16 = 1; num16 < res; num16++)
+				{
+					float num17 = (float)num16 / (float)res * 2f - 1f;
+					float num18 = (float)num15 / (float)res * 2f - 1f;
+					switch (num14)
+					{
+					case 0:
+						vertices[num2] = new Vector3(0f - num3, num18 * num3, num17 * num3);
+						break;
+					case 1:
+						vertices[num2] = new Vector3(num18 * num3, num3, num17 * num3);
+						break;
+					case 2:
+						vertices[num2] = new Vector3(num3, (0f - num18) * num3, num17 * num3);
+						break;
+					case 3:
+						vertices[num2] = new Vector3((0f - num18) * num3, 0f - num3, num17 * num3);
+						break;
+					}
+					int num19 = 2 * (res + 1) * (res + 1) + num14 * (res - 1) * res + num15 * (res - 1) + num16 - 1 - 1;
+					int num20 = 2 * (res + 1) * (res + 1) + num14 * (res - 1) * res + num15 * (res - 1) + num16 - 1 + 1;
+					int num21 = 2 * (res + 1) * (res + 1) + num14 * (res - 1) * res + (num15 - 1) * (res - 1) + num16 - 1;
+					int num22 = 2 * (res + 1) * (res + 1) + num14 * (res - 1) * res + (num15 + 1) * (res - 1) + num16 - 1;
+					// The first and last inner columns border the back and front caps
+					// respectively, so those neighbours point into the cap grids.
+					if (num16 == 1)
+					{
+						num19 = num2;
+						switch (num14)
+						{
+						case 0:
+							num19 = (res + 1) * (res + 1) + num15 * (res + 1) + res;
+							break;
+						case 1:
+							num19 = (res + 1) * (res + 1) + res * (res + 1) + res - num15;
+							break;
+						case 2:
+							num19 = (res + 1) * (res + 1) + (res - num15) * (res + 1);
+							break;
+						case 3:
+							num19 = (res + 1) * (res + 1) + 0 + num15;
+							break;
+						}
+					}
+					if (num16 == res - 1)
+					{
+						num20 = num2;
+						switch (num14)
+						{
+						case 0:
+							num20 = 0 * (res + 1) + num15 * (res + 1);
+							break;
+						case 1:
+							num20 = 0 * (res + 1) + res * (res + 1) + num15;
+							break;
+						case 2:
+							num20 = 0 * (res + 1) + (res - num15) * (res + 1) + res;
+							break;
+						case 3:
+							num20 = 0 * (res + 1) + 0 + res - num15;
+							break;
+						}
+					}
+					// Row 0 and row res-1 continue into the previous and next band, wrapping
+					// modulo 4.
+					if (num15 == 0)
+					{
+						int num23 = num14 - 1;
+						if (num23 < 0)
+						{
+							num23 += 4;
+						}
+						num21 = 2 * (res + 1) * (res + 1) + num23 * (res - 1) * res + 0 + num16 - 1;
+					}
+					if (num15 == res - 1)
+					{
+						int num24 = num14 + 1;
+						if (num24 >= 4)
+						{
+							num24 -= 4;
+						}
+						num22 = 2 * (res + 1) * (res + 1) + num24 * (res - 1) * res + 0 + num16 - 1;
+					}
+					ady[num2 * 4] = num19;
+					ady[num2 * 4 + 1] = num20;
+					ady[num2 * 4 + 2] = num21;
+					ady[num2 * 4 + 3] = num22;
+					num2++;
+				}
+			}
+		}
+		// num25 is where the side-band vertices start. array2 and array3 list the front and back
+		// cap edge vertices in band order, so band strips can be stitched to the caps.
+		int num25 = num12;
+		int[] array2 = new int[res * 4];
+		int[] array3 = new int[res * 4];
+		for (int num26 = 0; num26 < res; num26++)
+		{
+			array2[num26 + res * 2] = (res - num26) * (res + 1) + res;
+			array3[num26] = num26 * (res + 1) + res + (res + 1) * (res + 1);
+			array2[num26 + res] = num26 + res * (res + 1);
+			array3[num26 + res] = res - num26 + res * (res + 1) + (res + 1) * (res + 1);
+			array2[num26] = num26 * (res + 1);
+			array3[num26 + res * 2] = (res - num26) * (res + 1) + (res + 1) * (res + 1);
+			array2[num26 + res * 3] = res - num26;
+			array3[num26 + res * 3] = num26 + (res + 1) * (res + 1);
+		}
+		for (int num27 = 0; num27 < 4; num27++)
+		{
+			int num28 = (num27 + 1) % 4;
+			int num29 = num25 + num28 * (res - 1) * res;
+			num12 = num25 + num27 * (res - 1) * res;
+			for (int num30 = 0; num30 < res; num30++)
+			{
+				// Column -1 and column res-2 are the strips that join a band to the back and front
+				// caps. The last row joins the next band's first row.
+				for (int num31 = -1; num31 < res - 1; num31++)
+				{
+					int num32 = num12 + num30 * (res - 1) + num31;
+					int num33 = num12 + num30 * (res - 1) + num31 + 1;
+					int num34 = num12 + (num30 + 1) * (res - 1) + num31 + 1;
+					int num35 = num12 + (num30 + 1) * (res - 1) + num31;
+					if (num30 == res - 1)
+					{
+						num34 = num29 + num31 + 1;
+						num35 = num29 + num31;
+					}
+					if (num31 == -1)
+					{
+						num32 = array3[num27 * res + num30];
+						if (num30 < res - 1)
+						{
+							num35 = array3[num27 * res + num30 + 1];
+						}
+						else
+						{
+							num35 = array3[num28 * res + 0];
+						}
+					}
+					else if (num31 == res - 2)
+					{
+						num33 = array2[num27 * res + num30];
+						if (num30 < res - 1)
+						{
+							num34 = array2[num27 * res + num30 + 1];
+						}
+						else
+						{
+							num34 = array2[num28 * res + 0];
+						}
+					}
+					array[num11++] = num32;
+					array[num11++] = num33;
+					array[num11++] = num34;
+					array[num11++] = num32;
+					array[num11++] = num34;
+					array[num11++] = num35;
+				}
+			}
+			num12 += (res - 1) * res;
+		}
+		// overt keeps the rest positions. ComputeU normalizes it in place into directions, so it
+		// must be copied from vertices before that call.
+		overt = new Vector3[num];
+		for (int num36 = 0; num36 < num; num36++)
+		{
+			overt[num36] = vertices[num36];
+		}
+		m_mesh.vertices = vertices;
+		m_mesh.triangles = array;
+		m_mesh.RecalculateNormals();
+		u = new float[num];
+		v = new float[num];
+		ou = new float[num];
+		// Target total height that volume conservation pulls the sum of u back towards.
+		ivol = water_h * (float)num;
+		for (int num37 = 0; num37 < vertices.Length; num37++)
+		{
+			v[num37] = 0f;
+			u[num37] = water_h;
+		}
+		ComputeU();
+	}
+
+	/// <summary>
+	/// For each direction, ou is the radius of the superellipse |x|^p+|y|^p+|z|^p = size^p with p =
+	/// 2*hardness. A large hardness gives a near-cube and 1 gives a sphere; for example p 8 along a
+	/// face axis gives exactly size.
+	/// </summary>
+	private void ComputeU()
+	{
+		float num = size;
+		float num2 = (float)hardness * 2f;
+		float num3 = 1f / num2;
+		float num4 = Mathf.Pow(num, num2);
+		for (int i = 0; i < vertices.Length; i++)
+		{
+			overt[i] /= overt[i].magnitude;
+			float num5 = Mathf.Pow(overt[i].x, num2) + Mathf.Pow(overt[i].y, num2) + Mathf.Pow(overt[i].z, num2);
+			ou[i] = Mathf.Pow(num4 / num5, num3);
+		}
+	}
+
+	public void FixedUpdate()
+	{
+		UpdateFluid(Time.fixedDeltaTime);
+	}
+
+	private void OnMouseDown()
+	{
+		if ((bool)splash && launchSplah)
+		{
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			// hitInfo is only valid when this raycast hits. A missed ray still reaches the
+			// click-wave block below with a default point.
+			if (box.Raycast(ray, out var hitInfo, 100000f))
+			{
+				if (sounds == null)
+				{
+					sounds = GetComponents<AudioSource>();
+				}
+				if (sounds != null && sounds.Length != 0)
+				{
+					// Random.Range with ints excludes the max, so the result is 1 or 2. Source 0
+					// is never chosen, and the bound check skips the sound when fewer sources
+					// exist.
+					int num = Random.Range(1, 3);
+					if (num <= sounds.Length - 1)
+					{
+						sounds[num].Play();
+					}
+				}
+				GameObject gameObject = Object.Instantiate(splash, hitInfo.point, base.transform.rotation);
+				gameObject.transform.LookAt(gameObject.transform.position - hitInfo.normal);
+			}
+			if (!click_waves)
+			{
+				return;
+			}
+			Vector3 vector = base.transform.InverseTransformPoint(hitInfo.point);
+			for (int i = 0; i < vertices.Length; i++)
+			{
+				// Raises every displaced vertex within 1.2 local units of the click by a random
+				// amount up to obstacle_perturb.
+				if (i < overt.Length && i < u.Length && i < ou.Length && (overt[i] * (u[i] * deform_factor + ou[i]) - vector).magnitude < 1.2f)
+				{
+					u[i] += obstacle_perturb * Random.Range(0f, 1f);
+				}
+			}
+		}
+	}
+
+	private void UpdateFluid(float dt)
+	{
+		// The wave phase advances by Time.deltaTime while the integration uses the dt passed in.
+		// Inside FixedUpdate both hold the fixed step.
+		tt += Time.deltaTime * velocity;
+		for (int i = 0; i < vertices.Length; i++)
+		{
+			ul[i] = u[i];
+			v[i] *= 1f - damp;
+			// Two sine waves radiating from wave_origin and wave_origin2, 0.3 rad out of phase,
+			// drive the velocity. damp bleeds off a fraction each step.
+			v[i] += Mathf.Sin(tt + (overt[i] - wave_origin).magnitude / wave_length) * wind;
+			v[i] += Mathf.Sin(tt + 0.3f + (overt[i] - wave_origin2).magnitude / wave_length) * wind;
+			u[i] += v[i] * dt;
+		}
+		for (int j = 0; j < obstacles.Length; j++)
+		{
+			GameObject gameObject = obstacles[j];
+			if (!gameObject)
+			{
+				continue;
+			}
+			CapsuleCollider component = gameObject.GetComponent<CapsuleCollider>();
+			if (!component)
+			{
+				continue;
+			}
+			// Converts the capsule radius into this cube's local units using only the x scale of
+			// each transform.
+			float radius = component.radius * gameObject.transform.lossyScale[0] / base.transform.lossyScale[0];
+			Vector3 vector = base.transform.InverseTransformPoint(gameObject.transform.position);
+			// Obstacle motion since the last step. The capsule sweeps from the previous position
+			// to the current one, so fast obstacles still touch every vertex they passed.
+			Vector3 vector2 = vector - prev_obst[j];
+			Capsule capsule = new Capsule();
+			capsule.set(vector, prev_obst[j], radius);
+			if ((bool)splash && vector2.magnitude > 0.001)
+			{
+				Vector3 vector3 = base.transform.TransformPoint(prev_obst[j]);
+				Vector3 vector4 = gameObject.transform.position - vector3;
+				Ray ray = new Ray(vector3, vector4 / vector4.magnitude);
+				if (box.Raycast(ray, out var hitInfo, vector4.magnitude))
+				{
+					// Indexes 1 or 2 with no length check, so this needs at least three
+					// AudioSources on the object.
+					sounds[Random.Range(1, 3)].Play();
+					GameObject gameObject2 = Object.Instantiate(splash, hitInfo.point, base.transform.rotation);
+					gameObject2.transform.LookAt(gameObject2.transform.position - hitInfo.normal);
+				}
+			}
+			for (int k = 0; k < vertices.Length; k++)
+			{
+				// Pushes vertices out or in by how much the motion points along their direction,
+				// scaled by closeness to the swept capsule axis.
+				float num = Vector3.Dot(vector2, overt[k]) * capsule.influence(overt[k] * (u[k] * deform_factor + ou[k]));
+				u[k] += obstacle_perturb * num;
+			}
+		}
+		for (int l = 0; l < iterations; l++)
+		{
+			float num2 = 0f;
+			for (int m = 0; m < vertices.Length; m++)
+			{
+				num2 += u[m];
+			}
+			// Spreads the volume error evenly: if the sum is 10 above ivol over 1538 vertices,
+			// each vertex drops by 10/1538 times volume_conservation.
+			float num3 = (0f - (num2 - ivol)) / (float)vertices.Length;
+			for (int n = 0; n < vertices.Length; n++)
+			{
+				u[n] += num3 * volume_conservation;
+				// Relaxes each height towards its four neighbours' mean, then clamps it to [min_h,
+				// max_h].
+				u[n] += ((u[ady[n * 4]] + u[ady[n * 4 + 1]] + u[ady[n * 4 + 2]] + u[ady[n * 4 + 3]]) / 4f - u[n]) * viscocity;
+				if (u[n] < min_h)
+				{
+					u[n] = min_h;
+				}
+				if (u[n] > max_h)
+				{
+					u[n] = max_h;
+				}
+			}
+		}
+		for (int num4 = 0; num4 < vertices.Length; num4++)
+		{
+			// Velocity is rebuilt from the actual height change, so the smoothing and clamping
+			// also damp v.
+			v[num4] = (u[num4] - ul[num4]) / dt;
+			vertices[num4] = overt[num4] * (u[num4] * deform_factor + ou[num4]);
+		}
+		m_mesh.vertices = vertices;
+		m_mesh.RecalculateNormals();
+		// Stored after the mesh update so the next step measures motion over exactly one step.
+		for (int num5 = 0; num5 < obstacles.Length; num5++)
+		{
+			prev_obst[num5] = base.transform.InverseTransformPoint(obstacles[num5].transform.position);
+		}
+	}
+
+	/// <summary>
+	/// Swept sphere between two points, used to weight how strongly an obstacle affects a point.
+	/// </summary>
+	private class Capsule
+	{
+		private Vector3 N;
+		private Vector3 center;
+		private float height;
+		private float radius;
+
+		public void set(Vector3 a, Vector3 b, float r)
+		{
+			radius = r;
+			N = a - b;
+			float length = N.magnitude;
+			// A zero-length sweep leaves N as zero, so along is 0 and the test reduces to distance
+			// against the radius.
+			if (length > 0f)
+			{
+				N /= length;
+			}
+			height = length;
+			center = (a + b) / 2f;
+		}
+
+		public float influence(Vector3 p)
+		{
+			Vector3 offset = center - p;
+			float along = Vector3.Dot(offset, N);
+			float absAlong = Mathf.Abs(along);
+			float distance = (offset - N * along).magnitude;
+			if (distance > radius)
+			{
+				return 0f;
+			}
+			// Half the segment length plus the spherical cap at this distance bounds the axial
+			// reach.
+			float limit = height / 2f + Mathf.Sqrt(radius * radius - distance * distance);
+			if (absAlong < limit)
+			{
+				// Linear falloff: 1 on the axis and 0 at the radius.
+				return (radius - distance) / radius;
+			}
+			return 0f;
+		}
+	}
+}
