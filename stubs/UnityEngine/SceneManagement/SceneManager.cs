@@ -1,0 +1,158 @@
+// Stands in for UnityEngine.SceneManagement: Scene, SceneManager, LoadSceneMode; loads apply at the end of the frame and call Host.SceneBuilder.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single = 0, Additive = 1 }
+
+    public partial struct Scene : IEquatable<Scene>
+    {
+        readonly int m_Handle;
+        internal Scene(int handle) { m_Handle = handle; }
+
+        public int handle => m_Handle;
+        public string name => SceneManager.s_Scenes.TryGetValue(m_Handle, out var s) ? s.name : null;
+        public string path => name == null ? "" : "Assets/Scenes/" + name + ".unity";
+        public int buildIndex => SceneManager.s_Scenes.TryGetValue(m_Handle, out var s) ? s.buildIndex : -1;
+        public bool isLoaded => SceneManager.s_Scenes.TryGetValue(m_Handle, out var s) && s.loaded;
+        public bool IsValid() => SceneManager.s_Scenes.ContainsKey(m_Handle);
+        public int rootCount => GetRootGameObjects().Length;
+
+        public GameObject[] GetRootGameObjects()
+        {
+            int h = m_Handle;
+            return Host.SceneObjects().Where(g => (object)g.transform.parent == null && g.m_SceneHandle == h).ToArray();
+        }
+
+        public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
+        public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
+        public bool Equals(Scene other) => m_Handle == other.m_Handle;
+        public override bool Equals(object other) => other is Scene s && Equals(s);
+        public override int GetHashCode() => m_Handle;
+    }
+
+    public static partial class SceneManager
+    {
+        internal class SceneData { public string name; public int buildIndex; public bool loaded; }
+
+        internal const int DontDestroyOnLoadHandle = -1;
+        internal static readonly Dictionary<int, SceneData> s_Scenes = new Dictionary<int, SceneData>();
+        internal static int s_ActiveHandle, s_LoadingHandle, s_NextHandle;
+        static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> s_Pending = new List<(string, LoadSceneMode, AsyncOperation)>();
+
+        /// <summary>Scene names in build order (buildIndex); the start fills it. Unknown names get the next free index.</summary>
+        public static readonly List<string> BuildScenes = new List<string>();
+
+        public static event Action<Scene, LoadSceneMode> sceneLoaded;
+        public static event Action<Scene> sceneUnloaded;
+        public static event Action<Scene, Scene> activeSceneChanged;
+
+        public static int sceneCount => s_Scenes.Count(s => s.Key != DontDestroyOnLoadHandle && s.Value.loaded);
+        public static int sceneCountInBuildSettings => BuildScenes.Count;
+
+        static SceneManager() { Reset("Start"); }
+
+        internal static void Reset(string firstSceneName)
+        {
+            s_Scenes.Clear();
+            s_Pending.Clear();
+            s_NextHandle = 0;
+            s_LoadingHandle = 0;
+            s_Scenes[DontDestroyOnLoadHandle] = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
+            s_ActiveHandle = NewScene(firstSceneName);
+        }
+
+        static int NewScene(string name)
+        {
+            int h = ++s_NextHandle;
+            int index = BuildScenes.IndexOf(name);
+            if (index < 0) { BuildScenes.Add(name); index = BuildScenes.Count - 1; }
+            s_Scenes[h] = new SceneData { name = name, buildIndex = index, loaded = true };
+            return h;
+        }
+
+        public static Scene GetActiveScene() => new Scene(s_ActiveHandle);
+        public static bool SetActiveScene(Scene scene)
+        {
+            if (!scene.isLoaded) return false;
+            var old = GetActiveScene();
+            s_ActiveHandle = scene.handle;
+            activeSceneChanged?.Invoke(old, scene);
+            return true;
+        }
+        public static Scene GetSceneAt(int index) => new Scene(s_Scenes.Where(s => s.Key != DontDestroyOnLoadHandle && s.Value.loaded).ElementAt(index).Key);
+        public static Scene GetSceneByName(string name) => new Scene(s_Scenes.FirstOrDefault(s => s.Key != DontDestroyOnLoadHandle && s.Value.loaded && s.Value.name == name).Key);
+        public static Scene GetSceneByBuildIndex(int buildIndex) => buildIndex >= 0 && buildIndex < BuildScenes.Count ? GetSceneByName(BuildScenes[buildIndex]) : default;
+
+        public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
+        public static void LoadScene(string sceneName, LoadSceneMode mode) => s_Pending.Add((sceneName, mode, null));
+        public static void LoadScene(int sceneBuildIndex) => LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single);
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(NameOf(sceneBuildIndex), mode);
+
+        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            var op = new AsyncOperation { progress = 0.9f };
+            s_Pending.Add((sceneName, mode, op));
+            return op;
+        }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single);
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => LoadSceneAsync(NameOf(sceneBuildIndex), mode);
+
+        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
+        public static AsyncOperation UnloadSceneAsync(Scene scene)
+        {
+            var op = new AsyncOperation();
+            Unload(scene.handle);
+            op.isDone = true;
+            return op;
+        }
+
+        static string NameOf(int buildIndex) => buildIndex >= 0 && buildIndex < BuildScenes.Count ? BuildScenes[buildIndex] : buildIndex.ToString();
+
+        /// <summary>Called by the Host at the end of each frame.</summary>
+        internal static void ApplyPendingLoads()
+        {
+            foreach (var p in s_Pending.ToArray())
+            {
+                if (p.op != null && !p.op.allowSceneActivation) continue;
+                s_Pending.Remove(p);
+                Load(p.name, p.mode);
+                if (p.op != null) p.op.isDone = true;
+            }
+        }
+
+        static void Unload(int handle)
+        {
+            if (!s_Scenes.TryGetValue(handle, out var data) || !data.loaded) return;
+            foreach (var g in new Scene(handle).GetRootGameObjects()) Host.DestroyNow(g);
+            s_Scenes.Remove(handle);
+            sceneUnloaded?.Invoke(new Scene(handle));
+        }
+
+        static void Load(string name, LoadSceneMode mode)
+        {
+            var old = GetActiveScene();
+            if (mode == LoadSceneMode.Single)
+                foreach (var h in s_Scenes.Keys.Where(k => k != DontDestroyOnLoadHandle).ToArray()) Unload(h);
+            int handle = NewScene(name);
+            if (mode == LoadSceneMode.Single)
+            {
+                s_ActiveHandle = handle;
+                activeSceneChanged?.Invoke(old, new Scene(handle));
+            }
+            s_LoadingHandle = handle;
+            try
+            {
+                if (Host.SceneBuilder != null) Host.SceneBuilder(name);
+                else Debug.LogWarning($"Scene '{name}' loaded with no scene builder set");
+            }
+            catch (Exception e) { Debug.LogException(e); }
+            finally { s_LoadingHandle = 0; }
+            Time.SceneLoaded();
+            sceneLoaded?.Invoke(new Scene(handle), mode);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+// Stands in for UnityEngine.ScriptableObject.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public partial class ScriptableObject : Object
+    {
+        internal static readonly List<ScriptableObject> s_Instances = new List<ScriptableObject>();
+
+        public static ScriptableObject CreateInstance(string className)
+        {
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                foreach (var t in asm.GetTypes())
+                    if (t.Name == className && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
+            return null;
+        }
+        public static ScriptableObject CreateInstance(Type type)
+        {
+            var so = (ScriptableObject)Activator.CreateInstance(type, true);
+            s_Instances.Add(so);
+            Host.Call(so, "Awake");
+            Host.Call(so, "OnEnable");
+            return so;
+        }
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+    }
+}
