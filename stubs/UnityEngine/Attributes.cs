@@ -16,7 +16,6 @@ namespace UnityEngine
         public HeaderAttribute(string header) { this.header = header; }
     }
 
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
     public sealed partial class HideInInspector : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -33,7 +33,7 @@ namespace UnityEngine
                 t.m_GameObject = this;
                 m_Components.Add(t);
             }
-            if (!asset) Host.Register(this);
+            if (!asset) { Host.Register(this); m_ActiveState = true; }
         }
 
         public Transform transform => m_Components.Count > 0 ? m_Components[0] as Transform : null;
