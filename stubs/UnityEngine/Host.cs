@@ -53,10 +53,10 @@ namespace UnityEngine
                     Call(b, "Start");
                 }
             Each("FixedUpdate");
-            Resume(c => true, fixedPhase: true);
+            Resume(fixedPhase: true);
             Each("Update");
             RunInvokes();
-            Resume(c => true, fixedPhase: false);
+            Resume(fixedPhase: false);
             Each("LateUpdate");
             // end of frame
             foreach (var c in s_Coroutines.ToArray())
@@ -502,7 +502,7 @@ namespace UnityEngine
                 if (c.m_Owner == (object)owner && which(c)) { c.m_Finished = true; s_Coroutines.Remove(c); }
         }
 
-        static void Resume(Func<Coroutine, bool> filter, bool fixedPhase)
+        static void Resume(bool fixedPhase)
         {
             foreach (var c in s_Coroutines.ToArray())
             {
@@ -546,8 +546,8 @@ namespace UnityEngine
                         return;
                     case Coroutine inner:
                         if (inner.m_Finished) continue;
-                        c.m_ResumeFrame = Time.frameCount;
-                        c.m_Ready = () => inner.m_Finished;
+                        c.m_WaitingFor = inner;
+                        c.m_ResumeFrame = int.MaxValue;
                         return;
                     case AsyncOperation op:
                         if (op.isDone) continue;
@@ -564,10 +564,18 @@ namespace UnityEngine
             }
         }
 
+        // A coroutine waiting on another one goes on as soon as that one ends.
         static void Finish(Coroutine c)
         {
             c.m_Finished = true;
             s_Coroutines.Remove(c);
+            foreach (var waiting in s_Coroutines.ToArray())
+                if (waiting.m_WaitingFor == c && !waiting.m_Finished)
+                {
+                    waiting.m_WaitingFor = null;
+                    waiting.m_ResumeFrame = 0;
+                    Step(waiting);
+                }
         }
 
         // ---- Invoke ----

@@ -65,6 +65,7 @@ namespace UnityEngine
         internal int m_ResumeFrame;
         internal Func<bool> m_Ready;
         internal bool m_AtEndOfFrame;
+        internal Coroutine m_WaitingFor;
         internal Coroutine() { }
     }
 
