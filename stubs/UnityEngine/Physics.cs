@@ -1,0 +1,284 @@
+// Stand-in for UnityEngine physics (Ray, Plane, Rigidbody(2D), colliders, CharacterController, ConstantForce, Collision(2D), RaycastHit(2D), Physics, Physics2D): state holders; no simulation, raycasts hit nothing.
+using System;
+
+namespace UnityEngine
+{
+    public struct Ray
+    {
+        Vector3 dir;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
+        public Vector3 origin { get; set; }
+        public Vector3 direction { get => dir; set => dir = value.normalized; }
+        public Vector3 GetPoint(float distance) => origin + dir * distance;
+    }
+
+    public struct Ray2D
+    {
+        Vector2 dir;
+        public Ray2D(Vector2 origin, Vector2 direction) { this.origin = origin; dir = direction.normalized; }
+        public Vector2 origin { get; set; }
+        public Vector2 direction { get => dir; set => dir = value.normalized; }
+        public Vector2 GetPoint(float distance) => origin + dir * distance;
+    }
+
+    public struct Plane
+    {
+        public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; distance = -Vector3.Dot(normal, inPoint); }
+        public Plane(Vector3 inNormal, float d) { normal = inNormal.normalized; distance = d; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+
+        public bool Raycast(Ray ray, out float enter)
+        {
+            float along = Vector3.Dot(ray.direction, normal);
+            float toPlane = -Vector3.Dot(ray.origin, normal) - distance;
+            if (Mathf.Approximately(along, 0f)) { enter = 0f; return false; }
+            enter = toPlane / along;
+            return enter > 0f;
+        }
+    }
+
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum ForceMode2D { Force = 0, Impulse = 1 }
+    public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
+    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
+
+    [Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
+        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
+    }
+
+    [Flags]
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity { get; set; }
+        public Vector3 angularVelocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public bool useGravity { get; set; } = true;
+        public bool isKinematic { get; set; }
+        public RigidbodyConstraints constraints { get; set; }
+        public RigidbodyInterpolation interpolation { get; set; }
+        public void AddForce(Vector3 force) { }
+        public void AddForce(Vector3 force, ForceMode mode) { }
+        public void AddTorque(Vector3 torque) { }
+        public void AddTorque(Vector3 torque, ForceMode mode) { }
+        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+        public float angularVelocity { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public float gravityScale { get; set; } = 1f;
+        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
+        public RigidbodyType2D bodyType { get; set; }
+        public RigidbodyConstraints2D constraints { get; set; }
+        public void AddForce(Vector2 force) { }
+        public void AddForce(Vector2 force, ForceMode2D mode) { }
+        public void Sleep() { velocity = Vector2.zero; angularVelocity = 0f; }
+    }
+
+    public class PhysicMaterial : Object
+    {
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        public PhysicMaterial material { get; set; }
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
+    }
+
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.one * 2f * radius * MaxScale(transform.lossyScale));
+        internal static float MaxScale(Vector3 s) => Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public int direction { get; set; } = 1;
+    }
+
+    public class MeshCollider : Collider
+    {
+        public Mesh sharedMesh { get; set; }
+        public bool convex { get; set; }
+    }
+
+    public class CharacterController : Collider
+    {
+        public Vector3 velocity { get; private set; }
+        public bool isGrounded { get; private set; }
+        public float height { get; set; } = 2f;
+        public float radius { get; set; } = 0.5f;
+        public Vector3 center { get; set; }
+
+        // Nothing collides, so a move goes the whole way.
+        public CollisionFlags Move(Vector3 motion)
+        {
+            transform.position += motion;
+            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
+            return CollisionFlags.None;
+        }
+
+        public bool SimpleMove(Vector3 speed)
+        {
+            Move(new Vector3(speed.x, 0, speed.z) * Time.deltaTime);
+            return isGrounded;
+        }
+    }
+
+    [Flags]
+    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+    public class ConstantForce : Behaviour
+    {
+        public Vector3 force { get; set; }
+        public Vector3 relativeForce { get; set; }
+        public Vector3 torque { get; set; }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+        public Vector2 offset { get; set; }
+        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+        public bool OverlapPoint(Vector2 point) => bounds.Contains(new Vector3(point.x, point.y, bounds.center.z));
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return new Bounds(transform.TransformPoint(offset), new Vector3(size.x * Mathf.Abs(s.x), size.y * Mathf.Abs(s.y), 0));
+            }
+        }
+    }
+
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+    }
+
+    public class PolygonCollider2D : Collider2D
+    {
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+        public GameObject gameObject => collider?.gameObject;
+        public Transform transform => collider?.transform;
+        public Rigidbody rigidbody => collider?.attachedRigidbody;
+        public Vector3 relativeVelocity { get; internal set; }
+        public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
+    }
+
+    public class Collision2D
+    {
+        public Collider2D collider { get; internal set; }
+        public GameObject gameObject => collider?.gameObject;
+        public Transform transform => collider?.transform;
+        public Vector2 relativeVelocity { get; internal set; }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; internal set; }
+        public Transform transform => collider?.transform;
+        public Rigidbody rigidbody => collider?.attachedRigidbody;
+    }
+
+    public struct RaycastHit2D
+    {
+        public Vector2 point { get; set; }
+        public Vector2 normal { get; set; }
+        public float distance { get; set; }
+        public Collider2D collider { get; internal set; }
+        public Transform transform => collider?.transform;
+        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
+        public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
+    }
+
+    // Nothing is simulated: queries find no collider.
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = -5;
+        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = default; return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
+        public static bool Raycast(Ray ray) => false;
+        public static bool Raycast(Ray ray, float maxDistance) => false;
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => false;
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => false;
+
+        public static RaycastHit[] RaycastAll(Ray ray) => new RaycastHit[0];
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => new RaycastHit[0];
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) => new RaycastHit[0];
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) => new RaycastHit[0];
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => new RaycastHit[0];
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius) => new Collider[0];
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) => new Collider[0];
+
+        public static bool ComputePenetration(Collider colliderA, Vector3 positionA, Quaternion rotationA, Collider colliderB, Vector3 positionB, Quaternion rotationB, out Vector3 direction, out float distance)
+        {
+            direction = Vector3.zero; distance = 0f;
+            return false;
+        }
+    }
+
+    public static class Physics2D
+    {
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => default;
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => default;
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) => default;
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) => new RaycastHit2D[0];
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance) => new RaycastHit2D[0];
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask) => new RaycastHit2D[0];
+        public static Collider2D OverlapPoint(Vector2 point) => null;
+    }
+}
