@@ -55,7 +55,6 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public bool mute { get; set; }
         public float spatialBlend { get; set; }
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
@@ -119,12 +118,6 @@ namespace UnityEngine
             paused = true;
         }
 
-        public void UnPause()
-        {
-            if (!paused) return;
-            Play();
-        }
-
         public void Stop()
         {
             startedAt = -1;
@@ -167,20 +160,14 @@ namespace UnityEngine.Audio
 
     public class AudioMixerSnapshot : Object
     {
-        public AudioMixer audioMixer { get; internal set; }
-        public void TransitionTo(float timeToReach) { audioMixer?.SetCurrentSnapshot(this); }
+        public void TransitionTo(float timeToReach) { }
     }
 
     public class AudioMixer : Object
     {
-        // A mixer asset's groups, snapshots and exposed parameters; a placeholder mixer makes a group or snapshot when first asked for it by name.
+        // A mixer asset's groups and exposed parameters; a placeholder mixer makes a group when first asked for it by name.
         readonly List<AudioMixerGroup> groups = new List<AudioMixerGroup>();
-        readonly List<AudioMixerSnapshot> snapshots = new List<AudioMixerSnapshot>();
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
-        internal AudioMixerSnapshot currentSnapshot;
-
-        internal void SetCurrentSnapshot(AudioMixerSnapshot snapshot) { currentSnapshot = snapshot; }
-
         public AudioMixerGroup[] FindMatchingGroups(string subPath)
         {
             var found = groups.FindAll(g => g.name.IndexOf(subPath ?? "", StringComparison.OrdinalIgnoreCase) >= 0);
@@ -191,17 +178,6 @@ namespace UnityEngine.Audio
                 found.Add(group);
             }
             return found.ToArray();
-        }
-
-        public AudioMixerSnapshot FindSnapshot(string name)
-        {
-            var snapshot = snapshots.Find(s => s.name == name);
-            if (snapshot == null)
-            {
-                snapshot = new AudioMixerSnapshot { name = name, audioMixer = this };
-                snapshots.Add(snapshot);
-            }
-            return snapshot;
         }
 
         public bool SetFloat(string name, float value) { parameters[name] = value; return true; }

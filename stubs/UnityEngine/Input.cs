@@ -94,5 +94,6 @@ namespace UnityEngine
     public class TouchScreenKeyboard
     {
         public static bool visible { get; set; }
+        public bool active { get; set; }
     }
 }

@@ -103,8 +103,6 @@ namespace UnityEngine
             return names.Count - 1;
         }
 
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Count ? names[layer] : "";
-
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;

@@ -23,7 +23,6 @@ namespace UnityEngine.Networking
         public const string kHttpVerbHEAD = "HEAD";
         public const string kHttpVerbPOST = "POST";
         public const string kHttpVerbPUT = "PUT";
-        public const string kHttpVerbCREATE = "CREATE";
         public const string kHttpVerbDELETE = "DELETE";
 
         // Stand-in setting, not Unity's: requests to a host named here go to the given base address instead
@@ -57,8 +56,6 @@ namespace UnityEngine.Networking
         public UploadHandler uploadHandler { get; set; }
         public bool chunkedTransfer { get; set; }
         public int timeout { get; set; }
-        public bool disposeDownloadHandlerOnDispose { get; set; } = true;
-        public bool disposeUploadHandlerOnDispose { get; set; } = true;
 
         public long responseCode { get; private set; }
         public string error { get; private set; }
@@ -67,8 +64,6 @@ namespace UnityEngine.Networking
         public bool isNetworkError => result == Result.ConnectionError || result == Result.DataProcessingError;
         public bool isHttpError => result == Result.ProtocolError;
         public float downloadProgress => done ? 1f : (contentLength > 0 ? (float)Interlocked.Read(ref received) / contentLength : (sent ? 0f : -1f));
-        public float uploadProgress => done ? 1f : (sent ? 0.5f : -1f);
-        public ulong downloadedBytes => (ulong)Interlocked.Read(ref received);
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
         public static UnityWebRequest Delete(string uri) => new UnityWebRequest(uri, kHttpVerbDELETE);
@@ -101,10 +96,8 @@ namespace UnityEngine.Networking
         }
 
         public static string EscapeURL(string s) => s == null ? null : WebUtility.UrlEncode(s);
-        public static string UnEscapeURL(string s) => s == null ? null : WebUtility.UrlDecode(s);
 
         public void SetRequestHeader(string name, string value) { requestHeaders[name] = value; }
-        public string GetRequestHeader(string name) => requestHeaders.TryGetValue(name, out string value) ? value : null;
 
         public string GetResponseHeader(string name) =>
             responseHeaders != null && responseHeaders.TryGetValue(name, out string value) ? value : null;
@@ -130,8 +123,8 @@ namespace UnityEngine.Networking
         public void Dispose()
         {
             Abort();
-            if (disposeDownloadHandlerOnDispose) downloadHandler?.Dispose();
-            if (disposeUploadHandlerOnDispose) uploadHandler?.Dispose();
+            downloadHandler?.Dispose();
+            uploadHandler?.Dispose();
         }
 
         internal static Uri Redirect(string url)
@@ -421,7 +414,6 @@ namespace UnityEngine
         public Dictionary<string, string> responseHeaders => request.GetResponseHeaders() ?? new Dictionary<string, string>();
 
         public static string EscapeURL(string s) => Networking.UnityWebRequest.EscapeURL(s);
-        public static string UnEscapeURL(string s) => Networking.UnityWebRequest.UnEscapeURL(s);
 
         public void Dispose() => request.Dispose();
     }

@@ -28,15 +28,24 @@ namespace UnityEngine
             public bool loop { get => system.loop; set => system.loop = value; }
         }
 
+        public struct MinMaxCurve
+        {
+            public MinMaxCurve(float constant) { this.constant = constant; }
+            public float constant { get; set; }
+            public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
+        }
+
         public struct EmissionModule
         {
             readonly ParticleSystem system;
             internal EmissionModule(ParticleSystem system) { this.system = system; }
             public bool enabled { get => system.emissionEnabled; set => system.emissionEnabled = value; }
+            public MinMaxCurve rateOverTime { get => system.rateOverTime; set => system.rateOverTime = value; }
         }
 
         internal int maxParticles = 1000;
         internal bool emissionEnabled = true;
+        internal MinMaxCurve rateOverTime = 10f;
 
         public MainModule main => new MainModule(this);
         public EmissionModule emission => new EmissionModule(this);
@@ -47,9 +56,7 @@ namespace UnityEngine
         public float startLifetime { get; set; } = 5f;
 
         public bool isPlaying => playing && !paused;
-        public bool isPaused => paused;
         public bool isStopped => !playing && !paused;
-        public int particleCount => particles.Count;
 
         public void Play() { Play(true); }
         public void Play(bool withChildren)

@@ -12,15 +12,6 @@ namespace UnityEngine
         public Vector3 GetPoint(float distance) => origin + dir * distance;
     }
 
-    public struct Ray2D
-    {
-        Vector2 dir;
-        public Ray2D(Vector2 origin, Vector2 direction) { this.origin = origin; dir = direction.normalized; }
-        public Vector2 origin { get; set; }
-        public Vector2 direction { get => dir; set => dir = value.normalized; }
-        public Vector2 GetPoint(float distance) => origin + dir * distance;
-    }
-
     public struct Plane
     {
         public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; distance = -Vector3.Dot(normal, inPoint); }
@@ -39,10 +30,8 @@ namespace UnityEngine
     }
 
     public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
     public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
-    public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
 
     [Flags]
     public enum RigidbodyConstraints
@@ -68,7 +57,12 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode) { }
         public void AddTorque(Vector3 torque) { }
         public void AddTorque(Vector3 torque, ForceMode mode) { }
+        public void AddRelativeTorque(Vector3 torque) { }
+        public void AddRelativeTorque(Vector3 torque, ForceMode mode) { }
         public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+        // Nothing is simulated, so the body's pose is its transform's.
+        public Vector3 position { get => transform.position; set => transform.position = value; }
+        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
     }
 
     public class Rigidbody2D : Component
@@ -77,12 +71,10 @@ namespace UnityEngine
         public float angularVelocity { get; set; }
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
-        public float gravityScale { get; set; } = 1f;
         public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public RigidbodyType2D bodyType { get; set; }
         public RigidbodyConstraints2D constraints { get; set; }
         public void AddForce(Vector2 force) { }
-        public void AddForce(Vector2 force, ForceMode2D mode) { }
         public void Sleep() { velocity = Vector2.zero; angularVelocity = 0f; }
     }
 
@@ -95,9 +87,39 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public PhysicMaterial material { get; set; }
+        public PhysicMaterial sharedMaterial { get => material; set => material = value; }
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
+
+        // The ray against this collider's bounding box (slab test).
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = default;
+            if (!enabled) return false;
+            Bounds box = bounds;
+            float near = 0f, far = maxDistance;
+            int axisHit = -1;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                float origin = ray.origin[axis], direction = ray.direction[axis];
+                float min = box.min[axis], max = box.max[axis];
+                if (Mathf.Approximately(direction, 0f))
+                {
+                    if (origin < min || origin > max) return false;
+                    continue;
+                }
+                float t1 = (min - origin) / direction, t2 = (max - origin) / direction;
+                if (t1 > t2) { float swap = t1; t1 = t2; t2 = swap; }
+                if (t1 > near) { near = t1; axisHit = axis; }
+                if (t2 < far) far = t2;
+                if (near > far) return false;
+            }
+            var normal = Vector3.zero;
+            if (axisHit >= 0) normal[axisHit] = ray.direction[axisHit] > 0 ? -1f : 1f;
+            hitInfo = new RaycastHit { point = ray.GetPoint(near), normal = normal, distance = near, collider = this };
+            return true;
+        }
     }
 
     public class BoxCollider : Collider
@@ -126,7 +148,6 @@ namespace UnityEngine
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
     }
 
     public class CharacterController : Collider
@@ -158,8 +179,6 @@ namespace UnityEngine
     public class ConstantForce : Behaviour
     {
         public Vector3 force { get; set; }
-        public Vector3 relativeForce { get; set; }
-        public Vector3 torque { get; set; }
     }
 
     public class Collider2D : Behaviour
@@ -168,7 +187,6 @@ namespace UnityEngine
         public Vector2 offset { get; set; }
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public bool OverlapPoint(Vector2 point) => bounds.Contains(new Vector3(point.x, point.y, bounds.center.z));
     }
 
     public class BoxCollider2D : Collider2D
@@ -241,7 +259,6 @@ namespace UnityEngine
     // Nothing is simulated: queries find no collider.
     public static class Physics
     {
-        public const int DefaultRaycastLayers = -5;
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
@@ -279,6 +296,5 @@ namespace UnityEngine
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) => new RaycastHit2D[0];
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance) => new RaycastHit2D[0];
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask) => new RaycastHit2D[0];
-        public static Collider2D OverlapPoint(Vector2 point) => null;
     }
 }

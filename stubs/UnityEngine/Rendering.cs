@@ -40,7 +40,6 @@ namespace UnityEngine
 
         T Get<T>(string name, T fallback) => properties.TryGetValue(name, out object value) && value is T t ? t : fallback;
 
-        public bool HasProperty(string name) => properties.ContainsKey(name);
         public void SetColor(string name, Color value) { properties[name] = value; }
         public Color GetColor(string name) => Get(name, Color.white);
         public void SetTexture(string name, Texture value) { properties[name] = value; }
@@ -73,11 +72,6 @@ namespace UnityEngine
             set { shared = new[] { value }; instanced = false; }
         }
 
-        public Material[] sharedMaterials
-        {
-            get => (Material[])shared.Clone();
-            set { shared = (Material[])value.Clone(); instanced = false; }
-        }
 
         // As in Unity, reading material(s) gives this renderer its own copies of the shared materials.
         public Material material
@@ -89,7 +83,7 @@ namespace UnityEngine
         public Material[] materials
         {
             get { Instance(); return (Material[])shared.Clone(); }
-            set => sharedMaterials = value;
+            set { shared = (Material[])value.Clone(); instanced = false; }
         }
 
         void Instance()
@@ -135,8 +129,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public class LineRenderer : Renderer
@@ -153,7 +145,6 @@ namespace UnityEngine
         public float endWidth { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
-        public bool useWorldSpace { get; set; } = true;
 
         public void SetPosition(int index, Vector3 position) { points[index] = position; }
         public Vector3 GetPosition(int index) => points[index];
@@ -189,8 +180,6 @@ namespace UnityEngine
             vertexArray = new Vector3[0];
             triangles = new int[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; colors32 = new Color32[0];
         }
-
-        public void RecalculateBounds() { }
 
         // Each vertex normal is the normalised sum of the normals of the triangles that use it.
         public void RecalculateNormals()
@@ -234,8 +223,6 @@ namespace UnityEngine
         }
     }
 
-    public enum SpriteMeshType { FullRect = 0, Tight = 1 }
-
     public class Sprite : Object
     {
         // A placeholder sprite (as Resources or a bundle gives) shows a blank 2x2 texture.
@@ -249,7 +236,6 @@ namespace UnityEngine
 
         public Texture2D texture { get; private set; }
         public Rect rect { get; private set; }
-        public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
         public Vector4 border { get; private set; }
@@ -259,9 +245,8 @@ namespace UnityEngine
             new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
 
         // pivot is given relative to the rect (0..1) and kept in pixels, as Unity reports it.
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f, 0, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot, pixelsPerUnit, 0, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
         {
             return new Sprite
             {
@@ -269,8 +254,7 @@ namespace UnityEngine
                 texture = texture,
                 rect = rect,
                 pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
-                pixelsPerUnit = pixelsPerUnit,
-                border = border
+                pixelsPerUnit = pixelsPerUnit
             };
         }
     }
@@ -279,12 +263,19 @@ namespace UnityEngine
 
     public class Font : Object
     {
+        // A font without glyph tables: it is dynamic, but no character's metrics are known.
+        public bool dynamic => true;
         public Material material { get; set; }
         public int fontSize { get; set; }
+        public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
+        {
+            info = new CharacterInfo { index = ch, size = size };
+            return false;
+        }
     }
 
     public enum TextAnchor { UpperLeft = 0, UpperCenter = 1, UpperRight = 2, MiddleLeft = 3, MiddleCenter = 4, MiddleRight = 5, LowerLeft = 6, LowerCenter = 7, LowerRight = 8 }
-    public enum TextAlignment { Left = 0, Center = 1, Right = 2 }
 
     public class TextMesh : Component
     {
@@ -295,15 +286,11 @@ namespace UnityEngine
         public float characterSize { get; set; } = 1f;
         public float lineSpacing { get; set; } = 1f;
         public TextAnchor anchor { get; set; }
-        public TextAlignment alignment { get; set; }
         public Color color { get; set; } = Color.white;
     }
 
-    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
-
     public class Light : Behaviour
     {
-        public LightType type { get; set; } = LightType.Point;
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
         public float range { get; set; } = 10f;
