@@ -38,12 +38,20 @@ namespace UnityEngine
         // Each state lasts this many seconds (no clips are loaded), so normalizedTime reaches 1 after one second at speed 1.
         const float StateLength = 1f;
 
-        readonly Dictionary<int, float> floats = new Dictionary<int, float>();
-        readonly Dictionary<int, int> integers = new Dictionary<int, int>();
-        readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
-        readonly HashSet<int> triggers = new HashSet<int>();
-        readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
-        readonly Dictionary<int, State> layers = new Dictionary<int, State>();
+        // Parameters (float, int, bool; a trigger is a bool that stays set) and each layer's current state, by hash and index.
+        Dictionary<int, object> parameters = new Dictionary<int, object>();
+        Dictionary<int, State> layers = new Dictionary<int, State>();
+
+        // A copy made by Instantiate starts with its own copies of its original's parameters and states.
+        void Own()
+        {
+            if (!ClaimState()) return;
+            parameters = new Dictionary<int, object>(parameters);
+            layers = new Dictionary<int, State>(layers);
+        }
+
+        T Get<T>(int id) { Own(); return parameters.TryGetValue(id, out object value) && value is T t ? t : default; }
+        void Set(int id, object value) { Own(); parameters[id] = value; }
 
         class State
         {
@@ -68,22 +76,23 @@ namespace UnityEngine
         }
 
         public void SetTrigger(string name) => SetTrigger(StringToHash(name));
-        public void SetTrigger(int id) { triggers.Add(id); }
+        public void SetTrigger(int id) => Set(id, true);
         public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
-        public void ResetTrigger(int id) { triggers.Remove(id); }
+        public void ResetTrigger(int id) => Set(id, false);
 
         public void SetBool(string name, bool value) => SetBool(StringToHash(name), value);
-        public void SetBool(int id, bool value) { bools[id] = value; }
+        public void SetBool(int id, bool value) => Set(id, value);
         public bool GetBool(string name) => GetBool(StringToHash(name));
-        public bool GetBool(int id) => bools.TryGetValue(id, out bool value) ? value : triggers.Contains(id);
+        public bool GetBool(int id) => Get<bool>(id);
 
         public void SetInteger(string name, int value) => SetInteger(StringToHash(name), value);
-        public void SetInteger(int id, int value) { integers[id] = value; }
+        public void SetInteger(int id, int value) => Set(id, value);
 
         public void SetFloat(string name, float value) => SetFloat(StringToHash(name), value);
-        public void SetFloat(int id, float value) { floats[id] = value; }
+        public void SetFloat(int id, float value) => Set(id, value);
 
-        public void SetLayerWeight(int layerIndex, float weight) { layerWeights[layerIndex] = weight; }
+        // Nothing is blended, so a layer's weight has no effect.
+        public void SetLayerWeight(int layerIndex, float weight) { }
 
         // A state name may be "Layer.state" or just "state" (then taken to be on "Base Layer").
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
@@ -100,6 +109,7 @@ namespace UnityEngine
 
         void Enter(int fullPathHash, int shortNameHash, int layer, float normalizedTime)
         {
+            Own();
             layers[layer < 0 ? 0 : layer] = new State
             {
                 fullPathHash = fullPathHash,
@@ -109,10 +119,14 @@ namespace UnityEngine
             };
         }
 
+        // Until Play names a state, each layer is in its unnamed default state, entered when the Animator was added.
+        readonly float addedAt = Time.time;
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
+            Own();
             if (!layers.TryGetValue(layerIndex, out State state))
-                return new AnimatorStateInfo { stateLength = StateLength };
+                state = new State { enteredAt = addedAt };
             return new AnimatorStateInfo
             {
                 fullPath = state.fullPathHash,

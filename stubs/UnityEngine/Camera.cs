@@ -1,30 +1,19 @@
 // Stand-in for UnityEngine.Camera: a state holder whose screen/viewport/world conversions are the plain projection arithmetic; nothing is rendered.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        static readonly List<Camera> cameras = new List<Camera>();
-
         Matrix4x4? customProjection;
-
-        public Camera() { cameras.Add(this); }
 
         // The enabled camera tagged "MainCamera", else the first enabled camera in the scene.
         public static Camera main
         {
             get
             {
-                cameras.RemoveAll(c => c == null);
-                Camera first = null;
+                var cameras = FindObjectsOfType<Camera>();
                 foreach (var camera in cameras)
-                {
-                    if (!camera.enabled || camera.gameObject.m_IsAsset || !camera.gameObject.activeInHierarchy) continue;
                     if (camera.CompareTag("MainCamera")) return camera;
-                    if (first == null) first = camera;
-                }
-                return first;
+                return cameras.Length > 0 ? cameras[0] : null;
             }
         }
 

@@ -6,7 +6,14 @@ namespace UnityEngine
 {
     public class ParticleSystem : Component
     {
-        readonly List<Particle> particles = new List<Particle>();
+        List<Particle> particles = new List<Particle>();
+
+        // A copy made by Instantiate starts with its own copy of its original's particles.
+        List<Particle> Particles()
+        {
+            if (ClaimState()) particles = new List<Particle>(particles);
+            return particles;
+        }
         bool playing, paused;
 
         public struct Particle
@@ -82,14 +89,14 @@ namespace UnityEngine
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren)
         {
-            particles.Clear();
+            Particles().Clear();
             if (withChildren) foreach (var child in Children()) child.Clear(false);
         }
 
         // Emitted particles are only counted; none ever moves or dies, since nothing is simulated.
         public void Emit(int count)
         {
-            for (int i = 0; i < count && particles.Count < maxParticles; i++)
+            for (int i = 0; i < count && Particles().Count < maxParticles; i++)
                 particles.Add(new Particle
                 {
                     position = transform.position,
@@ -102,14 +109,14 @@ namespace UnityEngine
 
         public int GetParticles(Particle[] particles)
         {
-            int count = Math.Min(particles.Length, this.particles.Count);
+            int count = Math.Min(particles.Length, Particles().Count);
             this.particles.CopyTo(0, particles, 0, count);
             return count;
         }
 
         public void SetParticles(Particle[] particles, int size)
         {
-            this.particles.Clear();
+            Particles().Clear();
             for (int i = 0; i < size && i < particles.Length; i++) this.particles.Add(particles[i]);
         }
 

@@ -19,7 +19,14 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+        Dictionary<string, object> properties = new Dictionary<string, object>();
+
+        // A copy made by Instantiate starts with its own copy of its original's properties.
+        Dictionary<string, object> Properties()
+        {
+            if (ClaimState()) properties = new Dictionary<string, object>(properties);
+            return properties;
+        }
 
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source)
@@ -27,7 +34,7 @@ namespace UnityEngine
             name = source.name;
             shader = source.shader;
             renderQueue = source.renderQueue;
-            foreach (var p in source.properties) properties[p.Key] = p.Value;
+            foreach (var p in source.Properties()) properties[p.Key] = p.Value;
         }
         // A placeholder material (as Resources or a bundle gives) uses the standard shader.
         Material() : this(Shader.Find("Standard")) { }
@@ -38,18 +45,18 @@ namespace UnityEngine
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
-        T Get<T>(string name, T fallback) => properties.TryGetValue(name, out object value) && value is T t ? t : fallback;
+        T Get<T>(string name, T fallback) => Properties().TryGetValue(name, out object value) && value is T t ? t : fallback;
 
-        public void SetColor(string name, Color value) { properties[name] = value; }
+        public void SetColor(string name, Color value) { Properties()[name] = value; }
         public Color GetColor(string name) => Get(name, Color.white);
-        public void SetTexture(string name, Texture value) { properties[name] = value; }
+        public void SetTexture(string name, Texture value) { Properties()[name] = value; }
         public Texture GetTexture(string name) => Get<Texture>(name, null);
-        public void SetFloat(string name, float value) { properties[name] = value; }
+        public void SetFloat(string name, float value) { Properties()[name] = value; }
         public float GetFloat(string name) => Get(name, 0f);
-        public void SetInt(string name, int value) { properties[name] = (float)value; }
-        public void SetVector(string name, Vector4 value) { properties[name] = value; }
-        public void SetMatrix(string name, Matrix4x4 value) { properties[name] = value; }
-        public void SetTextureOffset(string name, Vector2 value) { properties[name + "_ST_offset"] = value; }
+        public void SetInt(string name, int value) { Properties()[name] = (float)value; }
+        public void SetVector(string name, Vector4 value) { Properties()[name] = value; }
+        public void SetMatrix(string name, Matrix4x4 value) { Properties()[name] = value; }
+        public void SetTextureOffset(string name, Vector2 value) { Properties()[name + "_ST_offset"] = value; }
     }
 
     public class Renderer : Component
@@ -86,8 +93,12 @@ namespace UnityEngine
             set { shared = (Material[])value.Clone(); instanced = false; }
         }
 
+        // A copy made by Instantiate shares its original's materials until it reads material(s) itself.
+        internal virtual void OwnState() { instanced = false; }
+
         void Instance()
         {
+            if (ClaimState()) OwnState();
             if (instanced) return;
             if (shared.Length == 0) shared = new[] { new Material(Shader.Find("Standard")) { name = "Default-Material" } };
             for (int i = 0; i < shared.Length; i++)
@@ -118,10 +129,9 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        readonly Dictionary<int, float> blendShapeWeights = new Dictionary<int, float>();
-
         public Mesh sharedMesh { get; set; }
-        public void SetBlendShapeWeight(int index, float value) { blendShapeWeights[index] = value; }
+        // Nothing is drawn, so a blend shape's weight has no effect.
+        public void SetBlendShapeWeight(int index, float value) { }
         internal override Mesh LocalMesh() => sharedMesh;
     }
 
@@ -135,10 +145,18 @@ namespace UnityEngine
     {
         Vector3[] points = new Vector3[2];
 
+        internal override void OwnState() { base.OwnState(); points = (Vector3[])points.Clone(); }
+
+        Vector3[] Points()
+        {
+            if (ClaimState()) OwnState();
+            return points;
+        }
+
         public int positionCount
         {
-            get => points.Length;
-            set => Array.Resize(ref points, Math.Max(0, value));
+            get => Points().Length;
+            set { Points(); Array.Resize(ref points, Math.Max(0, value)); }
         }
 
         public float startWidth { get; set; } = 1f;
@@ -146,8 +164,8 @@ namespace UnityEngine
         public Color startColor { get; set; } = Color.white;
         public Color endColor { get; set; } = Color.white;
 
-        public void SetPosition(int index, Vector3 position) { points[index] = position; }
-        public Vector3 GetPosition(int index) => points[index];
+        public void SetPosition(int index, Vector3 position) { Points()[index] = position; }
+        public Vector3 GetPosition(int index) => Points()[index];
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
         public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
@@ -207,6 +225,7 @@ namespace UnityEngine
         {
             get
             {
+                if (ClaimState()) own = null;
                 if (own == null || own != sharedMesh)
                 {
                     own = new Mesh { name = sharedMesh != null ? sharedMesh.name + " Instance" : "" };

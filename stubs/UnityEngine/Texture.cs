@@ -21,6 +21,16 @@ namespace UnityEngine
         Color32[] pixels;
         int w, h;
 
+        // A copy made by Instantiate starts with its own copy of its original's pixels.
+        Color32[] Pixels
+        {
+            get
+            {
+                if (ClaimState()) pixels = (Color32[])pixels.Clone();
+                return pixels;
+            }
+        }
+
         // A placeholder texture (as Resources or a bundle gives) is 2x2.
         Texture2D() : this(2, 2) { }
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
@@ -50,7 +60,7 @@ namespace UnityEngine
             return true;
         }
 
-        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
+        public Color GetPixel(int x, int y) => Pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
 
         public Color GetPixelBilinear(float u, float v)
         {
@@ -69,21 +79,21 @@ namespace UnityEngine
             var block = new Color[blockWidth * blockHeight];
             for (int j = 0; j < blockHeight; j++)
                 for (int i = 0; i < blockWidth; i++)
-                    block[j * blockWidth + i] = pixels[(y + j) * w + x + i];
+                    block[j * blockWidth + i] = Pixels[(y + j) * w + x + i];
             return block;
         }
 
-        public Color32[] GetPixels32() => (Color32[])pixels.Clone();
+        public Color32[] GetPixels32() => (Color32[])Pixels.Clone();
 
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= w || y >= h) return;
-            pixels[y * w + x] = color;
+            Pixels[y * w + x] = color;
         }
 
         public void SetPixels32(Color32[] colors)
         {
-            Array.Copy(colors, pixels, Math.Min(colors.Length, pixels.Length));
+            Array.Copy(colors, Pixels, Math.Min(colors.Length, Pixels.Length));
         }
 
         public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors)
@@ -151,7 +161,7 @@ namespace UnityEngine
                 raw.WriteByte(0);
                 for (int x = 0; x < w; x++)
                 {
-                    var p = pixels[y * w + x];
+                    var p = Pixels[y * w + x];
                     raw.WriteByte(p.r); raw.WriteByte(p.g); raw.WriteByte(p.b); raw.WriteByte(p.a);
                 }
             }
