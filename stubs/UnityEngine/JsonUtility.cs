@@ -29,6 +29,7 @@ namespace UnityEngine
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = true;
                 p.Writable = true;
+                if (p.PropertyType == typeof(string)) p.ValueProvider = new EmptyForNull(p.ValueProvider);
                 return p;
             }
 
@@ -39,6 +40,15 @@ namespace UnityEngine
                     c.DefaultCreator = () => Activator.CreateInstance(objectType, true);
                 return c;
             }
+        }
+
+        // Unity writes a null string field as "".
+        class EmptyForNull : IValueProvider
+        {
+            readonly IValueProvider m_Inner;
+            public EmptyForNull(IValueProvider inner) { m_Inner = inner; }
+            public object GetValue(object target) => m_Inner.GetValue(target) ?? "";
+            public void SetValue(object target, object value) => m_Inner.SetValue(target, value);
         }
 
         static readonly JsonSerializerSettings Settings = new JsonSerializerSettings

@@ -10,10 +10,10 @@ namespace UnityEngine
         Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f);
         Vector2 m_AnchoredPosition = Vector2.zero, m_SizeDelta = new Vector2(100f, 100f), m_Pivot = new Vector2(0.5f, 0.5f);
 
-        public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
-        public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
+        public Vector2 anchorMin { get => m_AnchorMin; set { m_AnchorMin = value; SyncLocalPosition(); } }
+        public Vector2 anchorMax { get => m_AnchorMax; set { m_AnchorMax = value; SyncLocalPosition(); } }
         public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
-        public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
+        public Vector2 pivot { get => m_Pivot; set { m_Pivot = value; SyncLocalPosition(); } }
 
         Vector2 ParentSize => m_Parent is RectTransform p ? p.rect.size : Vector2.zero;
 

@@ -23,11 +23,11 @@ namespace UnityEngine
             if ((object)p == this) return;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
-            bool wasActive = gameObject.m_ActiveState;
+            int sceneHandle = root.gameObject.m_SceneHandle;
             if ((object)m_Parent != null) m_Parent.m_Children.Remove(this);
             m_Parent = p;
             if ((object)p != null) p.m_Children.Add(this);
-            else gameObject.m_SceneHandle = SceneManagement.SceneManager.s_ActiveHandle;
+            else gameObject.m_SceneHandle = sceneHandle;
             if (worldPositionStays)
             {
                 position = pos;
@@ -35,7 +35,7 @@ namespace UnityEngine
                 Vector3 ps = (object)p == null ? Vector3.one : p.lossyScale;
                 m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
-           
+            LocalPositionChanged();
             Host.RefreshActive(gameObject);
         }
         static float Div(float a, float b) => b == 0f ? a : a / b;

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -45,9 +46,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Scene names in build order (buildIndex); the start fills it. Unknown names get the next free index.</summary>
         public static readonly List<string> BuildScenes = new List<string>();
 
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static event Action<Scene> sceneUnloaded;
-        public static event Action<Scene, Scene> activeSceneChanged;
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static int sceneCount => s_Scenes.Count(s => s.Key != DontDestroyOnLoadHandle && s.Value.loaded);
         public static int sceneCountInBuildSettings => BuildScenes.Count;
@@ -74,18 +73,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static Scene GetActiveScene() => new Scene(s_ActiveHandle);
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scene.isLoaded) return false;
-            var old = GetActiveScene();
-            s_ActiveHandle = scene.handle;
-            activeSceneChanged?.Invoke(old, scene);
-            return true;
-        }
-        public static Scene GetSceneAt(int index) => new Scene(s_Scenes.Where(s => s.Key != DontDestroyOnLoadHandle && s.Value.loaded).ElementAt(index).Key);
-        public static Scene GetSceneByName(string name) => new Scene(s_Scenes.FirstOrDefault(s => s.Key != DontDestroyOnLoadHandle && s.Value.loaded && s.Value.name == name).Key);
-        public static Scene GetSceneByBuildIndex(int buildIndex) => buildIndex >= 0 && buildIndex < BuildScenes.Count ? GetSceneByName(BuildScenes[buildIndex]) : default;
-
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => s_Pending.Add((sceneName, mode, null));
         public static void LoadScene(int sceneBuildIndex) => LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single);
@@ -100,15 +87,6 @@ namespace UnityEngine.SceneManagement
         }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single);
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => LoadSceneAsync(NameOf(sceneBuildIndex), mode);
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-        public static AsyncOperation UnloadSceneAsync(Scene scene)
-        {
-            var op = new AsyncOperation();
-            Unload(scene.handle);
-            op.isDone = true;
-            return op;
-        }
 
         static string NameOf(int buildIndex) => buildIndex >= 0 && buildIndex < BuildScenes.Count ? BuildScenes[buildIndex] : buildIndex.ToString();
 
@@ -129,20 +107,14 @@ namespace UnityEngine.SceneManagement
             if (!s_Scenes.TryGetValue(handle, out var data) || !data.loaded) return;
             foreach (var g in new Scene(handle).GetRootGameObjects()) Host.DestroyNow(g);
             s_Scenes.Remove(handle);
-            sceneUnloaded?.Invoke(new Scene(handle));
         }
 
         static void Load(string name, LoadSceneMode mode)
         {
-            var old = GetActiveScene();
             if (mode == LoadSceneMode.Single)
                 foreach (var h in s_Scenes.Keys.Where(k => k != DontDestroyOnLoadHandle).ToArray()) Unload(h);
             int handle = NewScene(name);
-            if (mode == LoadSceneMode.Single)
-            {
-                s_ActiveHandle = handle;
-                activeSceneChanged?.Invoke(old, new Scene(handle));
-            }
+            if (mode == LoadSceneMode.Single) s_ActiveHandle = handle;
             s_LoadingHandle = handle;
             try
             {
