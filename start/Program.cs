@@ -15,6 +15,7 @@ static class Program
         Host.SceneBuilder = Scenes.Build;
         Scenes.Build(Scenes.First);
         Host.Run(frames);
+        if (!Host.QuitRequested) Application.Quit();
         Console.WriteLine($"[start] {Time.frameCount} frames run; active scene: {SceneManager.GetActiveScene().name}");
         return 0;
     }

@@ -55,6 +55,7 @@ namespace UnityEngine
         public static void Quit(int exitCode)
         {
             Debug.Log("Application.Quit");
+            Host.SendToAll("OnApplicationQuit");
             Host.QuitRequested = true;
         }
     }

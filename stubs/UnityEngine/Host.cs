@@ -67,6 +67,13 @@ namespace UnityEngine
             Time.Advance(FrameStep);
         }
 
+        /// <summary>Calls a message on every live behaviour of an active object (e.g. OnApplicationQuit).</summary>
+        internal static void SendToAll(string message)
+        {
+            foreach (var b in s_Behaviours.ToArray())
+                if (!b.m_Destroyed && b.m_GameObject.m_ActiveState) Call(b, message);
+        }
+
         static void Each(string message)
         {
             foreach (var b in s_Behaviours.ToArray())
