@@ -340,6 +340,12 @@ namespace UnityEngine
                     t.rotation = original.transform.rotation;
                 }
             }
+            else if (!hasPose && (object)original.transform.m_Parent != null)
+            {
+                t.position = original.transform.position;
+                t.rotation = original.transform.rotation;
+                t.m_LocalScale = original.transform.lossyScale;
+            }
             if (hasPose)
             {
                 t.position = position;
