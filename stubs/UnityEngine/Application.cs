@@ -49,6 +49,15 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static int targetFrameRate { get; set; } = -1;
+        /// <summary>The deep link the app was opened with; Host.OpenDeepLink sets it and raises deepLinkActivated.</summary>
+        public static string absoluteURL { get; set; } = "";
+        public static event Action<string> deepLinkActivated;
+
+        internal static void RaiseDeepLink(string url)
+        {
+            absoluteURL = url;
+            deepLinkActivated?.Invoke(url);
+        }
 
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
         public static void Quit() => Quit(0);

@@ -27,6 +27,9 @@ namespace UnityEngine
 
         class InvokeEntry { public MonoBehaviour owner; public string method; public float time; public float repeat; }
 
+        /// <summary>Opens the app with a deep link, as the system would.</summary>
+        public static void OpenDeepLink(string url) => Application.RaiseDeepLink(url);
+
         // ---- the loop ----
 
         public static void Run(int frames)
