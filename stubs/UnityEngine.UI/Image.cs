@@ -53,5 +53,16 @@ namespace UnityEngine.UI
         }
 
         public float alphaHitTestMinimumThreshold { get; set; }
+
+        // Sizes the rect to the sprite's pixels, at the canvas's default 100 reference pixels per unit.
+        public void SetNativeSize()
+        {
+            Sprite active = overrideSprite;
+            if (active == null || rectTransform == null)
+                return;
+            float pixelsPerUnit = active.pixelsPerUnit / 100f;
+            rectTransform.anchorMax = rectTransform.anchorMin;
+            rectTransform.sizeDelta = new Vector2(active.rect.width / pixelsPerUnit, active.rect.height / pixelsPerUnit);
+        }
     }
 }

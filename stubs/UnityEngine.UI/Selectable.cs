@@ -36,7 +36,7 @@ namespace UnityEngine.UI
             set { m_Interactable = value; }
         }
 
-        // Interactable when its own flag and every enclosing enabled CanvasGroup allow it.
+        // Interactable when its own flag and every enclosing enabled CanvasGroup allow it, up to one that ignores its parents.
         public virtual bool IsInteractable()
         {
             if (!m_Interactable)
@@ -44,8 +44,12 @@ namespace UnityEngine.UI
             for (Transform t = transform; t != null; t = t.parent)
             {
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
-                if (group != null && group.enabled && !group.interactable)
+                if (group == null || !group.enabled)
+                    continue;
+                if (!group.interactable)
                     return false;
+                if (group.ignoreParentGroups)
+                    break;
             }
             return true;
         }
