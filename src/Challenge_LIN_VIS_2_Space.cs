@@ -1,7 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
-using DG.Tweening;
 using NorriRex;
 
 public class Challenge_LIN_VIS_2_Space : Challenge

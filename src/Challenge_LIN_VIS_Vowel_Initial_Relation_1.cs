@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using System.Linq;
 
 public class Challenge_LIN_VIS_Vowel_Initial_Relation_1 : RelationActivityChallengeBase

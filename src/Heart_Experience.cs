@@ -2,7 +2,6 @@ using RalraRa;
 using PleIQLearns;
 using System;
 using UnityEngine;
-using DG.Tweening;
 using Debug = UnityEngine.Debug;
 
 public class Heart_Experience : Letter

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Vuforia;
-using DG.Tweening;
 using RalraRa;
 
 public class Home : Experience

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 public class LetterLink : MonoBehaviour {
     public float lmul = 1f;

@@ -4,7 +4,6 @@ using NodeController;
 
 using TMPro;
 
-using DG.Tweening;
 
 /// <summary>
 /// Parent of all crayons: hides those not in the current mode and passes the chosen colour to the

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using Firebase.Messaging;
 
 /// <summary>
 /// Window for entering a product activation code, sending it to the server and reacting to each

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Firebase;
-using Firebase.Messaging;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Colormix;
-using DG.Tweening;
 using UnityEngine.EventSystems;
 
 /// <summary>
