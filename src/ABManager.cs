@@ -272,7 +272,7 @@ public class ABManager : MonoBehaviour
             else if (filter.StartsWith("country_"))
             {
                 if (!DataController.instance.HaveCountry() || 
-                    PleIQInfo.COUNTRY_APP != filter.Substring("country_".Length).ToUpper())
+                    WelveLorInfo.COUNTRY_APP != filter.Substring("country_".Length).ToUpper())
                 {
                     Debug.Log("<assetbundles> - not included (not in country_) " + ab.bundle);
                     return false;
@@ -498,7 +498,7 @@ public class ABManager : MonoBehaviour
                 {
                     if (DataController.instance.HaveCountry())
                     {
-                        id = id.Replace("$country", (PleIQInfo.COUNTRY_APP.ToLower()));
+                        id = id.Replace("$country", (WelveLorInfo.COUNTRY_APP.ToLower()));
                         if (!iinfo.ContainsKey(id))
                         {
                             shouldAdd = false;

@@ -37,7 +37,7 @@ public class ActivityInfo
     {
         // Transform the LANGUAGE string to LANGUAGE enum.
         DataController.LANGUAGE language = DataController.instance.GetLanguageEnumByIsocode(
-            PleIQInfo.instance.LANGUAGE_APP);
+            WelveLorInfo.instance.LANGUAGE_APP);
 
         foreach (DataController.LANGUAGE lang in languages)
         {

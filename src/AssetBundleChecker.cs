@@ -34,11 +34,11 @@ public class AssetBundleChecker : MonoBehaviour
     /// </summary>
     public void Init()
     {
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             primaryLang = DataController.instance.parent.locale; // "en"
             secondaryLang = DataController.instance.parent.locale2; // null
-        } else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+        } else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
         {
             primaryLang = DataController.instance.schoolUniqueAccount.locale; // "en"
             secondaryLang = DataController.instance.schoolUniqueAccount.locale2; // null
@@ -76,7 +76,7 @@ public class AssetBundleChecker : MonoBehaviour
             // and that name is skipped because no entry matches it.
             if (bundleItem.Contains("$country") && DataController.instance.HaveCountry())
             {
-                bundleItem = bundleItem.Replace("$country", PleIQInfo.COUNTRY_APP.ToLower());
+                bundleItem = bundleItem.Replace("$country", WelveLorInfo.COUNTRY_APP.ToLower());
             }
 
             // "*" is replaced with each language, for example "audio_*" with "en" gives

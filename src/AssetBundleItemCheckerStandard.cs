@@ -359,7 +359,7 @@ public class AssetBundleItemCheckerStandard : MonoBehaviour
 
         //this is to introduce the size of font fijo in activities since the entire app has a resize of the screen..
         UIViewsController.instance.ReviewSizeDevice();
-        if (PleIQInfo.IsTablet(DataController.instance.width))
+        if (WelveLorInfo.IsTablet(DataController.instance.width))
         {
 
             // Tablets use a fixed title size instead of the app-wide screen resize.
@@ -371,14 +371,14 @@ public class AssetBundleItemCheckerStandard : MonoBehaviour
     {
         Sprite logoRes;
 
-        backgroundActivity.color = PleIQInfo.GetColorIntelligences(keyInte);
+        backgroundActivity.color = WelveLorInfo.GetColorIntelligences(keyInte);
         logoRes = Resources.Load<Sprite>("Images/Logos Activities/" + img);
         // If no logo is found by that name, the current sprite stays.
         if (logoRes != null)
         {
             logoActivity.sprite = logoRes;
         }
-        logoInte.sprite = PleIQInfo.instance.GetIconIntelligenceBySlug(keyInte);
+        logoInte.sprite = WelveLorInfo.instance.GetIconIntelligenceBySlug(keyInte);
     }
 
     /// <summary>

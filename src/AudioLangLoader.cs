@@ -10,7 +10,7 @@ public class AudioLangLoader : MonoBehaviour
         Debug.Log("<audiolang> " + gameObject.name);
         // Every "%lang" in the inspector path becomes the app language, and the clip loads from
         // Resources.
-        string _path = path.Replace("%lang", PleIQInfo.instance.LANGUAGE_APP);
+        string _path = path.Replace("%lang", WelveLorInfo.instance.LANGUAGE_APP);
 
         GetComponent<AudioSource>().clip = Resources.Load(_path) as AudioClip;
     }

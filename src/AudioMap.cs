@@ -11,7 +11,7 @@ public class AudioMap : MonoBehaviour
 
     void Start()
     {
-        string path = "Sounds/" + PleIQInfo.instance.LANGUAGE_APP.ToUpper() + "/";
+        string path = "Sounds/" + WelveLorInfo.instance.LANGUAGE_APP.ToUpper() + "/";
         // voiceCompanion is always true here, so the Teacher folder is never used.
         if (voiceCompanion) path += "Companion/";
         else path += "Teacher/";

@@ -50,7 +50,7 @@ public class AudioVisualizer : MonoBehaviour
         for (int i = 0; i < audioSpectrumObjects.Length; i++)
         {
             RectTransform obj = audioSpectrumObjects[i];
-            float res = PleIQInfo.GetSizeByDpi(spectrum[i] * mult * 100);
+            float res = WelveLorInfo.GetSizeByDpi(spectrum[i] * mult * 100);
             // With lerpTime at 1 the bars jump straight to the new height; smaller values smooth
             // them out.
             float dif1 = Mathf.Lerp(obj.sizeDelta.y, res, lerpTime);

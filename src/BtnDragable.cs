@@ -103,7 +103,7 @@ public class BtnDragable : MonoBehaviour
         audioSource = GetComponent<AudioSource>();
         eventTrigger = GetComponent<EventTrigger>();
         // header folder of word audios
-        string path = "Sounds/" + PleIQInfo.instance.LANGUAGE_APP + "/";
+        string path = "Sounds/" + WelveLorInfo.instance.LANGUAGE_APP + "/";
         // The clip is loaded from a folder per app language, e.g. "Sounds/EN/" + word_audio; a
         // missing file leaves sfxWord null.
         sfxWord = Resources.Load(path + word_audio) as AudioClip;

@@ -342,7 +342,7 @@ public class Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 : Challenge
 
             float maxSizeGrid = 0;
 
-            if (PleIQInfo.IsTablet())
+            if (WelveLorInfo.IsTablet())
             {
                 maxSizeGrid = widthCanvas * 0.6f;
                 m_gridLayoutGroupCardsFirst.spacing = new Vector2(10f, 10f);

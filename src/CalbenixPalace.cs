@@ -24,8 +24,8 @@ public class CalbenixPalace : MonoBehaviour {
 	private void ActiveBackground( bool t ){
 		// Looks up the first child of the object named "ARCamera" on every call, so that name and
 		// child order must stay in place.
-		PleIQInfo.spaceBackground = GameObject.Find( "ARCamera" ).transform.GetChild( 0 ).gameObject;
-		PleIQInfo.spaceBackground.SetActive(t);
+		WelveLorInfo.spaceBackground = GameObject.Find( "ARCamera" ).transform.GetChild( 0 ).gameObject;
+		WelveLorInfo.spaceBackground.SetActive(t);
 	}
 
 	private void OnMouseDown(){

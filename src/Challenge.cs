@@ -147,7 +147,7 @@ public class Challenge : Experience
         // Half of the frustum height at depth z. For example, with FOV 60 and z 95 this gives
         // 2·95·tan30°/2 ≈ 54.8.
         float h = 2.0f * z * Mathf.Tan(cam.fieldOfView * 0.5f * Mathf.Deg2Rad) / 2;
-        float yCam = PleIQInfo.screenHeight / 2; //To Position in the Upper Button
+        float yCam = WelveLorInfo.screenHeight / 2; //To Position in the Upper Button
         float y = (yCam * a) * -1f;
         // hCanvas is the reference half-height, so scale is 1 when h equals 2.259195.
         float scale = 1f * h / hCanvas;
@@ -327,7 +327,7 @@ public class Challenge : Experience
         ChallengeController.instance.needCaseXylo = false;
 
 
-        PleIQInfo.fromChallenge = true;
+        WelveLorInfo.fromChallenge = true;
         if (!DataController.instance.IsSmartBookMode())
         {
             PleIQARController.needSetTrackables = true;
@@ -469,7 +469,7 @@ public class Challenge : Experience
         if (UIContinueChallenge.activityInfoSelected != null)
         {
             Debug.Log("<ui><module> - CloseNextActivity() "+UIContinueChallenge.activityInfoSelected.slugActivity);
-            PleIQInfo.instance.HubAccessActivities.OpenActivity(UIContinueChallenge.activityInfoSelected, true);
+            WelveLorInfo.instance.HubAccessActivities.OpenActivity(UIContinueChallenge.activityInfoSelected, true);
         }
 
         yield return new WaitForSeconds(0);

@@ -110,7 +110,7 @@ public class ChallengeExplanation : Challenge
 
         wordsExp = new List<string>();
 
-        if (!String.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", StringComparison.OrdinalIgnoreCase))
+        if (!String.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", StringComparison.OrdinalIgnoreCase))
         {
             wordsExp.Add("RE");
             wordsExp.Add("FA");

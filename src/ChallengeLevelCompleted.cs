@@ -196,9 +196,9 @@ public class ChallengeLevelCompleted : Challenge
 	{
 		if (ChallengeController.instance != null) 
 		{	
-			PleIQInfo.SetColorsIntelligences();
+			WelveLorInfo.SetColorsIntelligences();
 			
-			img.color = PleIQInfo.GetColorIntelligences(ChallengeController.instance.challengeIntelligence);
+			img.color = WelveLorInfo.GetColorIntelligences(ChallengeController.instance.challengeIntelligence);
 		}
 	}
 	
@@ -273,7 +273,7 @@ public class ChallengeLevelCompleted : Challenge
 			}
 			
 			
-			if (PleIQInfo.IsTablet(w))
+			if (WelveLorInfo.IsTablet(w))
 			{
 				wContainerInfo = w * 0.7f;
 				spaceBottom = w * 0.1f;
@@ -321,7 +321,7 @@ public class ChallengeLevelCompleted : Challenge
 		
 			rectCirclesInfo.anchoredPosition = new Vector2(0, posY);
 		
-			if (PleIQInfo.IsTablet(w))
+			if (WelveLorInfo.IsTablet(w))
 			{
 				posY += rectCirclesInfo.rect.height + (spaceBottom / 2); 
 			}

@@ -101,7 +101,7 @@ public class Challenge_C2_Card : Experience
         // Both parses throw if the level value or the segment lookup is not an integer string,
         // which would stop the coroutine before any sound plays.
         int numShape = int.Parse(level.currentLetter);
-        int numSegment = int.Parse(PleIQInfo.GetNumberSegmentShape(numShape));
+        int numSegment = int.Parse(WelveLorInfo.GetNumberSegmentShape(numShape));
 
         sounds[0].clip = GetAudioClipTeacherNumber(numSegment.ToString());
         SetAudioMixer(sounds[0], "Challenges", "Voice");

@@ -328,7 +328,7 @@ public class Challenge_C2_Draw : Experience
 		ShowPoint (draw_enabled);
 		// In Spanish the pattern and sound for "Ñ" are stored under the name "NN".
 		
-		if (PleIQInfo.instance.LANGUAGE_APP == "ES" && name == "Ñ") {
+		if (WelveLorInfo.instance.LANGUAGE_APP == "ES" && name == "Ñ") {
 			name = "NN";
 		}
 		
@@ -340,27 +340,27 @@ public class Challenge_C2_Draw : Experience
 		if (ChallengeController.instance.challengePlayed.Contains("Numbers"))
 		{
 			letter_image.texture = ABManager.GetInstance ().GetAsset<Texture> (name);
-			textFile = Resources.Load(PleIQInfo.GetNumbersPatternsPath()+name) as TextAsset;
+			textFile = Resources.Load(WelveLorInfo.GetNumbersPatternsPath()+name) as TextAsset;
 		}
 		else if (ChallengeController.instance.challengePlayed.Contains("Shapes"))
         {
 			letter_image.texture = ABManager.GetInstance ().GetAsset<Texture> (name);
-			textFile = Resources.Load(PleIQInfo.GetShapesPatternsPath() +name) as TextAsset;
+			textFile = Resources.Load(WelveLorInfo.GetShapesPatternsPath() +name) as TextAsset;
         }
         else if (ChallengeController.instance.challengePlayed.Contains("Uppercase"))
 		{
 			letter_image.texture = GetLetterImageVariant (name.ToUpper(),"");
-			textFile = GetLetterPatternVariant( PleIQInfo.GetLettersPatternsUppercasePath()+name.ToUpper() );
+			textFile = GetLetterPatternVariant( WelveLorInfo.GetLettersPatternsUppercasePath()+name.ToUpper() );
 		}
 		else if (ChallengeController.instance.challengePlayed.Contains("Lowercase"))
 		{
 			letter_image.texture = GetLetterImageVariant (name.ToLower(),"");
-			textFile = GetLetterPatternVariant( PleIQInfo.GetLettersPatternsLowercasePath()+name.ToLower() );
+			textFile = GetLetterPatternVariant( WelveLorInfo.GetLettersPatternsLowercasePath()+name.ToLower() );
 		}
 		else
         {
 			letter_image.texture = GetLetterImageVariant (name.ToUpper(),"");
-			textFile = GetLetterPatternVariant( PleIQInfo.GetLettersPatternsUppercasePath()+name.ToUpper() );
+			textFile = GetLetterPatternVariant( WelveLorInfo.GetLettersPatternsUppercasePath()+name.ToUpper() );
 		}
 		
 		if (letter_image.texture == null) {
@@ -386,7 +386,7 @@ public class Challenge_C2_Draw : Experience
 		{
 			if (displayBackgroundColor)
 			{
-				backgroundLetter.color = PleIQInfo.GetNumberColorInCube (name[0].ToString());
+				backgroundLetter.color = WelveLorInfo.GetNumberColorInCube (name[0].ToString());
 			}
 		}
 		else 
@@ -395,16 +395,16 @@ public class Challenge_C2_Draw : Experience
 			{
                 if (name.Length > 1)
                 {
-                    backgroundLetter.color = PleIQInfo.GetNumberColorInCube (PleIQInfo.GetNumberSegmentShape (int.Parse (name)));
+                    backgroundLetter.color = WelveLorInfo.GetNumberColorInCube (WelveLorInfo.GetNumberSegmentShape (int.Parse (name)));
                 } else 
                 {
-					backgroundLetter.color = PleIQInfo.GetNumberColorInCube (PleIQInfo.GetNumberSegmentShape (int.Parse (name [0].ToString ())));
+					backgroundLetter.color = WelveLorInfo.GetNumberColorInCube (WelveLorInfo.GetNumberSegmentShape (int.Parse (name [0].ToString ())));
 
                 }
 			}
 			else
 			{
-				backgroundLetter.color = PleIQInfo.GetLetterColorInCube (name[0]);
+				backgroundLetter.color = WelveLorInfo.GetLetterColorInCube (name[0]);
 			}
 		}
 	}

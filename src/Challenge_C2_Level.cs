@@ -31,7 +31,7 @@ public class Challenge_C2_Level : Challenge_C2
 
         if (ChallengeController.instance.challengePlayed.Contains("Numbers"))
         {
-            texture = PleIQInfo.GetNumberTexture(str);
+            texture = WelveLorInfo.GetNumberTexture(str);
         }
         else
         {
@@ -39,19 +39,19 @@ public class Challenge_C2_Level : Challenge_C2
             // picture directly.
             if (str.Length > 1) {
                 currentSlugExp = str;
-                texture = PleIQInfo.GetLetterTexture(str, currentSlugExp);
+                texture = WelveLorInfo.GetLetterTexture(str, currentSlugExp);
             }
             else {
                 // A single letter falls back to the first experience enabled for that letter,
                 // passed through ReviewARSlug.
-                currentSlugExp = ReviewARSlug(PleIQInfo.GetFirstExperiencesEnabledForLetter(str));
+                currentSlugExp = ReviewARSlug(WelveLorInfo.GetFirstExperiencesEnabledForLetter(str));
                 // In Cx mode the letter L always shows the "lion" card, whatever experience the
                 // lookup returned. The check ignores case.
                 if (str.ToLower() == "l" && DataController.instance.IsCxMode())
                 {
                     currentSlugExp = "lion";
                 }
-                texture = PleIQInfo.GetLetterTexture(str, currentSlugExp);
+                texture = WelveLorInfo.GetLetterTexture(str, currentSlugExp);
             }
         }
 
@@ -77,17 +77,17 @@ public class Challenge_C2_Level : Challenge_C2
     public void AddInfoToNumberCard(GameObject card, int n) {
         Debug.Log("<> AddInfoToNumberCard() "+ card.name+" "+ n);
 
-        textureColorsSourcesList = PleIQInfo.GetListColorTextureNumbers();
+        textureColorsSourcesList = WelveLorInfo.GetListColorTextureNumbers();
 
         // las imagenes son los determinados numeros que integran la tabla de color para segmentos
 
         if (ChallengeController.instance.challengePlayed.Contains("Shapes"))
-            n = int.Parse(PleIQInfo.GetNumberSegmentShape(n));
+            n = int.Parse(WelveLorInfo.GetNumberSegmentShape(n));
 
         GameObject childImage = card.transform.Find("ColorImageCard").gameObject;
         // GetColorNumber gives an index into the colour texture list, so its result must be
         // smaller than that list's count.
-        childImage.GetComponent<RawImage>().texture = textureColorsSourcesList[(PleIQInfo.GetColorNumber(n.ToString()))];
+        childImage.GetComponent<RawImage>().texture = textureColorsSourcesList[(WelveLorInfo.GetColorNumber(n.ToString()))];
         // The card is renamed to the number it now shows, so it can be found by that value.
         card.name = n.ToString();
 
@@ -96,7 +96,7 @@ public class Challenge_C2_Level : Challenge_C2
         // Outside normal mode the label shows the number from GetStringNumber instead of the
         // digits.
         if (!DataController.instance.IsNormalMode()) {
-            textNumber = PleIQInfo.GetStringNumber(textNumber, n);
+            textNumber = WelveLorInfo.GetStringNumber(textNumber, n);
         }
 
         // This check runs last on purpose. In LNN3 it overrides the mode-based text and puts the
@@ -527,7 +527,7 @@ public class Challenge_C2_Level_2 : Challenge_C2_Level
         {
 
         // This comparison is case-sensitive, unlike the one in level 3.
-        if (PleIQInfo.instance.LANGUAGE_APP == "ES")
+        if (WelveLorInfo.instance.LANGUAGE_APP == "ES")
         {
             letters = lettersES;
         }
@@ -744,7 +744,7 @@ public class Challenge_C2_Level_3 : Challenge_C2_Level
     {
 
         // The language check ignores case, so "es" also picks the Spanish list.
-        if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", StringComparison.OrdinalIgnoreCase))
         {
             letters = lettersES;        
         }

@@ -95,7 +95,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
         currentLetter = numbers[num];
         Debug.Log("<challenge> - SetNumber() " + currentLetter);
         AddInfoToNumberCard(cardImage, int.Parse(currentLetter));
-        this.transform.Find("Background Letter").GetComponent<Image>().color = PleIQInfo.GetNumberColorInCube(numbers[num]);
+        this.transform.Find("Background Letter").GetComponent<Image>().color = WelveLorInfo.GetNumberColorInCube(numbers[num]);
         Challenge_C2_Draw.numCaseNumber =  numbers[num];
 
         // Callbacks are registered only on the first call, so later numbers only swap the letter

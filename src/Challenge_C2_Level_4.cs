@@ -31,13 +31,13 @@ public class Challenge_C2_Level_4 : Challenge_C2_Level
 
         letterCanvas = instancer.GetComponentInChildren<Challenge_C2_Draw>();
 
-        if (String.Equals(PleIQInfo.instance.LANGUAGE_APP, "PT", StringComparison.OrdinalIgnoreCase))
+        if (String.Equals(WelveLorInfo.instance.LANGUAGE_APP, "PT", StringComparison.OrdinalIgnoreCase))
         {
-            words = PleIQInfo.instance.GetSlugsExperiencesForPT().ToArray();
+            words = WelveLorInfo.instance.GetSlugsExperiencesForPT().ToArray();
         }
         else
         { 
-            words = PleIQInfo.instance.GetAllSlugsExperiences().ToArray();
+            words = WelveLorInfo.instance.GetAllSlugsExperiences().ToArray();
         }
         
         DisorderWords();
@@ -78,7 +78,7 @@ public class Challenge_C2_Level_4 : Challenge_C2_Level
 
     void WinIntent()
     {
-        string normalLetter = PleIQInfo.ReviewLetterAcent(currentWord[nl]).ToString().ToUpper();
+        string normalLetter = WelveLorInfo.ReviewLetterAcent(currentWord[nl]).ToString().ToUpper();
         normalLetter = ReviewNN(normalLetter);
 
         for (int i = 0; i < Challenge_C2.successCount; i++)
@@ -139,7 +139,7 @@ public class Challenge_C2_Level_4 : Challenge_C2_Level
                     nw++;
                 }
 
-                string letter = PleIQInfo.ReviewLetterAcent(currentWord[nl]).ToString().ToUpper();
+                string letter = WelveLorInfo.ReviewLetterAcent(currentWord[nl]).ToString().ToUpper();
 
                 // In the Shapes challenge the card shows the letter itself; otherwise the card
                 // changes only when the word changes.
@@ -159,7 +159,7 @@ public class Challenge_C2_Level_4 : Challenge_C2_Level
         else
         {
             word.Advance();
-            string letter = PleIQInfo.ReviewLetterAcent(currentWord[nl]).ToString().ToUpper();
+            string letter = WelveLorInfo.ReviewLetterAcent(currentWord[nl]).ToString().ToUpper();
             if (ChallengeController.instance.challengePlayed.Contains("Shapes"))
             {
                 SetImageCard(letter);
@@ -171,7 +171,7 @@ public class Challenge_C2_Level_4 : Challenge_C2_Level
 
     void FailIntent()
     {
-        string normalLetter = PleIQInfo.ReviewLetterAcent(currentWord[nl]).ToString().ToUpper();
+        string normalLetter = WelveLorInfo.ReviewLetterAcent(currentWord[nl]).ToString().ToUpper();
         normalLetter = ReviewNN(normalLetter);
         if (Challenge_C2_Level.isUppercase)
         {

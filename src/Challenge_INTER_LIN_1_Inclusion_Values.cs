@@ -974,9 +974,9 @@ public class Challenge_INTER_LIN_1_Inclusion_Values : Challenge
         float x = Screen.width * (outsidePlanetScreenPercentage.x) / 2;
         float y = Screen.width * (outsidePlanetScreenPercentage.x) / 2;
 
-        float widthPadding = PleIQInfo.IsTablet() ? .875f : .7f;
+        float widthPadding = WelveLorInfo.IsTablet() ? .875f : .7f;
 
-        float heightPadding = PleIQInfo.IsTablet() ? .6f : .65f;
+        float heightPadding = WelveLorInfo.IsTablet() ? .6f : .65f;
 
         Vector2 freeSpace;
         bool isRepeated;

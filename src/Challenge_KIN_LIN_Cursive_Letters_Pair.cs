@@ -305,17 +305,17 @@ public class Challenge_KIN_LIN_Cursive_Letters_Pair : Challenge
     {
         float newDynamicDimension = 0;
 
-        if (PleIQInfo.IsTablet()) {
+        if (WelveLorInfo.IsTablet()) {
             // Tablets always use 75% of the screen width. On other devices, wide glyphs shrink to
             // 80% or 71% so the tracing square stays inside the screen.
-            newDynamicDimension = PleIQInfo.screenWidth * 0.75f;
+            newDynamicDimension = WelveLorInfo.screenWidth * 0.75f;
         } else if (option.ToLower() == "ll" 
             || option.ToLower() == "k" || option.ToLower() == "w" || option.ToLower() == "m" || option.ToLower() == "u") {
-            newDynamicDimension = PleIQInfo.screenWidth * 0.8f;
+            newDynamicDimension = WelveLorInfo.screenWidth * 0.8f;
         } else if (option.ToLower() == "ch" ) {
-            newDynamicDimension = PleIQInfo.screenWidth * 0.71f;
+            newDynamicDimension = WelveLorInfo.screenWidth * 0.71f;
         } else {
-            newDynamicDimension = PleIQInfo.screenWidth * 1;
+            newDynamicDimension = WelveLorInfo.screenWidth * 1;
         }
 
         dynamicTracingRect.sizeDelta = new Vector2(newDynamicDimension, newDynamicDimension);

@@ -164,7 +164,7 @@ public class Challenge_LIN_KIN_Vocal_Initial_1 : Challenge
 
         float widthExperience = 0;
 
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             widthExperience = widthCanvas * .6f;
         }

@@ -203,7 +203,7 @@ public class Challenge_LIN_MAT_Count_Syllables : Challenge
         }
 
         // Tablets get a larger word strip (0.8) than other devices (0.5).
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             rectAllWordContainer.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         }

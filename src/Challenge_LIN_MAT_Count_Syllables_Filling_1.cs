@@ -194,7 +194,7 @@ public class Challenge_LIN_MAT_Count_Syllables_Filling_1 : Challenge
             default:
                 break;
         }
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             rectAllWordContainer.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         }

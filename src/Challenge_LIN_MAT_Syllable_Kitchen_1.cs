@@ -190,7 +190,7 @@ public class Challenge_LIN_MAT_Syllable_Kitchen_1 : Challenge
 
         //ADAPT SIZE
         float widthCorector = 0;
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             widthCorector = widthCanvas * 0.6f;
         }

@@ -359,7 +359,7 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
 
         if (DataController.instance.IsNormalMode())
         {
-            letters = PleIQInfo.instance.GetAllLetters();
+            letters = WelveLorInfo.instance.GetAllLetters();
         }
         else
         {
@@ -574,7 +574,7 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
         if (sizeCard == 0)// Just run one time
         {
             RectTransform gridRectTransform = grid.GetComponent<RectTransform>();
-            if (PleIQInfo.IsTablet(widthCanvas))
+            if (WelveLorInfo.IsTablet(widthCanvas))
             {
                 sizeGrid = widthCanvas * 65 / 100;
             }
@@ -977,7 +977,7 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
                 }
                 // Accented first or last letters are normalised before comparing, so an accented
                 // letter counts as its plain form.
-                characterWord = PleIQInfo.ReviewLetterAcent(characterWord.ToString().ToLower()[0]);
+                characterWord = WelveLorInfo.ReviewLetterAcent(characterWord.ToString().ToLower()[0]);
                 if (characterWord.ToString().ToLower() == letter.ToString().ToLower())
                 {
                     correct = true;
@@ -1139,7 +1139,7 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
     {
         letterReady = letter.ToString().ToUpper();
 
-        if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase) && string.Equals(letter.ToString(), "Ñ", System.StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase) && string.Equals(letter.ToString(), "Ñ", System.StringComparison.OrdinalIgnoreCase))
         {
             // Spanish Ñ is reported as "NN", the same key DisplayLetter uses for its letter asset.
             letterReady = "NN";
@@ -1177,7 +1177,7 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
             Destroy(camera3D.transform.Find("Text").gameObject);
         }
         string nameLetter = "";
-        if (PleIQInfo.instance.LANGUAGE_APP.Equals("ES") && letter == 'ñ')
+        if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES") && letter == 'ñ')
         {
             nameLetter = "nn";
         }
@@ -1382,11 +1382,11 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
         {
             // Cards are grouped by the first letter of the translated word in normal mode and by
             // its last letter in vowel mode, the same letters TouchCard compares against.
-            firstLetter = PleIQInfo.ReviewLetterAcent(cardOptionHandler.wordTranslate[0]).ToString();
+            firstLetter = WelveLorInfo.ReviewLetterAcent(cardOptionHandler.wordTranslate[0]).ToString();
         }
         else
         {
-            firstLetter = PleIQInfo.ReviewLetterAcent(cardOptionHandler.wordTranslate[cardOptionHandler.wordTranslate.Length - 1]).ToString();
+            firstLetter = WelveLorInfo.ReviewLetterAcent(cardOptionHandler.wordTranslate[cardOptionHandler.wordTranslate.Length - 1]).ToString();
         }
 
         for (int i = 0; i < listOptions.Count; i++)

@@ -225,7 +225,7 @@ public class Challenge_LIN_VIS_Form_New_Words_1 : Challenge
         rawLeft.texture = rtLeft;
         rawRight.texture = rtRight;
 
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             rectAllWordContainer.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         }
@@ -412,7 +412,7 @@ public class Challenge_LIN_VIS_Form_New_Words_1 : Challenge
             m_gridLayoutGroupCards.enabled = true;
 
             float widthGrid = 0;
-            if (PleIQInfo.IsTablet())
+            if (WelveLorInfo.IsTablet())
             {
                 widthGrid = widthCanvas * 0.6f;
                 m_gridLayoutGroupCards.spacing = new Vector2(10.0f, 10.0f);

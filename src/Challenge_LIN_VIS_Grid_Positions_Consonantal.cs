@@ -781,7 +781,7 @@ public class Challenge_LIN_VIS_Grid_Positions_Consonantal : Challenge
 
     void SetSizeLayout(float nt, float np, SylWord[] shuffledCards)
     {
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             sizeWidth = widthCanvas * 0.6f;
             m_gridLayoutGroupCards.spacing = new Vector2(10f, 10f);
@@ -914,7 +914,7 @@ public class Challenge_LIN_VIS_Grid_Positions_Consonantal : Challenge
             else if (shuffledCards.Length == 3 || shuffledCards.Length == 4)
             {
                 m_gridLayoutGroupCards.constraintCount = 2;
-                if (PleIQInfo.IsTablet())
+                if (WelveLorInfo.IsTablet())
                 {
                     cardRatio = sizeWidth / 3.5f;
                 }
@@ -933,7 +933,7 @@ public class Challenge_LIN_VIS_Grid_Positions_Consonantal : Challenge
                 // ratio.
                 m_gridLayoutGroupCards.constraintCount = 3;
 
-                if (PleIQInfo.IsTablet())
+                if (WelveLorInfo.IsTablet())
                 {
                     cardRatio = sizeWidth / 3f;
                 }
@@ -948,7 +948,7 @@ public class Challenge_LIN_VIS_Grid_Positions_Consonantal : Challenge
             {
                 m_gridLayoutGroupCards.constraintCount = 3;
 
-                if (PleIQInfo.IsTablet())
+                if (WelveLorInfo.IsTablet())
                 {
                     cardRatio = sizeWidth / 4.1f;
                 }

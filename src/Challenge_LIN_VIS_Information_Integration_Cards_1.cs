@@ -400,7 +400,7 @@ public class Challenge_LIN_VIS_Information_Integration_Cards_1 : Challenge
     {
         float canvasWidthWithPercentageSize = 0;
 
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             canvasWidthWithPercentageSize = widthCanvas * 0.6f;
             m_glgOptions.spacing = new Vector2(10, 10);

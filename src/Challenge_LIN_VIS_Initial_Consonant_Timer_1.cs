@@ -358,7 +358,7 @@ public class Challenge_LIN_VIS_Initial_Consonant_Timer_1: Challenge
 
             this.m_gridLayoutGroup.enabled = true;
             float boardSize = 0;
-            if (PleIQInfo.IsTablet())
+            if (WelveLorInfo.IsTablet())
             {
                 boardSize = widthCanvas * .6f;
                 m_gridLayoutGroup.spacing = new Vector2(10, 10);

@@ -361,7 +361,7 @@ public class Challenge_LIN_VIS_Manipulation_Sylabic_1 : Challenge
 
 			float widthPanelSpaces = 0;
 
-			if (PleIQInfo.IsTablet())
+			if (WelveLorInfo.IsTablet())
 			{
 				widthPanelSpaces = widthCanvas * 0.6f;
 				m_gridLayoutGroup.spacing = new Vector2(10, 10);

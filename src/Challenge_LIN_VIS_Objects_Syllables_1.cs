@@ -536,7 +536,7 @@ public class Challenge_LIN_VIS_Objects_Syllables_1 : Challenge
 	/// </summary>
 	void SetSizeLayout(float defWidth, float defHeight, SylWord[] shuffledCards)
 	{
-		if (PleIQInfo.IsTablet())
+		if (WelveLorInfo.IsTablet())
 		{
 			//ipad
 			sizeWidth = this.widthCanvas * 0.6f;
@@ -733,7 +733,7 @@ public class Challenge_LIN_VIS_Objects_Syllables_1 : Challenge
 			else if (cardsToCreate.Length == 3 || cardsToCreate.Length == 4)
 			{
 				this.m_gridLayoutGroup.constraintCount = 2;
-				if (PleIQInfo.IsTablet())
+				if (WelveLorInfo.IsTablet())
 				{
 					//ipad
 					this.cardRatio = sizeWidth / 3.5f;
@@ -753,7 +753,7 @@ public class Challenge_LIN_VIS_Objects_Syllables_1 : Challenge
 			{
 				this.m_gridLayoutGroup.constraintCount = 3;
 
-				if (PleIQInfo.IsTablet())
+				if (WelveLorInfo.IsTablet())
 				{
 					//ipad
 					this.cardRatio = sizeWidth / 3;
@@ -771,7 +771,7 @@ public class Challenge_LIN_VIS_Objects_Syllables_1 : Challenge
 			{
 				this.m_gridLayoutGroup.constraintCount = 3;
 
-				if (PleIQInfo.IsTablet())
+				if (WelveLorInfo.IsTablet())
 				{
 					//ipad
 					this.cardRatio = sizeWidth / 4.1f;

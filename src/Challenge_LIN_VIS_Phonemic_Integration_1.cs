@@ -244,7 +244,7 @@ public class Challenge_LIN_VIS_Phonemic_Integration_1 : Challenge {
 	void SetSizeLayout (float nt, float np, SylWord[] shuffledCards) {
 
 		float scaleWordText = 0.8f;
-		if (PleIQInfo.IsTablet ()) {
+		if (WelveLorInfo.IsTablet ()) {
 			sizeWidth = widthCanvas * 0.6f;
 			m_gridLayoutGroup.spacing = new Vector2 (10, 10);
 			m_gridLayoutGroupGus.spacing = new Vector2 (10, 10);
@@ -363,7 +363,7 @@ public class Challenge_LIN_VIS_Phonemic_Integration_1 : Challenge {
 				m_gridLayoutGroup.cellSize = new Vector2 (cardRatio + (cardRatio / 8), cardRatio + (cardRatio / 8));
 			} else if (shuffledCards.Length == 3 || shuffledCards.Length == 4) {
 				m_gridLayoutGroup.constraintCount = 2;
-				if (PleIQInfo.IsTablet ()) {
+				if (WelveLorInfo.IsTablet ()) {
 					cardRatio = sizeWidth / 3.5f;
 				} else {
 					cardRatio = sizeWidth / 3.4f;
@@ -372,7 +372,7 @@ public class Challenge_LIN_VIS_Phonemic_Integration_1 : Challenge {
 				m_gridLayoutGroup.cellSize = new Vector2 (cardRatio + (cardRatio / 4), cardRatio + (cardRatio / 4));
 			} else if (shuffledCards.Length == 6) {
 				m_gridLayoutGroup.constraintCount = 3;
-				if (PleIQInfo.IsTablet ()) {
+				if (WelveLorInfo.IsTablet ()) {
 					cardRatio = sizeWidth / 3.0f;
 				} else {
 					cardRatio = sizeWidth / 3.1f;
@@ -381,7 +381,7 @@ public class Challenge_LIN_VIS_Phonemic_Integration_1 : Challenge {
 				m_gridLayoutGroup.cellSize = new Vector2 (cardRatio, cardRatio);
 			} else if (shuffledCards.Length == 9) {
 				m_gridLayoutGroup.constraintCount = 3;
-				if (PleIQInfo.IsTablet ()) {
+				if (WelveLorInfo.IsTablet ()) {
 					cardRatio = sizeWidth / 4.1f;
 				} else {
 					cardRatio = sizeWidth / 4.2f;

@@ -239,7 +239,7 @@ public class Challenge_LIN_VIS_Same_Final_Syllable_1 : Challenge
     
     void SetSizeLayout(float nt, float np, SylWord[] shuffledCards)
     {
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             sizeWidth = widthCanvas * 0.6f;
             m_gridLayoutGroup.spacing = new Vector2(10, 10);
@@ -382,7 +382,7 @@ public class Challenge_LIN_VIS_Same_Final_Syllable_1 : Challenge
             else if (sha.Length == 3 || sha.Length == 4)
             {
                 m_gridLayoutGroup.constraintCount = 2;
-                if (PleIQInfo.IsTablet())
+                if (WelveLorInfo.IsTablet())
                 {
                     cardRatio = sizeWidth / 3.5f;
                 }
@@ -396,7 +396,7 @@ public class Challenge_LIN_VIS_Same_Final_Syllable_1 : Challenge
             else if (sha.Length == 6)
             {
                 m_gridLayoutGroup.constraintCount = 3;
-                if (PleIQInfo.IsTablet())
+                if (WelveLorInfo.IsTablet())
                 {
                     cardRatio = sizeWidth / 3.0f;
                 }
@@ -411,7 +411,7 @@ public class Challenge_LIN_VIS_Same_Final_Syllable_1 : Challenge
             {
                 m_gridLayoutGroup.constraintCount = 3;
                 
-                if (PleIQInfo.IsTablet())
+                if (WelveLorInfo.IsTablet())
                 {
                     cardRatio = sizeWidth / 4.1f;
                 }

@@ -198,7 +198,7 @@ public class Challenge_LIN_VIS_Sound_Consonantal_Cards_1 : Challenge
 		if( !ChallengeController.instance.finishChallenge ) {
 			ChallengeController.instance.ShowUICanvas();
 			float w = 0f;
-			if( PleIQInfo.IsTablet() ) {
+			if( WelveLorInfo.IsTablet() ) {
 				w = widthCanvas * 0.6f;
 				m_glgOptions.spacing = new Vector2(10,10);
 			} else {

@@ -239,7 +239,7 @@ public class Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1 : Challenge
 
             //---------AJUSTES DE CAMPO DE JUEGO
             float sizeCanvasAvailable = 0;
-            if (PleIQInfo.IsTablet())
+            if (WelveLorInfo.IsTablet())
             {
 				sizeCanvasAvailable = widthCanvas * 0.6f;
 				m_glgRectOptions.spacing = new Vector2(10, 10);

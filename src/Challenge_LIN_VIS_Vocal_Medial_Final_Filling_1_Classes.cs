@@ -47,7 +47,7 @@ public class Medial_Final_Filling_Letter : MonoBehaviour, IPointerDownHandler, I
         // larger.
         if (totalToFillOverdrive == 0)
         {
-            if (PleIQInfo.IsTablet())
+            if (WelveLorInfo.IsTablet())
             {
                 totalToFill = 59;
             }

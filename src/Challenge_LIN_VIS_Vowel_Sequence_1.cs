@@ -421,7 +421,7 @@ public class Challenge_LIN_VIS_Vowel_Sequence_1 : Challenge
             m_gridLayoutGroup.enabled = true;
 
             float wC = 0;
-            if (PleIQInfo.IsTablet())
+            if (WelveLorInfo.IsTablet())
             {
                 wC = widthCanvas * 0.6f;
                 m_gridLayoutGroup.spacing = new Vector2(10, 10);

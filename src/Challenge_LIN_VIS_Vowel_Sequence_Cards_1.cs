@@ -1043,7 +1043,7 @@ public class Challenge_LIN_VIS_Vowel_Sequence_Cards_1 : Challenge
         foreach (var pe in currentOption.posVowels)
         {
             // Set up correct option pieces
-            if (PleIQInfo.ReviewLetterAcent(currentOption.word[pe]).ToString().ToUpper() == l)
+            if (WelveLorInfo.ReviewLetterAcent(currentOption.word[pe]).ToString().ToUpper() == l)
             {
                 // When several cards match, the hand hint starts from the last matching card.
                 handHintFrom = fI.transform;
@@ -1109,7 +1109,7 @@ public class Challenge_LIN_VIS_Vowel_Sequence_Cards_1 : Challenge
         foreach (var pe in currentOption.posVowels)
         {
             // Set up correct option pieces
-            if (PleIQInfo.ReviewLetterAcent(currentOption.word[pe]).ToString().ToUpper() == l)
+            if (WelveLorInfo.ReviewLetterAcent(currentOption.word[pe]).ToString().ToUpper() == l)
             {
                 handHintFrom = fI.transform;
                 s.correctOption = true;
@@ -1243,7 +1243,7 @@ public class Challenge_LIN_VIS_Vowel_Sequence_Cards_1 : Challenge
 
                 if (!activitySlug.Contains("Consonant"))
                 {
-                    if (PleIQInfo.ReviewLetterAcent(l.letter[0]).ToString().ToUpper() == pair.letter)
+                    if (WelveLorInfo.ReviewLetterAcent(l.letter[0]).ToString().ToUpper() == pair.letter)
                     {
                         pair.containersToFill.Add(l.containerToFill);
                     }

@@ -65,7 +65,7 @@ public class Challenge_MAT_NAT_1_Animals : Challenge
         GetSizesCanvas(gameObject);
 
         SetAudiosCompanion();//Set sounds and sources
-        PleIQInfo.SetColors();//Set colors
+        WelveLorInfo.SetColors();//Set colors
 
         if (ABManager.GetInstance () != null) {
 			soundsVfs.useAB = true;
@@ -74,7 +74,7 @@ public class Challenge_MAT_NAT_1_Animals : Challenge
 			soundsVfs.AddLocation ("AssetBundle/Challenges/MAT_NAT_1_Animals/" + DataController.lang.ToString ().ToUpper () + "/Sounds/Instructions/");
 		}
 
-		textureColorsSourcesList = PleIQInfo.GetListColorTextureNumbers ();
+		textureColorsSourcesList = WelveLorInfo.GetListColorTextureNumbers ();
         newLevel = true;
 
         if (DataController.instance.IsNormalMode())
@@ -327,7 +327,7 @@ public class Challenge_MAT_NAT_1_Animals : Challenge
     private void AddInfoToCard(GameObject card, int n)
     {
         GameObject colorImageCard = card.transform.Find("ColorImageCard").gameObject;
-        colorImageCard.GetComponent<RawImage>().texture = textureColorsSourcesList[PleIQInfo.GetColorNumber(n.ToString())];  //Change Color Image
+        colorImageCard.GetComponent<RawImage>().texture = textureColorsSourcesList[WelveLorInfo.GetColorNumber(n.ToString())];  //Change Color Image
         card.name = n.ToString();  //Change Name
         Text number = colorImageCard.transform.GetChild(0).GetComponent<Text>();
         if (DataController.instance.IsNormalMode())
@@ -336,7 +336,7 @@ public class Challenge_MAT_NAT_1_Animals : Challenge
         }
         else
         {
-            number.text = PleIQInfo.GetStringNumber(n.ToString(), n);  //Change Number
+            number.text = WelveLorInfo.GetStringNumber(n.ToString(), n);  //Change Number
         }
     }
 
@@ -602,7 +602,7 @@ public class Challenge_MAT_NAT_1_Animals : Challenge
 
         float containerSize = 0;
 
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             containerSize = widthCanvas * 0.65f;
         }
@@ -611,7 +611,7 @@ public class Challenge_MAT_NAT_1_Animals : Challenge
             containerSize = widthCanvas * 0.8f;
         }
 
-        Debug.Log("<ui> SetContainer() " + containerSize + " " + PleIQInfo.IsTablet());
+        Debug.Log("<ui> SetContainer() " + containerSize + " " + WelveLorInfo.IsTablet());
 
         conRectTransform.sizeDelta = new Vector2(containerSize, containerSize);
         // The container is square, 65% of the canvas width on tablets and 80% elsewhere, and sits

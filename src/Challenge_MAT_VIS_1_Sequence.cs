@@ -394,7 +394,7 @@ public class Challenge_MAT_VIS_1_Sequence : Challenge
         float cellSize = 0;
         // Each cell takes 15% of canvas width on tablets and 18% elsewhere; tiles are drawn at 80%
         // of the cell.
-        if (PleIQInfo.IsTablet(widthCanvas))
+        if (WelveLorInfo.IsTablet(widthCanvas))
         {
             cellSize = (widthCanvas * 15) / 100;
             optionBar.sizeDelta = new Vector2(c3 * cellSize, cellSize);

@@ -137,7 +137,7 @@ public class Challenge_MAT_VIS_Sets_Hub : Challenge
         // addition options.
         Challenge_MAT_VIS_1_Sum_Sets.activitySlug = option;
         ActivityInfo singleInfo = ChallengeController.instance.GetActivityInfo(option);
-        PleIQInfo.instance.HubAccessActivities.OpenActivity(singleInfo);
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(singleInfo);
 
     }
 

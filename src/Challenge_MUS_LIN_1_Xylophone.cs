@@ -124,7 +124,7 @@ public class Challenge_MUS_LIN_1_Xylophone: Challenge
 		error_[1].clip = soundsVfs.Get<AudioClip>("teacher_try_again", true);
 		error_[2].clip = soundsVfs.Get<AudioClip>("teacher_try_another_note", true);
 
-		if( string.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
+		if( string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
 		{
 			Debug.Log("<challenge><audio> = Note EN");
 			notess = notes_en;
@@ -148,11 +148,11 @@ public class Challenge_MUS_LIN_1_Xylophone: Challenge
 			string toAudioClip;
 			// The upper-octave note reuses the low note's voice clip, so the suffix is dropped
 			// before loading audio.
-			if( !string.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase) && ni.note.Equals("DO_"))
+			if( !string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase) && ni.note.Equals("DO_"))
 			{
 				toAudioClip = "DO";
 			}
-			else if(string.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase) && ni.note.Equals("C_"))
+			else if(string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase) && ni.note.Equals("C_"))
 			{
 				toAudioClip = "C";
 			}
@@ -361,7 +361,7 @@ public class Challenge_MUS_LIN_1_Xylophone: Challenge
 					yield return new WaitForSeconds(companionVoice.clip.length);
 				}
 
-				if( !string.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
+				if( !string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
 				{
 					ChallengeController.instance.SetOptionInCard(cnote.ToUpper(),true,"UAC_RN" + cnote.ToUpper()); 
 				}
@@ -433,7 +433,7 @@ public class Challenge_MUS_LIN_1_Xylophone: Challenge
 
                 yield return new WaitForSeconds( error_[ie].clip.length );
 
-				if( !string.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
+				if( !string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
 				{
 					ChallengeController.instance.SetOptionInCard(cnote.ToUpper(),false,"UAC_RN" + cnote.ToUpper()); 
 				}
@@ -513,12 +513,12 @@ public class Challenge_MUS_LIN_1_Xylophone: Challenge
 
 		// The floating letters and their prefabs use the plain name, so the octave suffix is
 		// removed for display and restored before matching a bar.
-		if( !string.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase) && cs.Equals("DO_"))
+		if( !string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase) && cs.Equals("DO_"))
 		{
             cs = "DO";
 			flagChangeNote = true;
         }
-		else if(string.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase)  && cs.Equals("C_"))
+		else if(string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase)  && cs.Equals("C_"))
 		{
 			cs = "C";
 			flagChangeNote = true;
@@ -536,7 +536,7 @@ public class Challenge_MUS_LIN_1_Xylophone: Challenge
 
 
         float cw;
-		if( !string.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
+		if( !string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
 		{
 			// Spanish names share the width ww: two letters get 0.5 each when ww is 1, three get
 			// about 0.33; English uses a fixed 0.7.
@@ -584,7 +584,7 @@ public class Challenge_MUS_LIN_1_Xylophone: Challenge
 		//En caso de haber corregido la nota, regresarla a la falsa nota
 		if(flagChangeNote)
 		{
-            if( !string.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
+            if( !string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", System.StringComparison.OrdinalIgnoreCase))
 			{
 				cs = "DO_";
 			}

@@ -226,7 +226,7 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
 
         if(lv.numLevel == 1)
         {
-            if (PleIQInfo.instance.LANGUAGE_APP.Equals("EN"))
+            if (WelveLorInfo.instance.LANGUAGE_APP.Equals("EN"))
                 StartCoroutine(PlayColorAndBalloon());
             else
                 PlayNameColor();
@@ -302,7 +302,7 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
         // colour name.
         if(level.numLevel == 2)
         {
-            if (!String.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", StringComparison.OrdinalIgnoreCase))
+            if (!String.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", StringComparison.OrdinalIgnoreCase))
             {
                 if (DataController.instance.IsNormalMode())
                     textColor.text = DataController.instance.GetTextWords(COLOR_CORRECT.slugColor + "_s");
@@ -342,7 +342,7 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
                 {
                     case 3:
                         textColor.color = Color.black;
-                        if(!String.Equals(PleIQInfo.instance.LANGUAGE_APP, "EN", StringComparison.OrdinalIgnoreCase))
+                        if(!String.Equals(WelveLorInfo.instance.LANGUAGE_APP, "EN", StringComparison.OrdinalIgnoreCase))
                             textColor.text = DataController.instance.GetTextWords(TYPE_CORRECT.ToLower());
                         else
                             textColor.text = "2 " + DataController.instance.GetTextWords(TYPE_CORRECT.ToLower() + "_s");
@@ -399,13 +399,13 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
         float rectWidth;
         if (level.numLevel == 4)
         {
-            if (String.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", StringComparison.OrdinalIgnoreCase) && COLOR_CORRECT.slugColor == "yellow")
+            if (String.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", StringComparison.OrdinalIgnoreCase) && COLOR_CORRECT.slugColor == "yellow")
             {
                 // Level 4 text is longer, so each character gets a smaller share: multiplier/2.5,
                 // or /2.3 for English.
                 rectWidth = s.Length * (canvasMultiplier / 2.5f);
             }
-            else if (PleIQInfo.instance.LANGUAGE_APP.Equals("EN"))
+            else if (WelveLorInfo.instance.LANGUAGE_APP.Equals("EN"))
             {   
                 rectWidth = s.Length * (canvasMultiplier / 2.3f);
             }
@@ -422,7 +422,7 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
         // so the bubble is 10 units wider than the text. The height is 1.5 × the multiplier, for
         // example 345.6.
         rectBubble.sizeDelta = new Vector2(rectWidth + (rectWidth / ((rectWidth * 10) / 100)), (canvasMultiplier + canvasMultiplier/2));
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
             rectBubble.anchoredPosition = new Vector2(0, 15);
         else
             rectBubble.anchoredPosition = new Vector2(0, 12.5f);
@@ -698,7 +698,7 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
         
         if(level.numLevel == 1)
         {   
-            if (PleIQInfo.instance.LANGUAGE_APP.Equals("EN"))
+            if (WelveLorInfo.instance.LANGUAGE_APP.Equals("EN"))
             {
                 LoadClipInstruction(nameSoundsInstructionsEN[0]);
                 PlayInstructionFromCompanion();
@@ -735,7 +735,7 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
         }
         else if(level.numLevel == 2)
         {
-            if (PleIQInfo.instance.LANGUAGE_APP.Equals("EN"))
+            if (WelveLorInfo.instance.LANGUAGE_APP.Equals("EN"))
             {
                 LoadClipInstruction(nameSoundsInstructionsEN[2]);
                 PlayInstructionFromCompanion();
@@ -779,7 +779,7 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
         
         if(level.numLevel == 3)
         {
-            if (PleIQInfo.instance.LANGUAGE_APP.Equals("EN"))
+            if (WelveLorInfo.instance.LANGUAGE_APP.Equals("EN"))
             {
                 LoadClipInstruction(nameSoundsInstructionsEN[4]);
             }
@@ -800,7 +800,7 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
         }
         else if(level.numLevel == 4)
         {
-            if (PleIQInfo.instance.LANGUAGE_APP.Equals("EN"))
+            if (WelveLorInfo.instance.LANGUAGE_APP.Equals("EN"))
             {
                 LoadClipInstruction(nameSoundsInstructionsEN[5]);
                 PlayInstructionFromCompanion();

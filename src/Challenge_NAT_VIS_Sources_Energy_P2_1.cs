@@ -184,7 +184,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.m_batterySourceEnergy.m_audioSource.clip = this.soundsVfs.Get<AudioClip>("dial_up");
     // On tablets the battery is shifted left by widthCanvas/2000 world units, so a 2000-wide
     // canvas moves it by 1.
-    if (PleIQInfo.IsTablet(this.widthCanvas))
+    if (WelveLorInfo.IsTablet(this.widthCanvas))
     {
       Vector3 position = this.batteryContainer.transform.position;
       position.x -= this.widthCanvas / 2000f;

@@ -101,7 +101,7 @@ public class Challenge_VIS_NAT_1_Draw : Challenge
     {
         // Runs before Start so the language is set before any sound locations are built from
         // DataController.lang.
-        PleIQInfo.instance.LANGUAGE_APP = PlayerPrefs.GetString("LANGUAGE");
+        WelveLorInfo.instance.LANGUAGE_APP = PlayerPrefs.GetString("LANGUAGE");
     }
 
     // Use this for initialization

@@ -153,10 +153,10 @@ public class Challenge_VIS_NAT_3D_Coloring_1 : Challenge {
 
 		rect = GetComponent<RectTransform>();
 		width =  rect.rect.width;
-		PleIQInfo.SetWidthDevice( width );
+		WelveLorInfo.SetWidthDevice( width );
 
 		wRow = width;
-		if ( PleIQInfo.IsTablet() ) {
+		if ( WelveLorInfo.IsTablet() ) {
 			ITEMS_BY_ROWS = 3;
 			hRow = wRow * 0.4f;
 		} else {
@@ -180,7 +180,7 @@ public class Challenge_VIS_NAT_3D_Coloring_1 : Challenge {
 		int totRows = 0;
 		int itensByRow = 0;
 		float valueRows = 0;
-		if (PleIQInfo.IsTablet()) {
+		if (WelveLorInfo.IsTablet()) {
 			itensByRow = 3;
 			valueRows = ((float)objectsLength / (float)itensByRow);
 			totRows = Mathf.CeilToInt(valueRows);
@@ -252,7 +252,7 @@ public class Challenge_VIS_NAT_3D_Coloring_1 : Challenge {
 			if ( items.Count == 1 ) {
 				initialPosTemplateX = width / 2;
 			}else{
-				if ( PleIQInfo.IsTablet() ) {
+				if ( WelveLorInfo.IsTablet() ) {
 					if(j == 1){
 						if ( items.Count > 2 ) {
 							initialPosTemplateX = ( width / 2 ) - wTemp - space;

@@ -452,9 +452,9 @@ public class Challenge_VIS_NAT_Stickers_Histories_1 : Challenge
 		rawImageCompanionUI.texture = rt;
 
 		// Exit Window
-		float deviceShort = PleIQInfo.screenWidth;
+		float deviceShort = WelveLorInfo.screenWidth;
 
-		if (PleIQInfo.IsTablet())
+		if (WelveLorInfo.IsTablet())
 		{
 			wW = deviceShort * 0.6f;
 		}

@@ -104,7 +104,7 @@ public class Children
     /// </summary>
     public float GetGeneralProgress(string name)
     {
-        if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+        if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
             if (progress != null){
                 int count = progress.Count;
                 for (int i = 0; i < count; i++)
@@ -115,14 +115,14 @@ public class Children
                     }
                 }
             }
-        }else if(PleIQInfo.USER_TYPE_APP.Equals("SCHOOL")){
+        }else if(WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL")){
             if (progress != null){
                 int count = progress.Count;
                 for (int i = 0; i < count; i++)
                 {
                     if (progress[i] != null){
                         if (progress[i].key.Equals(name,StringComparison.CurrentCultureIgnoreCase)){
-                            if(PleIQInfo.haveInternet){
+                            if(WelveLorInfo.haveInternet){
                                 return progress[i].proP;
                             }else{
                                 if(progress[i].proD == 0 && progress[i].proP > 0){

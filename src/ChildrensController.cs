@@ -63,7 +63,7 @@ public class ChildrensController : MonoBehaviour
                     // The choice is persisted and mirrored into the in-memory setting so later
                     // lookups and restarts agree.
                     PlayerPrefs.SetString("CHILD_SET", childr.id);
-                    PleIQInfo.CHILD_SET_APP = childr.id;
+                    WelveLorInfo.CHILD_SET_APP = childr.id;
                     this.childPlaying = childr;
                     break;
                 }
@@ -79,10 +79,10 @@ public class ChildrensController : MonoBehaviour
     public void GetChildPlaying()
     {
         bool childFound = false;
-        if (PleIQInfo.CHILD_SET_APP != "")
+        if (WelveLorInfo.CHILD_SET_APP != "")
         {
-            Debug.Log("<child><profile> = GetChildPlaying() - Exist CHILD SET " + PleIQInfo.CHILD_SET_APP);
-            if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+            Debug.Log("<child><profile> = GetChildPlaying() - Exist CHILD SET " + WelveLorInfo.CHILD_SET_APP);
+            if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
             {
                 //Si se apertura desde Open Book de Parents
                 if (ProcessDeepLinkMngr.instance.openFromDeeplink
@@ -102,7 +102,7 @@ public class ChildrensController : MonoBehaviour
                         // If no name matches, fall back to the stored id.
                         foreach (Children children in DataController.instance.parent.childrens)
                         {
-                            if (PleIQInfo.CHILD_SET_APP.Equals(children.id))
+                            if (WelveLorInfo.CHILD_SET_APP.Equals(children.id))
                             {
                                 childFound = true;
                                 this.childPlaying = children;
@@ -115,7 +115,7 @@ public class ChildrensController : MonoBehaviour
                     // With duplicate ids the last match wins, because this loop does not break.
                     foreach (Children children in DataController.instance.parent.childrens)
                     {
-                        if (PleIQInfo.CHILD_SET_APP.Equals(children.id))
+                        if (WelveLorInfo.CHILD_SET_APP.Equals(children.id))
                         {
                             childFound = true;
                             this.childPlaying = children;
@@ -123,23 +123,23 @@ public class ChildrensController : MonoBehaviour
                     }
                 }
             }
-            else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL") && PleIQInfo.LEVEL_SET_APP != "" && PleIQInfo.COURSE_SET_APP != "")//version escolar
+            else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL") && WelveLorInfo.LEVEL_SET_APP != "" && WelveLorInfo.COURSE_SET_APP != "")//version escolar
             {
                 // School lookup needs level, course and child ids to all match. The breaks stop at
                 // the first matching level and course, so a child in another course under the same
                 // ids is not searched.
                 foreach (SchoolLevel schoolLevel in DataController.instance.school.levels)
                 {
-                    if (schoolLevel.id.Equals(PleIQInfo.LEVEL_SET_APP))
+                    if (schoolLevel.id.Equals(WelveLorInfo.LEVEL_SET_APP))
                     {
 
                         foreach (SchoolCourse schoolcourse in schoolLevel.courses)
                         {
-                            if (schoolcourse.id.Equals(PleIQInfo.COURSE_SET_APP))
+                            if (schoolcourse.id.Equals(WelveLorInfo.COURSE_SET_APP))
                             {
                                 foreach (Children children in schoolcourse.children)
                                 {
-                                    if (children.id.Equals(PleIQInfo.CHILD_SET_APP))
+                                    if (children.id.Equals(WelveLorInfo.CHILD_SET_APP))
                                     {
                                         Debug.Log("<child><profile><school> = GetChildPlaying() - CHILD FOUND " + children.name);
                                         childFound = true;
@@ -179,21 +179,21 @@ public class ChildrensController : MonoBehaviour
     /// </summary>
     public void SetFirstChildUser()
     {
-        Debug.LogWarning("<child> = SetFirstChildUser() - Not exist CHILD_SET, set the first for " + PleIQInfo.USER_TYPE_APP);
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        Debug.LogWarning("<child> = SetFirstChildUser() - Not exist CHILD_SET, set the first for " + WelveLorInfo.USER_TYPE_APP);
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             if (DataController.instance.parent.childrens.Count > 0)
             {
                 this.childPlaying = DataController.instance.parent.childrens[0];
                 PlayerPrefs.SetString("CHILD_SET", this.childPlaying.id);
-                PleIQInfo.CHILD_SET_APP = this.childPlaying.id;
+                WelveLorInfo.CHILD_SET_APP = this.childPlaying.id;
             }
             else
             {
                 Debug.LogError("<child> - NOT CHILDREN IN PARENT.");
             }
         }
-        else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))//Configurar el primero del listado de la escuela
+        else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))//Configurar el primero del listado de la escuela
         {
             // Reset so the outer loop's exit check reflects only this scan.
             childSchoolSet = false;
@@ -209,13 +209,13 @@ public class ChildrensController : MonoBehaviour
                             {
                                 childPlaying = schoolcourse.children[0];
                                 PlayerPrefs.SetString("CHILD_SET", childPlaying.id);
-                                PleIQInfo.CHILD_SET_APP = childPlaying.id;
+                                WelveLorInfo.CHILD_SET_APP = childPlaying.id;
                                 levelPlaying = schoolLevel;
                                 PlayerPrefs.SetString("LEVEL_SET", levelPlaying.id);
-                                PleIQInfo.LEVEL_SET_APP = levelPlaying.id;
+                                WelveLorInfo.LEVEL_SET_APP = levelPlaying.id;
                                 this.coursePlaying = schoolcourse;
                                 PlayerPrefs.SetString("COURSE_SET", coursePlaying.id);
-                                PleIQInfo.COURSE_SET_APP = coursePlaying.id;
+                                WelveLorInfo.COURSE_SET_APP = coursePlaying.id;
                                 childSchoolSet = true;
                                 break;
                             }
@@ -228,7 +228,7 @@ public class ChildrensController : MonoBehaviour
                         }
                     }
                 }
-                Debug.Log("<child> - CHILD_SET_APP = " + PleIQInfo.CHILD_SET_APP + " LEVEL_SET_APP = " + PleIQInfo.LEVEL_SET_APP + " COURSE_SET_APP = " + PleIQInfo.COURSE_SET_APP);
+                Debug.Log("<child> - CHILD_SET_APP = " + WelveLorInfo.CHILD_SET_APP + " LEVEL_SET_APP = " + WelveLorInfo.LEVEL_SET_APP + " COURSE_SET_APP = " + WelveLorInfo.COURSE_SET_APP);
             }
             else
             {
@@ -247,7 +247,7 @@ public class ChildrensController : MonoBehaviour
     /// </summary>
     public Children GetChildById(string id)
     {
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             if (DataController.instance.parent.childrens.Count > 0)
             {
@@ -260,7 +260,7 @@ public class ChildrensController : MonoBehaviour
                 }
             }
         }
-        else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+        else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
         {
             foreach (SchoolLevel schoolLevel in DataController.instance.school.levels)
             {
@@ -287,7 +287,7 @@ public class ChildrensController : MonoBehaviour
     /// </summary>
     public int GetPositionChildById(string id)
     {
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             if (DataController.instance.parent.childrens.Count > 0)
             {
@@ -300,7 +300,7 @@ public class ChildrensController : MonoBehaviour
                 }
             }
         }
-        else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+        else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
         {
             foreach (SchoolLevel schoolLevel in DataController.instance.school.levels)
             {
@@ -327,13 +327,13 @@ public class ChildrensController : MonoBehaviour
     /// </summary>
     public void SaveDataChildInUser()
     {
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             if (DataController.instance.parent.childrens.Count > 0)
             {
                 for (int i = 0; i < DataController.instance.parent.childrens.Count; i++)
                 {
-                    if (DataController.instance.parent.childrens[i].id == PleIQInfo.CHILD_SET_APP)
+                    if (DataController.instance.parent.childrens[i].id == WelveLorInfo.CHILD_SET_APP)
                     {
                         // Parents are matched by the stored id, schools by childPlaying.id.
                         DataController.instance.parent.childrens[i] = childPlaying;
@@ -341,16 +341,16 @@ public class ChildrensController : MonoBehaviour
                 }
             }
         }
-        else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL") && PleIQInfo.LEVEL_SET_APP != "" && PleIQInfo.COURSE_SET_APP != "")//version escolar
+        else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL") && WelveLorInfo.LEVEL_SET_APP != "" && WelveLorInfo.COURSE_SET_APP != "")//version escolar
         {
             foreach (SchoolLevel schoolLevel in DataController.instance.school.levels)
             {
-                if (schoolLevel.id.Equals(PleIQInfo.LEVEL_SET_APP))
+                if (schoolLevel.id.Equals(WelveLorInfo.LEVEL_SET_APP))
                 {
 
                     foreach (SchoolCourse schoolcourse in schoolLevel.courses)
                     {
-                        if (schoolcourse.id.Equals(PleIQInfo.COURSE_SET_APP))
+                        if (schoolcourse.id.Equals(WelveLorInfo.COURSE_SET_APP))
                         {
                             for (int i = 0; i < schoolcourse.children.Count; i++)
                             {
@@ -379,7 +379,7 @@ public class ChildrensController : MonoBehaviour
         Debug.LogWarning("<child><intelligence> = ProcessIntelligenceProgress");
         // intelligenceData is reset before each key so a missing or failed load never carries the
         // previous area's data forward.
-        foreach (string key in PleIQInfo.keysIntelligences)
+        foreach (string key in WelveLorInfo.keysIntelligences)
         {
             ChallengeController.instance.intelligenceData = new IntelligenceData();
             if (DataController.instance.ExistsIntelligenceFile(key, childPlaying.id))
@@ -421,7 +421,7 @@ public class ChildrensController : MonoBehaviour
             }
             if (!foundInNew)
             {
-                if (PleIQInfo.CHILD_SET_APP.Equals(oldChild.id))
+                if (WelveLorInfo.CHILD_SET_APP.Equals(oldChild.id))
                 {
                     // Flags that the active child was removed so the caller can pick another one.
                     childSetIsOld = true;

@@ -68,7 +68,7 @@ public class Companion_Cube : Letter {
             SetPosition(c, 0f, .047f, 0f);
             SetRotation(c, 0, 180, 0);
             AddCapsuleCollider(c, new Vector3(0f, 0.9f, -0.1f), 0.7f, 1.6f);
-            c.AddComponent<Companion_In_Cube>().typeCompanion = PleIQInfo.instance.GetNameSlugIntelligence(inte);
+            c.AddComponent<Companion_In_Cube>().typeCompanion = WelveLorInfo.instance.GetNameSlugIntelligence(inte);
             return c;
         }
     }

@@ -337,7 +337,7 @@ public class Companion_In_Cube : Experience
             companionInHi = true;
             anim.SetInteger("id", 2);
             // The greeting clip is reloaded only when missing or when the language has changed.
-            if (sounds[0].clip == null || PleIQInfo.langChanged)
+            if (sounds[0].clip == null || WelveLorInfo.langChanged)
             {
                 if (Companion_Cube.intelligenceInCube.Equals("Intrapersonal"))
                 {

@@ -29,7 +29,7 @@ public class Companion_In_Login : Experience{
     public bool companionNormal;
 
     void Awake(){
-        if(PleIQInfo.instance!=null)
+        if(WelveLorInfo.instance!=null)
         {
             // An empty or missing saved language is stored as EN, but the app-level value is left
             // untouched on that pass.
@@ -37,7 +37,7 @@ public class Companion_In_Login : Experience{
                 PlayerPrefs.SetString ("LANGUAGE", "EN");
             } else
             {
-                PleIQInfo.instance.LANGUAGE_APP =  PlayerPrefs.GetString ("LANGUAGE");
+                WelveLorInfo.instance.LANGUAGE_APP =  PlayerPrefs.GetString ("LANGUAGE");
             }
         } 
         else

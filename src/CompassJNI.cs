@@ -34,7 +34,7 @@ public class CompassJNI : MonoBehaviour
         using (AndroidJavaClass proxy = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject activity = proxy.GetStatic<AndroidJavaObject>("currentActivity"))
         {
-            AndroidJavaClass clsPlugin = new AndroidJavaClass(PleIQInfo.namePackageAndroid + ".PleIQActivity");
+            AndroidJavaClass clsPlugin = new AndroidJavaClass(WelveLorInfo.namePackageAndroid + ".PleIQActivity");
             return clsPlugin.CallStatic<bool>("supportsGyroscope");
         }
     }
@@ -44,7 +44,7 @@ public class CompassJNI : MonoBehaviour
         using (AndroidJavaClass proxy = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject activity = proxy.GetStatic<AndroidJavaObject>("currentActivity"))
         {
-            AndroidJavaClass clsPlugin = new AndroidJavaClass(PleIQInfo.namePackageAndroid + ".PleIQActivity");
+            AndroidJavaClass clsPlugin = new AndroidJavaClass(WelveLorInfo.namePackageAndroid + ".PleIQActivity");
             return clsPlugin.CallStatic<bool>("supportsCompass");
         }
     }
@@ -58,7 +58,7 @@ public class CompassJNI : MonoBehaviour
         using (AndroidJavaClass proxy = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         using (AndroidJavaObject activity = proxy.GetStatic<AndroidJavaObject>("currentActivity"))
         {
-            AndroidJavaClass clsPlugin = new AndroidJavaClass(PleIQInfo.namePackageAndroid + ".PleIQActivity");
+            AndroidJavaClass clsPlugin = new AndroidJavaClass(WelveLorInfo.namePackageAndroid + ".PleIQActivity");
             for (int i = 0; i < 9; i++)
             {
                 R[i] = clsPlugin.CallStatic<float>("getR", i);

@@ -101,7 +101,7 @@ public class Count_Syllable_Filling_Hole : MonoBehaviour, IPointerDownHandler, I
         brushSize = ratio / 4;
         // The stamps needed to fill the circle are a fixed count per device type, not a measured
         // area.
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             totalToFill = 43;
         }

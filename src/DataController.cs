@@ -48,8 +48,8 @@ public class DataController : MonoBehaviour
     // ---
 
     [Header("PleIQ Analytics")]
-    public PleIQAnalytics ANA;
-    public PleIQScreenTimer TIMER;
+    public WelveLorAnalytics ANA;
+    public WelveLorScreenTimer TIMER;
 
     // ---
 
@@ -933,7 +933,7 @@ public class DataController : MonoBehaviour
 
     public bool FromSpain()
     {
-        if(PleIQInfo.COUNTRY_APP == "ES" || PleIQInfo.COUNTRY_APP == "ESP")
+        if(WelveLorInfo.COUNTRY_APP == "ES" || WelveLorInfo.COUNTRY_APP == "ESP")
         {
             return true;
         }
@@ -942,7 +942,7 @@ public class DataController : MonoBehaviour
 
     public bool IsAParent()
     {
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             return true;
         }
@@ -951,7 +951,7 @@ public class DataController : MonoBehaviour
 
     public bool IsASchool()
     {
-        if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
         {
             return true;
         }
@@ -983,7 +983,7 @@ public class DataController : MonoBehaviour
 
     public bool HaveCountry()
     {
-        if(!string.IsNullOrEmpty(PleIQInfo.COUNTRY_APP))
+        if(!string.IsNullOrEmpty(WelveLorInfo.COUNTRY_APP))
         {
             return true;
         }
@@ -994,7 +994,7 @@ public class DataController : MonoBehaviour
     {
         if(HaveCountry())
         {
-            if (PleIQInfo.COUNTRY_APP == "BR")
+            if (WelveLorInfo.COUNTRY_APP == "BR")
             {
                 return true;
             }
@@ -1006,7 +1006,7 @@ public class DataController : MonoBehaviour
     {
         if (HaveCountry())
         {
-            if (PleIQInfo.COUNTRY_APP == "CL")
+            if (WelveLorInfo.COUNTRY_APP == "CL")
             {
                 return true;
             }
@@ -1018,7 +1018,7 @@ public class DataController : MonoBehaviour
     {
         if (HaveCountry())
         {
-            if (PleIQInfo.COUNTRY_APP == "BR")
+            if (WelveLorInfo.COUNTRY_APP == "BR")
             {
                 return true;
             }
@@ -1030,7 +1030,7 @@ public class DataController : MonoBehaviour
     {
         if (HaveCountry())
         {
-            if (PleIQInfo.COUNTRY_APP == "CO")
+            if (WelveLorInfo.COUNTRY_APP == "CO")
             {
                 return true;
             }
@@ -1042,7 +1042,7 @@ public class DataController : MonoBehaviour
     {
         if (HaveCountry())
         {
-            if (PleIQInfo.COUNTRY_APP == "MX")
+            if (WelveLorInfo.COUNTRY_APP == "MX")
             {
                 return true;
             }
@@ -1175,7 +1175,7 @@ public class DataController : MonoBehaviour
             {
                 ReviewLanguageInDic();
             }
-            string txt = PleIQInfo.instance.LANGUAGE_APP.ToLower();
+            string txt = WelveLorInfo.instance.LANGUAGE_APP.ToLower();
             LoadI18NTextCountriesName("pleiq_" + txt);
         }
 
@@ -1203,7 +1203,7 @@ public class DataController : MonoBehaviour
             {
                 ReviewLanguageInDic();
             }
-            string txt = PleIQInfo.instance.LANGUAGE_APP.ToLower();
+            string txt = WelveLorInfo.instance.LANGUAGE_APP.ToLower();
             tx = "pleiq_" + txt;
             LoadI18NText(tx);
             LoadI18NSyllables(txt);
@@ -1258,7 +1258,7 @@ public class DataController : MonoBehaviour
             {
                 ReviewLanguageInDic();
             }
-            string txt = PleIQInfo.instance.LANGUAGE_APP.ToLower();
+            string txt = WelveLorInfo.instance.LANGUAGE_APP.ToLower();
             tx = "pleiq_" + txt;
             LoadI18NText(tx);
             LoadI18NSyllables(txt);
@@ -1295,7 +1295,7 @@ public class DataController : MonoBehaviour
             {
                 ReviewLanguageInDic();
             }
-            string txt = PleIQInfo.instance.LANGUAGE_APP.ToLower();
+            string txt = WelveLorInfo.instance.LANGUAGE_APP.ToLower();
             tx = "pleiq_" + txt;
             LoadI18NText(tx);
             LoadI18NSyllables(txt);
@@ -1338,17 +1338,17 @@ public class DataController : MonoBehaviour
     {
         if(string.Equals(PlayerPrefs.GetString("LANGUAGE"), "ES", StringComparison.OrdinalIgnoreCase))
         {
-            PleIQInfo.instance.LANGUAGE_APP = "ES";
+            WelveLorInfo.instance.LANGUAGE_APP = "ES";
             return;
         }
         if (string.Equals(PlayerPrefs.GetString("LANGUAGE"), "EN", StringComparison.OrdinalIgnoreCase))
         {
-            PleIQInfo.instance.LANGUAGE_APP = "EN";
+            WelveLorInfo.instance.LANGUAGE_APP = "EN";
             return;
         }
         if (string.Equals(PlayerPrefs.GetString("LANGUAGE"), "PT", StringComparison.OrdinalIgnoreCase))
         {
-            PleIQInfo.instance.LANGUAGE_APP = "PT";
+            WelveLorInfo.instance.LANGUAGE_APP = "PT";
             return;
         }
     }
@@ -1397,7 +1397,7 @@ public class DataController : MonoBehaviour
         StartCoroutine(LoadData());
         // Runs after LoadData starts. The coroutine body runs up to its first yield immediately,
         // so disk data is loaded before the language is set.
-        SetLanguageByIsocode(PleIQInfo.instance.LANGUAGE_APP);
+        SetLanguageByIsocode(WelveLorInfo.instance.LANGUAGE_APP);
     }
 
     void Update()
@@ -1475,8 +1475,8 @@ public class DataController : MonoBehaviour
     {
         if (!InTrialdMode())
         {
-            Debug.Log("<data><user> = SaveUserData " + PleIQInfo.USER_TYPE_APP);
-            if (PleIQInfo.USER_TYPE_APP.Equals("PARENT", StringComparison.Ordinal))
+            Debug.Log("<data><user> = SaveUserData " + WelveLorInfo.USER_TYPE_APP);
+            if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT", StringComparison.Ordinal))
             {
 
                 Parent p = instance.parent;
@@ -1485,7 +1485,7 @@ public class DataController : MonoBehaviour
                 SaveToDisk(filePath, JsonUtility.ToJson(p, PRETTY_FORMAT_JSON));
 
             }
-            else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL", StringComparison.Ordinal))
+            else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL", StringComparison.Ordinal))
             {
                 SchoolUniqueAccount p = instance.schoolUniqueAccount;
                 string filePath = Path.Combine(Application.persistentDataPath, NAME_USER_DATA_FILE_AUX);
@@ -1519,13 +1519,13 @@ public class DataController : MonoBehaviour
         {
             Debug.Log("<data><user> = LoadUserData()");
             string filePath = "";
-            if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+            if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
             {
                 filePath = Path.Combine(Application.persistentDataPath, NAME_USER_DATA_FILE);
             }
             else
             {
-                if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL", StringComparison.Ordinal))
+                if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL", StringComparison.Ordinal))
                 {
                     filePath = Path.Combine(Application.persistentDataPath, NAME_USER_DATA_FILE_AUX);
                 }
@@ -1534,7 +1534,7 @@ public class DataController : MonoBehaviour
             {
                 string dataAsJson = File.ReadAllText(filePath);
 
-                if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+                if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
                 {
                     Parent loadedData = JsonUtility.FromJson<Parent>(dataAsJson);
                     loadedData.SetDataParentInController();
@@ -1834,12 +1834,12 @@ public class DataController : MonoBehaviour
 
             // Opening the app splits the bar across fixed steps: 4 for parents gives 25 each, and
             // 6 for schools gives about 16.67.
-            if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+            if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
             {
                 amountTasks = 4;
                 amountProgressBar = 100f / amountTasks;
             }
-            else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+            else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
             {
                 amountTasks = 6;
                 amountProgressBar = 100f / amountTasks;
@@ -1855,13 +1855,13 @@ public class DataController : MonoBehaviour
             requestFrom = "Synchronization"; // - Para que se pase a Update
         }
 
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             GetUserDetails(false);
         }
         else
         {
-            if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+            if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
             {
                 GetUserDetails(false);
             }
@@ -1936,13 +1936,13 @@ public class DataController : MonoBehaviour
                 amountTasks++;
             }
 
-            if(PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+            if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
             {
                 amountTasks += 3; // - Otras actualizaciones
                 amountProgressBar = 100f / amountTasks;
             }else
             {
-                if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+                if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
                 {
                     continueProcessSchool = false;
                     // Schools add six follow-up steps, matching the six-task split used in
@@ -1964,7 +1964,7 @@ public class DataController : MonoBehaviour
             requestFrom = "Synchronization"; // - Para que se pase a Update
         }
 
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             countChildrenLogs = logs.childrenlogs.Count;
             // The child log pass also starts at the last index. ProcessLogsChildren treats -1 as
@@ -1974,7 +1974,7 @@ public class DataController : MonoBehaviour
         }
         else
         {
-            if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+            if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
             {
                 GetUserDetails(continueProcessSchool);
             }
@@ -2088,7 +2088,7 @@ public class DataController : MonoBehaviour
             // experiences → coins → user details, and schools go attempts → coins → levels.
             if (actionFrom.Equals("FROM_MENU") || actionFrom.Equals("FROM_OPEN_APP"))
             {
-                if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+                if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
                 {
                     countExp = logs.experiencesCollectedLogs.Count;
                     currentLogPosition = countExp - 1;
@@ -2096,7 +2096,7 @@ public class DataController : MonoBehaviour
                 }
                 else
                 {
-                    if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+                    if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
                     {
                         // - Session
                         countCoins = logs.coinsLogs.Count;
@@ -2234,13 +2234,13 @@ public class DataController : MonoBehaviour
             Debug.Log("<log><coins> - DONE ProcessCoinsLog()");
             if (actionFrom.Equals("FROM_MENU") || actionFrom.Equals("FROM_OPEN_APP"))
             {
-                if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+                if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
                 {
                     GetUserDetails(false);
                 }
                 else
                 {
-                    if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+                    if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
                     {
                         Debug.Log("<challenge><log><attempt> = School");
                         GetLevelsSchool(continueProcessSchool);
@@ -2351,7 +2351,7 @@ public class DataController : MonoBehaviour
 
             if (actionFrom.Equals("FROM_MENU") || actionFrom.Equals("FROM_OPEN_APP"))
             {
-                if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+                if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
                 {
                     countCoins = logs.coinsLogs.Count;
                     currentLogPosition = countCoins - 1;
@@ -2521,7 +2521,7 @@ public class DataController : MonoBehaviour
                 instance.logs.childrenlogs.RemoveAt(currentLogPosition);
                 break;
             case 1: // - SUCCESSFUL
-                if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+                if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
                 {
                     // Old child files are cleaned using the old and new counts before the parent's
                     // list is replaced by the server list.
@@ -2817,10 +2817,10 @@ public class DataController : MonoBehaviour
                 // ---
                 StartCoroutine(ChangeNameFilesChild(idOldChild, REST_Children.childParse.id));
 
-                if (PleIQInfo.CHILD_SET_APP.Equals(idOldChild))
+                if (WelveLorInfo.CHILD_SET_APP.Equals(idOldChild))
                 {
                     PlayerPrefs.SetString("CHILD_SET", REST_Children.childParse.id);
-                    PleIQInfo.CHILD_SET_APP = REST_Children.childParse.id;
+                    WelveLorInfo.CHILD_SET_APP = REST_Children.childParse.id;
                 }
 
                 break;
@@ -3928,14 +3928,14 @@ public class DataController : MonoBehaviour
     public IEnumerator DeleteFolderChild(string id, SchoolChildLocation scl)
     {
         string pathFolder;
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             pathFolder = Application.persistentDataPath + "/" + id + "/";
             DeleteFolder(pathFolder);
         }
         else
         {
-            if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+            if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
             {
                 Debug.Log("id: " + scl.child_id + " scl.cr " + scl.course_id + " scl.Lv " + scl.level_id);
                 pathFolder = Application.persistentDataPath + "/PleIQ_School/" + scl.level_id + "/" + scl.course_id + "/" + scl.child_id + "/";
@@ -4140,7 +4140,7 @@ public class DataController : MonoBehaviour
     public string GetPathFolderChild(string child_id)
     {
         string folder = "";
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             // Parent child folders sit directly under persistentDataPath by id, with a trailing
             // slash that ExistsIntelligenceFile relies on when concatenating.
@@ -4149,7 +4149,7 @@ public class DataController : MonoBehaviour
         }
         else
         {
-            if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+            if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
             {
                 // The location index is built lazily from school.levels. A child missing from it
                 // gets an empty path, and callers must handle "".
@@ -4401,21 +4401,21 @@ public class DataController : MonoBehaviour
     {
         SetLanguage(DataController.LANGUAGE.ES);
         PlayerPrefs.SetString("LANGUAGE", "ES");
-        PleIQInfo.instance.LANGUAGE_APP = "ES"; // Formated
+        WelveLorInfo.instance.LANGUAGE_APP = "ES"; // Formated
     }
 
     public void SetInfoEN()
     {
         SetLanguage(DataController.LANGUAGE.EN);
         PlayerPrefs.SetString("LANGUAGE", "EN");
-        PleIQInfo.instance.LANGUAGE_APP = "EN"; // Formated
+        WelveLorInfo.instance.LANGUAGE_APP = "EN"; // Formated
     }
 
     public void SetInfoPT()
     {
         SetLanguage(DataController.LANGUAGE.PT);
         PlayerPrefs.SetString("LANGUAGE", "PT");
-        PleIQInfo.instance.LANGUAGE_APP = "PT"; // Formated
+        WelveLorInfo.instance.LANGUAGE_APP = "PT"; // Formated
     }
 
     /// <summary>
@@ -4442,7 +4442,7 @@ public class DataController : MonoBehaviour
 
     public bool HaveSecondaryLanguage()
     {
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             if(string.IsNullOrEmpty(parent.locale2))
             {
@@ -4534,7 +4534,7 @@ public class DataController : MonoBehaviour
     {
         Debug.Log("<time><license> - CorrectCaseGetDetailsUser()");
 
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             restLogin.PutInfoParent();
             SaveUserData(); // - Guardar datos aqui para no tener que consultarlos de nuevo
@@ -4572,7 +4572,7 @@ public class DataController : MonoBehaviour
         }
         else
         {
-            if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+            if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
             {
                 restLogin.PutInfoUniqueAccount();
                 SaveUserData();
@@ -4767,7 +4767,7 @@ public class DataController : MonoBehaviour
 
             UIAllDataResources loadedData = JsonUtility.FromJson<UIAllDataResources>(dataAsJson);
 
-            PleIQInfo.instance.dataResources = loadedData;
+            WelveLorInfo.instance.dataResources = loadedData;
             UIWindowsAccessActivities.haveFileResources = true; // - Que me atrage a la última versión que se sicronizó cuando no hay internet
         }
         else
@@ -5216,19 +5216,19 @@ public class DataController : MonoBehaviour
 
     public void AddJCS(List<ActivitiesCXInfo> s)
     {
-        s.AddRange(PleIQInfo.instance.accessInfo.specialContentJCS);
+        s.AddRange(WelveLorInfo.instance.accessInfo.specialContentJCS);
     }
 
     public void AddCaligrafia(List<ActivitiesCXInfo> s)
     {
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsCAL11);
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsCAL12);
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsCAL20);
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsCALS11);
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsCALS12);
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsCAL30);
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsCAL40);
-        s.AddRange(PleIQInfo.instance.accessInfo.specialContentCaligrafia);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsCAL11);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsCAL12);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsCAL20);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsCALS11);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsCALS12);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsCAL30);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsCAL40);
+        s.AddRange(WelveLorInfo.instance.accessInfo.specialContentCaligrafia);
 
         AddViajeALaLectura(s);
         AddFSC45(s);
@@ -5236,33 +5236,33 @@ public class DataController : MonoBehaviour
 
         if (PlayerPrefs.GetInt("mode_mockup_cal", 0) == 1)
         {
-            s.AddRange(PleIQInfo.instance.accessInfo.hubsTLN3);
-            s.AddRange(PleIQInfo.instance.accessInfo.hubsLNN3);
-            s.AddRange(PleIQInfo.instance.accessInfo.hubsFSC45_T2);
-            s.AddRange(PleIQInfo.instance.accessInfo.hubsFSC56_T2);
+            s.AddRange(WelveLorInfo.instance.accessInfo.hubsTLN3);
+            s.AddRange(WelveLorInfo.instance.accessInfo.hubsLNN3);
+            s.AddRange(WelveLorInfo.instance.accessInfo.hubsFSC45_T2);
+            s.AddRange(WelveLorInfo.instance.accessInfo.hubsFSC56_T2);
         }
     }
 
     public void AddViajeALaLectura(List<ActivitiesCXInfo> s)
     {
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsVAL1);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsVAL1);
     }
 
     public void AddFSC45(List<ActivitiesCXInfo> s)
     {
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsFSC45);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsFSC45);
     }
 
     public void AddFSC56(List<ActivitiesCXInfo> s)
     {
-        s.AddRange(PleIQInfo.instance.accessInfo.hubsFSC56);
+        s.AddRange(WelveLorInfo.instance.accessInfo.hubsFSC56);
     }
 
     public bool IsEnabledForEldalinMode()
     {
         bool can = false;
 
-        if (isLaEldalinMode && HaveCountry() && PleIQInfo.COUNTRY_APP == "AR")
+        if (isLaEldalinMode && HaveCountry() && WelveLorInfo.COUNTRY_APP == "AR")
         {
             can = true;
         }

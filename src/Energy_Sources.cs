@@ -9,7 +9,7 @@ using TMPro;
 public class Energy_Sources : Experience {
     
     [HideInInspector]
-    private PleIQGeneration pg;
+    private WelveLorGeneration pg;
     [HideInInspector]
     public Energy_Sources_Button_Activity buttonActivity;
 
@@ -32,8 +32,8 @@ public class Energy_Sources : Experience {
         SetAudio ();
         coroutineTouchPlant = WaitForNameEnergySources ();
         StartCoroutine (coroutineTouchPlant);
-        // Requires a PleIQGeneration on the grandparent and a child named "Button".
-        pg = gameObject.transform.parent.parent.GetComponent<PleIQGeneration>();
+        // Requires a WelveLorGeneration on the grandparent and a child named "Button".
+        pg = gameObject.transform.parent.parent.GetComponent<WelveLorGeneration>();
         buttonActivity = gameObject.transform.Find("Button").GetComponent<Energy_Sources_Button_Activity>();
 
         Debug.Log ("<language><i18n> " + DataController.instance.GetTextUI ("ui_enter_challenge"));

@@ -26,6 +26,6 @@ public class Energy_Sources_Button_Activity : MonoBehaviour
         activityInfo.books = new List<BOOK_CX>();
 
         Debug.Log("<challenge><hub><afla> - OpenActivity() " + activityInfo.slugActivity);
-        PleIQInfo.instance.HubAccessActivities.OpenActivity(activityInfo, false);
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(activityInfo, false);
     }
 }

@@ -39,9 +39,9 @@ public class Home : Experience
 				homeCompanioOut 	    = false;
 
 				// Any language other than EN or ES falls back to the Portuguese clip.
-				if (PleIQInfo.instance.LANGUAGE_APP == "EN")
+				if (WelveLorInfo.instance.LANGUAGE_APP == "EN")
 					sounds [0].clip = soundsHandler.GetSound ("home_companion_out_en");
-				else if (PleIQInfo.instance.LANGUAGE_APP == "ES")
+				else if (WelveLorInfo.instance.LANGUAGE_APP == "ES")
 					sounds [0].clip = soundsHandler.GetSound ("home_companion_out_es");
 				else
 					sounds [0].clip = soundsHandler.GetSound ("home_companion_out_pt");

@@ -83,7 +83,7 @@ public class HubAccessActivities : MonoBehaviour
                 RunTransitions();
             }
 
-            DataController.instance.ANA.BeginEventTime(PleIQAnalytics.TIME.Activity);
+            DataController.instance.ANA.BeginEventTime(WelveLorAnalytics.TIME.Activity);
             StartCoroutine(DisplayChallengeExplanation());
         }
     }
@@ -169,7 +169,7 @@ public class HubAccessActivities : MonoBehaviour
                 RunTransitions();
             }
 
-            DataController.instance.ANA.BeginEventTime(PleIQAnalytics.TIME.Activity);
+            DataController.instance.ANA.BeginEventTime(WelveLorAnalytics.TIME.Activity);
             StartCoroutine(DisplayLoaderStory());
         }
     }

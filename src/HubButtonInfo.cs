@@ -34,7 +34,7 @@ public class HubButtonInfo : MonoBehaviour
                 GameObject.Find("CanvasUI").GetComponent<Canvas>().enabled = false;
 
                 ChallengeController.instance.challengeInitiated = true;
-                PleIQInfo.instance.HubAccessActivities.OpenActivity(infoActivity);
+                WelveLorInfo.instance.HubAccessActivities.OpenActivity(infoActivity);
             }
         }
         // If it is a generic number info

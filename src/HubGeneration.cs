@@ -46,7 +46,7 @@ public class HubGeneration : Experience
     void Start()
     {
         look.target = GameObject.Find("ARCamera");
-        PleIQInfo.SetColorsIntelligences();
+        WelveLorInfo.SetColorsIntelligences();
         SetScale(gameObject, 0.46f, 0.46f, 0.46f);
         if (!waitOtherSet)
         {
@@ -70,7 +70,7 @@ public class HubGeneration : Experience
             {
                 Debug.Log("<hub> - Is CUBE FIL");
                 bool hubFounded = false;
-                List<ActivitiesCXInfo> hubs = PleIQInfo.instance.accessInfo.hubsCX;
+                List<ActivitiesCXInfo> hubs = WelveLorInfo.instance.accessInfo.hubsCX;
                 DataController.instance.AddCaligrafia(hubs);
                 foreach (ActivitiesCXInfo hi in hubs){
                     if (string.Equals(hi.type, hubType, System.StringComparison.OrdinalIgnoreCase)){
@@ -107,7 +107,7 @@ public class HubGeneration : Experience
             else {
                 // If nothing matches here, FillHubButtons is never called, so activitiesEnabled
                 // and hubButtons stay null.
-                foreach (IntelligenceInfo ii in PleIQInfo.instance.accessInfo.hubsPleIQ){
+                foreach (IntelligenceInfo ii in WelveLorInfo.instance.accessInfo.hubsPleIQ){
                     if (ii.slugIntelligence == hubIntelligence.ToString()){
                         PlaySoundIntelligence();
                         FillHubButtons(ii.activities);
@@ -119,9 +119,9 @@ public class HubGeneration : Experience
         //Pleiq -> Calbenix
         else if(DataController.appType.Equals(APPTYPE.CALBENIX)){
             Debug.Log("<hub> - AddHubButtons() - IsCalbenixMode");
-            List<ActivityCalbenixInfo> hubs = PleIQInfo.instance.accessInfo.hubsCalbenix;
+            List<ActivityCalbenixInfo> hubs = WelveLorInfo.instance.accessInfo.hubsCalbenix;
             if(!DataController.instance.hidePetLineCalbenix){
-                hubs.AddRange(PleIQInfo.instance.accessInfo.hubsCalbenixPets);
+                hubs.AddRange(WelveLorInfo.instance.accessInfo.hubsCalbenixPets);
             }
             foreach (ActivityCalbenixInfo hi in hubs)
             {
@@ -139,10 +139,10 @@ public class HubGeneration : Experience
             if(PleIQDataTrackable.trackableFound == "cube_01_companion"){
                 // Needs at least one PleIQ hub, because the companion cube always shows the first
                 // one.
-                FillHubButtons(PleIQInfo.instance.accessInfo.hubsPleIQ[0].activities);
+                FillHubButtons(WelveLorInfo.instance.accessInfo.hubsPleIQ[0].activities);
             } else {
                 bool hubFounded = false;
-                List<ActivitiesCXInfo> hubs = PleIQInfo.instance.accessInfo.hubsCX;
+                List<ActivitiesCXInfo> hubs = WelveLorInfo.instance.accessInfo.hubsCX;
                 DataController.instance.AddCaligrafia(hubs);
 
                 // Adds a hub of three fixed calligraphy activities. It only shows when hubType is
@@ -224,7 +224,7 @@ public class HubGeneration : Experience
                 // language is not ES. Outside trial mode the activity's own language check
                 // decides.
                 if(DataController.instance.InTrialdMode()){
-                    if(a.slugActivity == "LIN_VIS_2_Space" && PleIQInfo.instance.LANGUAGE_APP != "ES"){
+                    if(a.slugActivity == "LIN_VIS_2_Space" && WelveLorInfo.instance.LANGUAGE_APP != "ES"){
                         accessActivity = false;
                     } else {
                         accessActivity = true;
@@ -281,15 +281,15 @@ public class HubGeneration : Experience
             // The logo comes from the challenge image first, then the number logo, then the
             // NOT_CONTENT image. Any other activity keeps the prefab texture and logs a warning.
             if (act.haveChallenge){
-                activityLogoSource = PleIQInfo.GetLogoActivitiespath() + act.imgActivity;
+                activityLogoSource = WelveLorInfo.GetLogoActivitiespath() + act.imgActivity;
                 logoForHubButton = Resources.Load(activityLogoSource, typeof(Texture)) as Texture;
             } else if(act.isAnNumberExp){
                 // The number is taken from PleIQDataTrackable.numberInHub, not from the activity,
                 // so every number button in one hub shows the same logo.
-                activityLogoSource = PleIQInfo.GetLogoActivitiespath() + "ui_logo_number_" + PleIQDataTrackable.numberInHub;
+                activityLogoSource = WelveLorInfo.GetLogoActivitiespath() + "ui_logo_number_" + PleIQDataTrackable.numberInHub;
                 logoForHubButton = Resources.Load(activityLogoSource, typeof(Texture)) as Texture;
             } else if(act.typeActivity == TYPE_ACTIVITY.NOT_CONTENT){
-                activityLogoSource = PleIQInfo.GetLogoActivitiespath() + act.imgActivity; // ui_logo;
+                activityLogoSource = WelveLorInfo.GetLogoActivitiespath() + act.imgActivity; // ui_logo;
                 logoForHubButton = Resources.Load(activityLogoSource, typeof(Texture)) as Texture;
                 Debug.Log("<hub> - FillHubButtons() - NOT CONTENT CASE - Logo path" + activityLogoSource);
             } else {
@@ -305,7 +305,7 @@ public class HubGeneration : Experience
             SetParent(hubButtons[i], hubBase, false);
 
             // if is quadavik and has internet others dont
-            if(PleIQDataTrackable.IsQUADAVIK() && PleIQInfo.CheckInternetFast(false, true)){
+            if(PleIQDataTrackable.IsQUADAVIK() && WelveLorInfo.CheckInternetFast(false, true)){
                 if(act.slugActivity == "LIN_VIS_Recognize_Strong_Soft_R_1"){
                     AddCover(hubButtons[i], "cx_cover_c11v");
                 } else if(act.slugActivity == "LIN_VIS_Order_Words_Sentence_2"){
@@ -358,7 +358,7 @@ public class HubGeneration : Experience
         // again. The object needs at least one AudioSource.
         if(PleIQDataTrackable.playIntelligenceHubAudio){
             sounds    = gameObject.GetComponents<AudioSource>();
-            sounds[0].clip = GetAudioClip("Intelligences/" + PleIQInfo.instance.GetNameSlugIntelligence(hubIntelligence), "T");
+            sounds[0].clip = GetAudioClip("Intelligences/" + WelveLorInfo.instance.GetNameSlugIntelligence(hubIntelligence), "T");
             sounds[0].PlayDelayed(1.0f);
             PleIQDataTrackable.playIntelligenceHubAudio = false;
         }
@@ -384,7 +384,7 @@ public class HubGeneration : Experience
     /// </summary>
     void ChangeColorHubBase(){
         // Code for change color all the hubs
-        colorHub = PleIQInfo.GetColorIntelligences(hubIntelligence.ToString().ToUpper());
+        colorHub = WelveLorInfo.GetColorIntelligences(hubIntelligence.ToString().ToUpper());
         GameObject fila = hubBase.transform.GetChild(3).gameObject;
         fila.transform.GetChild(0).gameObject.GetComponent<Renderer>().material.color = colorHub;
         fila.transform.GetChild(1).gameObject.GetComponent<Renderer>().material.color = colorHub;

@@ -32,7 +32,7 @@ public class Letter: Experience {
 					// distinct entries this ends, but if every entry equals lastWordId it never
 					// exits.
 					do { //Se ignora si es la misma palabra
-						wordId = expEnabled [PleIQInfo.instance.GetRandomNumber (0, expEnabled.Count)];
+						wordId = expEnabled [WelveLorInfo.instance.GetRandomNumber (0, expEnabled.Count)];
 					} while (wordId == lastWordId);
 					Debug.Log ("<experience> - SetExperience() - Case more that 1 "+wordId);
 					SetWord (wordFrom);
@@ -63,7 +63,7 @@ public class Letter: Experience {
 	public List<string> GetExperiencesEnabledForLetter() {
 		Debug.Log ("<experience> - GetExperiencesEnabledForLetter() "+cha+" "+DataController.lang+" "+DataController.instance.parent.locale);
 		// Throws if cha has no entry in expByLetter, so cha must be set before SetExperience runs.
-		return PleIQInfo.expByLetter [cha];
+		return WelveLorInfo.expByLetter [cha];
 	}
 
     public void SetWord(WORD_FROM wordFrom = WORD_FROM.TEXT_CHARACTERS) {

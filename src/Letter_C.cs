@@ -11,7 +11,7 @@ public class Letter_C : Letter
     Camel_Experience camel;
     Home_Experience home;
     
-    public void Create(string nameExp = "", PleIQGeneration gen = null, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(string nameExp = "", WelveLorGeneration gen = null, bool wc = true, bool fl = true, bool onlySound = false)
     {
         this.cha = "C";
 

@@ -7,7 +7,7 @@ public class Letter_D : Letter
 {
     Camel_Experience camel;
     
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
         this.cha = "D";
 

@@ -8,7 +8,7 @@ public class Letter_E : Letter
     Elephant_Experience elephant;
     NNandu_Experience nnandu;
     
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
         this.cha = "E";
 

@@ -9,7 +9,7 @@ public class Letter_G : Letter
     /// Builds the G card: the 3D letter first, then the scene picked by the word id that
     /// SetExperience chose. Any other word id gets the letter alone.
     /// </summary>
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
         cha = "G";
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);

@@ -8,7 +8,7 @@ public class Letter_H : Letter
     /// <summary>
     /// gen defaults to null but is dereferenced below, so callers must always pass one.
     /// </summary>
-    public void Create(string nameExp = "", PleIQGeneration gen = null, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(string nameExp = "", WelveLorGeneration gen = null, bool wc = true, bool fl = true, bool onlySound = false)
     {
         cha = "H";
         // An empty name and a null name both fall back to the default experience.

@@ -4,7 +4,7 @@ public class Letter_I : Letter
 {
     Island_Experience island;
 
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
         cha = "I";
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);

@@ -9,7 +9,7 @@ public class Letter_J : Letter
     /// Builds the J card with a jaguar or crocodile scene chosen by word id; other ids get the
     /// letter alone.
     /// </summary>
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
         cha = "J";
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);

@@ -8,7 +8,7 @@ public class Letter_L : Letter
     /// <summary>
     /// Same fallback as the other letters; gen must be non-null despite its default.
     /// </summary>
-    public void Create(string nameExp = "", PleIQGeneration gen = null, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(string nameExp = "", WelveLorGeneration gen = null, bool wc = true, bool fl = true, bool onlySound = false)
     {
         cha = "L";
         

@@ -7,7 +7,7 @@ public class Letter_N : Letter
     /// <summary>
     /// Builds the N card; only the "nest" word id adds a character and environment.
     /// </summary>
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
         cha = "N";
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);

@@ -6,7 +6,7 @@ public class Letter_NN : Letter
     /// Builds the Ñ card. Unlike the other letters it always adds a new NNandu_Experience, even if
     /// one is already present.
     /// </summary>
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
         cha = "Ñ";
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);

@@ -9,7 +9,7 @@ public class Letter_O : Letter
     /// Builds the O card. The organ raises the letter by 0.8 and moves the text, and adds no
     /// environment. Jaguar uses both.
     /// </summary>
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
         cha = "O";
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);

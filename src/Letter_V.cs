@@ -10,7 +10,7 @@ public class Letter_V : Letter
     /// V is set up through Create rather than Awake and picks volcano or guitar from wordId. Any
     /// other wordId gets only the 3D text.
     /// </summary>
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
 
         this.cha = "V";

@@ -9,7 +9,7 @@ public class Letter_Y : Letter
     /// Adds the 3D text, and for wordId "yeti" also the yeti character and environment. Other words
     /// get text only.
     /// </summary>
-    public void Create(PleIQGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
+    public void Create(WelveLorGeneration gen, bool wc = true, bool fl = true, bool onlySound = false)
     {
 
         this.cha = "Y";

@@ -11,7 +11,7 @@ public class LoadCoverInMaterial : MonoBehaviour
     public void SetInfo(string nameImg, Renderer rr)
     {
         // The cover URL is the covers base plus the given name with a ".jpg" suffix.
-        urlImagen = PleIQInfo.URL_COVERS_CX_IMGS + nameImg + ".jpg";
+        urlImagen = WelveLorInfo.URL_COVERS_CX_IMGS + nameImg + ".jpg";
         quadRenderer = rr;
         obj = obj; 
 

@@ -117,7 +117,7 @@ public class MagicCrayon : Experience
 
     public void PlaySoundCrayon()
     {
-        string lang = PleIQInfo.GetLanguage();
+        string lang = WelveLorInfo.GetLanguage();
 
         // Index 0 is English, 1 Spanish, 2 an alternative Spanish clip used in MXCX mode for
         // purple.

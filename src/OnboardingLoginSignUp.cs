@@ -93,7 +93,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
 
     public Image imgWindowsProductCode;
 
-    public static PLEIQ_TYPE pleiqType;
+    public static WELVELOR_TYPE pleiqType;
     public List<Sprite> spritesWhereCode;
     public List<UIPleIQTypeSelector> pleiqSelectors;
 
@@ -212,15 +212,15 @@ public class OnboardingLoginSignUp : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        if (PleIQInfo.needDetectLanguageByEmpty)
+        if (WelveLorInfo.needDetectLanguageByEmpty)
         {
-            PleIQInfo.needDetectLanguageByEmpty = false;
+            WelveLorInfo.needDetectLanguageByEmpty = false;
             DataController.instance.DetectLanguage(true);
         }
 
         stepView = 0;
 
-        PleIQInfo.SetColorsAvatars();
+        WelveLorInfo.SetColorsAvatars();
 
         FillAvatarColorsOptions();
 
@@ -235,7 +235,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
 
         login = DataController.instance.restLogin;
 
-        PleIQInfo.openedCameraFistTime = true;
+        WelveLorInfo.openedCameraFistTime = true;
 
         // An open-book deep link skips the initial buttons and prefills login or sign-up from the
         // link, but only with internet.
@@ -243,7 +243,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
         {
             Debug.Log("<deeplink><app> - Open");
 
-            if (PleIQInfo.CheckInternetFast(false, true))
+            if (WelveLorInfo.CheckInternetFast(false, true))
             {
                 ProcessDeeplinkCX();
             }
@@ -350,7 +350,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
 
         // Phone example: width 1000 gives button 600×168 (double 302.4), input 750×112.5 and logo
         // 333.
-        if (!PleIQInfo.IsTablet(screenWidth))
+        if (!WelveLorInfo.IsTablet(screenWidth))
         {
             isTablet = false;
             wButtonNormal = screenWidth * 0.6f;
@@ -466,7 +466,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
         // Cleared so no previously selected app mode carries over into this login.
         PlayerPrefs.SetString("SELECTED_MODE_APP", "");
 
-        if (PleIQInfo.CheckInternetFast(true, true))
+        if (WelveLorInfo.CheckInternetFast(true, true))
         {
             UIViewsController.instance.SetMessage("LOGIN", 0);
 
@@ -528,7 +528,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
 
                             ProcessTypeUser();
 
-                            if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+                            if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
                             {
                                 if (DataController.instance.HaveSecondaryLanguage())
                                 {
@@ -680,10 +680,10 @@ public class OnboardingLoginSignUp : MonoBehaviour
 
         login.oldTypeUser = PlayerPrefs.GetString("USER_TYPE");
         login.ReviewUsersIds();
-        PleIQInfo.USER_TYPE_APP = DataController.instance.user.typeUser.ToUpper();
-        PlayerPrefs.SetString("USER_TYPE", PleIQInfo.USER_TYPE_APP);
+        WelveLorInfo.USER_TYPE_APP = DataController.instance.user.typeUser.ToUpper();
+        PlayerPrefs.SetString("USER_TYPE", WelveLorInfo.USER_TYPE_APP);
 
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             Debug.LogWarning("<user> = ProcessTypeUser - Parent");
             login.PutInfoParent();
@@ -705,7 +705,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
         if (REST_Login.newUserById)
         {
             DataController.instance.logs = new ElvoNix.PleIQLogs();
-            if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+            if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
             {
                 DataController.instance.parent.childrens = new List<Children>();
             }
@@ -767,7 +767,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
     {
         if (attempsMadeResendEmail < maxAttemptsResendEmail)
         {
-            StartCoroutine(PleIQInfo.CheckInternetConnection(true, isConnected => {
+            StartCoroutine(WelveLorInfo.CheckInternetConnection(true, isConnected => {
                 if (isConnected)
                 {
                     UIViewsController.instance.SetMessage("SIGN_UP", 3);
@@ -1147,31 +1147,31 @@ public class OnboardingLoginSignUp : MonoBehaviour
     }
 
     /// <summary>
-    /// Sprite indices 0 to 4 follow the PLEIQ_TYPE order handled here, so spritesWhereCode must
+    /// Sprite indices 0 to 4 follow the WELVELOR_TYPE order handled here, so spritesWhereCode must
     /// hold at least five entries in that order.
     /// </summary>
     public void SetInfoWindowsLocationSerial()
     {
         switch (pleiqType)
         {
-            case PLEIQ_TYPE.Cubes:
+            case WELVELOR_TYPE.Cubes:
                 textInfoCodeLocation.GetComponent<Text>().text = DataController.instance.GetTextUI("login_o_3");
                 imgWindowsProductCode.sprite = spritesWhereCode[0];
                 break;
-            case PLEIQ_TYPE.Paper:
+            case WELVELOR_TYPE.Paper:
                 textInfoCodeLocation.text = DataController.instance.GetTextUI("login_o_3_1");
                 imgWindowsProductCode.sprite = spritesWhereCode[1];
                 break;
-            case PLEIQ_TYPE.Digital:
+            case WELVELOR_TYPE.Digital:
                 textInfoCodeLocation.text = DataController.instance.GetTextUI("login_o_3_2");
                 imgWindowsProductCode.sprite = spritesWhereCode[2];
                 break;
-            case PLEIQ_TYPE.Bravefen:
+            case WELVELOR_TYPE.Bravefen:
                 textInfoCodeLocation.text = DataController.instance.GetTextUI("login_o_3_3");
                 imgWindowsProductCode.sprite = spritesWhereCode[3];
                 break;
                 
-            case PLEIQ_TYPE.Calbenix:
+            case WELVELOR_TYPE.Calbenix:
                 textInfoCodeLocation.text = DataController.instance.GetTextUI("ui_code_activation_active_calbenix_found_code_inside");
                 imgWindowsProductCode.sprite = spritesWhereCode[4];
                 break;
@@ -1207,12 +1207,12 @@ public class OnboardingLoginSignUp : MonoBehaviour
     /// </summary>
     public void FillAvatarColorsOptions()
     {
-        colorsAvatars[0].SetColorPleIQ(PleIQInfo.green);
-        colorsAvatars[1].SetColorPleIQ(PleIQInfo.yellow);
-        colorsAvatars[2].SetColorPleIQ(PleIQInfo.orange);
-        colorsAvatars[3].SetColorPleIQ(PleIQInfo.blue);
-        colorsAvatars[4].SetColorPleIQ(PleIQInfo.purple);
-        colorsAvatars[5].SetColorPleIQ(PleIQInfo.pink);
+        colorsAvatars[0].SetColorPleIQ(WelveLorInfo.green);
+        colorsAvatars[1].SetColorPleIQ(WelveLorInfo.yellow);
+        colorsAvatars[2].SetColorPleIQ(WelveLorInfo.orange);
+        colorsAvatars[3].SetColorPleIQ(WelveLorInfo.blue);
+        colorsAvatars[4].SetColorPleIQ(WelveLorInfo.purple);
+        colorsAvatars[5].SetColorPleIQ(WelveLorInfo.pink);
     }
 
     /*- - - - - - - -  BUTTONS INITIAL OPTIONS - - - - - - - - - - */
@@ -1338,7 +1338,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
     public void OpenFreeTrial()
     {
         Debug.Log("<trial> - OpenFreeTrial()");
-        if (PleIQInfo.CheckInternetFast(false, true))
+        if (WelveLorInfo.CheckInternetFast(false, true))
         {
             GoToTrial();
         }
@@ -1362,26 +1362,26 @@ public class OnboardingLoginSignUp : MonoBehaviour
     private void SetTrialUserType()
     {
         Debug.Log("<trial> - SetTrialUserType()");
-        PleIQInfo.firstTimeOpenApp = true;
+        WelveLorInfo.firstTimeOpenApp = true;
         DataController.appMode = APPMODE.TRIAL;
         PlayerPrefs.SetString("MODE_APP", "TRIAL");
 
-        PleIQInfo.USER_TYPE_APP = "PARENT";
-        PlayerPrefs.SetString("USER_TYPE", PleIQInfo.USER_TYPE_APP);
+        WelveLorInfo.USER_TYPE_APP = "PARENT";
+        PlayerPrefs.SetString("USER_TYPE", WelveLorInfo.USER_TYPE_APP);
 
         string l1 = "";
         string l2 = "";
-        if (PleIQInfo.instance.LANGUAGE_APP == "ES")
+        if (WelveLorInfo.instance.LANGUAGE_APP == "ES")
         {
             l1 = "es";
             l2 = "en";
         }
-        else if (PleIQInfo.instance.LANGUAGE_APP == "EN")
+        else if (WelveLorInfo.instance.LANGUAGE_APP == "EN")
         {
             l1 = "en";
             l2 = "es";
         }
-        else if (PleIQInfo.instance.LANGUAGE_APP == "PT")
+        else if (WelveLorInfo.instance.LANGUAGE_APP == "PT")
         {
             l1 = "pt";
             l2 = "es";
@@ -1395,9 +1395,9 @@ public class OnboardingLoginSignUp : MonoBehaviour
         PlayerPrefs.SetString("LANGUAGE", l1.ToUpper());
 
         // LANGUAGE_APP is stored uppercase, matching the saved LANGUAGE pref.
-        if (PleIQInfo.instance != null)
+        if (WelveLorInfo.instance != null)
         {
-            PleIQInfo.instance.LANGUAGE_APP = l1.ToUpper();
+            WelveLorInfo.instance.LANGUAGE_APP = l1.ToUpper();
         }
     }
     private Parent GetTrialParent(Children c1, string l1, string l2)
@@ -1594,7 +1594,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
         // frame.
         DataController.instance.DONE_INTELLIGENCES_OBTAINED = false;
 
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             if (DataController.instance.parent.childrens.Count > 0)
             {
@@ -1785,7 +1785,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
                     CheckDataChildren();
                     if (readyDataChildren)
                     {
-                        if (PleIQInfo.CheckInternetFast(true, true))
+                        if (WelveLorInfo.CheckInternetFast(true, true))
                         {
                             PrepareChildrenDataUser();
                             SendChildrenUser();
@@ -2049,7 +2049,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
                 // The first child the server returned becomes the selected child, both in prefs
                 // and in the running app.
                 PlayerPrefs.SetString("CHILD_SET", DataController.instance.parent.childrens[0].id);
-                PleIQInfo.CHILD_SET_APP = DataController.instance.parent.childrens[0].id;
+                WelveLorInfo.CHILD_SET_APP = DataController.instance.parent.childrens[0].id;
                 buttonBack.SetActive(false);
 
                 // An already activated parent does not move on to the code activation step. The
@@ -2150,7 +2150,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
         if (uICodeActivation.IsReadyCodeActivation())
         {
             //do activation
-            if (PleIQInfo.CheckInternetFast(true, true))
+            if (WelveLorInfo.CheckInternetFast(true, true))
             {
                 typeAction = "ReviewUserSerialProduct";
                 UIViewsController.instance.SetMessage("SIGN_UP", 1);
@@ -2343,7 +2343,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
         {
             if (readyEmail && readyEmails && readyPassword)
             {
-                if (PleIQInfo.CheckInternetFast(true, true))
+                if (WelveLorInfo.CheckInternetFast(true, true))
                 {
                     StartCoroutine(DataController.instance.restSignUp.WaitForRequest_CheckEmail_UWR
                         (DataController.instance.restSignUp.GET_CheckEmail_UWR(inputFielSignUpEmail.text),
@@ -2521,7 +2521,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
     }
     public string GetPrimaryLanguage()
     {
-        return PleIQInfo.instance.LANGUAGE_APP.ToLower();
+        return WelveLorInfo.instance.LANGUAGE_APP.ToLower();
     }
 
     public string GetSecodaryLanguage()
@@ -2581,7 +2581,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
                         Debug.Log("<signup> - GOOD");
 
                         PlayerPrefs.SetString("USER_TYPE", "PARENT");
-                        PleIQInfo.USER_TYPE_APP = "PARENT";
+                        WelveLorInfo.USER_TYPE_APP = "PARENT";
 
                         StartCoroutine(DataController.instance.DeleteAllFiles());
 
@@ -2609,7 +2609,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
 
             UIViewsController.instance.HideWindowsLoading();
             PlayerPrefs.SetString("USER_TYPE", "PARENT");
-            PleIQInfo.USER_TYPE_APP = "PARENT";
+            WelveLorInfo.USER_TYPE_APP = "PARENT";
             StartCoroutine(DataController.instance.DeleteAllFiles());
             DataController.instance.parent.childrens = new List<Children>();
             SaveParentAccountData();
@@ -2647,7 +2647,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
     }
     private void SaveParentAccountData()
     {
-        Debug.LogWarning("<data> = SaveParentAccountData " + PleIQInfo.USER_TYPE_APP);
+        Debug.LogWarning("<data> = SaveParentAccountData " + WelveLorInfo.USER_TYPE_APP);
         DataController.instance.restLogin.PutInfoParent();
         DataController.instance.SaveUserData();
         DataController.instance.user = null;

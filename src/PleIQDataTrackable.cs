@@ -53,7 +53,7 @@ public class PleIQDataTrackable : MonoBehaviour
         JCLN
     }
 
-    private static PleIQGeneration generation;
+    private static WelveLorGeneration generation;
     private static GameObject currentObj;
 
     //New ACT_4 PA4 MW
@@ -82,7 +82,7 @@ public class PleIQDataTrackable : MonoBehaviour
     public static string lastWordId;
     //----------------------------------
 
-    public static PleIQGeneration LaunchExperience(PleIQGeneration gen, GameObject obj)
+    public static WelveLorGeneration LaunchExperience(WelveLorGeneration gen, GameObject obj)
     {
         // Set before any content is chosen, so that other code sees an experience as being shown
         // even on a branch that adds nothing.
@@ -2354,7 +2354,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// This keeps the Equals comparisons in LaunchExperience from throwing on a missing set. The
     /// other Review helpers apply the same rule to their sets.
     /// </summary>
-    public static string ReviewPQ(PleIQCube p, char c)
+    public static string ReviewPQ(WelveLorCube p, char c)
     {
         if (p != null && p.trackables != null && p.trackables.Count > 0)
         {
@@ -2363,7 +2363,7 @@ public class PleIQDataTrackable : MonoBehaviour
         }
         return "";
     }
-    public static string ReviewCX(PleIQBookCX p, int c)
+    public static string ReviewCX(WelveLorBookCX p, int c)
     {
         if (p != null && p.trackables != null && p.trackables.Count > 0)
         {
@@ -2372,7 +2372,7 @@ public class PleIQDataTrackable : MonoBehaviour
         }
         return "";
     }
-    public static string ReviewAF(PleIQAfla p, int c)
+    public static string ReviewAF(WelveLorAfla p, int c)
     {
         if (p != null && p.trackables != null && p.trackables.Count > 0)
         {
@@ -2380,7 +2380,7 @@ public class PleIQDataTrackable : MonoBehaviour
         }
         return "";
     }
-    public static string ReviewPA(PleIQCalbenix p, int i)
+    public static string ReviewPA(WelveLorCalbenix p, int i)
     {
         if (p != null && p.trackables != null && p.trackables.Count > 0)
         {
@@ -2388,7 +2388,7 @@ public class PleIQDataTrackable : MonoBehaviour
         }
         return "";
     }
-    public static string ReviewPD(PleIQDino p, int i)
+    public static string ReviewPD(WelveLorDino p, int i)
     {
         if (p != null && p.trackables != null && p.trackables.Count > 0)
         {
@@ -2404,7 +2404,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// foreach on the next lines walks it without a check. The other overload always passes a
     /// non-null array.
     /// </summary>
-    public static VisualLoaderExperience AddExpFromBundle(string slug, GameObject obj, PleIQGeneration gen, string[] dependencies, string slugEnv = null, bool addLetter = false, bool onlySound = false, bool withCube = true, InfoTypeLetters itl = null, bool addWord = true) {
+    public static VisualLoaderExperience AddExpFromBundle(string slug, GameObject obj, WelveLorGeneration gen, string[] dependencies, string slugEnv = null, bool addLetter = false, bool onlySound = false, bool withCube = true, InfoTypeLetters itl = null, bool addWord = true) {
         List<string> depdencies = new List<string>();
         // Copies the caller's paths into a list so the special audio names below can be appended
         // without resizing the caller's array.
@@ -2464,7 +2464,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// the explicit-dependency overload. For example, "lion" with slugEnv "elephant" in language ES
     /// gives obj/prefabs/lion, env/elephant_environment and obj/names/ES/lion.
     /// </summary>
-    public static VisualLoaderExperience AddExpFromBundle(string slug, GameObject obj, PleIQGeneration gen, string slugEnv = null, bool addLetter = false, bool onlySound = false, bool withCube = true, InfoTypeLetters itl = null, bool addEnv = true, bool addWord = true) {
+    public static VisualLoaderExperience AddExpFromBundle(string slug, GameObject obj, WelveLorGeneration gen, string slugEnv = null, bool addLetter = false, bool onlySound = false, bool withCube = true, InfoTypeLetters itl = null, bool addEnv = true, bool addWord = true) {
         Debug.Log("<ar> AddExpFromBundle() - " + slug + " " + Letter.wordIdSpecialNameAudio); 
         // Stored before loading so that other code can see which object slug the current marker
         // produced.
@@ -2492,7 +2492,7 @@ public class PleIQDataTrackable : MonoBehaviour
             // Environment lookup order: an explicit slugEnv wins, then the shared environment map,
             // and finally the object's own "<name>_environment". Callers that pass addEnv false
             // get no environment dependency at all.
-            if (slugEnv == null && PleIQInfo.environmentMap.ContainsKey(nameWithoutAR)) slugEnv = PleIQInfo.environmentMap[nameWithoutAR];
+            if (slugEnv == null && WelveLorInfo.environmentMap.ContainsKey(nameWithoutAR)) slugEnv = WelveLorInfo.environmentMap[nameWithoutAR];
             if (slugEnv == null) depdencies.Add("env/" + nameWithoutAR + "_environment");
             else depdencies.Add("env/" + slugEnv + "_environment");
         }        
@@ -2531,7 +2531,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// Builds a blackboard experience. Unlike AddExpFromBundle, the character is registered before
     /// PrepareOther runs, and no dependency list is set on the loader.
     /// </summary>
-    private static void AddBlackboard(string slug, GameObject obj, PleIQGeneration gen)
+    private static void AddBlackboard(string slug, GameObject obj, WelveLorGeneration gen)
     {
         gen.SetExp(obj);
         VisualLoaderExperience v = obj.AddComponent<VisualLoaderExperience>();
@@ -2543,7 +2543,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// Same sequence as AddBlackboard, kept separate so the kite experience can change without
     /// affecting blackboards.
     /// </summary>
-    private static void AddExpKite(string slug, GameObject obj, PleIQGeneration gen)
+    private static void AddExpKite(string slug, GameObject obj, WelveLorGeneration gen)
     {
         gen.SetExp(obj);
         VisualLoaderExperience v = obj.AddComponent<VisualLoaderExperience>();
@@ -2557,7 +2557,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// intelligence audio. Exactly one audio path ends up enabled: calbenix audio, CX audio or
     /// intelligence audio.
     /// </summary>
-    public static void AddCompanion(PleIQGeneration gen, GameObject obj, INTELLIGENCE inte, bool withCube = true, string type = "", string slugAudioCompanion = "", bool addOutline = false)
+    public static void AddCompanion(WelveLorGeneration gen, GameObject obj, INTELLIGENCE inte, bool withCube = true, string type = "", string slugAudioCompanion = "", bool addOutline = false)
     {
         //--------------------ADDITIONS--------------------------
         if (DataController.instance.IsEnabledForEldalinMode()) 
@@ -2651,7 +2651,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// Variant used when a marker has no content in the current mode. It always adds a
     /// Companion_Cube and skips the calbenix check and the FSC audio rule that AddCompanion applies.
     /// </summary>
-    public static void AddCompanionNotContent(PleIQGeneration gen, GameObject obj, INTELLIGENCE inte, bool withCube = true, string type = "", string slugAudioCompanion = "", bool addOutline = false)
+    public static void AddCompanionNotContent(WelveLorGeneration gen, GameObject obj, INTELLIGENCE inte, bool withCube = true, string type = "", string slugAudioCompanion = "", bool addOutline = false)
     {
         Debug.Log("<hub><experience> - AddCompanionNotContent() " + obj.name);
         //--------------------ADDITIONS--------------------------
@@ -2768,13 +2768,13 @@ public class PleIQDataTrackable : MonoBehaviour
     /// </summary>
     public static void PutEnergyExperience()
     {
-        PleIQTrackableEventHandler.generation = currentTrackableBehaviour.gameObject.AddComponent<PleIQGeneration>();
+        PleIQTrackableEventHandler.generation = currentTrackableBehaviour.gameObject.AddComponent<WelveLorGeneration>();
         PleIQTrackableEventHandler.generation.iteration = 1;
         PleIQTrackableEventHandler.generation.generated = true;
         LaunchEnergyExperience(currentTrackableBehaviour.gameObject, PleIQTrackableEventHandler.generation);
     }
 
-    public static void LaunchEnergyExperience(GameObject obj, PleIQGeneration gen)
+    public static void LaunchEnergyExperience(GameObject obj, WelveLorGeneration gen)
     {
         // Every power source needs both its prefab and its localized name. The two groups of eight
         // are kept in the same order.
@@ -2787,7 +2787,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// </summary>
     public static void PutNumberExperience()
     {
-        PleIQTrackableEventHandler.generation = currentTrackableBehaviour.gameObject.AddComponent<PleIQGeneration>();
+        PleIQTrackableEventHandler.generation = currentTrackableBehaviour.gameObject.AddComponent<WelveLorGeneration>();
         PleIQTrackableEventHandler.generation.iteration = 1;
         PleIQTrackableEventHandler.generation.generated = true;
         Debug.Log("<experience> - PutNumberExperience() " + PleIQTrackableEventHandler.generation.iteration);
@@ -2804,7 +2804,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// adds three dependencies: its prefab, its name and its name with an "_s" suffix. For example,
     /// n = 2 uses five objects, which gives fifteen paths. For n = 0 the list is empty.
     /// </summary>
-    public static void DisplayNumber(int n, PleIQGeneration gen, GameObject obj, bool firstLetter = true)
+    public static void DisplayNumber(int n, WelveLorGeneration gen, GameObject obj, bool firstLetter = true)
     {
         Debug.Log("<experience> - DisplayNumber() " + n);
         // The counting scene runs without the hub back button.
@@ -3056,7 +3056,7 @@ public class PleIQDataTrackable : MonoBehaviour
                 // Ends once any candidate other than lastWordId is drawn. This needs at least one
                 // enabled entry that differs from the last pick.
                 do {
-                    chosenExp = expEnabled[PleIQInfo.instance.GetRandomNumber(0, expEnabled.Count)];
+                    chosenExp = expEnabled[WelveLorInfo.instance.GetRandomNumber(0, expEnabled.Count)];
                 } while (chosenExp == lastWordId);
 
                 // Remembered across calls so that the next draw, for any letter, avoids it.
@@ -3072,12 +3072,12 @@ public class PleIQDataTrackable : MonoBehaviour
     }
 
     /// <summary>
-    /// Looks up the enabled experiences for the letter in PleIQInfo.expByLetter. The result is the
+    /// Looks up the enabled experiences for the letter in WelveLorInfo.expByLetter. The result is the
     /// map's own list, not a copy.
     /// </summary>
     public static List<string> GetExperiencesEnabledForLetter(string cha) {
         Debug.Log("<experience> - GetExperiencesEnabledForLetter() " + cha + " " + DataController.lang + " " + DataController.instance.parent.locale);
-        return PleIQInfo.expByLetter[cha];
+        return WelveLorInfo.expByLetter[cha];
     }
 
 
@@ -3085,7 +3085,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// Shows the clay-modeled object that was chosen in the modeling challenge. All of them are
     /// sound-less and have no cube. A value not listed adds nothing.
     /// </summary>
-    public static void DisplayARModelingClay(GameObject obj, PleIQGeneration gen)
+    public static void DisplayARModelingClay(GameObject obj, WelveLorGeneration gen)
     {
         string s = Challenge_KIN_VIS_Modeling_Clay_1.objectSelected;
         Debug.Log("<ar><tracking><challenge> - DisplayARModelingClay() " + s);

@@ -30,7 +30,7 @@ public class PleIQProgressiveBackgroundMusic : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (PleIQInfo.instance.SOUND_BACKGROUND_APP)
+        if (WelveLorInfo.instance.SOUND_BACKGROUND_APP)
         {
             
             // Only one of down/up is true at a time, so the volume keeps moving one way until it

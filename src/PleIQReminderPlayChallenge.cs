@@ -263,7 +263,7 @@ public class PleIQReminderPlayChallenge : MonoBehaviour {
         {
             clipName = nameSoundsGeneric[nG];
             // The path depends on the app language, and a missing clip loads as null.
-            clip = Resources.Load("Sounds/" + PleIQInfo.instance.LANGUAGE_APP + "/Companion/Reminders/" + clipName) as AudioClip;
+            clip = Resources.Load("Sounds/" + WelveLorInfo.instance.LANGUAGE_APP + "/Companion/Reminders/" + clipName) as AudioClip;
 
             nG++;
 
@@ -277,7 +277,7 @@ public class PleIQReminderPlayChallenge : MonoBehaviour {
         else
         {
             clipName = nameSoundsTracking[nC];
-            clip = Resources.Load("Sounds/" + PleIQInfo.instance.LANGUAGE_APP + "/Companion/Reminders/In Challenge/" + clipName) as AudioClip;
+            clip = Resources.Load("Sounds/" + WelveLorInfo.instance.LANGUAGE_APP + "/Companion/Reminders/In Challenge/" + clipName) as AudioClip;
 
             nC++;
 

@@ -68,7 +68,7 @@ public class PleIQReminderPlayTracking : MonoBehaviour
 	
 	void Update () {
 
-        if (!PleIQInfo.hubMode)
+        if (!WelveLorInfo.hubMode)
         {
             // The visual prompt is shown again whenever tracking is lost, even if a sound is not
             // due.
@@ -200,9 +200,9 @@ public class PleIQReminderPlayTracking : MonoBehaviour
     {
 
         // Runs only on the first camera opening, and clears the flag so later calls do nothing.
-        if (PleIQInfo.openedCameraFistTime)
+        if (WelveLorInfo.openedCameraFistTime)
         {
-            PleIQInfo.openedCameraFistTime = false;
+            WelveLorInfo.openedCameraFistTime = false;
 
             if (DataController.instance.InStandardARMode()) {
                 SoundInTracking("Find_A_Cube_With_Camera");
@@ -325,7 +325,7 @@ public class PleIQReminderPlayTracking : MonoBehaviour
     private void SoundGeneric() {
 
         st = nameSoundsGeneric[nG];
-        clipReminder = Resources.Load("Sounds/" + PleIQInfo.instance.LANGUAGE_APP + "/Companion/Reminders/" + st) as AudioClip;
+        clipReminder = Resources.Load("Sounds/" + WelveLorInfo.instance.LANGUAGE_APP + "/Companion/Reminders/" + st) as AudioClip;
 
         nG++;
 
@@ -345,7 +345,7 @@ public class PleIQReminderPlayTracking : MonoBehaviour
         if (string.IsNullOrEmpty(nameAudio))
         {
             st = nameSoundsTracking[nT];
-            clipReminder = Resources.Load("Sounds/" + PleIQInfo.instance.LANGUAGE_APP + "/Companion/Reminders/In Tracking/" + st) as AudioClip;
+            clipReminder = Resources.Load("Sounds/" + WelveLorInfo.instance.LANGUAGE_APP + "/Companion/Reminders/In Tracking/" + st) as AudioClip;
 
             nT++;
 
@@ -356,7 +356,7 @@ public class PleIQReminderPlayTracking : MonoBehaviour
         }
         else
         {
-            clipReminder = Resources.Load("Sounds/" + PleIQInfo.instance.LANGUAGE_APP + "/Companion/Reminders/In Tracking/" + nameAudio) as AudioClip;
+            clipReminder = Resources.Load("Sounds/" + WelveLorInfo.instance.LANGUAGE_APP + "/Companion/Reminders/In Tracking/" + nameAudio) as AudioClip;
         }
 
         typeSoundSelect = typeSound.Generic.ToString();

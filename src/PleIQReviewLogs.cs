@@ -33,7 +33,7 @@ public class PleIQReviewLogs : MonoBehaviour
 
                 if (ElvoNix.PleIQLogs.HaveLogs())
                 {
-                    if (PleIQInfo.CheckInternetFast(false, true))
+                    if (WelveLorInfo.CheckInternetFast(false, true))
                     {
                         DataController.instance.ProcessLogs("FROM_MAIN");
                     }

@@ -29,7 +29,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
     GameObject child;
     int numCube = 0;
     AudioSource[] soundComponents;
-    public static PleIQGeneration generation;
+    public static WelveLorGeneration generation;
     public TrackableBehaviour mTrackableBehaviour;
     public static GameObject experience;
 
@@ -368,13 +368,13 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
                     // An existing generation means the marker came back before being cleared.
                     // Counting the iteration and resuming the word keeps the lesson going rather
                     // than rebuilding it.
-                    generation = mTrackableBehaviour.gameObject.GetComponent<PleIQGeneration>();
+                    generation = mTrackableBehaviour.gameObject.GetComponent<WelveLorGeneration>();
                     if (generation != null)
                     {
                         generation.iteration++;
                         if (!generation.wordFinish && !generation.continueWord) generation.ContinueWord();
                     }
-                    else generation = mTrackableBehaviour.gameObject.AddComponent<PleIQGeneration>();
+                    else generation = mTrackableBehaviour.gameObject.AddComponent<WelveLorGeneration>();
 
                     Renderer[] rendererComponents = GetComponentsInChildren<Renderer>(true);
                     Collider[] colliderComponents = GetComponentsInChildren<Collider>(true);
@@ -393,7 +393,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 
                     experience = mTrackableBehaviour.gameObject;
 
-                    if (PleIQInfo.instance.LANGUAGE_APP.Equals("ES") &&
+                    if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES") &&
                      PleIQDataTrackable.trackableFound.Contains("letter_n"))
                     {
                         if (!PleIQDataTrackable.IsVAL1())
@@ -505,7 +505,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 
                 // With the front camera the scene is mirrored. Text is flipped in x and then all
                 // three parts are flipped, so they read the right way.
-                if (PleIQInfo.camFrontActived)
+                if (WelveLorInfo.camFrontActived)
                 {
                     Transform t = generation.transform.Find("Text");
 
@@ -600,7 +600,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
             //Info to resume experience
             PleIQDataTrackable.lastTrackable = mTrackableBehaviour.TrackableName;
 
-            if (PleIQInfo.instance.LANGUAGE_APP.Equals("ES") && PleIQDataTrackable.trackableFound.Contains("letter_n"))
+            if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES") && PleIQDataTrackable.trackableFound.Contains("letter_n"))
             {
                 PleIQDataTrackable.displayButtonNN = false;
 
@@ -788,16 +788,16 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
             {
                 yield return new WaitForSeconds(1);
 
-                if (PleIQInfo.instance != null && PleIQInfo.instance.changeStatusCamera)
+                if (WelveLorInfo.instance != null && WelveLorInfo.instance.changeStatusCamera)
                 {
-                    PleIQInfo.instance.changeStatusCamera = false;
+                    WelveLorInfo.instance.changeStatusCamera = false;
                     DestroyExperience(obj);
                     break;
                 }
 
                 if (mTrackableBehaviour != null && mTrackableBehaviour.gameObject != null && isTracking)
                 {
-                    PleIQGeneration generationAux = mTrackableBehaviour.gameObject.GetComponent<PleIQGeneration>();
+                    WelveLorGeneration generationAux = mTrackableBehaviour.gameObject.GetComponent<WelveLorGeneration>();
 
                     // The generation's trackable equal to the current found name means this marker
                     // came back, so the experience is kept.
@@ -831,7 +831,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
         PleIQDataTrackable.displayingExp = false; // desactived flag
 
         Destroy(generation.letterScript);
-        Destroy(obj.GetComponent<PleIQGeneration>());
+        Destroy(obj.GetComponent<WelveLorGeneration>());
 
         if (obj.name.Equals("Cover_TLN1"))
         {
@@ -864,7 +864,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
             ChallengeController.instance.finishChallenge = false;
         }
 
-        if (PleIQInfo.instance.LANGUAGE_APP.Equals("ES") && obj.name.Equals("Cube_3_N"))
+        if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES") && obj.name.Equals("Cube_3_N"))
         {
             PleIQDataTrackable.displayExpNN = false;
             PleIQDataTrackable.displayButtonNN = false;

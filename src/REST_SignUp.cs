@@ -207,7 +207,7 @@ public class REST_SignUp : REST
         }
         else
         {
-            Debug.Log("<api><code> - Account was activated: " + PleIQInfo.USER_TYPE_APP + " " + data.downloadHandler.text);
+            Debug.Log("<api><code> - Account was activated: " + WelveLorInfo.USER_TYPE_APP + " " + data.downloadHandler.text);
             DoParse_CodeActives(data.downloadHandler.text);
             // The parent is marked activated and the code reviewed only during sign-up, and only
             // if a parent object exists.

@@ -168,7 +168,7 @@ public class REST_User : REST
         newUser.marketingEmails = GetBooleanValue(jsonData["preferences"]["receive_marketing_emails"].Value);
         newUser.weeklyReports = GetBooleanValue(jsonData["preferences"]["receive_weekly_reports"].Value);
 
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             DataController.instance.parent.name = newUser.name;
             DataController.instance.parent.first_name = newUser.first_name;
@@ -185,7 +185,7 @@ public class REST_User : REST
             DataController.instance.parent.created_at = newUser.created_at;
             DataController.instance.parent.app_role = newUser.app_role;
             DataController.instance.parent.app_country = newUser.app_country;
-        } else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+        } else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
         {
             DataController.instance.schoolUniqueAccount.name = newUser.name;
             DataController.instance.schoolUniqueAccount.first_name = newUser.first_name;
@@ -208,7 +208,7 @@ public class REST_User : REST
         TrialDataRequest trialReq = new TrialDataRequest();
 
         // A null country is sent as an empty string rather than being left out.
-        string country = PleIQInfo.COUNTRY_APP;
+        string country = WelveLorInfo.COUNTRY_APP;
         if (string.IsNullOrEmpty(country))
             country = "";
 
@@ -294,6 +294,6 @@ public class REST_User : REST
     private void DoParse_JsonFile(string textToParse)
     {
         UIAllDataResources resources = JsonUtility.FromJson<UIAllDataResources>(textToParse);
-        PleIQInfo.instance.dataResources = resources;
+        WelveLorInfo.instance.dataResources = resources;
     }
 }

@@ -33,7 +33,7 @@ public class ResponsiveAnchors : MonoBehaviour
     void SetAnchorsByDeviceType()
     {
         // A tablet takes the tablet anchors. Every other device gets the phone anchors.
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             SetAnchors(minAnchorsStandardTablet, maxAnchorsStandardTablet);
             return;

@@ -7,7 +7,7 @@ using UnityEngine;
 public class Sheep_Noun : Experience
 {
     [HideInInspector]
-    private PleIQGeneration pg;
+    private WelveLorGeneration pg;
     private Sheep_Noun_Experience sne;
     private bool aux;
 
@@ -16,11 +16,11 @@ public class Sheep_Noun : Experience
     {
         soundsHandler = GetComponent<SoundsHandler>();
         SetAudioSheepNoun();
-        // Relies on a fixed hierarchy three levels up holding PleIQGeneration and
+        // Relies on a fixed hierarchy three levels up holding WelveLorGeneration and
         // Sheep_Noun_Experience; reparenting the object breaks both lookups.
         Transform parent = transform.parent.transform.parent.transform.parent;
 
-        pg = parent.GetComponent<PleIQGeneration>();
+        pg = parent.GetComponent<WelveLorGeneration>();
         // Starts in the single-sheep state, matching aux being false and the flock created
         // inactive.
         pg.CreateWord3D(DataController.instance.GetTextNameCharacter("sheep"), soundsHandler.GetSound("sheep_individual_noun"), false);

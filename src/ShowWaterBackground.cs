@@ -22,7 +22,7 @@ public class ShowWaterBackground : MonoBehaviour {
         // During a challenge the component removes itself, so the background is not toggled there.
         if (!ChallengeController.instance.challengeInitiated)
         {
-            uBG = PleIQInfo.spaceBackground.GetComponent<Renderer>();
+            uBG = WelveLorInfo.spaceBackground.GetComponent<Renderer>();
         }
         else
         {
@@ -47,7 +47,7 @@ public class ShowWaterBackground : MonoBehaviour {
 
                     showSpace = true;
 
-                    PleIQInfo.spaceBackground.SetActive(true);
+                    WelveLorInfo.spaceBackground.SetActive(true);
 
                     uBG.material = UnderwaterBG;
 
@@ -68,7 +68,7 @@ public class ShowWaterBackground : MonoBehaviour {
                     // hidden.
                     uBG.material = SpaceBG;
 
-                    PleIQInfo.spaceBackground.SetActive(false);
+                    WelveLorInfo.spaceBackground.SetActive(false);
                 }
 
             }

@@ -18,7 +18,7 @@ public class SightWordSwitcher : MonoBehaviour
 	void Start()
 	{
 		icon_button = this.gameObject.GetComponent<Image>();
-		// Applies the saved state from PleIQInfo.instance to the icon and PlayerPrefs. It needs
+		// Applies the saved state from WelveLorInfo.instance to the icon and PlayerPrefs. It needs
 		// icon_button, set on the line above.
 		ReviewSightWord();
 	}
@@ -66,7 +66,7 @@ public class SightWordSwitcher : MonoBehaviour
 	public static void ReviewSightWord()
 	{
 		//Si los sightwords estan activos
-		if (PleIQInfo.instance.SIGHT_WORD_APP == true)
+		if (WelveLorInfo.instance.SIGHT_WORD_APP == true)
 		{
 			//Mostramos los sightwords
 			EnableSightWords();
@@ -84,7 +84,7 @@ public class SightWordSwitcher : MonoBehaviour
 		ChangeIconButton("ui_icon_sightwords_active");
 		// Stored as 1 for on and 2 for off.
 		PlayerPrefs.SetInt("SIGHT_WORD", 1);
-		PleIQInfo.instance.SIGHT_WORD_APP = true;
+		WelveLorInfo.instance.SIGHT_WORD_APP = true;
 		SWBoolChecker = true;
 	}
 
@@ -92,7 +92,7 @@ public class SightWordSwitcher : MonoBehaviour
 	{
 		ChangeIconButton("ui_icon_sightwords");
 		PlayerPrefs.SetInt("SIGHT_WORD", 2);
-		PleIQInfo.instance.SIGHT_WORD_APP = false;
+		WelveLorInfo.instance.SIGHT_WORD_APP = false;
 		SWBoolChecker = false;
 	}
 

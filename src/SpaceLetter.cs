@@ -42,7 +42,7 @@ public class SpaceLetter : Experience
         // case; names must be at least 8 long.
         char id = this.gameObject.name[7];
         Debug.Log("<challenge><letter> - TouchLetter() -gameObject.name: " + this.gameObject.name + " id: " + id);
-        if (PleIQInfo.instance.LANGUAGE_APP.Equals("ES") && id == 'n' && this.gameObject.name[8] == 'n')
+        if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES") && id == 'n' && this.gameObject.name[8] == 'n')
         {
             audioNameLetter.clip = GetAudioClipTeacherLetter("NN");
         }

@@ -377,7 +377,7 @@ public class SpaceLetters : Challenge
 		optionSelected = option;
 
 		if (option == "MIXED"){
-			gridGeneric.PlayOption(ABManager.GetInstance() != null ? ABManager.GetInstance().GetAsset<AudioClip>("/cx/" + PleIQInfo.GetLanguage()+"/mixed"):Resources.Load("AssetBundle/Challenges/LIN_VIS_2_Space/cx/" + PleIQInfo.GetLanguage() + "/mixed") as AudioClip);
+			gridGeneric.PlayOption(ABManager.GetInstance() != null ? ABManager.GetInstance().GetAsset<AudioClip>("/cx/" + WelveLorInfo.GetLanguage()+"/mixed"):Resources.Load("AssetBundle/Challenges/LIN_VIS_2_Space/cx/" + WelveLorInfo.GetLanguage() + "/mixed") as AudioClip);
 		}else{	
 			if (IsAConsonant(option)){
 				gridGeneric.PlayOption(GetAudioClipAlphabetPhonetic(option));
@@ -573,7 +573,7 @@ public class SpaceLetters : Challenge
 
 						// CX
 						if (!firtsLetterCorrect){		
-							if (PleIQInfo.instance.LANGUAGE_APP.Equals("ES", System.StringComparison.Ordinal)){
+							if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES", System.StringComparison.Ordinal)){
 																
 								if (overrideMode){
 									if (achievementCardOverride != ""){
@@ -624,7 +624,7 @@ public class SpaceLetters : Challenge
 	/// vowel, and teacher mode uses phonetic clips for consonants.
 	/// </summary>
 	private void SetAudioClipLetter(){
-		if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase) && current.id == 'ñ')
+		if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase) && current.id == 'ñ')
 		{		
 			nameLetterInSpace.clip = GetAudioClipTeacherLetter("NN");		
 		}else{
@@ -694,7 +694,7 @@ public class SpaceLetters : Challenge
 
 
 
-		if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.Ordinal)){			
+		if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.Ordinal)){			
 			if (overrideMode)
 			{
 				if (achievementCardOverride != ""){
@@ -806,7 +806,7 @@ public class SpaceLetters : Challenge
 		}
 
 		if (DataController.instance.IsNormalMode()){
-			if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
+			if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
 			{
 				wordsToUse = wordsByLevelES;
 			}else{
@@ -1009,7 +1009,7 @@ public class SpaceLetters : Challenge
 		else
 		{
 			wordInSpace = w.ToLower();
-			word_audio.clip = ABManager.GetInstance() != null ? ABManager.GetInstance().GetAsset<AudioClip>("/cx/" + PleIQInfo.GetLanguage() + "/" + PrepareWord(w).ToLower()):Resources.Load("AssetBundle/Challenges/LIN_VIS_2_Space/cx/" + PleIQInfo.GetLanguage() + "/" + PrepareWord(w).ToLower()) as AudioClip;
+			word_audio.clip = ABManager.GetInstance() != null ? ABManager.GetInstance().GetAsset<AudioClip>("/cx/" + WelveLorInfo.GetLanguage() + "/" + PrepareWord(w).ToLower()):Resources.Load("AssetBundle/Challenges/LIN_VIS_2_Space/cx/" + WelveLorInfo.GetLanguage() + "/" + PrepareWord(w).ToLower()) as AudioClip;
 		}
 
 		if (useSprites && overrideMode){
@@ -1115,11 +1115,11 @@ public class SpaceLetters : Challenge
 
 		// Spanish ñ has its own prefab; Portuguese accented letters map to pt_ names; other
 		// letters use the prefab name from GetLetterPrefabName.
-		if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase) && c == 'ñ')
+		if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase) && c == 'ñ')
 		{
 			quad = Instantiate(GetPrefab("letter_nn", "LN")) as GameObject;
 			quad.name = "letter_nn";
-		}else 	if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
+		}else 	if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
 		{
 			string _nameLetter = "";
 			if (c.Equals('ã')){
@@ -1174,7 +1174,7 @@ public class SpaceLetters : Challenge
 		if(ABManager.GetInstance() != null){
 			return ABManager.GetInstance().GetAsset<Texture>("Cards/Letters/" + slug + "_1");
 		}else{
-			return Resources.Load(PleIQInfo.GetWordsCardsImagesPath() + slug + "_1") as Texture;
+			return Resources.Load(WelveLorInfo.GetWordsCardsImagesPath() + slug + "_1") as Texture;
 		}
 	}
 	
@@ -1230,7 +1230,7 @@ public class SpaceLetters : Challenge
 		}
 		
 		string result =  firstPart + c;
-		if (PleIQInfo.instance.LANGUAGE_APP.Equals("ES") && result == "ñ")
+		if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES") && result == "ñ")
 		{
 			result = "nn";
 		}

@@ -21,11 +21,11 @@ public class Substantive : MonoBehaviour
         float timeLocal = 0;
         isPlaying = true;
         // Start delay of the last child: with 4 children and an interval of 0.5, it is 1.5.
-        totalSeconds = (this.transform.childCount * PleIQGeneration.INTERVAL_LETTER) - PleIQGeneration.INTERVAL_LETTER;
+        totalSeconds = (this.transform.childCount * WelveLorGeneration.INTERVAL_LETTER) - WelveLorGeneration.INTERVAL_LETTER;
         foreach (Transform child in this.transform)
         {
             StartCoroutine(PlayLetter(child.gameObject, timeLocal));
-            timeLocal = timeLocal + PleIQGeneration.INTERVAL_LETTER;
+            timeLocal = timeLocal + WelveLorGeneration.INTERVAL_LETTER;
             substantive = substantive + child.name;
         }
         this.gameObject.GetComponent<AudioSource>().Play();

@@ -21,11 +21,11 @@ public class SyllablesInText3D : MonoBehaviour
         float timeLocal = 0;
         isPlaying = true;
         // Delay at which the last syllable starts: 3 children at an interval of 0.5 give 1.0.
-        totalSeconds = (this.transform.childCount * PleIQGeneration.INTERVAL_LETTER) - PleIQGeneration.INTERVAL_LETTER;
+        totalSeconds = (this.transform.childCount * WelveLorGeneration.INTERVAL_LETTER) - WelveLorGeneration.INTERVAL_LETTER;
         foreach (Transform child in this.transform)
         {
             StartCoroutine(PlayLetter(child.gameObject, timeLocal));
-            timeLocal = timeLocal + PleIQGeneration.INTERVAL_LETTER;
+            timeLocal = timeLocal + WelveLorGeneration.INTERVAL_LETTER;
             substantive = substantive + child.name;
         }
         this.gameObject.GetComponent<AudioSource>().Play();

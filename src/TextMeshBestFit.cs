@@ -25,11 +25,11 @@ public class TextMeshBestFit : MonoBehaviour
         {
             this.gameObject.GetComponent<TextMesh>().characterSize = 0.5f;
         }
-        if (PleIQInfo.instance.LANGUAGE_APP.Equals("ES"))
+        if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES"))
         {
             word = wordEs;
         }
-        if (PleIQInfo.instance.LANGUAGE_APP.Equals("EN"))
+        if (WelveLorInfo.instance.LANGUAGE_APP.Equals("EN"))
         {
             word = wordEn;
         }
@@ -38,11 +38,11 @@ public class TextMeshBestFit : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (PleIQInfo.instance.LANGUAGE_APP.Equals("ES"))
+        if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES"))
         {
             word = wordEs;
         }
-        if (PleIQInfo.instance.LANGUAGE_APP.Equals("EN"))
+        if (WelveLorInfo.instance.LANGUAGE_APP.Equals("EN"))
         {
             word = wordEn;
         }

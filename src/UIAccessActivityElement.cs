@@ -38,7 +38,7 @@ public class UIAccessActivityElement : MonoBehaviour
     {
         this.info = info;
 
-        background.color = PleIQInfo.GetColorIntelligences(info.slugIntelligence);
+        background.color = WelveLorInfo.GetColorIntelligences(info.slugIntelligence);
         Sprite img = Resources.Load<Sprite>("Images/Logos Activities/" + info.imgActivity);
         if(img != null)
         {
@@ -67,7 +67,7 @@ public class UIAccessActivityElement : MonoBehaviour
         else if (windowsAccessHubActivitiesDeeplink)
         {
             fromDeepLink = true;
-            if(PleIQInfo.IsTablet())
+            if(WelveLorInfo.IsTablet())
             {
                 w = (accessContainer.rect.width * 0.4f);
                 h = -windowsAccessHubActivitiesDeeplink.hRowActivity * 0.73f;
@@ -83,7 +83,7 @@ public class UIAccessActivityElement : MonoBehaviour
         else if (windowsAccessActivities)
         {
             fromDeepLink = false;
-            if(PleIQInfo.IsTablet())
+            if(WelveLorInfo.IsTablet())
             {
                 w = (accessContainer.rect.width * 0.4f);
                 h = -windowsAccessActivities.hRowActivity * 0.73f;
@@ -144,22 +144,22 @@ public class UIAccessActivityElement : MonoBehaviour
         switch (info.slugIntelligence)
         {
             case "LIN":
-                companionIntelligence = PleIQInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.LIN);
+                companionIntelligence = WelveLorInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.LIN);
                 break;
             case "MAT":
-                companionIntelligence = PleIQInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.MAT);
+                companionIntelligence = WelveLorInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.MAT);
                 break;
             case "KIN":
-                companionIntelligence = PleIQInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.KIN);
+                companionIntelligence = WelveLorInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.KIN);
                 break;
             case "VIS":
-                companionIntelligence = PleIQInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.VIS);
+                companionIntelligence = WelveLorInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.VIS);
                 break;
             case "MUS":
-                companionIntelligence = PleIQInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.MUS);
+                companionIntelligence = WelveLorInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.MUS);
                 break;
             case "NAT":
-                companionIntelligence = PleIQInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.NAT);
+                companionIntelligence = WelveLorInfo.instance.GetNameSlugIntelligence(INTELLIGENCE.NAT);
                 break;
             case "INTER":
                 companionIntelligence = "Oldman";
@@ -230,7 +230,7 @@ public class UIAccessActivityElement : MonoBehaviour
         {
             if (!locked)
             {
-                PleIQInfo.instance.HubAccessActivities.OpenActivity(info, true);
+                WelveLorInfo.instance.HubAccessActivities.OpenActivity(info, true);
             } 
             else
             {
@@ -322,12 +322,12 @@ public class UIAccessActivityElement : MonoBehaviour
                 }
                 else
                 {
-                    PleIQInfo.instance.HubAccessActivities.OpenActivity(info, true);
+                    WelveLorInfo.instance.HubAccessActivities.OpenActivity(info, true);
                 }
             }
             else
             {
-                PleIQInfo.instance.HubAccessActivities.OpenActivity(info, true);
+                WelveLorInfo.instance.HubAccessActivities.OpenActivity(info, true);
             }
         }
 

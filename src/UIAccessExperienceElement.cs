@@ -99,7 +99,7 @@ public class UIAccessExperienceElement : MonoBehaviour
 
     private void LoadImg()
     {
-        imgDownload.LoadImgByUrl (PleIQInfo.URL_CARDS_EXP_IMGS + nameImg, nameImg, true, false, true, false, false);
+        imgDownload.LoadImgByUrl (WelveLorInfo.URL_CARDS_EXP_IMGS + nameImg, nameImg, true, false, true, false, false);
     }
 
     /// <summary>
@@ -140,9 +140,9 @@ public class UIAccessExperienceElement : MonoBehaviour
         }
 
 
-        if ( PleIQInfo.CheckInternetFast(false, true) && tryAgain )
+        if ( WelveLorInfo.CheckInternetFast(false, true) && tryAgain )
         {
-            imgDownload.LoadImgByUrl (PleIQInfo.URL_CARDS_EXP_IMGS + nameImg, nameImg, true, false, true, false, false);
+            imgDownload.LoadImgByUrl (WelveLorInfo.URL_CARDS_EXP_IMGS + nameImg, nameImg, true, false, true, false, false);
         }
     }
 
@@ -174,7 +174,7 @@ public class UIAccessExperienceElement : MonoBehaviour
         {
             if ( infoCube != null )
             {
-                string cube = PleIQInfo.instance.GetNameCubeIntelligenceByNumber (infoCube.numCube);
+                string cube = WelveLorInfo.instance.GetNameCubeIntelligenceByNumber (infoCube.numCube);
 
                 windowsAccessActivities.visualReminder.SetLocationIndicator (DataController.instance.GetTextUI ("ui_scan_cube") + " " + cube, imageTrackable.sprite, haveTrackable);
                 windowsAccessActivities.HideWindowsAccessActivities ();

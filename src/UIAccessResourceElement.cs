@@ -71,7 +71,7 @@ public class UIAccessResourceElement : MonoBehaviour
 
     void LoadImg()
     {
-        imageDownload.LoadImgByUrl(PleIQInfo.URL_CARDS_EXP_IMGS + data.nameImg, data.nameImg, true, false, true, false, false);
+        imageDownload.LoadImgByUrl(WelveLorInfo.URL_CARDS_EXP_IMGS + data.nameImg, data.nameImg, true, false, true, false, false);
     }
 
     public void SetInfo(UIDataResourceElement data)
@@ -79,11 +79,11 @@ public class UIAccessResourceElement : MonoBehaviour
         this.data = data;
 
         // Case is ignored; any language other than ES or PT, null included, falls back to English.
-        if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
         {
             textTitle.text = data.title.es;
         }
-        else if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
+        else if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
         {
             textTitle.text = data.title.pt;
         }
@@ -92,11 +92,11 @@ public class UIAccessResourceElement : MonoBehaviour
             textTitle.text = data.title.en;
         }
 
-        if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
         {
             textDescription.text = data.desc.es;
         }
-        else if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
+        else if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
         {
             textDescription.text = data.desc.pt;
         }
@@ -105,11 +105,11 @@ public class UIAccessResourceElement : MonoBehaviour
             textDescription.text = data.desc.en;
         }
 
-        if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
         {
             textInfo.text = data.info.es;
         }
-        else if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
+        else if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
         {
             textInfo.text = data.info.pt;
         }
@@ -124,11 +124,11 @@ public class UIAccessResourceElement : MonoBehaviour
         string url = "";
 
         // The link follows the same language rule as SetInfo.
-        if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
+        if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "ES", System.StringComparison.OrdinalIgnoreCase))
         {
             url = data.urls.es;
         }
-        else if (string.Equals(PleIQInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
+        else if (string.Equals(WelveLorInfo.instance.LANGUAGE_APP, "PT", System.StringComparison.OrdinalIgnoreCase))
         {
             url = data.urls.pt;
         }

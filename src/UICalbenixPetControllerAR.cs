@@ -56,7 +56,7 @@ public class UICalbenixPetControllerAR : MonoBehaviour
         w = DataController.instance.width;
         // Phones get 90% of the screen width and tablets 70%. For example, a width of 1000 gives
         // 900 on a phone and 700 on a tablet.
-        if (!PleIQInfo.IsTablet(w)) wcb = w * 90 / 100;
+        if (!WelveLorInfo.IsTablet(w)) wcb = w * 90 / 100;
         else wcb = w * 70 / 100;
 
         // The button container is always twice as wide as it is tall, e.g. 900 x 450.

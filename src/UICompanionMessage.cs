@@ -89,7 +89,7 @@ public class UICompanionMessage : MonoBehaviour {
 		float wS = DataController.instance.width;
 		SetContainer ();
 
-		if (PleIQInfo.IsTablet(wS)) {
+		if (WelveLorInfo.IsTablet(wS)) {
 			wB = wS * 75 / 100;
 			hB = wB / 6;
 			xB = wS * 14 / 100;
@@ -116,7 +116,7 @@ public class UICompanionMessage : MonoBehaviour {
 		float wS = DataController.instance.width;
 		float hS = DataController.instance.height;
 
-		if (PleIQInfo.IsTablet (wS)) {
+		if (WelveLorInfo.IsTablet (wS)) {
 
 			// On tablets clearly taller than wide, the next PutInTop uses 41% of the height
 			// instead of 38%.
@@ -141,7 +141,7 @@ public class UICompanionMessage : MonoBehaviour {
 		SetText (msg);
 		textMessage.alignment = TextAnchor.MiddleLeft;
 
-		if (PleIQInfo.IsTablet (DataController.instance.width)) {
+		if (WelveLorInfo.IsTablet (DataController.instance.width)) {
 			wT = wB * 82/100;
 		} else {
 			wT = wB * 79/100;
@@ -164,7 +164,7 @@ public class UICompanionMessage : MonoBehaviour {
 		SetText (msg);
 		textMessage.alignment = TextAnchor.MiddleCenter;
 
-		if (PleIQInfo.IsTablet (DataController.instance.width)) {
+		if (WelveLorInfo.IsTablet (DataController.instance.width)) {
 			wT = wB * 82/100;
 		} else {
 			wT = wB * 79/100;
@@ -179,7 +179,7 @@ public class UICompanionMessage : MonoBehaviour {
 		SetText (msg);
 		textMessage.alignment = TextAnchor.MiddleLeft;
 
-		if (PleIQInfo.IsTablet (DataController.instance.width)) {
+		if (WelveLorInfo.IsTablet (DataController.instance.width)) {
 			wT = wB * 82/100;
 		} else {
 			wT = wB * 79/100;

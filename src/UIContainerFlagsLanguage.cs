@@ -36,7 +36,7 @@ public class UIContainerFlagsLanguage : MonoBehaviour
     {
         // Only "es", "en" and "pt" choose a clip list; any other app language leaves list unset,
         // so PlaySoundNameLanguage needs one of these three.
-        string currentApplicationLanguage = PleIQInfo.instance.LANGUAGE_APP.ToLower();
+        string currentApplicationLanguage = WelveLorInfo.instance.LANGUAGE_APP.ToLower();
 
         switch (currentApplicationLanguage)
         {
@@ -87,11 +87,11 @@ public class UIContainerFlagsLanguage : MonoBehaviour
     public void SetPrimaryFlagLanguage()
     {
         string language = "";
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             language = DataController.instance.parent.locale;
         }
-        else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+        else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
         {
             language = DataController.instance.schoolUniqueAccount.locale;
         }
@@ -100,7 +100,7 @@ public class UIContainerFlagsLanguage : MonoBehaviour
         // language.
         if (string.IsNullOrEmpty(language))
 		{
-            language = PleIQInfo.instance.LANGUAGE_APP;
+            language = WelveLorInfo.instance.LANGUAGE_APP;
         }
 
         Debug.Log("<ui><language> - SetPrimaryFlagLanguage() " + language);
@@ -121,18 +121,18 @@ public class UIContainerFlagsLanguage : MonoBehaviour
     public void SetSecondaryFlagLanguage()
     {
         string language = "";
-        if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+        if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             language = DataController.instance.parent.locale2;
         }
-        else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+        else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
         {
             language = DataController.instance.schoolUniqueAccount.locale2;
         }
 
         if (string.IsNullOrEmpty(language))
         {
-            language = PleIQInfo.instance.LANGUAGE_APP;
+            language = WelveLorInfo.instance.LANGUAGE_APP;
         }
 
         Debug.Log("<ui><language> - SetSecondaryFlagLanguage() " + language);

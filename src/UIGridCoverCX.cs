@@ -340,7 +340,7 @@ public class UIGridCoverCX : MonoBehaviour
         if (imgDownload.FileInCache(fileName))
         {
             Debug.Log("<img> In Cache " + fileName);
-            imgDownload.LoadImgByUrl(PleIQInfo.URL_COVERS_CX_IMGS + fileName, fileName, false, false, false, false, false);
+            imgDownload.LoadImgByUrl(WelveLorInfo.URL_COVERS_CX_IMGS + fileName, fileName, false, false, false, false, false);
             doneImgFromCache = true;
         }
         else

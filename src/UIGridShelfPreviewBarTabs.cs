@@ -34,7 +34,7 @@ public class UIGridShelfPreviewBarTabs : MonoBehaviour
         if ( tabsCreated.Count == 0 )
         {
             Debug.Log("<trial><tab> - CreateTabs() - Creating tabs");
-            if (PleIQInfo.IsTablet())
+            if (WelveLorInfo.IsTablet())
             {
                 hTab = hRowTab * 0.6f;
                 wTab = hTab * 3;

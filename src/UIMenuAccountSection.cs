@@ -80,7 +80,7 @@ public class UIMenuAccountSection : MonoBehaviour
 
         // Every height comes from the screen width. Example on a phone with width 1000: header
         // 250, normal 127.5, extended 200, title about 114.75, line about 2.55.
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             wItem = width * 0.8f;
             hHeader = width *0.15f;

@@ -126,33 +126,33 @@ public class UIMenuAvatarProfileField : MonoBehaviour {
             // Only the selected field ends green, and in parent mode only it has its remove button
             // hidden.
             foreach(UIMenuAvatarProfileField profile in UIMenuWindows.profilesField) {
-                profile.edgeField.color = PleIQInfo.grey.color;
+                profile.edgeField.color = WelveLorInfo.grey.color;
             }
 
             foreach(UIMenuAvatarProfileField profile in UIMenuWindows.profilesField) {
                 profile.DisplayRemoverButton ();
             }
 
-            edgeField.color = PleIQInfo.green.color;
+            edgeField.color = WelveLorInfo.green.color;
             PlayerPrefs.SetString ("CHILD_SET", code);
-            PleIQInfo.CHILD_SET_APP = code;
+            WelveLorInfo.CHILD_SET_APP = code;
 
             Debug.Log ("<school><profile> - SelectChildren() - Child: " + code);
-            if (PleIQInfo.USER_TYPE_APP.Equals ("PARENT")) {
+            if (WelveLorInfo.USER_TYPE_APP.Equals ("PARENT")) {
                 HideRemoveButton ();
-            }else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL")) {
+            }else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL")) {
                 // The course id is cleared once stored, so later child picks leave course and
                 // level alone until a course is selected again. Level is written only when the
                 // course has one.
                 if (UIMenuWindows.idCourseSelected != "") {
                     Debug.Log ("<school><profile> - SelectChildren() - Course: " + UIMenuWindows.idCourseSelected);
                     PlayerPrefs.SetString ("COURSE_SET", UIMenuWindows.idCourseSelected);
-                    PleIQInfo.COURSE_SET_APP = UIMenuWindows.idCourseSelected;
+                    WelveLorInfo.COURSE_SET_APP = UIMenuWindows.idCourseSelected;
 
                     SchoolLevel level = DataController.instance.GetLevelOfCourse (UIMenuWindows.idCourseSelected);
                     if (level != null) {
                         PlayerPrefs.SetString ("LEVEL_SET", level.id);
-                        PleIQInfo.LEVEL_SET_APP = level.id;
+                        WelveLorInfo.LEVEL_SET_APP = level.id;
                     }
 
                     UIMenuWindows.idCourseSelected = "";
@@ -163,9 +163,9 @@ public class UIMenuAvatarProfileField : MonoBehaviour {
             GameObject.Find("Coins_Indicator").GetComponent<UICoinsIndicator>().ChangeDataCoinsChildren();
 
             // Only ES and EN set the title. Other languages keep the previous child's title.
-            if (PleIQInfo.instance.LANGUAGE_APP.Equals ("ES")) {
+            if (WelveLorInfo.instance.LANGUAGE_APP.Equals ("ES")) {
                 uiMenuController.textTitleWindowsProgress.text = "Progreso de " + ChildrensController.instance.childPlaying.GetFirtsName ();
-            } else if (PleIQInfo.instance.LANGUAGE_APP.Equals ("EN")) {
+            } else if (WelveLorInfo.instance.LANGUAGE_APP.Equals ("EN")) {
                 uiMenuController.textTitleWindowsProgress.text = ChildrensController.instance.childPlaying.GetFirtsName () + "'s Progress";
             }
             // The timer is reset before the new child's times load, and scores start from an empty
@@ -222,7 +222,7 @@ public class UIMenuAvatarProfileField : MonoBehaviour {
     /// characters plus "...", 22 in all. A 20-character name is kept whole.
     /// </summary>
     public string GetNameShort (string name) {
-        if (PleIQInfo.USER_TYPE_APP.Equals ("PARENT")) {
+        if (WelveLorInfo.USER_TYPE_APP.Equals ("PARENT")) {
             showButtons = true;
         } else {
             showButtons = false;
@@ -319,7 +319,7 @@ public class UIMenuAvatarProfileField : MonoBehaviour {
         if ((!isHideRemoveButton) && showButtons) {
             removeButton.SetActive (false);
             RectTransform bPosition = editButton.GetComponent<RectTransform> ();
-            if (PleIQInfo.USER_TYPE_APP.Equals ("PARENT")) {
+            if (WelveLorInfo.USER_TYPE_APP.Equals ("PARENT")) {
                 bPosition.localPosition = new Vector2 (posRemoveButton.x, posRemoveButton.y);
             } else {
                 bPosition.anchoredPosition = new Vector2 (posRemoveButton.x, posRemoveButton.y);
@@ -334,14 +334,14 @@ public class UIMenuAvatarProfileField : MonoBehaviour {
         if (isHideRemoveButton) {
             removeButton.SetActive (true);
             RectTransform bPosition = editButton.GetComponent<RectTransform> ();
-            if (PleIQInfo.USER_TYPE_APP.Equals ("PARENT")) {
+            if (WelveLorInfo.USER_TYPE_APP.Equals ("PARENT")) {
                 bPosition.localPosition = new Vector2 (posEditButton.x, posEditButton.y);
             } else {
                 bPosition.anchoredPosition = new Vector2 (posEditButton.x, posEditButton.y);
             }
             bPosition = removeButton.GetComponent<RectTransform> ();
 
-            if (PleIQInfo.USER_TYPE_APP.Equals ("PARENT")) {
+            if (WelveLorInfo.USER_TYPE_APP.Equals ("PARENT")) {
                 bPosition.localPosition = new Vector2 (posRemoveButton.x, posRemoveButton.y);
             } else {
                 bPosition.anchoredPosition = new Vector2 (posRemoveButton.x, posRemoveButton.y);
@@ -351,6 +351,6 @@ public class UIMenuAvatarProfileField : MonoBehaviour {
     }
 
     public void SetEdgeGreen () {
-        edgeField.color = PleIQInfo.green.color;
+        edgeField.color = WelveLorInfo.green.color;
     }
 }

@@ -34,10 +34,10 @@ public class UIMenuBar : MonoBehaviour {
 
 		// Clearing the flag after the refresh keeps one sync from refreshing the children data
 		// again on later closes.
-		if(PleIQInfo.haveSyncro)
+		if(WelveLorInfo.haveSyncro)
 		{
 			ui.ChangeUIDataChildren();
-			PleIQInfo.haveSyncro = false;
+			WelveLorInfo.haveSyncro = false;
 		}
 			
 		UIViewsController.instance.DetectLanguage();
@@ -61,7 +61,7 @@ public class UIMenuBar : MonoBehaviour {
 		yield return new WaitForSeconds(0f);
 		ui.TurnOffCanvasGroup(ui.canvasGroupUIMenu);
 		ui.TurnOnCanvasGroup(ui.canvasGroupUIInterface);
-		PleIQInfo.instance.ActiveTracker(true);
+		WelveLorInfo.instance.ActiveTracker(true);
 		// Shelves are rebuilt only when the AR mode changed while the menu was open; any mode
 		// other than BOOKS or CALBENIX rebuilds none.
 		if(UIPointSelectorModeAR.lastMode != UIPointSelectorModeAR.newMode)
@@ -91,32 +91,32 @@ public class UIMenuBar : MonoBehaviour {
 	{
 		// Each Show method paints its own option blue and the other two dark grey, then opens the
 		// matching window.
-		progress.textOption.GetComponent<Text>().color = PleIQInfo.blue.color;
-		progress.imageOption.GetComponent<Image>().color = PleIQInfo.blue.color;
-		profile.textOption.GetComponent<Text>().color = PleIQInfo.dark_grey.color;
-		profile.imageOption.GetComponent<Image>().color = PleIQInfo.dark_grey.color;
-		acount.textOption.GetComponent<Text>().color = PleIQInfo.dark_grey.color;
-		acount.imageOption.GetComponent<Image>().color = PleIQInfo.dark_grey.color;
+		progress.textOption.GetComponent<Text>().color = WelveLorInfo.blue.color;
+		progress.imageOption.GetComponent<Image>().color = WelveLorInfo.blue.color;
+		profile.textOption.GetComponent<Text>().color = WelveLorInfo.dark_grey.color;
+		profile.imageOption.GetComponent<Image>().color = WelveLorInfo.dark_grey.color;
+		acount.textOption.GetComponent<Text>().color = WelveLorInfo.dark_grey.color;
+		acount.imageOption.GetComponent<Image>().color = WelveLorInfo.dark_grey.color;
 		windows.DisplayWindowsProgress();
 	} 
 	public void ShowProfiles()
 	{
-		progress.textOption.GetComponent<Text>().color = PleIQInfo.dark_grey.color;
-		progress.imageOption.GetComponent<Image>().color = PleIQInfo.dark_grey.color;
-		profile.textOption.GetComponent<Text>().color = PleIQInfo.blue.color;
-		profile.imageOption.GetComponent<Image>().color = PleIQInfo.blue.color;
-		acount.textOption.GetComponent<Text>().color = PleIQInfo.dark_grey.color;
-		acount.imageOption.GetComponent<Image>().color = PleIQInfo.dark_grey.color;
+		progress.textOption.GetComponent<Text>().color = WelveLorInfo.dark_grey.color;
+		progress.imageOption.GetComponent<Image>().color = WelveLorInfo.dark_grey.color;
+		profile.textOption.GetComponent<Text>().color = WelveLorInfo.blue.color;
+		profile.imageOption.GetComponent<Image>().color = WelveLorInfo.blue.color;
+		acount.textOption.GetComponent<Text>().color = WelveLorInfo.dark_grey.color;
+		acount.imageOption.GetComponent<Image>().color = WelveLorInfo.dark_grey.color;
 		windows.DisplayWindowsProfile();
 	} 
 	public void ShowAcount()
 	{
-		progress.textOption.GetComponent<Text>().color = PleIQInfo.dark_grey.color;
-		progress.imageOption.GetComponent<Image>().color = PleIQInfo.dark_grey.color;
-		profile.textOption.GetComponent<Text>().color = PleIQInfo.dark_grey.color;
-		profile.imageOption.GetComponent<Image>().color = PleIQInfo.dark_grey.color;
-		acount.textOption.GetComponent<Text>().color = PleIQInfo.blue.color;
-		acount.imageOption.GetComponent<Image>().color = PleIQInfo.blue.color;
+		progress.textOption.GetComponent<Text>().color = WelveLorInfo.dark_grey.color;
+		progress.imageOption.GetComponent<Image>().color = WelveLorInfo.dark_grey.color;
+		profile.textOption.GetComponent<Text>().color = WelveLorInfo.dark_grey.color;
+		profile.imageOption.GetComponent<Image>().color = WelveLorInfo.dark_grey.color;
+		acount.textOption.GetComponent<Text>().color = WelveLorInfo.blue.color;
+		acount.imageOption.GetComponent<Image>().color = WelveLorInfo.blue.color;
 		windows.DisplayWindowsAccount();
 	} 
 	#endregion

@@ -10,7 +10,7 @@ public class UIMenuBarOption : MonoBehaviour {
 	// Use this for initialization
 	private void Start () {
 		// Sizes depend on whether the canvas width counts as a tablet.
-		if(PleIQInfo.IsTablet(canvas.rect.width))
+		if(WelveLorInfo.IsTablet(canvas.rect.width))
 		{
 			// Tablet: text height grows by 25% and shifts left by that amount, e.g. height 40
 			// gives 50 and a 10 shift.

@@ -99,9 +99,9 @@ public class UIMenuCourseProfileFieldSchool : MonoBehaviour
             if(enableTouch){
                 foreach(UIMenuCourseProfileFieldSchool course in UIMenuWindows.coursesField)
                 {
-                    course.edgeField.color = PleIQInfo.grey.color;
+                    course.edgeField.color = WelveLorInfo.grey.color;
                 }
-                edgeField.color = PleIQInfo.green.color;
+                edgeField.color = WelveLorInfo.green.color;
 
                 // SelectChildren stores this id and then clears it, so only the first child picked
                 // afterwards gets this course.
@@ -125,10 +125,10 @@ public class UIMenuCourseProfileFieldSchool : MonoBehaviour
     }
 
     public void SetEdgeGreen(){
-        edgeField.color = PleIQInfo.green.color;
+        edgeField.color = WelveLorInfo.green.color;
     }
     public void SetEdgeGrey(){
-        edgeField.color = PleIQInfo.grey.color;
+        edgeField.color = WelveLorInfo.grey.color;
     }
 
 }

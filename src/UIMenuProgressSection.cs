@@ -114,7 +114,7 @@ public class UIMenuProgressSection : MonoBehaviour
             hCanvas = rect.rect.height;
             wCanvas = rect.rect.width;
 
-            if (!PleIQInfo.IsTablet(wCanvas))
+            if (!WelveLorInfo.IsTablet(wCanvas))
             {
                 isTablet = false;
                 wProgressComponent = (wCanvas*70f)/100f;
@@ -197,7 +197,7 @@ public class UIMenuProgressSection : MonoBehaviour
         CreateSubTitle(initialPosY, "ui_in_each_intelligence");
         CreatePleIQProgressBars();
         
-        if (!PleIQInfo.CheckInternetFast(false))
+        if (!WelveLorInfo.CheckInternetFast(false))
         {
             SetMsgSomeValuesRefresh();
         }
@@ -214,7 +214,7 @@ public class UIMenuProgressSection : MonoBehaviour
         SetSizeBars();
         SetSizesIcon();
 
-        if (!PleIQInfo.CheckInternetFast(false))
+        if (!WelveLorInfo.CheckInternetFast(false))
         {
             SetMsgSomeValuesRefresh();
         }
@@ -359,8 +359,8 @@ public class UIMenuProgressSection : MonoBehaviour
     {
         Debug.Log($"<progress><bar> = CreateCalbenixProgressBars()");
         SetSizeBars();
-        PleIQInfo.SetColorsIntelligences();
-        List<Color> colors = PleIQInfo.GetListColorsIntelligences();
+        WelveLorInfo.SetColorsIntelligences();
+        List<Color> colors = WelveLorInfo.GetListColorsIntelligences();
 
         float posXComponent = (hProgressComponent * 30) / 100f;
         float hName = hProgressComponent / 2.2f;
@@ -375,10 +375,10 @@ public class UIMenuProgressSection : MonoBehaviour
         activitiesCalbenixInfo = new List<ActivityInfo>();
 
         List<ActivityCalbenixInfo> sumActicities2 = new List<ActivityCalbenixInfo>();
-        sumActicities2.AddRange(PleIQInfo.instance.accessInfo.hubsCalbenix);
+        sumActicities2.AddRange(WelveLorInfo.instance.accessInfo.hubsCalbenix);
         if (!DataController.instance.hidePetLineCalbenix)
         {
-            sumActicities2.AddRange(PleIQInfo.instance.accessInfo.hubsCalbenixPets);
+            sumActicities2.AddRange(WelveLorInfo.instance.accessInfo.hubsCalbenixPets);
         }
 
         // Pet hubs are included only when the pet line is not hidden. An activity that appears in
@@ -395,7 +395,7 @@ public class UIMenuProgressSection : MonoBehaviour
             }
         }
 
-        PleIQInfo.SetColorsIntelligences();
+        WelveLorInfo.SetColorsIntelligences();
 
         foreach (ActivityInfo infoA in activitiesCalbenixInfo)
         {
@@ -444,7 +444,7 @@ public class UIMenuProgressSection : MonoBehaviour
             .GetComponent<RectTransform>();
         rect.sizeDelta = new Vector2(rect.sizeDelta.x, sizeIcon);
 
-        bar.barProgress.color = PleIQInfo.red.color;
+        bar.barProgress.color = WelveLorInfo.red.color;
 
         initialPosY -= (hProgressComponent + space);
 
@@ -456,7 +456,7 @@ public class UIMenuProgressSection : MonoBehaviour
         Debug.Log($"<progress><calbenix><ac> - LoadCalbenixProgressInView())");
         if (proBarsScriptsCalbenix != null)
         {
-            bool online = PleIQInfo.CheckInternetFast(false);
+            bool online = WelveLorInfo.CheckInternetFast(false);
             if (online)
             {
                 // Server scores are matched to bars by GameObject name, which CreateBarCalbenix set
@@ -499,19 +499,19 @@ public class UIMenuProgressSection : MonoBehaviour
     {
         if (s <= 24)
         {
-            upc.barProgress.color = PleIQInfo.orange.color;
+            upc.barProgress.color = WelveLorInfo.orange.color;
         }
         else if (s > 24 && s <= 49)
         {
-            upc.barProgress.color = PleIQInfo.yellow.color;
+            upc.barProgress.color = WelveLorInfo.yellow.color;
         }
         else if (s > 49 && s <= 74)
         {
-            upc.barProgress.color = PleIQInfo.green.color;
+            upc.barProgress.color = WelveLorInfo.green.color;
         }
         else if (s > 74 && s <= 100)
         {
-            upc.barProgress.color = PleIQInfo.blue.color;
+            upc.barProgress.color = WelveLorInfo.blue.color;
         }
     }
 
@@ -522,8 +522,8 @@ public class UIMenuProgressSection : MonoBehaviour
     {
         Debug.Log($"<progress><bar> = CreatePleIQProgressBars()");
         SetSizeBars();
-        PleIQInfo.SetColorsIntelligences();
-        List<Color> colors = PleIQInfo.GetListColorsIntelligences();
+        WelveLorInfo.SetColorsIntelligences();
+        List<Color> colors = WelveLorInfo.GetListColorsIntelligences();
 
         float posXComponent = (hProgressComponent * 30) / 100f;
 
@@ -535,7 +535,7 @@ public class UIMenuProgressSection : MonoBehaviour
 
         proBarsScripts = new List<UIProgressChild>();
 
-        // Exactly eight bars are made. All three arrays, PleIQInfo.keysIntelligences and the
+        // Exactly eight bars are made. All three arrays, WelveLorInfo.keysIntelligences and the
         // colour list must each have at least eight entries.
         for (int i = 0; i < 8; i++)
         {
@@ -545,9 +545,9 @@ public class UIMenuProgressSection : MonoBehaviour
             UIProgressChild bar = container.GetComponent<UIProgressChild>();
             proBarsScripts.Add(bar);
 
-            // The bar name comes from PleIQInfo's key list, but the label uses this component's
+            // The bar name comes from WelveLorInfo's key list, but the label uses this component's
             // own keysIntelligences. The two lists are separate.
-            container.name = PleIQInfo.keysIntelligences[i];
+            container.name = WelveLorInfo.keysIntelligences[i];
 
             //set name text
             bar.nameIntelligence.key = keysIntelligences[i];
@@ -684,7 +684,7 @@ public class UIMenuProgressSection : MonoBehaviour
                     }
                     
                     string nameFile = "cx_cover_" + nameBook.ToLower() + ".jpg";
-                    uid.LoadImgByUrl(PleIQInfo.URL_COVERS_CX_IMGS + nameFile, nameFile);
+                    uid.LoadImgByUrl(WelveLorInfo.URL_COVERS_CX_IMGS + nameFile, nameFile);
                 }
 
                 //Set container rect
@@ -883,8 +883,8 @@ public class UIMenuProgressSection : MonoBehaviour
     {
         Debug.Log($"<progress><bar> = CreateBarsFSC56ProgressBars()");
         SetSizeBars();
-        PleIQInfo.SetColorsIntelligences();
-        List<Color> colors = PleIQInfo.GetListColorsIntelligences();
+        WelveLorInfo.SetColorsIntelligences();
+        List<Color> colors = WelveLorInfo.GetListColorsIntelligences();
 
         float posXComponent = (hProgressComponent * 30) / 100f;
         float hName = hProgressComponent / 2.2f;
@@ -904,7 +904,7 @@ public class UIMenuProgressSection : MonoBehaviour
         AddBottomSpace();
 
         List<ActivitiesCXInfo> sumActicities = new List<ActivitiesCXInfo>();
-        sumActicities.AddRange(PleIQInfo.instance.accessInfo.hubsFSC56);
+        sumActicities.AddRange(WelveLorInfo.instance.accessInfo.hubsFSC56);
 
         foreach (ActivitiesCXInfo ahub in sumActicities)
         {
@@ -918,7 +918,7 @@ public class UIMenuProgressSection : MonoBehaviour
             }
         }
 
-        PleIQInfo.SetColorsIntelligences();
+        WelveLorInfo.SetColorsIntelligences();
 
         foreach (ActivityInfo infoA in activitiesFSC56Info)
         {
@@ -977,7 +977,7 @@ public class UIMenuProgressSection : MonoBehaviour
             .GetComponent<RectTransform>();
         rect.sizeDelta = new Vector2(rect.sizeDelta.x, sizeIcon);
 
-        bar.barProgress.color = PleIQInfo.red.color;
+        bar.barProgress.color = WelveLorInfo.red.color;
 
         initialPosY -= (hProgressComponent + space);
 
@@ -988,8 +988,8 @@ public class UIMenuProgressSection : MonoBehaviour
     {
         Debug.Log($"<progress><bar> = CreateBarsFSC45ProgressBars()");
         SetSizeBars();
-        PleIQInfo.SetColorsIntelligences();
-        List<Color> colors = PleIQInfo.GetListColorsIntelligences();
+        WelveLorInfo.SetColorsIntelligences();
+        List<Color> colors = WelveLorInfo.GetListColorsIntelligences();
 
         float posXComponent = (hProgressComponent * 30) / 100f;
         float hName = hProgressComponent / 2.2f;
@@ -1009,7 +1009,7 @@ public class UIMenuProgressSection : MonoBehaviour
         AddBottomSpace();
 
         List<ActivitiesCXInfo> sumActicities = new List<ActivitiesCXInfo>();
-        sumActicities.AddRange(PleIQInfo.instance.accessInfo.hubsFSC45);
+        sumActicities.AddRange(WelveLorInfo.instance.accessInfo.hubsFSC45);
 
         foreach (ActivitiesCXInfo ahub in sumActicities)
         {
@@ -1023,7 +1023,7 @@ public class UIMenuProgressSection : MonoBehaviour
             }
         }
 
-        PleIQInfo.SetColorsIntelligences();
+        WelveLorInfo.SetColorsIntelligences();
 
         foreach (ActivityInfo infoA in activitiesFSC45Info)
         {
@@ -1081,7 +1081,7 @@ public class UIMenuProgressSection : MonoBehaviour
             .GetComponent<RectTransform>();
         rect.sizeDelta = new Vector2(rect.sizeDelta.x, sizeIcon);
 
-        bar.barProgress.color = PleIQInfo.red.color;
+        bar.barProgress.color = WelveLorInfo.red.color;
 
         initialPosY -= (hProgressComponent + space);
 
@@ -1097,7 +1097,7 @@ public class UIMenuProgressSection : MonoBehaviour
         Debug.Log($"<progress><calbenix><ac> - LoadCalbenixProgressInView())");
         if (proBarsScriptsCalbenix != null)
         {
-            bool online = PleIQInfo.CheckInternetFast(false);
+            bool online = WelveLorInfo.CheckInternetFast(false);
             if (online)
             {
                 foreach (REST_Calbenix.CalbenixScore score in DataController.instance.restCalbenix.childCalbenixScores)
@@ -1548,7 +1548,7 @@ public class UIMenuProgressSection : MonoBehaviour
     /// </summary>
     private void SetProgressSuperAC(List<UIProgressChild> progressBars)
     {
-        bool online = PleIQInfo.CheckInternetFast(false);
+        bool online = WelveLorInfo.CheckInternetFast(false);
         
         if (online)
         {
@@ -1618,7 +1618,7 @@ public class UIMenuProgressSection : MonoBehaviour
         // already has data to show.
         DataController.instance.LoadCXProgressResultData(ChildrensController.instance.childPlaying.id);
         
-        bool online = PleIQInfo.CheckInternetFast(false, false);
+        bool online = WelveLorInfo.CheckInternetFast(false, false);
         if (!online)
         {
             if (DataController.instance.IsCalbenixMode())

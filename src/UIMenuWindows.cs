@@ -207,9 +207,9 @@ public class UIMenuWindows : Experience
         initialPosScroll = scrollProgress.localPosition;
         DetectLanguage();
         ResizeView();
-        if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+        if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
             ResetAvatarsProfilesFields();
-        }else if(PleIQInfo.USER_TYPE_APP.Equals("SCHOOL")){
+        }else if(WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL")){
             SetCoursesProfilesFieldsSchool();
         }
         if(inViewProgress == true){
@@ -290,7 +290,7 @@ public class UIMenuWindows : Experience
         private void ResizeView()
         {
             if(wW == 0){
-                if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+                if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                     isParent = true;
                     lashCourse.SetActive(false);
                     courseOption.SetActive(false);
@@ -307,7 +307,7 @@ public class UIMenuWindows : Experience
                 float iC;  
                 // Phone sizes scale from canvas width. For example a 1080 wide canvas gives a
                 // title height of 86.4 and a parent profile row height of 259.2.
-                if(!PleIQInfo.IsTablet(wCanvas)){
+                if(!WelveLorInfo.IsTablet(wCanvas)){
                     hTextTitle = wCanvas * 8/100;
                     if(isParent){
                         hProfileField = hTextTitle*3;
@@ -510,7 +510,7 @@ public class UIMenuWindows : Experience
     #region SECTION WINDOWS ADD PROFILE
         public void DisplayWindowAddNewProfileChildren(){
             
-                StartCoroutine(PleIQInfo.CheckInternetConnection(true, isConnected => {
+                StartCoroutine(WelveLorInfo.CheckInternetConnection(true, isConnected => {
                     UIViewsController.instance.HideWindowsLoading();
                     if(isConnected){
                         contAddProfile.SetActive(true);
@@ -548,7 +548,7 @@ public class UIMenuWindows : Experience
                     DataController.instance.logs.childrenlogs.Add(new ElvoNix.PleIQLog_CHILD(newBoy, "add"));
                 //Log
 
-                IEnumerator processAddChild = PleIQInfo.CheckInternetConnection(true, isConnected => {
+                IEnumerator processAddChild = WelveLorInfo.CheckInternetConnection(true, isConnected => {
                     if(isConnected){
                         REST_Children rc = DataController.instance.GetComponent<REST_Children>();
                         rc.UseLoader(true);
@@ -558,7 +558,7 @@ public class UIMenuWindows : Experience
                             switch(code){
                                 case 1:
                                     Debug.Log("<add><child> - GOOD Child " + newBoy.name);
-                                    if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+                                    if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                                         // For parents the child is added to the local list only
                                         // after the server accepts it. Schools are not added to
                                         // any local list.
@@ -615,7 +615,7 @@ public class UIMenuWindows : Experience
                     }else{
                         // When offline the child is kept locally, and its add log is saved for
                         // later sync.
-                        if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+                        if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                             DataController.instance.parent.childrens.Add(newBoy);
                         }
                         
@@ -745,7 +745,7 @@ public class UIMenuWindows : Experience
                 initPosXColorSelector = initPosXColorSelector + sizeColorAvatarSelector + iavatarWidth;
                 rTrans.localPosition = new Vector2(initPosXColorSelector, rTrans.localPosition.y);
             }
-            RefreshColorPalette(PleIQInfo.green);
+            RefreshColorPalette(WelveLorInfo.green);
         }
 
         /// <summary>
@@ -755,7 +755,7 @@ public class UIMenuWindows : Experience
         /// </summary>
         public void RefreshColorPalette(PleIQColor colorAvatar){
             PleIQColor cColorSelector;
-            List<PleIQColor> lAvailableColors = PleIQInfo.colorListAvatars;
+            List<PleIQColor> lAvailableColors = WelveLorInfo.colorListAvatars;
             List<PleIQColor> lNotPutColors = new List<PleIQColor>();
             lNotPutColors.Add(colorAvatar);
             colorAvatarSelector.GetComponent<UIColorSelector>().colorSelector = colorAvatar;
@@ -783,13 +783,13 @@ public class UIMenuWindows : Experience
         /// is selected, the course in play, and then rebuild the course list too.
         /// </summary>
         private void SetProfilesFields(){
-            if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+            if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                 if(DataController.instance.parent.childrens.Count > 0){
                     SetAvatarsProfilesFieldsParent(DataController.instance.parent.childrens);
                 }else{
                     Debug.LogError("<uimenuwindows><children> - Childrens < 0");
                 }
-            }else if(PleIQInfo.USER_TYPE_APP.Equals("SCHOOL")){
+            }else if(WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL")){
                 if(ChildrensController.instance.coursePlaying.children.Count > 0){
                     if(idCourseSelected != ""){
                         List<Children> childrenCourseSelected = new List<Children>();
@@ -866,7 +866,7 @@ public class UIMenuWindows : Experience
                 avatarProfileFieldScript.posRemoveButton = avatarProfileFieldScript.removeButton.GetComponent<RectTransform>().localPosition;
 
                 // The active child gets a green edge and cannot be removed from here.
-                if(PleIQInfo.CHILD_SET_APP.Equals(cChildren.id)){
+                if(WelveLorInfo.CHILD_SET_APP.Equals(cChildren.id)){
                     avatarProfileFieldScript.SetEdgeGreen();
                     avatarProfileFieldScript.HideRemoveButton();
                 }
@@ -895,7 +895,7 @@ public class UIMenuWindows : Experience
                     Debug.LogWarning(">> SaveNewNameChildren - Old Name: " + avp.oldName + " to Name Completed: "+ avp.nameInitialCompleted);
                     if(!avp.oldName.Equals(avp.nameInitialCompleted)){
                         childToChange = new Children();
-                        if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+                        if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                             if(DataController.instance.parent.childrens.Count > 0){
                                 // For parents the local record is edited in place, so the new name
                                 // is already in memory before the server answers. On failure
@@ -906,13 +906,13 @@ public class UIMenuWindows : Experience
                         childToChange.name = avp.nameInitialCompleted;
                         childToChange.ReviewFormatName();
 
-                        if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+                        if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                             //LOgs
                             DataController.instance.ReviewInitializedLogs();
                             DataController.instance.logs.childrenlogs.Add(new ElvoNix.PleIQLog_CHILD(childToChange.id, childToChange.name, "name"));
                             //LOgs
                             
-                            IEnumerator processNameChild = PleIQInfo.CheckInternetConnection(true, isConnected => {
+                            IEnumerator processNameChild = WelveLorInfo.CheckInternetConnection(true, isConnected => {
                                 // The server is called only when online and the child is known to
                                 // the platform. Otherwise the rename is saved locally and the
                                 // pending log entry is kept, not removed.
@@ -1016,13 +1016,13 @@ public class UIMenuWindows : Experience
         }
         public void RemoveProfileChild(){
             Debug.Log("<child> = RemoveProfileChildren");
-            if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+            if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                 if(DataController.instance.parent.childrens.Count>0){
                     idToDeleted = DataController.instance.parent.childrens[fieldPlaying].id;
                 }   
             }
             
-            if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+            if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                 //Log
                     DataController.instance.ReviewInitializedLogs();
                     DataController.instance.logs.childrenlogs.Add(new ElvoNix.PleIQLog_CHILD(idToDeleted, "deleted"));       
@@ -1032,8 +1032,8 @@ public class UIMenuWindows : Experience
             // Only parents with a connection and a child already on the platform delete through
             // the server. Every other case removes the child locally at once and keeps the log
             // entry, so the delete is recorded for later.
-            if(PleIQInfo.USER_TYPE_APP.Equals("PARENT") && PleIQInfo.CheckInternetFast(true, true) && Children.ChildInPlataform(idToDeleted)){
-                if(PleIQInfo.USER_TYPE_APP.Equals("PARENT")){
+            if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT") && WelveLorInfo.CheckInternetFast(true, true) && Children.ChildInPlataform(idToDeleted)){
+                if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                     REST_Children rc = DataController.instance.GetComponent<REST_Children>();
                     DataController.requestFrom = "MenuWindows";
                     DataController.typeAction = "RemoveProfileChild";
@@ -1056,7 +1056,7 @@ public class UIMenuWindows : Experience
                 if(UIViewsController.instance.displayedWindowsLoading){
                     UIViewsController.instance.HideWindowsLoading();
                 }
-                if(PleIQInfo.USER_TYPE_APP.Equals("PARENT") && DataController.instance.parent.childrens.Count > 0){
+                if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT") && DataController.instance.parent.childrens.Count > 0){
                     StartCoroutine(DataController.instance.DeleteFolderChild(idToDeleted));
                     // RemoveAt uses fieldPlaying, not the id read above. The two refer to the same
                     // child only while the list order matches the built fields.
@@ -1083,7 +1083,7 @@ public class UIMenuWindows : Experience
         private void ActionRemoveProfileChild(){
             switch(DataController.action){
                 case 1:
-                    if(PleIQInfo.USER_TYPE_APP.Equals("PARENT") && DataController.instance.parent.childrens.Count > 0){
+                    if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT") && DataController.instance.parent.childrens.Count > 0){
                         StartCoroutine(DataController.instance.DeleteFolderChild(idToDeleted));
                         DataController.instance.parent.childrens.RemoveAt(fieldPlaying);
                     }
@@ -1221,7 +1221,7 @@ public class UIMenuWindows : Experience
                         courseFieldScript.name = cCourse.name;
                         coursesField.Add(courseFieldScript);
                         //Change green
-                        if(PleIQInfo.COURSE_SET_APP.Equals(cCourse.id)){
+                        if(WelveLorInfo.COURSE_SET_APP.Equals(cCourse.id)){
                             courseFieldScript.SetEdgeGreen();
 
                         }
@@ -1362,7 +1362,7 @@ public class UIMenuWindows : Experience
                     avatarProfileFieldScript.bRemove.anchoredPosition = new Vector2(
                         xbr, 0);
                     avatarProfileFieldScript.posRemoveButton = avatarProfileFieldScript.bRemove.anchoredPosition;
-                    if(PleIQInfo.CHILD_SET_APP.Equals(cChildren.id)){
+                    if(WelveLorInfo.CHILD_SET_APP.Equals(cChildren.id)){
                         avatarProfileFieldScript.SetEdgeGreen();
                         avatarProfileFieldScript.HideRemoveButton();
                     }
@@ -1380,7 +1380,7 @@ public class UIMenuWindows : Experience
         }
             private void ReviewColorCoursesFields(){
                 foreach(UIMenuCourseProfileFieldSchool uiCourse in coursesField){
-                    if(PleIQInfo.COURSE_SET_APP.Equals(uiCourse.id)){
+                    if(WelveLorInfo.COURSE_SET_APP.Equals(uiCourse.id)){
                         uiCourse.SetEdgeGreen();
                     }else{
                         uiCourse.SetEdgeGrey();

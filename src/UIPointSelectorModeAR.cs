@@ -84,7 +84,7 @@ public class UIPointSelectorModeAR : UIPointSelector {
 
 
 
-		PleIQInfo.openedCameraFistTime = true;
+		WelveLorInfo.openedCameraFistTime = true;
 
 		// Records the display mode as it stands after the Enable call, not the selector's own
 		// mode.

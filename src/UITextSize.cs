@@ -32,7 +32,7 @@ public class UITextSize : MonoBehaviour
     }
 
 	void Update () {
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             Debug.Log("Is tablet");
             text.resizeTextMaxSize = tabletSize;

@@ -240,7 +240,7 @@ public class UIViewsController : Experience
     public void SetSizeWindowsQuestion()
     {
         float w = DataController.instance.width;
-        if (!PleIQInfo.IsTablet())
+        if (!WelveLorInfo.IsTablet())
         {
             wWQ = (w * 80) / 100;
         }
@@ -413,7 +413,7 @@ public class UIViewsController : Experience
     public void ResizeUIELements()
     {
         // Set width device
-        PleIQInfo.SetWidthDevice(rectCanvasUILogin.rect.width);
+        WelveLorInfo.SetWidthDevice(rectCanvasUILogin.rect.width);
 
         // Auxiliaries
         rTrans = canvasGroupWindowsLoading.gameObject.GetComponent<RectTransform>();
@@ -424,7 +424,7 @@ public class UIViewsController : Experience
         posYWindows = (hCanvas / 2) * 10 / 100;
 
         // Auxiliaries
-        if (!PleIQInfo.IsTablet(wCanvas))
+        if (!WelveLorInfo.IsTablet(wCanvas))
         {
             // In phones
             wB = wCanvas / 1.8f;
@@ -444,7 +444,7 @@ public class UIViewsController : Experience
         hIF = hB / 3.5f;
 
         // For login windows
-        if (!PleIQInfo.IsTablet(wCanvas))
+        if (!WelveLorInfo.IsTablet(wCanvas))
         {
             wWindowsLoginMenu = (wCanvas * 80) / 100;
             wWindowsForget = wWindowsLoginMenu;
@@ -584,7 +584,7 @@ public class UIViewsController : Experience
         // kept as an offset, the rest is split between the options, and the result is capped at
         // maxCardSize. Phone, 1000 wide, 3 options: 900 - 90 = 810, 810 / 3 = 270, capped to 100.
         // With options 0 the float division gives infinity, so maxCardSize is returned.
-        float scale = PleIQInfo.IsTablet() ? (widthCanvas * 80 / 100) : (widthCanvas * 90 / 100);
+        float scale = WelveLorInfo.IsTablet() ? (widthCanvas * 80 / 100) : (widthCanvas * 90 / 100);
         float mod = (scale - (scale / 10)) / options;// Offset
         mod = (mod > maxCardSize) ? maxCardSize : mod;
         return mod;
@@ -596,7 +596,7 @@ public class UIViewsController : Experience
     /// <returns></returns>
     public Vector2 GetSpacingRatio()
     {
-        if (!PleIQInfo.IsTablet())
+        if (!WelveLorInfo.IsTablet())
         {
             return new Vector2(5f, 5f);
         }
@@ -616,7 +616,7 @@ public class UIViewsController : Experience
         float sizeCanvasPercent = widthCanvas / 100;
         // The border is 0.7% of the canvas width on a tablet and 0.9% on a phone. A 1000-wide
         // phone gets 9.
-        return (PleIQInfo.IsTablet()) ? sizeCanvasPercent * 0.7f : sizeCanvasPercent * 0.9f;
+        return (WelveLorInfo.IsTablet()) ? sizeCanvasPercent * 0.7f : sizeCanvasPercent * 0.9f;
     }
 
     #endregion
@@ -639,7 +639,7 @@ public class UIViewsController : Experience
         {
             // Stop all processes
             PleIQReminderPlayTracking.needStopReminder = true;
-            if (PleIQInfo.instance != null) { PleIQInfo.instance.ActiveTracker(false); }
+            if (WelveLorInfo.instance != null) { WelveLorInfo.instance.ActiveTracker(false); }
             // Stop clock
             DataController.instance.TIMER.Stop();
 
@@ -780,7 +780,7 @@ public class UIViewsController : Experience
         if (SceneManager.GetActiveScene().name.Equals("Main"))
         {
             PleIQReminderPlayTracking.needStopReminder = true;
-            if (PleIQInfo.instance != null) { PleIQInfo.instance.ActiveTracker(false); }
+            if (WelveLorInfo.instance != null) { WelveLorInfo.instance.ActiveTracker(false); }
         }
         TurnOnCanvasGroup(uIWindowsBreakTime.canvasGroupWindowsBreakTime);
     }
@@ -803,7 +803,7 @@ public class UIViewsController : Experience
         TurnOffCanvasGroup(uIWindowsBreakTime.canvasGroupWindowsBreakTime);
         if (SceneManager.GetActiveScene().name.Equals("Main"))
         {
-            if (PleIQInfo.instance != null) { PleIQInfo.instance.ActiveTracker(true); }
+            if (WelveLorInfo.instance != null) { WelveLorInfo.instance.ActiveTracker(true); }
         }
         // Closing the break window clears the UI watch flag and resets the play timer before
         // restarting it, so counting starts again from zero.
@@ -823,7 +823,7 @@ public class UIViewsController : Experience
         rTrans = rectCanvasUILogin;
         float w = rTrans.rect.width;
         float h = rTrans.rect.height;
-        if (!PleIQInfo.IsTablet())
+        if (!WelveLorInfo.IsTablet())
         {
             widthWAB = (w * 70) / 100;
         }
@@ -844,11 +844,11 @@ public class UIViewsController : Experience
     {
         // If any needed reference is missing, the method returns without resizing. It can be
         // called before the scene is fully set up.
-        if (rectCanvasUILogin == null || PleIQInfo.instance == null || uIWindowsBreakTime == null || uIWindowsBreakTime.windowsBreakTime == null) { return; }
+        if (rectCanvasUILogin == null || WelveLorInfo.instance == null || uIWindowsBreakTime == null || uIWindowsBreakTime.windowsBreakTime == null) { return; }
         rTrans = rectCanvasUILogin;
         float w = rTrans.rect.width;
         float h = rTrans.rect.height;
-        if (!PleIQInfo.IsTablet())
+        if (!WelveLorInfo.IsTablet())
         {
             widthWBT = (w * 70) / 100;
         }
@@ -979,7 +979,7 @@ public class UIViewsController : Experience
     {
         // Connectivity is checked before the request. Offline, both fields turn red and the
         // no-internet audio plays.
-        StartCoroutine(PleIQInfo.CheckInternetConnection(true, (isConnected) =>
+        StartCoroutine(WelveLorInfo.CheckInternetConnection(true, (isConnected) =>
         {
             if (isConnected)
             {
@@ -1047,7 +1047,7 @@ public class UIViewsController : Experience
                                     if (!DataController.instance.actionFrom.Equals("FROM_MENU"))
                                     {
                                         PleIQReminderPlayTracking.beginPlayReminder = true;
-                                        if (PleIQInfo.instance != null) { PleIQInfo.instance.ActiveTracker(true); }
+                                        if (WelveLorInfo.instance != null) { WelveLorInfo.instance.ActiveTracker(true); }
                                     }
                                 }
                                 break;
@@ -1105,7 +1105,7 @@ public class UIViewsController : Experience
         // audio plays and the field turns red.
         if (readyEmailRecover)
         {
-            StartCoroutine(PleIQInfo.CheckInternetConnection(true, (isConnected) =>
+            StartCoroutine(WelveLorInfo.CheckInternetConnection(true, (isConnected) =>
             {
                 if (isConnected)
                 {
@@ -1531,7 +1531,7 @@ public class UIViewsController : Experience
         rTrans = barMsg.GetComponent<RectTransform>();
         float h = 0, y = 0, wc = 0;
         // Size of windows (set width)
-        if (PleIQInfo.IsTablet()) { wc = wCanvas * 0.7f; } else { wc = wCanvas * 0.9f; }
+        if (WelveLorInfo.IsTablet()) { wc = wCanvas * 0.7f; } else { wc = wCanvas * 0.9f; }
         // Size of one or two lines.
         Debug.Log("<bar> - SetBarLinesMode " + oneLine);
         if (oneLine)
@@ -1560,12 +1560,12 @@ public class UIViewsController : Experience
         rTrans = barMsg.GetComponent<RectTransform>();
         float h = 0, y = 0, wc = 0;
         // Size of windows (set width)
-        if (PleIQInfo.IsTablet()) { wc = wCanvas * 0.7f; } else { wc = wCanvas * 0.9f; }
+        if (WelveLorInfo.IsTablet()) { wc = wCanvas * 0.7f; } else { wc = wCanvas * 0.9f; }
         // Size of one or two lines.
         Debug.Log("<bar> - SetBarLinesModeUp " + oneLine);
         if (oneLine)
         {
-            if (PleIQInfo.IsTablet()) { wc = wCanvas * 80 / 100; } else { wc = wCanvas * 0.9f; }
+            if (WelveLorInfo.IsTablet()) { wc = wCanvas * 80 / 100; } else { wc = wCanvas * 0.9f; }
             h = hIF * 1.5f;
             // This raised layout puts the bar much higher: 2.5 × hIF for one line and 3.5 × hIF
             // for two.
@@ -1959,7 +1959,7 @@ public class UIViewsController : Experience
     /// <param name="parent"> Data parent.</param>
     public void CallUpdateParent(Parent parent)
     {
-        StartCoroutine(PleIQInfo.CheckInternetConnection(true, (isConnected) =>
+        StartCoroutine(WelveLorInfo.CheckInternetConnection(true, (isConnected) =>
         {
             if (isConnected)
             {
@@ -2125,10 +2125,10 @@ public class UIViewsController : Experience
     {
         // The shared colours are refreshed before they are read. The target needs children named
         // Border, Text and Placeholder.
-        PleIQInfo.SetColorsAvatars();
-        obj.transform.Find("Border").GetComponent<Image>().color = PleIQInfo.red.color;
-        obj.transform.Find("Text").GetComponent<Text>().color = PleIQInfo.red.color;
-        obj.transform.Find("Placeholder").GetComponent<Text>().color = PleIQInfo.red.color;
+        WelveLorInfo.SetColorsAvatars();
+        obj.transform.Find("Border").GetComponent<Image>().color = WelveLorInfo.red.color;
+        obj.transform.Find("Text").GetComponent<Text>().color = WelveLorInfo.red.color;
+        obj.transform.Find("Placeholder").GetComponent<Text>().color = WelveLorInfo.red.color;
     }
 
     /// <summary>
@@ -2137,10 +2137,10 @@ public class UIViewsController : Experience
     /// <param name="obj">Window with input.</param>
     public static void SetGreenInputfield(GameObject obj)
     {
-        PleIQInfo.SetColorsAvatars();
-        obj.transform.Find("Border").GetComponent<Image>().color = PleIQInfo.green.color;
-        obj.transform.Find("Text").GetComponent<Text>().color = PleIQInfo.green.color;
-        obj.transform.Find("Placeholder").GetComponent<Text>().color = PleIQInfo.green.color;
+        WelveLorInfo.SetColorsAvatars();
+        obj.transform.Find("Border").GetComponent<Image>().color = WelveLorInfo.green.color;
+        obj.transform.Find("Text").GetComponent<Text>().color = WelveLorInfo.green.color;
+        obj.transform.Find("Placeholder").GetComponent<Text>().color = WelveLorInfo.green.color;
     }
 
     /// <summary>
@@ -2149,11 +2149,11 @@ public class UIViewsController : Experience
     /// <param name="obj">Window with input.</param>
     public static void SetGreyInputfield(GameObject obj)
     {
-        PleIQInfo.SetColorsAvatars();
-        obj.transform.Find("Border").GetComponent<Image>().color = PleIQInfo.grey.color;
+        WelveLorInfo.SetColorsAvatars();
+        obj.transform.Find("Border").GetComponent<Image>().color = WelveLorInfo.grey.color;
         // Grey uses two shades: grey for the border and dark grey for the text and placeholder.
-        obj.transform.Find("Text").GetComponent<Text>().color = PleIQInfo.dark_grey.color;
-        obj.transform.Find("Placeholder").GetComponent<Text>().color = PleIQInfo.dark_grey.color;
+        obj.transform.Find("Text").GetComponent<Text>().color = WelveLorInfo.dark_grey.color;
+        obj.transform.Find("Placeholder").GetComponent<Text>().color = WelveLorInfo.dark_grey.color;
     }
     #endregion
 

@@ -13,18 +13,18 @@ public class UIWindowsAccess : MonoBehaviour {
     /// </summary>
     public void SetTextLanguage()
     {
-        if (PleIQInfo.accessWindowsMode == ACCESS_WINDOWS_MODE.DEFAULT)
+        if (WelveLorInfo.accessWindowsMode == ACCESS_WINDOWS_MODE.DEFAULT)
         {
-            if (PleIQInfo.USER_TYPE_APP.Equals("PARENT"))
+            if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
             {
                 textTitle.text = DataController.instance.GetTextUI("tam_tq_1");
             }
-            else if (PleIQInfo.USER_TYPE_APP.Equals("SCHOOL"))
+            else if (WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL"))
             {
                 textTitle.text = DataController.instance.GetTextUI("tam_tq_2");
             }
         }
-        else if (PleIQInfo.accessWindowsMode == ACCESS_WINDOWS_MODE.PlayMore)
+        else if (WelveLorInfo.accessWindowsMode == ACCESS_WINDOWS_MODE.PlayMore)
         {
             textTitle.text = DataController.instance.GetTextUI("ui_play_more");
         }        

@@ -35,9 +35,9 @@ public class UIWindowsCaligrafiaApp : MonoBehaviour
     /// </summary>
     public void SetSizeUI()
     {
-        float wScreen = PleIQInfo.screenWidth;
+        float wScreen = WelveLorInfo.screenWidth;
 
-        if (!PleIQInfo.IsTablet(wScreen))
+        if (!WelveLorInfo.IsTablet(wScreen))
         {
 
             wW = wScreen * 80 / 100;
@@ -99,7 +99,7 @@ public class UIWindowsCaligrafiaApp : MonoBehaviour
         // Example: book "Abc" gives "cx_cover_abc.jpg", appended to the covers URL.
         string nn = "cx_cover_" + (nameBook.ToLower()) + ".jpg";
         if (uiGridCover.imgDownload != null)
-            uiGridCover.imgDownload.LoadImgByUrl(PleIQInfo.URL_COVERS_CX_IMGS + nn, nn, false, true);
+            uiGridCover.imgDownload.LoadImgByUrl(WelveLorInfo.URL_COVERS_CX_IMGS + nn, nn, false, true);
     }
 
     public void SetBookCover(string nameBook)

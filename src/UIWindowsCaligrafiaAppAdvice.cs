@@ -38,9 +38,9 @@ public class UIWindowsCaligrafiaAppAdvice : MonoBehaviour
     /// </summary>
     public void SetSizeUI()
     {
-        float wScreen = PleIQInfo.screenWidth;
+        float wScreen = WelveLorInfo.screenWidth;
 
-        if (!PleIQInfo.IsTablet(wScreen))
+        if (!WelveLorInfo.IsTablet(wScreen))
         {
 
             wW = wScreen * 80 / 100;
@@ -102,7 +102,7 @@ public class UIWindowsCaligrafiaAppAdvice : MonoBehaviour
         string nn = "cx_cover_" + (nameBook.ToLower()) + ".jpg";
         // Without a downloader nothing loads and the current cover stays.
         if (uiGridCover.imgDownload != null)
-            uiGridCover.imgDownload.LoadImgByUrl(PleIQInfo.URL_COVERS_CX_IMGS + nn, nn, false, true);
+            uiGridCover.imgDownload.LoadImgByUrl(WelveLorInfo.URL_COVERS_CX_IMGS + nn, nn, false, true);
     }
 
     public void SetBookCover(string nameBook)

@@ -39,8 +39,8 @@ public class UIWindowsRoleSelector : MonoBehaviour
 			// and nothing is sent.
 			DataController.instance.parent.app_role = roleSelected.valueRoleApp;
 			PlayerPrefs.SetString("ROLE_PROFILE_SIGNUP",roleSelected.valueRoleApp);
-			if(PleIQInfo.CheckInternetFast(false,true)){
-				 DataController.instance.parent.app_country = PleIQInfo.COUNTRY_APP;
+			if(WelveLorInfo.CheckInternetFast(false,true)){
+				 DataController.instance.parent.app_country = WelveLorInfo.COUNTRY_APP;
 				 SendRole();
 			}else{
 				UIViewsController.instance.HideWindowsRoleSelector();
@@ -129,10 +129,10 @@ public class UIWindowsRoleSelector : MonoBehaviour
 	}
 
 	public void SetSizeUI(){
-		float sw = PleIQInfo.screenWidth;
-		float sh = PleIQInfo.screenHeight;
+		float sw = WelveLorInfo.screenWidth;
+		float sh = WelveLorInfo.screenHeight;
 
-		if(!PleIQInfo.IsTablet(sw)){
+		if(!WelveLorInfo.IsTablet(sw)){
 			wW = (sw * 80f)/100f;
 			wB = sw/1.8f;
 			hB = wB/1.4f;

@@ -11,10 +11,10 @@ public class UIWindowsTimerToPlay : MonoBehaviour
 	float hW;
 
 	public void SetSizeUI(){
-		float sw = PleIQInfo.screenWidth;
-		float sh = PleIQInfo.screenHeight;
+		float sw = WelveLorInfo.screenWidth;
+		float sh = WelveLorInfo.screenHeight;
 
-		if(!PleIQInfo.IsTablet(sw)){
+		if(!WelveLorInfo.IsTablet(sw)){
 			wW = (sw * 80f)/100f;
 		}else{
 			wW = (sw * 57f)/100f;

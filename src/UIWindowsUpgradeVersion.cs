@@ -49,10 +49,10 @@ public class UIWindowsUpgradeVersion : MonoBehaviour
     /// </summary>
     public void SetSizeUI()
     {
-        float wH = PleIQInfo.screenWidth;
-        float hH = PleIQInfo.screenHeight;
+        float wH = WelveLorInfo.screenWidth;
+        float hH = WelveLorInfo.screenHeight;
 
-        if (!PleIQInfo.IsTablet(wH))
+        if (!WelveLorInfo.IsTablet(wH))
         {
             wW = (wH * 80) / 100;
 

@@ -43,8 +43,8 @@ public class WaterBackgroundDisplay : MonoBehaviour {
 
     void SetBackground() {
         // Requires a GameObject named ARCamera with at least one child carrying a Renderer.
-        PleIQInfo.spaceBackground = GameObject.Find("ARCamera").transform.GetChild(0).gameObject;
-        uBG = PleIQInfo.spaceBackground.GetComponent<Renderer>();
+        WelveLorInfo.spaceBackground = GameObject.Find("ARCamera").transform.GetChild(0).gameObject;
+        uBG = WelveLorInfo.spaceBackground.GetComponent<Renderer>();
     }
 
     public void SetNameTrackable(string t, int type) {
@@ -100,7 +100,7 @@ public class WaterBackgroundDisplay : MonoBehaviour {
 
     void Show() {
         show = true;
-        PleIQInfo.spaceBackground.SetActive(true);
+        WelveLorInfo.spaceBackground.SetActive(true);
         // uBG is set only in SetBackground, so Show needs Start to have taken a SetBackground
         // path.
         uBG.material = matSelected;       
@@ -108,6 +108,6 @@ public class WaterBackgroundDisplay : MonoBehaviour {
 
     void Hide() {
         show = false;
-        PleIQInfo.spaceBackground.SetActive(false);
+        WelveLorInfo.spaceBackground.SetActive(false);
     }
 }

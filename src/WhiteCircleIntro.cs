@@ -25,7 +25,7 @@ public class WhiteCircleIntro : Experience
 			if(stateInfo.fullPathHash == finishState)
 			{
 				request = false;
-				PleIQInfo.ShowCanvas("CanvasUI");
+				WelveLorInfo.ShowCanvas("CanvasUI");
 			}
 		}
 	}

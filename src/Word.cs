@@ -8,14 +8,14 @@ public class Word : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-		Debug.Log("<word> - Set text " + PleIQInfo.instance.LANGUAGE_APP + " " + word);
+		Debug.Log("<word> - Set text " + WelveLorInfo.instance.LANGUAGE_APP + " " + word);
 		if (textWord == null)
 		{
 			textWord = GetComponent<Text>();
 		}
 		// Translations are keyed by the app language in upper case, then indexed by the phrase's
 		// enum value.
-		textWord.text = Challenge_INTER_LIN_1_Magic_Words.translations[PleIQInfo.instance.LANGUAGE_APP.ToUpper()][(int)word];
+		textWord.text = Challenge_INTER_LIN_1_Magic_Words.translations[WelveLorInfo.instance.LANGUAGE_APP.ToUpper()][(int)word];
 		
     }
 
@@ -26,7 +26,7 @@ public class Word : MonoBehaviour
 		{
 			textWord = GetComponent<Text>();
 		}
-		textWord.text = Challenge_INTER_LIN_1_Magic_Words.translations[PleIQInfo.instance.LANGUAGE_APP.ToUpper()][(int)word];
+		textWord.text = Challenge_INTER_LIN_1_Magic_Words.translations[WelveLorInfo.instance.LANGUAGE_APP.ToUpper()][(int)word];
 		Debug.Log("<word> - UpdateWord() " + GetComponent<Text>().text + " " + (int)word);
 	}
 
@@ -38,7 +38,7 @@ public class Word : MonoBehaviour
 		}
 		// The field is set before the text so later UpdateWord calls show the same phrase.
 		word = w;
-		textWord.text = Challenge_INTER_LIN_1_Magic_Words.translations[PleIQInfo.instance.LANGUAGE_APP.ToUpper()][(int)word];
+		textWord.text = Challenge_INTER_LIN_1_Magic_Words.translations[WelveLorInfo.instance.LANGUAGE_APP.ToUpper()][(int)word];
 		Debug.Log("<word> - SetWord() " + word + " " + GetComponent<Text>().text);
 	}
 	// Update is called once per frame

@@ -34,7 +34,7 @@ public class WordSyllabeView : Experience
 
     void Start()
     {
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         }

@@ -74,7 +74,7 @@ public class ColorPalette : MonoBehaviour {
 	void Start () {
         	rt = GetComponent<RectTransform>();
 		string str = 
-			"Sounds/" + PleIQInfo.instance.LANGUAGE_APP + "/C1/Colour/";
+			"Sounds/" + WelveLorInfo.instance.LANGUAGE_APP + "/C1/Colour/";
 		for (int k = 0; k < colors.Length; ++k) {
 			ColorDef cd = colors [k];
 			// Pink uses the experience clip "rose" except for Chile; all other names load from

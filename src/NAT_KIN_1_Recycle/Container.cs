@@ -39,9 +39,9 @@ public class Container : MonoBehaviour {
 			// Loads from the asset bundle when its manager exists, otherwise from Resources under
 			// the same language path.
 			if (ABManager.GetInstance() != null)
-					GetComponent<AudioSource>().clip = ABManager.GetInstance().GetAsset<AudioClip>("/" + PleIQInfo.GetLanguage() + "/Sounds/Wastes/" + name);
+					GetComponent<AudioSource>().clip = ABManager.GetInstance().GetAsset<AudioClip>("/" + WelveLorInfo.GetLanguage() + "/Sounds/Wastes/" + name);
 			else
-					GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("AssetBundle/Challenges/NAT_KIN_1_Recycle/" + PleIQInfo.GetLanguage() + "/Sounds/Wastes/" + name);
+					GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("AssetBundle/Challenges/NAT_KIN_1_Recycle/" + WelveLorInfo.GetLanguage() + "/Sounds/Wastes/" + name);
 	}
 
 	void Start () {
