@@ -11,14 +11,14 @@ public class ABDownloader : MonoBehaviour
 	BundleObject[] allAssetBundles;
 
 	List<AssetBundleItemChecker> items;
-	ABChecker checker;
+	AssetBundleChecker checker;
 
 	bool busy;
 
 	// Start is called before the first frame update
 	void Start()
 	{
-		checker = new ABChecker();
+		checker = gameObject.AddComponent<AssetBundleChecker>();
         checker.Init();
 
         items = new List<AssetBundleItemChecker>();
@@ -58,7 +58,7 @@ public class ABDownloader : MonoBehaviour
 		busy = true;
 		foreach (AssetBundleItemChecker item in items)
 		{
-			// Checks run one after another. They share one ABChecker, and each result is read
+			// Checks run one after another. They share one AssetBundleChecker, and each result is read
 			// right after its own test.
 			yield return StartCoroutine(item.Check());
 		}

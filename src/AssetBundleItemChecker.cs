@@ -14,7 +14,7 @@ public class AssetBundleItemChecker : MonoBehaviour
 
 	BundleObject bundle;
 
-	ABChecker checker;
+	AssetBundleChecker checker;
 
 	[HideInInspector]
 	public bool markedToDownload;
@@ -29,7 +29,7 @@ public class AssetBundleItemChecker : MonoBehaviour
 		checkmark.SetActive(false);
 	}
 
-	public void Init(BundleObject bundle, ABChecker checker)
+	public void Init(BundleObject bundle, AssetBundleChecker checker)
 	{
 		this.checker = checker;
 		this.bundle = bundle;

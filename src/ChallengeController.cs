@@ -58,7 +58,7 @@ public class ChallengeController : MonoBehaviour
     [HideInInspector]
     public bool questionDataNotConsider = false;
     public bool playQuestionInChallenge;
-    public WelveLorReminderPlayChallenge reminderChallenge;
+    public PleIQReminderPlayChallenge reminderChallenge;
 
     [Header("TIME")]
     public int timePlayingInMinutes;                                        // Tiempo total jugado en minutos
@@ -485,7 +485,7 @@ public class ChallengeController : MonoBehaviour
         string str = "";
         if (instance.challengePlayed.Contains("Numbers"))
         {
-            if (WelveLorDataTrackable.IsLNN3())
+            if (PleIQDataTrackable.IsLNN3())
             {
                 str = "_KIN_MAT_2_Numbers";
             }

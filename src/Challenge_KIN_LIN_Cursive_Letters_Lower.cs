@@ -218,7 +218,7 @@ public class Challenge_KIN_LIN_Cursive_Letters_Lower : Challenge {
 			// Trackable index 8 or a played challenge name containing "Upper" selects the upper
 			// grid. This branch builds a grid only when this instance is itself UPPER, so a
 			// mismatched type shows no options.
-			if (WelveLorDataTrackable.trackableFound.Equals(PleIQARController.CX_TLN1.trackables[8].GetName()) ||
+			if (PleIQDataTrackable.trackableFound.Equals(PleIQARController.CX_TLN1.trackables[8].GetName()) ||
 		    	ChallengeController.instance.challengePlayed.Contains("Upper")) {
 				if (typeCursiveLetter.Equals(CURSIVE_LETTER.UPPER)) {
 					if (DataController.instance.IsCOCX()) {
@@ -240,7 +240,7 @@ public class Challenge_KIN_LIN_Cursive_Letters_Lower : Challenge {
 					}
 					SetInfoGrid(TYPE_GRID.TracingCursiveUp);
 				}
-			} else if (WelveLorDataTrackable.trackableFound.Equals(PleIQARController.CX_TLN1.trackables[9].GetName()) ||
+			} else if (PleIQDataTrackable.trackableFound.Equals(PleIQARController.CX_TLN1.trackables[9].GetName()) ||
 			           ChallengeController.instance.challengePlayed.Contains("Lower")) {
 				if (typeCursiveLetter.Equals(CURSIVE_LETTER.LOWER)) {
 					if (DataController.instance.IsCOCX()) {

@@ -205,7 +205,7 @@ public class Challenge_MAT_VIS_1_Sum_Sets : Challenge
 
                     // The LNN3 variant counts in fives from 5 to 100 with larger sums; the other
                     // variant uses 11 to 20.
-                    if (WelveLorDataTrackable.IsLNN3())
+                    if (PleIQDataTrackable.IsLNN3())
                     {
                         challengeLevels = new NorriRex.Level[]{
                             new NorriRex.Level(1,2),
@@ -264,7 +264,7 @@ public class Challenge_MAT_VIS_1_Sum_Sets : Challenge
                         }
                     }
 
-                    if (WelveLorDataTrackable.IsLNN3())
+                    if (PleIQDataTrackable.IsLNN3())
                     {
                         equations.Add(new NumberEquation(1, 5, 5, true, '+'));
                         equations.Add(new NumberEquation(1, 10, 10, true, '+'));

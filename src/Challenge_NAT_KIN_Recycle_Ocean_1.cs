@@ -45,11 +45,11 @@ public class Challenge_NAT_KIN_Recycle_Ocean_1 : Challenge
 	List<AudioClip> instructionsCompanion= new List<AudioClip>();
 
 	WasteOnAnimal[] wasteOnCrab = {
-		new WasteOnAnimal(PleIQCharacter.CharacterId.crab, WasteId.DIAPER, crabBodyPath,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.crab, WasteId.DIAPER, crabBodyPath,
 		  new Vector3(-0.175f, -0.142f, 0.009f), Vector3.one*0.24f, new Vector3(0.303f, -9.65f, -62.536f)),
-		new WasteOnAnimal(PleIQCharacter.CharacterId.crab, WasteId.PLASTIC_BAG, crabRArm,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.crab, WasteId.PLASTIC_BAG, crabRArm,
 		  new Vector3(-0.291f, 0.074f, 0.354f), Vector3.one*0.1f, new Vector3(35.2f, 25.37f, -151.87f)),
-		new WasteOnAnimal(PleIQCharacter.CharacterId.crab, WasteId.SANDAL, crabLArm,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.crab, WasteId.SANDAL, crabLArm,
 		  Vector3.zero, Vector3.one*0.15f, Vector3.zero),
 	};
 	/// <summary>
@@ -62,33 +62,33 @@ public class Challenge_NAT_KIN_Recycle_Ocean_1 : Challenge
 	static string crabRArm = crabHeadPath + "/animal_crab_rig_wip_01_jnt_R_Ypper_Arm_01/animal_crab_rig_wip_01_jnt_R_LowerArm_01";
 
 	WasteOnAnimal[] wasteOnTurtle = {
-		new WasteOnAnimal(PleIQCharacter.CharacterId.turtle, WasteId.DIAPER, turtleChestPath,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.turtle, WasteId.DIAPER, turtleChestPath,
 		  new Vector3(-0.0719f, -0.064f, -0.0021f), new Vector3(0.065f, 0.065f, 0.065f), new Vector3(5.674f, 3.674f, 56.653f)),
-		new WasteOnAnimal(PleIQCharacter.CharacterId.turtle, WasteId.PLASTIC_BAG, turtleChestPath,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.turtle, WasteId.PLASTIC_BAG, turtleChestPath,
 		  new Vector3(-0.191f, -0.0332f, 0.009f), new Vector3(0.05f, 0.05f, 0.0586f), new Vector3(81.569f, -89.514f, -180.16f)),
-		new WasteOnAnimal(PleIQCharacter.CharacterId.turtle, WasteId.PLASTIC_BAG, turtleRFinPath,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.turtle, WasteId.PLASTIC_BAG, turtleRFinPath,
 		  new Vector3(-0.0008f, -0.195f, 0.1049f), new Vector3(0.05f, 0.05f, 0.0586f), new Vector3(42.2f, 237f, -30.15f)),
-		new WasteOnAnimal(PleIQCharacter.CharacterId.turtle, WasteId.SANDAL, turtleRFinPath,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.turtle, WasteId.SANDAL, turtleRFinPath,
 		  new Vector3(-0.0813f, -0.0202f, 0.067f), new Vector3(0.03f, 0.03f, 0.03f), new Vector3(-11.743f, 179.332f, -0.12f)),
 	};
 	static string turtleChestPath = "turtle/JOINTS/COG_joint/CHEST_joint";
 	static string turtleRFinPath  = turtleChestPath + "/R_FRONT_FIN_Joint2";
 
 	WasteOnAnimal[] wasteOnFish = {
-		new WasteOnAnimal(PleIQCharacter.CharacterId.fish, WasteId.DIAPER, fishSpinePath,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.fish, WasteId.DIAPER, fishSpinePath,
 		  new Vector3(-0.421f, 0.034f, -0.251f), new Vector3(0.12f, 0.12f, 0.12f), new Vector3(-210.157f, -34.93597f, -74.35599f)),
-		new WasteOnAnimal(PleIQCharacter.CharacterId.fish, WasteId.PLASTIC_BAG, fishHeadPath,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.fish, WasteId.PLASTIC_BAG, fishHeadPath,
 		  new Vector3(-0.052f, 0.002f, -0.061f), new Vector3(0.04052531f, 0.047889f, 0.095778f), new Vector3(-122.7f, -188.85f, 90.843f)),
 	};
 	static string fishSpinePath = "fish_container_moves/animal_fish_animation/fish_joints/animal_fish_rig_wip_01_grp_scale_joint/animal_fish_rig_wip_01_jnt_COG_01/animal_fish_rig_wip_01_jnt_spine_01/animal_fish_rig_wip_01_jnt_spine_02/animal_fish_rig_wip_01_jnt_spine_03/animal_fish_rig_wip_01_jnt_spine_04/animal_fish_rig_wip_01_jnt_spine_05/animal_fish_rig_wip_01_jnt_spine_06/animal_fish_rig_wip_01_jnt_spine_07/animal_fish_rig_wip_01_jnt_spine_08/animal_fish_rig_wip_01_jnt_spine_09/animal_fish_rig_wip_01_jnt_spine_010";
 	static string fishHeadPath  = fishSpinePath + "/animal_fish_rig_wip_01_jnt_spine_011/animal_fish_rig_wip_01_jnt_spine_012/animal_fish_rig_wip_01_jnt_spine_013/animal_fish_rig_wip_01_jnt_spine_014/animal_fish_rig_wip_01_jnt_spine_015/animal_fish_rig_wip_01_jnt_spine_016/animal_fish_rig_wip_01_jnt_Head_01";
 
 	WasteOnAnimal[] wasteOnOctopus = {
-		new WasteOnAnimal(PleIQCharacter.CharacterId.octopus, WasteId.DIAPER, octopusTentacleRA2,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.octopus, WasteId.DIAPER, octopusTentacleRA2,
 		  new Vector3(0.011f, 0.034f, -0.007f), new Vector3(0.07f, 0.07f, 0.07f), new Vector3(-28.487f, 10.833f, -21.346f)),
-		new WasteOnAnimal(PleIQCharacter.CharacterId.octopus, WasteId.PLASTIC_BAG, octopusTentacleLA2,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.octopus, WasteId.PLASTIC_BAG, octopusTentacleLA2,
 		  new Vector3(-0.061f, -0.143f, 0.009f), new Vector3(0.05f, 0.05f, 0.05f), new Vector3(17.541f, -13.01f, 41.358f)),
-		new WasteOnAnimal(PleIQCharacter.CharacterId.octopus, WasteId.SANDAL, octopusTentacleLB8,
+		new WasteOnAnimal(WelvelorCharacter.CharacterId.octopus, WasteId.SANDAL, octopusTentacleLB8,
 		  new Vector3(0.035f, -0.026f, -0.071f), new Vector3(0.05f, 0.05f, 0.05f), new Vector3(-35.87f, 5.843f, 22.709f)),
 	};
 	static string octopusCogPath = "animal_octopus_animation/octopus_joints/animal_octopus_rig_wip_01_grp_scale_joint/animal_octopus_rig_wip_01_jnt_COG_01";
@@ -1069,7 +1069,7 @@ public class Challenge_NAT_KIN_Recycle_Ocean_1 : Challenge
 		if(animalBodyPart == null)
 		{
 			animalBodyPart = animalToHelp.animalTransform;
-			if(wasteToAnimal.animalId != PleIQCharacter.CharacterId.turtle)
+			if(wasteToAnimal.animalId != WelvelorCharacter.CharacterId.turtle)
 			{
 				animalScaleCompensation = 1.1f;
 			}

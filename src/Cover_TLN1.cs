@@ -9,7 +9,7 @@ public class Cover_TLN1 : Letter
     {
         //display UI when detect the vocal
         AsyncExperienceLoader bankWrapper = GetComponentInParent<AsyncExperienceLoader>();
-        WelveLorDataTrackable.canvasConverTLN1.GetComponent<Cover_TLN1_Grid>().Init(bankWrapper.bank.GetAsset<AudioClip>("Sounds/cover_tln1_select_vocals"));
+        PleIQDataTrackable.canvasConverTLN1.GetComponent<Cover_TLN1_Grid>().Init(bankWrapper.bank.GetAsset<AudioClip>("Sounds/cover_tln1_select_vocals"));
     }
 
     /// <summary>

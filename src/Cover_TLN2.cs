@@ -48,7 +48,7 @@ public class Cover_TLN2 : Letter
         SetPosition(cloud2, 0.3f, 0.5f, 0.9f);
         SetRotation(cloud2, -90, 0, -30);
 
-        var trackableHandler = GetComponent<WelveLorTrackableEventHandler>();
+        var trackableHandler = GetComponent<PleIQTrackableEventHandler>();
         // Both companions come from the same preprocessed prefab held by the controller instance.
         var companionPrefab = PleIQARController.instance.companionPreprocessed;
 

@@ -92,7 +92,7 @@ public class DataController : MonoBehaviour
     public Parent                               parent;
     public School                               school;
     public SchoolUniqueAccount                  schoolUniqueAccount;
-    public ElvoNix.PleIQLogs               logs;
+    public ElvoNix.WelveLorLogs               logs;
     public ErrorApi                             api;
     public static bool                          existUserData = false;
     public static bool                          existLogData = false;
@@ -1720,7 +1720,7 @@ public class DataController : MonoBehaviour
         {
             string filePath = Path.Combine(Application.persistentDataPath, NAME_USER_LOGS_FILE);
 
-            ElvoNix.PleIQLogs l = new ElvoNix.PleIQLogs();
+            ElvoNix.WelveLorLogs l = new ElvoNix.WelveLorLogs();
             l.childrenlogs = logs.childrenlogs;
             l.challengesPlayedLogs = logs.challengesPlayedLogs;
             l.experiencesCollectedLogs = logs.experiencesCollectedLogs;
@@ -1740,7 +1740,7 @@ public class DataController : MonoBehaviour
             {
                 string dataAsJson = File.ReadAllText(filePath);
 
-                ElvoNix.PleIQLogs loadedData = JsonUtility.FromJson<ElvoNix.PleIQLogs>(dataAsJson);
+                ElvoNix.WelveLorLogs loadedData = JsonUtility.FromJson<ElvoNix.WelveLorLogs>(dataAsJson);
                 logs.childrenlogs = loadedData.childrenlogs;
                 logs.challengesPlayedLogs = loadedData.challengesPlayedLogs;
                 logs.experiencesCollectedLogs = loadedData.experiencesCollectedLogs;
@@ -1766,7 +1766,7 @@ public class DataController : MonoBehaviour
     {
         if (logs.childrenlogs == null)
         {
-            logs.childrenlogs = new List<ElvoNix.PleIQLog_CHILD>();
+            logs.childrenlogs = new List<ElvoNix.WelveLorLog_CHILD>();
         }
 
         if (logs.challengesPlayedLogs == null)
@@ -1989,7 +1989,7 @@ public class DataController : MonoBehaviour
 
         if (posLog >= 0)
         {
-            ElvoNix.PleIQLog_CHILD log = logs.childrenlogs[posLog];
+            ElvoNix.WelveLorLog_CHILD log = logs.childrenlogs[posLog];
 
             if (restChildren == null)
             {
@@ -2754,7 +2754,7 @@ public class DataController : MonoBehaviour
 
     // ---
 
-    public void ProcessAddLogChild(int currentLogPosition, ElvoNix.PleIQLog_CHILD log)
+    public void ProcessAddLogChild(int currentLogPosition, ElvoNix.WelveLorLog_CHILD log)
     {
         UIViewsController.instance.SetMessage("SYN_NORMAL", 1);
 
@@ -2813,7 +2813,7 @@ public class DataController : MonoBehaviour
                 restChildren.ReviewIDChild(oldChild);
                 logs.childrenlogs.RemoveAt(currentLogPosition);
                 instance.SaveUserData(); // - Si el ID cambio se actualiza
-                ElvoNix.PleIQLogs.ChangeChildIdInLogs(idOldChild, REST_Children.childParse.id);
+                ElvoNix.WelveLorLogs.ChangeChildIdInLogs(idOldChild, REST_Children.childParse.id);
                 // ---
                 StartCoroutine(ChangeNameFilesChild(idOldChild, REST_Children.childParse.id));
 
@@ -2847,7 +2847,7 @@ public class DataController : MonoBehaviour
 
     // ---
 
-    public void ProcessNameLogChild(int currentLogPosition, ElvoNix.PleIQLog_CHILD log)
+    public void ProcessNameLogChild(int currentLogPosition, ElvoNix.WelveLorLog_CHILD log)
     {
         Debug.Log("= ProcessNameLogChild " + log.child.name);
         UIViewsController.instance.SetMessage("SYN_NORMAL", 1);
@@ -2910,7 +2910,7 @@ public class DataController : MonoBehaviour
     
     // ---
 
-    public void ProcessDeletedLogChild(int currentLogPosition, ElvoNix.PleIQLog_CHILD log)
+    public void ProcessDeletedLogChild(int currentLogPosition, ElvoNix.WelveLorLog_CHILD log)
     {
         Debug.Log("= ProcessDeletedLogChild");
         UIViewsController.instance.SetMessage("SYN_NORMAL", 1);
@@ -4258,7 +4258,7 @@ public class DataController : MonoBehaviour
     {
         ReviewInitializedLogs();
 
-        List<ElvoNix.PleIQLog_CHILD> children = new List<ElvoNix.PleIQLog_CHILD>();
+        List<ElvoNix.WelveLorLog_CHILD> children = new List<ElvoNix.WelveLorLog_CHILD>();
 
         int count = logs.childrenlogs.Count;
 
@@ -4278,12 +4278,12 @@ public class DataController : MonoBehaviour
     {
         if (logs == null)
         {
-            logs = new ElvoNix.PleIQLogs();
+            logs = new ElvoNix.WelveLorLogs();
         }
 
         if (logs.childrenlogs == null)
         {
-            logs.childrenlogs = new List<ElvoNix.PleIQLog_CHILD>();
+            logs.childrenlogs = new List<ElvoNix.WelveLorLog_CHILD>();
         }
 
         if (logs.challengesPlayedLogs == null)
@@ -4589,7 +4589,7 @@ public class DataController : MonoBehaviour
                 {
                     if (actionFrom.Equals("FROM_OPEN_APP", StringComparison.Ordinal))
                     {
-                        if (ElvoNix.PleIQLogs.HaveLogs())
+                        if (ElvoNix.WelveLorLogs.HaveLogs())
                         {
                             GoProcessAttempts();
                         }

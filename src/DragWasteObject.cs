@@ -9,7 +9,7 @@ using System;
 public class WasteOnAnimal
 {
 
-    public WelveLorCharacter.CharacterId animalId;
+    public WelvelorCharacter.CharacterId animalId;
     public WasteId wasteId;
     public string bodyPartName;
 
@@ -17,7 +17,7 @@ public class WasteOnAnimal
     public Vector3 localScale;
     public Vector3 localRotation;
 
-    public WasteOnAnimal(WelveLorCharacter.CharacterId animalId, WasteId wasteId, string bodyPartName, Vector3 localPosition, Vector3 localScale, Vector3 localRotation)
+    public WasteOnAnimal(WelvelorCharacter.CharacterId animalId, WasteId wasteId, string bodyPartName, Vector3 localPosition, Vector3 localScale, Vector3 localRotation)
     {
         this.animalId = animalId;
         this.wasteId = wasteId;

@@ -21,7 +21,7 @@ public class Lion : Experience
         SetAudioLion();
 
         // When IsVAL1 holds, animation id 2 starts without a touch.
-        if (WelveLorDataTrackable.IsVAL1())
+        if (PleIQDataTrackable.IsVAL1())
         {
             anim.SetInteger("id", 2);
             anim.SetTrigger("go");

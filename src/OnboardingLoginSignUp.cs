@@ -704,7 +704,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
         // the local files, and resets the background sound and sight-word prefs to their defaults.
         if (REST_Login.newUserById)
         {
-            DataController.instance.logs = new ElvoNix.PleIQLogs();
+            DataController.instance.logs = new ElvoNix.WelveLorLogs();
             if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
             {
                 DataController.instance.parent.childrens = new List<Children>();

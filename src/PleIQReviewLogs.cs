@@ -31,7 +31,7 @@ public class PleIQReviewLogs : MonoBehaviour
                 // ResetCounterReviewInternet is called again.
                 stopTimer = true;
 
-                if (ElvoNix.PleIQLogs.HaveLogs())
+                if (ElvoNix.WelveLorLogs.HaveLogs())
                 {
                     if (WelveLorInfo.CheckInternetFast(false, true))
                     {

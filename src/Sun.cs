@@ -17,7 +17,7 @@ public class Sun: Experience
         {
             // Turning the backdrop on needs both active tracking and the face in the list. Turning
             // it off depends only on the face leaving the list.
-            if (WelveLorTrackableEventHandler.isTracking && PleIQARController.AlreadyExistsInTrackablesList(nameTrackable))
+            if (PleIQTrackableEventHandler.isTracking && PleIQARController.AlreadyExistsInTrackablesList(nameTrackable))
             {
                 showSpace = true;
                 WelveLorInfo.spaceBackground.SetActive(true);

@@ -5,7 +5,7 @@ public class UIAvatar : MonoBehaviour {
 
     public GameObject backgroundColor;
     public GameObject greyRing;
-    public WelveLorColor color;
+    public PleIQColor color;
     public static GameObject lastAvatar;
 
     public Children childrenProfile;
@@ -46,7 +46,7 @@ public class UIAvatar : MonoBehaviour {
         }
     }
 
-    public void SetAvatarColor(WelveLorColor color) {
+    public void SetAvatarColor(PleIQColor color) {
         this.color = color;
         backgroundColor.GetComponent<Image>().color = color.color;
     }

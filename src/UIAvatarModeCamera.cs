@@ -6,7 +6,7 @@
     [Header("COLOR")]
     public GameObject backgroundColor;
     public Image imgBackgroundColor;
-    public WelveLorColor color;
+    public PleIQColor color;
 
     [Header("NAME BAR")]
     public RectTransform nameBar;
@@ -45,7 +45,7 @@
 
     public void SetAvatarColorBackground(string name) {
         if (!string.IsNullOrEmpty(name)) {
-            WelveLorColor color = WelveLorInfo.GetWelveLorColorAvatar(name);
+            PleIQColor color = WelveLorInfo.GetWelveLorColorAvatar(name);
             if (color == null) {
                 Debug.LogError("<avatar><color> - Color Null");
             }

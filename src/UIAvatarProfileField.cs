@@ -5,10 +5,10 @@ public class UIAvatarProfileField : MonoBehaviour {
 
     [Header("COLOR")]
     public GameObject backgroundColor;
-    public WelveLorColor color;
+    public PleIQColor color;
 
     public void SetAvatarColorBackground(string name) {
-        WelveLorColor color = WelveLorInfo.GetWelveLorColorAvatar(name);
+        PleIQColor color = WelveLorInfo.GetWelveLorColorAvatar(name);
        // There is no null check here, so an unknown name throws.
        this.color = color;
        backgroundColor.GetComponent<Image>().color = color.color;

@@ -119,8 +119,8 @@ public class UICalbenixARViewModeling : MonoBehaviour
     {
         // Stops the review timer and marks the play reminder as done before the camera goes off.
         WelveLorReviewLogs.stopTimer = true;
-        WelveLorReminderPlayTracking.beginPlayReminder = false;
-        WelveLorReminderPlayTracking.donePlayReminder = true;
+        PleIQReminderPlayTracking.beginPlayReminder = false;
+        PleIQReminderPlayTracking.donePlayReminder = true;
         // Stop tracking Reminder in Trial Mode
         if (DataController.instance.InTrialdMode())
         {

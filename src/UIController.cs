@@ -112,7 +112,7 @@ public class UIController : Experience
 
     [HideInInspector] public WhiteCircleIntro intro;
 
-    public WelveLorReminderPlayTracking reminderTracking;
+    public PleIQReminderPlayTracking reminderTracking;
 
     //Switch mode AR
     public UISwichModeAR swichModeAR;
@@ -387,7 +387,7 @@ public class UIController : Experience
     public void DisplayShelf()
     {
         Debug.Log("<ui><grid><trial><app> = DisplayShelf() " + DataController.ARDisplay + " " + DataController.appMode);
-        WelveLorReminderPlayTracking.ResetCounterReminderPlay();
+        PleIQReminderPlayTracking.ResetCounterReminderPlay();
         if (DataController.instance.InTrialdMode())
         {
             if (WelveLorInfo.firstTimeOpenApp)
@@ -581,11 +581,11 @@ public class UIController : Experience
     private void ItemSelected(string opt)
     {
         Debug.Log("<ui><grid><welvelor> - ItemSelected()");
-        WelveLorTrackableEventHandler.canScanResource = false;
+        PleIQTrackableEventHandler.canScanResource = false;
         if (lastTypeItem != UIGridShelf.currentTypeItem)
         {
             lastTypeItem = UIGridShelf.currentTypeItem;
-            WelveLorTrackableEventHandler.canScanResource = false;
+            PleIQTrackableEventHandler.canScanResource = false;
             WelveLorRemindersTracking.TIME_LAPSE = 10f;
         }
         StartCoroutine(BeginHideShelf());
@@ -602,7 +602,7 @@ public class UIController : Experience
     public void HideShelf()
     {
         Debug.Log("<ui><grid> - HideShelf()");
-        WelveLorReminderPlayTracking.beginPlayReminder = true;
+        PleIQReminderPlayTracking.beginPlayReminder = true;
         WelveLorReviewLogs.ResetCounterReviewInternet();
         if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
@@ -1297,15 +1297,15 @@ public class UIController : Experience
             
             if (string.Equals(lang, "ES", System.StringComparison.OrdinalIgnoreCase))
             {
-                if (!string.IsNullOrEmpty(WelveLorDataTrackable.trackableFound))
+                if (!string.IsNullOrEmpty(PleIQDataTrackable.trackableFound))
                 {
-                    if (WelveLorDataTrackable.trackableFound.Length > 0)
+                    if (PleIQDataTrackable.trackableFound.Length > 0)
                     {
-                        if (WelveLorDataTrackable.trackableFound[WelveLorDataTrackable.trackableFound.Length - 1] == 'n')
+                        if (PleIQDataTrackable.trackableFound[PleIQDataTrackable.trackableFound.Length - 1] == 'n')
                         {
-                            if (!WelveLorDataTrackable.trackableFound.Contains("companion"))
+                            if (!PleIQDataTrackable.trackableFound.Contains("companion"))
                             {
-                                if (WelveLorTrackableEventHandler.isTracking)
+                                if (PleIQTrackableEventHandler.isTracking)
                                 {
                                     DisplayNN();
                                 }
@@ -1315,17 +1315,17 @@ public class UIController : Experience
                 }
             }
 
-            if (WelveLorTrackableEventHandler.isTracking)
+            if (PleIQTrackableEventHandler.isTracking)
             {
-                if (WelveLorDataTrackable.displayExpNN)
+                if (PleIQDataTrackable.displayExpNN)
                 {
                     ChangeExperienceEN();
-                    WelveLorDataTrackable.displayExpNN = false;
+                    PleIQDataTrackable.displayExpNN = false;
                 } else
                 {
-                    if (!string.IsNullOrEmpty(WelveLorDataTrackable.trackableFound))
+                    if (!string.IsNullOrEmpty(PleIQDataTrackable.trackableFound))
                     {
-                        if (!WelveLorDataTrackable.trackableFound.Contains("companion"))
+                        if (!PleIQDataTrackable.trackableFound.Contains("companion"))
                         {
                             var child = WelveLorGeneration.experience.transform.Find("Text");
                             if (child != null)
@@ -1342,9 +1342,9 @@ public class UIController : Experience
                                 gen.wordFinish = false;
                                 gen.AddText3D(WelveLorGeneration.experience.gameObject, parse.cha, parse.sub, true, true, false, null, null, false, true);
 
-                                if (WelveLorDataTrackable.trackableFound.Contains("number"))
+                                if (PleIQDataTrackable.trackableFound.Contains("number"))
                                 {
-                                    GameObject exp = GameObject.Find(WelveLorTrackableEventHandler.experience.name);
+                                    GameObject exp = GameObject.Find(PleIQTrackableEventHandler.experience.name);
                                     Number number = exp.GetComponent<Number>();
                                     number.ChangeLanguageSoundsNumber(exp);
                                 }
@@ -1454,7 +1454,7 @@ public class UIController : Experience
 
     public void DisplayNN()
     {
-        if (!WelveLorDataTrackable.displayExpNN)
+        if (!PleIQDataTrackable.displayExpNN)
         {
             myImage = Resources.Load<Sprite>("UI/switch_letter_nn_button_square");
             btSwitchNN.image.sprite = myImage;
@@ -1469,24 +1469,24 @@ public class UIController : Experience
 
     public void ChangeExperience()
     {
-        if (WelveLorTrackableEventHandler.isTracking)
+        if (PleIQTrackableEventHandler.isTracking)
         {
-            if (WelveLorDataTrackable.displayExpNN)
+            if (PleIQDataTrackable.displayExpNN)
             {
                 myImage = Resources.Load<Sprite>("UI/switch_letter_nn_button_square");
                 btSwitchNN.image.sprite = myImage;
-                WelveLorDataTrackable.displayExpNN = false;
+                PleIQDataTrackable.displayExpNN = false;
             }
             else
             {
                 myImage = Resources.Load<Sprite>("UI/switch_letter_n_button_square");
                 btSwitchNN.image.sprite = myImage;
-                WelveLorDataTrackable.displayExpNN = true;
+                PleIQDataTrackable.displayExpNN = true;
             }
 
             GameObject exp = WelveLorGeneration.experience.transform.gameObject;
 
-            if (WelveLorDataTrackable.displayExpNN)
+            if (PleIQDataTrackable.displayExpNN)
             {
                 Destroy(exp.GetComponent<Letter_N>());
                 Destroy(exp.transform.Find("Environment").gameObject);
@@ -1504,7 +1504,7 @@ public class UIController : Experience
             gen.iteration = 1;
             gen.aux = 1;
 
-            if (WelveLorDataTrackable.displayExpNN)
+            if (PleIQDataTrackable.displayExpNN)
             {
                 AddNNanduExp(gen, WelveLorGeneration.experience);
             }
@@ -1517,7 +1517,7 @@ public class UIController : Experience
 
     public void ChangeExperienceEN()
     {
-        if (WelveLorTrackableEventHandler.isTracking)
+        if (PleIQTrackableEventHandler.isTracking)
         {
 
             GameObject exp = WelveLorGeneration.experience.transform.gameObject;
@@ -1540,7 +1540,7 @@ public class UIController : Experience
     {
         DestroyChilds(obj);
 
-        WelveLorDataTrackable.AddExpFromBundle("nest",
+        PleIQDataTrackable.AddExpFromBundle("nest",
             obj,
             gen,
             new string[] { "env/nest_environment", "obj/names/*/nest", "obj/prefabs/nest_nest_body", "obj/prefabs/nest_chicken_01", "obj/prefabs/nest_chicken_02", "obj/prefabs/nest_chicken_03" });
@@ -1551,7 +1551,7 @@ public class UIController : Experience
         DestroyChilds(obj);
 
 
-        WelveLorDataTrackable.AddExpFromBundle("nnandu",
+        PleIQDataTrackable.AddExpFromBundle("nnandu",
             obj,
             gen);
     }
@@ -1577,24 +1577,24 @@ public class UIController : Experience
 
     public void SetExperienceIntra()
     {
-        if (WelveLorTrackableEventHandler.isTracking)
+        if (PleIQTrackableEventHandler.isTracking)
         {
             DataController.instance.ANA.LogButtonTouch("set_exp_intra");
             intraSet = true;
             interSet = false;
-            WelveLorDataTrackable.displayExpInter = true;
+            PleIQDataTrackable.displayExpInter = true;
             CleanObjectsInterIntra(INTELLIGENCE.INTRA);
         }
     }
 
     public void SetExperienceInter()
     {
-        if (WelveLorTrackableEventHandler.isTracking)
+        if (PleIQTrackableEventHandler.isTracking)
         {
             DataController.instance.ANA.LogButtonTouch("set_exp_inter");
             intraSet = false;
             interSet = true;
-            WelveLorDataTrackable.displayExpInter = false;
+            PleIQDataTrackable.displayExpInter = false;
             CleanObjectsInterIntra(INTELLIGENCE.INTER);
         }
     }
@@ -1618,7 +1618,7 @@ public class UIController : Experience
                 }
             }
         }
-        WelveLorDataTrackable.AddCompanion(companionHubInterIntra.GetComponent<WelveLorGeneration>(), companionHubInterIntra, inte, false, inte.ToString(), "", false);
+        PleIQDataTrackable.AddCompanion(companionHubInterIntra.GetComponent<WelveLorGeneration>(), companionHubInterIntra, inte, false, inte.ToString(), "", false);
     }
 
     #endregion
@@ -1656,8 +1656,8 @@ public class UIController : Experience
     {
         Debug.Log("<camera><tracking> - StopCameraTracking()");
         WelveLorReviewLogs.stopTimer = true;
-        WelveLorReminderPlayTracking.beginPlayReminder = false;
-        WelveLorReminderPlayTracking.donePlayReminder = true;
+        PleIQReminderPlayTracking.beginPlayReminder = false;
+        PleIQReminderPlayTracking.donePlayReminder = true;
         if (WelveLorInfo.instance != null)
         {
             if (onlyTracking)
@@ -1679,8 +1679,8 @@ public class UIController : Experience
     {
         Debug.Log("<camera><tracking> - StopCameraMainTracking()");
         WelveLorReviewLogs.stopTimer = true;
-        WelveLorReminderPlayTracking.beginPlayReminder = false;
-        WelveLorReminderPlayTracking.donePlayReminder = true;
+        PleIQReminderPlayTracking.beginPlayReminder = false;
+        PleIQReminderPlayTracking.donePlayReminder = true;
         if (DataController.instance.InTrialdMode())
         {
             WelveLorRemindersTracking.beginPlayReminder = false;
@@ -1700,7 +1700,7 @@ public class UIController : Experience
     public void RestartCameraTracking()
     {
         Debug.Log("<tracking> - RestartCameraTracking()");
-        WelveLorReminderPlayTracking.beginPlayReminder = true;
+        PleIQReminderPlayTracking.beginPlayReminder = true;
         WelveLorReviewLogs.ResetCounterReviewInternet();
         DataController.instance.TIMER.Play();
         WelveLorInfo.ActiveCamera(true, vuforiaBehaviour, lightsCamera);
@@ -1713,8 +1713,8 @@ public class UIController : Experience
         {
             WelveLorInfo.instance.ActiveTracker(true);
         }
-        WelveLorReminderPlayTracking.observingUI = false;
-        WelveLorReminderPlayTracking.beginPlayReminder = true;
+        PleIQReminderPlayTracking.observingUI = false;
+        PleIQReminderPlayTracking.beginPlayReminder = true;
         DataController.instance.TIMER.Play();
         TurnOffCanvasGroup(canvasGroupUITestAccessMenu);
     }
@@ -1729,7 +1729,7 @@ public class UIController : Experience
             DataController.instance.ANA.LogScreenFB("approve_more_time");
             if (WelveLorInfo.instance != null)
                 WelveLorInfo.instance.ActiveTracker(false);
-            WelveLorReminderPlayTracking.observingUI = true;
+            PleIQReminderPlayTracking.observingUI = true;
             DataController.instance.TIMER.Stop();
             uIWindowsAccess.SetTextLanguage();
             testAccessMenu.SetInitialProcess();
@@ -2128,7 +2128,7 @@ public class UIController : Experience
         Debug.Log("<ui><grid><calbenix> - DisplayShelfPetsSelection()");
         UIGridShelf.touched = false;
         UIGridShelfPetsSelection.opened = true;
-        WelveLorReminderPlayTracking.StopReminderByObservingUI();
+        PleIQReminderPlayTracking.StopReminderByObservingUI();
         ShowShelf(true);
         ShowShelfProducts(false);
         ShowShelfPetsSelection(true);

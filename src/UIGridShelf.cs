@@ -115,7 +115,7 @@ public class UIGridShelf : MonoBehaviour
 	[HideInInspector]
 	public List<UIGridCoverCX> coversCX;
 
-	List<UIGridItemWelveLor> itemsWelveLor;
+	List<UIGridItemPleIQ> itemsWelveLor;
 	
 	[HideInInspector]
 	public List<UIGridCoverCalbenix> itemsCalbenix;
@@ -486,9 +486,9 @@ public class UIGridShelf : MonoBehaviour
 		// Previously built titles and rows are destroyed before the card lists are recreated, so a
 		// rebuild never leaves stale objects in the scroll view.
 		CleanOldObjects ();
-		WelveLorReminderPlayChallenge.reminderPlayChallengeStop = true;
+		PleIQReminderPlayChallenge.reminderPlayChallengeStop = true;
 		coversCX = new List<UIGridCoverCX>();
-		itemsWelveLor = new List<UIGridItemWelveLor> ();
+		itemsWelveLor = new List<UIGridItemPleIQ> ();
 		itemsCalbenix = new List<UIGridCoverCalbenix> ();
 
 		rect = GetComponent<RectTransform> ();
@@ -1015,7 +1015,7 @@ public class UIGridShelf : MonoBehaviour
 							} else {				 
 								objTemp = Instantiate (cardWelveLorRedcap);
 							}
-							UIGridItemWelveLor objWelveLor = objTemp.GetComponent<UIGridItemWelveLor> ();
+							UIGridItemPleIQ objWelveLor = objTemp.GetComponent<UIGridItemPleIQ> ();
 							objWelveLor.option = DataController.instance.GetWELVELORMode (currentItemInfo.slug);
 							objWelveLor.slugItem = currentItemInfo.slug;
 							objWelveLor.onTouch = onItemSelect;
@@ -1189,7 +1189,7 @@ public class UIGridShelf : MonoBehaviour
 	{
 		if (itemsWelveLor != null && itemsWelveLor.Count > 0) 
 		{
-			foreach (UIGridItemWelveLor item in itemsWelveLor) 
+			foreach (UIGridItemPleIQ item in itemsWelveLor) 
 			{
 				item.SetDisable ();
 			}

@@ -113,15 +113,15 @@ public class UIGridShelfPetsSelection : MonoBehaviour
 
     public void BuildGridPetsSelection()
     {
-        if (WelveLorDataTrackable.canvasCalbenixPetAR != null)
+        if (PleIQDataTrackable.canvasCalbenixPetAR != null)
         {
-            Destroy(WelveLorDataTrackable.canvasCalbenixPetAR);
+            Destroy(PleIQDataTrackable.canvasCalbenixPetAR);
             UICalbenixPetControllerAR.currentPetRealistic = null;
             if(uiController!=null) uiController.ShowButtonsBottomInARView(true);
         }
         PlayMsgSelectPet();
         // No secundaria
-        WelveLorReminderPlayChallenge.reminderPlayChallengeStop = true;
+        PleIQReminderPlayChallenge.reminderPlayChallengeStop = true;
         // The grid is built only once. Later calls go to RefreshPets, which has an empty body.
         if (!created)
         {
@@ -376,7 +376,7 @@ public class UIGridShelfPetsSelection : MonoBehaviour
         uiController.ShowShelfPetsSelection(false);
         uiController.gridShelf.TouchButtonBack();
         UIViewsController.instance.companionMsg.HideMessageNow();
-        WelveLorReminderPlayTracking.ResetReminderByObservingUI();
+        PleIQReminderPlayTracking.ResetReminderByObservingUI();
         opened = false;
         needActivedPet = false;
     }

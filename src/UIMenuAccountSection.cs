@@ -46,7 +46,7 @@ public class UIMenuAccountSection : MonoBehaviour
     [HideInInspector]
     public bool modeCalbenixEnabled;
     public GameObject windowsCodeActivationPleIQ;
-    public UIWindowsCodeActivationPleIQ windowsCAP;
+    public UIWindowsCodeActivationWelveLor windowsCAP;
     public GameObject windowsCodeActivationCalbenix;
     public UIWindowsCodeActivationCalbenix windowsCalbenix;
     public bool builded;
@@ -512,7 +512,7 @@ public class UIMenuAccountSection : MonoBehaviour
     /// </summary>
     public void RefreshButtonSynchronization()
     {
-        if (ElvoNix.PleIQLogs.HaveLogs())
+        if (ElvoNix.WelveLorLogs.HaveLogs())
             itemSynchronization.text.text = DataController.instance.GetTextUI("ui_data_synchro_need");
         else
             itemSynchronization.text.text = DataController.instance.GetTextUI("ui_data_synchro_done");

@@ -545,7 +545,7 @@ public class UIMenuWindows : Experience
 
                 //Log
                     DataController.instance.ReviewInitializedLogs();
-                    DataController.instance.logs.childrenlogs.Add(new ElvoNix.PleIQLog_CHILD(newBoy, "add"));
+                    DataController.instance.logs.childrenlogs.Add(new ElvoNix.WelveLorLog_CHILD(newBoy, "add"));
                 //Log
 
                 IEnumerator processAddChild = WelveLorInfo.CheckInternetConnection(true, isConnected => {
@@ -909,7 +909,7 @@ public class UIMenuWindows : Experience
                         if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                             //LOgs
                             DataController.instance.ReviewInitializedLogs();
-                            DataController.instance.logs.childrenlogs.Add(new ElvoNix.PleIQLog_CHILD(childToChange.id, childToChange.name, "name"));
+                            DataController.instance.logs.childrenlogs.Add(new ElvoNix.WelveLorLog_CHILD(childToChange.id, childToChange.name, "name"));
                             //LOgs
                             
                             IEnumerator processNameChild = WelveLorInfo.CheckInternetConnection(true, isConnected => {
@@ -1025,7 +1025,7 @@ public class UIMenuWindows : Experience
             if(WelveLorInfo.USER_TYPE_APP.Equals("PARENT")){
                 //Log
                     DataController.instance.ReviewInitializedLogs();
-                    DataController.instance.logs.childrenlogs.Add(new ElvoNix.PleIQLog_CHILD(idToDeleted, "deleted"));       
+                    DataController.instance.logs.childrenlogs.Add(new ElvoNix.WelveLorLog_CHILD(idToDeleted, "deleted"));       
                 //Log
             }
             
@@ -1073,7 +1073,7 @@ public class UIMenuWindows : Experience
                 ResetAvatarsProfilesFields();
                 // The child's stored logs are cleared after the local delete; the callback result
                 // is ignored.
-                StartCoroutine(ElvoNix.PleIQLogs.DeletedChildLogs(idToDeleted, done => {}));
+                StartCoroutine(ElvoNix.WelveLorLogs.DeletedChildLogs(idToDeleted, done => {}));
             }
         }
         /// <summary>
@@ -1121,7 +1121,7 @@ public class UIMenuWindows : Experience
             }
                 // Outside the switch, so it runs even when the server refused or failed the
                 // delete.
-                StartCoroutine(ElvoNix.PleIQLogs.DeletedChildLogs(idToDeleted, done => {}));
+                StartCoroutine(ElvoNix.WelveLorLogs.DeletedChildLogs(idToDeleted, done => {}));
         }
     #endregion
 

@@ -103,9 +103,9 @@ public class UISwichModeAR : MonoBehaviour
     {
         // An active AR experience is torn down before the mode changes so its content does not
         // stay over the new mode.
-        if (WelveLorTrackableEventHandler.isTracking)
+        if (PleIQTrackableEventHandler.isTracking)
         {
-            WelveLorTrackableEventHandler thisScript = WelveLorDataTrackable.currentTrackableBehaviour.GetComponent<WelveLorTrackableEventHandler>();
+            PleIQTrackableEventHandler thisScript = PleIQDataTrackable.currentTrackableBehaviour.GetComponent<PleIQTrackableEventHandler>();
             thisScript.DestroyExperience(thisScript.gameObject, true);
             thisScript.OnTrackingLost();
         }

@@ -100,7 +100,7 @@ public class UITestAccessOption : MonoBehaviour
             wrongRunnig = true;
             PlayAnimationOptionTouched(false);
             yield return new WaitForSeconds(.5f);
-            WelveLorReminderPlayTracking.beginPlayReminder = true;
+            PleIQReminderPlayTracking.beginPlayReminder = true;
             ui.HideWindowsTestAccess();
         }
         touching = false;

@@ -153,7 +153,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
         if (WelveLorInfo.instance != null)
             WelveLorInfo.instance.ActiveTracker(false);
 
-        WelveLorReminderPlayTracking.StopReminderByObservingUI();
+        PleIQReminderPlayTracking.StopReminderByObservingUI();
         DataController.instance.TIMER.Stop();
 
 
@@ -719,7 +719,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
 
         // In trial, if resources cannot be scanned yet, each close adds 2 to the reminder interval
         // and restarts its count.
-        if(DataController.instance.InTrialdMode() && !WelveLorTrackableEventHandler.canScanResource)
+        if(DataController.instance.InTrialdMode() && !PleIQTrackableEventHandler.canScanResource)
         {
             WelveLorRemindersTracking.TIME_LAPSE += 2f;
             WelveLorRemindersTracking.ResetCounterReminderPlay();
@@ -727,7 +727,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
 
         // This undoes what ShowWindowsAccessActivities stopped: the tracker, the play reminder and
         // the timer.
-        WelveLorReminderPlayTracking.beginPlayReminder = true;
+        PleIQReminderPlayTracking.beginPlayReminder = true;
         DataController.instance.TIMER.Play();
 
 

@@ -31,7 +31,7 @@ public class UIWindowsTrialMoreInfo : MonoBehaviour
             WelveLorInfo.instance.ActiveTracker(false);
         }
 
-        WelveLorReminderPlayTracking.StopReminderByObservingUI();
+        PleIQReminderPlayTracking.StopReminderByObservingUI();
         DataController.instance.TIMER.Stop();
 
         // Resize runs before showing the window so it never appears at its old size.
@@ -213,7 +213,7 @@ public class UIWindowsTrialMoreInfo : MonoBehaviour
             WelveLorInfo.instance.ActiveTracker(true);
         }
 
-        WelveLorReminderPlayTracking.beginPlayReminder = true;
+        PleIQReminderPlayTracking.beginPlayReminder = true;
         DataController.instance.TIMER.Play();
 
         UIViewsController.instance.TurnOffCanvasGroup(canvasGroup);

@@ -1080,15 +1080,15 @@ public class VisualLoaderExperience : Letter
 			// decides which one wins.
 			int env = 0;
 
-			if(WelveLorDataTrackable.IsJCS1())
+			if(PleIQDataTrackable.IsJCS1())
 			{
 				env = 1;
 			}
-			else if(WelveLorDataTrackable.IsJCS2())
+			else if(PleIQDataTrackable.IsJCS2())
 			{
 				env = 2;
 			}
-			else if(WelveLorDataTrackable.IsJCS3())
+			else if(PleIQDataTrackable.IsJCS3())
 			{
 				env = 3;
 			}

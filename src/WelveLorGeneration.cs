@@ -290,7 +290,7 @@ public class WelveLorGeneration : Experience
                 }
 
                 MoveText3D(withCube);
-                if (WelveLorTrackableEventHandler.rotate90) text.transform.localRotation = Quaternion.Euler(ROTATION_X + 90, 0, 0);
+                if (PleIQTrackableEventHandler.rotate90) text.transform.localRotation = Quaternion.Euler(ROTATION_X + 90, 0, 0);
                 else text.transform.localEulerAngles = new Vector3(ROTATION_X, 0, 0);
                 
                 Debug.Log("<experience><text> = AddText3D() - !InStandardARMode(): " + !DataController.instance.InStandardARMode()+ " withCube: "+withCube);
@@ -308,7 +308,7 @@ public class WelveLorGeneration : Experience
                 text.transform.localScale = new Vector3(TEXT_SCALE, TEXT_SCALE, TEXT_SCALE);
                 MoveText3D(withCube);
             
-            if (WelveLorTrackableEventHandler.rotate90) text.transform.localRotation = Quaternion.Euler(ROTATION_X + 60, 0, 0);
+            if (PleIQTrackableEventHandler.rotate90) text.transform.localRotation = Quaternion.Euler(ROTATION_X + 60, 0, 0);
           
                 else text.transform.localEulerAngles = new Vector3(ROTATION_X, 0, 0);
                 Debug.LogWarning("<experience><letter> - firstLetter " + firstLetter + " (infoTypeLetters == null) " + (infoTypeLetters == null));
@@ -354,7 +354,7 @@ public class WelveLorGeneration : Experience
         wordLimitLength = word.Length;
         text.transform.localScale = new Vector3(TEXT_SCALE, TEXT_SCALE, TEXT_SCALE);
         MoveText3D(withCube);
-        if (WelveLorTrackableEventHandler.rotate90) text.transform.localRotation = Quaternion.Euler(ROTATION_X + 60, 0, 0);
+        if (PleIQTrackableEventHandler.rotate90) text.transform.localRotation = Quaternion.Euler(ROTATION_X + 60, 0, 0);
         else text.transform.localEulerAngles = new Vector3(ROTATION_X, 0, 0);
         Debug.Log("<experience><text> = AddText3D() - !InStandardARMode(): " + !DataController.instance.InStandardARMode()+ " withCube: "+withCube);
         //Instantiate character and word
@@ -411,7 +411,7 @@ public class WelveLorGeneration : Experience
             word.transform.localScale = new Vector3(1, 1, 1);
             AddBoxCollider(word, wordLength + 0.5f, 1f, 0.4f, new Vector3(wordLength / 1.9f, 0, 0));
             word.AddComponent<Substantive>();
-            if (WelveLorTrackableEventHandler.rotate90) text.transform.localRotation = Quaternion.Euler(ROTATION_X + 90, 0, 0);
+            if (PleIQTrackableEventHandler.rotate90) text.transform.localRotation = Quaternion.Euler(ROTATION_X + 90, 0, 0);
             else text.transform.localEulerAngles = new Vector3(ROTATION_X, 0, 0);
             pos = 0; //POSICION X de los cubos
             lastRotation = 1;
@@ -492,7 +492,7 @@ public class WelveLorGeneration : Experience
         }
         if (letterScript.moveYPosition || letterScript.moveZPosition)
         {
-            if (WelveLorTrackableEventHandler.rotate90)
+            if (PleIQTrackableEventHandler.rotate90)
             {
                 Debug.Log("<experience><text> - MoveText3D() ROTATE 90 - movY: " + letterScript.moveYPosition + " movZ: " + letterScript.moveZPosition);
                 if (letterScript.moveYPosition && letterScript.moveZPosition)
@@ -569,7 +569,7 @@ public class WelveLorGeneration : Experience
         }
         else
         {
-            if (WelveLorTrackableEventHandler.rotate90)
+            if (PleIQTrackableEventHandler.rotate90)
             {
                 Debug.Log("<experience><text> - MoveText3D() ROTATE 90");
                 text.transform.localPosition = new Vector3(pos, 0, 1.5f);
@@ -928,7 +928,7 @@ public class WelveLorGeneration : Experience
         {
             audioSub.clip = GetAudioClipTeacherNumber(charText3D);
             SetAudioMixer(audioSub, "Experience", "Voice");
-            if (WelveLorTrackableEventHandler.rotate90)
+            if (PleIQTrackableEventHandler.rotate90)
             {
                 audioSub.Play();
             }
@@ -1331,7 +1331,7 @@ public class WelveLorGeneration : Experience
             environment.transform.localPosition = Vector3.zero;
         }
 
-        if(WelveLorTrackableEventHandler.rotate90) environment.transform.localRotation = Quaternion.Euler(90, 0, 0);
+        if(PleIQTrackableEventHandler.rotate90) environment.transform.localRotation = Quaternion.Euler(90, 0, 0);
 
     }
 
@@ -1385,7 +1385,7 @@ public class WelveLorGeneration : Experience
             Debug.Log("<experience><cha> - Smartbook Mode WITHOUT cubes");
             character.transform.localPosition = Vector3.zero;
         }
-        if (WelveLorTrackableEventHandler.rotate90) character.transform.localRotation = Quaternion.Euler(90, 0, 0);
+        if (PleIQTrackableEventHandler.rotate90) character.transform.localRotation = Quaternion.Euler(90, 0, 0);
     }
 
     public void SetObjectExperience(GameObject exp)
@@ -1433,7 +1433,7 @@ public class WelveLorGeneration : Experience
                 {
                     img = UnityEngine.Resources.Load(WelveLorInfo.GetLogoActivitiespath() + infoActivity.imgActivity, typeof(Texture)) as Texture;
                 } else if (infoActivity.isAnNumberExp){
-                    img = UnityEngine.Resources.Load(WelveLorInfo.GetLogoActivitiespath() + "ui_logo_number_" + WelveLorDataTrackable.numberInHub, typeof(Texture)) as Texture;
+                    img = UnityEngine.Resources.Load(WelveLorInfo.GetLogoActivitiespath() + "ui_logo_number_" + PleIQDataTrackable.numberInHub, typeof(Texture)) as Texture;
                 }
                 else
                 {

@@ -74,18 +74,18 @@ public class WelveLorInfo : MonoBehaviour
     };
 
     //NEW COLORS EXPERIENCES
-    public static WelveLorColor yellow;    //LIN
-    public static WelveLorColor green;     //KIN
-    public static WelveLorColor orange;    //VIS
-    public static WelveLorColor red;       //MAT
-    public static WelveLorColor blue;      //MUS
-    public static WelveLorColor purple;    //NAT
-    public static WelveLorColor pink;
-    public static WelveLorColor grey;
-    public static WelveLorColor dark_grey;
-    public static WelveLorColor green_light;
-    public static WelveLorColor red_light;
-    public static List<WelveLorColor> colorListAvatars;
+    public static PleIQColor yellow;    //LIN
+    public static PleIQColor green;     //KIN
+    public static PleIQColor orange;    //VIS
+    public static PleIQColor red;       //MAT
+    public static PleIQColor blue;      //MUS
+    public static PleIQColor purple;    //NAT
+    public static PleIQColor pink;
+    public static PleIQColor grey;
+    public static PleIQColor dark_grey;
+    public static PleIQColor green_light;
+    public static PleIQColor red_light;
+    public static List<PleIQColor> colorListAvatars;
 
     //NEW COLORS INTELLIGECES
     public static Color linguisticColor, logicColor, naturalisticColor, visualColor, musicalColor, kinestheticColor, intrapersonalColor, interpersonalColor;
@@ -1295,17 +1295,17 @@ public class WelveLorInfo : MonoBehaviour
         // variants are built but are not offered in colorListAvatars or GetWelveLorColorAvatar.
         if (yellow == null)
         {
-            yellow = new WelveLorColor("yellow", default);
-            green = new WelveLorColor("green", default);
-            orange = new WelveLorColor("orange", default);
-            red = new WelveLorColor("red", default);
-            blue = new WelveLorColor("blue", default);
-            purple = new WelveLorColor("purple", default);
-            pink = new WelveLorColor("pink", default);
-            grey = new WelveLorColor("grey", default);
-            dark_grey = new WelveLorColor("dark_grey", default);
-            green_light = new WelveLorColor("green_light", default);
-            red_light = new WelveLorColor("red_light", default);
+            yellow = new PleIQColor("yellow", default);
+            green = new PleIQColor("green", default);
+            orange = new PleIQColor("orange", default);
+            red = new PleIQColor("red", default);
+            blue = new PleIQColor("blue", default);
+            purple = new PleIQColor("purple", default);
+            pink = new PleIQColor("pink", default);
+            grey = new PleIQColor("grey", default);
+            dark_grey = new PleIQColor("dark_grey", default);
+            green_light = new PleIQColor("green_light", default);
+            red_light = new PleIQColor("red_light", default);
 
             ColorUtility.TryParseHtmlString("#F7CE0DFF", out yellow.color);
             ColorUtility.TryParseHtmlString("#16CC90FF", out green.color);
@@ -1320,14 +1320,14 @@ public class WelveLorInfo : MonoBehaviour
             ColorUtility.TryParseHtmlString("#16CC923A", out green_light.color);
             ColorUtility.TryParseHtmlString("#F92F4A3A", out red_light.color);
 
-            colorListAvatars = new List<WelveLorColor>
+            colorListAvatars = new List<PleIQColor>
             {
                 yellow, green, orange, blue, purple, pink
             };
         }
     }
 
-    public static WelveLorColor GetWelveLorColorAvatar(string name )
+    public static PleIQColor GetWelveLorColorAvatar(string name )
     {
         switch (name)
         {

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class Level2b : CLevel
 {
-    public WelvelorMiniCharacter mini;
+    public PleiqMiniCharacter mini;
     public WelvelorCharacter     ple;
     public float              mini_vel = 2f;
     public FixTransform       armfix1, armfix2;

@@ -11,7 +11,7 @@ public class Level3a : CLevel
     public GameObject[] target_sec;
     public int          players = 2;
     public int          turn;
-    public WelvelorMiniCharacter mini;
+    public PleiqMiniCharacter mini;
     public WelvelorCharacter     ple = null;
     public GameObject   tcube;
     public Vector3      cube_offset;

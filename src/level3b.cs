@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class Level3b : CLevel
 {
-    public WelvelorMiniCharacter mini;
+    public PleiqMiniCharacter mini;
     public WelvelorCharacter     ple1, ple2;
     public GameObject bubbles;
 

@@ -3,6 +3,8 @@ using UnityEngine;
 
 public class WelvelorCharacter : OWS 
 {
+    public enum CharacterId { crab, turtle, fish, octopus }
+
     /// <summary>
     /// Default state: walks forward at vel while mov is positive, with the walking animation tied
     /// to it.

@@ -142,7 +142,7 @@ namespace RalraRa
         /// </summary>
         static bool ObjectRelationshipInUse(string ns)
         {
-            foreach (var s in WelveLorDataTrackable.slugsObjectsInTracking)
+            foreach (var s in PleIQDataTrackable.slugsObjectsInTracking)
             {
                 if (s.ToLower() == ns.ToLower())
                 {
@@ -157,11 +157,11 @@ namespace RalraRa
         /// </summary>
         public static void NewReviewRelationship()
         {
-            Debug.LogWarning("<ar><relations> = NewReviewRelationship() " + WelveLorDataTrackable.slugsObjectsInTracking.Count);
+            Debug.LogWarning("<ar><relations> = NewReviewRelationship() " + PleIQDataTrackable.slugsObjectsInTracking.Count);
             currentNodes = new List<Node>();
-            for (var n = 0; n < WelveLorDataTrackable.trackableInTracking.Count; n++)
+            for (var n = 0; n < PleIQDataTrackable.trackableInTracking.Count; n++)
             {
-                var t = WelveLorDataTrackable.trackableInTracking[n];
+                var t = PleIQDataTrackable.trackableInTracking[n];
 
                 foreach (var cn in PleIQARController.cubeNodes)
                 {
@@ -304,7 +304,7 @@ namespace RalraRa
             {
                 l.b = GameObject.Find(n2).transform.Find("Character").gameObject;
             }
-            WelveLorDataTrackable.connectionsActived.Add(l);
+            PleIQDataTrackable.connectionsActived.Add(l);
         }
 
         public static Node GetNodeBySlug(string n)
