@@ -260,7 +260,7 @@ public class DataController : MonoBehaviour
         {
             if(t.Equals(DataController.APPTYPE.PLEIQ.ToString()))
             {
-                if (HavePleIQCubesByCodes())
+                if (HaveWelveLorCubesByCodes())
                 {
                     Debug.Log("<user><license> - 1");
                     appType = DataController.APPTYPE.PLEIQ;
@@ -363,7 +363,7 @@ public class DataController : MonoBehaviour
         return false;
     }
 
-    public bool HavePleIQCubesByCodes()
+    public bool HaveWelveLorCubesByCodes()
     {
         bool _HavePleIQ = false;
 

@@ -130,11 +130,11 @@ public class REST : MonoBehaviour
 					}
 				}
 
-				// "welvelor_code" and "calbenix_codes" map to the same three flags, so either key
+				// "pleiq_code" and "calbenix_codes" map to the same three flags, so either key
 				// gives the caller the same result.
-				if (data["errors"]["welvelor_code"] != null)
+				if (data["errors"]["pleiq_code"] != null)
 				{
-					errorMsg = data["errors"]["welvelor_code"][0].Value;
+					errorMsg = data["errors"]["pleiq_code"][0].Value;
 
 					if (CODE_INVALID_MESSAGE.Equals(errorMsg))
 					{

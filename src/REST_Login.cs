@@ -624,7 +624,7 @@ public class REST_Login : REST
         DataController.instance.parent.last_name = DataController.instance.user.last_name;
 
         DataController.instance.parent.email = DataController.instance.user.email;
-        DataController.instance.parent.welvelor_code = DataController.instance.user.welvelor_code;
+        DataController.instance.parent.pleiq_code = DataController.instance.user.pleiq_code;
         DataController.instance.parent.typeUser = DataController.instance.user.typeUser;
         DataController.instance.parent.confirmed = DataController.instance.user.confirmed;
         DataController.instance.parent.confirmedAt = DataController.instance.user.confirmedAt;
@@ -663,7 +663,7 @@ public class REST_Login : REST
         DataController.instance.schoolUniqueAccount.last_name = DataController.instance.user.last_name;
 
         DataController.instance.schoolUniqueAccount.email = DataController.instance.user.email;
-        DataController.instance.schoolUniqueAccount.welvelor_code = DataController.instance.user.welvelor_code;
+        DataController.instance.schoolUniqueAccount.pleiq_code = DataController.instance.user.pleiq_code;
         DataController.instance.schoolUniqueAccount.typeUser = DataController.instance.user.typeUser;
         DataController.instance.schoolUniqueAccount.confirmed = DataController.instance.user.confirmed;
         DataController.instance.schoolUniqueAccount.confirmedAt = DataController.instance.user.confirmedAt;

@@ -1016,13 +1016,13 @@ public class UIGridShelf : MonoBehaviour
 								objTemp = Instantiate (cardWelveLorRedcap);
 							}
 							UIGridItemPleIQ objWelveLor = objTemp.GetComponent<UIGridItemPleIQ> ();
-							objWelveLor.option = DataController.instance.GetWELVELORMode (currentItemInfo.slug);
+							objWelveLor.option = DataController.instance.GetPLEIQMode (currentItemInfo.slug);
 							objWelveLor.slugItem = currentItemInfo.slug;
 							objWelveLor.onTouch = onItemSelect;
 							objWelveLor.shelfGrid = this;
 							itemsWelveLor.Add (objWelveLor);
 
-							if (DataController.welvelorMode.ToString () == currentItemInfo.slug) {
+							if (DataController.pleiqMode.ToString () == currentItemInfo.slug) {
 								objWelveLor.SetSelected ();
 							}
 							break;

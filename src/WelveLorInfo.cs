@@ -608,17 +608,17 @@ public class WelveLorInfo : MonoBehaviour
         string modePQ = PlayerPrefs.GetString(MODE_PQ);
         if (string.IsNullOrEmpty(modePQ))
         {
-            DataController.welvelorMode = PLEIQMODE.NULL;
+            DataController.pleiqMode = PLEIQMODE.NULL;
         }
         else
         {
             switch (modePQ)
             {
                 case "CUBES":
-                    DataController.welvelorMode = PLEIQMODE.CUBES;
+                    DataController.pleiqMode = PLEIQMODE.CUBES;
                     break;
                 case "REDCAP":
-                    DataController.welvelorMode = PLEIQMODE.REDCAP;
+                    DataController.pleiqMode = PLEIQMODE.REDCAP;
                     break;
                 default:
                     break;
