@@ -241,7 +241,7 @@ public class Challenge_C2_Level_1 : Challenge_C2_Level
         // A PleIQ build that is not in school mode shuffles the level's built-in list. Any other
         // build takes the options from the grid in their given order, and those options replace
         // the list for the rest of the level.
-        if( DataController.appType == APPTYPE.PLEIQ && !DataController.instance.IsASchool()){
+        if( DataController.appType == APPTYPE.WELVELOR && !DataController.instance.IsASchool()){
             if (ChallengeController.instance.challengePlayed.Contains("Numbers"))
             {
                 cardImage.transform.GetChild(0).gameObject.SetActive(false);
@@ -306,7 +306,7 @@ public class Challenge_C2_Level_1 : Challenge_C2_Level
 
             letterCanvas.letter = currentLetter =  shapes[0];
 
-            if ( DataController.appType == APPTYPE.PLEIQ && DataController.instance.IsASchool() ){
+            if ( DataController.appType == APPTYPE.WELVELOR && DataController.instance.IsASchool() ){
                 AddInfoToNumberCard(cardImage, int.Parse(currentLetter));
             } else {
                 // Outside PleIQ school mode, a real shape hides the colour card completely. A
@@ -489,7 +489,7 @@ public class Challenge_C2_Level_1 : Challenge_C2_Level
         }
 
         // Only PleIQ outside school mode resets the progress bar on a failure.
-        if( DataController.appType == APPTYPE.PLEIQ && !DataController.instance.IsASchool()){
+        if( DataController.appType == APPTYPE.WELVELOR && !DataController.instance.IsASchool()){
             ChallengeController.instance.leverBar.ResetLevelBar();
         }
 
@@ -717,7 +717,7 @@ public class Challenge_C2_Level_2 : Challenge_C2_Level
                 }
             }
 
-            if( DataController.appType == APPTYPE.PLEIQ && !DataController.instance.IsASchool()){
+            if( DataController.appType == APPTYPE.WELVELOR && !DataController.instance.IsASchool()){
                 ChallengeController.instance.leverBar.ResetLevelBar();
             }
 
@@ -913,7 +913,7 @@ public class Challenge_C2_Level_3 : Challenge_C2_Level
             PlayMustFollowPattern();
         }
 
-        if( DataController.appType == APPTYPE.PLEIQ && !DataController.instance.IsASchool()){
+        if( DataController.appType == APPTYPE.WELVELOR && !DataController.instance.IsASchool()){
             ChallengeController.instance.leverBar.ResetLevelBar();
         }
     }

@@ -27,7 +27,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
 
         // In the PLEIQ app outside a school, a fixed set of numbers is used, chosen by level;
         // otherwise only the first grid option is traced.
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             if(Challenge_C2.numLv == 2)
             {
@@ -66,7 +66,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
 
         // Difficulty 3 is set only in the PLEIQ non-school branch; everywhere else visual help is
         // turned on and difficulty keeps its default.
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             if (!visual_help)
             {
@@ -155,7 +155,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
             ChallengeController.instance.SetOptionInCard(currentLetter, false, Challenge_C2.ID_N + currentLetter);
         }
 
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             ChallengeController.instance.leverBar.ResetLevelBar();
         }
@@ -184,7 +184,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
             ChallengeController.instance.SetOptionInCard(currentLetter, false, Challenge_C2.ID_N + currentLetter);
         }
 
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             ChallengeController.instance.leverBar.ResetLevelBar();
         }
@@ -207,7 +207,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
             }
         }
         Challenge_C2.successCount = 0;
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             // Wraps to the start: for example, with 5 numbers, l goes 4 -> 0.
             l = (l + 1) % numbers.Length;

@@ -244,47 +244,47 @@ public class DataController : MonoBehaviour
         {
             if(HavePleIQLicense())
             {
-                appType = DataController.APPTYPE.PLEIQ;
+                appType = APPTYPE.WELVELOR;
                 PlayerPrefs.SetString("MODE_AR", "STANDARD");
             }else if(HaveCXLicense())
             {
-                appType = DataController.APPTYPE.CX;
+                appType = APPTYPE.CX;
                 PlayerPrefs.SetString("MODE_AR", "BOOKS");
             }else if(HaveCalbenixLicense())
             {
-                appType = DataController.APPTYPE.CALBENIX;
+                appType = APPTYPE.CALBENIX;
                 PlayerPrefs.SetString("MODE_AR", "CALBENIX");
             }
             Debug.LogWarning("<user><license> - SetAppTypeByLicense() By license " + appType);
         }else
         {
-            if(t.Equals(DataController.APPTYPE.PLEIQ.ToString()))
+            if(t.Equals(APPTYPE.WELVELOR.ToString()))
             {
                 if (HaveWelveLorCubesByCodes())
                 {
                     Debug.Log("<user><license> - 1");
-                    appType = DataController.APPTYPE.PLEIQ;
+                    appType = APPTYPE.WELVELOR;
 
                     PlayerPrefs.SetString("MODE_AR", "STANDARD");
                 }
             }
             // Not chained with else to the PLEIQ test above, but one string can match only one
             // name, so at most one branch runs.
-            if (t.Equals(DataController.APPTYPE.CX.ToString()))
+            if (t.Equals(APPTYPE.CX.ToString()))
             {
                 if (HaveCXCodes())
                 {
                     Debug.Log("<user><license> - 2");
-                    appType = DataController.APPTYPE.CX;
+                    appType = APPTYPE.CX;
 
                     PlayerPrefs.SetString("MODE_AR", "BOOKS");
                 }
-            }else if (t.Equals(DataController.APPTYPE.CALBENIX.ToString()))
+            }else if (t.Equals(APPTYPE.CALBENIX.ToString()))
             {
                 if (HaveProductsCalbenix())
                 {
                     Debug.Log("<user><license> - 3");
-                    appType = DataController.APPTYPE.CALBENIX;
+                    appType = APPTYPE.CALBENIX;
 
                     PlayerPrefs.SetString("MODE_AR", "CALBENIX");
                 }

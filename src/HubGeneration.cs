@@ -63,7 +63,7 @@ public class HubGeneration : Experience
     /// </summary>
     public void AddHubButtons(){
         ChangeColorHubBase();
-        if(DataController.appType.Equals(APPTYPE.PLEIQ)){
+        if(DataController.appType.Equals(APPTYPE.WELVELOR)){
             Debug.Log("<hub> - AddHubButtons() - InStandardARMode PlEIQ " + hubIntelligence.ToString());
             // The companion cube is kept out of this branch and reads the PleIQ hub list instead.
             if(PleIQARController.instance.IsAExpCubeFIL2() && PleIQDataTrackable.trackableFound != "cube_01_companion")

@@ -219,7 +219,7 @@ public class PleIQReminderPlayTracking : MonoBehaviour
         {
             // The prompt art depends on the app type: a cube for PLEIQ, a product indicator for
             // CALBENIX, and a book otherwise.
-            if (DataController.appType.Equals(APPTYPE.PLEIQ))
+            if (DataController.appType.Equals(APPTYPE.WELVELOR))
             {
                 scriptVisualReminder.SetCube();
             }

@@ -21,7 +21,7 @@ public class Rosario_Vera_Dino_Diplodocus_Experience : Experience{
         // spot.
         leanRotate.RotateAxis = new Vector3(0f, 1f, 0f);
 
-        if(DataController.appType.Equals(APPTYPE.PLEIQ)){
+        if(DataController.appType.Equals(APPTYPE.WELVELOR)){
             SetPosition(triceratops, 0f, 0.0f, 0); // Setting the position of the object
         }else if (DataController.appType.Equals(APPTYPE.CX)){
             // Only CX lowers the group, by one unit; every other app type keeps it at the origin.

@@ -34,9 +34,9 @@ public class UIGridItemPleIQ : MonoBehaviour
             UIGridShelf.touched = true;
             UIGridShelf.selected = true;
             anim.SetTrigger("play");
-            shelfGrid.PlayAudioNameItem(UIGridShelf.TYPE_ITEM.PLEIQ, slugItem);
+            shelfGrid.PlayAudioNameItem(UIGridShelf.TYPE_ITEM.WELVELOR, slugItem);
             UIGridShelf.currentItemSelected = slugItem;
-            UIGridShelf.currentTypeItem = UIGridShelf.TYPE_ITEM.PLEIQ;
+            UIGridShelf.currentTypeItem = UIGridShelf.TYPE_ITEM.WELVELOR;
             // Picking a cube mode clears the other stored mode so only one is remembered.
             PlayerPrefs.SetString("MODE_PQ", slugItem);
             PlayerPrefs.SetString("MODE_CX", "");

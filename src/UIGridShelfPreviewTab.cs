@@ -50,8 +50,8 @@ public class UIGridShelfPreviewTab : MonoBehaviour
         UIGridShelfPreviewRow.companySelected = infoItem.info;
         switch (infoItem.info)
         {
-            case INFO_PREVIEW.PLEIQ:
-                DataController.appType = APPTYPE.PLEIQ;
+            case INFO_PREVIEW.WELVELOR:
+                DataController.appType = APPTYPE.WELVELOR;
                 DataController.instance.ANA.LogButtonTouch("test_mode");
                 uIController.DisplayShelfProductsPleIQ();
                 break;

@@ -148,11 +148,11 @@ public class UIMenuAccountSection : MonoBehaviour
                     needLine = true;
                     switch (item.appType)
                     {
-                        case APPTYPE.PLEIQ:
+                        case APPTYPE.WELVELOR:
                             itemModePleIQ = currentItem.GetComponent<UIItemAccountExtended>();
                             extendeds.Add(itemModePleIQ);
                             windowsCAP.uIMenuAccountSection = this;
-                            itemModePleIQ.appType = APPTYPE.PLEIQ;
+                            itemModePleIQ.appType = APPTYPE.WELVELOR;
                             itemModePleIQ.menuAccountSection = this;
                             Debug.Log("<mode> PLEIQ - " + DataController.instance.HavePleIQLicense().ToString() + " " + DataController.instance.HaveWelveLorCubesByCodes().ToString());
                             // Schools always get PleIQ mode; other users need a licence or cubes

@@ -1493,7 +1493,7 @@ public class UIMenuProgressSection : MonoBehaviour
         {
             for(int i = proBarsScripts.Count, ix = 0; ix < i; ix++)
             {
-                proBarsScripts[ix].ResetProgressBar(TYPE_PROGRESS.PLEIQ);
+                proBarsScripts[ix].ResetProgressBar(TYPE_PROGRESS.WELVELOR);
             }
         }
 

@@ -113,7 +113,7 @@ public class UIPointSelectorModeAR : UIPointSelector {
 	{
 
 		Debug.Log("<ar><account><mode><ui> - ReviewCurrentModeAR() by appType: " + DataController.appType.ToString());
-	    if (DataController.appType.Equals(APPTYPE.PLEIQ))
+	    if (DataController.appType.Equals(APPTYPE.WELVELOR))
 
 		{
 
