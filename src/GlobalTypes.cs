@@ -11,6 +11,8 @@ public enum APPMODE
 {
     TRIAL,
     COMPLETED,
+    HOME,
+    APP_INFO,
 }
 
 /// <summary>

@@ -246,7 +246,7 @@ public class PleIQReminderPlayTracking : MonoBehaviour
     {
         visualReminder.SetActive(false);
 
-        if(DataController.appMode == AppModes.APP_INFO)
+        if(DataController.appMode == APPMODE.APP_INFO)
         {
             scriptVisualReminder.questionHaveResource.SetActive(false);
         }

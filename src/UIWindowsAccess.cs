@@ -8,12 +8,12 @@ public class UIWindowsAccess : MonoBehaviour {
     public Text textDescription;
 
     /// <summary>
-    /// Picks the title by window mode; in DEFAULT mode a user type other than PARENT or SCHOOL
+    /// Picks the title by window mode; in Menu mode a user type other than PARENT or SCHOOL
     /// leaves the title unchanged.
     /// </summary>
     public void SetTextLanguage()
     {
-        if (WelveLorInfo.accessWindowsMode == ACCESS_WINDOWS_MODE.DEFAULT)
+        if (WelveLorInfo.accessWindowsMode == ACCESS_WINDOWS_MODE.Menu)
         {
             if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
             {
