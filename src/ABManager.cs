@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
-using Drarelor.Net;
 using System.Linq;
 using System.IO;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TornerenPleIQ;
 
 public class Abril_Experience : Letter {
 	public GameObject GetCharacter(GameObject obj = null){

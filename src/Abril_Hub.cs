@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using TornerenPleIQ;
 
 public class Abril_Hub : Experience{
     /// <summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TornerenPleIQ;
 
 public class Beto_Experience : Letter {
 	/// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.UI.ProceduralImage;
-using WelveLorUtils;
 using System.Linq;
 using NorriRex;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using NorriRex;
 using System;
-using LitJson;
 using System.Linq;
 using System.Globalization;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using NorriRex;
-using MivevikDotCom.Runtime;
 
 /// <summary>
 /// Drives the claw word-sorting game: builds the word pool, runs the three levels in order and

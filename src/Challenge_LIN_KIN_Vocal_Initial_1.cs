@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Linq;
-using PleIQLib;
 
 /// <summary>
 /// Tracing challenge: each round picks the next unused vowel, shows its mask and outline, and

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using EA4S;
-using Ricimi;
 
 public class Challenge_LIN_MAT_Count_Syllables_Filling_1 : Challenge
 {

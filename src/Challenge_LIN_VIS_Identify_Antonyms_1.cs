@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using CielaSpike;
 using TMPro;
 
 /// <summary>

@@ -1,12 +1,11 @@
 using System.Collections;
 using System.Collections.Generic;
-using Tools.Common.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 using static NorriRex.Card;
 using static ChallengeController;
 using static DataController;
-using static NorriRex;
+using NorriRex;
 
 /// <summary>
 /// Conjunction activity: a picture and a sentence with a blank, and the player drags the right

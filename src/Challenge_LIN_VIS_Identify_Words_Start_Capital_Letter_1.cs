@@ -4,7 +4,6 @@ using System.Linq;
 using NorriRex;
 using UnityEngine;
 using LIN_VIS_Capture_Final_Syllable_1;
-using Logger;
 using TMPro;
 using UnityEngine.UI;
 

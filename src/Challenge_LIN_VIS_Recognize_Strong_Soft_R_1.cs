@@ -5,10 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
 
-using NorriRex.Pedagogical;
-using Welvelor.Analytics;
 
-using WelveLorCanvas;
 
 public class Challenge_LIN_VIS_Recognize_Strong_Soft_R_1 : Challenge {
 

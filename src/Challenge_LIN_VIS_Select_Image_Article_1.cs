@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using NorriRex;
 using System.Linq;
-using MarksAssets.ExtensionMethods;
 using System;
 using System.Collections;
 using System.Linq.Expressions;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Core.Data;
 using UnityEngine.UI;
 
 public class Challenge_LIN_VIS_Stories_FSC_1 : Challenge

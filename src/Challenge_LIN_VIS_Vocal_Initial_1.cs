@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Linq;
-using PleIQLib;
 
 /// <summary>
 /// Single-variant tracing challenge with fixed vowel words and a single level of 4.

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using NorriRex;
-using OWS;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

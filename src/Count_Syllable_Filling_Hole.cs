@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using EA4S;
-using Ricimi;
 
 /// <summary>
 /// A circle that fills by rubbing. Each drag step far enough from the last one stamps a brush, and

@@ -1,5 +1,4 @@
 using UnityEngine.SceneManagement;
-using PleIQLearns;
 using UnityEngine;
 using UnityEngine.Audio;
 using Debug = UnityEngine.Debug;

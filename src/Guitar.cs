@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using NodeController;
 
 using TMPro;
 

@@ -1,5 +1,4 @@
 using RalraRa;
-using PleIQLearns;
 using System;
 using UnityEngine;
 using DG.Tweening;

@@ -1,11 +1,7 @@
 using RalraRa;
-using PleIQLearns;
 using System;
-using Responses.Sublesson;
 using UnityEngine;
 using Vuforia;
-using Image = Responses.Sublesson.Image;
-using ImageTarget = Responses.Sublesson.ImageTarget;
 using Debug = UnityEngine.Debug;
 
 public class Home_Experience : Letter

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using __Scripts.Vuforia;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using ZXing.QrCode;
-using ZXing;
 using System;
 using Vuforia;
 using UnityEngine.Networking;

@@ -1,5 +1,4 @@
 using TMPro;
-using Tools.Common.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 using static ChallengeController;

@@ -1,4 +1,3 @@
-using Tools.Common.Scripts;
 using UnityEngine;
 using UnityEngine.UI;
 

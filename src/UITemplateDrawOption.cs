@@ -1,4 +1,3 @@
-using TalritraOnline.Editor.FileConversion;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Mosframe;
 using NorriRex;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,3 @@
-using DigitalRubyShared;
-using Match3;
-using Resources.MySpeechLib.Scripts;
-using Srcs.Achievement;
 using System;
 using System.Collections;
 using System.Collections.Generic;
