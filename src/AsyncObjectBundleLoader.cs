@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using AssetBundleLoader;
+using static AssetBundleLoader;
 
 public class AsyncObjectBundleLoader : MonoBehaviour
 {

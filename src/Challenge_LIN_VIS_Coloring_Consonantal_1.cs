@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Extensions;
 
 public class Challenge_LIN_VIS_Coloring_Consonantal_1 : Challenge
 {
@@ -385,8 +384,8 @@ public class Challenge_LIN_VIS_Coloring_Consonantal_1 : Challenge
         bads = new string[ badWords.Count ];
         badWords.Keys.CopyTo(bads, 0);
 
-        Extensions.MathUtils.Shuffle(steps);
-        Extensions.MathUtils.Shuffle(bads);
+        MathUtils.Shuffle(steps);
+        MathUtils.Shuffle(bads);
 
         // Waits one frame before the first round so other components can finish their own Start.
         yield return null;

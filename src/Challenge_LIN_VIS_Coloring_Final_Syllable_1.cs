@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Extensions;
 
 public class Challenge_LIN_VIS_Coloring_Final_Syllable_1 : Challenge
 {
@@ -470,8 +469,8 @@ public class Challenge_LIN_VIS_Coloring_Final_Syllable_1 : Challenge
 
         // Shuffling the two arrays separately decouples the order of correct words from the order
         // of distractors.
-        Extensions.MathUtils.Shuffle(steps);
-        Extensions.MathUtils.Shuffle(bads);
+        MathUtils.Shuffle(steps);
+        MathUtils.Shuffle(bads);
 
         yield return null;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using UnderwaterAnimationsStudy;
 
 
 public class Challenge_NAT_KIN_Recycle_Ocean_1 : Challenge

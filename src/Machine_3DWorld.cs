@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Collections;
-using MathUtils = NorriRex.MathUtils;
 
 public class Machine_3DWorld : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Lean.Touch;
-using AssetBundleLoader;
 
 
 /// <summary>

@@ -304,7 +304,7 @@ namespace UnderwaterAnimationsStudy
                 movement.animateSpeed = true;
                 movement.minSpeed = 0.25f;
                 movement.maxSpeed = 1f;
-                movement.movementType = Tweener.LERP_TYPE.SMOOTHERSEP;
+                movement.movementType = LERP_TYPE.SMOOTHERSEP;
 
                 RotateTowards rotateScript = crab.AddComponent<RotateTowards>() as RotateTowards;
                 rotateScript.speed = 1f;
