@@ -726,7 +726,7 @@ public class Challenge_INTER_VIS_Home_Care_1 : Challenge
 				ChallengeController.instance.HideUICanvas();
 				SetCameraElements3DInLevelCompleted(1, GetComponent<Canvas>());
 				yield return new WaitForSeconds(Challenge.timeShowLevelCompleted);
-				FinishLevelCompleted(GetComponent<Canvas>());
+				FinishLevelCompleted(GetComponent<Canvas>(), 1);
 			}
 			else
 			{

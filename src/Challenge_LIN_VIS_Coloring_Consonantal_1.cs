@@ -251,7 +251,7 @@ public class Challenge_LIN_VIS_Coloring_Consonantal_1 : Challenge
             UIViewsController.instance.companionMsg.HideMessageNow();
             SetCameraElements3DInLevelCompleted(1, GetComponent<Canvas>());
             yield return new WaitForSeconds(timeShowLevelCompleted);
-            FinishLevelCompleted(GetComponent<Canvas>());
+            FinishLevelCompleted(GetComponent<Canvas>(), 1);
         }
         else
         {

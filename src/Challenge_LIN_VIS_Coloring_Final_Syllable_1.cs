@@ -297,7 +297,7 @@ public class Challenge_LIN_VIS_Coloring_Final_Syllable_1 : Challenge
             UIViewsController.instance.companionMsg.HideMessageNow();
             SetCameraElements3DInLevelCompleted(1, GetComponent<Canvas>());
             yield return new WaitForSeconds(timeShowLevelCompleted);
-            FinishLevelCompleted(GetComponent<Canvas>());
+            FinishLevelCompleted(GetComponent<Canvas>(), 1);
         }
         else
         {

@@ -295,7 +295,7 @@ public class Challenge_LIN_VIS_Coloring_Syllables_2 : Challenge
       UIViewsController.instance.companionMsg.HideMessageNow();
       SetCameraElements3DInLevelCompleted(1, GetComponent<Canvas>());
       yield return new WaitForSeconds(Challenge.timeShowLevelCompleted);
-      FinishLevelCompleted(GetComponent<Canvas>());
+      FinishLevelCompleted(GetComponent<Canvas>(), 1);
       showingCompanion = false;
 
       ShowGrid();

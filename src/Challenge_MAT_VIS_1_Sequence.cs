@@ -610,7 +610,7 @@ public class Challenge_MAT_VIS_1_Sequence : Challenge
         SetCameraElements3DInLevelCompleted(phase, GetComponent<Canvas>());
         yield return new WaitForSeconds(timeShowLevelCompleted);
 
-        FinishLevelCompleted(GetComponent<Canvas>(), phase: phase);
+        FinishLevelCompleted(GetComponent<Canvas>(), phase);
         if (!ChallengeController.instance.finishChallenge)
         {
             GameFlow();

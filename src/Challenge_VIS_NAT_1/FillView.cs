@@ -213,7 +213,7 @@ public class FillView : DDrawer {
 				// sound vol: filter
 				acv = Mathf.Lerp(acv, curM, 0.5f);
 
-				nois.volume = Mathf.Min (1.0f, acv * 4.0f);
+				pat_eval.nois.volume = Mathf.Min (1.0f, acv * 4.0f);
 			} else {
 				if (Input.GetMouseButtonDown (0)) {
 					if (dp.x >= 0.0f && dp.x <= 1.0f &&
@@ -226,7 +226,7 @@ public class FillView : DDrawer {
 						drag = true;
 					}
 				} else {
-					nois.volume = 0.0f;
+					pat_eval.nois.volume = 0.0f;
 				}
 			}
 			// Stored every frame, even when not dragging, so the first segment starts at the press
