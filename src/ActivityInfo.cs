@@ -84,12 +84,3 @@ public class ActivityInfo
     }
     #endregion
 }
-
-/// <summary>
-/// Type of the activity. Challenge or story.
-/// </summary>
-public enum TYPE_ACTIVITY
-{
-    CHALLENGE,
-    STORY
-};
