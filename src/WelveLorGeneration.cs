@@ -1390,6 +1390,15 @@ public class WelveLorGeneration : Experience
     }
 
     /// <summary>
+    /// Mirrors the object in x, for the mirrored image of the front camera.
+    /// </summary>
+    public void flippedObject(GameObject obj)
+    {
+        Vector3 s = obj.transform.localScale;
+        obj.transform.localScale = new Vector3(-s.x, s.y, s.z);
+    }
+
+    /// <summary>
     /// Any string that int.TryParse accepts counts as a number, including multi-digit and signed
     /// values.
     /// </summary>
