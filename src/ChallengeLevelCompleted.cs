@@ -655,6 +655,6 @@ public class ChallengeLevelCompleted : Challenge
 		// from the new run.
 		CoinsController.instance.Clear();
 		ChallengeController.instance.LoadChallengeScene(false);
-        ChallengeController.instance.challengeInfoPlayed = new ElvoNix.PleIQLog_CHALLENGE_PLAYED(ChildrensController.instance.childPlaying.id, ChallengeController.instance.challengePlayed);
+        ChallengeController.instance.challengeInfoPlayed = new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ChildrensController.instance.childPlaying.id, ChallengeController.instance.challengePlayed);
 	}
 }

@@ -1771,17 +1771,17 @@ public class DataController : MonoBehaviour
 
         if (logs.challengesPlayedLogs == null)
         {
-            logs.challengesPlayedLogs = new List<ElvoNix.PleIQLog_CHALLENGE_PLAYED>();
+            logs.challengesPlayedLogs = new List<ElvoNix.WelveLorLog_CHALLENGE_PLAYED>();
         }
 
         if (logs.experiencesCollectedLogs == null)
         {
-            logs.experiencesCollectedLogs = new List<ElvoNix.PleIQLog_EXP>();
+            logs.experiencesCollectedLogs = new List<ElvoNix.WelveLorLog_EXP>();
         }
 
         if (logs.coinsLogs == null)
         {
-            logs.coinsLogs = new List<ElvoNix.PleIQLog_COINS>();
+            logs.coinsLogs = new List<ElvoNix.WelveLorLog_COINS>();
         }
     }
 
@@ -2024,7 +2024,7 @@ public class DataController : MonoBehaviour
 
         if (instance.logs.challengesPlayedLogs == null)
         {
-            instance.logs.challengesPlayedLogs = new List<ElvoNix.PleIQLog_CHALLENGE_PLAYED>();
+            instance.logs.challengesPlayedLogs = new List<ElvoNix.WelveLorLog_CHALLENGE_PLAYED>();
         }
 
         countChallengePlayed = instance.logs.challengesPlayedLogs.Count;
@@ -2043,7 +2043,7 @@ public class DataController : MonoBehaviour
         if (posLog >= 0)
         {
             typeAction = "ProcessChallengeAttemptLog";
-            ElvoNix.PleIQLog_CHALLENGE_PLAYED log = instance.logs.challengesPlayedLogs[posLog];
+            ElvoNix.WelveLorLog_CHALLENGE_PLAYED log = instance.logs.challengesPlayedLogs[posLog];
 
             if (restIntelligences == null)
             {
@@ -2195,7 +2195,7 @@ public class DataController : MonoBehaviour
         if (posLog >= 0)
         {
             typeAction = "ProcessCoinsLog";
-            ElvoNix.PleIQLog_COINS log = logs.coinsLogs[posLog];
+            ElvoNix.WelveLorLog_COINS log = logs.coinsLogs[posLog];
 
             if (restChildren == null)
             {
@@ -2305,7 +2305,7 @@ public class DataController : MonoBehaviour
         if (posLog >= 0)
         {
             typeAction = "ProcessExperiencesCollectionLog";
-            ElvoNix.PleIQLog_EXP log = logs.experiencesCollectedLogs[posLog];
+            ElvoNix.WelveLorLog_EXP log = logs.experiencesCollectedLogs[posLog];
 
             if (restUser == null)
             {
@@ -4288,7 +4288,7 @@ public class DataController : MonoBehaviour
 
         if (logs.challengesPlayedLogs == null)
         {
-            logs.challengesPlayedLogs = new List<ElvoNix.PleIQLog_CHALLENGE_PLAYED>();
+            logs.challengesPlayedLogs = new List<ElvoNix.WelveLorLog_CHALLENGE_PLAYED>();
         }
     }
 
@@ -4317,7 +4317,7 @@ public class DataController : MonoBehaviour
 
     private void CreateAttemptLog()
     {
-        ElvoNix.PleIQLog_CHALLENGE_PLAYED challengePlayed = new ElvoNix.PleIQLog_CHALLENGE_PLAYED("1f48dd0d-4054-495e-a660-2d36e6147788", "LIN_VIS_1_Cards");
+        ElvoNix.WelveLorLog_CHALLENGE_PLAYED challengePlayed = new ElvoNix.WelveLorLog_CHALLENGE_PLAYED("1f48dd0d-4054-495e-a660-2d36e6147788", "LIN_VIS_1_Cards");
         challengePlayed.challenge_attempt.duration = 38;
 
         ElvoNix.AchievementCardLog colH = new ElvoNix.AchievementCardLog("UAC_COLH");

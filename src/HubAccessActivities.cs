@@ -224,7 +224,7 @@ public class HubAccessActivities : MonoBehaviour
             ChallengeController.instance.challengePlayed, false);
 
         ChallengeController.instance.SetChallengeData();
-        ChallengeController.instance.challengeInfoPlayed = new PleIQLog_CHALLENGE_PLAYED(
+        ChallengeController.instance.challengeInfoPlayed = new WelveLorLog_CHALLENGE_PLAYED(
             ChildrensController.instance.childPlaying.id,
             ChallengeController.instance.challengePlayed);
     }

@@ -537,7 +537,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
                         DataController.instance.SaveUserData();
 
                         if (DataController.instance.logs.experiencesCollectedLogs.Count == 0)
-                            DataController.instance.logs.experiencesCollectedLogs.Add(new ElvoNix.PleIQLog_EXP());
+                            DataController.instance.logs.experiencesCollectedLogs.Add(new ElvoNix.WelveLorLog_EXP());
 
                         DataController.instance.logs.experiencesCollectedLogs[0].experiences.Add(PleIQDataTrackable.trackableFound);
                         DataController.instance.SaveUserLogs();

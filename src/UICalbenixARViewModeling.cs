@@ -118,14 +118,14 @@ public class UICalbenixARViewModeling : MonoBehaviour
     public void StopCameraMainTracking()
     {
         // Stops the review timer and marks the play reminder as done before the camera goes off.
-        WelveLorReviewLogs.stopTimer = true;
+        PleIQReviewLogs.stopTimer = true;
         PleIQReminderPlayTracking.beginPlayReminder = false;
         PleIQReminderPlayTracking.donePlayReminder = true;
         // Stop tracking Reminder in Trial Mode
         if (DataController.instance.InTrialdMode())
         {
-            WelveLorRemindersTracking.beginPlayReminder = false;
-            WelveLorRemindersTracking.donePlayReminder = true;
+            PleIQRemindersTracking.beginPlayReminder = false;
+            PleIQRemindersTracking.donePlayReminder = true;
         }
         StartCoroutine(CameraOff());
     }

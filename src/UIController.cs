@@ -586,7 +586,7 @@ public class UIController : Experience
         {
             lastTypeItem = UIGridShelf.currentTypeItem;
             PleIQTrackableEventHandler.canScanResource = false;
-            WelveLorRemindersTracking.TIME_LAPSE = 10f;
+            PleIQRemindersTracking.TIME_LAPSE = 10f;
         }
         StartCoroutine(BeginHideShelf());
     }
@@ -603,7 +603,7 @@ public class UIController : Experience
     {
         Debug.Log("<ui><grid> - HideShelf()");
         PleIQReminderPlayTracking.beginPlayReminder = true;
-        WelveLorReviewLogs.ResetCounterReviewInternet();
+        PleIQReviewLogs.ResetCounterReviewInternet();
         if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             DataController.instance.TIMER.Play();
@@ -633,7 +633,7 @@ public class UIController : Experience
         reminderTracking.ShowVisualReminderFirstTime();
         if (DataController.instance.InTrialdMode())
         {
-            WelveLorRemindersTracking.beginPlayReminder = true;
+            PleIQRemindersTracking.beginPlayReminder = true;
         }
     }
 
@@ -1655,7 +1655,7 @@ public class UIController : Experience
     public void StopCameraTracking(bool onlyTracking = true, bool pauseTimePlayed = false)
     {
         Debug.Log("<camera><tracking> - StopCameraTracking()");
-        WelveLorReviewLogs.stopTimer = true;
+        PleIQReviewLogs.stopTimer = true;
         PleIQReminderPlayTracking.beginPlayReminder = false;
         PleIQReminderPlayTracking.donePlayReminder = true;
         if (WelveLorInfo.instance != null)
@@ -1678,13 +1678,13 @@ public class UIController : Experience
     public void StopCameraMainTracking()
     {
         Debug.Log("<camera><tracking> - StopCameraMainTracking()");
-        WelveLorReviewLogs.stopTimer = true;
+        PleIQReviewLogs.stopTimer = true;
         PleIQReminderPlayTracking.beginPlayReminder = false;
         PleIQReminderPlayTracking.donePlayReminder = true;
         if (DataController.instance.InTrialdMode())
         {
-            WelveLorRemindersTracking.beginPlayReminder = false;
-            WelveLorRemindersTracking.donePlayReminder = true;
+            PleIQRemindersTracking.beginPlayReminder = false;
+            PleIQRemindersTracking.donePlayReminder = true;
         }
         TurnOffCanvasGroup(canvasGroupUIInterface);
         WelveLorInfo.instance.ActiveTracker(false);
@@ -1701,7 +1701,7 @@ public class UIController : Experience
     {
         Debug.Log("<tracking> - RestartCameraTracking()");
         PleIQReminderPlayTracking.beginPlayReminder = true;
-        WelveLorReviewLogs.ResetCounterReviewInternet();
+        PleIQReviewLogs.ResetCounterReviewInternet();
         DataController.instance.TIMER.Play();
         WelveLorInfo.ActiveCamera(true, vuforiaBehaviour, lightsCamera);
     }

@@ -721,8 +721,8 @@ public class UIWindowsAccessActivities : MonoBehaviour
         // and restarts its count.
         if(DataController.instance.InTrialdMode() && !PleIQTrackableEventHandler.canScanResource)
         {
-            WelveLorRemindersTracking.TIME_LAPSE += 2f;
-            WelveLorRemindersTracking.ResetCounterReminderPlay();
+            PleIQRemindersTracking.TIME_LAPSE += 2f;
+            PleIQRemindersTracking.ResetCounterReminderPlay();
         }
 
         // This undoes what ShowWindowsAccessActivities stopped: the tracker, the play reminder and
