@@ -447,9 +447,9 @@ public class ChallengeLevelCompleted : Challenge
 				ct = Instantiate(canvasTreasure);
 				
 				if(fromScene)
-					PleIQCanvas.SetRenderCameraToCanvas(ct, GameObject.Find("CameraChallengeLevelCompletedWin3D"));	
+					WelveLorCanvas.SetRenderCameraToCanvas(ct, GameObject.Find("CameraChallengeLevelCompletedWin3D"));	
 				else
-					PleIQCanvas.SetRenderCameraToCanvas(ct, GameObject.Find("CameraChallengeLevelCompletedWin3D(Clone)"));
+					WelveLorCanvas.SetRenderCameraToCanvas(ct, GameObject.Find("CameraChallengeLevelCompletedWin3D(Clone)"));
 			}
 		}
 	}

@@ -101,8 +101,8 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
         FixCompanionInChallengeBalloon();
         
         //Set render to cameraUI and add Z.
-        PleIQCanvas.SetRenderCameraToCanvas(canvas, camera3D);
-        PleIQCanvas.MoveChildsOfCanvasInZ(canvas);
+        WelveLorCanvas.SetRenderCameraToCanvas(canvas, camera3D);
+        WelveLorCanvas.MoveChildsOfCanvasInZ(canvas);
         
         //Add sound to balloons names.
         AddSoundsBalloons();

@@ -45,7 +45,7 @@ public class Jaguar_Experience : Letter
 
         // In Spanish the two extra SightWordController copies are hidden. The prefab must contain
         // both exact names, or Find returns null.
-        if (DataController.lang == IDIOM.Espanol)
+        if (DataController.lang == DataController.LANGUAGE.ES)
         {
 
             g.transform.Find("SightWordController (1)").gameObject.SetActive(false);

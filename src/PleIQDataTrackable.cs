@@ -114,7 +114,7 @@ public class PleIQDataTrackable : MonoBehaviour
             //EXTRAS 
             //EXTRA HOME
             if (IsCAL11()) { AddExpFromBundle("spider", obj, gen, null, true, false); } //CAL1.1
-            else if(DataController.lang == Language.EN)
+            else if(DataController.lang == DataController.LANGUAGE.EN)
             {
                 AddExpFromBundle("apple", obj, gen, "guitar", true, false);
             }
@@ -192,7 +192,7 @@ public class PleIQDataTrackable : MonoBehaviour
         else if (trackableFound.Equals(ReviewPQ(PleIQARController.Cube2, 'I')))
         {
             //EXTRAS            
-            if (DataController.lang == Language.EN) AddExpFromBundle("igloo", obj, gen, "yeti", true, false);
+            if (DataController.lang == DataController.LANGUAGE.EN) AddExpFromBundle("igloo", obj, gen, "yeti", true, false);
             else if (IsCAL11()) AddExpFromBundle("iguana", obj, gen, "nnandu", true, false); //CAL1.1
             else AddExpFromBundle(GetExperience("I"), obj, gen, null, true); //NM_1 TLN1 TLN3            
         }
@@ -296,7 +296,7 @@ public class PleIQDataTrackable : MonoBehaviour
         {
             // English replaces the unicorn with the umbrella scene, which uses the airplane
             // environment.
-            if (DataController.lang == Language.EN) AddExpFromBundle("umbrella", obj, gen, "airplane", true, false);         
+            if (DataController.lang == DataController.LANGUAGE.EN) AddExpFromBundle("umbrella", obj, gen, "airplane", true, false);         
             else AddExpFromBundle("unicorn", obj, gen, null, true); //NM_1
         }
         else if (trackableFound.Equals(ReviewPQ(PleIQARController.Cube5, 'V')))

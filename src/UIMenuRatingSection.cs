@@ -147,7 +147,7 @@ public class UIMenuRatingSection : MonoBehaviour
     {
         Debug.Log("<rate> - Feedback()");
 
-        if(DataController.lang == DataController.IDIOMA.PORTUGUESE)
+        if(DataController.lang == DataController.LANGUAGE.PT)
         {
             Application.OpenURL("https://feedback.example/form-pt");
             return;
