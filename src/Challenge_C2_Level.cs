@@ -126,7 +126,7 @@ public class Challenge_C2_Level : Challenge_C2
             // Keep the shape's own clip, because sounds[0] is borrowed for the article and must be
             // given it back.
             AudioClip au = challengeC2.sounds[0].clip;
-            if (DataController.lang == LANGUAGE.EN)
+            if (DataController.lang == DataController.LANGUAGE.EN)
             {
                 // In English these shape ids take "an" rather than "a". Other languages always use
                 // "Is_A".

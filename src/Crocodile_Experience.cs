@@ -33,7 +33,7 @@ public class Crocodile_Experience : Letter
         // Only in Spanish are two of the environment's sight-word controllers hidden; other
         // languages keep all of them. If either child is missing, Find returns null and
         // .gameObject throws.
-        if (DataController.lang == WordType.Spanish)
+        if (DataController.lang == DataController.LANGUAGE.ES)
         {
             environment.transform.Find("SightWordController (1)").gameObject.SetActive(false);
             environment.transform.Find("SightWordController (2)").gameObject.SetActive(false);

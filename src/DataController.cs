@@ -29,7 +29,7 @@ public class DataController : MonoBehaviour
     public bool haveCameraPermission;
     
     public static DataController.LANGUAGE   lang;
-    public enum LANGUAGE { EN, ES, PT, _null }
+    public enum LANGUAGE { EN, ES, PT, _null, ZE }
 
     public static bool PRETTY_FORMAT_JSON = true;
 

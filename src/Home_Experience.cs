@@ -43,7 +43,7 @@ public class Home_Experience : Letter
         copy.AddComponent<Home>();
 
 		// Sight words are hidden for English when present.
-		if (DataController.lang == LANG.EN) {
+		if (DataController.lang == DataController.LANGUAGE.EN) {
 		    var swords = copy.transform.Find("SightWordController");
 		    if (swords != null) {
 		        swords.gameObject.SetActive(false);

@@ -263,7 +263,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
 
                     // For ZE with a Plus licence, the books tab stays hidden and the books grid is
                     // not built.
-                    if (DataController.lang == LANGUAGE.ZE)
+                    if (DataController.lang == DataController.LANGUAGE.ZE)
                     {
                         Debug.Log("<school><license> - welvelor_cx_plus");
 
