@@ -35,7 +35,7 @@ public class Camel_Experience : Letter
         SetRotation(environment, 0f, 180f, 0f);
         // In Brazilian Portuguese, this card hides the child named "SightWordController (2)". The
         // name must match exactly, or reading .gameObject throws.
-        if (DataController.lang == DataController.LANG.pt_BR)
+        if (DataController.lang == DataController.LANGUAGE.PT)
         {
             environment.transform.Find("SightWordController (2)").gameObject.SetActive(false);
         }

@@ -632,6 +632,7 @@ public class Challenge_KIN_VIS_Runner_Pets_1 : Challenge
         Playing,
         Pause,
         GameOver,
+        Waiting,
     }
     private string UNAME_AC = "";
     private string FINISH_OPTION  ="FINISH_OPTION";

@@ -660,7 +660,7 @@ public class Parent: User{
 
         foreach (PleIQCodeInfo code in active_codes) {
             if (code.license_type.Equals ("pleiq_home"))
-                itemsEnabled.Add (ITEMS.PleIQ);
+                itemsEnabled.Add (ITEMS.WelveLor);
             if (code.license_type.Equals ("pleiq_home_cx")) {
 				// Only workbook codes of type pleiq_home_cx are checked for expiry. A pleiq_home
 				// code enables the base item no matter what date it carries.

@@ -36,6 +36,7 @@ public enum ARDISPLAY
     BOOKS,
     CALBENIX,
     NULL,
+    ASL,
 }
 
 public enum ARTELMODE

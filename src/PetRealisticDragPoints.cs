@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class PetRealisticDragPoints : MonoBehaviour
 {
-    public enum Point {Ears, Eyes, Mouth, Paws, Fur};
+    public enum Point {Ears, Eyes, Mouth, Paws, Fur, Nose};
 
     public PetRealisticPoint[] petPoints;
     private PetRealisticPoint[] pickedPointsRnd;

@@ -187,7 +187,7 @@ public class UIAccessActivityElement : MonoBehaviour
 
         // Spanish starts with returnLastARDisplay off and other languages with it on. The book and
         // cube branches below can still turn it off.
-        if (DataController.lang == DataController.LANG.ES)
+        if (DataController.lang == DataController.LANGUAGE.ES)
         {
             DataController.instance.returnLastARDisplay = false;
         } 

@@ -260,7 +260,7 @@ public class UILetterPiece : Experience, IDragHandler, IDropHandler{
                 audioClip = GetAudioClipTeacherNumber(mainScript.currentOption.slug);
             }else if(mainScript.currentOption.location == LOCATION_EXP.IN_APP){
                 audioClip = Experience.GetAudioClipTeacherExperience(mainScript.currentOption.slug.ToLower());
-            }else if(mainScript.currentOption.location == LOCATION_EXP.WORLD){
+            }else if(mainScript.currentOption.location == LOCATION_EXP.IN_BUNDLE){
                 audioClip = GetExperienceNameAudio(mainScript.currentOption.slug.ToLower());
             }
 
