@@ -1697,7 +1697,7 @@ public class ChallengeController : MonoBehaviour
     // OBTAIN NUMBER CHALLENGES REGARDLESS OF THE LANG
     public int GetNumberChallenges(string key, string lang = null)
     {
-        List<IntelligenceInfo> intelligences = WelveLorInfo.instance.accessInfo.hubsWelveLor;
+        List<IntelligenceInfo> intelligences = WelveLorInfo.instance.accessInfo.hubsPleIQ;
         int cont = 0;
         for (int i = 0; i < intelligences.Count; i++)
         {
@@ -1935,7 +1935,7 @@ public class ChallengeController : MonoBehaviour
     /// </summary>
     public ActivityInfo GetActivityInfo(string slug)
     {
-        List<IntelligenceInfo> intelligences = WelveLorInfo.instance.accessInfo.hubsWelveLor;
+        List<IntelligenceInfo> intelligences = WelveLorInfo.instance.accessInfo.hubsPleIQ;
         bool find = false;
         for (int i = 0; i < intelligences.Count; i++)
         {

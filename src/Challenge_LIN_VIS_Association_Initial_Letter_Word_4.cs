@@ -456,7 +456,7 @@ public class Challenge_LIN_VIS_Association_Initial_Letter_Word_4 : Challenge
                     // always wrong.
                     tempOptionPrefab.name = corrects.Contains(s) ? bachiller[i].id : "__";
                     tempOptionPrefab.transform.GetChild(0).GetComponent<Text>().text = s;
-                    tempOptionPrefab.GetComponent<Image>().color = UIViewsController.instance.GetColorWelveLorRandom();
+                    tempOptionPrefab.GetComponent<Image>().color = UIViewsController.instance.GetColorPleIQRandom();
                     tempOptionPrefab.SetActive(true);
                     optionsInGame.Add(tempOptionPrefab);
                 }

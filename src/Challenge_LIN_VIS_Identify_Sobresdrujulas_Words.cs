@@ -126,7 +126,7 @@ public class Challenge_LIN_VIS_Identify_Sobresdrujulas_Words : Challenge
             {
                 if (!StringUtils.IsAlpha(syl))
                 {
-                    exp += "<color=" + UIViewsController.instance.GetColorWelveLorHex("green") + ">" + syl + "</color>";
+                    exp += "<color=" + UIViewsController.instance.GetColorPleIQHex("green") + ">" + syl + "</color>";
                 }
                 else
                 {
@@ -683,7 +683,7 @@ public class Challenge_LIN_VIS_Identify_Sobresdrujulas_Words : Challenge
                     foreach(LIN_VIS_ISDW_Slider s in idswInGame)
                     {
                         // Tints the syllables as feedback while waiting for the next round.
-                        s.uiText.color = UIViewsController.instance.GetColorWelveLor("blue");
+                        s.uiText.color = UIViewsController.instance.GetColorPleIQ("blue");
                     }
                     DisableCanvas();
                     StartCoroutine(StartGame(clipLength + 1f));

@@ -534,7 +534,7 @@ public class Challenge_LIN_VIS_Identify_Verb_Time : Challenge
 
 				countCorrect++;
 				tr.GetComponent<BoxCollider2D>().enabled = false;
-				tr.GetComponent<Image>().color = UIViewsController.instance.GetColorWelveLor("green");
+				tr.GetComponent<Image>().color = UIViewsController.instance.GetColorPleIQ("green");
 				tr.GetChild(0).GetComponent<Text>().color = Color.white;
 				tr.GetChild(0).gameObject.SetActive(true);
 				if (countCorrect == 3)

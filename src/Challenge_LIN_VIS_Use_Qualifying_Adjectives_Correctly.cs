@@ -449,7 +449,7 @@ public class Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly : Challenge {
 		if (correct)
 		{
 
-			btn.GetComponent<Image>().color = UIViewsController.instance.GetColorWelveLor("green");
+			btn.GetComponent<Image>().color = UIViewsController.instance.GetColorPleIQ("green");
 			btn.transform.GetChild(1).GetComponent<Text>().color = Color.white;
 
 			OnDropCorrect(btn.name);

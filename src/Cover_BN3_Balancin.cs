@@ -52,7 +52,7 @@ public class Cover_BN3_Balancin : MonoBehaviour
 
         AsyncExperienceLoader loader = GetComponentInParent<AsyncExperienceLoader>();
 
-        if (DataController.instance.IsEnabledForRiojaMode())
+        if (DataController.instance.IsEnabledForEldalinMode())
         {
             Rosario_Vera.fromHub = false;
             GameObject rosario = Instantiate(loader.bank.GetAsset<GameObject>("/Objects/rosario_vera")) as GameObject;

@@ -74,7 +74,7 @@ public class UIContinueChallenge : MonoBehaviour
             slugCurrentInteligence = "LIN";
         
 
-        foreach (IntelligenceInfo item in WelveLorInfo.instance.accessInfo.hubsWelveLor) {
+        foreach (IntelligenceInfo item in WelveLorInfo.instance.accessInfo.hubsPleIQ) {
             if(item.slugIntelligence == slugCurrentInteligence) {
                 foreach (ActivityInfo a in item.activities) {
                     if(a.EnableForCurrentLanguage() && !a.hideAccess)
@@ -565,7 +565,7 @@ public class UIContinueChallenge : MonoBehaviour
             activitiesEnabled = new List<ActivityInfo>();
             foundActivity = false;
                 
-            foreach (IntelligenceInfo item in WelveLorInfo.instance.accessInfo.hubsWelveLor) {
+            foreach (IntelligenceInfo item in WelveLorInfo.instance.accessInfo.hubsPleIQ) {
                 foreach(ActivityInfo a in item.activities) {
                     if(a.EnableForCurrentLanguage() && !a.hideAccess) {
                         activitiesEnabled.Add (a);

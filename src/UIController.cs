@@ -134,7 +134,7 @@ public class UIController : Experience
 
     public void ShowVisualReminderFirstTime()
     {
-        if (DataController.instance.IsWelveLorMode())
+        if (DataController.instance.IsPleIQMode())
         {
             reminderTracking.ShowVisualReminderFirstTime();
         }
@@ -2006,7 +2006,7 @@ public class UIController : Experience
         PlayerPrefs.SetString("SELECTED_MODE_APP", APPTYPE.AFLA.ToString());
         DataController.appType = APPTYPE.AFLA;
         DataController.ARDisplay = ARDISPLAY.CUBES;
-        reminderTracking.scriptVisualReminder.SetTelteren();
+        reminderTracking.scriptVisualReminder.SetAflatoun();
 
     }
 

@@ -53,7 +53,7 @@ public class UIGridShelfPreviewTab : MonoBehaviour
             case INFO_PREVIEW.WELVELOR:
                 DataController.appType = APPTYPE.WELVELOR;
                 DataController.instance.ANA.LogButtonTouch("test_mode");
-                uIController.DisplayShelfProductsPleIQ();
+                uIController.DisplayShelfProductsWelveLor();
                 break;
             case INFO_PREVIEW.CX:
                 DataController.appType = APPTYPE.CX;

@@ -105,13 +105,13 @@ public class UIItemAccountExtended : UIItemAccount
                 switch (appType)
                 {
                     case APPTYPE.WELVELOR:
-                        if(menuAccountSection.modeWelveLorEnabled == true)
+                        if(menuAccountSection.modePleIQEnabled == true)
                         {
                             PointSelectorTouch();
                         }
                         else
                         {
-                            menuAccountSection.windowsCodeActivationWelveLor.SetActive(true);
+                            menuAccountSection.windowsCodeActivationPleIQ.SetActive(true);
                         }
                         break;
                     case APPTYPE.CX:

@@ -244,7 +244,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
             else//kids
             {
                 headerExperiences.SetActive(false);
-                if (DataController.instance.HaveWelveLorLicense())//@WelveLor
+                if (DataController.instance.HavePleIQLicense())//@WelveLor
                 {
                     Debug.Log("<school><license> - welvelor_school");
 
@@ -1098,7 +1098,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
     public void BuildActivitySection()
     {
         Debug.Log("<activities> BuildActivitySection()");
-        List<IntelligenceInfo> activitiesList = WelveLorInfo.instance.accessInfo.hubsWelveLor;
+        List<IntelligenceInfo> activitiesList = WelveLorInfo.instance.accessInfo.hubsPleIQ;
         float ySit = 0f;
         int numCards = 0;
         int numCardsRow = numCardByRow;

@@ -99,8 +99,8 @@ public class UIWindowsCodeActivationWelveLor : MonoBehaviour
                             DataController.instance.SaveUserData();
                             DataController.instance.parent.ReviewCodesActived();
 
-                            uIMenuAccountSection.itemModeWelveLor.SetEnabledMode();
-                            uIMenuAccountSection.modeWelveLorEnabled = true;
+                            uIMenuAccountSection.itemModePleIQ.SetEnabledMode();
+                            uIMenuAccountSection.modePleIQEnabled = true;
 
                             TouchButtonBack();
 

@@ -1467,7 +1467,7 @@ public class WelveLorGeneration : Experience
     }
 
     /// <summary>
-    /// Returns the first activity whose slug matches, searching hubsWelveLor in standard AR and
+    /// Returns the first activity whose slug matches, searching hubsPleIQ in standard AR and
     /// hubsCX otherwise, or null if none matches. In the CX branch, AddCaligrafia is called on the
     /// list before the search on every lookup.
     /// </summary>
@@ -1475,7 +1475,7 @@ public class WelveLorGeneration : Experience
     {
         if (DataController.instance.InStandardARMode())
         {
-            List<IntelligenceInfo> allIntelligences = WelveLorInfo.instance.accessInfo.hubsWelveLor;
+            List<IntelligenceInfo> allIntelligences = WelveLorInfo.instance.accessInfo.hubsPleIQ;
             Debug.Log("<exp> - AddButtonChallenge() Cube");
             foreach (IntelligenceInfo intelligenceInfo in allIntelligences)
             {
