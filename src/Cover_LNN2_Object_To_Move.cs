@@ -34,14 +34,14 @@ public class Cover_LNN2_Object_To_Move : MonoBehaviour
 				doneExitPointBase = false;
 
 				//stop rotation for moon
-				Rotator rotator = transform.parent.GetComponent<Rotator>();
+				Rotaror rotator = transform.parent.GetComponent<Rotaror>();
 				if (rotator) rotator.enabled = false;
 
 				if (gameObject.name.Contains("moon"))
 				{
-					rotator = transform.parent.transform.parent.GetComponent<Rotator>();
+					rotator = transform.parent.transform.parent.GetComponent<Rotaror>();
 					if (rotator) rotator.enabled = false;
-					rotator = transform.parent.transform.parent.transform.parent.GetComponent<Rotator>();
+					rotator = transform.parent.transform.parent.transform.parent.GetComponent<Rotaror>();
 					if (rotator) rotator.enabled = false;
 				}
 
