@@ -32,19 +32,19 @@ public class CardHeader
         participantCards = pcs;
     }
 
-    public CardHeader(string id, List<CardHeader> pcs, bool gc)
+    public CardHeader(string id, List<CardHeader> pcs, bool editAnswer)
     {
         this.id = id;
         type = id[0].ToString().ToUpper();
         participantCards = pcs;
-        this.generalCard = gc;
+        this.generalCard = editAnswer;
     }
-    public CardHeader(string id, List<string> ids, bool gc)
+    public CardHeader(string id, List<string> ids, bool editAnswer)
     {
         this.id = id;
         type = id[0].ToString().ToUpper();
         onlyIdCards = ids;
-        this.generalCard = gc;
+        this.generalCard = editAnswer;
     }
 
     public CardHeader(string id, int consider)

@@ -1001,7 +1001,7 @@ public class Challenge_KIN_LIN_Cursive_Letters_Pair : Challenge
 
     public void PlayCongratsSound()
     {
-        sounds[0].clip = ChallengeController.instance.GetAudioClipRandomCongratulation(isSkillFrench:false);
+        sounds[0].clip = ChallengeController.instance.GetAudioClipRandomCongratulation();
    
         if (sounds[0].clip != null)
         {

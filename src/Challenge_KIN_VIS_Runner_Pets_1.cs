@@ -312,7 +312,7 @@ public class Challenge_KIN_VIS_Runner_Pets_1 : Challenge
         uiTextCountdown.text = "";
         gameStatus = gamestatus.Playing;
 
-        GameObject handHintObj =UIViewsController.instance.ShowHandHint(uiHandA, uiHandB, loop: true, mode: UIViewsController.HHMode.DRAG);    
+        GameObject handHintObj =UIViewsController.instance.ShowHandHint(uiHandA, uiHandB, loop: true, handHintMode: UIViewsController.HHMode.DRAG);    
         yield return new WaitForSeconds(4);
         UIViewsController.instance.HideHandHint(handHintObj);
     }

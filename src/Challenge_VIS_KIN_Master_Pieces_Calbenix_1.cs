@@ -739,7 +739,7 @@ public class Challenge_VIS_KIN_Master_Pieces_Calbenix_1 : Challenge {
         // The companion text is looked up by the clip's asset name, so the localisation key and
         // the clip name must match.
         UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextActivities(audioSource.clip.name));
-        UIViewsController.instance.companionMsg.ShowMessage(0, sizeByClip: false);
+        UIViewsController.instance.companionMsg.ShowMessage(0);
 
         yield return new WaitForSeconds(audioSource.clip.length);
     }
@@ -756,7 +756,7 @@ public class Challenge_VIS_KIN_Master_Pieces_Calbenix_1 : Challenge {
         }
 
         UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextActivities(audioSource.clip.name));
-        UIViewsController.instance.companionMsg.ShowMessage((audioSource.clip.length + 1f), sizeByClip: false);
+        UIViewsController.instance.companionMsg.ShowMessage((audioSource.clip.length + 1f));
 
         yield return new WaitForSeconds(audioSource.clip.length);
     }

@@ -169,9 +169,9 @@ public class LIN_VIS_Medial_Consonant_Exp_1 : Challenge
 
         challengeLevels = new NorriRex.Level[]
         {
-            new Level(activity: 1, level: 1),
-            new Level(activity: 2, level: 1),
-            new Level(activity: 3, level: 1)
+            new Level(1, 1),
+            new Level(2, 1),
+            new Level(3, 1)
         };
 
 
