@@ -428,7 +428,7 @@ public class SACIndex
     /// </summary>
     private SACIndex mySACIndex;
 
-    public SACIndex(string slug, List<string> list)
+    public SACIndex(string slug, List<string> list = null)
     {
         this.slug = slug;
         this.challenges = list;

@@ -316,7 +316,7 @@ public class Challenge_LIN_VIS_Initial_Consonant_Timer_1: Challenge
 
             // Correct words are drawn at random from this level's list until correctOptionsAmount
             // are found. optionsToWin ends up lower if the list has fewer matches.
-            SylWord[] wordsRandom = m_syllableController.ShuffleArray(words.ToArray());
+            SylWord[] wordsRandom = m_syllableController.ShuffleArray(this.words.ToArray());
             int correctOptions = challengeLevelsOptions[currentLevel].correctOptionsAmount;
             foreach (SylWord word in wordsRandom)
             {

@@ -759,7 +759,7 @@ public class Challenge_LIN_VIS_Positions_Syllable_1 : Challenge {
             }
 
             SylWord[] shuffledWords = null;
-            shuffledWords = m_syllableController.ShuffleArray<SylWord>(wordsPicked.ToArray());
+            shuffledWords = m_syllableController.ShuffleArray(wordsPicked.ToArray());
 
             // If every word for this level has already been used, the first word of the level is
             // reused. If the level has no words at all, currentWord keeps its previous value.

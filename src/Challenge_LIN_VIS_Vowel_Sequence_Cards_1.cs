@@ -104,7 +104,7 @@ public class Challenge_LIN_VIS_Vowel_Sequence_Cards_1 : Challenge
                            new ObjInfo(1.3f,
                                        new Vector3(0,0.63f,0),
                                        new Vector3(0,0,0),
-                                       "",1)),
+                                       "",1), null),
                 });
 
 

@@ -3925,7 +3925,7 @@ public class DataController : MonoBehaviour
         yield return new WaitForSeconds(0f);
     }
 
-    public IEnumerator DeleteFolderChild(string id, SchoolChildLocation scl)
+    public IEnumerator DeleteFolderChild(string id, SchoolChildLocation scl = null)
     {
         string pathFolder;
         if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))

@@ -902,7 +902,7 @@ public class DynamicFreeTracing : MonoBehaviour
     /// Canvas coordinates run from 0 to 1 across the image rect. The rect is measured again on
     /// every call, so it follows layout changes.
     /// </summary>
-    public Vector3 Canvas2World(Vector3 p, float z)
+    public Vector3 Canvas2World(Vector3 p, float z = 0)
     {
         ComputeScreenRect();
         return new Vector3(p.x * worldRec.width / aspectRatioX + worldRec.x, p.y * worldRec.height / aspectRatioY + worldRec.y, z);

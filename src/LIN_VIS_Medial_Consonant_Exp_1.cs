@@ -333,7 +333,7 @@ public class LIN_VIS_Medial_Consonant_Exp_1 : Challenge
                 }
             }
 
-            var shuffledFillWords = m_syllableController.ShuffleArray<SylWord>(availableFillWords.ToArray());
+            var shuffledFillWords = m_syllableController.ShuffleArray(availableFillWords.ToArray());
             // One option is the target, so fill-ins make up the rest: level 0 shows 3 kites (2
             // fill words), level 2 shows 5 kites (4 fill words).
             int rngToFill = optionsLevels[currentLevel] - 1;
@@ -359,7 +359,7 @@ public class LIN_VIS_Medial_Consonant_Exp_1 : Challenge
                 }
             }
 
-            var shuffledWords = m_syllableController.ShuffleArray<SylWord>(optionWords.ToArray());
+            var shuffledWords = m_syllableController.ShuffleArray(optionWords.ToArray());
 
             int index = 1;
             foreach (var wrd in shuffledWords)

@@ -23,7 +23,7 @@ public class Letter_P : Letter
         SetPosition(character, 0.0f, -0.5f, 0.0f);
         SetRotation(character, 0.0f, 0.0f, 0.0f);
 
-        character.AddComponent<WaterBackgroundDisplay>().SetNameTrackable("cube_04_letter_p");
+        character.AddComponent<WaterBackgroundDisplay>().SetNameTrackable("cube_04_letter_p", 1);
 
         return character;
 

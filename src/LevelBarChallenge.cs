@@ -49,7 +49,7 @@ public class LevelBarChallenge : MonoBehaviour
         _animator = GetComponent<Animator>();
     }
 
-    public void SetLevelInfo(Level[] lvi, int nlv, bool repeatOptions = false)
+    public void SetLevelInfo(Level[] lvi, int nlv = 0, bool repeatOptions = false)
     {
         lvsChallenge = lvi.Length;
         Debug.Log("<bar> - SetLevelInfo() " + lvsChallenge);

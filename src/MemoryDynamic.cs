@@ -48,7 +48,7 @@ public class MemoryDynamic : ChallengeDynamic
         // Blocks further card taps while the flip and evaluation run, so no third card can be
         // turned during a comparison.
         selectingCard = true;
-        yield return StartCoroutine(card.FlipCR());
+        yield return StartCoroutine(card.FlipCR(true));
 
         if (cardLogText)
             cardLogText.text = card.frontText.text;

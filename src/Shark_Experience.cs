@@ -25,7 +25,7 @@ public class Shark_Experience : Letter
             SetPosition(shark, 0f, 0.2f, 0f);
             SetRotation(shark, 0f, 180f, 0f);
             WaterBackgroundDisplay background = shark.AddComponent<WaterBackgroundDisplay>();
-            background.SetNameTrackable("marker_calbenix_apla1");
+            background.SetNameTrackable("marker_calbenix_apla1", 0);
         }
         else
         {
@@ -39,7 +39,7 @@ public class Shark_Experience : Letter
         if (!PleIQARController.arInChallenge)
         {
             WaterBackgroundDisplay background = shark.AddComponent<WaterBackgroundDisplay>();
-            background.SetNameTrackable("marker_jcs1_64_shark");
+            background.SetNameTrackable("marker_jcs1_64_shark", 0);
         }
         return shark;
     }

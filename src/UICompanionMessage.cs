@@ -365,7 +365,7 @@ public class UICompanionMessage : MonoBehaviour {
 
 		if (needSpecialY) {
 
-			contRect.anchoredPosition = new Vector2 (0, posY);
+			contRect.anchoredPosition = new Vector2 (0, this.posY);
 			needSpecialY = false;
 			return;
 		}

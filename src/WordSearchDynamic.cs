@@ -202,7 +202,7 @@ public class WordSearchDynamic : ChallengeDynamic
             {
 
                 tryAgain = false;
-                so = banks.GetOption<WordSearchPairOption>(null);
+                so = banks.GetOption<WordSearchPairOption>();
                 word = so.searchWordText;
                 foreach(string ws in alreadyPuttedWords)
                 {

@@ -151,7 +151,7 @@ public class WordSyllabeView : Experience
     /// Per syllable: highlight, say its ordinal number, then animate and play the syllable clip,
     /// each followed by a 0.25 s gap.
     /// </summary>
-    public IEnumerator PlayEnumeratedSequence(System.Action onEnd)
+    public IEnumerator PlayEnumeratedSequence(System.Action onEnd = null)
     {
 
 
@@ -181,7 +181,7 @@ public class WordSyllabeView : Experience
         onEnd?.Invoke();
     }
 
-    public IEnumerator PlaySequence(System.Action onEnd)
+    public IEnumerator PlaySequence(System.Action onEnd = null)
     {
         for (int i = 0; i < currentSyllabes.Length; i++)
         {
