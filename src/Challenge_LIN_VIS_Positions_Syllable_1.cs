@@ -790,7 +790,7 @@ public class Challenge_LIN_VIS_Positions_Syllable_1 : Challenge {
 
             //choose fill words
             SylWord[] shuffledWordsFill = null;
-            shuffledWordsFill = m_syllableController.ShuffleArray <SylWord> (wordsFill.ToArray());
+            shuffledWordsFill = m_syllableController.ShuffleArray(wordsFill.ToArray());
 
             List <SylWord> wordsInGame = new List<SylWord>();
             wordsInGame.Add(currentWord);
@@ -913,7 +913,7 @@ public class Challenge_LIN_VIS_Positions_Syllable_1 : Challenge {
             cardsInGame = new List<ChallengeCard>();
 
             SylWord[] shuffledCards = null;
-            shuffledCards = m_syllableController.ShuffleArray <SylWord> (wordsInGame.ToArray());
+            shuffledCards = m_syllableController.ShuffleArray(wordsInGame.ToArray());
 
             m_gridLayoutGroup.enabled = true;
 
