@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using static NorriRex.Card;
 using static ChallengeController;
 using static DataController;
 using NorriRex;
