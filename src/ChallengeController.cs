@@ -58,7 +58,7 @@ public class ChallengeController : MonoBehaviour
     [HideInInspector]
     public bool questionDataNotConsider = false;
     public bool playQuestionInChallenge;
-    public WelveLorReminderPlayChallenge reminderChallenge;
+    public PleIQReminderPlayChallenge reminderChallenge;
 
     [Header("TIME")]
     public int timePlayingInMinutes;                                        // Tiempo total jugado en minutos
@@ -485,7 +485,7 @@ public class ChallengeController : MonoBehaviour
         string str = "";
         if (instance.challengePlayed.Contains("Numbers"))
         {
-            if (WelveLorDataTrackable.IsLNN3())
+            if (PleIQDataTrackable.IsLNN3())
             {
                 str = "_KIN_MAT_2_Numbers";
             }
@@ -1697,7 +1697,7 @@ public class ChallengeController : MonoBehaviour
     // OBTAIN NUMBER CHALLENGES REGARDLESS OF THE LANG
     public int GetNumberChallenges(string key, string lang = null)
     {
-        List<IntelligenceInfo> intelligences = WelveLorInfo.instance.accessInfo.hubsWelveLor;
+        List<IntelligenceInfo> intelligences = WelveLorInfo.instance.accessInfo.hubsPleIQ;
         int cont = 0;
         for (int i = 0; i < intelligences.Count; i++)
         {
@@ -1935,7 +1935,7 @@ public class ChallengeController : MonoBehaviour
     /// </summary>
     public ActivityInfo GetActivityInfo(string slug)
     {
-        List<IntelligenceInfo> intelligences = WelveLorInfo.instance.accessInfo.hubsWelveLor;
+        List<IntelligenceInfo> intelligences = WelveLorInfo.instance.accessInfo.hubsPleIQ;
         bool find = false;
         for (int i = 0; i < intelligences.Count; i++)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Globals;
 using UnityEngine;
 using UnityEngine.UI;
 using NorriRex;
@@ -305,17 +304,17 @@ public class Challenge_KIN_LIN_Cursive_Letters_Pair : Challenge
     {
         float newDynamicDimension = 0;
 
-        if (PleIQInfo.IsTablet()) {
+        if (WelveLorInfo.IsTablet()) {
             // Tablets always use 75% of the screen width. On other devices, wide glyphs shrink to
             // 80% or 71% so the tracing square stays inside the screen.
-            newDynamicDimension = PleIQInfo.screenWidth * 0.75f;
+            newDynamicDimension = WelveLorInfo.screenWidth * 0.75f;
         } else if (option.ToLower() == "ll" 
             || option.ToLower() == "k" || option.ToLower() == "w" || option.ToLower() == "m" || option.ToLower() == "u") {
-            newDynamicDimension = PleIQInfo.screenWidth * 0.8f;
+            newDynamicDimension = WelveLorInfo.screenWidth * 0.8f;
         } else if (option.ToLower() == "ch" ) {
-            newDynamicDimension = PleIQInfo.screenWidth * 0.71f;
+            newDynamicDimension = WelveLorInfo.screenWidth * 0.71f;
         } else {
-            newDynamicDimension = PleIQInfo.screenWidth * 1;
+            newDynamicDimension = WelveLorInfo.screenWidth * 1;
         }
 
         dynamicTracingRect.sizeDelta = new Vector2(newDynamicDimension, newDynamicDimension);
@@ -1002,7 +1001,7 @@ public class Challenge_KIN_LIN_Cursive_Letters_Pair : Challenge
 
     public void PlayCongratsSound()
     {
-        sounds[0].clip = ChallengeController.instance.GetAudioClipRandomCongratulation(isSkillFrench:false);
+        sounds[0].clip = ChallengeController.instance.GetAudioClipRandomCongratulation();
    
         if (sounds[0].clip != null)
         {

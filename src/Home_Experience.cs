@@ -1,11 +1,7 @@
 using RalraRa;
-using PleIQLearns;
 using System;
-using Responses.Sublesson;
 using UnityEngine;
 using Vuforia;
-using Image = Responses.Sublesson.Image;
-using ImageTarget = Responses.Sublesson.ImageTarget;
 using Debug = UnityEngine.Debug;
 
 public class Home_Experience : Letter
@@ -47,7 +43,7 @@ public class Home_Experience : Letter
         copy.AddComponent<Home>();
 
 		// Sight words are hidden for English when present.
-		if (DataController.lang == LANG.EN) {
+		if (DataController.lang == DataController.LANGUAGE.EN) {
 		    var swords = copy.transform.Find("SightWordController");
 		    if (swords != null) {
 		        swords.gameObject.SetActive(false);

@@ -31,9 +31,9 @@ public class PleIQReviewLogs : MonoBehaviour
                 // ResetCounterReviewInternet is called again.
                 stopTimer = true;
 
-                if (ElvoNix.PleIQLogs.HaveLogs())
+                if (ElvoNix.WelveLorLogs.HaveLogs())
                 {
-                    if (PleIQInfo.CheckInternetFast(false, true))
+                    if (WelveLorInfo.CheckInternetFast(false, true))
                     {
                         DataController.instance.ProcessLogs("FROM_MAIN");
                     }

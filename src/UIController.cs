@@ -111,7 +111,7 @@ public class UIController : Experience
 
     [HideInInspector] public WhiteCircleIntro intro;
 
-    public WelveLorReminderPlayTracking reminderTracking;
+    public PleIQReminderPlayTracking reminderTracking;
 
     //Switch mode AR
     public UISwichModeAR swichModeAR;
@@ -133,7 +133,7 @@ public class UIController : Experience
 
     public void ShowVisualReminderFirstTime()
     {
-        if (DataController.instance.IsWelveLorMode())
+        if (DataController.instance.IsPleIQMode())
         {
             reminderTracking.ShowVisualReminderFirstTime();
         }
@@ -386,7 +386,7 @@ public class UIController : Experience
     public void DisplayShelf()
     {
         Debug.Log("<ui><grid><trial><app> = DisplayShelf() " + DataController.ARDisplay + " " + DataController.appMode);
-        WelveLorReminderPlayTracking.ResetCounterReminderPlay();
+        PleIQReminderPlayTracking.ResetCounterReminderPlay();
         if (DataController.instance.InTrialdMode())
         {
             if (WelveLorInfo.firstTimeOpenApp)
@@ -580,12 +580,12 @@ public class UIController : Experience
     private void ItemSelected(string opt)
     {
         Debug.Log("<ui><grid><welvelor> - ItemSelected()");
-        WelveLorTrackableEventHandler.canScanResource = false;
+        PleIQTrackableEventHandler.canScanResource = false;
         if (lastTypeItem != UIGridShelf.currentTypeItem)
         {
             lastTypeItem = UIGridShelf.currentTypeItem;
-            WelveLorTrackableEventHandler.canScanResource = false;
-            WelveLorRemindersTracking.TIME_LAPSE = 10f;
+            PleIQTrackableEventHandler.canScanResource = false;
+            PleIQRemindersTracking.TIME_LAPSE = 10f;
         }
         StartCoroutine(BeginHideShelf());
     }
@@ -601,8 +601,8 @@ public class UIController : Experience
     public void HideShelf()
     {
         Debug.Log("<ui><grid> - HideShelf()");
-        WelveLorReminderPlayTracking.beginPlayReminder = true;
-        WelveLorReviewLogs.ResetCounterReviewInternet();
+        PleIQReminderPlayTracking.beginPlayReminder = true;
+        PleIQReviewLogs.ResetCounterReviewInternet();
         if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
         {
             DataController.instance.TIMER.Play();
@@ -632,7 +632,7 @@ public class UIController : Experience
         reminderTracking.ShowVisualReminderFirstTime();
         if (DataController.instance.InTrialdMode())
         {
-            WelveLorRemindersTracking.beginPlayReminder = true;
+            PleIQRemindersTracking.beginPlayReminder = true;
         }
     }
 
@@ -1296,15 +1296,15 @@ public class UIController : Experience
             
             if (string.Equals(lang, "ES", System.StringComparison.OrdinalIgnoreCase))
             {
-                if (!string.IsNullOrEmpty(WelveLorDataTrackable.trackableFound))
+                if (!string.IsNullOrEmpty(PleIQDataTrackable.trackableFound))
                 {
-                    if (WelveLorDataTrackable.trackableFound.Length > 0)
+                    if (PleIQDataTrackable.trackableFound.Length > 0)
                     {
-                        if (WelveLorDataTrackable.trackableFound[WelveLorDataTrackable.trackableFound.Length - 1] == 'n')
+                        if (PleIQDataTrackable.trackableFound[PleIQDataTrackable.trackableFound.Length - 1] == 'n')
                         {
-                            if (!WelveLorDataTrackable.trackableFound.Contains("companion"))
+                            if (!PleIQDataTrackable.trackableFound.Contains("companion"))
                             {
-                                if (WelveLorTrackableEventHandler.isTracking)
+                                if (PleIQTrackableEventHandler.isTracking)
                                 {
                                     DisplayNN();
                                 }
@@ -1314,17 +1314,17 @@ public class UIController : Experience
                 }
             }
 
-            if (WelveLorTrackableEventHandler.isTracking)
+            if (PleIQTrackableEventHandler.isTracking)
             {
-                if (WelveLorDataTrackable.displayExpNN)
+                if (PleIQDataTrackable.displayExpNN)
                 {
                     ChangeExperienceEN();
-                    WelveLorDataTrackable.displayExpNN = false;
+                    PleIQDataTrackable.displayExpNN = false;
                 } else
                 {
-                    if (!string.IsNullOrEmpty(WelveLorDataTrackable.trackableFound))
+                    if (!string.IsNullOrEmpty(PleIQDataTrackable.trackableFound))
                     {
-                        if (!WelveLorDataTrackable.trackableFound.Contains("companion"))
+                        if (!PleIQDataTrackable.trackableFound.Contains("companion"))
                         {
                             var child = WelveLorGeneration.experience.transform.Find("Text");
                             if (child != null)
@@ -1341,9 +1341,9 @@ public class UIController : Experience
                                 gen.wordFinish = false;
                                 gen.AddText3D(WelveLorGeneration.experience.gameObject, parse.cha, parse.sub, true, true, false, null, null, false, true);
 
-                                if (WelveLorDataTrackable.trackableFound.Contains("number"))
+                                if (PleIQDataTrackable.trackableFound.Contains("number"))
                                 {
-                                    GameObject exp = GameObject.Find(WelveLorTrackableEventHandler.experience.name);
+                                    GameObject exp = GameObject.Find(PleIQTrackableEventHandler.experience.name);
                                     Number number = exp.GetComponent<Number>();
                                     number.ChangeLanguageSoundsNumber(exp);
                                 }
@@ -1453,7 +1453,7 @@ public class UIController : Experience
 
     public void DisplayNN()
     {
-        if (!WelveLorDataTrackable.displayExpNN)
+        if (!PleIQDataTrackable.displayExpNN)
         {
             myImage = Resources.Load<Sprite>("UI/switch_letter_nn_button_square");
             btSwitchNN.image.sprite = myImage;
@@ -1468,24 +1468,24 @@ public class UIController : Experience
 
     public void ChangeExperience()
     {
-        if (WelveLorTrackableEventHandler.isTracking)
+        if (PleIQTrackableEventHandler.isTracking)
         {
-            if (WelveLorDataTrackable.displayExpNN)
+            if (PleIQDataTrackable.displayExpNN)
             {
                 myImage = Resources.Load<Sprite>("UI/switch_letter_nn_button_square");
                 btSwitchNN.image.sprite = myImage;
-                WelveLorDataTrackable.displayExpNN = false;
+                PleIQDataTrackable.displayExpNN = false;
             }
             else
             {
                 myImage = Resources.Load<Sprite>("UI/switch_letter_n_button_square");
                 btSwitchNN.image.sprite = myImage;
-                WelveLorDataTrackable.displayExpNN = true;
+                PleIQDataTrackable.displayExpNN = true;
             }
 
             GameObject exp = WelveLorGeneration.experience.transform.gameObject;
 
-            if (WelveLorDataTrackable.displayExpNN)
+            if (PleIQDataTrackable.displayExpNN)
             {
                 Destroy(exp.GetComponent<Letter_N>());
                 Destroy(exp.transform.Find("Environment").gameObject);
@@ -1503,7 +1503,7 @@ public class UIController : Experience
             gen.iteration = 1;
             gen.aux = 1;
 
-            if (WelveLorDataTrackable.displayExpNN)
+            if (PleIQDataTrackable.displayExpNN)
             {
                 AddNNanduExp(gen, WelveLorGeneration.experience);
             }
@@ -1516,7 +1516,7 @@ public class UIController : Experience
 
     public void ChangeExperienceEN()
     {
-        if (WelveLorTrackableEventHandler.isTracking)
+        if (PleIQTrackableEventHandler.isTracking)
         {
 
             GameObject exp = WelveLorGeneration.experience.transform.gameObject;
@@ -1539,7 +1539,7 @@ public class UIController : Experience
     {
         DestroyChilds(obj);
 
-        WelveLorDataTrackable.AddExpFromBundle("nest",
+        PleIQDataTrackable.AddExpFromBundle("nest",
             obj,
             gen,
             new string[] { "env/nest_environment", "obj/names/*/nest", "obj/prefabs/nest_nest_body", "obj/prefabs/nest_chicken_01", "obj/prefabs/nest_chicken_02", "obj/prefabs/nest_chicken_03" });
@@ -1550,7 +1550,7 @@ public class UIController : Experience
         DestroyChilds(obj);
 
 
-        WelveLorDataTrackable.AddExpFromBundle("nnandu",
+        PleIQDataTrackable.AddExpFromBundle("nnandu",
             obj,
             gen);
     }
@@ -1576,24 +1576,24 @@ public class UIController : Experience
 
     public void SetExperienceIntra()
     {
-        if (WelveLorTrackableEventHandler.isTracking)
+        if (PleIQTrackableEventHandler.isTracking)
         {
             DataController.instance.ANA.LogButtonTouch("set_exp_intra");
             intraSet = true;
             interSet = false;
-            WelveLorDataTrackable.displayExpInter = true;
+            PleIQDataTrackable.displayExpInter = true;
             CleanObjectsInterIntra(INTELLIGENCE.INTRA);
         }
     }
 
     public void SetExperienceInter()
     {
-        if (WelveLorTrackableEventHandler.isTracking)
+        if (PleIQTrackableEventHandler.isTracking)
         {
             DataController.instance.ANA.LogButtonTouch("set_exp_inter");
             intraSet = false;
             interSet = true;
-            WelveLorDataTrackable.displayExpInter = false;
+            PleIQDataTrackable.displayExpInter = false;
             CleanObjectsInterIntra(INTELLIGENCE.INTER);
         }
     }
@@ -1617,7 +1617,7 @@ public class UIController : Experience
                 }
             }
         }
-        WelveLorDataTrackable.AddCompanion(companionHubInterIntra.GetComponent<WelveLorGeneration>(), companionHubInterIntra, inte, false, inte.ToString(), "", false);
+        PleIQDataTrackable.AddCompanion(companionHubInterIntra.GetComponent<WelveLorGeneration>(), companionHubInterIntra, inte, false, inte.ToString(), "", false);
     }
 
     #endregion
@@ -1654,9 +1654,9 @@ public class UIController : Experience
     public void StopCameraTracking(bool onlyTracking = true, bool pauseTimePlayed = false)
     {
         Debug.Log("<camera><tracking> - StopCameraTracking()");
-        WelveLorReviewLogs.stopTimer = true;
-        WelveLorReminderPlayTracking.beginPlayReminder = false;
-        WelveLorReminderPlayTracking.donePlayReminder = true;
+        PleIQReviewLogs.stopTimer = true;
+        PleIQReminderPlayTracking.beginPlayReminder = false;
+        PleIQReminderPlayTracking.donePlayReminder = true;
         if (WelveLorInfo.instance != null)
         {
             if (onlyTracking)
@@ -1677,13 +1677,13 @@ public class UIController : Experience
     public void StopCameraMainTracking()
     {
         Debug.Log("<camera><tracking> - StopCameraMainTracking()");
-        WelveLorReviewLogs.stopTimer = true;
-        WelveLorReminderPlayTracking.beginPlayReminder = false;
-        WelveLorReminderPlayTracking.donePlayReminder = true;
+        PleIQReviewLogs.stopTimer = true;
+        PleIQReminderPlayTracking.beginPlayReminder = false;
+        PleIQReminderPlayTracking.donePlayReminder = true;
         if (DataController.instance.InTrialdMode())
         {
-            WelveLorRemindersTracking.beginPlayReminder = false;
-            WelveLorRemindersTracking.donePlayReminder = true;
+            PleIQRemindersTracking.beginPlayReminder = false;
+            PleIQRemindersTracking.donePlayReminder = true;
         }
         TurnOffCanvasGroup(canvasGroupUIInterface);
         WelveLorInfo.instance.ActiveTracker(false);
@@ -1699,8 +1699,8 @@ public class UIController : Experience
     public void RestartCameraTracking()
     {
         Debug.Log("<tracking> - RestartCameraTracking()");
-        WelveLorReminderPlayTracking.beginPlayReminder = true;
-        WelveLorReviewLogs.ResetCounterReviewInternet();
+        PleIQReminderPlayTracking.beginPlayReminder = true;
+        PleIQReviewLogs.ResetCounterReviewInternet();
         DataController.instance.TIMER.Play();
         WelveLorInfo.ActiveCamera(true, vuforiaBehaviour, lightsCamera);
     }
@@ -1712,8 +1712,8 @@ public class UIController : Experience
         {
             WelveLorInfo.instance.ActiveTracker(true);
         }
-        WelveLorReminderPlayTracking.observingUI = false;
-        WelveLorReminderPlayTracking.beginPlayReminder = true;
+        PleIQReminderPlayTracking.observingUI = false;
+        PleIQReminderPlayTracking.beginPlayReminder = true;
         DataController.instance.TIMER.Play();
         TurnOffCanvasGroup(canvasGroupUITestAccessMenu);
     }
@@ -1728,7 +1728,7 @@ public class UIController : Experience
             DataController.instance.ANA.LogScreenFB("approve_more_time");
             if (WelveLorInfo.instance != null)
                 WelveLorInfo.instance.ActiveTracker(false);
-            WelveLorReminderPlayTracking.observingUI = true;
+            PleIQReminderPlayTracking.observingUI = true;
             DataController.instance.TIMER.Stop();
             uIWindowsAccess.SetTextLanguage();
             testAccessMenu.SetInitialProcess();
@@ -2005,7 +2005,7 @@ public class UIController : Experience
         PlayerPrefs.SetString("SELECTED_MODE_APP", APPTYPE.AFLA.ToString());
         DataController.appType = APPTYPE.AFLA;
         DataController.ARDisplay = ARDISPLAY.CUBES;
-        reminderTracking.scriptVisualReminder.SetTelteren();
+        reminderTracking.scriptVisualReminder.SetAflatoun();
 
     }
 
@@ -2127,7 +2127,7 @@ public class UIController : Experience
         Debug.Log("<ui><grid><calbenix> - DisplayShelfPetsSelection()");
         UIGridShelf.touched = false;
         UIGridShelfPetsSelection.opened = true;
-        WelveLorReminderPlayTracking.StopReminderByObservingUI();
+        PleIQReminderPlayTracking.StopReminderByObservingUI();
         ShowShelf(true);
         ShowShelfProducts(false);
         ShowShelfPetsSelection(true);

@@ -46,7 +46,7 @@ public class UIMenuAccountSection : MonoBehaviour
     [HideInInspector]
     public bool modeCalbenixEnabled;
     public GameObject windowsCodeActivationPleIQ;
-    public UIWindowsCodeActivationPleIQ windowsCAP;
+    public UIWindowsCodeActivationWelveLor windowsCAP;
     public GameObject windowsCodeActivationCalbenix;
     public UIWindowsCodeActivationCalbenix windowsCalbenix;
     public bool builded;
@@ -80,7 +80,7 @@ public class UIMenuAccountSection : MonoBehaviour
 
         // Every height comes from the screen width. Example on a phone with width 1000: header
         // 250, normal 127.5, extended 200, title about 114.75, line about 2.55.
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             wItem = width * 0.8f;
             hHeader = width *0.15f;
@@ -148,13 +148,13 @@ public class UIMenuAccountSection : MonoBehaviour
                     needLine = true;
                     switch (item.appType)
                     {
-                        case APPTYPE.PLEIQ:
+                        case APPTYPE.WELVELOR:
                             itemModePleIQ = currentItem.GetComponent<UIItemAccountExtended>();
                             extendeds.Add(itemModePleIQ);
                             windowsCAP.uIMenuAccountSection = this;
-                            itemModePleIQ.appType = APPTYPE.PLEIQ;
+                            itemModePleIQ.appType = APPTYPE.WELVELOR;
                             itemModePleIQ.menuAccountSection = this;
-                            Debug.Log("<mode> PLEIQ - " + DataController.instance.HavePleIQLicense().ToString() + " " + DataController.instance.HavePleIQCubesByCodes().ToString());
+                            Debug.Log("<mode> PLEIQ - " + DataController.instance.HavePleIQLicense().ToString() + " " + DataController.instance.HaveWelveLorCubesByCodes().ToString());
                             // Schools always get PleIQ mode; other users need a licence or cubes
                             // unlocked by code.
                             if (DataController.instance.IsASchool())
@@ -162,7 +162,7 @@ public class UIMenuAccountSection : MonoBehaviour
                                 itemModePleIQ.SetEnabledMode();
                                 modePleIQEnabled = true;
                             }
-                            else if (DataController.instance.HavePleIQLicense() || DataController.instance.HavePleIQCubesByCodes())
+                            else if (DataController.instance.HavePleIQLicense() || DataController.instance.HaveWelveLorCubesByCodes())
                             {
                                 itemModePleIQ.SetEnabledMode();
                                 modePleIQEnabled = true;
@@ -512,7 +512,7 @@ public class UIMenuAccountSection : MonoBehaviour
     /// </summary>
     public void RefreshButtonSynchronization()
     {
-        if (ElvoNix.PleIQLogs.HaveLogs())
+        if (ElvoNix.WelveLorLogs.HaveLogs())
             itemSynchronization.text.text = DataController.instance.GetTextUI("ui_data_synchro_need");
         else
             itemSynchronization.text.text = DataController.instance.GetTextUI("ui_data_synchro_done");
