@@ -73,10 +73,10 @@ public class Cover_FSC45_T1 : Letter
 		SetPosition(dog, 0.43f, -0.96f, -0.05f);
 		SetRotation(dog, 0f, 180f, 0f);
         SetScale(dog, 0.25f, 0.25f, 0.25f);
-		// Experience.Dog handles taps in OnMouseDown, which only fires on an object with a
+		// ExperienceActors.Dog handles taps in OnMouseDown, which only fires on an object with a
 		// collider.
 		AddSphereCollider(dog, 0.7f, 0, 0.5f);
-		dog.AddComponent<Experience.Dog>();
+		dog.AddComponent<ExperienceActors.Dog>();
 
 
 		return group;

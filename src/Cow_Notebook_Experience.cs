@@ -17,7 +17,7 @@ public class Cow_Notebook_Experience : Letter
         SetRotation(book, 0f, 180f, 0f);
         // A thin box over the book, so taps on it reach Cow_Notebook.OnMouseDown.
         AddBoxCollider(book, 3.2f, 0.04f, 2f, new Vector3(0f, 0f, 0f));
-        book.AddComponent<Experience.Cow_Notebook>();
+        book.AddComponent<ExperienceActors.Cow_Notebook>();
 
         GameObject cow =
             Instantiate(Resources.Load("AssetBundle/Objects/cow") as GameObject);
@@ -27,7 +27,7 @@ public class Cow_Notebook_Experience : Letter
         SetPosition(cow, -0.2f, -1f, 0f);
         // Cow's tap handler needs this collider.
         AddSphereCollider(cow, 0.7f, 0.2f, 0.5f);
-        cow.AddComponent<Experience.Cow>();
+        cow.AddComponent<ExperienceActors.Cow>();
 
         return group;
     }

@@ -17,7 +17,7 @@ public class Crocodile_Experience : Letter
         SetRotation(character, 0f, 180f, 0f);
         // Gives the character a collider so it can receive taps.
         AddCapsuleCollider(character, new Vector3(0f, 0.8f, -0.1f), 0.7f, 1f);
-        character.AddComponent<Experience.Crocodile>();
+        character.AddComponent<Crocodile>();
 
         return character;
     }

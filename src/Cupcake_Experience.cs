@@ -1,4 +1,4 @@
-using Experience;
+using ExperienceActors;
 using UnityEngine;
 
 public class Cupcake_Experience : Letter

@@ -1,4 +1,4 @@
-using Experience;
+using ExperienceActors;
 using UnityEngine;
 
 public class Dinosaur_Experience : Letter

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
-namespace Experience
+namespace ExperienceActors
 {
     /// <summary>
     /// Plays a sound once each time the animator enters eating, running or walking. A tap starts a

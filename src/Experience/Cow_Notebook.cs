@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Experience
+namespace ExperienceActors
 {
     public class Cow_Notebook : Actor
     {

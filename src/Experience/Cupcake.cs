@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Experience
+namespace ExperienceActors
 {
     /// <summary>
     /// Plays one sound per entry into push or turn. The two flags re-arm each other, so alternating

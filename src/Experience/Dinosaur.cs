@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Experience
+namespace ExperienceActors
 {
     /// <summary>
     /// Plays one sound per entry into roar, run or walk. Entering one of these states re-arms the

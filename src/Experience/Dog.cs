@@ -1,7 +1,7 @@
 using UnityEngine;
 using Random = UnityEngine.Random;
 
-namespace Experience
+namespace ExperienceActors
 {
     /// <summary>
     /// Plays a sound each time the animator enters one of seven tracked states. A tap starts a
