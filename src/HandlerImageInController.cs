@@ -1,0 +1,8 @@
+/// <summary>
+/// An entry of the list of loaded cover images that UIViewsController keeps. No code reads its
+/// contents.
+/// </summary>
+[System.Serializable]
+public class HandlerImageInController
+{
+}
