@@ -26,7 +26,11 @@ public class Joystick : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
 
     public void OnDrag(PointerEventData eventData)
     {
-        Vector2 offset = Vector2.ClampMagnitude(eventData.position - center, maxMovRadius);
+        Vector2 offset = eventData.position - center;
+        if (offset.magnitude > maxMovRadius)
+        {
+            offset = offset.normalized * maxMovRadius;
+        }
         if (handle != null)
         {
             handle.position = center + offset;
