@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
-using Drarelor.Net;
 using System.Linq;
 using System.IO;
 
@@ -272,7 +271,7 @@ public class ABManager : MonoBehaviour
             else if (filter.StartsWith("country_"))
             {
                 if (!DataController.instance.HaveCountry() || 
-                    PleIQInfo.COUNTRY_APP != filter.Substring("country_".Length).ToUpper())
+                    WelveLorInfo.COUNTRY_APP != filter.Substring("country_".Length).ToUpper())
                 {
                     Debug.Log("<assetbundles> - not included (not in country_) " + ab.bundle);
                     return false;
@@ -498,7 +497,7 @@ public class ABManager : MonoBehaviour
                 {
                     if (DataController.instance.HaveCountry())
                     {
-                        id = id.Replace("$country", (PleIQInfo.COUNTRY_APP.ToLower()));
+                        id = id.Replace("$country", (WelveLorInfo.COUNTRY_APP.ToLower()));
                         if (!iinfo.ContainsKey(id))
                         {
                             shouldAdd = false;

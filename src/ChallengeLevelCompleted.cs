@@ -196,9 +196,9 @@ public class ChallengeLevelCompleted : Challenge
 	{
 		if (ChallengeController.instance != null) 
 		{	
-			PleIQInfo.SetColorsIntelligences();
+			WelveLorInfo.SetColorsIntelligences();
 			
-			img.color = PleIQInfo.GetColorIntelligences(ChallengeController.instance.challengeIntelligence);
+			img.color = WelveLorInfo.GetColorIntelligences(ChallengeController.instance.challengeIntelligence);
 		}
 	}
 	
@@ -273,7 +273,7 @@ public class ChallengeLevelCompleted : Challenge
 			}
 			
 			
-			if (PleIQInfo.IsTablet(w))
+			if (WelveLorInfo.IsTablet(w))
 			{
 				wContainerInfo = w * 0.7f;
 				spaceBottom = w * 0.1f;
@@ -321,7 +321,7 @@ public class ChallengeLevelCompleted : Challenge
 		
 			rectCirclesInfo.anchoredPosition = new Vector2(0, posY);
 		
-			if (PleIQInfo.IsTablet(w))
+			if (WelveLorInfo.IsTablet(w))
 			{
 				posY += rectCirclesInfo.rect.height + (spaceBottom / 2); 
 			}
@@ -447,9 +447,9 @@ public class ChallengeLevelCompleted : Challenge
 				ct = Instantiate(canvasTreasure);
 				
 				if(fromScene)
-					PleIQCanvas.SetRenderCameraToCanvas(ct, GameObject.Find("CameraChallengeLevelCompletedWin3D"));	
+					WelveLorCanvas.SetRenderCameraToCanvas(ct, GameObject.Find("CameraChallengeLevelCompletedWin3D"));	
 				else
-					PleIQCanvas.SetRenderCameraToCanvas(ct, GameObject.Find("CameraChallengeLevelCompletedWin3D(Clone)"));
+					WelveLorCanvas.SetRenderCameraToCanvas(ct, GameObject.Find("CameraChallengeLevelCompletedWin3D(Clone)"));
 			}
 		}
 	}
@@ -655,6 +655,6 @@ public class ChallengeLevelCompleted : Challenge
 		// from the new run.
 		CoinsController.instance.Clear();
 		ChallengeController.instance.LoadChallengeScene(false);
-        ChallengeController.instance.challengeInfoPlayed = new ElvoNix.PleIQLog_CHALLENGE_PLAYED(ChildrensController.instance.childPlaying.id, ChallengeController.instance.challengePlayed);
+        ChallengeController.instance.challengeInfoPlayed = new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ChildrensController.instance.childPlaying.id, ChallengeController.instance.challengePlayed);
 	}
 }

@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Linq;
-using PleIQLib;
 
 /// <summary>
 /// Tracing challenge: each round picks the next unused vowel, shows its mask and outline, and
@@ -164,7 +163,7 @@ public class Challenge_LIN_KIN_Vocal_Initial_1 : Challenge
 
         float widthExperience = 0;
 
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             widthExperience = widthCanvas * .6f;
         }

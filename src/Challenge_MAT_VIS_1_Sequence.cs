@@ -394,7 +394,7 @@ public class Challenge_MAT_VIS_1_Sequence : Challenge
         float cellSize = 0;
         // Each cell takes 15% of canvas width on tablets and 18% elsewhere; tiles are drawn at 80%
         // of the cell.
-        if (PleIQInfo.IsTablet(widthCanvas))
+        if (WelveLorInfo.IsTablet(widthCanvas))
         {
             cellSize = (widthCanvas * 15) / 100;
             optionBar.sizeDelta = new Vector2(c3 * cellSize, cellSize);
@@ -610,7 +610,7 @@ public class Challenge_MAT_VIS_1_Sequence : Challenge
         SetCameraElements3DInLevelCompleted(phase, GetComponent<Canvas>());
         yield return new WaitForSeconds(timeShowLevelCompleted);
 
-        FinishLevelCompleted(GetComponent<Canvas>(), phase: phase);
+        FinishLevelCompleted(GetComponent<Canvas>(), phase);
         if (!ChallengeController.instance.finishChallenge)
         {
             GameFlow();

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using EA4S;
-using Ricimi;
 
 /// <summary>
 /// A circle that fills by rubbing. Each drag step far enough from the last one stamps a brush, and
@@ -101,7 +99,7 @@ public class Count_Syllable_Filling_Hole : MonoBehaviour, IPointerDownHandler, I
         brushSize = ratio / 4;
         // The stamps needed to fill the circle are a fixed count per device type, not a measured
         // area.
-        if (PleIQInfo.IsTablet())
+        if (WelveLorInfo.IsTablet())
         {
             totalToFill = 43;
         }

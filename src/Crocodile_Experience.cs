@@ -17,7 +17,7 @@ public class Crocodile_Experience : Letter
         SetRotation(character, 0f, 180f, 0f);
         // Gives the character a collider so it can receive taps.
         AddCapsuleCollider(character, new Vector3(0f, 0.8f, -0.1f), 0.7f, 1f);
-        character.AddComponent<Experience.Crocodile>();
+        character.AddComponent<Crocodile>();
 
         return character;
     }
@@ -33,7 +33,7 @@ public class Crocodile_Experience : Letter
         // Only in Spanish are two of the environment's sight-word controllers hidden; other
         // languages keep all of them. If either child is missing, Find returns null and
         // .gameObject throws.
-        if (DataController.lang == WordType.Spanish)
+        if (DataController.lang == DataController.LANGUAGE.ES)
         {
             environment.transform.Find("SightWordController (1)").gameObject.SetActive(false);
             environment.transform.Find("SightWordController (2)").gameObject.SetActive(false);

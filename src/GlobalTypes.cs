@@ -11,6 +11,8 @@ public enum APPMODE
 {
     TRIAL,
     COMPLETED,
+    HOME,
+    APP_INFO,
 }
 
 /// <summary>
@@ -34,6 +36,7 @@ public enum ARDISPLAY
     BOOKS,
     CALBENIX,
     NULL,
+    ASL,
 }
 
 public enum ARTELMODE

@@ -1,10 +1,8 @@
 using UnityEngine;
 
-using NodeController;
 
 using TMPro;
 
-using DG.Tweening;
 
 /// <summary>
 /// Parent of all crayons: hides those not in the current mode and passes the chosen colour to the

@@ -84,7 +84,7 @@ public class UIPointSelectorModeAR : UIPointSelector {
 
 
 
-		PleIQInfo.openedCameraFistTime = true;
+		WelveLorInfo.openedCameraFistTime = true;
 
 		// Records the display mode as it stands after the Enable call, not the selector's own
 		// mode.
@@ -113,7 +113,7 @@ public class UIPointSelectorModeAR : UIPointSelector {
 	{
 
 		Debug.Log("<ar><account><mode><ui> - ReviewCurrentModeAR() by appType: " + DataController.appType.ToString());
-	    if (DataController.appType.Equals(APPTYPE.PLEIQ))
+	    if (DataController.appType.Equals(APPTYPE.WELVELOR))
 
 		{
 

@@ -153,7 +153,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
         if (WelveLorInfo.instance != null)
             WelveLorInfo.instance.ActiveTracker(false);
 
-        WelveLorReminderPlayTracking.StopReminderByObservingUI();
+        PleIQReminderPlayTracking.StopReminderByObservingUI();
         DataController.instance.TIMER.Stop();
 
 
@@ -244,7 +244,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
             else//kids
             {
                 headerExperiences.SetActive(false);
-                if (DataController.instance.HaveWelveLorLicense())//@WelveLor
+                if (DataController.instance.HavePleIQLicense())//@WelveLor
                 {
                     Debug.Log("<school><license> - welvelor_school");
 
@@ -263,7 +263,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
 
                     // For ZE with a Plus licence, the books tab stays hidden and the books grid is
                     // not built.
-                    if (DataController.lang == LANGUAGE.ZE)
+                    if (DataController.lang == DataController.LANGUAGE.ZE)
                     {
                         Debug.Log("<school><license> - welvelor_cx_plus");
 
@@ -719,15 +719,15 @@ public class UIWindowsAccessActivities : MonoBehaviour
 
         // In trial, if resources cannot be scanned yet, each close adds 2 to the reminder interval
         // and restarts its count.
-        if(DataController.instance.InTrialdMode() && !WelveLorTrackableEventHandler.canScanResource)
+        if(DataController.instance.InTrialdMode() && !PleIQTrackableEventHandler.canScanResource)
         {
-            WelveLorRemindersTracking.TIME_LAPSE += 2f;
-            WelveLorRemindersTracking.ResetCounterReminderPlay();
+            PleIQRemindersTracking.TIME_LAPSE += 2f;
+            PleIQRemindersTracking.ResetCounterReminderPlay();
         }
 
         // This undoes what ShowWindowsAccessActivities stopped: the tracker, the play reminder and
         // the timer.
-        WelveLorReminderPlayTracking.beginPlayReminder = true;
+        PleIQReminderPlayTracking.beginPlayReminder = true;
         DataController.instance.TIMER.Play();
 
 
@@ -1098,7 +1098,7 @@ public class UIWindowsAccessActivities : MonoBehaviour
     public void BuildActivitySection()
     {
         Debug.Log("<activities> BuildActivitySection()");
-        List<IntelligenceInfo> activitiesList = WelveLorInfo.instance.accessInfo.hubsWelveLor;
+        List<IntelligenceInfo> activitiesList = WelveLorInfo.instance.accessInfo.hubsPleIQ;
         float ySit = 0f;
         int numCards = 0;
         int numCardsRow = numCardByRow;
