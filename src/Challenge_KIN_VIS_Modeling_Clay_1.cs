@@ -153,7 +153,7 @@ public class Challenge_KIN_VIS_Modeling_Clay_1 : Challenge
 		// blocks square.
 		blockSize = widthCanvas / 6;
 
-		UIViewsController.instance.DisplayRenderTexture("rt_512", camCompanion, imgCompanionTop, imgCompanionBottom);
+		UIViewsController.instance.DisplayRenderTexture("rt_512", camCompanion, new RawImage[] { imgCompanionTop, imgCompanionBottom });
 		float sizeTop = blockSize * 3.5f;
 		float sizeBottom= blockSize * 5.5f;
 

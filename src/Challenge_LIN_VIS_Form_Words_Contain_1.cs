@@ -428,7 +428,7 @@ public class Challenge_LIN_VIS_Form_Words_Contain_1 : Challenge
 			bool first = false;
 			// Drag order is shuffled, while the slots above keep the word's order, so each tile
 			// must be matched to the slot with the same text.
-			List<string> randomSyllablesWithFirst = current.GetSyllablesShuffled();
+			string[] randomSyllablesWithFirst = current.GetSyllablesShuffled();
 			foreach (string syl in randomSyllablesWithFirst)
 			{
 				GameObject go2 = Instantiate(prefabDrag, bottomContainer.transform);

@@ -583,7 +583,7 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 			// for it to finish.
 			if (!onceInstruction)
 			{
-				num = UIViewsController.instance.companionMsg.ShowMessageByID("companion_play_with_sing_plur", soundsVfs, loop: false);
+				num = UIViewsController.instance.companionMsg.ShowMessageByID("companion_play_with_sing_plur", soundsVfs);
 				onceInstruction = true;
 			}
 			// The grid is enabled for one short frame so it positions the new items, then disabled
@@ -592,7 +592,7 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 			glg.enabled = false;
 			m_canvasGroupMain.interactable = true;
 			yield return new WaitForSeconds(num);
-			num = UIViewsController.instance.companionMsg.ShowMessageByID(instruction, soundsVfs, loop: false);
+			num = UIViewsController.instance.companionMsg.ShowMessageByID(instruction, soundsVfs);
 			yield return new WaitForSeconds(num);
 		}
 	}

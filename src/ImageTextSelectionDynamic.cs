@@ -100,7 +100,7 @@ public class ImageTextSelectionDynamic : ChallengeDynamic
         {
             optionCards[i].GetComponent<AudioSource>().clip = GetAudioClip(q.options[i].audioId);
             optionCards[i].GetComponentInChildren<Text>().text = q.options[i].text;
-            optionCards[i].Set(gameObject, i.ToString(), null, i == 0);
+            optionCards[i].Set(gameObject, i.ToString(), (Sprite)null, i == 0);
         }
 
         ac = q.achievementCard;

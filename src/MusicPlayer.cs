@@ -17,7 +17,7 @@ public class MusicPlayer : MonoBehaviour
         initVolume = audioSource.volume;
     }
 
-    public void PlayClipForSeconds(AudioClip clip, int seconds, float volume)
+    public void PlayClipForSeconds(AudioClip clip, int seconds, float volume = 0f)
     {
         // A volume of zero means "use the volume the source had at Start".
         audioSource.volume = volume.Equals(0f) ? initVolume : volume;
