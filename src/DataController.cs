@@ -260,7 +260,7 @@ public class DataController : MonoBehaviour
         {
             if(t.Equals(APPTYPE.WELVELOR.ToString()))
             {
-                if (HaveWelveLorCubesByCodes())
+                if (HavePleIQCubesByCodes())
                 {
                     Debug.Log("<user><license> - 1");
                     appType = APPTYPE.WELVELOR;
@@ -363,7 +363,7 @@ public class DataController : MonoBehaviour
         return false;
     }
 
-    public bool HaveWelveLorCubesByCodes()
+    public bool HavePleIQCubesByCodes()
     {
         bool _HavePleIQ = false;
 

@@ -1817,13 +1817,13 @@ public class UIController : Experience
         Debug.Log("<ar><mode><ui> - EnableSwichtMode()");
         if (!DataController.instance.InTrialdMode())
         {
-            if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveCXCodes())
+            if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveCXCodes())
             {
                 swichModeAR.ShowButtonModeAR();
             }
             else
             {
-                if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveProductsCalbenix())
+                if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveProductsCalbenix())
                 {
                     if (DataController.ARDisplay != ARDISPLAY.BOOKS)
                     {
@@ -2038,8 +2038,8 @@ public class UIController : Experience
     {
         if (!DataController.instance.InTrialdMode())
         {
-            Debug.LogWarning("<ar><mode><ui> - SetOtherIconSwichModeAR() " + DataController.instance.HaveWelveLorCubesByCodes() + " " + DataController.instance.HaveCXCodes()+ " " + DataController.instance.HaveProductsCalbenix());
-            if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveCXCodes() && DataController.instance.HaveProductsCalbenix())
+            Debug.LogWarning("<ar><mode><ui> - SetOtherIconSwichModeAR() " + DataController.instance.HavePleIQCubesByCodes() + " " + DataController.instance.HaveCXCodes()+ " " + DataController.instance.HaveProductsCalbenix());
+            if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveCXCodes() && DataController.instance.HaveProductsCalbenix())
             {
                 if (DataController.appType.Equals(APPTYPE.WELVELOR))
                 {
@@ -2054,7 +2054,7 @@ public class UIController : Experience
                     swichModeAR.EnableIconCalbenix();
                 }
             }
-            else if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveCXCodes())
+            else if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveCXCodes())
             {
                 if (DataController.appType.Equals(APPTYPE.WELVELOR))
                 {
@@ -2065,7 +2065,7 @@ public class UIController : Experience
                     swichModeAR.EnableIconCube();
                 }
             }
-            else if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveProductsCalbenix())
+            else if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveProductsCalbenix())
             {
                 if (DataController.appType.Equals(APPTYPE.WELVELOR))
                 {

@@ -154,7 +154,7 @@ public class UIMenuAccountSection : MonoBehaviour
                             windowsCAP.uIMenuAccountSection = this;
                             itemModePleIQ.appType = APPTYPE.WELVELOR;
                             itemModePleIQ.menuAccountSection = this;
-                            Debug.Log("<mode> PLEIQ - " + DataController.instance.HavePleIQLicense().ToString() + " " + DataController.instance.HaveWelveLorCubesByCodes().ToString());
+                            Debug.Log("<mode> PLEIQ - " + DataController.instance.HavePleIQLicense().ToString() + " " + DataController.instance.HavePleIQCubesByCodes().ToString());
                             // Schools always get PleIQ mode; other users need a licence or cubes
                             // unlocked by code.
                             if (DataController.instance.IsASchool())
@@ -162,7 +162,7 @@ public class UIMenuAccountSection : MonoBehaviour
                                 itemModePleIQ.SetEnabledMode();
                                 modePleIQEnabled = true;
                             }
-                            else if (DataController.instance.HavePleIQLicense() || DataController.instance.HaveWelveLorCubesByCodes())
+                            else if (DataController.instance.HavePleIQLicense() || DataController.instance.HavePleIQCubesByCodes())
                             {
                                 itemModePleIQ.SetEnabledMode();
                                 modePleIQEnabled = true;

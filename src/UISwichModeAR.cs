@@ -34,7 +34,7 @@ public class UISwichModeAR : MonoBehaviour
     /// </summary>
     void SetAlternativeOption()
     {
-        Debug.LogWarning("<ar><mode><ui> - SetAlternativeOption() " + DataController.instance.HaveWelveLorCubesByCodes().ToString() + " " + DataController.instance.HaveCXCodes().ToString() + " " + DataController.instance.HaveProductsCalbenix().ToString());
+        Debug.LogWarning("<ar><mode><ui> - SetAlternativeOption() " + DataController.instance.HavePleIQCubesByCodes().ToString() + " " + DataController.instance.HaveCXCodes().ToString() + " " + DataController.instance.HaveProductsCalbenix().ToString());
 
         // Schools only switch between WELVELOR and CX; this branch is checked before any product
         // ownership.
@@ -49,7 +49,7 @@ public class UISwichModeAR : MonoBehaviour
                 EnableIconCube();
             }
         }
-        else if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveCXCodes() && DataController.instance.HaveProductsCalbenix())
+        else if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveCXCodes() && DataController.instance.HaveProductsCalbenix())
         {
             if (DataController.appType == APPTYPE.WELVELOR)
             {
@@ -64,7 +64,7 @@ public class UISwichModeAR : MonoBehaviour
                 EnableIconCalbenix();
             }
         }
-        else if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveCXCodes())
+        else if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveCXCodes())
         {
             if (DataController.appType == APPTYPE.WELVELOR)
             {
@@ -75,7 +75,7 @@ public class UISwichModeAR : MonoBehaviour
                 EnableIconCube();
             }
         }
-        else if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveProductsCalbenix())
+        else if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveProductsCalbenix())
         {
             if (DataController.appType == APPTYPE.WELVELOR)
             {
@@ -110,7 +110,7 @@ public class UISwichModeAR : MonoBehaviour
             thisScript.OnTrackingLost();
         }
 
-        Debug.LogWarning("<ar><mode><ui> - TouchButton() " + DataController.instance.HaveWelveLorCubesByCodes().ToString() + " " + DataController.instance.HaveCXCodes().ToString() + " " + DataController.instance.HaveProductsCalbenix().ToString());
+        Debug.LogWarning("<ar><mode><ui> - TouchButton() " + DataController.instance.HavePleIQCubesByCodes().ToString() + " " + DataController.instance.HaveCXCodes().ToString() + " " + DataController.instance.HaveProductsCalbenix().ToString());
 
         if (DataController.instance.IsASchool())
         {
@@ -123,7 +123,7 @@ public class UISwichModeAR : MonoBehaviour
                 EnableCube();
             }
         }
-        else if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveCXCodes() && DataController.instance.HaveProductsCalbenix())
+        else if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveCXCodes() && DataController.instance.HaveProductsCalbenix())
         {
             allCases = true;
             HideButtonModeAR();
@@ -145,7 +145,7 @@ public class UISwichModeAR : MonoBehaviour
 
             // With two products owned the tap toggles straight to the other one; with fewer
             // nothing changes mode.
-            if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveCXCodes())
+            if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveCXCodes())
             {
                 if (DataController.appType == APPTYPE.WELVELOR)
                 {
@@ -156,7 +156,7 @@ public class UISwichModeAR : MonoBehaviour
                     EnableCube();
                 }
             }
-            else if (DataController.instance.HaveWelveLorCubesByCodes() && DataController.instance.HaveProductsCalbenix())
+            else if (DataController.instance.HavePleIQCubesByCodes() && DataController.instance.HaveProductsCalbenix())
             {
                 if (DataController.appType == APPTYPE.WELVELOR)
                 {
