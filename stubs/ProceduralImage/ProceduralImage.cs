@@ -12,7 +12,7 @@ namespace UnityEngine.UI.ProceduralImage
             set { borderWidth = value; }
         }
 
-        public ProceduralImageModifier Modifier
+        private ProceduralImageModifier Modifier
         {
             get { return GetComponent<ProceduralImageModifier>(); }
         }

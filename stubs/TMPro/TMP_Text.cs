@@ -70,15 +70,12 @@ namespace TMPro
             get
             {
                 if (m_textInfo == null || m_isMeshDirty)
-                    ForceMeshUpdate();
+                {
+                    m_textInfo = TMP_TextInfo.Parse(m_text, color);
+                    m_isMeshDirty = false;
+                }
                 return m_textInfo;
             }
-        }
-
-        public void ForceMeshUpdate()
-        {
-            m_textInfo = TMP_TextInfo.Parse(m_text, color);
-            m_isMeshDirty = false;
         }
 
         // Nothing is drawn, so pushing the edited vertex data to a mesh has no effect.

@@ -7,8 +7,6 @@ namespace TMPro
 {
     public struct TMP_CharacterInfo
     {
-        public char character;
-        public int index;
         public bool isVisible;
         public int materialReferenceIndex;
         public int vertexIndex;
@@ -35,7 +33,6 @@ namespace TMPro
     public class TMP_TextInfo
     {
         public int characterCount;
-        public int linkCount;
         public TMP_CharacterInfo[] characterInfo;
         public TMP_MeshInfo[] meshInfo;
         public TMP_LinkInfo[] linkInfo;
@@ -75,7 +72,7 @@ namespace TMPro
                     continue;
                 }
                 bool isVisible = !char.IsWhiteSpace(text[i]);
-                characters.Add(new TMP_CharacterInfo { character = text[i], index = i, isVisible = isVisible, vertexIndex = visible * 4 });
+                characters.Add(new TMP_CharacterInfo { isVisible = isVisible, vertexIndex = visible * 4 });
                 if (isVisible)
                     visible++;
                 i++;
@@ -85,7 +82,6 @@ namespace TMPro
             info.characterCount = characters.Count;
             info.characterInfo = new TMP_CharacterInfo[Mathf.Max(text.Length, 1)];
             characters.CopyTo(info.characterInfo);
-            info.linkCount = links.Count;
             info.linkInfo = links.ToArray();
             var mesh = new TMP_MeshInfo { vertices = new Vector3[visible * 4], colors32 = new Color32[visible * 4] };
             for (int v = 0; v < mesh.colors32.Length; v++)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems handler interfaces (pointer, drag, drop, select, submit).
+// Stand-in for Unity's UnityEngine.EventSystems handler interfaces (pointer, drag, drop, select).
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
@@ -13,5 +13,4 @@ namespace UnityEngine.EventSystems
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
 }

@@ -1,10 +1,10 @@
-// Stand-in for Unity's UnityEngine.UI.Button: a click or submit on it invokes onClick's listeners.
+// Stand-in for Unity's UnityEngine.UI.Button: a left click on it invokes onClick's listeners.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [System.Serializable]
         public class ButtonClickedEvent : UnityEvent { }
@@ -18,23 +18,11 @@ namespace UnityEngine.UI
             set { m_OnClick = value; }
         }
 
-        private void Press()
-        {
-            if (!IsActive() || !IsInteractable())
-                return;
-            m_OnClick.Invoke();
-        }
-
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
+            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
                 return;
-            Press();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            Press();
+            m_OnClick.Invoke();
         }
     }
 }

@@ -12,8 +12,6 @@ namespace UnityEngine.UI
             [SerializeField]
             private string m_Text;
 
-            public OptionData() { }
-
             public OptionData(string text)
             {
                 this.text = text;
@@ -35,7 +33,6 @@ namespace UnityEngine.UI
         public List<OptionData> options
         {
             get { return m_Options; }
-            set { m_Options = value; RefreshShownValue(); }
         }
 
         public int value
@@ -47,7 +44,6 @@ namespace UnityEngine.UI
                 if (m_Options.Count == 0 || m_Value == newValue)
                     return;
                 m_Value = newValue;
-                RefreshShownValue();
                 m_OnValueChanged.Invoke(m_Value);
             }
         }
@@ -62,14 +58,6 @@ namespace UnityEngine.UI
         {
             foreach (string option in options)
                 m_Options.Add(new OptionData(option));
-            RefreshShownValue();
-        }
-
-        // No caption is drawn; only keeps the value inside the option list.
-        public void RefreshShownValue()
-        {
-            if (m_Value >= m_Options.Count)
-                m_Value = Mathf.Max(0, m_Options.Count - 1);
         }
     }
 }

@@ -35,11 +35,6 @@ namespace UnityEngine.UI
             get { return transform as RectTransform; }
         }
 
-        public Canvas canvas
-        {
-            get { return GetComponentInParent<Canvas>(); }
-        }
-
         public CanvasRenderer canvasRenderer
         {
             get

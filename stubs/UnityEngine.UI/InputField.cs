@@ -83,11 +83,6 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
-        public bool isFocused
-        {
-            get { return m_HasFocus; }
-        }
-
         public void ActivateInputField()
         {
             if (!IsActive() || !IsInteractable())

@@ -35,22 +35,10 @@ namespace UnityEngine.UI
             set { m_HandleRect = value; }
         }
 
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set { m_MinValue = value; Set(m_Value, false); }
-        }
-
         public float maxValue
         {
             get { return m_MaxValue; }
             set { m_MaxValue = value; Set(m_Value, false); }
-        }
-
-        public bool wholeNumbers
-        {
-            get { return m_WholeNumbers; }
-            set { m_WholeNumbers = value; Set(m_Value, false); }
         }
 
         public virtual float value

@@ -88,12 +88,6 @@ namespace UnityEngine.UI
             set { m_VerticalOverflow = value; }
         }
 
-        public float lineSpacing
-        {
-            get { return m_LineSpacing; }
-            set { m_LineSpacing = value; }
-        }
-
         // Nothing is laid out, so the generator holds the size best fit would pick and the extents, by the estimate below.
         public TextGenerator cachedTextGenerator
         {
