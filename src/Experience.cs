@@ -18,15 +18,17 @@ public class Experience : MonoBehaviour
     public AnimatorStateInfo stateInfo;
     public SoundsHandler soundsHandler;
     /// <summary>
-    /// Usually the AudioSources added by AddAudioSources, read back with GetComponents. Play and
-    /// PlayFromClip use the first one.
+    /// Usually the AudioSources added by AddAudioSources, read back with GetComponents. Play uses
+    /// the first one unless given another, PlayFromClip the first one.
     /// </summary>
     public AudioSource[] sounds;
     /// <summary>
     /// The environment or voice source of a challenge scene, set in the scene.
     /// </summary>
     public AudioSource aEnv;
-    [HideInInspector]
+    /// <summary>
+    /// Clips of a challenge, set in its scene or by the challenge.
+    /// </summary>
     public List<AudioClip> audioClips;
     [HideInInspector]
     public ParticlesHandler particlesHandler;
@@ -362,9 +364,9 @@ public class Experience : MonoBehaviour
     }
 
     /// <summary>
-    /// A syllable spoken by the teacher, from the syllable sounds in vfs. first tells whether the
-    /// syllable opens its word and word is the word it belongs to; the recordings are one per
-    /// syllable, so neither changes which clip is found.
+    /// A syllable spoken by the teacher, from the syllable sounds in vfs. first (whether the
+    /// syllable opens its word) and word are the caller's context; the clip is looked up by the
+    /// syllable alone.
     /// </summary>
     public AudioClip GetAudioClipTeacherSyllable(VFS vfs, string syllable, bool first = true, SylWord word = null)
     {
