@@ -37,7 +37,7 @@ public class ActivityInfo
     {
         // Transform the LANGUAGE string to LANGUAGE enum.
         DataController.LANGUAGE language = DataController.instance.GetLanguageEnumByIsocode(
-            PleIQInfo.instance.LANGUAGE_APP);
+            WelveLorInfo.instance.LANGUAGE_APP);
 
         foreach (DataController.LANGUAGE lang in languages)
         {
@@ -84,12 +84,3 @@ public class ActivityInfo
     }
     #endregion
 }
-
-/// <summary>
-/// Type of the activity. Challenge or story.
-/// </summary>
-public enum TYPE_ACTIVITY
-{
-    CHALLENGE,
-    STORY
-};

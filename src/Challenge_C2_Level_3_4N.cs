@@ -27,7 +27,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
 
         // In the PLEIQ app outside a school, a fixed set of numbers is used, chosen by level;
         // otherwise only the first grid option is traced.
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             if(Challenge_C2.numLv == 2)
             {
@@ -66,7 +66,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
 
         // Difficulty 3 is set only in the PLEIQ non-school branch; everywhere else visual help is
         // turned on and difficulty keeps its default.
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             if (!visual_help)
             {
@@ -95,7 +95,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
         currentLetter = numbers[num];
         Debug.Log("<challenge> - SetNumber() " + currentLetter);
         AddInfoToNumberCard(cardImage, int.Parse(currentLetter));
-        this.transform.Find("Background Letter").GetComponent<Image>().color = PleIQInfo.GetNumberColorInCube(numbers[num]);
+        this.transform.Find("Background Letter").GetComponent<Image>().color = WelveLorInfo.GetNumberColorInCube(numbers[num]);
         Challenge_C2_Draw.numCaseNumber =  numbers[num];
 
         // Callbacks are registered only on the first call, so later numbers only swap the letter
@@ -155,7 +155,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
             ChallengeController.instance.SetOptionInCard(currentLetter, false, Challenge_C2.ID_N + currentLetter);
         }
 
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             ChallengeController.instance.leverBar.ResetLevelBar();
         }
@@ -184,7 +184,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
             ChallengeController.instance.SetOptionInCard(currentLetter, false, Challenge_C2.ID_N + currentLetter);
         }
 
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             ChallengeController.instance.leverBar.ResetLevelBar();
         }
@@ -207,7 +207,7 @@ public class Challenge_C2_Level_3_4N : Challenge_C2_Level
             }
         }
         Challenge_C2.successCount = 0;
-        if (DataController.appType.Equals(APPTYPE.PLEIQ) && !DataController.instance.IsASchool())
+        if (DataController.appType.Equals(APPTYPE.WELVELOR) && !DataController.instance.IsASchool())
         {
             // Wraps to the start: for example, with 5 numbers, l goes 4 -> 0.
             l = (l + 1) % numbers.Length;

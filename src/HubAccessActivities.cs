@@ -83,7 +83,7 @@ public class HubAccessActivities : MonoBehaviour
                 RunTransitions();
             }
 
-            DataController.instance.ANA.BeginEventTime(PleIQAnalytics.TIME.Activity);
+            DataController.instance.ANA.BeginEventTime(WelveLorAnalytics.TIME.Activity);
             StartCoroutine(DisplayChallengeExplanation());
         }
     }
@@ -169,7 +169,7 @@ public class HubAccessActivities : MonoBehaviour
                 RunTransitions();
             }
 
-            DataController.instance.ANA.BeginEventTime(PleIQAnalytics.TIME.Activity);
+            DataController.instance.ANA.BeginEventTime(WelveLorAnalytics.TIME.Activity);
             StartCoroutine(DisplayLoaderStory());
         }
     }
@@ -224,7 +224,7 @@ public class HubAccessActivities : MonoBehaviour
             ChallengeController.instance.challengePlayed, false);
 
         ChallengeController.instance.SetChallengeData();
-        ChallengeController.instance.challengeInfoPlayed = new PleIQLog_CHALLENGE_PLAYED(
+        ChallengeController.instance.challengeInfoPlayed = new WelveLorLog_CHALLENGE_PLAYED(
             ChildrensController.instance.childPlaying.id,
             ChallengeController.instance.challengePlayed);
     }

@@ -27,6 +27,9 @@ namespace UnityEngine
 
         class InvokeEntry { public MonoBehaviour owner; public string method; public float time; public float repeat; }
 
+        /// <summary>Opens the app with a deep link, as the system would.</summary>
+        public static void OpenDeepLink(string url) => Application.RaiseDeepLink(url);
+
         // ---- the loop ----
 
         public static void Run(int frames)
@@ -65,6 +68,13 @@ namespace UnityEngine
                 if (entry.time <= Time.time) { s_DestroyQueue.Remove(entry); DestroyNow(entry.obj); }
             SceneManager.ApplyPendingLoads();
             Time.Advance(FrameStep);
+        }
+
+        /// <summary>Calls a message on every live behaviour of an active object (e.g. OnApplicationQuit).</summary>
+        internal static void SendToAll(string message)
+        {
+            foreach (var b in s_Behaviours.ToArray())
+                if (!b.m_Destroyed && b.m_GameObject.m_ActiveState) Call(b, message);
         }
 
         static void Each(string message)
@@ -332,6 +342,12 @@ namespace UnityEngine
                     t.position = original.transform.position;
                     t.rotation = original.transform.rotation;
                 }
+            }
+            else if (!hasPose && (object)original.transform.m_Parent != null)
+            {
+                t.position = original.transform.position;
+                t.rotation = original.transform.rotation;
+                t.m_LocalScale = original.transform.lossyScale;
             }
             if (hasPose)
             {
