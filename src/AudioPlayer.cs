@@ -40,6 +40,14 @@ public class AudioPlayer : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The same sequence, with the clips given one by one, the default delay and no callback.
+	/// </summary>
+	public float PlaySequence(AudioSource source, params AudioClip[] audios)
+	{
+		return PlaySequence(source, audios, 0.1f, null);
+	}
+
+	/// <summary>
 	/// The coroutine that actually deals with playing the audios in sequence.
 	/// </summary>
 	/// <returns>The sequence coroutine.</returns>

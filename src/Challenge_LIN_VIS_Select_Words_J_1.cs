@@ -85,7 +85,7 @@ public class Challenge_LIN_VIS_Select_Words_J_1 : Challenge {
 		image.GetComponent<AudioSource> ().clip =
 			cards [0].GetComponent<AudioSource> ().clip = vfs.Get<AudioClip> (question.soundId);
 		// Card 0 is the correct one and is identified by its sound id.
-		cards [0].Set (gameObject, question.soundId, null, true);
+		cards [0].Set (gameObject, question.soundId, (Sprite)null, true);
 		cardTexts [0].text = question.text;
 
 		options.Shuffle ();
@@ -96,7 +96,7 @@ public class Challenge_LIN_VIS_Select_Words_J_1 : Challenge {
 			if (options [j].soundId == question.soundId)
 				j++;
 			cards [i].GetComponent<AudioSource> ().clip = vfs.Get<AudioClip> (options [j].soundId);
-			cards [i].Set (gameObject, options [j].soundId, null);
+			cards [i].Set (gameObject, options [j].soundId, (Sprite)null);
 			cardTexts [i].text = options [j].text;
 			j++;
 		}

@@ -65,6 +65,6 @@ public class Trumpet: Experience
         
         // Note particles are placed at this local offset and driven by the trumpet's audio
         // sources.
-        MusicNotes.addMusicNotes(gameObject, sounds, new Vector3(3.41f, 1.05f, 1f));
+        MusicNotes.addMusicNotes(gameObject, sounds, new Vector3(3.41f, 1.05f, 1f), Vector3.zero);
     }
 }
