@@ -216,7 +216,7 @@ public class Challenge_LIN_VIS_Select_Words_J_1 : Challenge {
 		ChallengeController.instance.PlayTimer();
 		ChallengeController.instance.ShowUICanvas();
 		ChallengeController.instance.leverBar.SetLevelInfo(
-			optionsPerLevel.MapArray ((int l, int i) => new Level (i, l)), 0, false
+			optionsPerLevel.MapArray ((int l, int i) => new NorriRex.Level (i, l)), 0, false
 		);
 
 		// Groups options by level index; the per-level count itself is unused here.
