@@ -15,9 +15,9 @@ public class Fruits_Experience : Letter
     public GameObject GetCharacter(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 0.8f, 0.8f, 0.8f);
-        PleIQDataTrackable.SetPosition(copy, 0.00f, 0.5f, -0.8f);
-        PleIQDataTrackable.SetRotation(copy, 0, 180, 0);
+        SetScale(copy, 0.8f, 0.8f, 0.8f);
+        SetPosition(copy, 0.00f, 0.5f, -0.8f);
+        SetRotation(copy, 0, 180, 0);
 
         // No collider is added here, so taps reach only colliders already on the prefab, such as
         // those under FruitsTouch.
@@ -31,9 +31,9 @@ public class Fruits_Experience : Letter
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
         // Scale and offset place the scenery under the fruit; the character is raised to y 0.5 and
         // pulled to z -0.8.
-        PleIQDataTrackable.SetScale(copy, 1.236f, 1.236f, 1.236f);
-        PleIQDataTrackable.SetPosition(copy, 0.000f, -0.54f, 0.000f);
-        PleIQDataTrackable.SetRotation(copy, 0f, 0f, 0f);
+        SetScale(copy, 1.236f, 1.236f, 1.236f);
+        SetPosition(copy, 0.000f, -0.54f, 0.000f);
+        SetRotation(copy, 0f, 0f, 0f);
 
         return copy;
     }

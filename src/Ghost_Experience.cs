@@ -14,9 +14,9 @@ public class Ghost_Experience : Letter
     public GameObject GetCharacter(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 0.8f, 0.8f, 0.8f);
-        PleIQDataTrackable.SetPosition(copy, 0.00f, 0f, 0.00f);
-        PleIQDataTrackable.SetRotation(copy, 0, -180, 0);
+        SetScale(copy, 0.8f, 0.8f, 0.8f);
+        SetPosition(copy, 0.00f, 0f, 0.00f);
+        SetRotation(copy, 0, -180, 0);
 
 
         // Capsule centred 0.6 up, radius 0.6, height 1.6 along Y (direction 1).
@@ -32,9 +32,9 @@ public class Ghost_Experience : Letter
     public GameObject GetEnvironment(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 1.00f, 1.00f, 1.00f);
-        PleIQDataTrackable.SetPosition(copy, 0.000f, 0.000f, 0.000f);
-        PleIQDataTrackable.SetRotation(copy, 0f, 0f, 0f);
+        SetScale(copy, 1.00f, 1.00f, 1.00f);
+        SetPosition(copy, 0.000f, 0.000f, 0.000f);
+        SetRotation(copy, 0f, 0f, 0f);
 
         // Reuses the elephant ambience clip.
         SetAudioEnvironmenByClip(copy, copy.GetComponent<SoundsHandler>().GetSound("elephant_environment"));

@@ -14,9 +14,9 @@ public class Giraffe_Experience : Letter
     public GameObject GetCharacter(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 1f, 1f, 1f);
-        PleIQDataTrackable.SetPosition(copy, 0f, 0f, 0f);
-        PleIQDataTrackable.SetRotation(copy, 0, 180, 0);
+        SetScale(copy, 1f, 1f, 1f);
+        SetPosition(copy, 0f, 0f, 0f);
+        SetRotation(copy, 0, 180, 0);
 
         AddSphereCollider(copy, 0.67f, 0, 0.64f, 0);
         copy.AddComponent<Giraffe>();
@@ -27,10 +27,10 @@ public class Giraffe_Experience : Letter
     public GameObject GetEnvironment(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 1.32f, 1.32f, 1.32f);
+        SetScale(copy, 1.32f, 1.32f, 1.32f);
         // Same environment placement and ambience as the gorilla.
-        PleIQDataTrackable.SetPosition(copy, -0.03f, 0f, 0.07f);
-        PleIQDataTrackable.SetRotation(copy, 0f, 180f, 0f);
+        SetPosition(copy, -0.03f, 0f, 0.07f);
+        SetRotation(copy, 0f, 180f, 0f);
 
         SetAudioEnvironmenByClip(copy, copy.GetComponent<SoundsHandler>().GetSound("elephant_environment"));
 

@@ -14,9 +14,9 @@ public class Gramophone_Experience : Letter
     public GameObject GetCharacter(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 0.7f, 0.7f, 0.7f);
-        PleIQDataTrackable.SetPosition(copy, 0.00f, 0f, 0.00f);
-        PleIQDataTrackable.SetRotation(copy, 0, 90, 0);
+        SetScale(copy, 0.7f, 0.7f, 0.7f);
+        SetPosition(copy, 0.00f, 0f, 0.00f);
+        SetRotation(copy, 0, 90, 0);
 
         AddSphereCollider(copy, 0.7f, 0, 0.5f, 0);
         copy.AddComponent<Gramophone>();
@@ -29,8 +29,8 @@ public class Gramophone_Experience : Letter
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
 
         // No rotation is set, so the prefab's own rotation is kept.
-        PleIQDataTrackable.SetPosition(copy, -0.011f, -0.659f, 0.024f);
-        PleIQDataTrackable.SetScale(copy, 0.234f, 0.234f, 0.234f);
+        SetPosition(copy, -0.011f, -0.659f, 0.024f);
+        SetScale(copy, 0.234f, 0.234f, 0.234f);
 
         return copy;
     }

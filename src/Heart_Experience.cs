@@ -16,9 +16,9 @@ public class Heart_Experience : Letter
     {
         // The obj argument is ignored; the model is always loaded from Resources.
         GameObject copy = UnityEngine.Object.Instantiate(Resources.Load("AssetBundle/Objects/heart") as UnityEngine.GameObject);
-        PleIQDataTrackable.SetScale(copy, 0.75f, 0.75f, 0.75f);
-        PleIQDataTrackable.SetPosition(copy, 0.00f, 0.00f, 0.00f);
-        PleIQDataTrackable.SetRotation(copy, 0, 180, 0);
+        SetScale(copy, 0.75f, 0.75f, 0.75f);
+        SetPosition(copy, 0.00f, 0.00f, 0.00f);
+        SetRotation(copy, 0, 180, 0);
 
         // A unit box collider makes the whole heart tappable.
         AddBoxCollider(copy, 1, 1, 1);

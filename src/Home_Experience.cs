@@ -28,14 +28,14 @@ public class Home_Experience : Letter
     public GameObject GetCharacter(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 0.641f, 0.641f, 0.641f);
-        PleIQDataTrackable.SetPosition(copy, 0.000f, -0.011f, 0.000f);
+        SetScale(copy, 0.641f, 0.641f, 0.641f);
+        SetPosition(copy, 0.000f, -0.011f, 0.000f);
 
         // The house faces the camera unrotated, while home is turned 180 degrees.
         if (isHouse) {
-            PleIQDataTrackable.SetRotation(copy, 0, 0, 0);
+            SetRotation(copy, 0, 0, 0);
         } else {
-            PleIQDataTrackable.SetRotation(copy, 0, 180, 0);
+            SetRotation(copy, 0, 180, 0);
         }
 
         // A box 1.5 by 1 by 1.5, lifted 0.58 and pushed 0.12 forward, covers the building.
@@ -83,9 +83,9 @@ public class Home_Experience : Letter
     public GameObject GetEnvironment(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 0.628f, 0.628f, 0.628f);
-        PleIQDataTrackable.SetPosition(copy, 0.000f, -0.65f, 0.000f);
-        PleIQDataTrackable.SetRotation(copy, 0f, 180f, 0f);
+        SetScale(copy, 0.628f, 0.628f, 0.628f);
+        SetPosition(copy, 0.000f, -0.65f, 0.000f);
+        SetRotation(copy, 0f, 180f, 0f);
 
         SoundsHandler soundHandler = copy.GetComponent<SoundsHandler>();
         if (soundHandler != null)
