@@ -56,9 +56,9 @@ public class Home_Experience : Letter
 		// position are local to the house copy.
 		var cp1			= GameObject.Instantiate (PleIQARController.instance.companionPreprocessed);
 		cp1.name 										= "Companion Old";
-		PleIQDataTrackable.SetParent (cp1, copy, false);
-		PleIQDataTrackable.SetScale (cp1, 0.23f, 0.23f, 0.23f);
-		PleIQDataTrackable.SetPosition (cp1, -0.395f, 0.03f, 0.85f);
+		SetParent (cp1, copy, false);
+		SetScale (cp1, 0.23f, 0.23f, 0.23f);
+		SetPosition (cp1, -0.395f, 0.03f, 0.85f);
 		AddCapsuleCollider (cp1, new Vector3(0, 0.9f, -0.1f), 0.7f, 1.6f, 1);
 		var cp1Script 									= cp1.AddComponent<Companion_In_Cube> ();
 		cp1Script.showTransformation 		    = false;
@@ -66,11 +66,11 @@ public class Home_Experience : Letter
 
 		var cp2			= GameObject.Instantiate (PleIQARController.instance.companionPreprocessed);
 		cp2.name 										= "Companion Girl";
-		PleIQDataTrackable.SetParent (cp2, copy, false);
-		PleIQDataTrackable.SetScale (cp2, 0.23f, 0.23f, 0.23f);
+		SetParent (cp2, copy, false);
+		SetScale (cp2, 0.23f, 0.23f, 0.23f);
 		// The girl sits 1.39 below the house origin and is turned 90 degrees about X.
-		PleIQDataTrackable.SetPosition (cp2, 0.454f, -1.39f, 1.05f);
-		PleIQDataTrackable.SetRotation (cp2, 90, 0, 0);
+		SetPosition (cp2, 0.454f, -1.39f, 1.05f);
+		SetRotation (cp2, 90, 0, 0);
 		AddCapsuleCollider (cp2, new Vector3(0, 0.9f, -0.1f), 0.7f, 1.6f, 1);
 		var cp2Script 									= cp2.AddComponent<Companion_In_Cube> ();
 		cp2Script.showTransformation 		    = false;
