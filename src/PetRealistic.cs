@@ -6,7 +6,8 @@ using UnityEngine;
 /// Adds the Animator, voice AudioSource, SoundsHandler and BoxCollider this script fetches; a
 /// second AudioSource for effects is added at runtime in Awake.
 /// </summary>
-[RequireComponent(typeof(Animator), typeof(AudioSource), typeof(SoundsHandler), typeof(BoxCollider))]
+[RequireComponent(typeof(Animator), typeof(AudioSource), typeof(SoundsHandler))]
+[RequireComponent(typeof(BoxCollider))]
 public class PetRealistic : MonoBehaviour
 {
     public enum PetType{
