@@ -104,7 +104,7 @@ public static class ChallengeOptionBankExtensions
             return option;
         }
 
-        return banks.Sample().GetOption();
+        return banks.PeekRandom().GetOption();
     }
 
     /// <summary>

@@ -258,7 +258,7 @@ public class Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly : Challenge {
 		shopBg.sprite = vfs.Get<Sprite>("shop_bg");
 
 		GameObject cx = GameObject.Instantiate(vfs.Get<GameObject>("cx_cal30_sytaro", characterCamera.transform));
-		cx.SetLayerAllChildren(14);
+		GameObjectProps.Layers.SetLayerAllChildren(cx, 14);
 		UIViewsController.instance.DisplayRenderTexture(characterCamera, characterImage);
 		cx.transform.position = new Vector3(0f, -1.46f, +2f);
 		cx.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
