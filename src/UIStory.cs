@@ -107,16 +107,16 @@ public class UIStory : MonoBehaviour {
     }
     IEnumerator DisplayKeyWordView () {
         Debug.LogWarning ("<story> >> DisplayKeyWordView()");
-        UIUtils.ActiveCanvasGroup (cgKeywordView, true);
+        UIViewsController.instance.ShowCanvasGroup(cgKeywordView, true);
         // The backdrop group turns on 0.1 s before the content group, so the two appear one after
         // the other.
         yield return new WaitForSeconds(0.1f);
-        UIUtils.ActiveCanvasGroup (cgContainerKeryword, true);
+        UIViewsController.instance.ShowCanvasGroup(cgContainerKeryword, true);
     }
 
     public void HideKeyWordView () {
-        UIUtils.ActiveCanvasGroup (cgKeywordView, false);
-        UIUtils.ActiveCanvasGroup (cgContainerKeryword, false);
+        UIViewsController.instance.ShowCanvasGroup(cgKeywordView, false);
+        UIViewsController.instance.ShowCanvasGroup(cgContainerKeryword, false);
     }
     #endregion
     #region Bar Story
