@@ -24,11 +24,19 @@ public static class MathUtils
     }
 
     /// <summary>
-    /// Mixes up the elements in place; the same random order as Shuffle.
+    /// Mixes up the array in place, in the same random order as Shuffle, and returns it, so it can
+    /// be used in an expression: options.Where(...).ToArray().Mess().
     /// </summary>
-    public static void Mess<T>(this IList<T> list)
+    public static T[] Mess<T>(this T[] array)
+    {
+        Shuffle(array);
+        return array;
+    }
+
+    public static List<T> Mess<T>(this List<T> list)
     {
         Shuffle(list);
+        return list;
     }
 
     /// <summary>
@@ -37,6 +45,14 @@ public static class MathUtils
     public static T PeekRandom<T>(this IList<T> list)
     {
         return list[UnityEngine.Random.Range(0, list.Count)];
+    }
+
+    /// <summary>
+    /// One random element of a non-empty list or array, e.g. one bank of a set of option banks.
+    /// </summary>
+    public static T Sample<T>(this IList<T> list)
+    {
+        return PeekRandom(list);
     }
 
     /// <summary>

@@ -275,7 +275,7 @@ public class PleIQARController : MonoBehaviour
     {
         if (DataController.instance.InTrialdMode())
             return true;
-        if (DataController.instance.HavePleIQCubesByCodes())
+        if (DataController.instance.HaveWelveLorCubesByCodes())
             return true;
         return DataController.appType == APPTYPE.CX && OwnsBook(DataController.cxMode.ToString());
     }

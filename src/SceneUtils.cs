@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -129,6 +130,24 @@ public static class SceneUtils
             Transform found = GetObject(child, name);
             if (found != null)
                 return found;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The transform named name closest to root (root included, level by level), or null.
+    /// </summary>
+    public static Transform Find2(Transform root, string name)
+    {
+        Queue<Transform> queue = new Queue<Transform>();
+        queue.Enqueue(root);
+        while (queue.Count > 0)
+        {
+            Transform t = queue.Dequeue();
+            if (t.name == name)
+                return t;
+            foreach (Transform child in t)
+                queue.Enqueue(child);
         }
         return null;
     }

@@ -16,6 +16,14 @@ public static class StringUtils
     }
 
     /// <summary>
+    /// The text, or other when the text is null or empty, e.g. optionId.Or(audioId).
+    /// </summary>
+    public static string Or(this string text, string other)
+    {
+        return string.IsNullOrEmpty(text) ? other : text;
+    }
+
+    /// <summary>
     /// True when every character is an unaccented letter a-z or A-Z, so "ca" is alpha and "cá" is not.
     /// </summary>
     public static bool IsAlpha(string text)

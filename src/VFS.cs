@@ -32,11 +32,23 @@ public class VFS
 
     /// <summary>
     /// The first asset of type T named name in the locations, e.g. Get&lt;AudioClip&gt;("squeak").
-    /// A name found nowhere gives defaultAsset if it is a T, else null, with a warning unless
-    /// optional is set (for assets the caller can do without).
+    /// With preLanguageLocalize the app language's version is tried first in every location
+    /// ("&lt;location&gt;ES/&lt;name&gt;"), then the plain name. A name found nowhere gives defaultAsset if it is
+    /// a T, else null, with a warning.
     /// </summary>
-    public T Get<T>(string name, bool optional = false) where T : Object
+    public T Get<T>(string name, bool preLanguageLocalize = false) where T : Object
     {
+        if (preLanguageLocalize)
+        {
+            string localized = DataController.lang.ToString().ToUpper() + "/" + name;
+            foreach (string location in locations)
+            {
+                T asset = Find<T>(location + localized);
+                if (asset != null)
+                    return asset;
+            }
+        }
+
         foreach (string location in locations)
         {
             T asset = Find<T>(location + name);
@@ -47,8 +59,7 @@ public class VFS
         if (defaultAsset is T)
             return (T)defaultAsset;
 
-        if (!optional)
-            Debug.LogWarning("<vfs> - Asset not found: " + name + " (" + typeof(T).Name + ") in " + string.Join(", ", locations));
+        Debug.LogWarning("<vfs> - Asset not found: " + name + " (" + typeof(T).Name + ") in " + string.Join(", ", locations));
         return null;
     }
 
