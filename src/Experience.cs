@@ -92,7 +92,7 @@ public class Experience : MonoBehaviour
 
     public void SetParent(GameObject obj, GameObject parent, bool worldPositionStays = true)
     {
-        obj.transform.SetParent(parent != null ? parent.transform : null, worldPositionStays);
+        obj.transform.SetParent(parent.transform, worldPositionStays);
     }
 
     /// <summary>
@@ -615,14 +615,14 @@ public class Experience : MonoBehaviour
             line.transform.SetParent(obj.transform, false);
             LineRenderer lr = line.AddComponent<LineRenderer>();
             lr.material = new Material(Shader.Find("Sprites/Default"));
-            lr.useWorldSpace = false;
             lr.positionCount = 2;
             lr.startWidth = width;
             lr.endWidth = width;
             lr.startColor = color;
             lr.endColor = color;
-            lr.SetPosition(0, new Vector3(-0.5f, i == 0 ? 0f : 1f, -0.5f));
-            lr.SetPosition(1, new Vector3(0.5f, i == 0 ? 1f : 0f, -0.5f));
+            // Line points are in world space: the corners of the object's front face.
+            lr.SetPosition(0, obj.transform.TransformPoint(new Vector3(-0.5f, i == 0 ? 0f : 1f, -0.5f)));
+            lr.SetPosition(1, obj.transform.TransformPoint(new Vector3(0.5f, i == 0 ? 1f : 0f, -0.5f)));
         }
     }
 
