@@ -28,14 +28,14 @@ public class Home_Experience : Letter
     public GameObject GetCharacter(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 0.641f, 0.641f, 0.641f);
-        PleIQDataTrackable.SetPosition(copy, 0.000f, -0.011f, 0.000f);
+        SetScale(copy, 0.641f, 0.641f, 0.641f);
+        SetPosition(copy, 0.000f, -0.011f, 0.000f);
 
         // The house faces the camera unrotated, while home is turned 180 degrees.
         if (isHouse) {
-            PleIQDataTrackable.SetRotation(copy, 0, 0, 0);
+            SetRotation(copy, 0, 0, 0);
         } else {
-            PleIQDataTrackable.SetRotation(copy, 0, 180, 0);
+            SetRotation(copy, 0, 180, 0);
         }
 
         // A box 1.5 by 1 by 1.5, lifted 0.58 and pushed 0.12 forward, covers the building.
@@ -56,9 +56,9 @@ public class Home_Experience : Letter
 		// position are local to the house copy.
 		var cp1			= GameObject.Instantiate (PleIQARController.instance.companionPreprocessed);
 		cp1.name 										= "Companion Old";
-		PleIQDataTrackable.SetParent (cp1, copy, false);
-		PleIQDataTrackable.SetScale (cp1, 0.23f, 0.23f, 0.23f);
-		PleIQDataTrackable.SetPosition (cp1, -0.395f, 0.03f, 0.85f);
+		SetParent (cp1, copy, false);
+		SetScale (cp1, 0.23f, 0.23f, 0.23f);
+		SetPosition (cp1, -0.395f, 0.03f, 0.85f);
 		AddCapsuleCollider (cp1, new Vector3(0, 0.9f, -0.1f), 0.7f, 1.6f, 1);
 		var cp1Script 									= cp1.AddComponent<Companion_In_Cube> ();
 		cp1Script.showTransformation 		    = false;
@@ -66,11 +66,11 @@ public class Home_Experience : Letter
 
 		var cp2			= GameObject.Instantiate (PleIQARController.instance.companionPreprocessed);
 		cp2.name 										= "Companion Girl";
-		PleIQDataTrackable.SetParent (cp2, copy, false);
-		PleIQDataTrackable.SetScale (cp2, 0.23f, 0.23f, 0.23f);
+		SetParent (cp2, copy, false);
+		SetScale (cp2, 0.23f, 0.23f, 0.23f);
 		// The girl sits 1.39 below the house origin and is turned 90 degrees about X.
-		PleIQDataTrackable.SetPosition (cp2, 0.454f, -1.39f, 1.05f);
-		PleIQDataTrackable.SetRotation (cp2, 90, 0, 0);
+		SetPosition (cp2, 0.454f, -1.39f, 1.05f);
+		SetRotation (cp2, 90, 0, 0);
 		AddCapsuleCollider (cp2, new Vector3(0, 0.9f, -0.1f), 0.7f, 1.6f, 1);
 		var cp2Script 									= cp2.AddComponent<Companion_In_Cube> ();
 		cp2Script.showTransformation 		    = false;
@@ -83,9 +83,9 @@ public class Home_Experience : Letter
     public GameObject GetEnvironment(GameObject obj = null)
     {
         GameObject copy = UnityEngine.Object.Instantiate(obj) as GameObject;
-        PleIQDataTrackable.SetScale(copy, 0.628f, 0.628f, 0.628f);
-        PleIQDataTrackable.SetPosition(copy, 0.000f, -0.65f, 0.000f);
-        PleIQDataTrackable.SetRotation(copy, 0f, 180f, 0f);
+        SetScale(copy, 0.628f, 0.628f, 0.628f);
+        SetPosition(copy, 0.000f, -0.65f, 0.000f);
+        SetRotation(copy, 0f, 180f, 0f);
 
         SoundsHandler soundHandler = copy.GetComponent<SoundsHandler>();
         if (soundHandler != null)
