@@ -275,7 +275,7 @@ public class PleIQARController : MonoBehaviour
     {
         if (DataController.instance.InTrialdMode())
             return true;
-        if (DataController.instance.HaveWelveLorCubesByCodes())
+        if (DataController.instance.HavePleIQCubesByCodes())
             return true;
         return DataController.appType == APPTYPE.CX && OwnsBook(DataController.cxMode.ToString());
     }

@@ -5,7 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// Scene helpers for the activities: coroutines that move, scale or place objects over time, a
-/// delayed call, the screen rect of a UI element and a search for a child by name.
+/// delayed call, the screen rect of a UI element and a search for a child by name (also as
+/// transform.Find2(name) and transform.GetObject(name)).
 /// </summary>
 public static class SceneUtils
 {
@@ -121,7 +122,7 @@ public static class SceneUtils
     /// <summary>
     /// The first transform named name under root (root included, depth first), or null.
     /// </summary>
-    public static Transform GetObject(Transform root, string name)
+    public static Transform GetObject(this Transform root, string name)
     {
         if (root.name == name)
             return root;
@@ -137,7 +138,7 @@ public static class SceneUtils
     /// <summary>
     /// The transform named name closest to root (root included, level by level), or null.
     /// </summary>
-    public static Transform Find2(Transform root, string name)
+    public static Transform Find2(this Transform root, string name)
     {
         Queue<Transform> queue = new Queue<Transform>();
         queue.Enqueue(root);
