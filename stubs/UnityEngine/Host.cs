@@ -32,6 +32,16 @@ namespace UnityEngine
 
         // ---- the loop ----
 
+        static int s_LoopThread = Environment.CurrentManagedThreadId;
+        static readonly System.Collections.Concurrent.ConcurrentQueue<Action> s_Posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+        /// <summary>Runs the action now on the loop's thread, or at the start of the next frame from another thread.</summary>
+        internal static void OnLoop(Action action)
+        {
+            if (Environment.CurrentManagedThreadId == s_LoopThread) action();
+            else s_Posted.Enqueue(action);
+        }
+
         public static void Run(int frames)
         {
             for (int i = 0; i < frames && !QuitRequested; i++) Frame();
@@ -49,6 +59,12 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            s_LoopThread = Environment.CurrentManagedThreadId;
+            while (s_Posted.TryDequeue(out var posted))
+            {
+                try { posted(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
             foreach (var b in s_Behaviours.ToArray())
                 if (!b.m_Destroyed && b.m_Awoken && !b.m_Started && b.m_OnEnableCalled)
                 {
@@ -304,6 +320,8 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_DestroyQueue.Clear();
             QuitRequested = false;
+            s_LoopThread = Environment.CurrentManagedThreadId;
+            s_Posted.Clear();
             Time.Reset();
             SceneManager.Reset(firstSceneName);
         }

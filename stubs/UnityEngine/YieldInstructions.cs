@@ -71,21 +71,28 @@ namespace UnityEngine
 
     public partial class AsyncOperation : YieldInstruction
     {
-        bool m_IsDone;
+        volatile bool m_IsDone;
+        Action<AsyncOperation> m_Completed;
+
+        // May be set from a worker thread: the completed event is then raised by the Host loop.
         public bool isDone
         {
             get => m_IsDone;
             internal set
             {
                 if (m_IsDone || !value) { m_IsDone = value; return; }
-                m_IsDone = true;
                 progress = 1f;
-                completed?.Invoke(this);
+                m_IsDone = true;
+                Host.OnLoop(() => m_Completed?.Invoke(this));
             }
         }
         public float progress { get; internal set; }
         public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
+        public event Action<AsyncOperation> completed
+        {
+            add { if (m_IsDone) value(this); else m_Completed += value; }
+            remove { m_Completed -= value; }
+        }
     }
 }
