@@ -163,6 +163,9 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
+        [Obsolete("use Transform.Rotate instead.")]
+        public void RotateAround(Vector3 axis, float angle) => rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
         public void LookAt(Transform target, Vector3 worldUp) => LookAt(target.position, worldUp);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
