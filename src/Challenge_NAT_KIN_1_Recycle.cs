@@ -156,7 +156,7 @@ public class Challenge_NAT_KIN_1_Recycle : Challenge
     public GameObject trash_2d;
     public GameObject touch_wave_obj;
 
-    public Arrow25D link_prefab;
+    public SpaceArrow link_prefab;
 
     public CompanionSound compSound;
 
@@ -784,7 +784,7 @@ public class Challenge_NAT_KIN_1_Recycle : Challenge
         for (int i = 0; i < cons.Length; i++)
         {
             Container cr = cons[i];
-            Arrow25D a = Instantiate(link_prefab);
+            SpaceArrow a = Instantiate(link_prefab);
             a.SetPoints(tr_2d.transform.position, cr.arrow_target.position, 0.35f);
             a.transform.SetParent(arp.transform);
         }
