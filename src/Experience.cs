@@ -18,15 +18,17 @@ public class Experience : MonoBehaviour
     public AnimatorStateInfo stateInfo;
     public SoundsHandler soundsHandler;
     /// <summary>
-    /// Usually the AudioSources added by AddAudioSources, read back with GetComponents. Play and
-    /// PlayFromClip use the first one.
+    /// Usually the AudioSources added by AddAudioSources, read back with GetComponents. Play uses
+    /// the first one unless given another, PlayFromClip the first one.
     /// </summary>
     public AudioSource[] sounds;
     /// <summary>
     /// The environment or voice source of a challenge scene, set in the scene.
     /// </summary>
     public AudioSource aEnv;
-    [HideInInspector]
+    /// <summary>
+    /// Clips of a challenge, set in its scene or by the challenge.
+    /// </summary>
     public List<AudioClip> audioClips;
     [HideInInspector]
     public ParticlesHandler particlesHandler;
@@ -90,7 +92,7 @@ public class Experience : MonoBehaviour
 
     public void SetParent(GameObject obj, GameObject parent, bool worldPositionStays = true)
     {
-        obj.transform.SetParent(parent != null ? parent.transform : null, worldPositionStays);
+        obj.transform.SetParent(parent.transform, worldPositionStays);
     }
 
     /// <summary>
@@ -362,9 +364,9 @@ public class Experience : MonoBehaviour
     }
 
     /// <summary>
-    /// A syllable spoken by the teacher, from the syllable sounds in vfs. first tells whether the
-    /// syllable opens its word and word is the word it belongs to; the recordings are one per
-    /// syllable, so neither changes which clip is found.
+    /// A syllable spoken by the teacher, from the syllable sounds in vfs. first (whether the
+    /// syllable opens its word) and word are the caller's context; the clip is looked up by the
+    /// syllable alone.
     /// </summary>
     public AudioClip GetAudioClipTeacherSyllable(VFS vfs, string syllable, bool first = true, SylWord word = null)
     {
@@ -613,14 +615,14 @@ public class Experience : MonoBehaviour
             line.transform.SetParent(obj.transform, false);
             LineRenderer lr = line.AddComponent<LineRenderer>();
             lr.material = new Material(Shader.Find("Sprites/Default"));
-            lr.useWorldSpace = false;
             lr.positionCount = 2;
             lr.startWidth = width;
             lr.endWidth = width;
             lr.startColor = color;
             lr.endColor = color;
-            lr.SetPosition(0, new Vector3(-0.5f, i == 0 ? 0f : 1f, -0.5f));
-            lr.SetPosition(1, new Vector3(0.5f, i == 0 ? 1f : 0f, -0.5f));
+            // Line points are in world space: the corners of the object's front face.
+            lr.SetPosition(0, obj.transform.TransformPoint(new Vector3(-0.5f, i == 0 ? 0f : 1f, -0.5f)));
+            lr.SetPosition(1, obj.transform.TransformPoint(new Vector3(0.5f, i == 0 ? 1f : 0f, -0.5f)));
         }
     }
 
