@@ -115,7 +115,7 @@ public class Challenge_C2_Level : Challenge_C2
     /// clip, then the shape's own clip, and only then the random congratulation. Pass null to skip
     /// the article.
     /// </summary>
-    public System.Collections.IEnumerator PlaySoundCompanion(string opt)
+    public System.Collections.IEnumerator PlaySoundCompanion(string opt = null)
     {
         Debug.Log("<sound><companion> - PlaySoundCompanion() " + opt);
 
