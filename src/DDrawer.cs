@@ -43,13 +43,18 @@ public class DDrawer : MonoBehaviour
     Stack<DState> state_stack = new Stack<DState>();
     DState state;
 
+    /// <summary>
+    /// Init waits for the first Update, after every Start of the scene: the layout has settled by
+    /// then, and users can set their callbacks first (FillView.init).
+    /// </summary>
     protected void Start()
     {
-        Init();
     }
 
     protected void Update()
     {
+        if (!started)
+            Init();
         if (state != null)
             state.Update();
     }
@@ -61,8 +66,8 @@ public class DDrawer : MonoBehaviour
     }
 
     /// <summary>
-    /// Sizes the canvases to the area as it is laid out now and shows them. Subclasses finish
-    /// their own setup after calling it.
+    /// Sizes the canvases to the area as it is laid out now and shows them; called on the first
+    /// Update. Subclasses finish their own setup after calling it.
     /// </summary>
     public virtual void Init()
     {
@@ -342,6 +347,9 @@ public class DDrawer : MonoBehaviour
 
     IEnumerator TraceStrokeCR(Vector2[] pts, ObjectCallback callback, Object o, float speed)
     {
+        while (!started)
+            yield return null;
+
         Vector2 last = pts[0];
         drawing_canvas.DrawLineF(last, last);
         for (int i = 0; i < pts.Length - 1; i++)
