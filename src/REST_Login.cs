@@ -353,8 +353,8 @@ public class REST_Login : REST
         userJson.licenseType = root["license_type"].Value;
         userJson.licenseExpiryDate = root["license_expiry_date"].Value;
         userJson.childrenCount = root["children_count"].AsInt;
-        userJson.app_role = root["user"]["app_role"].Value;
-        userJson.app_country = root["user"]["app_country"].Value;
+        userJson.app_role = root["app_role"].Value;
+        userJson.app_country = root["app_country"].Value;
 
         DataController.instance.user = userJson;
 
