@@ -500,7 +500,7 @@ public class REST_Login : REST
                     { //verificar si es el mismo ID
                         if (DataController.instance.user != null)
                         {
-                            newUserById = DataController.instance.schoolUniqueAccount.id.Equals(DataController.instance.user.id);
+                            newUserById = !DataController.instance.schoolUniqueAccount.id.Equals(DataController.instance.user.id);
                         }
                         else
                         {
