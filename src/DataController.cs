@@ -2204,7 +2204,7 @@ public class DataController : MonoBehaviour
             // ---
             if(actionFrom.Equals("FROM_MAIN"))
             {
-                restIntelligences.UseLoader(false); // - UseLoaderContainer
+                restChildren.UseLoader(false); // - UseLoaderContainer
             }
             // -
             UnityWebRequest www = restChildren.PUT_CoinsChild_UWR(new CoinsChild(log.id, log.coins));
