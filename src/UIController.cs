@@ -856,6 +856,7 @@ public class UIController : Experience
         ReviewDevicePermissions();
 
         yield return new WaitUntil(() => VuforiaRuntime.Instance.InitializationState == VuforiaRuntime.InitState.INITIALIZED);
+        DataController.vuforiaHasInitialized = true;
         if (HaveCameraPermision())
         {
             Debug.Log("<notifications> - TryShowNotifications() CASE PERMISION READY");
