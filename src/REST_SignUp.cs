@@ -118,8 +118,7 @@ public class REST_SignUp : REST
             newUser.activated = GetBooleanValue(jsonData["user"]["activated"].Value);
             newUser.confirmed = GetBooleanValue(jsonData["user"]["confirmed"].Value);
             newUser.confirmedAt = jsonData["user"]["confirmed_at"].Value;
-            // created_at is filled from "confirmed_at", not from a created_at field.
-            newUser.created_at = jsonData["user"]["confirmed_at"].Value;
+            newUser.created_at = jsonData["user"]["created_at"].Value;
             newUser.updated_at = jsonData["user"]["updated_at"].Value;
             newUser.locale = jsonData["user"]["preferences"]["locale"].Value;
             newUser.locale2 = jsonData["user"]["preferences"]["locale2"].Value;
