@@ -2529,12 +2529,12 @@ public class DataController : MonoBehaviour
                     instance.parent.childrens = REST_Children.childrenParse;
                 }
                 
-                // childSetIsOld is set back to true after choosing a first child, so that a later
+                // childSetIsOld is cleared after choosing a first child, so that a later
                 // sync between devices does not overwrite the chosen child.
                 if (ChildrensController.childSetIsOld)
                 {
                     ChildrensController.instance.SetFirstChildUser();
-                    ChildrensController.childSetIsOld = true; // - Ya le asigné uno para no sobreescribirlo con caso SYNH ENTRE DISPOSITIVOS
+                    ChildrensController.childSetIsOld = false; // - Ya le asigné uno para no sobreescribirlo con caso SYNH ENTRE DISPOSITIVOS
                 }
 
                 if (actionFrom.Equals("FROM_MENU"))
