@@ -2516,9 +2516,6 @@ public class DataController : MonoBehaviour
         {
             case 0: // - ERROR
                 Debug.LogError("<api> - GET CHILDREN - ERROR Child");
-                // Removes at currentLogPosition, which at this point refers to the log index left
-                // over from the previous replay pass rather than anything related to this request.
-                instance.logs.childrenlogs.RemoveAt(currentLogPosition);
                 break;
             case 1: // - SUCCESSFUL
                 if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
