@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Palette of the drawing tools: each child swatch (children whose name starts with '_' are
-/// decoration, as on the ToolBar) sets the canvas's pen to its image colour when tapped.
+/// Colour palette of the painting challenges, added to the instantiated "ColorSelector" panel:
+/// each button under it sets the pen of dcanvas to the colour of its own image.
 /// </summary>
 public class ColorSelector : MonoBehaviour
 {
@@ -11,17 +11,16 @@ public class ColorSelector : MonoBehaviour
 
     public void Init()
     {
-        for (int i = 0; i < transform.childCount; i++)
+        foreach (Button button in GetComponentsInChildren<Button>(true))
         {
-            Transform swatch = transform.GetChild(i);
-            if (swatch.name.StartsWith("_"))
+            Image image = button.GetComponent<Image>();
+            if (image == null)
                 continue;
 
-            Image image = swatch.GetComponent<Image>();
-            Button button = swatch.GetComponent<Button>();
-            if (button == null)
-                button = swatch.gameObject.AddComponent<Button>();
-            button.onClick.AddListener(() => dcanvas.pen_color = image.color);
+            button.onClick.AddListener(delegate
+            {
+                dcanvas.pen_color = image.color;
+            });
         }
     }
 }

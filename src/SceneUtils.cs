@@ -1,10 +1,12 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Scene helpers for the activities: coroutines that move, scale or place objects over time, a
-/// delayed call, the screen rect of a UI element and a search for a child by name.
+/// delayed call, the screen rect of a UI element and a search for a child by name (also as
+/// transform.Find2(name) and transform.GetObject(name)).
 /// </summary>
 public static class SceneUtils
 {
@@ -120,7 +122,7 @@ public static class SceneUtils
     /// <summary>
     /// The first transform named name under root (root included, depth first), or null.
     /// </summary>
-    public static Transform GetObject(Transform root, string name)
+    public static Transform GetObject(this Transform root, string name)
     {
         if (root.name == name)
             return root;
@@ -129,6 +131,24 @@ public static class SceneUtils
             Transform found = GetObject(child, name);
             if (found != null)
                 return found;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The transform named name closest to root (root included, level by level), or null.
+    /// </summary>
+    public static Transform Find2(this Transform root, string name)
+    {
+        Queue<Transform> queue = new Queue<Transform>();
+        queue.Enqueue(root);
+        while (queue.Count > 0)
+        {
+            Transform t = queue.Dequeue();
+            if (t.name == name)
+                return t;
+            foreach (Transform child in t)
+                queue.Enqueue(child);
         }
         return null;
     }

@@ -1,43 +1,57 @@
+using System.Collections;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Challenge_VIS_NAT_1 {
+
 /// <summary>
-/// Card of the experience being painted: speaks its name and pops with the correct animation when
-/// the pattern is completed.
+/// The card of the object being painted in Challenge_VIS_NAT_1_Draw: it shows the object's card
+/// picture, says its name and pops when the painting is done.
 /// </summary>
 public class Card : Experience {
-	int cardCorrect = Animator.StringToHash("Card State.card_correct");
+	public Image image;
+	public float popScale = 1.2f;
+	public float popTime = 0.3f;
 
-	private string experienceId;
-	private bool popping;
+	string experience;
 
-	void Start () {
-		anim = GetComponent<Animator>();
+	void Awake() {
 		AddAudioSources(gameObject, 1);
 		sounds = GetComponents<AudioSource>();
-	}
-
-	void Update () {
-		// The bool is cleared once the animator is in the correct state, so the pop plays once.
-		if (popping && anim.GetCurrentAnimatorStateInfo(0).fullPathHash == cardCorrect) {
-			anim.SetBool("touch_correct", false);
-			popping = false;
-		}
+		SetAudioMixers(sounds, "Challenges", "Voice");
 	}
 
 	public void SetParams(string experience) {
-		experienceId = experience;
+		this.experience = experience;
+		if (image != null) {
+			image.sprite = GetExperienceCardSprite(experience);
+		}
 	}
 
+	/// <summary>
+	/// Plays the object's name on sounds[0].
+	/// </summary>
 	public void PlaySoundNameCard() {
-		sounds[0].clip = GetAudioClipTeacherExperience(experienceId);
-		SetAudioMixer(sounds[0], "Challenges", "Voice");
+		sounds[0].clip = GetAudioClipTeacherExperience(experience);
 		sounds[0].Play();
 	}
 
 	public void CardPop() {
-		anim.SetBool("touch_correct", true);
-		popping = true;
+		StopAllCoroutines();
+		StartCoroutine(Pop());
+	}
+
+	/// <summary>
+	/// Grows to popScale and back to 1 in popTime.
+	/// </summary>
+	IEnumerator Pop() {
+		float t = 0;
+		while (t < 1) {
+			t = Mathf.Min(1, t + Time.deltaTime / popTime);
+			float s = Mathf.Lerp(1, popScale, 1 - Mathf.Abs(2 * t - 1));
+			transform.localScale = Vector3.one * s;
+			yield return null;
+		}
 	}
 }
 }
