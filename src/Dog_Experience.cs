@@ -1,3 +1,4 @@
+using ExperienceActors;
 using UnityEngine;
 
 /// <summary>
@@ -17,7 +18,7 @@ public class Dog_Experience : Letter {
         SetPosition (o, 0f, 0f, 0f);
         SetRotation (o, 0f, -180f, 0f);
         AddSphereCollider (o, 0.7f, 0f, 0.5f, 0f);
-        o.AddComponent<DogCover>();
+        o.AddComponent<Dog>();
         return o;
     }
 

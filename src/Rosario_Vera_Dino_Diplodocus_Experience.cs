@@ -1,3 +1,4 @@
+using ExperienceActors;
 using UnityEngine;
 using Lean.Touch;
 
