@@ -29,10 +29,10 @@ public class Frog : Experience
 		if (PleIQDataTrackable.trackableFound == "marker_cal20_poem_frog" && DataController.cxMode != CXMODE.VAL1)
 		{
 			GameObject buttonPlay = Instantiate (Resources.Load<GameObject>("Button Experience Play/button_experience_play"));
-			PleIQDataTrackable.SetParent (buttonPlay, transform.parent.gameObject, false);
-			PleIQDataTrackable.SetScale (buttonPlay, 0.3f, 0.3f, 0.3f);
-			PleIQDataTrackable.SetPosition (buttonPlay, 0, 0.175f, -0.340f);
-			PleIQDataTrackable.SetRotation (buttonPlay, -12.3f, 0, 0);
+			SetParent (buttonPlay, transform.parent.gameObject, false);
+			SetScale (buttonPlay, 0.3f, 0.3f, 0.3f);
+			SetPosition (buttonPlay, 0, 0.175f, -0.340f);
+			SetRotation (buttonPlay, -12.3f, 0, 0);
 			buttonPlay.GetComponent<ButtonExperiencePlay> ().SetAudio (soundsHandler.GetSound ("frog_cx_cal20_poem"));
 
 		}

@@ -482,7 +482,7 @@ public class LIN_VIS_Medial_Consonant_Exp_1 : Challenge
                 soundsVfs.Get<AudioClip>(kite.word.id)
             }, 0
         );
-        kite.Fly(-1f);
+        kite.Fly(-1f, 6.0f);
     }
 
     IEnumerator CorrectOptionSequence()
