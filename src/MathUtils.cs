@@ -131,6 +131,14 @@ public static class MathUtils
     }
 
     /// <summary>
+    /// Width over height of the bounds (x over y), e.g. of a sprite, for an AspectRatioFitter.
+    /// </summary>
+    public static float GetAspectRatioXY(this Bounds bounds)
+    {
+        return bounds.size.x / bounds.size.y;
+    }
+
+    /// <summary>
     /// World bounds of all renderers of the object and its children. An object without renderers
     /// gives an empty box at its position.
     /// </summary>

@@ -9,5 +9,10 @@ namespace TMPro
         {
             return -1;
         }
+
+        public static int FindIntersectingCharacter(TMP_Text text, Vector3 position, Camera camera, bool visibleOnly)
+        {
+            return -1;
+        }
     }
 }
