@@ -11,6 +11,7 @@ static class Program
     {
         int frames = args.Length > 0 && int.TryParse(args[0], out var n) ? n : 300;
         Application.persistentDataPath = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "start", "persistent");
+        Servers.Start();
         Host.Reset(Scenes.First);
         Host.SceneBuilder = Scenes.Build;
         Scenes.Build(Scenes.First);

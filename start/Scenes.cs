@@ -1,42 +1,228 @@
-// The scene table: for each scene name, the root objects it holds and the project's components on them.
+// The scene table: for each scene name, the root objects it holds, the project's components on them and the references between them.
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using Vuforia;
 
 public static class Scenes
 {
     public const string First = "Start";
 
+    static readonly Assembly Project = typeof(StartGame).Assembly;
+
+    // The components of the scene being built, for the references between them.
+    static readonly List<Component> building = new List<Component>();
+
+    /// <summary>
+    /// Builds a scene as Unity loads it: every object is made and every serialized field given its
+    /// value before any Awake runs; then the roots become active.
+    /// </summary>
     public static void Build(string scene)
     {
+        Console.WriteLine($"[scenes] {scene}");
+        building.Clear();
+        var roots = new List<GameObject>();
+        GameObject Root(string name, bool ui = false)
+        {
+            var go = new GameObject(name);
+            go.SetActive(false);
+            if (ui) { go.AddComponent<RectTransform>(); go.AddComponent<Canvas>(); }
+            roots.Add(go);
+            return go;
+        }
+
         switch (scene)
         {
             case First:
-                var start = new GameObject("StartGame").AddComponent<StartGame>();
+                var start = Root("StartGame").AddComponent<StartGame>();
                 start.initialScene = new UnityEngine.Object { name = "Intro" };
-                foreach (var manager in new[] { "DataController", "WelveLorInfo", "ABManager", "ChallengeController", "UIViewsController",
-                                                "ChildrensController", "CoinsController", "AdaptiveController" })
-                    Add(new GameObject(manager), manager);
+                // The managers that keep themselves across scenes (DontDestroyOnLoad).
+                var data = Root("DataController");
+                foreach (var type in new[] { "DataController", "REST_User", "REST_Login", "REST_School", "REST_SignUp", "REST_Children",
+                                             "REST_Intelligences", "REST_Bravefen", "REST_Calbenix", "REST_CaldaRio", "TimeTracker",
+                                             "WelveLorAnalytics", "WelveLorScreenTimer", "StatusAppCaligrafia" })
+                    Add(data, type);
+                var info = Root("WelveLorInfo");
+                Add(info, "WelveLorInfo");
+                Add(info, "HubAccessActivities");
+                foreach (var manager in new[] { "ABManager", "ChallengeController", "ChildrensController", "CoinsController",
+                                                "AdaptiveController", "ProcessDeepLinkMngr", "FCM" })
+                    Add(Root(manager), manager);
+                Add(Root("UIViewsController", ui: true), "UIViewsController");
                 break;
             case "Intro":
-                Add(new GameObject("Intro"), "UIIntroApp");
+                Add(Root("CanvasUI", ui: true), "UIIntroApp");
+                break;
+            case "Loader":
+                Add(Root("CanvasUI", ui: true), "UISceneLoader");
+                break;
+            case "Login":
+                Add(Root("CanvasUI", ui: true), "OnboardingLoginSignUp");
+                break;
+            case "Synchronization":
+                var canvas = Root("CanvasUI", ui: true);
+                Add(canvas, "UISceneSynchronization");
+                // DataController finds the bar by these names.
+                Add(Child(canvas, "UIProgressBarLoading"), "UIProgressBarSynchronization");
+                break;
+            case "Main":
+                var arCamera = Root("ARCamera");
+                arCamera.AddComponent<Camera>();
+                var vuforia = arCamera.AddComponent<VuforiaBehaviour>();
+                // WelveLorInfo takes ARCamera's first child as the space background and its second, "Lights", as the lights.
+                Child(arCamera, "SpaceBackground");
+                var lights = Child(arCamera, "Lights");
+                var ui = Add(Root("CanvasUI", ui: true), "UIController");
+                Add(ui?.gameObject ?? roots.Last(), "PleIQReviewLogs");
+                Add(Root("CanvasUIMenu", ui: true), "UIMenuWindows");
+                Set(ui, "arCamera", arCamera);
+                Set(ui, "vuforiaBehaviour", vuforia);
+                Set(ui, "lightsCamera", lights);
+                break;
+            case "Story":
+                Add(Root("Story"), "Story");
+                break;
+            case "Tutorial":
+                Add(Root("CanvasUI", ui: true), "UITutorial");
+                break;
+            case "Challenge_Explanation":
+                Add(Root("CanvasUI", ui: true), "ChallengeExplanation");
                 break;
             default:
-                Debug.Log($"[scenes] no entry for scene '{scene}'");
+                // A challenge scene carries the challenge class of its name, where the project has one.
+                if (scene.StartsWith("Challenge_")) Add(Root("Challenge"), scene);
+                else Console.WriteLine($"[scenes] no entry for scene '{scene}'");
                 break;
         }
+        if (scene != First) Root("EventSystem").AddComponent<EventSystem>();
+
+        foreach (var c in building.ToArray()) Serialized(c, 0);
+        foreach (var root in roots) root.SetActive(true);
+        building.Clear();
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.AddComponent<RectTransform>();
+        go.transform.SetParent(parent.transform, false);
+        return go;
     }
 
     /// <summary>Adds the project's component of that type name, or logs and skips it while its file is not in the build.</summary>
     public static Component Add(GameObject go, string typeName)
     {
-        var type = typeof(StartGame).Assembly.GetType(typeName);
+        var type = Project.GetType(typeName);
         if (type == null)
         {
             Console.WriteLine($"[scenes] {typeName} is not in the build yet: skipped");
             return null;
         }
-        return go.AddComponent(type);
+        var c = go.AddComponent(type);
+        building.Add(c);
+        return c;
+    }
+
+    /// <summary>Sets a serialized field by name (the field's type may be out of the build).</summary>
+    public static void Set(Component c, string field, object value)
+    {
+        if ((object)c == null) return;
+        var f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (f == null) Console.WriteLine($"[scenes] {c.GetType().Name} has no field {field}");
+        else f.SetValue(c, value);
+    }
+
+    // ---- serialized fields ----
+
+    const int Depth = 3;
+
+    static bool IsSerialized(FieldInfo f) =>
+        !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute))
+        && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
+
+    static IEnumerable<FieldInfo> SerializedFields(Type type)
+    {
+        for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (IsSerialized(f)) yield return f;
+    }
+
+    /// <summary>
+    /// Gives the unset serialized fields of a scene component what a scene file gives them: a
+    /// reference to another of the scene's objects (a component of the project's type that the scene
+    /// holds, or a manager kept from the first scene), else an object of its own under the component's
+    /// object; "" for a string; an empty list or array; a new instance of a serializable class.
+    /// Art and sound assets stay unset.
+    /// </summary>
+    static void Serialized(Component c, int depth)
+    {
+        foreach (var f in SerializedFields(c.GetType()))
+        {
+            object value = f.GetValue(c);
+            if (value is UnityEngine.Object || (value != null && !IsPlainData(f.FieldType))) continue;
+            if (value != null) { FillData(value, 0); continue; }
+            var type = f.FieldType;
+            if (type == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
+            else if (typeof(Component).IsAssignableFrom(type)) f.SetValue(c, Reference(c, f.Name, type, depth));
+            else if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
+            {
+                var so = ScriptableObject.CreateInstance(type);
+                FillData(so, 0);
+                f.SetValue(c, so);
+            }
+            else if (!typeof(UnityEngine.Object).IsAssignableFrom(type)) f.SetValue(c, NewData(type, 0));
+        }
+    }
+
+    static Component Reference(Component owner, string name, Type type, int depth)
+    {
+        if (type.IsAbstract || type.IsInterface || type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
+        if (type.Assembly == Project)
+        {
+            var held = building.FirstOrDefault(b => b.GetType() == type);
+            if ((object)held != null) return held;
+            var kept = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                           .FirstOrDefault(s => s.FieldType == type)?.GetValue(null) as Component;
+            if (kept != null) return kept;
+        }
+        var go = Child(owner.gameObject, name);
+        var c = go.AddComponent(type);
+        if (type.Assembly == Project && depth < Depth)
+        {
+            building.Add(c);
+            Serialized(c, depth + 1);
+        }
+        return c;
+    }
+
+    static bool IsPlainData(Type type) =>
+        type == typeof(string) || type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+        || (type.IsClass && (type.Attributes & TypeAttributes.Serializable) != 0 && !(type.Namespace ?? "").StartsWith("System")
+            && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type))
+        || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(type);
+
+    static object NewData(Type type, int depth)
+    {
+        if (type == typeof(string)) return "";
+        if (type.IsArray) return type.GetArrayRank() == 1 ? Array.CreateInstance(type.GetElementType(), 0) : null;
+        if (!IsPlainData(type) || type.IsAbstract || type.IsGenericTypeDefinition || depth > 7) return null;
+        object o = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            ? Activator.CreateInstance(type, true)
+            : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+        FillData(o, depth + 1);
+        return o;
+    }
+
+    static void FillData(object o, int depth)
+    {
+        if (o is IList || o is UnityEngine.Events.UnityEventBase || o is string) return;
+        for (var t = o.GetType(); t != null && t != typeof(object) && t != typeof(ScriptableObject); t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (IsSerialized(f) && f.GetValue(o) == null && !typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType))
+                    f.SetValue(o, NewData(f.FieldType, depth));
     }
 }
