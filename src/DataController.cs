@@ -2204,7 +2204,7 @@ public class DataController : MonoBehaviour
             // ---
             if(actionFrom.Equals("FROM_MAIN"))
             {
-                restIntelligences.UseLoader(false); // - UseLoaderContainer
+                restChildren.UseLoader(false); // - UseLoaderContainer
             }
             // -
             UnityWebRequest www = restChildren.PUT_CoinsChild_UWR(new CoinsChild(log.id, log.coins));
@@ -2516,9 +2516,6 @@ public class DataController : MonoBehaviour
         {
             case 0: // - ERROR
                 Debug.LogError("<api> - GET CHILDREN - ERROR Child");
-                // Removes at currentLogPosition, which at this point refers to the log index left
-                // over from the previous replay pass rather than anything related to this request.
-                instance.logs.childrenlogs.RemoveAt(currentLogPosition);
                 break;
             case 1: // - SUCCESSFUL
                 if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))
@@ -2529,12 +2526,12 @@ public class DataController : MonoBehaviour
                     instance.parent.childrens = REST_Children.childrenParse;
                 }
                 
-                // childSetIsOld is set back to true after choosing a first child, so that a later
+                // childSetIsOld is cleared after choosing a first child, so that a later
                 // sync between devices does not overwrite the chosen child.
                 if (ChildrensController.childSetIsOld)
                 {
                     ChildrensController.instance.SetFirstChildUser();
-                    ChildrensController.childSetIsOld = true; // - Ya le asigné uno para no sobreescribirlo con caso SYNH ENTRE DISPOSITIVOS
+                    ChildrensController.childSetIsOld = false; // - Ya le asigné uno para no sobreescribirlo con caso SYNH ENTRE DISPOSITIVOS
                 }
 
                 if (actionFrom.Equals("FROM_MENU"))

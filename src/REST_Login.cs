@@ -353,8 +353,8 @@ public class REST_Login : REST
         userJson.licenseType = root["license_type"].Value;
         userJson.licenseExpiryDate = root["license_expiry_date"].Value;
         userJson.childrenCount = root["children_count"].AsInt;
-        userJson.app_role = root["user"]["app_role"].Value;
-        userJson.app_country = root["user"]["app_country"].Value;
+        userJson.app_role = root["app_role"].Value;
+        userJson.app_country = root["app_country"].Value;
 
         DataController.instance.user = userJson;
 
@@ -500,7 +500,7 @@ public class REST_Login : REST
                     { //verificar si es el mismo ID
                         if (DataController.instance.user != null)
                         {
-                            newUserById = DataController.instance.schoolUniqueAccount.id.Equals(DataController.instance.user.id);
+                            newUserById = !DataController.instance.schoolUniqueAccount.id.Equals(DataController.instance.user.id);
                         }
                         else
                         {
