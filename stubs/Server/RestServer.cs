@@ -267,8 +267,7 @@ namespace Server
             return new JsonObject { ["jwt"] = token, ["user"] = Details(a) };
         }
 
-        // The account as the login, sign-up, details and parent answers give it; details also read role
-        // and country under "user".
+        // The account as the login, sign-up, details and parent answers give it.
         static JsonObject Details(Account a) => new JsonObject
         {
             ["id"] = a.id, ["name"] = a.first_name + " " + a.last_name, ["first_name"] = a.first_name, ["last_name"] = a.last_name,
@@ -285,7 +284,6 @@ namespace Server
             ["visited_experiences"] = new JsonArray(a.visited.Select(v => (JsonNode)v).ToArray()),
             ["active_codes"] = new JsonArray(), ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(),
             ["bravefen_books"] = new JsonArray(),
-            ["user"] = new JsonObject { ["app_role"] = a.app_role, ["app_country"] = a.app_country },
         };
 
         static JsonNode ChildJson(Child c) => new JsonObject
