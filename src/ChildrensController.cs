@@ -79,7 +79,7 @@ public class ChildrensController : MonoBehaviour
     public void GetChildPlaying()
     {
         bool childFound = false;
-        if (WelveLorInfo.CHILD_SET_APP != "")
+        if (!string.IsNullOrEmpty(WelveLorInfo.CHILD_SET_APP))
         {
             Debug.Log("<child><profile> = GetChildPlaying() - Exist CHILD SET " + WelveLorInfo.CHILD_SET_APP);
             if (WelveLorInfo.USER_TYPE_APP.Equals("PARENT"))

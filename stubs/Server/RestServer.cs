@@ -49,6 +49,9 @@ namespace Server
 
         public string BaseUrl { get; }
 
+        /// <summary>The asset bundle path: GET /v2.60/&lt;platform&gt;/&lt;file&gt; gives the file of that name in this folder, when set.</summary>
+        public string BundlesFolder { get; set; }
+
         public RestServer()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -107,9 +110,11 @@ namespace Server
                 (status, reply) = Route(request.HttpMethod, path.Split('/', StringSplitOptions.RemoveEmptyEntries), request.QueryString, sent, account);
             }
             byte[] bytes = Encoding.UTF8.GetBytes(reply?.ToJsonString() ?? "");
+            string bundle = BundlesFolder != null && path.StartsWith("/v2") ? Path.Combine(BundlesFolder, Path.GetFileName(path)) : null;
+            if (bundle != null && File.Exists(bundle)) (status, bytes) = (200, File.ReadAllBytes(bundle));
             var response = context.Response;
             response.StatusCode = status;
-            response.ContentType = "application/json";
+            response.ContentType = bundle != null ? "application/octet-stream" : "application/json";
             response.ContentLength64 = bytes.Length;
             try { response.OutputStream.Write(bytes, 0, bytes.Length); response.Close(); }
             catch (Exception) { }
@@ -151,7 +156,7 @@ namespace Server
                 case "PUT activation-code/promo": return (200, new JsonObject { ["email"] = (string)sent?["email"] });
                 case "GET Assets/Resources/resources_pleiq.json": return (200, new JsonObject { ["resources"] = new JsonArray() });
             }
-            // Bundles (v2.60/...) and images (Assets/...) are not kept here.
+            // Images (Assets/...) are not kept here; bundles (v2.60/...) only in BundlesFolder (see Answer).
             if (p.Length > 0 && (p[0] == "Assets" || p[0].StartsWith("v2"))) return (404, Errors("api", "record_not_found"));
             if (account == null) return (401, Errors("api", "session_expired"));
 
