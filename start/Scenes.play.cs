@@ -16,6 +16,48 @@ public static partial class Scenes
             var views = roots.Select(r => r.GetComponent<UIViewsController>()).First(c => c != null);
             views.barMsg.AddComponent<Image>();
             views.barMsg.AddComponent<Shadow>();
+            // The companion's banner pictures (companion, Sytaro, Beto).
+            views.companionMsg.imagesCharacters = Sprites(3);
+            // The exit button over a challenge closes it as uncompleted.
+            var challenges = roots.Select(r => r.GetComponent<ChallengeController>()).First(c => c != null);
+            var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
+            Serialized(exit, 0);
+            challenges.contButtonExitScene.gameObject.AddComponent<Button>().onClick.AddListener(exit.CloseChallengeUncompleted);
+            // The level bar's marks are animated images that fade in and out.
+            foreach (var point in new[] { challenges.leverBar.pointMiddleObj, challenges.leverBar.pointEnd })
+            {
+                point.AddComponent<Image>();
+                point.AddComponent<Animator>();
+                point.AddComponent<CanvasGroup>();
+            }
+            challenges.leverBar.gameObject.AddComponent<Animator>();
+        }
+        if (scene == "Challenge_Explanation")
+        {
+            // The camera of the 3D companion who tells the explanation.
+            var camera = new GameObject("CameraChallenge3D", typeof(Camera));
+            camera.SetActive(false);
+            roots.Add(camera);
+            Child(Child(camera, "Character"), "Companion");
+        }
+        if (scene.StartsWith("Challenge_") && scene != "Challenge_Explanation")
+        {
+            // A challenge plays on its own canvas, with its sound sources.
+            var challenge = roots[0].GetComponent<Challenge>();
+            if (challenge == null) return;
+            roots[0].AddComponent<RectTransform>();
+            roots[0].AddComponent<Canvas>();
+            roots[0].AddComponent<CanvasGroup>();
+            challenge.sounds = new[] { roots[0].AddComponent<AudioSource>() };
+            if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
+            {
+                // The sticker template (a button image) in the grid that lays out the copies.
+                dobble.m_gridLayoutGroup = dobble.image.AddComponent<GridLayoutGroup>();
+                dobble.image = Child(dobble.image, "Sticker");
+                dobble.image.AddComponent<Image>();
+                dobble.image.AddComponent<Button>();
+                dobble.image.AddComponent<Dobble_Image>();
+            }
         }
         if (scene != "Main") return;
         var ui = roots.Select(r => r.GetComponent<UIController>()).FirstOrDefault(c => c != null);
@@ -41,12 +83,17 @@ public static partial class Scenes
         Child(ui.contMenuBottomLeft, "ButtonMenu");
         ui.matrixOptionRowsLayouts = Enumerable.Range(0, 3).Select(i => Child(ui.matrixOption, "Row" + i).AddComponent<HorizontalLayoutGroup>()).ToArray();
         // The flags of the three app languages (es, en, pt).
-        ui.flagSpritesLanguage = Enumerable.Range(0, 3).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
+        ui.flagSpritesLanguage = Sprites(3);
+        // The AR-mode switch's icon is its button's image.
+        ui.swichModeAR.buttonIcon.gameObject.AddComponent<Button>();
         // A scene's buttons and controls draw with an image of their own.
         foreach (var root in roots)
             foreach (var control in root.GetComponentsInChildren<Selectable>(true))
                 if (control.image == null) control.image = control.gameObject.GetComponent<Image>() ?? control.gameObject.AddComponent<Image>();
     }
+
+    static List<Sprite> Sprites(int count) =>
+        Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
 
     /// <summary>A prefab asset (it runs nothing until instantiated) carrying the project's component of that type.</summary>
     static GameObject Prefab(string name, string typeName)

@@ -18,6 +18,20 @@ public static class Play
         ["obj/prefabs/sun"] = new[] { "assets/assetbundle/objects/sun.prefab" },
         ["env/sun_environment"] = new[] { "assets/assetbundle/environments/sun_environment.prefab" },
         ["obj/names/en/sun"] = new[] { "assets/assetbundle/names/en/sun.wav" },
+        ["challenges/lin_vis_dobble_1"] = new[] { "assets/assetbundle/challenges/lin_vis_dobble_1/sticker_magnifier_1.png" },
+    };
+
+    // The bundle index: the bundles each activity needs.
+    static readonly Dictionary<string, string> Activities = new Dictionary<string, string>
+    {
+        ["LIN_VIS_Dobble_1"] = "challenges/lin_vis_dobble_1",
+    };
+
+    /// <summary>A challenge of the catalogue: find the sticker of the magnifier among nine (the "Dobble" activity).</summary>
+    public static ActivityInfo Dobble => new ActivityInfo
+    {
+        slugActivity = "LIN_VIS_Dobble_1", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE,
+        languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
     };
 
     // The marker list: cube 4 (its hub face and its letters).
@@ -32,6 +46,8 @@ public static class Play
 
     static string content;
     public static bool Logs;
+    /// <summary>The scenes loaded since the app started.</summary>
+    public static readonly List<string> Loaded = new List<string>();
 
     /// <summary>
     /// A fresh device (Run.FreshDevice) whose Resources are the repository's plus the content above, with the camera
@@ -41,6 +57,7 @@ public static class Play
     {
         Run.FreshDevice(name);
         NewProcess();
+        Loaded.Clear();
         Servers.PointAt(Servers.Server.BaseUrl);
         Host.ResourcesPath = Content();
         Servers.Server.BundlesFolder = Path.Combine(content, "..", "bundles");
@@ -87,6 +104,8 @@ public static class Play
             items.Add($"{{\"assetBundle\":\"{bundle.Key}\",\"versionHashStr\":\"{Math.Abs(bundle.Key.GetHashCode()):x32}\",\"crc\":0,\"size\":0,\"fileName\":\"{file}\"}}");
         }
         Write("AssetBundleInfo/StandaloneLinux64/assetBundleInfo.json.json", "{\"items\":[" + string.Join(",", items) + "]}");
+        foreach (var activity in Activities)
+            Write("_AssetsBundlesIndex/" + activity.Key + ".json", "{\"assetBundleData\":[{\"bundle\":\"" + activity.Value + "\",\"variant\":\"\",\"version\":0,\"filter\":\"\"}]}");
         return content;
     }
 
@@ -100,12 +119,42 @@ public static class Play
     /// <summary>Starts the app and takes the free trial from the Login scene to Main (English).</summary>
     public static void TrialInMain()
     {
-        Host.SceneBuilder = n => { Scenes.Build(n); if (Logs) Debug.unityLogger.logEnabled = true; };
+        Host.SceneBuilder = Build;
         PlayerPrefs.SetString("LANGUAGE", "EN");
         Scenes.Build(Scenes.First);
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
         UnityEngine.Object.FindObjectOfType<OnboardingLoginSignUp>().OpenFreeTrial();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.vuforiaHasInitialized);
+    }
+
+    /// <summary>
+    /// A parent account on the server stand-in (with a running licence the test grants and one child), saved on the device as
+    /// an earlier login leaves it; the app starts, synchronizes and opens Main. Gives the child's id.
+    /// </summary>
+    public static string ParentInMain()
+    {
+        string email = "parent-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        var session = Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + email +
+            "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}");
+        string token = (string)session["jwt"];
+        Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
+        var child = Run.Call("POST", "children", "{\"child\":{\"name\":\"Tomas\",\"age\":5,\"color\":\"blue\"}}", token);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "user_info.json"),
+            "{\"jwt\":\"" + token + "\",\"email\":\"" + email + "\",\"typeUser\":\"Parent\",\"locale\":\"en\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
+        foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", "EN") }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
+        PlayerPrefs.SetInt("LOGED_USER", 1);
+        PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
+        Host.SceneBuilder = Build;
+        Scenes.Build(Scenes.First);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.vuforiaHasInitialized);
+        return (string)child["id"];
+    }
+
+    static void Build(string scene)
+    {
+        Loaded.Add(scene);
+        Scenes.Build(scene);
+        if (Logs) Debug.unityLogger.logEnabled = true;
     }
 
     /// <summary>The marker object of that trackable in the Main scene.</summary>

@@ -1,6 +1,9 @@
 // The play jobs (shelf, bundles, AR markers, hubs, reminders, activities) and the locks and AR gates they rest on.
+using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Vuforia;
 using Xunit;
 
@@ -32,5 +35,40 @@ public class PlayTests
 
         Assert.Null(page.GetComponent<WelveLorGeneration>());
         Assert.Equal(DataController.instance.GetTextUI("ui_this_experience"), UIViewsController.instance.textbarMsg.text);
+    }
+
+    [Fact]
+    public void OpeningAnActivityLoadsItsBundlesFromTheServer()
+    {
+        Play.FreshDevice("bundles");
+        Play.ParentInMain();
+
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dobble, true);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+
+        Assert.Contains("GET /v2.60/StandaloneLinux64/challenges_lin_vis_dobble_1", Servers.Server.Requests);
+        Assert.NotNull(ABManager.GetInstance().GetAsset<Sprite>("sticker_magnifier_1"));
+        Assert.True(Directory.Exists(Path.Combine(Application.persistentDataPath, "UnityCache", "Shared", "challenges-lin_vis_dobble_1")));
+    }
+
+    [Fact]
+    public void PlayingAChallengeSendsItsAttempt()
+    {
+        Play.FreshDevice("challenge");
+        string child = Play.ParentInMain();
+        Play.Loaded.Clear();
+
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dobble, true);
+        Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
+        var game = Challenge_LIN_VIS_Dobble_1.instance;
+        Run.Until(() => game.GetComponent<CanvasGroup>().interactable);
+        game.current.GetComponent<Button>().onClick.Invoke();
+        ChallengeController.instance.contButtonExitScene.GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.Contains("POST /challenge_attempts"));
+
+        Assert.Equal(new[] { "Loader", "Challenge_Explanation", "Loader", "Challenge_LIN_VIS_Dobble_1", "Loader", "Main" }, Play.Loaded);
+        var cards = Run.Call("GET", "children/" + child + "/achievement_card_scores/super", null, DataController.instance.parent.jwt);
+        Assert.Equal("UAC_DOBB1", (string)cards[0]["slug"]);
+        Assert.Equal(100f, (float)cards[0]["score"]);
     }
 }

@@ -430,6 +430,15 @@ namespace UnityEngine
                 {
                     if (map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
                 }
+                else if (value is Events.UnityEventBase unityEvent)
+                {
+                    // The clone gets its own event with the original's listeners, a listener on an object of the copied tree
+                    // calling that object's copy.
+                    var copy = (Events.UnityEventBase)Activator.CreateInstance(unityEvent.GetType());
+                    foreach (var d in unityEvent.m_Listeners)
+                        copy.m_Listeners.Add(d.Target is Object t && map.TryGetValue(t, out var to) ? Delegate.CreateDelegate(d.GetType(), to, d.Method) : d);
+                    f.SetValue(c, copy);
+                }
                 else if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
                 {
                     var copy = (Array)array.Clone();

@@ -29,7 +29,11 @@ namespace UnityEngine
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = true;
                 p.Writable = true;
-                if (p.PropertyType == typeof(string)) p.ValueProvider = new EmptyForNull(p.ValueProvider);
+                if (p.PropertyType == typeof(string)) p.ValueProvider = new EmptyForNull(p.ValueProvider, "");
+                // Unity writes a null array or list field as [].
+                else if (p.PropertyType.IsArray) p.ValueProvider = new EmptyForNull(p.ValueProvider, Array.CreateInstance(p.PropertyType.GetElementType(), 0));
+                else if (p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(List<>))
+                    p.ValueProvider = new EmptyForNull(p.ValueProvider, Activator.CreateInstance(p.PropertyType));
                 return p;
             }
 
@@ -42,12 +46,13 @@ namespace UnityEngine
             }
         }
 
-        // Unity writes a null string field as "".
+        // Unity writes a null string field as "" (and a null array or list as an empty one).
         class EmptyForNull : IValueProvider
         {
             readonly IValueProvider m_Inner;
-            public EmptyForNull(IValueProvider inner) { m_Inner = inner; }
-            public object GetValue(object target) => m_Inner.GetValue(target) ?? "";
+            readonly object m_Empty;
+            public EmptyForNull(IValueProvider inner, object empty) { m_Inner = inner; m_Empty = empty; }
+            public object GetValue(object target) => m_Inner.GetValue(target) ?? m_Empty;
             public void SetValue(object target, object value) => m_Inner.SetValue(target, value);
         }
 

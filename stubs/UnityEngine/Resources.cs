@@ -63,7 +63,7 @@ namespace UnityEngine
                 so.name = name;
                 return so;
             }
-            return Placeholder(systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance, name);
+            return Host.BuiltPrefab(path, systemTypeInstance) ?? Placeholder(systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance, name);
         }
 
         // Art, sound and prefabs are blank placeholders named after the path.
