@@ -1903,6 +1903,7 @@ public class DataController : MonoBehaviour
         // when processed from the last index down, entries replay oldest first.
         Debug.Log("<data><log> = ProcessLogs " + from);
         processingLogs = true;
+        sessionExpired = false;
         actionFrom = from;
         ReverseList();
 
@@ -4672,6 +4673,7 @@ public class DataController : MonoBehaviour
     {
         Debug.Log("<logout> - LogoutAfterExpiredSession()");
 
+        sessionExpired = true;
         CleanPlayerPrefsLogout();
 
         existUserData = false;
