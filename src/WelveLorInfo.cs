@@ -506,10 +506,7 @@ public class WelveLorInfo : MonoBehaviour
                 case "VAL1":
                     DataController.cxMode = CXMODE.VAL1;
                     break;
-                case "FSC46":
-                    // The stored string "FSC46" maps to CXMODE.FSC45; the string and the enum name
-                    // differ on purpose of the mapping as written. Keep this pairing if either
-                    // side is renamed, or saved values stop restoring.
+                case "FSC45":
                     DataController.cxMode = CXMODE.FSC45;
                     break;
                 case "FSC56":
@@ -527,8 +524,7 @@ public class WelveLorInfo : MonoBehaviour
                 case "CAL40S":
                     DataController.cxMode = CXMODE.CAL40S;
                     break;
-                // Same pairing as above: the stored "FSC46_T2" maps to CXMODE.FSC45_T2.
-                case "FSC46_T2":
+                case "FSC45_T2":
                     DataController.cxMode = CXMODE.FSC45_T2;
                     break;
                 case "FSC56_T2":
