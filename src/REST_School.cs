@@ -584,8 +584,7 @@ public class REST_School : REST
     }
 
     /// <summary>
-    /// Searches the levels first and then the deletion queue. The levels result is never returned,
-    /// so only a queued course gives a non-null result.
+    /// Searches the levels first and then the deletion queue.
     /// </summary>
     private CoursesLevel HaveCourseInSchool(string id)
     {
@@ -600,6 +599,7 @@ public class REST_School : REST
                 {
                     Debug.Log("<school><courses> - HaveCourseInSchool() - FOUND in school: " + c.id);
                     data = new CoursesLevel(c.id, s.id);
+                    found = true;
                 }
             }
         }
