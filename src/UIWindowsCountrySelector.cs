@@ -124,7 +124,7 @@ public class UIWindowsCountrySelector : MonoBehaviour
     {
         // Country names must be loaded for the current language before PopulateBaseList looks them
         // up.
-        DataController.instance.LoadI18NTextCountriesName("welvelor_" + DataController.lang.ToString().ToLower());
+        DataController.instance.LoadI18NTextCountriesName("pleiq_" + DataController.lang.ToString().ToLower());
 
         PopulateBaseList();
 
