@@ -17,11 +17,6 @@ public class FCM : MonoBehaviour
 
     public static FCM instance;
 
-    /// <summary>
-    /// The device token Firebase last handed out, empty before the first one.
-    /// </summary>
-    private string token = "";
-
     void Awake()
     {
         if (instance && instance != this)
@@ -86,7 +81,6 @@ public class FCM : MonoBehaviour
 
     void OnTokenReceived(object sender, TokenReceivedEventArgs e)
     {
-        token = e.Token;
         Debug.Log("<notifications><fcm> - Token received");
     }
 

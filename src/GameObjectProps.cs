@@ -6,14 +6,6 @@ using UnityEngine;
 /// </summary>
 public static class GameObjectProps
 {
-    /// <summary>
-    /// obj.SetLayerAllChildren(layer): the same as Layers.SetLayerAllChildren(obj, layer).
-    /// </summary>
-    public static void SetLayerAllChildren(this GameObject root, int layer)
-    {
-        Layers.SetLayerAllChildren(root.transform, layer);
-    }
-
     public static class GameObjects
     {
         /// <summary>

@@ -33,26 +33,12 @@ public static class MathUtils
         return array;
     }
 
-    public static List<T> Mess<T>(this List<T> list)
-    {
-        Shuffle(list);
-        return list;
-    }
-
     /// <summary>
     /// One random element of a non-empty list or array.
     /// </summary>
     public static T PeekRandom<T>(this IList<T> list)
     {
         return list[UnityEngine.Random.Range(0, list.Count)];
-    }
-
-    /// <summary>
-    /// One random element of a non-empty list or array, e.g. one bank of a set of option banks.
-    /// </summary>
-    public static T Sample<T>(this IList<T> list)
-    {
-        return PeekRandom(list);
     }
 
     /// <summary>

@@ -5,12 +5,6 @@ using UnityEngine;
 /// StopWind halts it and SetMediumVelocity starts it again.
 /// </summary>
 public class Power_Wind : Experience {
-	[HideInInspector]
-	public bool fromAR;
-
-	[HideInInspector]
-	public Energy_Sources_Experience mainScript;
-
 	public float mediumVelocity = 1f;
 
 	private void Start() {

@@ -66,10 +66,6 @@ public class StateMachine
 
     public class State
     {
-        public State()
-        {
-        }
-
         public virtual void Start()
         {
         }
