@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -7,47 +6,26 @@ using UnityEngine.UI;
 /// Free painting of the "master pieces": the player starts from a blank sheet or picks a
 /// template, straight away or from a folder (UITemplateDrawOption, UITemplateDrawOptionFolder),
 /// and paints it with the brush tools. indexCanvas is the selector shown: 0 the first one, 1 a
-/// folder, 2 painting a folder's template. The Calbenix edition is
-/// Challenge_VIS_KIN_Master_Pieces_Calbenix_1.
+/// folder, 2 painting a folder's template. The painting (tools, brush size, photo, undo and redo),
+/// the selectors' display, the back button and the companion's prompts are those of the Calbenix
+/// edition, Challenge_VIS_KIN_Master_Pieces_Calbenix_1; the templates are this one's own, with no
+/// product to unlock.
 /// </summary>
-public class Challenge_VIS_KIN_1_Master_Pieces : Challenge
+public class Challenge_VIS_KIN_1_Master_Pieces : Challenge_VIS_KIN_Master_Pieces_Calbenix_1
 {
-    [HideInInspector] public static bool played = false;
+    [HideInInspector] public static new bool played = false;
 
     const string folder = "AssetBundle/Challenges/VIS_KIN_1_Master_Pieces/";
 
     [HideInInspector]
-    public enum cards
+    public new enum cards
     {
         UAC_PMCP
     }
 
-    public GameObject drawingCanvas;
-    public BrushDrawer drawer;
-    GameObject colorSelector, sizeSelector;
-    float minBase = 0.5f;
-
-    [Header("IMG TEMPLATE")]
-    public RawImage rawImageTemplate;
-    public GameObject buttonBack;
-    [Tooltip("Activity audiosource")]
-    public AudioSource audioSource;
-    public AudioSource audioTakePhoto;
-
-    GameObject toolBar;
-
-    public ScrollRect m_scrollRect;
-
-    [Header("TEMPLATE SELECTOR")]
-    public CanvasGroup canvasGroupSelector;
-    public Transform contentInitial, contentFolder;
-    public CanvasGroup canvasGroupFolder;
-
     GameObject rowSelector, templateNew, templateSingle, templateFolder;
 
-    public VFS vfs;
-
-    class TemplateInfo
+    new class TemplateInfo
     {
         public string idImg;
         public TypeTemplateOption type;
@@ -71,24 +49,20 @@ public class Challenge_VIS_KIN_1_Master_Pieces : Challenge
         }
     }
 
-    List<TemplateInfo> templateInfoInitial = new List<TemplateInfo>()
+    new List<TemplateInfo> templateInfoInitial = new List<TemplateInfo>()
     {
         new TemplateInfo(TypeTemplateOption.NEW, null),
         new TemplateInfo(TypeTemplateOption.FOLDER_DRAW, "template_masterpieces_1", FolderDrawOption.MASTERPIECES, 6, "#A483FB"),
         new TemplateInfo(TypeTemplateOption.FOLDER_DRAW, "template_redcap_1", FolderDrawOption.REDCAP, 4, "#EB6E69"),
     };
 
-    [HideInInspector]
-    public int indexCanvas;
     private float currentPosY;
 
     private float wRow, hRow, wOpt, hOpt;
     UITemplateDrawOption tdo;
 
     [HideInInspector]
-    public UITemplateDrawOptionFolder folderSelected;
-
-    List<AudioClip> instructionsCompanion;
+    public new UITemplateDrawOptionFolder folderSelected;
 
     void Start()
     {
@@ -146,100 +120,11 @@ public class Challenge_VIS_KIN_1_Master_Pieces : Challenge
         ChallengeController.instance.PlayTimer();
     }
 
-    void Update()
-    {
-        // The slider runs the other way from the brush: 1 gives minBase, 0 gives 2.
-        if (sizeSelector != null)
-            drawer.baseSize = Mathf.Lerp(minBase, 2, 1.0f - sizeSelector.GetComponent<Slider>().value);
-    }
-
-    public void Undo()
-    {
-        drawer.drawingCanvas.Undo();
-        drawer.UpdateTexture();
-    }
-
-    public void Redo()
-    {
-        drawer.drawingCanvas.Redo();
-        drawer.UpdateTexture();
-    }
-
-    void UnsetTool(string name)
-    {
-        if (name == "palette")
-            colorSelector.SetActive(false);
-        else if (name == "size")
-            sizeSelector.SetActive(false);
-        else if (name == "eraser")
-            drawer.drawingCanvas.eraserMode = false;
-    }
-
-    void SetTool(string name)
-    {
-        if (name == "regular")
-        {
-            minBase = 0.1f;
-            drawer.drawingCanvas.brushNoise = 0f;
-            drawer.SetPenSize(0.03f);
-            drawer.drawingCanvas.brushFade = 0.0001f;
-        }
-        else if (name == "eraser")
-        {
-            drawer.drawingCanvas.eraserMode = true;
-            drawer.drawingCanvas.brushNoise = 0f;
-            drawer.SetPenSize(0.03f);
-            drawer.drawingCanvas.brushFade = 0.0f;
-        }
-        else if (name == "wide")
-        {
-            minBase = 0.1f;
-            drawer.drawingCanvas.brushNoise = 0f;
-            drawer.SetPenSize(0.05f);
-            drawer.drawingCanvas.brushFade = 0.0001f;
-        }
-        else if (name == "pencil")
-        {
-            minBase = 0.5f;
-            drawer.drawingCanvas.brushNoise = 1.0f;
-            drawer.drawingCanvas.brushFade = 0.0f;
-            drawer.SetPenSize(0.005f);
-        }
-        else if (name == "palette")
-        {
-            colorSelector.SetActive(true);
-        }
-        else if (name == "size")
-        {
-            sizeSelector.SetActive(true);
-        }
-        else if (name == "camera")
-        {
-            StartCoroutine(TakePictureCR());
-        }
-    }
-
-    /// <summary>
-    /// Saves the painting; the toolbar is locked meanwhile and then goes back to the previous
-    /// tool.
-    /// </summary>
-    IEnumerator TakePictureCR()
-    {
-        toolBar.GetComponent<ToolBar>().locked = true;
-        yield return new WaitForSeconds(0.5f);
-        audioTakePhoto.Play();
-        ScreenshotManager.SaveScreenshot("pleiq_draw", "PleIQ", "png");
-
-        yield return new WaitForSeconds(0.5f);
-        toolBar.GetComponent<ToolBar>().locked = false;
-        toolBar.GetComponent<ToolBar>().GoPrevTool();
-    }
-
     /// <summary>
     /// Clears the painting and puts the template under it. The first template since the app
     /// started earns the activity's coins.
     /// </summary>
-    public void SetCurrentTemplate(Texture texture)
+    public new void SetCurrentTemplate(Texture texture)
     {
         drawer.Clear();
         rawImageTemplate.texture = texture;
@@ -252,42 +137,7 @@ public class Challenge_VIS_KIN_1_Master_Pieces : Challenge
 
     #region TEMPLATE SELECTOR
 
-    public void ShowTemplateSelector(CanvasGroup canvasGroup, bool show)
-    {
-        canvasGroup.alpha = show ? 1 : 0;
-        canvasGroup.interactable = show;
-        canvasGroup.blocksRaycasts = show;
-    }
-
-    /// <summary>
-    /// The back button: from the first selector it leaves the challenge, otherwise it shows the
-    /// selector before.
-    /// </summary>
-    public void GoBackSelector()
-    {
-        if (indexCanvas == 0)
-        {
-            CloseChallenge(false);
-            return;
-        }
-
-        indexCanvas--;
-        switch (indexCanvas)
-        {
-            case 0:
-                ShowTemplateSelector(canvasGroupSelector, true);
-                ShowTemplateSelector(canvasGroupFolder, false);
-                buttonBack.SetActive(false);
-                StartCoroutine(PlayChooseTemplate());
-                break;
-            case 1:
-                ShowTemplateSelector(canvasGroupFolder, true);
-                ShowTemplateSelector(canvasGroupSelector, false);
-                break;
-        }
-    }
-
-    void CreateInitialSelector()
+    new void CreateInitialSelector()
     {
         SetSizes(contentInitial);
         FillRows(contentInitial, templateInfoInitial, null);
@@ -297,7 +147,7 @@ public class Challenge_VIS_KIN_1_Master_Pieces : Challenge
     /// Lists the templates of the folder just chosen (folderSelected), named after it:
     /// template_masterpieces_1 .. _n.
     /// </summary>
-    public void CreateFolderOptionSelector()
+    public new void CreateFolderOptionSelector()
     {
         SetSizes(contentFolder);
 
@@ -414,36 +264,6 @@ public class Challenge_VIS_KIN_1_Master_Pieces : Challenge
         instructionsCompanion = new List<AudioClip>();
         instructionsCompanion.Add(vfs.Get<AudioClip>("companion_choose_template_or_start_scrath"));
         instructionsCompanion.Add(vfs.Get<AudioClip>("companion_lets_paint"));
-    }
-
-    /// <summary>
-    /// The companion's text is looked up by the clip's name and shown for messageTime.
-    /// </summary>
-    IEnumerator PlayCompanion(AudioClip clip, float messageTime)
-    {
-        if (clip == null)
-            yield break;
-
-        audioSource.clip = clip;
-        audioSource.Play();
-        UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextActivities(clip.name));
-        UIViewsController.instance.companionMsg.ShowMessage(messageTime);
-        yield return new WaitForSeconds(clip.length);
-    }
-
-    IEnumerator PlayChooseTemplate()
-    {
-        yield return new WaitForSeconds(0.1f);
-        yield return StartCoroutine(PlayCompanion(instructionsCompanion[0], 0f));
-    }
-
-    /// <summary>
-    /// The message stays one second longer than the clip.
-    /// </summary>
-    public IEnumerator PlayLetsPaint()
-    {
-        AudioClip clip = instructionsCompanion[1];
-        yield return StartCoroutine(PlayCompanion(clip, clip != null ? clip.length + 1f : 0f));
     }
 
     #endregion

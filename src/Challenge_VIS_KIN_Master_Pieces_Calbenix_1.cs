@@ -12,7 +12,7 @@ public class Challenge_VIS_KIN_Master_Pieces_Calbenix_1 : Challenge {
 
     const string folder = "AssetBundle/Challenges/VIS_KIN_Master_Pieces_Calbenix_1/";
     public BrushDrawer drawer;
-    GameObject colorSelector, sizeSelector;
+    protected GameObject colorSelector, sizeSelector;
     float minBase = 0.5f;
 
     [Header("IMG TEMPLATE")]
@@ -22,7 +22,7 @@ public class Challenge_VIS_KIN_Master_Pieces_Calbenix_1 : Challenge {
     public AudioSource audioSource;
 
     // TOOLBAR LISTENER FOR BUTTONS LOGIC
-    GameObject toolBar;
+    protected GameObject toolBar;
 
     // SOUNDS
     public AudioSource audioTakePhoto;
@@ -267,7 +267,7 @@ public class Challenge_VIS_KIN_Master_Pieces_Calbenix_1 : Challenge {
         drawer.UpdateTexture();
     }
 
-    void UnsetTool(string name)
+    protected void UnsetTool(string name)
     {
         if (name == "palette")
         {
@@ -285,7 +285,7 @@ public class Challenge_VIS_KIN_Master_Pieces_Calbenix_1 : Challenge {
         }
     }
 
-    void SetTool(string name)
+    protected void SetTool(string name)
     {
         if (name == "regular")
         {

@@ -57,6 +57,23 @@ public class Experience : MonoBehaviour
     }
 
     /// <summary>
+    /// Creates the environment that a letter scene's character stands in: obj, or the generic asset
+    /// of that name when obj is null, placed under the character, with the sound of the same name
+    /// from its SoundsHandler.
+    /// </summary>
+    public GameObject CreateEnvironment(GameObject obj, string name)
+    {
+        GameObject environment = Instantiate(obj != null ? obj : GetExperiencesAssetsGeneric<GameObject>(name, "/"));
+        SetScale(environment, 0.39f, 0.39f, 0.39f);
+        SetPosition(environment, 0f, -0.89f, 0.13f);
+        SetRotation(environment, 0, 180, 0);
+        SoundsHandler s = environment.GetComponent<SoundsHandler>();
+        if (s != null)
+            SetAudioEnvironmenByClip(environment, s.GetSound(name));
+        return environment;
+    }
+
+    /// <summary>
     /// Paints the object with a crayon colour: every material of its renderer.
     /// </summary>
     public virtual void SetColor(Color c)

@@ -29,16 +29,6 @@ public class Hippopotamus_Experience : Letter
 
     public GameObject GetEnvironment(GameObject obj = null)
     {
-        if (obj == null)
-            obj = GetExperiencesAssetsGeneric<GameObject>("hippopotamus_environment", "/");
-
-        GameObject environment = Instantiate(obj);
-        SetScale(environment, 0.39f, 0.39f, 0.39f);
-        SetPosition(environment, 0f, -0.89f, 0.13f);
-        SetRotation(environment, 0, 180, 0);
-        SoundsHandler s = environment.GetComponent<SoundsHandler>();
-        if (s != null)
-            SetAudioEnvironmenByClip(environment, s.GetSound("hippopotamus_environment"));
-        return environment;
+        return CreateEnvironment(obj, "hippopotamus_environment");
     }
 }

@@ -43,16 +43,6 @@ public class Nest_Experience : Letter
 
     public GameObject GetEnvironment(GameObject obj = null)
     {
-        if (obj == null)
-            obj = GetExperiencesAssetsGeneric<GameObject>("nest_environment", "/");
-
-        GameObject environment = Instantiate(obj);
-        SetScale(environment, 0.39f, 0.39f, 0.39f);
-        SetPosition(environment, 0f, -0.89f, 0.13f);
-        SetRotation(environment, 0, 180, 0);
-        SoundsHandler s = environment.GetComponent<SoundsHandler>();
-        if (s != null)
-            SetAudioEnvironmenByClip(environment, s.GetSound("nest_environment"));
-        return environment;
+        return CreateEnvironment(obj, "nest_environment");
     }
 }

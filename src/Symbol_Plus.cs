@@ -1,15 +1,24 @@
 using UnityEngine;
 
+/// <summary>
+/// The turning plus symbol. Symbol_Multiply, Symbol_Divide and Symbol_Equal are built the same way
+/// and differ only in their experience (ExperienceId).
+/// </summary>
 public class Symbol_Plus : Letter {
     private void Awake()
     {
         cha = null;
-        SetExperience("addition", TYPE_EXP.SYMBOL, WORD_FROM.TEXT_WORD);
+        SetExperience(ExperienceId(), TYPE_EXP.SYMBOL, WORD_FROM.TEXT_WORD);
         IncrementYPosition(0.6f);
     }
 
+    protected virtual string ExperienceId()
+    {
+        return "addition";
+    }
+
     /// <summary>
-    /// Builds the turning plus symbol from the given prefab, with a BoxCollider for touches.
+    /// Builds the turning symbol from the given prefab, with a BoxCollider for touches.
     /// </summary>
     public GameObject GetCharacter(GameObject prefab)
     {
