@@ -66,6 +66,20 @@ public partial class LeanTween : MonoBehaviour
         return new Vector3(ClosestAngle(from.x, to.x), ClosestAngle(from.y, to.y), ClosestAngle(from.z, to.z));
     }
 
+    // Tweens one axis (0 x, 1 y, 2 z) of a vector that get reads and set writes, keeping the others.
+    private static LTDescr axis(GameObject gameObject, int i, float to, float time, Func<Vector3> get, Action<Vector3> set)
+    {
+        float from = 0f;
+        return push(gameObject, time,
+            () => from = get()[i],
+            t =>
+            {
+                Vector3 v = get();
+                v[i] = Lerp(from, to, t);
+                set(v);
+            });
+    }
+
     public static LTDescr scale(GameObject gameObject, Vector3 to, float time)
     {
         Transform trans = gameObject.transform;
@@ -78,15 +92,7 @@ public partial class LeanTween : MonoBehaviour
     public static LTDescr scaleY(GameObject gameObject, float to, float time)
     {
         Transform trans = gameObject.transform;
-        float from = 0f;
-        return push(gameObject, time,
-            () => from = trans.localScale.y,
-            t =>
-            {
-                Vector3 s = trans.localScale;
-                s.y = Lerp(from, to, t);
-                trans.localScale = s;
-            });
+        return axis(gameObject, 1, to, time, () => trans.localScale, v => trans.localScale = v);
     }
 
     /// <summary>Moves to a world position.</summary>
@@ -125,43 +131,19 @@ public partial class LeanTween : MonoBehaviour
     public static LTDescr moveX(GameObject gameObject, float to, float time)
     {
         Transform trans = gameObject.transform;
-        float from = 0f;
-        return push(gameObject, time,
-            () => from = trans.position.x,
-            t =>
-            {
-                Vector3 p = trans.position;
-                p.x = Lerp(from, to, t);
-                trans.position = p;
-            });
+        return axis(gameObject, 0, to, time, () => trans.position, v => trans.position = v);
     }
 
     public static LTDescr moveY(GameObject gameObject, float to, float time)
     {
         Transform trans = gameObject.transform;
-        float from = 0f;
-        return push(gameObject, time,
-            () => from = trans.position.y,
-            t =>
-            {
-                Vector3 p = trans.position;
-                p.y = Lerp(from, to, t);
-                trans.position = p;
-            });
+        return axis(gameObject, 1, to, time, () => trans.position, v => trans.position = v);
     }
 
     public static LTDescr moveZ(GameObject gameObject, float to, float time)
     {
         Transform trans = gameObject.transform;
-        float from = 0f;
-        return push(gameObject, time,
-            () => from = trans.position.z,
-            t =>
-            {
-                Vector3 p = trans.position;
-                p.z = Lerp(from, to, t);
-                trans.position = p;
-            });
+        return axis(gameObject, 2, to, time, () => trans.position, v => trans.position = v);
     }
 
     public static LTDescr moveLocal(GameObject gameObject, Vector3 to, float time)
@@ -176,29 +158,13 @@ public partial class LeanTween : MonoBehaviour
     public static LTDescr moveLocalX(GameObject gameObject, float to, float time)
     {
         Transform trans = gameObject.transform;
-        float from = 0f;
-        return push(gameObject, time,
-            () => from = trans.localPosition.x,
-            t =>
-            {
-                Vector3 p = trans.localPosition;
-                p.x = Lerp(from, to, t);
-                trans.localPosition = p;
-            });
+        return axis(gameObject, 0, to, time, () => trans.localPosition, v => trans.localPosition = v);
     }
 
     public static LTDescr moveLocalY(GameObject gameObject, float to, float time)
     {
         Transform trans = gameObject.transform;
-        float from = 0f;
-        return push(gameObject, time,
-            () => from = trans.localPosition.y,
-            t =>
-            {
-                Vector3 p = trans.localPosition;
-                p.y = Lerp(from, to, t);
-                trans.localPosition = p;
-            });
+        return axis(gameObject, 1, to, time, () => trans.localPosition, v => trans.localPosition = v);
     }
 
     /// <summary>Turns to the given world Euler angles, each the short way round.</summary>
