@@ -9,29 +9,9 @@ using UnityEngine;
 /// bundles are fetched and cached through ABManager.LoadAssetBundle. It lives on its own object
 /// across scenes; the first bank that starts creates it.
 /// </summary>
-public class AssetBundleLoader : MonoBehaviour
+public class AssetBundleLoader : Singleton<AssetBundleLoader>
 {
-    public static AssetBundleLoader instance;
-
     private Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
-
-    void Awake()
-    {
-        if (instance && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-        instance = this;
-        DontDestroyOnLoad(gameObject);
-    }
-
-    static AssetBundleLoader GetLoader()
-    {
-        if (!instance)
-            new GameObject("AssetBundleLoader").AddComponent<AssetBundleLoader>();
-        return instance;
-    }
 
     /// <summary>
     /// Unloads every bundle the banks opened, with the objects loaded from them.
@@ -117,7 +97,7 @@ public class AssetBundleLoader : MonoBehaviour
             loaded = false;
             error = false;
             progress = 0f;
-            AssetBundleLoader loader = GetLoader();
+            AssetBundleLoader loader = Instance;
             loader.StartCoroutine(Load(loader, bundleNames));
         }
 

@@ -10,24 +10,15 @@ using UnityEngine;
 /// The choice is kept in PlayerPrefs (NOTIFICATIONS_ENABLED). Used only while
 /// DataController.isEnabledFirebase is set.
 /// </summary>
-public class FCM : MonoBehaviour
+public class FCM : Singleton<FCM>
 {
     public const string TOPIC = "notifications";
     private const string PREF_ENABLED = "NOTIFICATIONS_ENABLED";
 
-    public static FCM instance;
-
-    void Awake()
+    protected override void Awake()
     {
-        if (instance && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
-        instance = this;
-        DontDestroyOnLoad(gameObject);
-
-        if (NotificationsEnabled())
+        base.Awake();
+        if (instance == this && NotificationsEnabled())
             Listen(true);
     }
 

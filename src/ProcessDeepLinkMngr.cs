@@ -9,25 +9,19 @@ using UnityEngine;
 /// scene (UIController.SelectBookFromDeepLink) opens the book. A link arriving while one of them is
 /// shown is handed to it at once. It lives on its own object across scenes.
 /// </summary>
-public class ProcessDeepLinkMngr : MonoBehaviour
+public class ProcessDeepLinkMngr : Singleton<ProcessDeepLinkMngr>
 {
-    public static ProcessDeepLinkMngr instance;
-
     public bool openFromDeeplink = false;
     public ENTRY_DEEPLINK entryDeeplink = ENTRY_DEEPLINK._NULL;
     public DeeplinkOpenbookHandler openbookHandler = new DeeplinkOpenbookHandler();
     public bool completedOpenBookHandler = false;
     public ActivitiesHubsTrackables activitiesHubsTrackables;
 
-    void Awake()
+    protected override void Awake()
     {
-        if (instance && instance != this)
-        {
-            Destroy(gameObject);
+        base.Awake();
+        if (instance != this)
             return;
-        }
-        instance = this;
-        DontDestroyOnLoad(gameObject);
 
         activitiesHubsTrackables = GetComponent<ActivitiesHubsTrackables>();
         if (activitiesHubsTrackables == null)

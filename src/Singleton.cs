@@ -2,11 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// Base for a component that exists once: the first one is kept across scene loads and any later
-/// copy destroys its object. Instance finds the live one, or creates it on a new object.
+/// copy destroys its object. instance is the live one (null while there is none); Instance finds
+/// it, or creates it on a new object.
 /// </summary>
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-    private static T instance;
+    public static T instance;
 
     public static T Instance
     {
