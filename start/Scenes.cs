@@ -61,7 +61,19 @@ public static class Scenes
                 Add(Root("CanvasUI", ui: true), "UISceneLoader");
                 break;
             case "Login":
-                Add(Root("CanvasUI", ui: true), "OnboardingLoginSignUp");
+                // The companion model (first, so its voice is set up before the screen greets with it) carries its
+                // animator and the voice that moves its mouth.
+                var companion = Root("Companion");
+                companion.AddComponent<Animator>();
+                Add(companion, "Speak");
+                Add(companion, "Companion_In_Login");
+                var login = Add(Root("CanvasUI", ui: true), "OnboardingLoginSignUp");
+                // The sign-up views' six avatar colour swatches and three role options (representative, teacher, student).
+                Set(login, "colorsAvatars", List(login, "UIColorAvatarSignUp", 6));
+                var roles = List(login, "UIRoleOption", 3);
+                for (int i = 0; i < (roles?.Count ?? 0); i++)
+                    Set((Component)roles[i], "role", Enum.ToObject(roles[i].GetType().GetField("role").FieldType, i + 1));
+                Set(login, "roles", roles);
                 break;
             case "Synchronization":
                 var canvas = Root("CanvasUI", ui: true);
@@ -125,6 +137,16 @@ public static class Scenes
         var c = go.AddComponent(type);
         building.Add(c);
         return c;
+    }
+
+    /// <summary>A serialized list of scene objects, each carrying the project's component of that type.</summary>
+    static IList List(Component owner, string typeName, int count)
+    {
+        var type = Project.GetType(typeName);
+        if ((object)owner == null || type == null) return null;
+        var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+        for (int i = 0; i < count; i++) list.Add(Add(Child(owner.gameObject, typeName + i), typeName));
+        return list;
     }
 
     /// <summary>Sets a serialized field by name (the field's type may be out of the build).</summary>
@@ -191,6 +213,13 @@ public static class Scenes
         }
         var go = Child(owner.gameObject, name);
         var c = go.AddComponent(type);
+        // The app's input fields: a border (coloured by UIViewsController.SetRed/Green/GreyInputfield) over Unity's Text and Placeholder.
+        if (c is UnityEngine.UI.InputField)
+        {
+            Child(go, "Border").AddComponent<UnityEngine.UI.Image>();
+            Child(go, "Text").AddComponent<UnityEngine.UI.Text>();
+            Child(go, "Placeholder").AddComponent<UnityEngine.UI.Text>();
+        }
         if (type.Assembly == Project && depth < Depth)
         {
             building.Add(c);
