@@ -79,6 +79,12 @@ namespace Server
             }
         }
 
+        /// <summary>Confirms the account's e-mail, as its owner following the confirmation link would. Only tests call it.</summary>
+        public void ConfirmEmail(string email)
+        {
+            lock (gate) accounts[email].confirmed = true;
+        }
+
         async Task Serve()
         {
             while (listener.IsListening)
