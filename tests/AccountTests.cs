@@ -1,0 +1,85 @@
+// Account and onboarding jobs as the screens drive them: the Login scene's OnboardingLoginSignUp, the windows of
+// UIViewsController and the parents' menu, against the server stand-in.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class AccountTests
+{
+    const string Password = "secret123";
+
+    /// <summary>A fresh device started with no saved user, run to the Login scene; gives its screen.</summary>
+    static OnboardingLoginSignUp OpenLogin()
+    {
+        Run.FreshDevice("account");
+        Host.SceneBuilder = Scenes.Build;
+        Scenes.Build(Scenes.First);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
+        Host.Frame();
+        return Object.FindObjectOfType<OnboardingLoginSignUp>();
+    }
+
+    /// <summary>An account made on the server (as on the web), with a running licence, its e-mail confirmed unless told otherwise, and children.</summary>
+    static string Account(bool confirmed = true, params string[] children)
+    {
+        string email = "ana-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        string token = (string)Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + email +
+            "\",\"password\":\"" + Password + "\",\"password_confirmation\":\"" + Password + "\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}")["jwt"];
+        Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
+        if (confirmed) Servers.Server.ConfirmEmail(email);
+        foreach (var child in children) Run.Call("POST", "children", "{\"child\":{\"name\":\"" + child + "\",\"age\":5,\"color\":\"blue\"}}", token);
+        return email;
+    }
+
+    /// <summary>Types into a field as the user does: the text, then the check its end-edit event runs.</summary>
+    static void Type(InputField field, string text, Action<GameObject> check)
+    {
+        field.text = text;
+        check(field.gameObject);
+    }
+
+    /// <summary>The login view: "I want to use my resource", "log in", then the e-mail and password.</summary>
+    static void LogIn(OnboardingLoginSignUp screen, string email, string password)
+    {
+        screen.TouchButtonIWantUseMyResouce();
+        screen.TouchButtonLoginAccount();
+        Host.Run(2);
+        Type(screen.inputFieldLoginEmail, email, screen.ReviewEmailSelected);
+        Type(screen.inputFieldLoginPassword, password, screen.ReviewPassword);
+        screen.ReviewUsersToLogin();
+    }
+
+    [Fact]
+    public void LoginSceneOffersTheStartChoices()
+    {
+        var screen = OpenLogin();
+
+        Assert.True(screen.contButtonsInitial.activeSelf);
+        Assert.Equal(DataController.instance.GetTextUI("login_log_0"), screen.textTitle.text);
+        screen.TouchButtonIWantUseMyResouce();
+        Assert.False(screen.contButtonsInitial.activeSelf);
+        Assert.True(screen.contButtonsIWantUseReource.activeSelf);
+    }
+
+    [Fact]
+    public void LogInDownloadsTheChildrenAndGoesToMain()
+    {
+        var screen = OpenLogin();
+        string email = Account(true, "Tomas");
+
+        LogIn(screen, email, Password);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+
+        Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Equal("PARENT", PlayerPrefs.GetString("USER_TYPE"));
+        Assert.Equal("COMPLETED", PlayerPrefs.GetString("MODE_APP"));
+        string saved = File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"));
+        Assert.Contains(email, saved);
+        Assert.Contains("Tomas", saved);
+    }
+}
