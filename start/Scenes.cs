@@ -52,7 +52,15 @@ public static class Scenes
                 foreach (var manager in new[] { "ABManager", "ChallengeController", "ChildrensController", "CoinsController",
                                                 "AdaptiveController", "ProcessDeepLinkMngr", "FCM" })
                     Add(Root(manager), manager);
-                Add(Root("UIViewsController", ui: true), "UIViewsController");
+                var views = Add(Root("UIViewsController", ui: true), "UIViewsController");
+                // The message bar is an image with a shadow, tinted for advice or error.
+                if ((object)views != null)
+                {
+                    var bar = Child(views.gameObject, "barMsg");
+                    bar.AddComponent<UnityEngine.UI.Image>();
+                    bar.AddComponent<UnityEngine.UI.Shadow>();
+                    Set(views, "barMsg", bar);
+                }
                 break;
             case "Intro":
                 Add(Root("CanvasUI", ui: true), "UIIntroApp");
@@ -74,6 +82,9 @@ public static class Scenes
                 for (int i = 0; i < (roles?.Count ?? 0); i++)
                     Set((Component)roles[i], "role", Enum.ToObject(roles[i].GetType().GetField("role").FieldType, i + 1));
                 Set(login, "roles", roles);
+                if ((object)login != null) Set(login, "buttonContinue", Child(login.gameObject, "ButtonContinue").AddComponent<UnityEngine.UI.Button>().gameObject);
+                // The five product images of the congratulations view (blank).
+                Set(login, "imgsProducts", Enumerable.Range(0, 5).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
                 break;
             case "Synchronization":
                 var canvas = Root("CanvasUI", ui: true);
@@ -213,19 +224,39 @@ public static class Scenes
         }
         var go = Child(owner.gameObject, name);
         var c = go.AddComponent(type);
-        // The app's input fields: a border (coloured by UIViewsController.SetRed/Green/GreyInputfield) over Unity's Text and Placeholder.
-        if (c is UnityEngine.UI.InputField)
-        {
-            Child(go, "Border").AddComponent<UnityEngine.UI.Image>();
-            Child(go, "Text").AddComponent<UnityEngine.UI.Text>();
-            Child(go, "Placeholder").AddComponent<UnityEngine.UI.Text>();
-        }
+        if (c is UnityEngine.UI.InputField) InputParts(go);
         if (type.Assembly == Project && depth < Depth)
         {
             building.Add(c);
+            if (type.Name == "UICodeActivation") CodeParts(c, depth);
             Serialized(c, depth + 1);
         }
         return c;
+    }
+
+    /// <summary>The app's input fields: a border (coloured by UIViewsController.SetRed/Green/GreyInputfield) over Unity's Text and Placeholder.</summary>
+    static void InputParts(GameObject field)
+    {
+        Child(field, "Border").AddComponent<UnityEngine.UI.Image>();
+        Child(field, "Text").AddComponent<UnityEngine.UI.Text>();
+        Child(field, "Placeholder").AddComponent<UnityEngine.UI.Text>();
+    }
+
+    /// <summary>A product-code entry's three parts, each an input field carrying its UICodeActivationInputfield (I1, I2, I3).</summary>
+    static void CodeParts(Component code, int depth)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            var go = Child(code.gameObject, "part" + (i + 1));
+            var field = go.AddComponent<UnityEngine.UI.InputField>();
+            InputParts(go);
+            var part = go.AddComponent(Project.GetType("UICodeActivationInputfield"));
+            Set(part, "inputField", field);
+            Set(part, "inputPosition", Enum.ToObject(Project.GetType("INPUT_CODE_POS"), i));
+            Set(part, "uICodeActivation", code);
+            Set(code, "part" + (i + 1), part);
+            Serialized(part, depth + 1);
+        }
     }
 
     static bool IsPlainData(Type type) =>

@@ -82,4 +82,52 @@ public class AccountTests
         Assert.Contains(email, saved);
         Assert.Contains("Tomas", saved);
     }
+
+    [Fact]
+    public void SignUpAddsTheChildThenTheCodeIsRefused()
+    {
+        var screen = OpenLogin();
+        string email = "new-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        screen.TouchButtonIWantUseMyResouce();
+        screen.TouchCreateAccount();
+        Host.Run(2);
+
+        // Step 1: name, e-mail twice, password.
+        Type(screen.inputFielSignUpName, "Ana Diaz", screen.ReviewUserName);
+        Type(screen.inputFielSignUpEmail, email, screen.ReviewEmailSelected);
+        Type(screen.inputFielSignUpEmailConfirmation, email, screen.ReviewEmailSelected);
+        Type(screen.inputFielSignUpPassword, Password, screen.ReviewPassword);
+        screen.TouchButtonContinue();
+        Run.Until(() => !screen.contInputFieldsSignUp.activeSelf);
+        // Step 2: the role.
+        screen.roles[0].TouchRole();
+        screen.TouchButtonContinue();
+        Run.Until(() => !screen.contRoleOptions.activeSelf);
+        // Step 3: the child.
+        screen.inputFieldStudentName.text = "Tomas";
+        screen.inputFieldStudentAge.text = "5";
+        screen.SaveDataChildren();
+        screen.TouchButtonContinue();
+        Run.Until(() => !screen.contProfileStudent.activeSelf);
+        // Step 4: a product code, which the server refuses.
+        var code = screen.uICodeActivation;
+        foreach (var (part, text) in new[] { (code.part1, "CXA"), (code.part2, "123"), (code.part3, "456") })
+        {
+            part.inputField.text = text;
+            part.ChangeValueInputField();
+        }
+        screen.TouchButtonContinue();
+        Run.Until(() => Servers.Server.Requests.Contains("PUT /parents/activate"));
+        Host.Run(3);
+
+        Assert.True(screen.contCodeActivation.activeSelf);
+        Assert.Equal(DataController.instance.GetTextUI("ui_error_code_invalid"), UIViewsController.instance.textbarMsg.text);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Equal("representative", PlayerPrefs.GetString("ROLE_PROFILE_SIGNUP"));
+        var account = Run.Call("POST", "users/login/", "{\"auth\":{\"email\":\"" + email + "\",\"password\":\"" + Password + "\"}}");
+        Assert.False((bool)account["user"]["activated"]);
+        var children = Run.Call("GET", "children", token: (string)account["jwt"]).AsArray();
+        Assert.Equal("Tomas", (string)Assert.Single(children)["name"]);
+        Assert.Equal((string)children[0]["id"], PlayerPrefs.GetString("CHILD_SET"));
+    }
 }
