@@ -130,4 +130,60 @@ public class AccountTests
         Assert.Equal("Tomas", (string)Assert.Single(children)["name"]);
         Assert.Equal((string)children[0]["id"], PlayerPrefs.GetString("CHILD_SET"));
     }
+
+    /// <summary>Runs frames for a while (replies come on other threads), for what should not happen.</summary>
+    static void Wait(double seconds)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (DateTime.Now < end)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(2);
+        }
+    }
+
+    static int Sent(string request) => Servers.Server.Requests.ToArray().Count(r => r == request);
+
+    [Fact]
+    public void UnconfirmedAccountLogsInToTheConfirmationViewThatResendsTwiceAtMost()
+    {
+        var screen = OpenLogin();
+        string email = Account(false, "Tomas");
+        int resent = Sent("POST /users/resend_confirmation_email");
+
+        LogIn(screen, email, Password);
+        Run.Until(() => screen.textTitle.text == DataController.instance.GetTextUI("ui_email_confirmation_confirm_account"));
+        Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
+        for (int tap = 1; tap <= 2; tap++)
+        {
+            screen.TouchResendEmailConfirmation();
+            Run.Until(() => Sent("POST /users/resend_confirmation_email") == resent + tap);
+        }
+        Wait(0.5);
+        screen.TouchResendEmailConfirmation();
+        Wait(0.5);
+        Assert.Equal(resent + 2, Sent("POST /users/resend_confirmation_email"));
+
+        screen.TouchContinueEmailConfirmation();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+    }
+
+    [Fact]
+    public void RecoverPasswordSendsTheResetForAKnownEmailOnly()
+    {
+        var screen = OpenLogin();
+        string email = Account();
+        var views = UIViewsController.instance;
+        int resets = Sent("POST /users/reset_password");
+        screen.TouchRecoverPassword();
+
+        Type(views.inputEmailRecovery, "nobody-" + Guid.NewGuid().ToString("N") + "@mail.example", views.ReviewEmailRecoverSelected);
+        views.RecoveryPassword();
+        Run.Until(() => views.textbarMsg.text == DataController.instance.GetTextUI("ui_error_unauthorized"));
+        Type(views.inputEmailRecovery, email, views.ReviewEmailRecoverSelected);
+        views.RecoveryPassword();
+        Run.Until(() => views.inputEmailRecovery.text == "");
+
+        Assert.Equal(resets + 1, Sent("POST /users/reset_password"));
+    }
 }
