@@ -52,7 +52,15 @@ public static class Scenes
                 foreach (var manager in new[] { "ABManager", "ChallengeController", "ChildrensController", "CoinsController",
                                                 "AdaptiveController", "ProcessDeepLinkMngr", "FCM" })
                     Add(Root(manager), manager);
-                Add(Root("UIViewsController", ui: true), "UIViewsController");
+                var views = Add(Root("UIViewsController", ui: true), "UIViewsController");
+                // The message bar is an image with a shadow, tinted for advice or error.
+                if ((object)views != null)
+                {
+                    var bar = Child(views.gameObject, "barMsg");
+                    bar.AddComponent<UnityEngine.UI.Image>();
+                    bar.AddComponent<UnityEngine.UI.Shadow>();
+                    Set(views, "barMsg", bar);
+                }
                 break;
             case "Intro":
                 Add(Root("CanvasUI", ui: true), "UIIntroApp");
@@ -61,7 +69,22 @@ public static class Scenes
                 Add(Root("CanvasUI", ui: true), "UISceneLoader");
                 break;
             case "Login":
-                Add(Root("CanvasUI", ui: true), "OnboardingLoginSignUp");
+                // The companion model (first, so its voice is set up before the screen greets with it) carries its
+                // animator and the voice that moves its mouth.
+                var companion = Root("Companion");
+                companion.AddComponent<Animator>();
+                Add(companion, "Speak");
+                Add(companion, "Companion_In_Login");
+                var login = Add(Root("CanvasUI", ui: true), "OnboardingLoginSignUp");
+                // The sign-up views' six avatar colour swatches and three role options (representative, teacher, student).
+                Set(login, "colorsAvatars", List(login, "UIColorAvatarSignUp", 6));
+                var roles = List(login, "UIRoleOption", 3);
+                for (int i = 0; i < (roles?.Count ?? 0); i++)
+                    Set((Component)roles[i], "role", Enum.ToObject(roles[i].GetType().GetField("role").FieldType, i + 1));
+                Set(login, "roles", roles);
+                if ((object)login != null) Set(login, "buttonContinue", Child(login.gameObject, "ButtonContinue").AddComponent<UnityEngine.UI.Button>().gameObject);
+                // The five product images of the congratulations view (blank).
+                Set(login, "imgsProducts", Enumerable.Range(0, 5).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
                 break;
             case "Synchronization":
                 var canvas = Root("CanvasUI", ui: true);
@@ -125,6 +148,16 @@ public static class Scenes
         var c = go.AddComponent(type);
         building.Add(c);
         return c;
+    }
+
+    /// <summary>A serialized list of scene objects, each carrying the project's component of that type.</summary>
+    static IList List(Component owner, string typeName, int count)
+    {
+        var type = Project.GetType(typeName);
+        if ((object)owner == null || type == null) return null;
+        var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+        for (int i = 0; i < count; i++) list.Add(Add(Child(owner.gameObject, typeName + i), typeName));
+        return list;
     }
 
     /// <summary>Sets a serialized field by name (the field's type may be out of the build).</summary>
@@ -191,12 +224,39 @@ public static class Scenes
         }
         var go = Child(owner.gameObject, name);
         var c = go.AddComponent(type);
+        if (c is UnityEngine.UI.InputField) InputParts(go);
         if (type.Assembly == Project && depth < Depth)
         {
             building.Add(c);
+            if (type.Name == "UICodeActivation") CodeParts(c, depth);
             Serialized(c, depth + 1);
         }
         return c;
+    }
+
+    /// <summary>The app's input fields: a border (coloured by UIViewsController.SetRed/Green/GreyInputfield) over Unity's Text and Placeholder.</summary>
+    static void InputParts(GameObject field)
+    {
+        Child(field, "Border").AddComponent<UnityEngine.UI.Image>();
+        Child(field, "Text").AddComponent<UnityEngine.UI.Text>();
+        Child(field, "Placeholder").AddComponent<UnityEngine.UI.Text>();
+    }
+
+    /// <summary>A product-code entry's three parts, each an input field carrying its UICodeActivationInputfield (I1, I2, I3).</summary>
+    static void CodeParts(Component code, int depth)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            var go = Child(code.gameObject, "part" + (i + 1));
+            var field = go.AddComponent<UnityEngine.UI.InputField>();
+            InputParts(go);
+            var part = go.AddComponent(Project.GetType("UICodeActivationInputfield"));
+            Set(part, "inputField", field);
+            Set(part, "inputPosition", Enum.ToObject(Project.GetType("INPUT_CODE_POS"), i));
+            Set(part, "uICodeActivation", code);
+            Set(code, "part" + (i + 1), part);
+            Serialized(part, depth + 1);
+        }
     }
 
     static bool IsPlainData(Type type) =>
