@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Vuforia;
 
-public static class Scenes
+public static partial class Scenes
 {
     public const string First = "Start";
 
@@ -101,6 +101,7 @@ public static class Scenes
         if (scene != First) Root("EventSystem").AddComponent<EventSystem>();
 
         foreach (var c in building.ToArray()) Serialized(c, 0);
+        Parts(scene, roots);
         foreach (var root in roots) root.SetActive(true);
         building.Clear();
     }

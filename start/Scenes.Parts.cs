@@ -1,0 +1,121 @@
+// The scene table's inner parts: what a scene file holds inside its screens (text objects, input fields, the parental gate's grid, the parents' menu's prefabs).
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    /// <summary>Runs after the serialized fields are given and before the roots wake.</summary>
+    static void Parts(string scene, List<GameObject> roots)
+    {
+        foreach (var root in roots) UnityParts(root);
+        if (scene != "Main") return;
+        var ui = Held("UIController");
+        if (ui == null) return;
+        // The parental gate's grid, three rows of three: each option is an animated card holding one product.
+        var gate = (Component)Get(ui, "testAccessMenu");
+        for (int i = 0; gate != null && i < 9; i++)
+        {
+            var option = Add(Child(gate.gameObject, "Option" + i), "UITestAccessOption");
+            option?.gameObject.AddComponent<Animator>();
+            Fill(option);
+        }
+        // The parents' menu.
+        var menu = Held("UIMenuWindows");
+        if (menu == null) return;
+        Carry(menu, "colorAvatarSelector", "Image", "UIColorSelector");
+        var profile = Prefab(menu, "avatarProfileFieldParent", "UIMenuAvatarProfileField").GetComponents<Component>().Last();
+        Carry((Component)Get(profile, "avatar"), "backgroundColor", "Image");
+        // A progress row: its name, its bar (a filled image inside the bar's frame) and its icon, in that order.
+        var progress = (Component)Get(menu, "uIMenuProgressSection");
+        foreach (var field in new[] { "progressBarIntelligence", "progressBarIntelligenceBook" })
+        {
+            var row = Prefab(progress, field);
+            var name = Child(row, "Name").AddComponent<Text>();
+            var fill = Child(Child(row, "Bar"), "Fill").AddComponent<Image>();
+            var icon = Child(row, "Icon").AddComponent<Image>();
+            var bar = TypeOf("UIProgressChild") is System.Type type ? row.AddComponent(type) : null;
+            Set(bar, "barProgress", fill);
+            Set(bar, "imgIntelligence", icon);
+            Fill(bar);
+            var label = Get(bar, "nameIntelligence");
+            label?.GetType().GetField("text").SetValue(label, name);
+        }
+        Prefab(progress, "progressParameter", "UIProgressParameters");
+        // The account section: its rows (a header, the settings, more information) and the prefabs they are made from.
+        var account = (Component)Get(menu, "uIMenuAccountSection");
+        Prefab(account, "objHeaderAccountParent", "UIHeaderAccountItem");
+        Prefab(account, "objItemNormal", "UIItemAccountNormal");
+        Prefab(account, "objItemTitle", "UIItemAccountTitle");
+        Prefab(account, "objLineItem");
+        var twofold = Prefab(account, "objItemExtendedDouble", "UIItemAccountExtendedDouble").GetComponents<Component>().Last();
+        Carry(twofold, "checkmark", "Image", "UICheckmarkEnabled");
+        Rows(account, "headerItems", ("HEADER", "EMPTY"));
+        Rows(account, "configurationAppItems", ("ITEM_NORMAL", "SYNCHRO"), ("ITEM_NORMAL", "LANGUAGE"), ("ITEM_NORMAL", "COUNTRY"),
+             ("ITEM_NORMAL", "NOTIFICATIONS"), ("ITEM_EXTEND_DOUBLE", "BREAK_TIME"), ("ITEM_EXTEND_DOUBLE", "CONTINUE_ACTIVITY"));
+        Rows(account, "moreInfoItems", ("ITEM_NORMAL", "TUTORIAL"), ("ITEM_NORMAL", "FAQ"), ("ITEM_NORMAL", "RATE_APP"), ("ITEM_NORMAL", "LOGOUT"));
+    }
+
+    /// <summary>A text object (named text...) carries its Text; an input field has the Placeholder and Text children Unity gives it.</summary>
+    static void UnityParts(GameObject go)
+    {
+        if (go.name.StartsWith("text") && go.GetComponent<Text>() == null && go.GetComponent<Component>() is Transform && go.GetComponents<Component>().Length == 1)
+            go.AddComponent<Text>();
+        var field = go.GetComponent<InputField>();
+        if (field != null && go.transform.Find("Placeholder") == null)
+            foreach (var part in new[] { "Placeholder", "Text" }) Child(go, part).AddComponent<Text>();
+        foreach (Transform child in go.transform.Cast<Transform>().ToArray()) UnityParts(child.gameObject);
+    }
+
+    /// <summary>Puts components (project types or UnityEngine/UI ones) on the object a field holds, their own fields given too.</summary>
+    static void Carry(Component owner, string field, params string[] types)
+    {
+        var go = Get(owner, field) as GameObject;
+        if (go == null) return;
+        foreach (var type in types.Select(TypeOf).Where(type => type != null)) Fill(go.GetComponent(type) ?? go.AddComponent(type));
+    }
+
+    /// <summary>Gives a field a prefab (an asset outside the scene, run only once instantiated) carrying those components.</summary>
+    static GameObject Prefab(Component owner, string field, params string[] types)
+    {
+        var go = Resources.Load<GameObject>(field);
+        go.AddComponent<RectTransform>();
+        foreach (var type in types.Select(TypeOf).Where(type => type != null)) Fill(go.AddComponent(type));
+        Set(owner, field, go);
+        return go;
+    }
+
+    static void Fill(Component c)
+    {
+        if ((object)c == null || c.GetType().Assembly != Project) return;
+        building.Add(c);
+        Serialized(c, 1);
+        UnityParts(c.gameObject);
+    }
+
+    static System.Type TypeOf(string name) =>
+        Project.GetType(name) ?? typeof(Text).Assembly.GetType("UnityEngine.UI." + name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name);
+
+    /// <summary>Fills a list of InfoItemAccount rows (kind of row, function) as the inspector lists them.</summary>
+    static void Rows(Component section, string field, params (string type, string function)[] rows)
+    {
+        if (!(Get(section, field) is System.Collections.IList list)) return;
+        var info = Project.GetType("InfoItemAccount");
+        foreach (var (type, function) in rows)
+        {
+            var row = System.Activator.CreateInstance(info);
+            info.GetField("type").SetValue(row, System.Enum.Parse(Project.GetType("TYPE_ITEM_ACCOUT"), type));
+            info.GetField("typeFuction").SetValue(row, System.Enum.Parse(Project.GetType("TYPE_FUCTION_ACCOUT"), function));
+            info.GetField("idTitle").SetValue(row, "");
+            info.GetField("idDesc").SetValue(row, "");
+            list.Add(row);
+        }
+    }
+
+    static Component Held(string typeName) => building.FirstOrDefault(b => b.GetType().Name == typeName);
+
+    static object Get(Component c, string field) =>
+        c?.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.GetValue(c);
+}
