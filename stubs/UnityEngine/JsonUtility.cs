@@ -37,7 +37,7 @@ namespace UnityEngine
             {
                 var c = base.CreateObjectContract(objectType);
                 if (!objectType.IsValueType && objectType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-                    c.DefaultCreator = () => Activator.CreateInstance(objectType, true);
+                    c.DefaultCreator = () => Unnulled(Activator.CreateInstance(objectType, true), 0);
                 return c;
             }
         }
