@@ -125,6 +125,7 @@ namespace UnityEngine.SceneManagement
             finally { s_LoadingHandle = 0; }
             Time.SceneLoaded();
             sceneLoaded?.Invoke(new Scene(handle), mode);
+            Host.SendToAll("OnLevelWasLoaded");
         }
     }
 }
