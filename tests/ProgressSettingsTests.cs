@@ -1,0 +1,105 @@
+// Progress, sync, play time and the parents' area, on a parent's device opened as the program opens it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>A parent's device: a licensed account with one child on the server stand-in, logged in on the device by an earlier run.</summary>
+public static class ParentDevice
+{
+    public static string Email, Token, ChildId;
+
+    /// <summary>Signs the account up on the server (as another device would) and leaves on the device what its login left.</summary>
+    public static void Saved(string name)
+    {
+        Run.FreshDevice(name);
+        Email = name + "-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        Token = (string)Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + Email +
+            "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}")["jwt"];
+        Servers.Server.GrantLicence(Email, "pleiq_home", DateTime.Today.AddYears(1));
+        var child = Run.Call("POST", "children", "{\"child\":{\"name\":\"Tomas\",\"age\":5,\"color\":\"blue\"}}", Token);
+        ChildId = (string)child["id"];
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "user_info.json"),
+            "{\"jwt\":\"" + Token + "\",\"email\":\"" + Email + "\",\"typeUser\":\"Parent\",\"locale\":\"en\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
+        foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", "EN") }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
+        PlayerPrefs.SetInt("LOGED_USER", 1);
+        PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
+        // Parents' role and country were chosen at sign-up.
+        Run.Call("PUT", "parents/", "{\"parent\":{\"app_role\":\"representative_app\",\"app_country\":\"AR\"}}", Token);
+    }
+
+    /// <summary>Starts the app and runs it until Main is up and settled; gives the scenes loaded.</summary>
+    public static List<string> Open()
+    {
+        var loaded = new List<string>();
+        Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
+        Scenes.Build(Scenes.First);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UI != null);
+        Host.Run(30);
+        return loaded;
+    }
+
+    public static UIController UI => UnityEngine.Object.FindObjectOfType<UIController>();
+
+    /// <summary>Plays an attempt for the child on another device (the server stand-in keeps it).</summary>
+    public static void AttemptElsewhere(string slug, int attempts, int success) =>
+        Run.Call("POST", "challenge_attempts", "{\"child_id\":\"" + ChildId + "\",\"challenge_attempt\":{\"challenge_slug\":\"" + slug +
+            "\",\"options_data\":[{\"card_slug\":\"U1\",\"options\":[{\"name\":\"q1\",\"attempts\":" + attempts + ",\"success\":" + success + "}]}]}}", Token);
+
+    public static JsonNode Account => Run.Call("GET", "users/details", token: Token);
+    public static JsonNode Child => Run.Call("GET", "children", token: Token).AsArray().First(c => (string)c["id"] == ChildId);
+
+    /// <summary>The gate's options as they are shown; touching one is pressing it for that many seconds.</summary>
+    public static UITestAccessOption[] GateOptions => UI.testAccessMenu.GetComponentsInChildren<UITestAccessOption>(true);
+
+    public static void Touch(UITestAccessOption option, float seconds)
+    {
+        option.OptionDown();
+        Host.Run((int)(seconds / Host.FrameStep));
+        option.OptionUp();
+        Host.Run(20);
+    }
+
+    /// <summary>Opens the parents' menu as a parent does: the gear, then holding the gate's right answer.</summary>
+    public static void OpenMenu()
+    {
+        UI.DisplayWindowsAccessMenu();
+        Touch(GateOptions.First(o => o.isCorrect), 2f);
+    }
+
+    /// <summary>The menu's account row for that function.</summary>
+    public static UIItemAccountNormal Row(TYPE_FUCTION_ACCOUT function) =>
+        UnityEngine.Object.FindObjectsOfType<UIItemAccountNormal>().First(r => r.typeItem == function);
+
+    public static void Frames(Func<bool> done) => Run.Until(done);
+}
+
+public class ProgressSettingsTests
+{
+    // F1: the gate asks a product; a wrong answer closes it and the menu stays shut, holding the right one opens the menu.
+    [Fact]
+    public void ParentalGateOpensTheMenuOnlyOnTheRightAnswer()
+    {
+        ParentDevice.Saved("gate");
+        ParentDevice.Open();
+        var ui = ParentDevice.UI;
+
+        ui.DisplayWindowsAccessMenu();
+        var options = ParentDevice.GateOptions;
+        Assert.Single(options, o => o.isCorrect);
+        var question = ui.testAccessMenu.textQuestion.text.Split(' ');
+        Assert.Equal(int.Parse(question[0]) * int.Parse(question[2]), int.Parse(options.Single(o => o.isCorrect).textOption.text));
+        ParentDevice.Touch(options.First(o => !o.isCorrect), 2f);
+        Assert.Equal(0, ui.canvasGroupUITestAccessMenu.alpha);
+        Assert.Equal(1, ui.canvasGroupUIInterface.alpha);
+
+        ParentDevice.OpenMenu();
+        Assert.Equal(0, ui.canvasGroupUIInterface.alpha);
+        Assert.Equal(1, ui.canvasGroupUIMenu.alpha);
+        Assert.True(UIMenuWindows.opened);
+    }
+}
