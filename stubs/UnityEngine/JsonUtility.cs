@@ -30,14 +30,15 @@ namespace UnityEngine
                 p.Readable = true;
                 p.Writable = true;
                 if (p.PropertyType == typeof(string)) p.ValueProvider = new EmptyForNull(p.ValueProvider);
+                else if (IsList(p.PropertyType)) p.ValueProvider = new EmptyListForNull(p.ValueProvider, p.PropertyType);
                 return p;
             }
 
             protected override JsonObjectContract CreateObjectContract(Type objectType)
             {
                 var c = base.CreateObjectContract(objectType);
-                if (!objectType.IsValueType && objectType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-                    c.DefaultCreator = () => Unnulled(Activator.CreateInstance(objectType, true), 0);
+                if (!objectType.IsValueType && !objectType.IsAbstract)
+                    c.DefaultCreator = () => Unnulled(New(objectType), 0);
                 return c;
             }
         }
