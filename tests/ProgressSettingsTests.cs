@@ -38,6 +38,7 @@ public static class ParentDevice
         var loaded = new List<string>();
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
         Scenes.Build(Scenes.First);
+        Host.Frame();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UI != null);
         Host.Run(30);
         return loaded;
@@ -101,5 +102,65 @@ public class ProgressSettingsTests
         Assert.Equal(0, ui.canvasGroupUIInterface.alpha);
         Assert.Equal(1, ui.canvasGroupUIMenu.alpha);
         Assert.True(UIMenuWindows.opened);
+    }
+
+    // E3: opening the progress section fetches the child's scores (here from an attempt played on another device meanwhile),
+    // fills the intelligence bars with them and keeps them in the child's intelligence file.
+    [Fact]
+    public void ProgressSectionShowsTheChildsScores()
+    {
+        ParentDevice.Saved("progress");
+        ParentDevice.Open();
+        ParentDevice.AttemptElsewhere("LIN_VIS_1_Cards", 4, 3);
+
+        ParentDevice.OpenMenu();
+        var bars = UnityEngine.Object.FindObjectsOfType<UIProgressChild>();
+        ParentDevice.Frames(() => Math.Abs(bars.Single(b => b.name == "LIN").barProgress.fillAmount - 0.75f) < 0.001f);
+        Assert.All(bars.Where(b => b.name != "LIN"), b => Assert.Equal(0f, b.barProgress.fillAmount));
+        string file = Path.Combine(Application.persistentDataPath, ParentDevice.ChildId, "lin_data_" + ParentDevice.ChildId + ".json");
+        Assert.Equal(75f, JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(file)).proIntePlataform);
+    }
+
+    // E2: opening the app sends what was kept on the device while offline, in DataController.ProcessLogs' order (child changes,
+    // attempts, visited experiences, coins), then refreshes the account, its children, the intelligences and each child's scores;
+    // the server holds it all and the device's log file is left empty.
+    [Fact]
+    public void OpeningTheAppSendsTheOfflineLogsInOrder()
+    {
+        ParentDevice.Saved("sync");
+        // A profile added in the menu while offline: on the device's list and in its logs.
+        var sofiaHere = new Children("local-sofia", "Sofia", "", 4, "green");
+        string user = Path.Combine(Application.persistentDataPath, "user_info.json");
+        var saved = JsonNode.Parse(File.ReadAllText(user));
+        saved["childrens"].AsArray().Add(JsonNode.Parse(JsonUtility.ToJson(sofiaHere)));
+        File.WriteAllText(user, saved.ToJsonString());
+        var logs = new ElvoNix.WelveLorLogs();
+        logs.childrenlogs.Add(new ElvoNix.WelveLorLog_CHILD(sofiaHere, "add"));
+        var attempt = new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ParentDevice.ChildId, "LIN_VIS_1_Cards");
+        var card = new ElvoNix.AchievementCardLog("U1");
+        card.options.Add(new ElvoNix.QuestionDataLog("q1", 2, 1));
+        attempt.challenge_attempt.options_data.Add(card);
+        logs.challengesPlayedLogs.Add(attempt);
+        var visited = new ElvoNix.WelveLorLog_EXP();
+        visited.experiences.AddRange(new[] { "lion", "sun" });
+        logs.experiencesCollectedLogs.Add(visited);
+        logs.coinsLogs.Add(new ElvoNix.WelveLorLog_COINS(ParentDevice.ChildId, 7));
+        string file = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        File.WriteAllText(file, JsonUtility.ToJson(logs));
+        int before = Servers.Server.Requests.Count;
+
+        Assert.Equal(new[] { "Intro", "Loader", "Synchronization", "Loader", "Main" }, ParentDevice.Open());
+
+        var children = Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
+        string sofia = (string)children.Single(c => (string)c["name"] == "Sofia")["id"];
+        var sent = Servers.Server.Requests.Skip(before).Where(r => !r.EndsWith("/time")).ToList();
+        Assert.Equal(new[] { "POST /children", "POST /challenge_attempts", "PUT /parents/visited_experiences", "PUT /children/" + ParentDevice.ChildId + "/coins",
+                             "GET /users/details", "GET /children", "GET /intelligences" }, sent.Take(7));
+        Assert.Equal(new[] { ParentDevice.ChildId, sofia }.Select(id => "GET /children/" + id + "/intelligence_scores/current").OrderBy(r => r), sent.Skip(7).Take(2).OrderBy(r => r));
+        Assert.Equal(7, (int)ParentDevice.Child["coins"]);
+        Assert.Equal(new[] { "lion", "sun" }, ParentDevice.Account["visited_experiences"].AsArray().Select(v => (string)v));
+        Assert.Equal(50f, Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token)[0]["score"].GetValue<float>());
+        var left = JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file));
+        Assert.Empty(left.childrenlogs.Concat<object>(left.challengesPlayedLogs).Concat(left.experiencesCollectedLogs).Concat(left.coinsLogs));
     }
 }
