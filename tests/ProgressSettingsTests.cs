@@ -1,0 +1,166 @@
+// Progress, sync, play time and the parents' area, on a parent's device opened as the program opens it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>A parent's device: a licensed account with one child on the server stand-in, logged in on the device by an earlier run.</summary>
+public static class ParentDevice
+{
+    public static string Email, Token, ChildId;
+
+    /// <summary>Signs the account up on the server (as another device would) and leaves on the device what its login left.</summary>
+    public static void Saved(string name)
+    {
+        Run.FreshDevice(name);
+        Email = name + "-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        Token = (string)Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + Email +
+            "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}")["jwt"];
+        Servers.Server.GrantLicence(Email, "pleiq_home", DateTime.Today.AddYears(1));
+        var child = Run.Call("POST", "children", "{\"child\":{\"name\":\"Tomas\",\"age\":5,\"color\":\"blue\"}}", Token);
+        ChildId = (string)child["id"];
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "user_info.json"),
+            "{\"jwt\":\"" + Token + "\",\"email\":\"" + Email + "\",\"typeUser\":\"Parent\",\"locale\":\"en\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
+        foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", "EN") }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
+        PlayerPrefs.SetInt("LOGED_USER", 1);
+        PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
+        // Parents' role and country were chosen at sign-up.
+        Run.Call("PUT", "parents/", "{\"parent\":{\"app_role\":\"representative_app\",\"app_country\":\"AR\"}}", Token);
+    }
+
+    /// <summary>Starts the app and runs it until Main is up and settled; gives the scenes loaded.</summary>
+    public static List<string> Open()
+    {
+        var loaded = new List<string>();
+        Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
+        Scenes.Build(Scenes.First);
+        Host.Frame();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UI != null);
+        Host.Run(30);
+        return loaded;
+    }
+
+    public static UIController UI => UnityEngine.Object.FindObjectOfType<UIController>();
+
+    /// <summary>Plays an attempt for the child on another device (the server stand-in keeps it).</summary>
+    public static void AttemptElsewhere(string slug, int attempts, int success) =>
+        Run.Call("POST", "challenge_attempts", "{\"child_id\":\"" + ChildId + "\",\"challenge_attempt\":{\"challenge_slug\":\"" + slug +
+            "\",\"options_data\":[{\"card_slug\":\"U1\",\"options\":[{\"name\":\"q1\",\"attempts\":" + attempts + ",\"success\":" + success + "}]}]}}", Token);
+
+    public static JsonNode Account => Run.Call("GET", "users/details", token: Token);
+    public static JsonNode Child => Run.Call("GET", "children", token: Token).AsArray().First(c => (string)c["id"] == ChildId);
+
+    /// <summary>The gate's options as they are shown; touching one is pressing it for that many seconds.</summary>
+    public static UITestAccessOption[] GateOptions => UI.testAccessMenu.GetComponentsInChildren<UITestAccessOption>(true);
+
+    public static void Touch(UITestAccessOption option, float seconds)
+    {
+        option.OptionDown();
+        Host.Run((int)(seconds / Host.FrameStep));
+        option.OptionUp();
+        Host.Run(20);
+    }
+
+    /// <summary>Opens the parents' menu as a parent does: the gear, then holding the gate's right answer.</summary>
+    public static void OpenMenu()
+    {
+        UI.DisplayWindowsAccessMenu();
+        Touch(GateOptions.First(o => o.isCorrect), 2f);
+    }
+
+    /// <summary>The menu's account row for that function.</summary>
+    public static UIItemAccountNormal Row(TYPE_FUCTION_ACCOUT function) =>
+        UnityEngine.Object.FindObjectsOfType<UIItemAccountNormal>().First(r => r.typeItem == function);
+
+    public static void Frames(Func<bool> done) => Run.Until(done);
+}
+
+public class ProgressSettingsTests
+{
+    // F1: the gate asks a product; a wrong answer closes it and the menu stays shut, holding the right one opens the menu.
+    [Fact]
+    public void ParentalGateOpensTheMenuOnlyOnTheRightAnswer()
+    {
+        ParentDevice.Saved("gate");
+        ParentDevice.Open();
+        var ui = ParentDevice.UI;
+
+        ui.DisplayWindowsAccessMenu();
+        var options = ParentDevice.GateOptions;
+        Assert.Single(options, o => o.isCorrect);
+        var question = ui.testAccessMenu.textQuestion.text.Split(' ');
+        Assert.Equal(int.Parse(question[0]) * int.Parse(question[2]), int.Parse(options.Single(o => o.isCorrect).textOption.text));
+        ParentDevice.Touch(options.First(o => !o.isCorrect), 2f);
+        Assert.Equal(0, ui.canvasGroupUITestAccessMenu.alpha);
+        Assert.Equal(1, ui.canvasGroupUIInterface.alpha);
+
+        ParentDevice.OpenMenu();
+        Assert.Equal(0, ui.canvasGroupUIInterface.alpha);
+        Assert.Equal(1, ui.canvasGroupUIMenu.alpha);
+        Assert.True(UIMenuWindows.opened);
+    }
+
+    // E3: opening the progress section fetches the child's scores (here from an attempt played on another device meanwhile),
+    // fills the intelligence bars with them and keeps them in the child's intelligence file.
+    [Fact]
+    public void ProgressSectionShowsTheChildsScores()
+    {
+        ParentDevice.Saved("progress");
+        ParentDevice.Open();
+        ParentDevice.AttemptElsewhere("LIN_VIS_1_Cards", 4, 3);
+
+        ParentDevice.OpenMenu();
+        var bars = UnityEngine.Object.FindObjectsOfType<UIProgressChild>();
+        ParentDevice.Frames(() => Math.Abs(bars.Single(b => b.name == "LIN").barProgress.fillAmount - 0.75f) < 0.001f);
+        Assert.All(bars.Where(b => b.name != "LIN"), b => Assert.Equal(0f, b.barProgress.fillAmount));
+        string file = Path.Combine(Application.persistentDataPath, ParentDevice.ChildId, "lin_data_" + ParentDevice.ChildId + ".json");
+        Assert.Equal(75f, JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(file)).proIntePlataform);
+    }
+
+    // E2: opening the app sends what was kept on the device while offline, in DataController.ProcessLogs' order (child changes,
+    // attempts, visited experiences, coins), then refreshes the account, its children, the intelligences and each child's scores;
+    // the server holds it all and the device's log file is left empty.
+    [Fact]
+    public void OpeningTheAppSendsTheOfflineLogsInOrder()
+    {
+        ParentDevice.Saved("sync");
+        // A profile added in the menu while offline: on the device's list and in its logs.
+        var sofiaHere = new Children("local-sofia", "Sofia", "", 4, "green");
+        string user = Path.Combine(Application.persistentDataPath, "user_info.json");
+        var saved = JsonNode.Parse(File.ReadAllText(user));
+        saved["childrens"].AsArray().Add(JsonNode.Parse(JsonUtility.ToJson(sofiaHere)));
+        File.WriteAllText(user, saved.ToJsonString());
+        var logs = new ElvoNix.WelveLorLogs();
+        logs.childrenlogs.Add(new ElvoNix.WelveLorLog_CHILD(sofiaHere, "add"));
+        var attempt = new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ParentDevice.ChildId, "LIN_VIS_1_Cards");
+        var card = new ElvoNix.AchievementCardLog("U1");
+        card.options.Add(new ElvoNix.QuestionDataLog("q1", 2, 1));
+        attempt.challenge_attempt.options_data.Add(card);
+        logs.challengesPlayedLogs.Add(attempt);
+        var visited = new ElvoNix.WelveLorLog_EXP();
+        visited.experiences.AddRange(new[] { "lion", "sun" });
+        logs.experiencesCollectedLogs.Add(visited);
+        logs.coinsLogs.Add(new ElvoNix.WelveLorLog_COINS(ParentDevice.ChildId, 7));
+        string file = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        File.WriteAllText(file, JsonUtility.ToJson(logs));
+        int before = Servers.Server.Requests.Count;
+
+        Assert.Equal(new[] { "Intro", "Loader", "Synchronization", "Loader", "Main" }, ParentDevice.Open());
+
+        var children = Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
+        string sofia = (string)children.Single(c => (string)c["name"] == "Sofia")["id"];
+        var sent = Servers.Server.Requests.Skip(before).Where(r => !r.EndsWith("/time")).ToList();
+        Assert.Equal(new[] { "POST /children", "POST /challenge_attempts", "PUT /parents/visited_experiences", "PUT /children/" + ParentDevice.ChildId + "/coins",
+                             "GET /users/details", "GET /children", "GET /intelligences" }, sent.Take(7));
+        Assert.Equal(new[] { ParentDevice.ChildId, sofia }.Select(id => "GET /children/" + id + "/intelligence_scores/current").OrderBy(r => r), sent.Skip(7).Take(2).OrderBy(r => r));
+        Assert.Equal(7, (int)ParentDevice.Child["coins"]);
+        Assert.Equal(new[] { "lion", "sun" }, ParentDevice.Account["visited_experiences"].AsArray().Select(v => (string)v));
+        Assert.Equal(50f, Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token)[0]["score"].GetValue<float>());
+        var left = JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file));
+        Assert.Empty(left.childrenlogs.Concat<object>(left.challengesPlayedLogs).Concat(left.experiencesCollectedLogs).Concat(left.coinsLogs));
+    }
+}
