@@ -29,30 +29,26 @@ namespace UnityEngine
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = true;
                 p.Writable = true;
-                if (p.PropertyType == typeof(string)) p.ValueProvider = new EmptyForNull(p.ValueProvider, "");
-                // Unity writes a null array or list field as [].
-                else if (p.PropertyType.IsArray) p.ValueProvider = new EmptyForNull(p.ValueProvider, Array.CreateInstance(p.PropertyType.GetElementType(), 0));
-                else if (p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(List<>))
-                    p.ValueProvider = new EmptyForNull(p.ValueProvider, Activator.CreateInstance(p.PropertyType));
+                if (p.PropertyType == typeof(string)) p.ValueProvider = new EmptyForNull(p.ValueProvider);
+                else if (IsList(p.PropertyType)) p.ValueProvider = new EmptyListForNull(p.ValueProvider, p.PropertyType);
                 return p;
             }
 
             protected override JsonObjectContract CreateObjectContract(Type objectType)
             {
                 var c = base.CreateObjectContract(objectType);
-                if (!objectType.IsValueType && objectType.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
-                    c.DefaultCreator = () => Activator.CreateInstance(objectType, true);
+                if (!objectType.IsValueType && !objectType.IsAbstract)
+                    c.DefaultCreator = () => Unnulled(New(objectType), 0);
                 return c;
             }
         }
 
-        // Unity writes a null string field as "" (and a null array or list as an empty one).
+        // Unity writes a null string field as "".
         class EmptyForNull : IValueProvider
         {
             readonly IValueProvider m_Inner;
-            readonly object m_Empty;
-            public EmptyForNull(IValueProvider inner, object empty) { m_Inner = inner; m_Empty = empty; }
-            public object GetValue(object target) => m_Inner.GetValue(target) ?? m_Empty;
+            public EmptyForNull(IValueProvider inner) { m_Inner = inner; }
+            public object GetValue(object target) => m_Inner.GetValue(target) ?? "";
             public void SetValue(object target, object value) => m_Inner.SetValue(target, value);
         }
 
