@@ -18,6 +18,10 @@ public static partial class Scenes
             views.barMsg.AddComponent<Shadow>();
             // The companion's banner pictures (companion, Sytaro, Beto).
             views.companionMsg.imagesCharacters = Sprites(3);
+            // The activity catalogue the app's info holds (Resources/AccessInfo, when there is one).
+            var catalogue = Resources.Load<TextAsset>("AccessInfo");
+            var info = roots.Select(r => r.GetComponent<WelveLorInfo>()).First(c => c != null);
+            if (catalogue != null) JsonUtility.FromJsonOverwrite(catalogue.text, info.accessInfo);
             // The exit button over a challenge closes it as uncompleted.
             var challenges = roots.Select(r => r.GetComponent<ChallengeController>()).First(c => c != null);
             var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
@@ -68,7 +72,7 @@ public static partial class Scenes
         roots.Add(ar);
         var controller = Add(ar, "PleIQARController");
         Serialized(controller, 0);
-        Set(controller, "objVisualLoaderExp", Prefab("VisualLoaderExperience", "VisualLoaderHandler"));
+        Set(controller, "objVisualLoaderExp", Template("VisualLoaderExperience", "VisualLoaderHandler"));
         // The image targets, one for each marker of the marker list, each with its tracking handler.
         var markers = Resources.Load<TextAsset>(PleIQARController.TRACKABLES_RESOURCE);
         foreach (Match m in Regex.Matches(markers?.text ?? "", "\"trackable\"\\s*:\\s*\"([^\"]+)\""))
@@ -84,6 +88,11 @@ public static partial class Scenes
         ui.matrixOptionRowsLayouts = Enumerable.Range(0, 3).Select(i => Child(ui.matrixOption, "Row" + i).AddComponent<HorizontalLayoutGroup>()).ToArray();
         // The flags of the three app languages (es, en, pt).
         ui.flagSpritesLanguage = Sprites(3);
+        // The catalogue's cards: a tap plays the card's activity.
+        var windows = ui.uIWindowsAccessActivities;
+        windows.cardActivityPhone = windows.cardActivityTablet = Template("CardActivity", "UIAccessActivityElement");
+        var card = windows.cardActivityPhone.GetComponent<UIAccessActivityElement>();
+        windows.cardActivityPhone.AddComponent<Button>().onClick.AddListener(card.PlayAccess);
         // The AR-mode switch's icon is its button's image.
         ui.swichModeAR.buttonIcon.gameObject.AddComponent<Button>();
         // A scene's buttons and controls draw with an image of their own.
@@ -95,11 +104,29 @@ public static partial class Scenes
     static List<Sprite> Sprites(int count) =>
         Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
 
-    /// <summary>A prefab asset (it runs nothing until instantiated) carrying the project's component of that type.</summary>
-    static GameObject Prefab(string name, string typeName)
+    /// <summary>
+    /// A prefab: an object carrying the project's components of those types, their fields given as a scene gives them. It
+    /// is kept under an inactive holder, so it runs nothing itself; its copies (Instantiate) are live.
+    /// </summary>
+    static GameObject Template(string name, params string[] typeNames)
     {
-        var prefab = Resources.Load<GameObject>("Prefabs/" + name);
-        Serialized(Add(prefab, typeName), 0);
+        var saved = building.ToList();
+        building.Clear();
+        var holder = new GameObject(name + " (prefab)");
+        holder.SetActive(false);
+        var prefab = Child(holder, name);
+        foreach (var c in typeNames.Select(t => Add(prefab, t)).ToList())
+        {
+            Serialized(c, 0);
+            // A prefab holds no reference to the project's objects of a scene; the code gives them to its copies.
+            foreach (var f in SerializedFields(c.GetType()).Where(f => f.FieldType.Assembly == Project && f.GetValue(c) is Component))
+            {
+                UnityEngine.Object.Destroy(((Component)f.GetValue(c)).gameObject);
+                f.SetValue(c, null);
+            }
+        }
+        building.Clear();
+        building.AddRange(saved);
         return prefab;
     }
 }

@@ -44,6 +44,11 @@ public static class Play
         {""key"":""T"",""trackable"":""cube_04_letter_t"",""slug"":""turtle_ar""}]},
       {""group"":""CX_TLN1"",""markers"":[{""key"":""0"",""trackable"":""marker_tln1_03_lion"",""book"":""TLN1"",""page"":3}]}]}";
 
+    // The activity catalogue: two LIN challenges, the first one open in the free trial.
+    const string Catalogue = @"{""hubsPleIQ"":[{""slugIntelligence"":""LIN"",""activities"":[
+        {""slugActivity"":""LIN_VIS_Dobble_1"",""nameActivity"":""act_dobble"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]},
+        {""slugActivity"":""LIN_VIS_Face_Parts_1"",""nameActivity"":""act_face_parts"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":false,""books"":[]}]}]}";
+
     static string content;
     public static bool Logs;
     /// <summary>The scenes loaded since the app started.</summary>
@@ -95,6 +100,7 @@ public static class Play
             File.Copy(file, to);
         }
         Write("Trackables/trackables.json", Markers);
+        Write("AccessInfo.json", Catalogue);
         var items = new List<string>();
         Directory.CreateDirectory(Path.Combine(root, "bundles"));
         foreach (var bundle in Bundles)

@@ -2,6 +2,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Vuforia;
@@ -70,5 +71,39 @@ public class PlayTests
         var cards = Run.Call("GET", "children/" + child + "/achievement_card_scores/super", null, DataController.instance.parent.jwt);
         Assert.Equal("UAC_DOBB1", (string)cards[0]["slug"]);
         Assert.Equal(100f, (float)cards[0]["score"]);
+    }
+
+    static UIAccessActivityElement Card(string slug) =>
+        Object.FindObjectsOfType<UIAccessActivityElement>().Single(c => c.info.slugActivity == slug);
+
+    [Fact]
+    public void TheCatalogueListsTheActivitiesAndACardOpensItsActivity()
+    {
+        Play.FreshDevice("catalogue");
+        Play.ParentInMain();
+
+        Object.FindObjectOfType<UIController>().uIWindowsAccessActivities.ShowWindowsAccessActivities();
+
+        Assert.False(Card("LIN_VIS_Face_Parts_1").locked);
+        Card("LIN_VIS_Dobble_1").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+        Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
+    }
+
+    [Fact]
+    public void TheTrialOpensOnlyItsTrialActivities()
+    {
+        Play.FreshDevice("trial-locks");
+        Play.TrialInMain();
+        var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
+        windows.ShowWindowsAccessActivities();
+
+        Card("LIN_VIS_Face_Parts_1").GetComponent<Button>().onClick.Invoke();
+        Host.Run(3);
+        Assert.Equal("Main", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, windows.canvasGroupMoreInfo.alpha);
+
+        Card("LIN_VIS_Dobble_1").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
     }
 }
