@@ -10,6 +10,13 @@ public static partial class Scenes
 {
     static void Play(string scene, List<GameObject> roots)
     {
+        // The inspector data a scene gives a component of the project's type (the activity catalogue, the shelf's
+        // categories): Resources/SceneData/<type>, where there is one.
+        foreach (var c in roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true)).Where(c => c.GetType().Assembly == Project))
+        {
+            var data = Resources.Load<TextAsset>("SceneData/" + c.GetType().Name);
+            if (data != null) JsonUtility.FromJsonOverwrite(data.text, c);
+        }
         if (scene == First)
         {
             // The message bar is drawn as an image with a shadow.
@@ -18,10 +25,6 @@ public static partial class Scenes
             views.barMsg.AddComponent<Shadow>();
             // The companion's banner pictures (companion, Sytaro, Beto).
             views.companionMsg.imagesCharacters = Sprites(3);
-            // The activity catalogue the app's info holds (Resources/AccessInfo, when there is one).
-            var catalogue = Resources.Load<TextAsset>("AccessInfo");
-            var info = roots.Select(r => r.GetComponent<WelveLorInfo>()).First(c => c != null);
-            if (catalogue != null) JsonUtility.FromJsonOverwrite(catalogue.text, info.accessInfo);
             // The exit button over a challenge closes it as uncompleted.
             var challenges = roots.Select(r => r.GetComponent<ChallengeController>()).First(c => c != null);
             var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
@@ -90,9 +93,19 @@ public static partial class Scenes
         ui.flagSpritesLanguage = Sprites(3);
         // The catalogue's cards: a tap plays the card's activity.
         var windows = ui.uIWindowsAccessActivities;
-        windows.cardActivityPhone = windows.cardActivityTablet = Template("CardActivity", "UIAccessActivityElement");
+        windows.cardActivityPhone = windows.cardActivityTablet = Template("CardActivity", "UIAccessActivityElement", "windowsAccessActivities", "windowsAccessHubActivitiesDeeplink");
         var card = windows.cardActivityPhone.GetComponent<UIAccessActivityElement>();
         windows.cardActivityPhone.AddComponent<Button>().onClick.AddListener(card.PlayAccess);
+        // The shelf's title rows are texts; its cards: a tap picks the cubes or the book.
+        var shelf = ui.gridShelf;
+        foreach (var row in new[] { shelf.rowLineTitle, shelf.rowLineSubTitle, ui.gridPreview.rowLineTitle }) row.AddComponent<Text>();
+        shelf.cardWelveLor = Template("CardCubes", "UIGridItemPleIQ", "shelfGrid");
+        shelf.cardWelveLor.AddComponent<Button>().onClick.AddListener(shelf.cardWelveLor.GetComponent<UIGridItemPleIQ>().TouchItemPleIQ);
+        shelf.cardCXBookVertical = shelf.cardCXBookHorizontal = shelf.cardCXBookSquare = Template("CardBook", "UIGridCoverCX", "shelfGrid");
+        shelf.cardCXBookVertical.AddComponent<Button>().onClick.AddListener(shelf.cardCXBookVertical.GetComponent<UIGridCoverCX>().TouchCover);
+        // The code window shows the book's cover.
+        foreach (var book in new[] { shelf.uIWindowsCodeActivation.bookVertical, shelf.uIWindowsCodeActivation.bookHorizontal })
+            Serialized(Add(book, "UIGridCoverCX"), 0);
         // The AR-mode switch's icon is its button's image.
         ui.swichModeAR.buttonIcon.gameObject.AddComponent<Button>();
         // A scene's buttons and controls draw with an image of their own.
@@ -105,25 +118,23 @@ public static partial class Scenes
         Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
 
     /// <summary>
-    /// A prefab: an object carrying the project's components of those types, their fields given as a scene gives them. It
-    /// is kept under an inactive holder, so it runs nothing itself; its copies (Instantiate) are live.
+    /// A prefab: an object carrying the project's component of that type, its fields given as a scene gives them but for
+    /// those named empty (the scene's objects that the code gives each copy). It is kept under an inactive holder, so it
+    /// runs nothing itself; its copies (Instantiate) are live.
     /// </summary>
-    static GameObject Template(string name, params string[] typeNames)
+    static GameObject Template(string name, string typeName, params string[] empty)
     {
         var saved = building.ToList();
         building.Clear();
         var holder = new GameObject(name + " (prefab)");
         holder.SetActive(false);
         var prefab = Child(holder, name);
-        foreach (var c in typeNames.Select(t => Add(prefab, t)).ToList())
+        var c = Add(prefab, typeName);
+        Serialized(c, 0);
+        foreach (var f in empty.Select(f => c.GetType().GetField(f)))
         {
-            Serialized(c, 0);
-            // A prefab holds no reference to the project's objects of a scene; the code gives them to its copies.
-            foreach (var f in SerializedFields(c.GetType()).Where(f => f.FieldType.Assembly == Project && f.GetValue(c) is Component))
-            {
-                UnityEngine.Object.Destroy(((Component)f.GetValue(c)).gameObject);
-                f.SetValue(c, null);
-            }
+            UnityEngine.Object.Destroy(((Component)f.GetValue(c)).gameObject);
+            f.SetValue(c, null);
         }
         building.Clear();
         building.AddRange(saved);

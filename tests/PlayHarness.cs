@@ -49,6 +49,13 @@ public static class Play
         {""slugActivity"":""LIN_VIS_Dobble_1"",""nameActivity"":""act_dobble"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]},
         {""slugActivity"":""LIN_VIS_Face_Parts_1"",""nameActivity"":""act_face_parts"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":false,""books"":[]}]}]}";
 
+    // The shelf: the cubes, and two books (one that needs its code, one always open).
+    const string Shelf = @"{""catWelveLor"":{""type"":""WELVELOR"",""idTitle"":""ui_shelf_cubes"",""idSubTitle"":""ui_shelf_cubes"",""items"":[
+        {""slug"":""CUBES"",""slugSecondary"":"""",""type"":""WELVELOR"",""onlyThisCountry"":[]}]},
+      ""catCXToPrint"":{""type"":""CX"",""idTitle"":""ui_shelf_books"",""idSubTitle"":""ui_shelf_books"",""items"":[
+        {""slug"":""TLN1"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]},
+        {""slug"":""CIMX"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]}]}}";
+
     static string content;
     public static bool Logs;
     /// <summary>The scenes loaded since the app started.</summary>
@@ -100,7 +107,8 @@ public static class Play
             File.Copy(file, to);
         }
         Write("Trackables/trackables.json", Markers);
-        Write("AccessInfo.json", Catalogue);
+        Write("SceneData/AccessInfo.json", Catalogue);
+        Write("SceneData/UIGridShelf.json", Shelf);
         var items = new List<string>();
         Directory.CreateDirectory(Path.Combine(root, "bundles"));
         foreach (var bundle in Bundles)

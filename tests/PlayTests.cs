@@ -106,4 +106,39 @@ public class PlayTests
         Card("LIN_VIS_Dobble_1").GetComponent<Button>().onClick.Invoke();
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
     }
+
+    static UIGridCoverCX Book(string slug) => Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == slug);
+
+    [Fact]
+    public void ChoosingABookOnTheShelfReopensMainInBookMode()
+    {
+        Play.FreshDevice("shelf");
+        Play.ParentInMain();
+        Play.Loaded.Clear();
+
+        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Book("CIMX").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => Play.Loaded.Count == 2 && SceneManager.GetActiveScene().name == "Main");
+
+        Assert.Equal("CIMX", PlayerPrefs.GetString("MODE_CX"));
+        Assert.Equal("CX", PlayerPrefs.GetString("SELECTED_MODE_APP"));
+        Assert.Equal(ARDISPLAY.BOOKS, DataController.ARDisplay);
+    }
+
+    [Fact]
+    public void ABookWithoutAnActiveLicenceOpensTheCodeWindowInstead()
+    {
+        Play.FreshDevice("book-locked");
+        Play.ParentInMain();
+        var ui = Object.FindObjectOfType<UIController>();
+
+        ui.DisplayShelfProductsCX();
+        Assert.Equal(STATUS_LICENSE.NEVER_USED, Book("TLN1").status);
+        Book("TLN1").GetComponent<Button>().onClick.Invoke();
+        Host.Run(30);
+
+        Assert.Equal(1f, ui.gridShelf.uIWindowsCodeActivation.canvasGroup.alpha);
+        Assert.Equal("", PlayerPrefs.GetString("MODE_CX"));
+        Assert.Equal(ARDISPLAY.CUBES, DataController.ARDisplay);
+    }
 }
