@@ -19,6 +19,9 @@ public static partial class Scenes
         }
         if (scene == First)
         {
+            Host.PrefabBuilder = Prefab;
+            // The companion of the start screens is an animated model.
+            foreach (var companion in roots.SelectMany(r => r.GetComponentsInChildren<Companion_In_Login>(true))) companion.gameObject.AddComponent<Animator>();
             // The message bar is drawn as an image with a shadow.
             var views = roots.Select(r => r.GetComponent<UIViewsController>()).First(c => c != null);
             views.barMsg.AddComponent<Image>();
@@ -75,6 +78,8 @@ public static partial class Scenes
         roots.Add(ar);
         var controller = Add(ar, "PleIQARController");
         Serialized(controller, 0);
+        // The companion model shown in the hubs is animated.
+        ((PleIQARController)controller).companionPreprocessed.AddComponent<Animator>();
         Set(controller, "objVisualLoaderExp", Template("VisualLoaderExperience", "VisualLoaderHandler"));
         // The image targets, one for each marker of the marker list, each with its tracking handler.
         var markers = Resources.Load<TextAsset>(PleIQARController.TRACKABLES_RESOURCE);
@@ -93,19 +98,22 @@ public static partial class Scenes
         ui.flagSpritesLanguage = Sprites(3);
         // The catalogue's cards: a tap plays the card's activity.
         var windows = ui.uIWindowsAccessActivities;
-        windows.cardActivityPhone = windows.cardActivityTablet = Template("CardActivity", "UIAccessActivityElement", "windowsAccessActivities", "windowsAccessHubActivitiesDeeplink");
+        windows.cardActivityPhone = windows.cardActivityTablet = Template("CardActivity", "UIAccessActivityElement");
         var card = windows.cardActivityPhone.GetComponent<UIAccessActivityElement>();
         windows.cardActivityPhone.AddComponent<Button>().onClick.AddListener(card.PlayAccess);
         // The shelf's title rows are texts; its cards: a tap picks the cubes or the book.
         var shelf = ui.gridShelf;
         foreach (var row in new[] { shelf.rowLineTitle, shelf.rowLineSubTitle, ui.gridPreview.rowLineTitle }) row.AddComponent<Text>();
-        shelf.cardWelveLor = Template("CardCubes", "UIGridItemPleIQ", "shelfGrid");
+        shelf.cardWelveLor = Template("CardCubes", "UIGridItemPleIQ");
         shelf.cardWelveLor.AddComponent<Button>().onClick.AddListener(shelf.cardWelveLor.GetComponent<UIGridItemPleIQ>().TouchItemPleIQ);
-        shelf.cardCXBookVertical = shelf.cardCXBookHorizontal = shelf.cardCXBookSquare = Template("CardBook", "UIGridCoverCX", "shelfGrid");
+        shelf.cardCXBookVertical = shelf.cardCXBookHorizontal = shelf.cardCXBookSquare = Template("CardBook", "UIGridCoverCX", "imgDownload");
         shelf.cardCXBookVertical.AddComponent<Button>().onClick.AddListener(shelf.cardCXBookVertical.GetComponent<UIGridCoverCX>().TouchCover);
         // The code window shows the book's cover.
         foreach (var book in new[] { shelf.uIWindowsCodeActivation.bookVertical, shelf.uIWindowsCodeActivation.bookHorizontal })
             Serialized(Add(book, "UIGridCoverCX"), 0);
+        // The idle reminder speaks from its own source, and its picture's mask is animated.
+        ui.reminderTracking.gameObject.AddComponent<AudioSource>();
+        ui.reminderTracking.maskVisualReminder.AddComponent<Animator>();
         // The AR-mode switch's icon is its button's image.
         ui.swichModeAR.buttonIcon.gameObject.AddComponent<Button>();
         // A scene's buttons and controls draw with an image of their own.
@@ -118,26 +126,66 @@ public static partial class Scenes
         Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
 
     /// <summary>
-    /// A prefab: an object carrying the project's component of that type, its fields given as a scene gives them but for
-    /// those named empty (the scene's objects that the code gives each copy). It is kept under an inactive holder, so it
-    /// runs nothing itself; its copies (Instantiate) are live.
+    /// A prefab: an object carrying the project's component of that type (if any), its fields given as a scene gives them;
+    /// of the fields that hold the project's components, only those named as its parts keep theirs (the code gives each copy
+    /// the others). It is kept under an inactive holder, so it runs nothing itself; its copies (Instantiate) are live.
     /// </summary>
-    static GameObject Template(string name, string typeName, params string[] empty)
+    static GameObject Template(string name, string typeName = null, params string[] parts)
     {
         var saved = building.ToList();
         building.Clear();
         var holder = new GameObject(name + " (prefab)");
         holder.SetActive(false);
         var prefab = Child(holder, name);
-        var c = Add(prefab, typeName);
-        Serialized(c, 0);
-        foreach (var f in empty.Select(f => c.GetType().GetField(f)))
+        if (typeName != null)
         {
-            UnityEngine.Object.Destroy(((Component)f.GetValue(c)).gameObject);
-            f.SetValue(c, null);
+            var c = Add(prefab, typeName);
+            Serialized(c, 0);
+            foreach (var f in SerializedFields(c.GetType()).Where(f => f.FieldType.Assembly == Project && !parts.Contains(f.Name)))
+                if (f.GetValue(c) is Component held)
+                {
+                    UnityEngine.Object.Destroy(held.gameObject);
+                    f.SetValue(c, null);
+                }
         }
         building.Clear();
         building.AddRange(saved);
         return prefab;
+    }
+
+    /// <summary>The prefabs that Resources holds at these paths and the code loads by path.</summary>
+    static GameObject Prefab(string path)
+    {
+        switch (path)
+        {
+            case "Prefabs/Experiences/Cube In All/Hub":
+                // The ring of activity buttons around a hub: its base colours the middle row of three parts; a button is two
+                // coloured rows, a spacer and the logo.
+                var hub = Template("Hub", "HubGeneration", "look");
+                var generation = hub.GetComponent<HubGeneration>();
+                hub.AddComponent<AudioSource>();
+                generation.prefabHubBase = Parts(Template("HubBase"), 4);
+                Parts(generation.prefabHubBase.transform.GetChild(3).gameObject, 3);
+                generation.hubButton = Parts(Template("HubButton"), 4);
+                return hub;
+            case "Prefabs/Relationship/CubeLink":
+                // The link drawn between two related objects on cubes in view.
+                return Template("CubeLink", "CubeConnection");
+            case "Prefabs/Transitions/WhiteCircleIntro":
+                // The white circle that closes over the camera before an activity.
+                var intro = Template("WhiteCircleIntro", "WhiteCircleIntro");
+                intro.AddComponent<Animator>();
+                Child(intro, "Circle").AddComponent<MeshRenderer>();
+                return intro;
+            default:
+                return null;
+        }
+    }
+
+    /// <summary>Gives the object that many drawn parts (Part0, Part1, ...).</summary>
+    static GameObject Parts(GameObject parent, int count)
+    {
+        for (int i = 0; i < count; i++) Child(parent, "Part" + i).AddComponent<MeshRenderer>();
+        return parent;
     }
 }

@@ -18,6 +18,9 @@ public static class Play
         ["obj/prefabs/sun"] = new[] { "assets/assetbundle/objects/sun.prefab" },
         ["env/sun_environment"] = new[] { "assets/assetbundle/environments/sun_environment.prefab" },
         ["obj/names/en/sun"] = new[] { "assets/assetbundle/names/en/sun.wav" },
+        ["obj/prefabs/xylophone_ar"] = new[] { "assets/assetbundle/objects/xylophone_ar.prefab" },
+        ["env/xylophone_environment"] = new[] { "assets/assetbundle/environments/xylophone_environment.prefab" },
+        ["obj/names/en/xylophone"] = new[] { "assets/assetbundle/names/en/xylophone.wav" },
         ["challenges/lin_vis_dobble_1"] = new[] { "assets/assetbundle/challenges/lin_vis_dobble_1/sticker_magnifier_1.png" },
     };
 
@@ -34,15 +37,30 @@ public static class Play
         languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
     };
 
-    // The marker list: cube 4 (its hub face and its letters).
-    const string Markers = @"{""groups"":[{""group"":""Cube4"",""markers"":[
+    // The marker list: cubes 1, 4 and 5 (faces and the objects they show), a page of a book, and the sun and the xylophone,
+    // which link when both are in view.
+    const string Markers = @"{""groups"":[{""group"":""Cube1"",""markers"":[
+        {""key"":""1"",""trackable"":""cube_01_companion"",""slug"":""""},
+        {""key"":""A"",""trackable"":""cube_01_letter_a"",""slug"":""apple""},
+        {""key"":""B"",""trackable"":""cube_01_letter_b"",""slug"":""ball""},
+        {""key"":""C"",""trackable"":""cube_01_letter_c"",""slug"":""crayons""},
+        {""key"":""D"",""trackable"":""cube_01_letter_d"",""slug"":""dinosaur""},
+        {""key"":""E"",""trackable"":""cube_01_letter_e"",""slug"":""elephant""}]},
+      {""group"":""Cube4"",""markers"":[
         {""key"":""4"",""trackable"":""cube_04_companion"",""slug"":""""},
         {""key"":""P"",""trackable"":""cube_04_letter_p"",""slug"":""planet""},
         {""key"":""Q"",""trackable"":""cube_04_letter_q"",""slug"":""quixote""},
         {""key"":""R"",""trackable"":""cube_04_letter_r"",""slug"":""robot""},
         {""key"":""S"",""trackable"":""cube_04_letter_s"",""slug"":""sun""},
         {""key"":""T"",""trackable"":""cube_04_letter_t"",""slug"":""turtle_ar""}]},
-      {""group"":""CX_TLN1"",""markers"":[{""key"":""0"",""trackable"":""marker_tln1_03_lion"",""book"":""TLN1"",""page"":3}]}]}";
+      {""group"":""Cube5"",""markers"":[
+        {""key"":""U"",""trackable"":""cube_05_letter_u"",""slug"":""umbrella""},
+        {""key"":""V"",""trackable"":""cube_05_letter_v"",""slug"":""violin""},
+        {""key"":""W"",""trackable"":""cube_05_letter_w"",""slug"":""windsurf""},
+        {""key"":""Y"",""trackable"":""cube_05_letter_y"",""slug"":""yeti""},
+        {""key"":""X"",""trackable"":""cube_05_letter_x"",""slug"":""xylophone_ar""}]},
+      {""group"":""CX_TLN1"",""markers"":[{""key"":""0"",""trackable"":""marker_tln1_03_lion"",""book"":""TLN1"",""page"":3}]}],
+      ""relationships"":[{""slug1"":""sun"",""slug2"":""xylophone_ar""}]}";
 
     // The activity catalogue: two LIN challenges, the first one open in the free trial.
     const string Catalogue = @"{""hubsPleIQ"":[{""slugIntelligence"":""LIN"",""activities"":[

@@ -141,4 +141,57 @@ public class PlayTests
         Assert.Equal("", PlayerPrefs.GetString("MODE_CX"));
         Assert.Equal(ARDISPLAY.CUBES, DataController.ARDisplay);
     }
+
+    [Fact]
+    public void AHubFaceShowsTheActivitiesOfItsIntelligenceAndAButtonOpensOne()
+    {
+        Play.FreshDevice("hub");
+        Play.TrialInMain();
+
+        Play.Marker("cube_01_companion").SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
+        var buttons = Object.FindObjectsOfType<HubButtonInfo>();
+        Assert.Equal(new[] { "LIN_VIS_Dobble_1", "LIN_VIS_Face_Parts_1" }, buttons.Select(b => b.infoActivity.slugActivity).OrderBy(s => s));
+
+        buttons.Single(b => b.infoActivity.slugActivity == "LIN_VIS_Dobble_1").SendMessage("OnMouseDown");
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+        Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
+    }
+
+    [Fact]
+    public void TwoRelatedObjectsOnCubesInViewAreLinked()
+    {
+        Play.FreshDevice("link");
+        Play.TrialInMain();
+
+        var sun = Play.Marker("cube_04_letter_s");
+        var xylophone = Play.Marker("cube_05_letter_x");
+        sun.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => sun.transform.Find("Character") != null);
+        Assert.Empty(Object.FindObjectsOfType<CubeConnection>());
+        xylophone.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => Object.FindObjectsOfType<CubeConnection>().Length == 1);
+
+        var link = Object.FindObjectOfType<CubeConnection>();
+        Assert.Equal(sun.transform.Find("Character").gameObject, link.a);
+        Assert.Equal(xylophone.transform.Find("Character").gameObject, link.b);
+    }
+
+    [Fact]
+    public void TheCompanionRemindsAChildWhoLeavesTheCameraIdle()
+    {
+        Play.FreshDevice("reminder");
+        Play.ParentInMain();
+        var ui = Object.FindObjectOfType<UIController>();
+        var voice = ui.reminderTracking.GetComponent<AudioSource>();
+
+        ui.RestartCameraTracking();
+        Host.Run(49 * 30);
+        Assert.Null(voice.clip);
+        Host.Run(2 * 30);
+
+        Assert.Contains(voice.clip.name, new[] { "Hello_Are_You_There", "Hello_Are_You_There_Lets_Explore", "Hello_Are_You_There_Lets_Learn",
+                                                 "Hello_Are_You_There_Lets_Play", "Hey_Do_You_Want_Play_With_Me" });
+        Assert.True(ui.reminderTracking.visualReminder.activeSelf);
+    }
 }

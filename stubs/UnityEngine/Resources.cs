@@ -63,6 +63,9 @@ namespace UnityEngine
                 so.name = name;
                 return so;
             }
+            // Asked for no type, a path in a Sounds folder is an audio clip (the project keeps its clips there); any other a prefab.
+            if (systemTypeInstance == typeof(Object) && path.Replace('\\', '/').Split('/').Any(f => f.Equals("Sounds", StringComparison.OrdinalIgnoreCase)))
+                return Placeholder(typeof(AudioClip), name);
             return Host.BuiltPrefab(path, systemTypeInstance) ?? Placeholder(systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance, name);
         }
 
