@@ -22,10 +22,7 @@ public static partial class Scenes
             Host.PrefabBuilder = Prefab;
             // The companion of the start screens is an animated model.
             foreach (var companion in roots.SelectMany(r => r.GetComponentsInChildren<Companion_In_Login>(true))) companion.gameObject.AddComponent<Animator>();
-            // The message bar is drawn as an image with a shadow.
             var views = roots.Select(r => r.GetComponent<UIViewsController>()).First(c => c != null);
-            views.barMsg.AddComponent<Image>();
-            views.barMsg.AddComponent<Shadow>();
             // The companion's banner pictures (companion, Sytaro, Beto).
             views.companionMsg.imagesCharacters = Sprites(3);
             // The exit button over a challenge closes it as uncompleted.
