@@ -19,6 +19,7 @@ public class StatusAppCaligrafia : MonoBehaviour
     {
 	    Debug.Log("<ui><cover><license> - HaveAppCaligrafiaInDevice()");
 	    bool status = false;
+    #if UNITY_ANDROID
 	    AndroidJavaClass UnityPlayer = new AndroidJavaClass( "com.unity3d.player.UnityPlayer" );
 	    currentActivity = UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 	    AndroidJavaObject  packManager= currentActivity.Call<AndroidJavaObject>("getPackageManager"); 
@@ -41,6 +42,7 @@ public class StatusAppCaligrafia : MonoBehaviour
 	    }
 	    UnityPlayer.Dispose();
 	    packManager.Dispose();
+    #endif
 	    return status;
     }
     

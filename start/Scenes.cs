@@ -79,6 +79,11 @@ public static class Scenes
                 var ui = Add(Root("CanvasUI", ui: true), "UIController");
                 Add(ui?.gameObject ?? roots.Last(), "PleIQReviewLogs");
                 Add(Root("CanvasUIMenu", ui: true), "UIMenuWindows");
+                // The AR controller (marker sets, licence gate) and the trial's "more info" window, which its buttons open.
+                var ar = Add(Root("PleIQARController"), "PleIQARController");
+                // The loading marker prefab that each AR experience instantiates.
+                Set(ar, "objVisualLoaderExp", Add(Child(ar.gameObject, "objVisualLoaderExp"), "VisualLoaderHandler").gameObject);
+                Add(Child(ui.gameObject, "WindowsTrialMoreInfo"), "UIWindowsTrialMoreInfo");
                 Set(ui, "arCamera", arCamera);
                 Set(ui, "vuforiaBehaviour", vuforia);
                 Set(ui, "lightsCamera", lights);
