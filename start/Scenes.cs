@@ -52,7 +52,15 @@ public static class Scenes
                 foreach (var manager in new[] { "ABManager", "ChallengeController", "ChildrensController", "CoinsController",
                                                 "AdaptiveController", "ProcessDeepLinkMngr", "FCM" })
                     Add(Root(manager), manager);
-                Add(Root("UIViewsController", ui: true), "UIViewsController");
+                var views = Add(Root("UIViewsController", ui: true), "UIViewsController");
+                // The message bar is drawn with an image and its shadow.
+                var bar = Child(views.gameObject, "barMsg");
+                bar.AddComponent<UnityEngine.UI.Image>();
+                bar.AddComponent<UnityEngine.UI.Shadow>();
+                Set(views, "barMsg", bar);
+                // The companion's message banner holds the circle pictures of its three characters (blank art).
+                var companion = Add(Child(views.gameObject, "companionMsg"), "UICompanionMessage");
+                Set(companion, "imagesCharacters", Enumerable.Range(0, 3).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
                 break;
             case "Intro":
                 Add(Root("CanvasUI", ui: true), "UIIntroApp");

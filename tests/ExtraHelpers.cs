@@ -48,12 +48,14 @@ public static class Extra
     }
 
     /// <summary>
-    /// An object of the project's type with its serialized fields filled as the scene table fills
+    /// A UI object of the project's type with its serialized fields filled as the scene table fills
     /// a scene's (its art and sound unset), as a prefab or scene object would hold it.
     /// </summary>
     public static T Made<T>(string name = null) where T : Component
     {
-        var c = Scenes.Add(new GameObject(name ?? typeof(T).Name), typeof(T).Name);
+        var go = new GameObject(name ?? typeof(T).Name);
+        go.AddComponent<RectTransform>();
+        var c = Scenes.Add(go, typeof(T).Name);
         typeof(Scenes).GetMethod("Serialized", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { c, 0 });
         return (T)c;
     }

@@ -80,4 +80,119 @@ public class ExtraJobTests
         float closed = (float)seconds.GetValue(analytics);
         Assert.InRange(closed, opened, opened + 0.1f);
     }
+
+    // Cube 6's faces as the marker list names them (Resources holds no marker list), and a marker object of the AR scene.
+    static TrackableBehaviour CubeSixFace(char face)
+    {
+        PleIQARController.Cube6 = new WelveLorCube();
+        foreach (char c in "6012345") PleIQARController.Cube6.trackables[c] = "cube_06_number_" + c;
+        var marker = new GameObject("marker").AddComponent<TrackableBehaviour>();
+        marker.TrackableName = "cube_06_number_" + face;
+        marker.gameObject.AddComponent<PleIQTrackableEventHandler>();
+        Host.Run(1);
+        PleIQDataTrackable.trackableInTracking.Clear();
+        return marker;
+    }
+
+    [Fact]
+    public void CubeNumberFaceShowsItsCountingScene()
+    {
+        Extra.TrialInMain();
+        var marker = CubeSixFace('3');
+
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Host.Run(5);
+
+        Assert.NotNull(marker.GetComponent<Number_3>());
+        var loader = marker.GetComponent<VisualLoaderExperience>();
+        Assert.Contains("obj/prefabs/elephant", loader.dependencies);
+        Assert.Contains("obj/names/EN/elephant_s", loader.dependencies);
+    }
+
+    [Fact]
+    public void CubeNumberFaceIsNotShownWithoutTheCubes()
+    {
+        Extra.ParentInMain();
+        var marker = CubeSixFace('3');
+
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Host.Run(5);
+
+        Assert.DoesNotContain(marker.TrackableName, PleIQDataTrackable.trackableInTracking);
+        Assert.Null(marker.GetComponent<Number_3>());
+    }
+
+    // The pets grid with one dog of the ADIV1 product: the card prefab and the pets list the scene holds.
+    static UIGridCoverCalbenixPetSelection PetCard(UIController ui)
+    {
+        UIGridShelfPetsSelection.needScanPet = UIGridShelfPetsSelection.needActivedPet = false;
+        ui.gridCalbenixPetSelection.cardCalbenixPetsSelection = Extra.Made<UIGridCoverCalbenixPetSelection>("card").gameObject;
+        WelveLorInfo.instance.petsInfo.petsDogs = new List<CalbenixPetInfo>
+        {
+            new CalbenixPetInfo { slugPet = "dog_dalmatian", enabledIn = new List<ARTELMODE> { ARTELMODE.ADIV1 },
+                                  parameters = new CalbenixPetParameters(), infoAudios = new CalbenixPetNumAudiosType() },
+        };
+        WelveLorInfo.instance.petsInfo.petsCats = new List<CalbenixPetInfo>();
+        ui.TouchButtonPetsSelection();
+        var card = UnityEngine.Object.FindObjectsOfType<UIGridCoverCalbenixPetSelection>().Single(c => c.name == "Template_1");
+        card.TouchPetCover();
+        Host.Run(30);
+        return card;
+    }
+
+    // The pets cover of the ADIV1 book as the marker list names it.
+    static TrackableBehaviour PetsCover()
+    {
+        PleIQARController.CoverPets = new WelveLorCalbenix();
+        PleIQARController.CoverPets.trackables[0] = new InfoPage(0, "calbenix_adiv1_cover", "ADIV1");
+        var marker = new GameObject("marker").AddComponent<TrackableBehaviour>();
+        marker.TrackableName = "calbenix_adiv1_cover";
+        marker.gameObject.AddComponent<PleIQTrackableEventHandler>();
+        Host.Run(1);
+        PleIQDataTrackable.trackableInTracking.Clear();
+        return marker;
+    }
+
+    [Fact]
+    public void CalbenixPetChosenInTheGridIsScannedIntoAR()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ADIV1", DateTime.Today.AddYears(1)));
+        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        var card = PetCard(ui);
+        Assert.True(card.actived);
+
+        ui.gridCalbenixPetSelection.TouchSeeInAR();
+        var marker = PetsCover();
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Host.Run(5);
+
+        // The pets cover shows the chosen pet's realistic model, with the pet controls.
+        Assert.True(UIGridShelfPetsSelection.needScanPet);
+        Assert.NotNull(PleIQDataTrackable.canvasCalbenixPetAR);
+        Assert.Equal("obj/realistic/dog_dalmatian", marker.GetComponent<VisualLoaderExperience>().dependencies[0]);
+    }
+
+    [Fact]
+    public void CalbenixPetWithoutItsProductAsksForACode()
+    {
+        Extra.ParentInMain();
+        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        var activation = ui.gridShelf.uIWindowsCodeActivation;
+        UIViewsController.instance.TurnOffCanvasGroup(activation.canvasGroup);
+        // The window's texts and book cover, as its scene objects carry them.
+        foreach (var text in new[] { activation.textTitle, activation.textDesc1, activation.textDesc2 }) text.gameObject.AddComponent<UnityEngine.UI.Text>();
+        activation.bookVertical.AddComponent<UIGridCoverCX>();
+        var card = PetCard(ui);
+        Assert.False(card.actived);
+
+        ui.gridCalbenixPetSelection.TouchSeeInAR();
+        var marker = PetsCover();
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Host.Run(5);
+
+        Assert.False(UIGridShelfPetsSelection.needScanPet);
+        Assert.Equal(1f, activation.canvasGroup.alpha);
+        Assert.DoesNotContain(marker.TrackableName, PleIQDataTrackable.trackableInTracking);
+        Assert.Null(marker.GetComponent<VisualLoaderExperience>());
+    }
 }

@@ -28,6 +28,7 @@ namespace Server
             public string locale, locale2, created_at, updated_at, license_type, license_expiry_date;
             public bool marketing, weekly, confirmed, activated, expired = true;
             public List<string> visited = new List<string>();
+            public Dictionary<string, string> calbenixProducts = new Dictionary<string, string>();
             public List<Child> children = new List<Child>();
         }
 
@@ -77,6 +78,12 @@ namespace Server
                 a.expired = false;
                 a.activated = true;
             }
+        }
+
+        /// <summary>Gives the account a Calbenix product until expiry, as an accepted Calbenix code would. Only tests call it.</summary>
+        public void GrantCalbenixProduct(string email, string productSlug, DateTime expiry)
+        {
+            lock (gate) accounts[email].calbenixProducts[productSlug] = expiry.ToString("yyyy-MM-dd");
         }
 
         async Task Serve()
@@ -282,7 +289,7 @@ namespace Server
             ["license_type"] = a.license_type, ["license_expiry_date"] = a.license_expiry_date, ["expired"] = a.expired,
             ["children_count"] = a.children.Count, ["app_role"] = a.app_role, ["app_country"] = a.app_country,
             ["visited_experiences"] = new JsonArray(a.visited.Select(v => (JsonNode)v).ToArray()),
-            ["active_codes"] = new JsonArray(), ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(),
+            ["active_codes"] = new JsonArray(), ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(a.calbenixProducts.Select(p => (JsonNode)new JsonObject { ["product_slug"] = p.Key, ["expiry_date"] = p.Value }).ToArray()),
             ["bravefen_books"] = new JsonArray(),
         };
 
