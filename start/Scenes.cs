@@ -14,6 +14,13 @@ public static class Scenes
 
     static readonly Assembly Project = typeof(StartGame).Assembly;
 
+    // What a prefab carries next to the project's component: the companion its accessories and voice, the level bar its animator.
+    static readonly Dictionary<string, Type[]> Beside = new Dictionary<string, Type[]>
+    {
+        ["Companion_In_Canvas"] = new[] { Project.GetType("CompanionAccesoriesSwitcher"), Project.GetType("Speak") },
+        ["LevelBarChallenge"] = new[] { typeof(Animator) },
+    };
+
     // The components of the scene being built, for the references between them.
     static readonly List<Component> building = new List<Component>();
 
@@ -204,6 +211,12 @@ public static class Scenes
         }
         var go = Child(owner.gameObject, name);
         var c = go.AddComponent(type);
+        if (Beside.TryGetValue(type.Name, out var parts))
+            foreach (var part in parts)
+            {
+                var p = go.AddComponent(part);
+                if (part.Assembly == Project) Serialized(p, Depth);
+            }
         if (type.Assembly == Project && depth < Depth)
         {
             building.Add(c);

@@ -55,7 +55,7 @@ public static class Extra
     {
         var go = new GameObject(name ?? typeof(T).Name);
         go.AddComponent<RectTransform>();
-        var c = Scenes.Add(go, typeof(T).Name);
+        var c = Scenes.Add(go, typeof(T).FullName);
         typeof(Scenes).GetMethod("Serialized", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { c, 0 });
         return (T)c;
     }

@@ -195,4 +195,96 @@ public class ExtraJobTests
         Assert.DoesNotContain(marker.TrackableName, PleIQDataTrackable.trackableInTracking);
         Assert.Null(marker.GetComponent<VisualLoaderExperience>());
     }
+
+    // The 3D colouring challenge opened from the activities catalogue, and its template of the flower (ACOL1) as its grid makes it.
+    static UICalbenixItemGrid3DColoring FlowerTemplate()
+    {
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(new ActivityInfo
+        {
+            slugActivity = "VIS_NAT_3D_Coloring_1", slugIntelligence = "VIS", typeActivity = TYPE_ACTIVITY.CHALLENGE, haveTutorial = false,
+        }, true);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_VIS_NAT_3D_Coloring_1");
+        Host.Run(5);
+        var challenge = UnityEngine.Object.FindObjectOfType<Challenge_VIS_NAT_3D_Coloring_1>();
+        challenge.windowsProcess.HideWindowsProcess();
+        UIViewsController.instance.TurnOffCanvasGroup(challenge.windowsActivation.canvasGroup);
+        var template = Extra.Made<UICalbenixItemGrid3DColoring>("flower");
+        template.mainScript = challenge;
+        template.infoObject = new UICalbenixItemObject3DInfo { slugObject3D = "flower", product = ARTELMODE.ACOL1 };
+        challenge.ReviewStatusCover(template);
+        return template;
+    }
+
+    [Fact]
+    public void CalbenixTemplateIsEmailedAndItsPdfOpened()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
+        var template = FlowerTemplate();
+        var process = template.mainScript.windowsProcess;
+
+        template.Touch();
+        Assert.Equal(1f, process.canvasGroup.alpha);
+        process.TouchButtonSendEmail();
+        Run.Until(() => process.view2.activeSelf);
+        Assert.Contains("POST /calbenix/template3d", Servers.Server.Requests.ToArray());
+
+        using var log = new Extra.Log();
+        process.TouchButtonOpenLink();
+        Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, log.Urls);
+    }
+
+    [Fact]
+    public void CalbenixTemplateWithoutItsProductAsksForACode()
+    {
+        Extra.ParentInMain();
+        var template = FlowerTemplate();
+
+        template.Touch();
+
+        Assert.Equal(1f, template.mainScript.windowsActivation.canvasGroup.alpha);
+        Assert.Equal(0f, template.mainScript.windowsProcess.canvasGroup.alpha);
+    }
+
+    [Fact]
+    public void ReadingAloudIsRecordedAndConfirmedWithoutAMicrophone()
+    {
+        Extra.TrialInMain();
+        // A dynamic challenge with one reading step and its sentences, as its scene holds them.
+        var challenge = Extra.Made<DynamicChallenge>("Challenge");
+        var read = Extra.Made<SoundPlayback.SoundPlaybackReadDynamic>("read");
+        read.transform.SetParent(challenge.transform, false);
+        read.levelEnd = true;
+        read.text = read.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
+        var sentences = Extra.Made<SoundPlaybackOptionsBank>("sentences");
+        sentences.options = new[] { new PlaybackData { text = "Mi mamá me mima", audioId = "read_1", optionData = new OptionData("UAC_SPRD", "read_1") } };
+        read.optionsBanks = new[] { sentences };
+        Host.Run(2);
+        Assert.Equal("Mi mamá me mima", read.text.text);
+
+        // The stand-in has no microphone: the recording holds nothing and plays nothing back.
+        read.PressRecord();
+        read.PressRecord();
+        Assert.True(read.playbackView.activeSelf);
+        read.PlayRecording();
+        Assert.False(read.audioSource.isPlaying);
+
+        Assert.False(ChallengeController.instance.finishChallenge);
+        read.OnPressOk();
+        Run.Until(() => ChallengeController.instance.finishChallenge);
+    }
+
+    [Fact]
+    public void RecorderWithoutAMicrophoneIsReadyAgainAfterItsPlayback()
+    {
+        Extra.TrialInMain();
+        var recorder = Extra.Made<SoundRecorder>();
+
+        recorder.OnPressRecord();
+        recorder.OnPressStopRecord();
+        Host.Run(2);
+
+        Assert.True(recorder.buttonRecord.interactable);
+        Assert.True(recorder.buttonContinue.interactable);
+        Assert.False(recorder.buttonStop.gameObject.activeSelf);
+    }
 }
