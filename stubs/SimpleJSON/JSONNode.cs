@@ -16,11 +16,7 @@ namespace SimpleJSON
     {
         public abstract JSONNodeType Tag { get; }
 
-        public bool IsArray => Tag == JSONNodeType.Array;
-        public bool IsObject => Tag == JSONNodeType.Object;
-        public bool IsString => Tag == JSONNodeType.String;
         public bool IsNumber => Tag == JSONNodeType.Number;
-        public bool IsBoolean => Tag == JSONNodeType.Boolean;
         public bool IsNull => Tag == JSONNodeType.NullValue;
 
         public virtual JSONNode this[int index]
@@ -110,8 +106,6 @@ namespace SimpleJSON
             set { Value = value ? "true" : "false"; }
         }
 
-        public JSONArray AsArray => this as JSONArray;
-
         public JSONObject AsObject => this as JSONObject;
 
         public override string ToString()
@@ -147,19 +141,6 @@ namespace SimpleJSON
             }
             sb.Append('"');
         }
-
-        public static implicit operator JSONNode(string s) => s == null ? (JSONNode)new JSONNull() : new JSONString(s);
-        public static implicit operator string(JSONNode d) => d == null ? null : d.Value;
-        public static implicit operator JSONNode(double n) => new JSONNumber(n);
-        public static implicit operator double(JSONNode d) => d == null ? 0 : d.AsDouble;
-        public static implicit operator JSONNode(float n) => new JSONNumber(n);
-        public static implicit operator float(JSONNode d) => d == null ? 0 : d.AsFloat;
-        public static implicit operator JSONNode(int n) => new JSONNumber(n);
-        public static implicit operator int(JSONNode d) => d == null ? 0 : d.AsInt;
-        public static implicit operator JSONNode(long n) => new JSONNumber(n);
-        public static implicit operator long(JSONNode d) => d == null ? 0L : d.AsLong;
-        public static implicit operator JSONNode(bool b) => new JSONBool(b);
-        public static implicit operator bool(JSONNode d) => d != null && d.AsBool;
 
         // A missing node and a JSON null both equal null, so callers can test "node != null".
         public static bool operator ==(JSONNode a, object b)

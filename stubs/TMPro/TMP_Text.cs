@@ -1,4 +1,4 @@
-// Stand-in for TextMesh Pro's TMP_Text, TextMeshPro and TextMeshProUGUI: hold the text and build its character table.
+// Stand-in for TextMesh Pro's TMP_Text and TextMeshPro: hold the text and build its character table.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -85,10 +85,6 @@ namespace TMPro
     }
 
     public class TextMeshPro : TMP_Text
-    {
-    }
-
-    public class TextMeshProUGUI : TMP_Text
     {
     }
 }

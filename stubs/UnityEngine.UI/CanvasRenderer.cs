@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         private float m_Alpha = 1f;
 
-        public float GetAlpha() { return m_Alpha; }
         public void SetAlpha(float alpha) { m_Alpha = alpha; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.InputField: holds the typed text and raises onValueChanged and onEndEdit.
+// Stand-in for Unity's UnityEngine.UI.InputField: holds the typed text and raises onValueChanged.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -21,9 +21,6 @@ namespace UnityEngine.UI
         }
 
         [System.Serializable]
-        public class SubmitEvent : UnityEvent<string> { }
-
-        [System.Serializable]
         public class OnChangeEvent : UnityEvent<string> { }
 
         [SerializeField]
@@ -32,8 +29,6 @@ namespace UnityEngine.UI
         private int m_CharacterLimit;
         [SerializeField]
         private ContentType m_ContentType = ContentType.Standard;
-        [SerializeField]
-        private SubmitEvent m_OnEndEdit = new SubmitEvent();
         [SerializeField]
         private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
@@ -71,12 +66,6 @@ namespace UnityEngine.UI
             set { m_ContentType = value; }
         }
 
-        public SubmitEvent onEndEdit
-        {
-            get { return m_OnEndEdit; }
-            set { m_OnEndEdit = value; }
-        }
-
         public OnChangeEvent onValueChanged
         {
             get { return m_OnValueChanged; }
@@ -95,7 +84,6 @@ namespace UnityEngine.UI
             if (!m_HasFocus)
                 return;
             m_HasFocus = false;
-            m_OnEndEdit.Invoke(m_Text);
         }
 
         public virtual void OnDeselect(BaseEventData eventData)

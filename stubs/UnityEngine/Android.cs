@@ -7,15 +7,10 @@ namespace UnityEngine
     // There is no Java side: calls do nothing and calls with a result give that type's default (null, 0, false).
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className, params object[] args) { }
 
-        internal readonly string className;
-
-        public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) => default;
-        public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => default;
-        public T Get<T>(string fieldName) => default;
         public T GetStatic<T>(string fieldName) => default;
         public void Dispose() { }
     }
@@ -31,7 +26,6 @@ namespace UnityEngine.Android
     public struct Permission
     {
         public const string Camera = "android.permission.CAMERA";
-        public const string Microphone = "android.permission.RECORD_AUDIO";
 
         // Permissions the user has granted. A request is answered as the user allowing it.
         public static readonly HashSet<string> granted = new HashSet<string>();

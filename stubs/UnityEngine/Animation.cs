@@ -11,7 +11,6 @@ namespace UnityEngine
 
     public class AnimatorOverrideController : RuntimeAnimatorController
     {
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
     }
 
     public struct AnimatorStateInfo
@@ -100,11 +99,6 @@ namespace UnityEngine
             string fullPath = stateName.Contains(".") ? stateName : "Base Layer." + stateName;
             string shortName = stateName.Substring(stateName.LastIndexOf('.') + 1);
             Enter(StringToHash(fullPath), StringToHash(shortName), layer, normalizedTime);
-        }
-
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            Enter(stateNameHash, stateNameHash, layer, normalizedTime);
         }
 
         void Enter(int fullPathHash, int shortNameHash, int layer, float normalizedTime)

@@ -8,11 +8,6 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class AssetBundleCreateRequest : AsyncOperation
-    {
-        public AssetBundle assetBundle { get; internal set; }
-    }
-
     public class AssetBundleRequest : AsyncOperation
     {
         public Object asset { get; internal set; }
@@ -48,35 +43,6 @@ namespace UnityEngine
             return bundle;
         }
 
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
-        {
-            var request = new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) };
-            request.isDone = true;
-            return request;
-        }
-
-        public static AssetBundle LoadFromFile(string path)
-        {
-            if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
-            var bundle = LoadFromMemory(File.ReadAllBytes(path));
-            bundle.name = Path.GetFileName(path);
-            return bundle;
-        }
-
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
-        {
-            var request = new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
-            request.isDone = true;
-            return request;
-        }
-
-        public static IEnumerable<AssetBundle> GetAllLoadedAssetBundles() => loaded.ToArray();
-
-        public static void UnloadAllAssetBundles(bool unloadAllObjects)
-        {
-            foreach (var bundle in loaded.ToArray()) bundle.Unload(unloadAllObjects);
-        }
-
         public string[] GetAllAssetNames() => assets.Keys.ToArray();
 
         public Object LoadAsset(string name) => LoadAsset(name, null);
@@ -90,7 +56,6 @@ namespace UnityEngine
         }
 
         public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, null);
-        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
             var request = new AssetBundleRequest { asset = LoadAsset(name, type) };
@@ -190,8 +155,6 @@ namespace UnityEngine
         public bool Equals(Hash128 other) => high == other.high && low == other.low;
         public override bool Equals(object obj) => obj is Hash128 other && Equals(other);
         public override int GetHashCode() => (low ^ high).GetHashCode();
-        public static bool operator ==(Hash128 a, Hash128 b) => a.Equals(b);
-        public static bool operator !=(Hash128 a, Hash128 b) => !a.Equals(b);
     }
 
     public struct CachedAssetBundle

@@ -17,26 +17,11 @@ namespace UnityEngine
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
         public AudioDataLoadState loadState => AudioDataLoadState.Loaded;
 
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            var clip = new AudioClip { name = name, samples = lengthSamples, channels = channels, frequency = frequency };
-            clip.data = new float[lengthSamples * channels];
-            return clip;
-        }
-
         public bool GetData(float[] buffer, int offsetSamples)
         {
             int start = offsetSamples * channels;
             for (int i = 0; i < buffer.Length; i++)
                 buffer[i] = start + i < data.Length ? data[start + i] : 0f;
-            return true;
-        }
-
-        public bool SetData(float[] buffer, int offsetSamples)
-        {
-            int start = offsetSamples * channels;
-            for (int i = 0; i < buffer.Length && start + i < data.Length; i++)
-                data[start + i] = buffer[i];
             return true;
         }
     }
@@ -158,16 +143,10 @@ namespace UnityEngine.Audio
         public AudioMixer audioMixer { get; internal set; }
     }
 
-    public class AudioMixerSnapshot : Object
-    {
-        public void TransitionTo(float timeToReach) { }
-    }
-
     public class AudioMixer : Object
     {
         // A mixer asset's groups and exposed parameters; a placeholder mixer makes a group when first asked for it by name.
         readonly List<AudioMixerGroup> groups = new List<AudioMixerGroup>();
-        readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
         public AudioMixerGroup[] FindMatchingGroups(string subPath)
         {
             var found = groups.FindAll(g => g.name.IndexOf(subPath ?? "", StringComparison.OrdinalIgnoreCase) >= 0);
@@ -179,8 +158,5 @@ namespace UnityEngine.Audio
             }
             return found.ToArray();
         }
-
-        public bool SetFloat(string name, float value) { parameters[name] = value; return true; }
-        public bool GetFloat(string name, out float value) => parameters.TryGetValue(name, out value);
     }
 }

@@ -13,16 +13,8 @@ namespace UnityEngine
 
     public partial interface ILogger : ILogHandler
     {
-        ILogHandler logHandler { get; set; }
         bool logEnabled { get; set; }
-        LogType filterLogType { get; set; }
-        bool IsLogTypeAllowed(LogType logType);
         void Log(LogType logType, object message);
-        void Log(LogType logType, object message, Object context);
-        void Log(object message);
-        void LogWarning(string tag, object message);
-        void LogError(string tag, object message);
-        void LogException(Exception exception);
     }
 
     class ConsoleLogHandler : ILogHandler
@@ -50,11 +42,6 @@ namespace UnityEngine
         static string Text(object message) => message == null ? "Null" : message is IFormattable f ? f.ToString(null, System.Globalization.CultureInfo.InvariantCulture) : message.ToString();
 
         public void Log(LogType logType, object message) { if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, null, "{0}", Text(message)); }
-        public void Log(LogType logType, object message, Object context) { if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, context, "{0}", Text(message)); }
-        public void Log(object message) => Log(LogType.Log, message);
-        public void LogWarning(string tag, object message) => Log(LogType.Warning, tag + ": " + Text(message));
-        public void LogError(string tag, object message) => Log(LogType.Error, tag + ": " + Text(message));
-        public void LogException(Exception exception) => LogException(exception, null);
         public void LogException(Exception exception, Object context) { if (logEnabled) logHandler.LogException(exception, context); }
         public void LogFormat(LogType logType, Object context, string format, params object[] args) { if (IsLogTypeAllowed(logType)) logHandler.LogFormat(logType, context, format, args); }
     }
@@ -62,24 +49,11 @@ namespace UnityEngine
     public static partial class Debug
     {
         public static ILogger unityLogger { get; } = new Logger(new ConsoleLogHandler());
-        public static bool isDebugBuild { get; set; } = true;
 
         public static void Log(object message) => unityLogger.Log(LogType.Log, message);
-        public static void Log(object message, Object context) => unityLogger.Log(LogType.Log, message, context);
-        public static void LogFormat(string format, params object[] args) => unityLogger.LogFormat(LogType.Log, null, format, args);
-        public static void LogFormat(Object context, string format, params object[] args) => unityLogger.LogFormat(LogType.Log, context, format, args);
         public static void LogWarning(object message) => unityLogger.Log(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => unityLogger.Log(LogType.Warning, message, context);
-        public static void LogWarningFormat(string format, params object[] args) => unityLogger.LogFormat(LogType.Warning, null, format, args);
         public static void LogError(object message) => unityLogger.Log(LogType.Error, message);
-        public static void LogError(object message, Object context) => unityLogger.Log(LogType.Error, message, context);
-        public static void LogErrorFormat(string format, params object[] args) => unityLogger.LogFormat(LogType.Error, null, format, args);
         public static void LogException(Exception exception) => unityLogger.LogException(exception, null);
-        public static void LogException(Exception exception, Object context) => unityLogger.LogException(exception, context);
-        public static void Assert(bool condition) { if (!condition) unityLogger.Log(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) unityLogger.Log(LogType.Assert, message); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f, bool depthTest = true) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0f, bool depthTest = true) { }
-        public static void Break() { }
     }
 }

@@ -32,16 +32,6 @@ namespace UnityEngine
 
         // ---- the loop ----
 
-        static int s_LoopThread = Environment.CurrentManagedThreadId;
-        static readonly System.Collections.Concurrent.ConcurrentQueue<Action> s_Posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
-
-        /// <summary>Runs the action now on the loop's thread, or at the start of the next frame from another thread.</summary>
-        internal static void OnLoop(Action action)
-        {
-            if (Environment.CurrentManagedThreadId == s_LoopThread) action();
-            else s_Posted.Enqueue(action);
-        }
-
         public static void Run(int frames)
         {
             for (int i = 0; i < frames && !QuitRequested; i++) Frame();
@@ -59,12 +49,6 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            s_LoopThread = Environment.CurrentManagedThreadId;
-            while (s_Posted.TryDequeue(out var posted))
-            {
-                try { posted(); }
-                catch (Exception e) { Debug.LogException(e); }
-            }
             foreach (var b in s_Behaviours.ToArray())
                 if (!b.m_Destroyed && b.m_Awoken && !b.m_Started && b.m_OnEnableCalled)
                 {
@@ -320,8 +304,6 @@ namespace UnityEngine
             s_Invokes.Clear();
             s_DestroyQueue.Clear();
             QuitRequested = false;
-            s_LoopThread = Environment.CurrentManagedThreadId;
-            s_Posted.Clear();
             Time.Reset();
             SceneManager.Reset(firstSceneName);
         }
@@ -616,12 +598,6 @@ namespace UnityEngine
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
             s_Invokes.Add(new InvokeEntry { owner = owner, method = method, time = Time.time + time, repeat = repeat });
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method) =>
-            s_Invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            s_Invokes.Any(i => i.owner == (object)owner && (method == null || i.method == method));
 
         static void RunInvokes()
         {

@@ -42,7 +42,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-        public static bool simulateMouseWithTouches { get; set; } = true;
         public static bool compensateSensors { get; set; }
         public static Gyroscope gyro { get; } = new Gyroscope();
         public static Compass compass { get; } = new Compass();

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine Gradient (+ keys), LayerMask and BoundingSphere: plain values with Unity's arithmetic.
+// Stand-in for UnityEngine Gradient (+ keys), LayerMask and BoundingSphere: plain values.
 using System;
 using System.Collections.Generic;
 
@@ -18,15 +18,11 @@ namespace UnityEngine
         public GradientAlphaKey(float alpha, float time) { this.alpha = alpha; this.time = time; }
     }
 
-    public enum GradientMode { Blend = 0, Fixed = 1 }
-
     [Serializable]
     public class Gradient
     {
         GradientColorKey[] colors = { new GradientColorKey(Color.white, 0f), new GradientColorKey(Color.white, 1f) };
         GradientAlphaKey[] alphas = { new GradientAlphaKey(1f, 0f), new GradientAlphaKey(1f, 1f) };
-
-        public GradientMode mode { get; set; }
 
         public GradientColorKey[] colorKeys
         {
@@ -52,29 +48,6 @@ namespace UnityEngine
             Array.Sort(copy, (a, b) => time(a).CompareTo(time(b)));
             return copy;
         }
-
-        public Color Evaluate(float time)
-        {
-            Color rgb = Sample(colors, k => k.time, k => k.color, time, Color.Lerp);
-            float alpha = Sample(alphas, k => k.time, k => k.alpha, time, Mathf.Lerp);
-            return new Color(rgb.r, rgb.g, rgb.b, alpha);
-        }
-
-        // Blend interpolates between the keys either side of time; Fixed takes the first key at or after it.
-        TValue Sample<TKey, TValue>(TKey[] keys, Func<TKey, float> keyTime, Func<TKey, TValue> value, float time, Func<TValue, TValue, float, TValue> lerp)
-        {
-            if (keys.Length == 0) return default;
-            if (time <= keyTime(keys[0])) return value(keys[0]);
-            for (int i = 1; i < keys.Length; i++)
-            {
-                if (time > keyTime(keys[i])) continue;
-                if (mode == GradientMode.Fixed) return value(keys[i]);
-                float span = keyTime(keys[i]) - keyTime(keys[i - 1]);
-                float t = span <= 0f ? 1f : (time - keyTime(keys[i - 1])) / span;
-                return lerp(value(keys[i - 1]), value(keys[i]), t);
-            }
-            return value(keys[keys.Length - 1]);
-        }
     }
 
     [Serializable]
@@ -88,10 +61,7 @@ namespace UnityEngine
 
         [SerializeField] int m_Mask;
 
-        public int value { get => m_Mask; set => m_Mask = value; }
-
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
-        public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
 
         public static int NameToLayer(string layerName)
         {
@@ -102,24 +72,11 @@ namespace UnityEngine
             names.Add(layerName);
             return names.Count - 1;
         }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (var name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer >= 0) mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 
     public struct BoundingSphere
     {
         public Vector3 position;
         public float radius;
-        public BoundingSphere(Vector3 pos, float rad) { position = pos; radius = rad; }
-        public BoundingSphere(Vector4 packedSphere) { position = new Vector3(packedSphere.x, packedSphere.y, packedSphere.z); radius = packedSphere.w; }
     }
 }

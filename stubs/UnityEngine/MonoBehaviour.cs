@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         internal bool m_Awoken, m_Started, m_OnEnableCalled;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine, null);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
         public Coroutine StartCoroutine(string methodName, object value)
@@ -24,11 +22,6 @@ namespace UnityEngine
         public void StopAllCoroutines() => Host.StopCoroutines(this, c => true);
 
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time, -1f);
-        public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.AddInvoke(this, methodName, time, repeatRate);
-        public void CancelInvoke() => Host.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Host.CancelInvoke(this, methodName);
-        public bool IsInvoking() => Host.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Host.IsInvoking(this, methodName);
 
         public static void print(object message) => Debug.Log(message);
     }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Networking (UnityWebRequest, its handlers and async operation) and WWW/WWWForm: real HTTP through HttpClient, run off the frame loop.
+// Stand-in for UnityEngine.Networking (UnityWebRequest, its handlers and async operation): real HTTP through HttpClient, run off the frame loop.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,7 +32,6 @@ namespace UnityEngine.Networking
         static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseCookies = false }) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 
         readonly Dictionary<string, string> requestHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-        Dictionary<string, string> responseHeaders;
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         UnityWebRequestAsyncOperation operation;
         volatile bool done;
@@ -43,7 +42,6 @@ namespace UnityEngine.Networking
         internal Action<byte[]> storeContent;    // set by UnityWebRequestAssetBundle to keep a fresh download in the cache
 
         public UnityWebRequest() { method = kHttpVerbGET; }
-        public UnityWebRequest(string url) : this() { this.url = url; }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
         {
@@ -66,43 +64,10 @@ namespace UnityEngine.Networking
         public float downloadProgress => done ? 1f : (contentLength > 0 ? (float)Interlocked.Read(ref received) / contentLength : (sent ? 0f : -1f));
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
-        public static UnityWebRequest Delete(string uri) => new UnityWebRequest(uri, kHttpVerbDELETE);
-        public static UnityWebRequest Head(string uri) => new UnityWebRequest(uri, kHttpVerbHEAD);
-
-        public static UnityWebRequest Put(string uri, byte[] bodyData) =>
-            new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData));
-        public static UnityWebRequest Put(string uri, string bodyData) => Put(uri, Encoding.UTF8.GetBytes(bodyData ?? ""));
-
-        // Post(uri, string) sends the string URL-escaped as a form body, as Unity does.
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var upload = new UploadHandlerRaw(Encoding.UTF8.GetBytes(EscapeURL(postData ?? "")));
-            upload.contentType = "application/x-www-form-urlencoded";
-            return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), upload);
-        }
-
-        public static UnityWebRequest Post(string uri, WWWForm formData)
-        {
-            var request = new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), new UploadHandlerRaw(formData.data));
-            foreach (var header in formData.headers) request.SetRequestHeader(header.Key, header.Value);
-            return request;
-        }
-
-        public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields)
-        {
-            var form = new WWWForm();
-            foreach (var field in formFields) form.AddField(field.Key, field.Value);
-            return Post(uri, form);
-        }
 
         public static string EscapeURL(string s) => s == null ? null : WebUtility.UrlEncode(s);
 
         public void SetRequestHeader(string name, string value) { requestHeaders[name] = value; }
-
-        public string GetResponseHeader(string name) =>
-            responseHeaders != null && responseHeaders.TryGetValue(name, out string value) ? value : null;
-        public Dictionary<string, string> GetResponseHeaders() =>
-            responseHeaders == null ? null : new Dictionary<string, string>(responseHeaders, StringComparer.OrdinalIgnoreCase);
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
@@ -172,10 +137,6 @@ namespace UnityEngine.Networking
                 try
                 {
                     using var response = await client.SendAsync(message, HttpCompletionOption.ResponseHeadersRead, timeoutSource.Token);
-                    var headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                    foreach (var header in response.Headers) headers[header.Key] = string.Join(", ", header.Value);
-                    foreach (var header in response.Content.Headers) headers[header.Key] = string.Join(", ", header.Value);
-                    responseHeaders = headers;
                     responseCode = (long)response.StatusCode;
                     contentLength = response.Content.Headers.ContentLength ?? -1;
 
@@ -231,7 +192,6 @@ namespace UnityEngine.Networking
     {
         byte[] bytes;
 
-        public bool isDone => bytes != null;
         public byte[] data => bytes;
         public string text => bytes == null ? null : Encoding.UTF8.GetString(bytes);
 
@@ -281,25 +241,6 @@ namespace UnityEngine.Networking
         public static AssetBundle GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAssetBundle)?.assetBundle;
     }
 
-    public sealed class DownloadHandlerAudioClip : DownloadHandler
-    {
-        AudioClip made;
-
-        public DownloadHandlerAudioClip(string url, AudioType audioType) { }
-
-        // A silent placeholder clip named after nothing in particular; the stand-in decodes no audio.
-        public AudioClip audioClip
-        {
-            get
-            {
-                if (made == null && data != null) made = AudioClip.Create("", 0, 1, 44100, false);
-                return made;
-            }
-        }
-
-        public static AudioClip GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerAudioClip)?.audioClip;
-    }
-
     public class UploadHandler : IDisposable
     {
         public byte[] data { get; protected set; }
@@ -315,18 +256,10 @@ namespace UnityEngine.Networking
     public static class UnityWebRequestTexture
     {
         public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerTexture(), null);
-        public static UnityWebRequest GetTexture(string uri, bool nonReadable) => GetTexture(uri);
-    }
-
-    public static class UnityWebRequestMultimedia
-    {
-        public static UnityWebRequest GetAudioClip(string uri, AudioType audioType) =>
-            new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAudioClip(uri, audioType), null);
     }
 
     public static class UnityWebRequestAssetBundle
     {
-        public static UnityWebRequest GetAssetBundle(string uri) => GetAssetBundle(uri, 0u);
         public static UnityWebRequest GetAssetBundle(string uri, uint crc) =>
             new UnityWebRequest(uri, UnityWebRequest.kHttpVerbGET, new DownloadHandlerAssetBundle(), null);
 
@@ -338,83 +271,9 @@ namespace UnityEngine.Networking
             request.storeContent = bytes => Caching.Store(cachedAssetBundle, bytes);
             return request;
         }
-
-        public static UnityWebRequest GetAssetBundle(string uri, Hash128 hash, uint crc) =>
-            GetAssetBundle(uri, new CachedAssetBundle(Path.GetFileNameWithoutExtension(new Uri(uri).AbsolutePath), hash), crc);
     }
 }
 
 namespace UnityEngine
 {
-    public enum AudioType { UNKNOWN = 0, MPEG = 13, OGGVORBIS = 14, WAV = 20 }
-
-    public class WWWForm
-    {
-        readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-
-        public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
-
-        public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
-
-        public byte[] data
-        {
-            get
-            {
-                var body = new StringBuilder();
-                foreach (var pair in fields)
-                {
-                    if (body.Length > 0) body.Append('&');
-                    body.Append(WebUtility.UrlEncode(pair.Key)).Append('=').Append(WebUtility.UrlEncode(pair.Value));
-                }
-                return Encoding.UTF8.GetBytes(body.ToString());
-            }
-        }
-    }
-
-    public class WWW : CustomYieldInstruction, IDisposable
-    {
-        readonly Networking.UnityWebRequest request;
-
-        public WWW(string url)
-        {
-            request = Networking.UnityWebRequest.Get(url);
-            request.SendWebRequest();
-        }
-
-        public WWW(string url, WWWForm form)
-        {
-            request = Networking.UnityWebRequest.Post(url, form);
-            request.SendWebRequest();
-        }
-
-        public WWW(string url, byte[] postData)
-        {
-            request = new Networking.UnityWebRequest(url, "POST", new Networking.DownloadHandlerBuffer(), new Networking.UploadHandlerRaw(postData));
-            request.SendWebRequest();
-        }
-
-        public override bool keepWaiting => !request.isDone;
-        public bool isDone => request.isDone;
-        public string url => request.url;
-        public string error => request.isDone && request.result != Networking.UnityWebRequest.Result.Success ? request.error : null;
-        public byte[] bytes => request.downloadHandler?.data ?? new byte[0];
-        public string text => request.downloadHandler?.text ?? "";
-        public float progress => request.downloadProgress < 0 ? 0 : request.downloadProgress;
-        public Texture2D texture
-        {
-            get
-            {
-                var texture = new Texture2D(2, 2);
-                texture.LoadImage(bytes);
-                return texture;
-            }
-        }
-        public AssetBundle assetBundle => AssetBundle.LoadFromMemory(bytes);
-        public Dictionary<string, string> responseHeaders => request.GetResponseHeaders() ?? new Dictionary<string, string>();
-
-        public static string EscapeURL(string s) => Networking.UnityWebRequest.EscapeURL(s);
-
-        public void Dispose() => request.Dispose();
-    }
 }

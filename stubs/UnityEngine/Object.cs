@@ -5,21 +5,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8,
-        DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61
-    }
-
     public partial class Object
     {
         static int s_NextInstanceID;
         internal int m_InstanceID = ++s_NextInstanceID;
         internal bool m_Destroyed;
         string m_Name = "";
-
-        public HideFlags hideFlags { get; set; }
 
         public string name
         {
@@ -72,17 +63,13 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Host.QueueDestroy(obj, t);
         public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Host.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object target) => Host.DontDestroyOnLoad(target);
 
         // Find
         public static Object FindObjectOfType(Type type) => FindObjectOfType(type, false);
         public static Object FindObjectOfType(Type type, bool includeInactive) => Host.FindObjects(type, includeInactive).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T), false);
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object => (T)FindObjectOfType(typeof(T), includeInactive);
         public static Object[] FindObjectsOfType(Type type) => Host.FindObjects(type, false).ToArray();
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive) => Host.FindObjects(type, includeInactive).ToArray();
         public static T[] FindObjectsOfType<T>() where T : Object => Host.FindObjects(typeof(T), false).Cast<T>().ToArray();
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object => Host.FindObjects(typeof(T), includeInactive).Cast<T>().ToArray();
     }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
         public struct Particle
         {
             public Vector3 position { get; set; }
-            public Vector3 velocity { get; set; }
             public float startSize { get; set; }
             public Color32 startColor { get; set; }
             public float startLifetime { get; set; }
@@ -31,8 +30,6 @@ namespace UnityEngine
             readonly ParticleSystem system;
             internal MainModule(ParticleSystem system) { this.system = system; }
             public int maxParticles { get => system.maxParticles; set => system.maxParticles = value; }
-            public float duration => system.duration;
-            public bool loop { get => system.loop; set => system.loop = value; }
         }
 
         public struct MinMaxCurve
@@ -56,8 +53,6 @@ namespace UnityEngine
 
         public MainModule main => new MainModule(this);
         public EmissionModule emission => new EmissionModule(this);
-        public float duration { get; } = 5f;
-        public bool loop { get; set; } = true;
         public Color startColor { get; set; } = Color.white;
         public float startSize { get; set; } = 1f;
         public float startLifetime { get; set; } = 5f;
@@ -77,20 +72,6 @@ namespace UnityEngine
         {
             playing = false; paused = false;
             if (withChildren) foreach (var child in Children()) child.Stop(false);
-        }
-
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren)
-        {
-            paused = true;
-            if (withChildren) foreach (var child in Children()) child.Pause(false);
-        }
-
-        public void Clear() { Clear(true); }
-        public void Clear(bool withChildren)
-        {
-            Particles().Clear();
-            if (withChildren) foreach (var child in Children()) child.Clear(false);
         }
 
         // Emitted particles are only counted; none ever moves or dies, since nothing is simulated.

@@ -15,7 +15,6 @@ namespace UnityEngine
     public struct Plane
     {
         public Plane(Vector3 inNormal, Vector3 inPoint) { normal = inNormal.normalized; distance = -Vector3.Dot(normal, inPoint); }
-        public Plane(Vector3 inNormal, float d) { normal = inNormal.normalized; distance = d; }
         public Vector3 normal { get; set; }
         public float distance { get; set; }
 
@@ -56,10 +55,7 @@ namespace UnityEngine
         public void AddForce(Vector3 force) { }
         public void AddForce(Vector3 force, ForceMode mode) { }
         public void AddTorque(Vector3 torque) { }
-        public void AddTorque(Vector3 torque, ForceMode mode) { }
-        public void AddRelativeTorque(Vector3 torque) { }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) { }
-        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
         // Nothing is simulated, so the body's pose is its transform's.
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
@@ -67,15 +63,8 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity { get; set; }
-        public float angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public RigidbodyType2D bodyType { get; set; }
         public RigidbodyConstraints2D constraints { get; set; }
-        public void AddForce(Vector2 force) { }
-        public void Sleep() { velocity = Vector2.zero; angularVelocity = 0f; }
     }
 
     public class PhysicMaterial : Object
@@ -90,7 +79,6 @@ namespace UnityEngine
         public PhysicMaterial sharedMaterial { get => material; set => material = value; }
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
-        public Vector3 ClosestPoint(Vector3 position) => bounds.ClosestPoint(position);
 
         // The ray against this collider's bounding box (slab test).
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
@@ -154,9 +142,6 @@ namespace UnityEngine
     {
         public Vector3 velocity { get; private set; }
         public bool isGrounded { get; private set; }
-        public float height { get; set; } = 2f;
-        public float radius { get; set; } = 0.5f;
-        public Vector3 center { get; set; }
 
         // Nothing collides, so a move goes the whole way.
         public CollisionFlags Move(Vector3 motion)
@@ -183,9 +168,7 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
 
@@ -207,32 +190,18 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
     }
 
-    public class PolygonCollider2D : Collider2D
-    {
-    }
-
-    public struct ContactPoint
-    {
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
-    }
-
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider?.gameObject;
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
         public Vector3 relativeVelocity { get; internal set; }
-        public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
     }
 
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public GameObject gameObject => collider?.gameObject;
         public Transform transform => collider?.transform;
-        public Vector2 relativeVelocity { get; internal set; }
     }
 
     public struct RaycastHit
@@ -242,44 +211,27 @@ namespace UnityEngine
         public float distance { get; set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public struct RaycastHit2D
     {
-        public Vector2 point { get; set; }
-        public Vector2 normal { get; set; }
-        public float distance { get; set; }
         public Collider2D collider { get; internal set; }
         public Transform transform => collider?.transform;
-        public Rigidbody2D rigidbody => collider?.attachedRigidbody;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
     // Nothing is simulated: queries find no collider.
     public static class Physics
     {
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = default; return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
-        public static bool Raycast(Ray ray) => false;
-        public static bool Raycast(Ray ray, float maxDistance) => false;
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => false;
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => false;
 
         public static RaycastHit[] RaycastAll(Ray ray) => new RaycastHit[0];
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask) => new RaycastHit[0];
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) => new RaycastHit[0];
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) => new Collider[0];
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) => new Collider[0];
 
         public static bool ComputePenetration(Collider colliderA, Vector3 positionA, Quaternion rotationA, Collider colliderB, Vector3 positionB, Quaternion rotationB, out Vector3 direction, out float distance)
         {
@@ -290,11 +242,8 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) => default;
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => default;
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) => default;
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) => new RaycastHit2D[0];
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance) => new RaycastHit2D[0];
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask) => new RaycastHit2D[0];
     }
 }

@@ -52,8 +52,6 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) { Properties()[name] = value; }
         public Texture GetTexture(string name) => Get<Texture>(name, null);
         public void SetFloat(string name, float value) { Properties()[name] = value; }
-        public float GetFloat(string name) => Get(name, 0f);
-        public void SetInt(string name, int value) { Properties()[name] = (float)value; }
         public void SetVector(string name, Vector4 value) { Properties()[name] = value; }
         public void SetMatrix(string name, Matrix4x4 value) { Properties()[name] = value; }
         public void SetTextureOffset(string name, Vector2 value) { Properties()[name + "_ST_offset"] = value; }
@@ -65,7 +63,6 @@ namespace UnityEngine
         bool instanced;
 
         public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public int sortingOrder { get; set; }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
         public bool receiveShadows { get; set; } = true;
@@ -167,7 +164,6 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position) { Points()[index] = position; }
         public Vector3 GetPosition(int index) => Points()[index];
         public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-        public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
     }
 
     public class Mesh : Object
@@ -181,23 +177,6 @@ namespace UnityEngine
         public Vector2[] uv { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
         public Color32[] colors32 { get; set; } = new Color32[0];
-
-        public Bounds bounds
-        {
-            get
-            {
-                if (vertexArray.Length == 0) return new Bounds();
-                var box = new Bounds(vertexArray[0], Vector3.zero);
-                foreach (var v in vertexArray) box.Encapsulate(v);
-                return box;
-            }
-        }
-
-        public void Clear()
-        {
-            vertexArray = new Vector3[0];
-            triangles = new int[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; colors32 = new Color32[0];
-        }
 
         // Each vertex normal is the normalised sum of the normals of the triangles that use it.
         public void RecalculateNormals()
@@ -257,7 +236,6 @@ namespace UnityEngine
         public Rect rect { get; private set; }
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
-        public Vector4 border { get; private set; }
 
         public Bounds bounds => new Bounds(
             new Vector3((rect.width / 2 - pivot.x) / pixelsPerUnit, (rect.height / 2 - pivot.y) / pixelsPerUnit, 0),
@@ -285,7 +263,6 @@ namespace UnityEngine
         // A font without glyph tables: it is dynamic, but no character's metrics are known.
         public bool dynamic => true;
         public Material material { get; set; }
-        public int fontSize { get; set; }
         public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
         {
@@ -300,11 +277,7 @@ namespace UnityEngine
     {
         public string text { get; set; } = "Hello World";
         public Font font { get; set; }
-        public int fontSize { get; set; }
-        public FontStyle fontStyle { get; set; }
         public float characterSize { get; set; } = 1f;
-        public float lineSpacing { get; set; } = 1f;
-        public TextAnchor anchor { get; set; }
         public Color color { get; set; } = Color.white;
     }
 
@@ -312,14 +285,12 @@ namespace UnityEngine
     {
         public Color color { get; set; } = Color.white;
         public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
     }
 
     public static class RenderSettings
     {
         public static Material skybox { get; set; }
         public static Color fogColor { get; set; } = Color.gray;
-        public static bool fog { get; set; }
         public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
     }
 

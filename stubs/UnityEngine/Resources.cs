@@ -6,12 +6,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public sealed partial class ResourceRequest : AsyncOperation
-    {
-        internal Object m_Asset;
-        public Object asset => m_Asset;
-    }
-
     public partial class Resources
     {
         static readonly string[] TextExtensions = { ".txt", ".json", ".csv", ".xml", ".bytes", ".html", ".htm", ".yaml", ".md" };
@@ -77,7 +71,6 @@ namespace UnityEngine
             return o;
         }
 
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
         public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
         public static Object[] LoadAll(string path, Type systemTypeInstance)
         {
@@ -101,15 +94,6 @@ namespace UnityEngine
                 if (single != null) result.Add(single);
             }
             return result.ToArray();
-        }
-
-        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var request = new ResourceRequest { m_Asset = Load(path, type) };
-            request.isDone = true;
-            return request;
         }
 
         public static AsyncOperation UnloadUnusedAssets()

@@ -54,12 +54,6 @@ namespace UnityEngine
         public TextureFormat format { get; private set; }
         public bool isReadable => true;
 
-        public bool Resize(int width, int height)
-        {
-            Allocate(width, height);
-            return true;
-        }
-
         public Color GetPixel(int x, int y) => Pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
 
         public Color GetPixelBilinear(float u, float v)
@@ -208,18 +202,11 @@ namespace UnityEngine
         public int depth { get; set; }
     }
 
-    public struct WebCamDevice
-    {
-        public string name { get; internal set; }
-    }
-
     // The stand-in has no camera device: a WebCamTexture plays nothing but keeps its state.
     public class WebCamTexture : Texture
     {
         public WebCamTexture() { width = 16; height = 16; }
-        public static WebCamDevice[] devices => new WebCamDevice[0];
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 }

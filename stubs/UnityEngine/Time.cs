@@ -8,17 +8,10 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - s_LevelLoadTime;
         public static int frameCount { get; private set; }
         public static float deltaTime => Host.FrameStep * s_TimeScale;
-        public static float unscaledDeltaTime => Host.FrameStep;
-        public static float smoothDeltaTime => deltaTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime => time;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static float timeScale { get => s_TimeScale; set => s_TimeScale = value < 0f ? 0f : value; }
-
-        static float s_LevelLoadTime;
 
         internal static void Advance(float step)
         {
@@ -27,15 +20,12 @@ namespace UnityEngine
             frameCount++;
         }
 
-        internal static void SceneLoaded() { s_LevelLoadTime = time; }
-
         internal static void Reset()
         {
             time = 0f;
             unscaledTime = 0f;
             frameCount = 0;
             s_TimeScale = 1f;
-            s_LevelLoadTime = 0f;
             fixedDeltaTime = 0.02f;
         }
     }

@@ -1,4 +1,4 @@
-// Stands in for Unity's yield instructions: YieldInstruction, WaitForSeconds(Realtime), WaitUntil/WaitWhile, WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction, Coroutine, AsyncOperation.
+// Stands in for Unity's yield instructions: YieldInstruction, WaitForSeconds, WaitUntil/WaitWhile, WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction, Coroutine, AsyncOperation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,23 +22,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
-    }
-
-    public partial class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float m_WaitUntil = -1f;
-        public float waitTime { get; set; }
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (m_WaitUntil < 0f) m_WaitUntil = Time.realtimeSinceStartup + waitTime;
-                bool wait = Time.realtimeSinceStartup < m_WaitUntil;
-                if (!wait) m_WaitUntil = -1f;
-                return wait;
-            }
-        }
     }
 
     public sealed partial class WaitUntil : CustomYieldInstruction
@@ -72,27 +55,17 @@ namespace UnityEngine
     public partial class AsyncOperation : YieldInstruction
     {
         volatile bool m_IsDone;
-        Action<AsyncOperation> m_Completed;
 
-        // May be set from a worker thread: the completed event is then raised by the Host loop.
+        // May be set from a worker thread.
         public bool isDone
         {
             get => m_IsDone;
             internal set
             {
-                if (m_IsDone || !value) { m_IsDone = value; return; }
-                progress = 1f;
-                m_IsDone = true;
-                Host.OnLoop(() => m_Completed?.Invoke(this));
+                if (value) progress = 1f;
+                m_IsDone = value;
             }
         }
         public float progress { get; internal set; }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed
-        {
-            add { if (m_IsDone) value(this); else m_Completed += value; }
-            remove { m_Completed -= value; }
-        }
     }
 }

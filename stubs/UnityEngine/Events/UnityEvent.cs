@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Events: UnityAction and UnityEvent with 0 to 4 arguments.
+// Stands in for UnityEngine.Events: UnityAction with 0 to 2 arguments and UnityEvent with 0 or 1.
 using System;
 using System.Collections.Generic;
 
@@ -7,8 +7,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
     [Serializable]
     public abstract partial class UnityEventBase
@@ -37,31 +35,6 @@ namespace UnityEngine.Events
     public partial class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddDelegate(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveDelegate(call);
         public void Invoke(T0 arg0) { foreach (var d in Listeners<UnityAction<T0>>()) d(arg0); }
-    }
-
-    [Serializable]
-    public partial class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) => AddDelegate(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => RemoveDelegate(call);
-        public void Invoke(T0 arg0, T1 arg1) { foreach (var d in Listeners<UnityAction<T0, T1>>()) d(arg0, arg1); }
-    }
-
-    [Serializable]
-    public partial class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) => AddDelegate(call);
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => RemoveDelegate(call);
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (var d in Listeners<UnityAction<T0, T1, T2>>()) d(arg0, arg1, arg2); }
-    }
-
-    [Serializable]
-    public partial class UnityEvent<T0, T1, T2, T3> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2, T3> call) => AddDelegate(call);
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) => RemoveDelegate(call);
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3) { foreach (var d in Listeners<UnityAction<T0, T1, T2, T3>>()) d(arg0, arg1, arg2, arg3); }
     }
 }

@@ -13,13 +13,7 @@ namespace UnityEngine.SceneManagement
         readonly int m_Handle;
         internal Scene(int handle) { m_Handle = handle; }
 
-        public int handle => m_Handle;
         public string name => SceneManager.s_Scenes.TryGetValue(m_Handle, out var s) ? s.name : null;
-        public string path => name == null ? "" : "Assets/Scenes/" + name + ".unity";
-        public int buildIndex => SceneManager.s_Scenes.TryGetValue(m_Handle, out var s) ? s.buildIndex : -1;
-        public bool isLoaded => SceneManager.s_Scenes.TryGetValue(m_Handle, out var s) && s.loaded;
-        public bool IsValid() => SceneManager.s_Scenes.ContainsKey(m_Handle);
-        public int rootCount => GetRootGameObjects().Length;
 
         public GameObject[] GetRootGameObjects()
         {
@@ -27,8 +21,6 @@ namespace UnityEngine.SceneManagement
             return Host.SceneObjects().Where(g => (object)g.transform.parent == null && g.m_SceneHandle == h).ToArray();
         }
 
-        public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
-        public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
         public bool Equals(Scene other) => m_Handle == other.m_Handle;
         public override bool Equals(object other) => other is Scene s && Equals(s);
         public override int GetHashCode() => m_Handle;
@@ -36,20 +28,14 @@ namespace UnityEngine.SceneManagement
 
     public static partial class SceneManager
     {
-        internal class SceneData { public string name; public int buildIndex; public bool loaded; }
+        internal class SceneData { public string name; public bool loaded; }
 
         internal const int DontDestroyOnLoadHandle = -1;
         internal static readonly Dictionary<int, SceneData> s_Scenes = new Dictionary<int, SceneData>();
         internal static int s_ActiveHandle, s_LoadingHandle, s_NextHandle;
-        static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> s_Pending = new List<(string, LoadSceneMode, AsyncOperation)>();
-
-        /// <summary>Scene names in build order (buildIndex); the start fills it. Unknown names get the next free index.</summary>
-        public static readonly List<string> BuildScenes = new List<string>();
+        static readonly List<(string name, LoadSceneMode mode)> s_Pending = new List<(string, LoadSceneMode)>();
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-        public static int sceneCount => s_Scenes.Count(s => s.Key != DontDestroyOnLoadHandle && s.Value.loaded);
-        public static int sceneCountInBuildSettings => BuildScenes.Count;
 
         static SceneManager() { Reset("Start"); }
 
@@ -59,46 +45,28 @@ namespace UnityEngine.SceneManagement
             s_Pending.Clear();
             s_NextHandle = 0;
             s_LoadingHandle = 0;
-            s_Scenes[DontDestroyOnLoadHandle] = new SceneData { name = "DontDestroyOnLoad", buildIndex = -1, loaded = true };
+            s_Scenes[DontDestroyOnLoadHandle] = new SceneData { name = "DontDestroyOnLoad", loaded = true };
             s_ActiveHandle = NewScene(firstSceneName);
         }
 
         static int NewScene(string name)
         {
             int h = ++s_NextHandle;
-            int index = BuildScenes.IndexOf(name);
-            if (index < 0) { BuildScenes.Add(name); index = BuildScenes.Count - 1; }
-            s_Scenes[h] = new SceneData { name = name, buildIndex = index, loaded = true };
+            s_Scenes[h] = new SceneData { name = name, loaded = true };
             return h;
         }
 
         public static Scene GetActiveScene() => new Scene(s_ActiveHandle);
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
-        public static void LoadScene(string sceneName, LoadSceneMode mode) => s_Pending.Add((sceneName, mode, null));
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single);
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) => LoadScene(NameOf(sceneBuildIndex), mode);
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            var op = new AsyncOperation { progress = 0.9f };
-            s_Pending.Add((sceneName, mode, op));
-            return op;
-        }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single);
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) => LoadSceneAsync(NameOf(sceneBuildIndex), mode);
-
-        static string NameOf(int buildIndex) => buildIndex >= 0 && buildIndex < BuildScenes.Count ? BuildScenes[buildIndex] : buildIndex.ToString();
+        public static void LoadScene(string sceneName, LoadSceneMode mode) => s_Pending.Add((sceneName, mode));
 
         /// <summary>Called by the Host at the end of each frame.</summary>
         internal static void ApplyPendingLoads()
         {
             foreach (var p in s_Pending.ToArray())
             {
-                if (p.op != null && !p.op.allowSceneActivation) continue;
                 s_Pending.Remove(p);
                 Load(p.name, p.mode);
-                if (p.op != null) p.op.isDone = true;
             }
         }
 
@@ -123,7 +91,6 @@ namespace UnityEngine.SceneManagement
             }
             catch (Exception e) { Debug.LogException(e); }
             finally { s_LoadingHandle = 0; }
-            Time.SceneLoaded();
             sceneLoaded?.Invoke(new Scene(handle), mode);
         }
     }
