@@ -92,6 +92,7 @@ namespace UnityEngine.SceneManagement
             catch (Exception e) { Debug.LogException(e); }
             finally { s_LoadingHandle = 0; }
             sceneLoaded?.Invoke(new Scene(handle), mode);
+            Host.SendToAll("OnLevelWasLoaded");
         }
     }
 }
