@@ -57,12 +57,18 @@ public class ServerJobTests
         Assert.Equal(ActionResult.AuthenticationError, outcome);
     }
 
+    // The new account as the parent whose token later calls carry.
+    static void AsParent()
+    {
+        WelveLorInfo.USER_TYPE_APP = "PARENT";
+        DataController.instance.parent.jwt = DataController.instance.user.jwt;
+    }
+
     [Fact]
     public void ProductCodeIsRefusedAsInvalid()
     {
         SignedUp();
-        WelveLorInfo.USER_TYPE_APP = "PARENT";
-        DataController.instance.parent.jwt = DataController.instance.user.jwt;
+        AsParent();
         var signUp = DataController.instance.restSignUp;
         int result = -1;
         signUp.StartCoroutine(signUp.WaitForRequest_ActiveSerial_UWR(CASE_ACTIVATION.SIGN_UP, signUp.PUT_ActiveSerial_UWR("CXA-1234-5678"), r => result = r));
@@ -70,5 +76,36 @@ public class ServerJobTests
         Assert.Equal(11, result);
         Assert.True(DataController.instance.api.codeInvalid);
         Assert.False(DataController.instance.parent.activated);
+    }
+
+    [Fact]
+    public void ChildIsAddedThenListed()
+    {
+        SignedUp();
+        AsParent();
+        var children = DataController.instance.restChildren;
+        int added = -1, listed = -1;
+        children.StartCoroutine(children.WaitForRequest_AddChild_UWR(children.POST_AddChild_UWR(new Children { name = "Tomas", age = 5, color = "blue" }), r => added = r));
+        Run.Until(() => added != -1);
+        Assert.Equal(1, added);
+        children.StartCoroutine(children.WaitForRequest_GetChildren_UWR(children.GET_GetChildren_UWR(), r => listed = r));
+        Run.Until(() => listed != -1);
+        Assert.Equal(1, listed);
+        Assert.Equal(REST_Children.childParse.id, Assert.Single(REST_Children.childrenParse).id);
+    }
+
+    [Fact]
+    public void LogoutEndsTheSession()
+    {
+        SignedUp();
+        AsParent();
+        var login = DataController.instance.restLogin;
+        int loggedOut = -1, details = -1;
+        login.StartCoroutine(login.WaitForRequest_Logout_UWR(login.DELETE_Logout_UWR(), r => loggedOut = r));
+        Run.Until(() => loggedOut != -1);
+        Assert.Equal(1, loggedOut);
+        login.StartCoroutine(login.WaitForRequest_GetDetailsUser_UWR(login.GET_GetDetailsUser_UWR(), r => details = r));
+        Run.Until(() => details != -1);
+        Assert.Equal(10, details);
     }
 }
