@@ -201,7 +201,7 @@ public static class Scenes
 
     static bool IsPlainData(Type type) =>
         type == typeof(string) || type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-        || (type.IsClass && (type.Attributes & TypeAttributes.Serializable) != 0 && !(type.Namespace ?? "").StartsWith("System")
+        || (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !(type.Namespace ?? "").StartsWith("System")
             && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type))
         || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(type);
 
