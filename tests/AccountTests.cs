@@ -186,4 +186,29 @@ public class AccountTests
 
         Assert.Equal(resets + 1, Sent("POST /users/reset_password"));
     }
+
+    [Fact]
+    public void OpenBookLinkPrefillsSignUpOrLogin()
+    {
+        string newEmail = "link-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        Application.absoluteURL = "app://openbook?email=" + newEmail + "&name=Ana%20Diaz&book=bn3&code=CXA-123-456&child=Tomas";
+        try
+        {
+            // Opened by the link with an e-mail that has no account: the sign-up view, prefilled.
+            var screen = OpenLogin();
+            Run.Until(() => screen.inputFielSignUpEmail.text == newEmail);
+            Assert.Equal(newEmail, screen.inputFielSignUpEmailConfirmation.text);
+            Assert.Equal("Ana Diaz ", screen.inputFielSignUpName.text);
+            Assert.Equal("CXA", screen.uICodeActivation.part1.inputField.text);
+            Assert.Equal("456", screen.uICodeActivation.part3.inputField.text);
+            Assert.Equal("Tomas", screen.inputFieldStudentName.text);
+
+            // A link for an existing account while the screen is shown: the login view with its e-mail.
+            string email = Account();
+            Host.OpenDeepLink("app://openbook?email=" + email + "&book=bn3");
+            Run.Until(() => screen.inputFieldLoginEmail.text == email);
+            Assert.True(screen.contInputFieldsLogin.activeSelf);
+        }
+        finally { Application.absoluteURL = ""; }
+    }
 }
