@@ -211,4 +211,114 @@ public class AccountTests
         }
         finally { Application.absoluteURL = ""; }
     }
+
+    /// <summary>Logs an account with a child in through the Login screen and runs to Main.</summary>
+    static string InMain()
+    {
+        var screen = OpenLogin();
+        string email = Account(true, "Tomas");
+        LogIn(screen, email, Password);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        return email;
+    }
+
+    /// <summary>A row of the parents' menu account section, as the menu makes it for that function, touched.</summary>
+    static void TouchMenuRow(TYPE_FUCTION_ACCOUT function)
+    {
+        var row = new GameObject("Item" + function).AddComponent<UIItemAccountNormal>();
+        row.typeItem = function;
+        row.TouchButton();
+    }
+
+    /// <summary>What Application.OpenURL was given while the action ran (the stand-in logs it).</summary>
+    static string OpenedUrl(Action action)
+    {
+        var log = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        Debug.unityLogger.logEnabled = true;
+        try { action(); }
+        finally
+        {
+            Debug.unityLogger.logEnabled = false;
+            Console.SetOut(console);
+        }
+        return log.ToString().Split('\n').Select(l => l.Trim()).LastOrDefault(l => l.StartsWith("Application.OpenURL: "))?.Substring(21);
+    }
+
+    static string SavedUser() => File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"));
+
+    [Fact]
+    public void LogOutEndsTheSessionAndForgetsTheAccount()
+    {
+        string email = InMain();
+        string token = DataController.instance.parent.jwt;
+
+        TouchMenuRow(TYPE_FUCTION_ACCOUT.LOGOUT);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
+
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.DoesNotContain(email, SavedUser());
+        Assert.Equal("session_expired", (string)Run.Call("GET", "users/details", token: token)["errors"]["api"][0]);
+    }
+
+    [Fact]
+    public void ExpiredSessionInMainSendsBackToLogin()
+    {
+        string email = InMain();
+        // The session ends on the server (e.g. the account logged out on another device).
+        Run.Call("DELETE", "users/logout", token: DataController.instance.parent.jwt);
+
+        TouchMenuRow(TYPE_FUCTION_ACCOUT.SYNCHRO);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
+
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Equal(0, PlayerPrefs.GetInt("PRE_LOGIN_USER"));
+        Assert.DoesNotContain(email, SavedUser());
+    }
+
+    [Fact]
+    public void DeleteAccountAndStoreLinksOpenTheirPages()
+    {
+        InMain();
+        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(() => TouchMenuRow(TYPE_FUCTION_ACCOUT.ELIMINATE)));
+
+        // The code window of a book not yet bought (the cover tap names it): obtain it, or renew it.
+        UIGridShelf.currentItemMoreInfo = "bn3";
+        var window = Object.FindObjectOfType<UIWindowsCodeActivation>();
+        Assert.StartsWith("https://", OpenedUrl(window.TouchButtonObtain));
+        Assert.Equal("https://store.example/products/codigo-de-renovacion-licencia-balancin", OpenedUrl(window.TouchButtonObtainCodeRenovation));
+    }
+
+    [Fact]
+    public void LicenceWhoseDateHasPassedRefusesLogin()
+    {
+        var screen = OpenLogin();
+        string email = Account(true, "Tomas");
+        Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddDays(-1));
+
+        LogIn(screen, email, Password);
+        Run.Until(() => UIViewsController.instance.textMessage.text == DataController.instance.GetTextUI("msg_expires_license"));
+        Wait(0.3);
+
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Equal("", PlayerPrefs.GetString("USER_TYPE"));
+    }
+
+    [Fact]
+    public void AccountNotActivatedIsSentToTheCodeStep()
+    {
+        var screen = OpenLogin();
+        string email = Account(true, "Tomas");
+        Servers.Server.Deactivate(email);
+
+        LogIn(screen, email, Password);
+        Run.Until(() => screen.textSubTitle.text == DataController.instance.GetTextUI("ui_signup_set_activation_code"));
+        Wait(0.3);
+
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.False(screen.buttonBack.activeSelf);
+    }
 }

@@ -85,6 +85,12 @@ namespace Server
             lock (gate) accounts[email].confirmed = true;
         }
 
+        /// <summary>Withdraws the account's activation (its code revoked) and keeps its licence dates. Only tests call it.</summary>
+        public void Deactivate(string email)
+        {
+            lock (gate) accounts[email].activated = false;
+        }
+
         async Task Serve()
         {
             while (listener.IsListening)
