@@ -52,15 +52,7 @@ public static partial class Scenes
                 foreach (var manager in new[] { "ABManager", "ChallengeController", "ChildrensController", "CoinsController",
                                                 "AdaptiveController", "ProcessDeepLinkMngr", "FCM" })
                     Add(Root(manager), manager);
-                var views = Add(Root("UIViewsController", ui: true), "UIViewsController");
-                // The message bar is an image with a shadow, tinted for advice or error.
-                if ((object)views != null)
-                {
-                    var bar = Child(views.gameObject, "barMsg");
-                    bar.AddComponent<UnityEngine.UI.Image>();
-                    bar.AddComponent<UnityEngine.UI.Shadow>();
-                    Set(views, "barMsg", bar);
-                }
+                Add(Root("UIViewsController", ui: true), "UIViewsController");
                 break;
             case "Intro":
                 Add(Root("CanvasUI", ui: true), "UIIntroApp");
@@ -101,10 +93,20 @@ public static partial class Scenes
                 var lights = Child(arCamera, "Lights");
                 var ui = Add(Root("CanvasUI", ui: true), "UIController");
                 Add(ui?.gameObject ?? roots.Last(), "PleIQReviewLogs");
-                Add(Root("CanvasUIMenu", ui: true), "UIMenuWindows");
+                var menu = Add(Root("CanvasUIMenu", ui: true), "UIMenuWindows");
+                // The menu's profile removal window: the child's avatar and the button that confirms.
+                if ((object)menu != null)
+                {
+                    Set(menu, "avatarWindowsRemoveConfirmation", Add(Child(menu.gameObject, "avatarWindowsRemoveConfirmation"), "UIAvatarModeCamera")?.gameObject);
+                    var removal = Child(menu.gameObject, "windowRemoveConfirmation");
+                    Child(removal, "Button_RemoveChildrenProfile").AddComponent<UnityEngine.UI.Button>();
+                    Set(menu, "windowRemoveConfirmation", removal);
+                }
                 Set(ui, "arCamera", arCamera);
                 Set(ui, "vuforiaBehaviour", vuforia);
                 Set(ui, "lightsCamera", lights);
+                // The coin counter of the interface, which the menu finds by its name.
+                Set(Add(Child(ui?.gameObject ?? roots.Last(), "Coins_Indicator"), "UICoinsIndicator"), "inMain", true);
                 break;
             case "Story":
                 Add(Root("Story"), "Story");

@@ -3,6 +3,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -117,11 +118,9 @@ public class AccountTests
             part.ChangeValueInputField();
         }
         screen.TouchButtonContinue();
-        Run.Until(() => Servers.Server.Requests.Contains("PUT /parents/activate"));
-        Host.Run(3);
+        Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_error_code_invalid"));
 
         Assert.True(screen.contCodeActivation.activeSelf);
-        Assert.Equal(DataController.instance.GetTextUI("ui_error_code_invalid"), UIViewsController.instance.textbarMsg.text);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
         Assert.Equal("representative", PlayerPrefs.GetString("ROLE_PROFILE_SIGNUP"));
         var account = Run.Call("POST", "users/login/", "{\"auth\":{\"email\":\"" + email + "\",\"password\":\"" + Password + "\"}}");
@@ -212,22 +211,11 @@ public class AccountTests
         finally { Application.absoluteURL = ""; }
     }
 
-    /// <summary>Logs an account with a child in through the Login screen and runs to Main.</summary>
-    static string InMain()
+    /// <summary>A parent's device logged in by an earlier run, opened to Main.</summary>
+    static void InMain(string name)
     {
-        var screen = OpenLogin();
-        string email = Account(true, "Tomas");
-        LogIn(screen, email, Password);
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
-        return email;
-    }
-
-    /// <summary>A row of the parents' menu account section, as the menu makes it for that function, touched.</summary>
-    static void TouchMenuRow(TYPE_FUCTION_ACCOUT function)
-    {
-        var row = new GameObject("Item" + function).AddComponent<UIItemAccountNormal>();
-        row.typeItem = function;
-        row.TouchButton();
+        ParentDevice.Saved(name);
+        ParentDevice.Open();
     }
 
     /// <summary>What Application.OpenURL was given while the action ran (the stand-in logs it).</summary>
@@ -251,43 +239,81 @@ public class AccountTests
     [Fact]
     public void LogOutEndsTheSessionAndForgetsTheAccount()
     {
-        string email = InMain();
-        string token = DataController.instance.parent.jwt;
+        InMain("logout");
+        ParentDevice.OpenMenu();
 
-        TouchMenuRow(TYPE_FUCTION_ACCOUT.LOGOUT);
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.LOGOUT).TouchButton();
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
 
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
-        Assert.DoesNotContain(email, SavedUser());
-        Assert.Equal("session_expired", (string)Run.Call("GET", "users/details", token: token)["errors"]["api"][0]);
+        Assert.DoesNotContain(ParentDevice.Email, SavedUser());
+        Assert.Equal("session_expired", (string)Run.Call("GET", "users/details", token: ParentDevice.Token)["errors"]["api"][0]);
     }
 
     [Fact]
     public void ExpiredSessionInMainSendsBackToLogin()
     {
-        string email = InMain();
+        InMain("expired");
+        ParentDevice.OpenMenu();
         // The session ends on the server (e.g. the account logged out on another device).
-        Run.Call("DELETE", "users/logout", token: DataController.instance.parent.jwt);
+        Run.Call("DELETE", "users/logout", token: ParentDevice.Token);
 
-        TouchMenuRow(TYPE_FUCTION_ACCOUT.SYNCHRO);
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).TouchButton();
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
 
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
         Assert.Equal(0, PlayerPrefs.GetInt("PRE_LOGIN_USER"));
-        Assert.DoesNotContain(email, SavedUser());
+        Assert.DoesNotContain(ParentDevice.Email, SavedUser());
     }
 
     [Fact]
     public void DeleteAccountAndStoreLinksOpenTheirPages()
     {
-        InMain();
-        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(() => TouchMenuRow(TYPE_FUCTION_ACCOUT.ELIMINATE)));
+        InMain("links");
+        // The menu never lists the delete row (UIMenuAccountSection.BuildSection hides it); the row of that function, touched.
+        var row = new GameObject("ItemEliminate").AddComponent<UIItemAccountNormal>();
+        row.typeItem = TYPE_FUCTION_ACCOUT.ELIMINATE;
+        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(row.TouchButton));
 
         // The code window of a book not yet bought (the cover tap names it): obtain it, or renew it.
         UIGridShelf.currentItemMoreInfo = "bn3";
         var window = Object.FindObjectOfType<UIWindowsCodeActivation>();
         Assert.StartsWith("https://", OpenedUrl(window.TouchButtonObtain));
         Assert.Equal("https://store.example/products/codigo-de-renovacion-licencia-balancin", OpenedUrl(window.TouchButtonObtainCodeRenovation));
+    }
+
+    [Fact]
+    public void MenuAddsRenamesSelectsAndDeletesChildProfiles()
+    {
+        InMain("profiles");
+        ParentDevice.OpenMenu();
+        var menu = Object.FindObjectOfType<UIMenuWindows>();
+        JsonArray Children() => Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
+
+        // Add: the form's name and age.
+        menu.DisplayWindowAddNewProfileChildren();
+        Wait(0.5);
+        menu.inputNameChildren.text = "Sofia";
+        menu.inputAgeChildren.text = "4";
+        menu.AddNewProfileChild();
+        Run.Until(() => Children().Count == 2 && UIMenuWindows.profilesField.Count == 2);
+        string sofia = (string)Children().Single(c => (string)c["name"] == "Sofia")["id"];
+
+        // Rename her, then pick her to play.
+        var field = UIMenuWindows.profilesField.Single(f => f.nameInitialCompleted == "Sofia");
+        field.EnableInputField();
+        field.inputNameChildren.text = "Sofia Diaz";
+        field.DisableInputField();
+        Run.Until(() => (string)Children().Single(c => (string)c["id"] == sofia)["name"] == "Sofia Diaz" && DataController.instance.logs.childrenlogs.Count == 0);
+        field.SelectChildren();
+        Assert.Equal(sofia, PlayerPrefs.GetString("CHILD_SET"));
+
+        // Delete the other one, confirming in the warning window.
+        UIMenuWindows.profilesField.Single(f => f.code == ParentDevice.ChildId).EliminateChildren();
+        menu.windowRemoveConfirmation.transform.Find("Button_RemoveChildrenProfile").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => Children().Count == 1);
+        Run.Until(() => !SavedUser().Contains(ParentDevice.ChildId));
+        Assert.Equal(new[] { sofia }, DataController.instance.parent.childrens.Select(c => c.id));
     }
 
     [Fact]
