@@ -68,6 +68,23 @@ public class AccountTests
     }
 
     [Fact]
+    public void FreeTrialOpensMainWithALocalTrialParentAndSavesNothing()
+    {
+        var screen = OpenLogin();
+
+        screen.TouchButtonFreeResouce();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        Host.Run(30);
+
+        Assert.Equal("TRIAL", PlayerPrefs.GetString("MODE_APP"));
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.True(DataController.instance.InTrialdMode());
+        Assert.Equal("Trial", DataController.instance.parent.name);
+        Assert.Single(DataController.instance.parent.childrens);
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "user_info.json")));
+    }
+
+    [Fact]
     public void LogInDownloadsTheChildrenAndGoesToMain()
     {
         var screen = OpenLogin();
