@@ -59,7 +59,8 @@ namespace UnityEngine
             deepLinkActivated?.Invoke(url);
         }
 
-        public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
+        // The system opens the URL whatever the app's logger is set to: it is written out and kept in Host.OpenedURLs.
+        public static void OpenURL(string url) { Host.OpenedURLs.Add(url); Console.Out.WriteLine("Application.OpenURL: " + url); }
         public static void Quit() => Quit(0);
         public static void Quit(int exitCode)
         {
