@@ -11,9 +11,14 @@ public static partial class Scenes
     static void Parts(string scene, List<GameObject> roots)
     {
         foreach (var root in roots) UnityParts(root);
+        // Windows wait hidden until the code shows them.
+        foreach (var window in building.Where(c => c.GetType().Name.StartsWith("UIWindows")).ToArray())
+            foreach (var f in window.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if (f.GetValue(window) is CanvasGroup group) Hidden(group);
         if (scene != "Main") return;
         var ui = Held("UIController");
         if (ui == null) return;
+        foreach (var group in new[] { "canvasGroupUIMenu", "canvasGroupUITestAccessMenu" }) Hidden(Get(ui, group) as CanvasGroup);
         // The parental gate's grid, three rows of three: each option is an animated card holding one product.
         var gate = (Component)Get(ui, "testAccessMenu");
         for (int i = 0; gate != null && i < 9; i++)
@@ -25,6 +30,8 @@ public static partial class Scenes
         // The parents' menu.
         var menu = Held("UIMenuWindows");
         if (menu == null) return;
+        // The menu's bar (its close button) on the menu's canvas.
+        Fill(Add(menu.gameObject, "UIMenuBar"));
         Carry(menu, "colorAvatarSelector", "Image", "UIColorSelector");
         var profile = Prefab(menu, "avatarProfileFieldParent", "UIMenuAvatarProfileField").GetComponents<Component>().Last();
         Carry((Component)Get(profile, "avatar"), "backgroundColor", "Image");
@@ -58,14 +65,18 @@ public static partial class Scenes
         Rows(account, "moreInfoItems", ("ITEM_NORMAL", "TUTORIAL"), ("ITEM_NORMAL", "FAQ"), ("ITEM_NORMAL", "RATE_APP"), ("ITEM_NORMAL", "LOGOUT"));
     }
 
-    /// <summary>A text object (named text...) carries its Text; an input field has the Placeholder and Text children Unity gives it.</summary>
+    /// <summary>A text object (named text...) carries its Text; an input field has the Placeholder and Text children Unity gives it, and a Border.</summary>
     static void UnityParts(GameObject go)
     {
         if (go.name.StartsWith("text") && go.GetComponent<Text>() == null && go.GetComponent<Component>() is Transform && go.GetComponents<Component>().Length == 1)
             go.AddComponent<Text>();
         var field = go.GetComponent<InputField>();
         if (field != null && go.transform.Find("Placeholder") == null)
+        {
             foreach (var part in new[] { "Placeholder", "Text" }) Child(go, part).AddComponent<Text>();
+            // The app's fields are framed by a Border image that turns green or red as the input is checked.
+            Child(go, "Border").AddComponent<Image>();
+        }
         foreach (Transform child in go.transform.Cast<Transform>().ToArray()) UnityParts(child.gameObject);
     }
 
@@ -112,6 +123,14 @@ public static partial class Scenes
             info.GetField("idDesc").SetValue(row, "");
             list.Add(row);
         }
+    }
+
+    static void Hidden(CanvasGroup group)
+    {
+        if (group == null) return;
+        group.alpha = 0;
+        group.interactable = false;
+        group.blocksRaycasts = false;
     }
 
     static Component Held(string typeName) => building.FirstOrDefault(b => b.GetType().Name == typeName);
