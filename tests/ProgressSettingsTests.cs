@@ -94,9 +94,10 @@ public class ProgressSettingsTests
         Assert.Single(options, o => o.isCorrect);
         var question = ui.testAccessMenu.textQuestion.text.Split(' ');
         Assert.Equal(int.Parse(question[0]) * int.Parse(question[2]), int.Parse(options.Single(o => o.isCorrect).textOption.text));
+        Assert.Equal(1, ui.canvasGroupUITestAccessMenu.alpha);
         ParentDevice.Touch(options.First(o => !o.isCorrect), 2f);
         Assert.Equal(0, ui.canvasGroupUITestAccessMenu.alpha);
-        Assert.Equal(1, ui.canvasGroupUIInterface.alpha);
+        Assert.Equal(0, ui.canvasGroupUIMenu.alpha);
 
         ParentDevice.OpenMenu();
         Assert.Equal(0, ui.canvasGroupUIInterface.alpha);
@@ -162,5 +163,40 @@ public class ProgressSettingsTests
         Assert.Equal(50f, Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token)[0]["score"].GetValue<float>());
         var left = JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file));
         Assert.Empty(left.childrenlogs.Concat<object>(left.challengesPlayedLogs).Concat(left.experiencesCollectedLogs).Concat(left.coinsLogs));
+    }
+
+    // F4: the parent sets the play time in the menu; once the child has used it up in Main the break window shows and the
+    // count starts again, and only the gate's right answer grants more time.
+    [Fact]
+    public void ScreenTimeLimitShowsTheBreakAndMoreTimeNeedsTheGate()
+    {
+        ParentDevice.Saved("screen-time");
+        ParentDevice.Open();
+        ParentDevice.OpenMenu();
+        UnityEngine.Object.FindObjectsOfType<UIItemAccountExtendedDouble>().First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).TouchButtonLeft();
+        var setTime = UIViewsController.instance.uIWindowsTimerToPlay;
+        setTime.inputFieldTime.text = "11";
+        setTime.ReviewTime(setTime.inputFieldTime.gameObject);
+        setTime.TouchButtonSave();
+        Assert.Equal(11 * 60, PlayerPrefs.GetInt("SCREEN_TIME_LIMIT"));
+
+        UnityEngine.Object.FindObjectOfType<UIMenuBar>().CloseMenu();
+        string used = "SCREEN_TIME" + ParentDevice.ChildId;
+        Assert.True(Host.RunUntil(() => PlayerPrefs.GetInt(used) == 10 * 60, 12 * 60 * 30));
+        Assert.False(UIViewsController.instance.displayedWindowsTimer);
+        Assert.True(Host.RunUntil(() => UIViewsController.instance.displayedWindowsTimer, 2 * 60 * 30));
+        Assert.Equal(0, PlayerPrefs.GetInt(used));
+        var breakWindow = UIViewsController.instance.uIWindowsBreakTime.canvasGroupWindowsBreakTime;
+
+        var ui = ParentDevice.UI;
+        ui.AprovedPlayMore();
+        ParentDevice.Touch(ParentDevice.GateOptions.First(o => !o.isCorrect), 2f);
+        Assert.Equal(1, breakWindow.alpha);
+        ui.AprovedPlayMore();
+        ParentDevice.Touch(ParentDevice.GateOptions.First(o => o.isCorrect), 2f);
+        Assert.Equal(0, breakWindow.alpha);
+        int counted = PlayerPrefs.GetInt(used);
+        Host.Run(5 * 30);
+        Assert.InRange(PlayerPrefs.GetInt(used), counted + 4, counted + 6);
     }
 }
