@@ -66,6 +66,9 @@ namespace Server
             try { listener.Stop(); listener.Close(); } catch (ObjectDisposedException) { }
         }
 
+        /// <summary>While set, the API answers every request 503, as the server does during maintenance.</summary>
+        public bool InMaintenance { get; set; }
+
         /// <summary>Gives the account a running licence, as an accepted code would. Only tests call it.</summary>
         public void GrantLicence(string email, string licenseType, DateTime expiry)
         {
@@ -127,6 +130,7 @@ namespace Server
             if (shape.Length >= 2 && shape[0] == "children") shape[1] = "{}";
             if (shape.Length >= 3 && shape[0] == "school") shape[2] = "{}";
             string route = method + " " + string.Join("/", shape);
+            if (InMaintenance && route != "GET ") return (503, Errors("api", "maintenance"));
             // Paths that need no session.
             switch (route)
             {
