@@ -199,4 +199,35 @@ public class ProgressSettingsTests
         Host.Run(5 * 30);
         Assert.InRange(PlayerPrefs.GetInt(used), counted + 4, counted + 6);
     }
+
+    // G3: while the server is in maintenance (503) the opening sync keeps the played attempt on the device and shows the
+    // maintenance window; its button restarts from the Intro, and once the server is back the attempt goes up.
+    [Fact]
+    public void MaintenanceKeepsTheLogsAndRetriesFromTheIntro()
+    {
+        ParentDevice.Saved("maintenance");
+        var logs = new ElvoNix.WelveLorLogs();
+        logs.challengesPlayedLogs.Add(new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ParentDevice.ChildId, "LIN_VIS_1_Cards"));
+        string file = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        File.WriteAllText(file, JsonUtility.ToJson(logs));
+        Servers.Server.InMaintenance = true;
+        try
+        {
+            Host.SceneBuilder = Scenes.Build;
+            Scenes.Build(Scenes.First);
+            var maintenance = () => UIViewsController.instance.uIWindowsMaintenance.canvasGroup.alpha == 1;
+            ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Synchronization" && maintenance());
+            Host.Run(60);
+            Assert.Equal("Synchronization", SceneManager.GetActiveScene().name);
+            Assert.Single(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
+
+            Servers.Server.InMaintenance = false;
+            UIViewsController.instance.uIWindowsMaintenance.TouchButton();
+            ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Main");
+            Assert.Empty(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
+            var scores = Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token);
+            Assert.Equal("lin", (string)scores.AsArray().Single()["intelligence_id"]);
+        }
+        finally { Servers.Server.InMaintenance = false; }
+    }
 }
