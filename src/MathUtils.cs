@@ -33,26 +33,12 @@ public static class MathUtils
         return array;
     }
 
-    public static List<T> Mess<T>(this List<T> list)
-    {
-        Shuffle(list);
-        return list;
-    }
-
     /// <summary>
     /// One random element of a non-empty list or array.
     /// </summary>
     public static T PeekRandom<T>(this IList<T> list)
     {
         return list[UnityEngine.Random.Range(0, list.Count)];
-    }
-
-    /// <summary>
-    /// One random element of a non-empty list or array, e.g. one bank of a set of option banks.
-    /// </summary>
-    public static T Sample<T>(this IList<T> list)
-    {
-        return PeekRandom(list);
     }
 
     /// <summary>
@@ -128,6 +114,14 @@ public static class MathUtils
         if (string.IsNullOrEmpty(text))
             return text;
         return char.ToUpper(text[0]) + text.Substring(1);
+    }
+
+    /// <summary>
+    /// Width over height of the bounds (x over y), e.g. of a sprite, for an AspectRatioFitter.
+    /// </summary>
+    public static float GetAspectRatioXY(this Bounds bounds)
+    {
+        return bounds.size.x / bounds.size.y;
     }
 
     /// <summary>
