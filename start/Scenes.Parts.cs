@@ -15,6 +15,19 @@ public static partial class Scenes
         foreach (var window in building.Where(c => c.GetType().Name.StartsWith("UIWindows")).ToArray())
             foreach (var f in window.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (f.GetValue(window) is CanvasGroup group) Hidden(group);
+        // Each language selector has a row of flags for the main language and one for the second, one flag per app language.
+        foreach (var flags in building.Where(c => c.GetType().Name == "UIContainerFlagsLanguage").ToArray())
+            foreach (var row in new[] { "primaryOptions", "secondaryOptions" })
+                if (Get(flags, row) is System.Collections.IList options && options.Count == 0)
+                    foreach (var language in new[] { "ES", "EN", "PT" })
+                    {
+                        var flag = Add(Child(flags.gameObject, row + language), "UIFlagLanguageSelector");
+                        if (flag == null) break;
+                        Set(flag, "optionLang", System.Enum.Parse(flag.GetType().GetField("optionLang").FieldType, language));
+                        Set(flag, "container", flags);
+                        Fill(flag);
+                        options.Add(flag);
+                    }
         if (scene != "Main") return;
         var ui = Held("UIController");
         if (ui == null) return;
