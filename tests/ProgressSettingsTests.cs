@@ -230,4 +230,34 @@ public class ProgressSettingsTests
         }
         finally { Servers.Server.InMaintenance = false; }
     }
+
+    // F2: the parent picks Portuguese and English in the menu's language window; saving sends them (PUT /parents/), keeps them on
+    // the device and reloads Main, where switching to the main language loads the Portuguese texts.
+    [Fact]
+    public void LanguagesChosenInTheMenuAreSavedAndTheTextsFollow()
+    {
+        ParentDevice.Saved("language");
+        ParentDevice.Open();
+        Assert.Equal("Your country", DataController.instance.GetTextUI("ui_your_country"));
+        ParentDevice.OpenMenu();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.LANGUAGE).TouchButton();
+        var flags = UIViewsController.instance.uIWindowsLanguageSelector.containerFlagsLanguage;
+        Assert.Equal((DataController.LANGUAGE.EN, DataController.LANGUAGE.ES), (flags.primarySelected, flags.secondarySelected));
+        flags.primaryOptions.Single(f => f.optionLang == DataController.LANGUAGE.PT).OnPointerClick(null);
+        flags.secondaryOptions.Single(f => f.optionLang == DataController.LANGUAGE.EN).OnPointerClick(null);
+        var loaded = new List<string>();
+        Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
+
+        UIViewsController.instance.TouchSaveLanguage();
+        ParentDevice.Frames(() => loaded.LastOrDefault() == "Main" && ParentDevice.UI != null);
+        var preferences = ParentDevice.Account["preferences"];
+        Assert.Equal(("pt", "en"), ((string)preferences["locale"], (string)preferences["locale2"]));
+        Assert.Equal("pt", JsonUtility.FromJson<Parent>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"))).locale);
+
+        Host.Run(30);
+        ParentDevice.UI.SetPrimaryLanguage();
+        Assert.Equal("pt", PlayerPrefs.GetString("LANGUAGE").ToLower());
+        Assert.Equal(DataController.LANGUAGE.PT, DataController.lang);
+        Assert.Equal("Seu país", DataController.instance.GetTextUI("ui_your_country"));
+    }
 }
