@@ -175,7 +175,7 @@ public class UIWindowsCountrySelector : MonoBehaviour
         // Entries are deduplicated by English name, so each region appears once.
         foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
         {
-            RegionInfo region = new RegionInfo(culture.LCID);
+            RegionInfo region = new RegionInfo(culture.Name);
 
 
 
