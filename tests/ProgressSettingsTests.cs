@@ -14,7 +14,7 @@ public static class ParentDevice
     public static string Email, Token, ChildId;
 
     /// <summary>Signs the account up on the server (as another device would) and leaves on the device what its login left.</summary>
-    public static void Saved(string name)
+    public static void Saved(string name, bool roleAndCountry = true)
     {
         Run.FreshDevice(name);
         Email = name + "-" + Guid.NewGuid().ToString("N") + "@mail.example";
@@ -28,8 +28,9 @@ public static class ParentDevice
         foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", "EN") }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
         PlayerPrefs.SetInt("LOGED_USER", 1);
         PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
-        // Parents' role and country were chosen at sign-up.
-        Run.Call("PUT", "parents/", "{\"parent\":{\"app_role\":\"representative_app\",\"app_country\":\"AR\"}}", Token);
+        // The parent let the app use the camera, and chose a role and a country at sign-up.
+        UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
+        if (roleAndCountry) Run.Call("PUT", "parents/", "{\"parent\":{\"app_role\":\"representative_app\",\"app_country\":\"AR\"}}", Token);
     }
 
     /// <summary>Starts the app and runs it until Main is up and settled; gives the scenes loaded.</summary>
@@ -259,5 +260,34 @@ public class ProgressSettingsTests
         Assert.Equal("pt", PlayerPrefs.GetString("LANGUAGE").ToLower());
         Assert.Equal(DataController.LANGUAGE.PT, DataController.lang);
         Assert.Equal("Seu país", DataController.instance.GetTextUI("ui_your_country"));
+    }
+
+    // F3: a parent with no role yet is asked for it when Main opens, and the choice is sent; the country chosen in the menu is
+    // kept (pref COUNTRY) and sent, then the app synchronizes again.
+    [Fact]
+    public void RoleAskedInMainAndCountryChosenInTheMenuAreSent()
+    {
+        ParentDevice.Saved("country", roleAndCountry: false);
+        ParentDevice.Open();
+        var role = UIViewsController.instance.uIWindowsRoleSelector;
+        Assert.Equal(1, role.canvasGroup.alpha);
+        role.dropdown.value = role.listHandler.IndexOf(DataController.instance.GetTextUI("ui_onboarding_teacher"));
+        role.ReviewRoleSelection();
+        role.TouchButtonContinue();
+        ParentDevice.Frames(() => role.canvasGroup.alpha == 0);
+        Assert.Equal("teacher_app", (string)ParentDevice.Account["app_role"]);
+
+        ParentDevice.OpenMenu();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.COUNTRY).TouchButton();
+        var country = UIViewsController.instance.uIWindowsCountrySelector;
+        country.dropdown.value = country.listHandler.IndexOf("Chile");
+        country.DropdownChangeIndex(country.dropdown.value);
+        var loaded = new List<string>();
+        Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
+        country.TouchButtonContinue();
+        ParentDevice.Frames(() => loaded.LastOrDefault() == "Main");
+        Assert.Equal(new[] { "Synchronization", "Loader", "Main" }, loaded);
+        Assert.Equal("CL", PlayerPrefs.GetString("COUNTRY"));
+        Assert.Equal(("teacher_app", "CL"), ((string)ParentDevice.Account["app_role"], (string)ParentDevice.Account["app_country"]));
     }
 }
