@@ -28,6 +28,10 @@ public static partial class Scenes
                         Fill(flag);
                         options.Add(flag);
                     }
+        // The rating window's five faces.
+        foreach (var rate in building.Where(c => c.GetType().Name == "UIFacesRate").ToArray())
+            if (Get(rate, "faces") is Button[] faces && faces.Length == 0)
+                Set(rate, "faces", Enumerable.Range(1, 5).Select(i => { var face = Child(rate.gameObject, "Face" + i).AddComponent<Button>(); face.image = face.gameObject.AddComponent<Image>(); return face; }).ToArray());
         if (scene != "Main") return;
         var ui = Held("UIController");
         if (ui == null) return;
