@@ -290,4 +290,81 @@ public class ProgressSettingsTests
         Assert.Equal("CL", PlayerPrefs.GetString("COUNTRY"));
         Assert.Equal(("teacher_app", "CL"), ((string)ParentDevice.Account["app_role"], (string)ParentDevice.Account["app_country"]));
     }
+
+    // F5: as shipped (DataController.isEnabledFirebase off) the app neither offers notifications nor lists them in the menu; in a
+    // Firebase build the first Main offers them, subscribing joins the FCM topic, and the menu's row leaves it again.
+    [Fact]
+    public void NotificationsOnlyInAFirebaseBuild()
+    {
+        ParentDevice.Saved("notifications");
+        ParentDevice.Open();
+        Assert.Equal(0, UIViewsController.instance.uIWindowsNotifications.canvasGroup.alpha);
+        ParentDevice.OpenMenu();
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UIItemAccountNormal>(), r => r.typeItem == TYPE_FUCTION_ACCOUT.NOTIFICATIONS);
+
+        DataController.isEnabledFirebase = true;
+        try
+        {
+            ParentDevice.Saved("notifications-fcm");
+            ParentDevice.Open();
+            var window = UIViewsController.instance.uIWindowsNotifications;
+            Assert.Equal(1, window.canvasGroup.alpha);
+            window.TouchSubscribe();
+            Assert.Contains(FCM.TOPIC, Firebase.Messaging.FirebaseMessaging.Topics);
+            Assert.Equal((0f, 1), (window.canvasGroup.alpha, PlayerPrefs.GetInt("NOTIFICATION_FIRST_TIME")));
+
+            ParentDevice.OpenMenu();
+            ParentDevice.Row(TYPE_FUCTION_ACCOUT.NOTIFICATIONS).TouchButton();
+            Assert.True(window.buttonUnsubscribe.gameObject.activeSelf);
+            window.TouchUnsubscribe();
+            ParentDevice.Frames(() => window.canvasGroup.alpha == 0);
+            Assert.DoesNotContain(FCM.TOPIC, Firebase.Messaging.FirebaseMessaging.Topics);
+        }
+        finally { DataController.isEnabledFirebase = false; }
+    }
+
+    // G1: screens and buttons go to Unity Analytics; Firebase Analytics gets events only in a Firebase build.
+    [Fact]
+    public void AnalyticsRecordsScreensAndFirebaseOnlyWhenEnabled()
+    {
+        ParentDevice.Saved("analytics");
+        ParentDevice.Open();
+        int unity = UnityEngine.Analytics.AnalyticsEvent.sent.Count, firebase = Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Count;
+        ParentDevice.OpenMenu();
+        var screens = UnityEngine.Analytics.AnalyticsEvent.sent.Skip(unity).Where(e => e.Key == "welvelor_screen_view").Select(e => (string)e.Value["name_screen_view"]);
+        Assert.Contains("menu", screens);
+        Assert.Equal(firebase, Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Count);
+
+        DataController.isEnabledFirebase = true;
+        try
+        {
+            ParentDevice.UI.DisplayWindowsAccessMenu();
+            Assert.Equal("parents_area", Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Skip(firebase).First().Key);
+        }
+        finally { DataController.isEnabledFirebase = false; }
+    }
+
+    // F8: the menu's FAQ opens the page in the app's language; rating with a happy face opens the store, with a sad one the
+    // feedback form, and then the app stops asking.
+    [Fact]
+    public void FaqRateAndFeedbackOpenTheirPages()
+    {
+        ParentDevice.Saved("rate");
+        ParentDevice.Open();
+        ParentDevice.OpenMenu();
+        int opened = Host.OpenedURLs.Count;
+        var rate = ParentDevice.UI.menuWindows.menuRatingSection.windowsRate;
+
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.FAQ).TouchButton();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).TouchButton();
+        rate.facesRate.faces[4].onClick.Invoke();
+        rate.TouchInContinue();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).TouchButton();
+        rate.facesRate.faces[1].onClick.Invoke();
+        rate.TouchInContinue();
+
+        Assert.Equal(new[] { "https://learnapp.example/en/faq/", "market://details?id=" + Application.identifier, "https://feedback.example/form-en" },
+                     Host.OpenedURLs.Skip(opened));
+        Assert.True(ParentDevice.UI.menuWindows.menuRatingSection.DisabledUser());
+    }
 }
