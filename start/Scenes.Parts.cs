@@ -32,6 +32,13 @@ public static partial class Scenes
         foreach (var rate in building.Where(c => c.GetType().Name == "UIFacesRate").ToArray())
             if (Get(rate, "faces") is Button[] faces && faces.Length == 0)
                 Set(rate, "faces", Enumerable.Range(1, 5).Select(i => { var face = Child(rate.gameObject, "Face" + i).AddComponent<Button>(); face.image = face.gameObject.AddComponent<Image>(); return face; }).ToArray());
+        if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
+        {
+            // Four pages, each from the page prefab, with a point per page below them.
+            Set(tutorial, "numSliders", 4);
+            Prefab(tutorial, "sliderPrefab", "UITutorialSlider");
+            Prefab(tutorial, "sliderPointPrefab", "UITutorialPoint");
+        }
         if (scene != "Main") return;
         var ui = Held("UIController");
         if (ui == null) return;
