@@ -367,4 +367,25 @@ public class ProgressSettingsTests
                      Host.OpenedURLs.Skip(opened));
         Assert.True(ParentDevice.UI.menuWindows.menuRatingSection.DisabledUser());
     }
+
+    // F7: the menu's tutorial opens the Tutorial scene with its pages; its shop link opens the store, and going on returns a
+    // logged-in parent to Main.
+    [Fact]
+    public void TutorialFromTheMenuReturnsToMain()
+    {
+        ParentDevice.Saved("tutorial");
+        ParentDevice.Open();
+        ParentDevice.OpenMenu();
+        var loaded = new List<string>();
+        Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
+
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.TUTORIAL).TouchButton();
+        ParentDevice.Frames(() => UnityEngine.Object.FindObjectsOfType<UITutorialSlider>().Length == 4);
+        var tutorial = UnityEngine.Object.FindObjectOfType<UITutorial>();
+        tutorial.GoToBuyWelveLor();
+        Assert.Equal("https://welvelor.example/en", Host.OpenedURLs.Last());
+        tutorial.GoToNext();
+        ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Main");
+        Assert.Equal(new[] { "Loader", "Tutorial", "Loader", "Main" }, loaded);
+    }
 }
