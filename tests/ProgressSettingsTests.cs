@@ -14,7 +14,7 @@ public static class ParentDevice
     public static string Email, Token, ChildId;
 
     /// <summary>Signs the account up on the server (as another device would) and leaves on the device what its login left.</summary>
-    public static void Saved(string name)
+    public static void Saved(string name, bool roleAndCountry = true)
     {
         Run.FreshDevice(name);
         Email = name + "-" + Guid.NewGuid().ToString("N") + "@mail.example";
@@ -28,8 +28,9 @@ public static class ParentDevice
         foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", "EN") }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
         PlayerPrefs.SetInt("LOGED_USER", 1);
         PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
-        // Parents' role and country were chosen at sign-up.
-        Run.Call("PUT", "parents/", "{\"parent\":{\"app_role\":\"representative_app\",\"app_country\":\"AR\"}}", Token);
+        // The parent let the app use the camera, and chose a role and a country at sign-up.
+        UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
+        if (roleAndCountry) Run.Call("PUT", "parents/", "{\"parent\":{\"app_role\":\"representative_app\",\"app_country\":\"AR\"}}", Token);
     }
 
     /// <summary>Starts the app and runs it until Main is up and settled; gives the scenes loaded.</summary>
@@ -94,9 +95,10 @@ public class ProgressSettingsTests
         Assert.Single(options, o => o.isCorrect);
         var question = ui.testAccessMenu.textQuestion.text.Split(' ');
         Assert.Equal(int.Parse(question[0]) * int.Parse(question[2]), int.Parse(options.Single(o => o.isCorrect).textOption.text));
+        Assert.Equal(1, ui.canvasGroupUITestAccessMenu.alpha);
         ParentDevice.Touch(options.First(o => !o.isCorrect), 2f);
         Assert.Equal(0, ui.canvasGroupUITestAccessMenu.alpha);
-        Assert.Equal(1, ui.canvasGroupUIInterface.alpha);
+        Assert.Equal(0, ui.canvasGroupUIMenu.alpha);
 
         ParentDevice.OpenMenu();
         Assert.Equal(0, ui.canvasGroupUIInterface.alpha);
@@ -162,5 +164,228 @@ public class ProgressSettingsTests
         Assert.Equal(50f, Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token)[0]["score"].GetValue<float>());
         var left = JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file));
         Assert.Empty(left.childrenlogs.Concat<object>(left.challengesPlayedLogs).Concat(left.experiencesCollectedLogs).Concat(left.coinsLogs));
+    }
+
+    // F4: the parent sets the play time in the menu; once the child has used it up in Main the break window shows and the
+    // count starts again, and only the gate's right answer grants more time.
+    [Fact]
+    public void ScreenTimeLimitShowsTheBreakAndMoreTimeNeedsTheGate()
+    {
+        ParentDevice.Saved("screen-time");
+        ParentDevice.Open();
+        ParentDevice.OpenMenu();
+        UnityEngine.Object.FindObjectsOfType<UIItemAccountExtendedDouble>().First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).TouchButtonLeft();
+        var setTime = UIViewsController.instance.uIWindowsTimerToPlay;
+        setTime.inputFieldTime.text = "11";
+        setTime.ReviewTime(setTime.inputFieldTime.gameObject);
+        setTime.TouchButtonSave();
+        Assert.Equal(11 * 60, PlayerPrefs.GetInt("SCREEN_TIME_LIMIT"));
+
+        UnityEngine.Object.FindObjectOfType<UIMenuBar>().CloseMenu();
+        string used = "SCREEN_TIME" + ParentDevice.ChildId;
+        Assert.True(Host.RunUntil(() => PlayerPrefs.GetInt(used) == 10 * 60, 12 * 60 * 30));
+        Assert.False(UIViewsController.instance.displayedWindowsTimer);
+        Assert.True(Host.RunUntil(() => UIViewsController.instance.displayedWindowsTimer, 2 * 60 * 30));
+        Assert.Equal(0, PlayerPrefs.GetInt(used));
+        var breakWindow = UIViewsController.instance.uIWindowsBreakTime.canvasGroupWindowsBreakTime;
+
+        var ui = ParentDevice.UI;
+        ui.AprovedPlayMore();
+        ParentDevice.Touch(ParentDevice.GateOptions.First(o => !o.isCorrect), 2f);
+        Assert.Equal(1, breakWindow.alpha);
+        ui.AprovedPlayMore();
+        ParentDevice.Touch(ParentDevice.GateOptions.First(o => o.isCorrect), 2f);
+        Assert.Equal(0, breakWindow.alpha);
+        int counted = PlayerPrefs.GetInt(used);
+        Host.Run(5 * 30);
+        Assert.InRange(PlayerPrefs.GetInt(used), counted + 4, counted + 6);
+    }
+
+    // G3: while the server is in maintenance (503) the opening sync keeps the played attempt on the device and shows the
+    // maintenance window; its button restarts from the Intro, and once the server is back the attempt goes up.
+    [Fact]
+    public void MaintenanceKeepsTheLogsAndRetriesFromTheIntro()
+    {
+        ParentDevice.Saved("maintenance");
+        var logs = new ElvoNix.WelveLorLogs();
+        logs.challengesPlayedLogs.Add(new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ParentDevice.ChildId, "LIN_VIS_1_Cards"));
+        string file = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        File.WriteAllText(file, JsonUtility.ToJson(logs));
+        Servers.Server.InMaintenance = true;
+        try
+        {
+            Host.SceneBuilder = Scenes.Build;
+            Scenes.Build(Scenes.First);
+            var maintenance = () => UIViewsController.instance.uIWindowsMaintenance.canvasGroup.alpha == 1;
+            ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Synchronization" && maintenance());
+            Host.Run(60);
+            Assert.Equal("Synchronization", SceneManager.GetActiveScene().name);
+            Assert.Single(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
+
+            Servers.Server.InMaintenance = false;
+            UIViewsController.instance.uIWindowsMaintenance.TouchButton();
+            ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Main");
+            Assert.Empty(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
+            var scores = Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token);
+            Assert.Equal("lin", (string)scores.AsArray().Single()["intelligence_id"]);
+        }
+        finally { Servers.Server.InMaintenance = false; }
+    }
+
+    // F2: the parent picks Portuguese and English in the menu's language window; saving sends them (PUT /parents/), keeps them on
+    // the device and reloads Main, where switching to the main language loads the Portuguese texts.
+    [Fact]
+    public void LanguagesChosenInTheMenuAreSavedAndTheTextsFollow()
+    {
+        ParentDevice.Saved("language");
+        ParentDevice.Open();
+        Assert.Equal("Your country", DataController.instance.GetTextUI("ui_your_country"));
+        ParentDevice.OpenMenu();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.LANGUAGE).TouchButton();
+        var flags = UIViewsController.instance.uIWindowsLanguageSelector.containerFlagsLanguage;
+        Assert.Equal((DataController.LANGUAGE.EN, DataController.LANGUAGE.ES), (flags.primarySelected, flags.secondarySelected));
+        flags.primaryOptions.Single(f => f.optionLang == DataController.LANGUAGE.PT).OnPointerClick(null);
+        flags.secondaryOptions.Single(f => f.optionLang == DataController.LANGUAGE.EN).OnPointerClick(null);
+        var loaded = new List<string>();
+        Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
+
+        UIViewsController.instance.TouchSaveLanguage();
+        ParentDevice.Frames(() => loaded.LastOrDefault() == "Main" && ParentDevice.UI != null);
+        var preferences = ParentDevice.Account["preferences"];
+        Assert.Equal(("pt", "en"), ((string)preferences["locale"], (string)preferences["locale2"]));
+        Assert.Equal("pt", JsonUtility.FromJson<Parent>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"))).locale);
+
+        Host.Run(30);
+        ParentDevice.UI.SetPrimaryLanguage();
+        Assert.Equal("pt", PlayerPrefs.GetString("LANGUAGE").ToLower());
+        Assert.Equal(DataController.LANGUAGE.PT, DataController.lang);
+        Assert.Equal("Seu país", DataController.instance.GetTextUI("ui_your_country"));
+    }
+
+    // F3: a parent with no role yet is asked for it when Main opens, and the choice is sent; the country chosen in the menu is
+    // kept (pref COUNTRY) and sent, then the app synchronizes again.
+    [Fact]
+    public void RoleAskedInMainAndCountryChosenInTheMenuAreSent()
+    {
+        ParentDevice.Saved("country", roleAndCountry: false);
+        ParentDevice.Open();
+        var role = UIViewsController.instance.uIWindowsRoleSelector;
+        Assert.Equal(1, role.canvasGroup.alpha);
+        role.dropdown.value = role.listHandler.IndexOf(DataController.instance.GetTextUI("ui_onboarding_teacher"));
+        role.ReviewRoleSelection();
+        role.TouchButtonContinue();
+        ParentDevice.Frames(() => role.canvasGroup.alpha == 0);
+        Assert.Equal("teacher_app", (string)ParentDevice.Account["app_role"]);
+
+        ParentDevice.OpenMenu();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.COUNTRY).TouchButton();
+        var country = UIViewsController.instance.uIWindowsCountrySelector;
+        country.dropdown.value = country.listHandler.IndexOf("Chile");
+        country.DropdownChangeIndex(country.dropdown.value);
+        var loaded = new List<string>();
+        Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
+        country.TouchButtonContinue();
+        ParentDevice.Frames(() => loaded.LastOrDefault() == "Main");
+        Assert.Equal(new[] { "Synchronization", "Loader", "Main" }, loaded);
+        Assert.Equal("CL", PlayerPrefs.GetString("COUNTRY"));
+        Assert.Equal(("teacher_app", "CL"), ((string)ParentDevice.Account["app_role"], (string)ParentDevice.Account["app_country"]));
+    }
+
+    // F5: as shipped (DataController.isEnabledFirebase off) the app neither offers notifications nor lists them in the menu; in a
+    // Firebase build the first Main offers them, subscribing joins the FCM topic, and the menu's row leaves it again.
+    [Fact]
+    public void NotificationsOnlyInAFirebaseBuild()
+    {
+        ParentDevice.Saved("notifications");
+        ParentDevice.Open();
+        Assert.Equal(0, UIViewsController.instance.uIWindowsNotifications.canvasGroup.alpha);
+        ParentDevice.OpenMenu();
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<UIItemAccountNormal>(), r => r.typeItem == TYPE_FUCTION_ACCOUT.NOTIFICATIONS);
+
+        DataController.isEnabledFirebase = true;
+        try
+        {
+            ParentDevice.Saved("notifications-fcm");
+            ParentDevice.Open();
+            var window = UIViewsController.instance.uIWindowsNotifications;
+            Assert.Equal(1, window.canvasGroup.alpha);
+            window.TouchSubscribe();
+            Assert.Contains(FCM.TOPIC, Firebase.Messaging.FirebaseMessaging.Topics);
+            Assert.Equal((0f, 1), (window.canvasGroup.alpha, PlayerPrefs.GetInt("NOTIFICATION_FIRST_TIME")));
+
+            ParentDevice.OpenMenu();
+            ParentDevice.Row(TYPE_FUCTION_ACCOUT.NOTIFICATIONS).TouchButton();
+            Assert.True(window.buttonUnsubscribe.gameObject.activeSelf);
+            window.TouchUnsubscribe();
+            ParentDevice.Frames(() => window.canvasGroup.alpha == 0);
+            Assert.DoesNotContain(FCM.TOPIC, Firebase.Messaging.FirebaseMessaging.Topics);
+        }
+        finally { DataController.isEnabledFirebase = false; }
+    }
+
+    // G1: screens and buttons go to Unity Analytics; Firebase Analytics gets events only in a Firebase build.
+    [Fact]
+    public void AnalyticsRecordsScreensAndFirebaseOnlyWhenEnabled()
+    {
+        ParentDevice.Saved("analytics");
+        ParentDevice.Open();
+        int unity = UnityEngine.Analytics.AnalyticsEvent.sent.Count, firebase = Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Count;
+        ParentDevice.OpenMenu();
+        var screens = UnityEngine.Analytics.AnalyticsEvent.sent.Skip(unity).Where(e => e.Key == "welvelor_screen_view").Select(e => (string)e.Value["name_screen_view"]);
+        Assert.Contains("menu", screens);
+        Assert.Equal(firebase, Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Count);
+
+        DataController.isEnabledFirebase = true;
+        try
+        {
+            ParentDevice.UI.DisplayWindowsAccessMenu();
+            Assert.Equal("parents_area", Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Skip(firebase).First().Key);
+        }
+        finally { DataController.isEnabledFirebase = false; }
+    }
+
+    // F8: the menu's FAQ opens the page in the app's language; rating with a happy face opens the store, with a sad one the
+    // feedback form, and then the app stops asking.
+    [Fact]
+    public void FaqRateAndFeedbackOpenTheirPages()
+    {
+        ParentDevice.Saved("rate");
+        ParentDevice.Open();
+        ParentDevice.OpenMenu();
+        int opened = Host.OpenedURLs.Count;
+        var rate = ParentDevice.UI.menuWindows.menuRatingSection.windowsRate;
+
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.FAQ).TouchButton();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).TouchButton();
+        rate.facesRate.faces[4].onClick.Invoke();
+        rate.TouchInContinue();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).TouchButton();
+        rate.facesRate.faces[1].onClick.Invoke();
+        rate.TouchInContinue();
+
+        Assert.Equal(new[] { "https://learnapp.example/en/faq/", "market://details?id=" + Application.identifier, "https://feedback.example/form-en" },
+                     Host.OpenedURLs.Skip(opened));
+        Assert.True(ParentDevice.UI.menuWindows.menuRatingSection.DisabledUser());
+    }
+
+    // F7: the menu's tutorial opens the Tutorial scene with its pages; its shop link opens the store, and going on returns a
+    // logged-in parent to Main.
+    [Fact]
+    public void TutorialFromTheMenuReturnsToMain()
+    {
+        ParentDevice.Saved("tutorial");
+        ParentDevice.Open();
+        ParentDevice.OpenMenu();
+        var loaded = new List<string>();
+        Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
+
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.TUTORIAL).TouchButton();
+        ParentDevice.Frames(() => UnityEngine.Object.FindObjectsOfType<UITutorialSlider>().Length == 4);
+        var tutorial = UnityEngine.Object.FindObjectOfType<UITutorial>();
+        tutorial.GoToBuyWelveLor();
+        Assert.Equal("https://welvelor.example/en", Host.OpenedURLs.Last());
+        tutorial.GoToNext();
+        ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Main");
+        Assert.Equal(new[] { "Loader", "Tutorial", "Loader", "Main" }, loaded);
     }
 }
