@@ -1,0 +1,143 @@
+// The scene table, continued: what the Main scene holds for the AR, shelf and activity screens (cameras, markers, hubs, catalogue).
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Vuforia;
+
+public static partial class Scenes
+{
+    static void Play(string scene, List<GameObject> roots)
+    {
+        // The inspector data a scene gives a component of the project's type (the activity catalogue, the shelf's
+        // categories): Resources/SceneData/<type>, where there is one.
+        foreach (var c in roots.SelectMany(r => r.GetComponentsInChildren<MonoBehaviour>(true)).Where(c => c.GetType().Assembly == Project))
+        {
+            var data = Resources.Load<TextAsset>("SceneData/" + c.GetType().Name);
+            if (data != null) JsonUtility.FromJsonOverwrite(data.text, c);
+        }
+        if (scene == First)
+        {
+            // The message bar is drawn as an image with a shadow.
+            var views = roots.Select(r => r.GetComponent<UIViewsController>()).First(c => c != null);
+            views.barMsg.AddComponent<Image>();
+            views.barMsg.AddComponent<Shadow>();
+            // The companion's banner pictures (companion, Sytaro, Beto).
+            views.companionMsg.imagesCharacters = Sprites(3);
+            // The exit button over a challenge closes it as uncompleted.
+            var challenges = roots.Select(r => r.GetComponent<ChallengeController>()).First(c => c != null);
+            var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
+            Serialized(exit, 0);
+            challenges.contButtonExitScene.gameObject.AddComponent<Button>().onClick.AddListener(exit.CloseChallengeUncompleted);
+            // The level bar's marks are animated images that fade in and out.
+            foreach (var point in new[] { challenges.leverBar.pointMiddleObj, challenges.leverBar.pointEnd })
+            {
+                point.AddComponent<Image>();
+                point.AddComponent<Animator>();
+                point.AddComponent<CanvasGroup>();
+            }
+            challenges.leverBar.gameObject.AddComponent<Animator>();
+        }
+        if (scene == "Challenge_Explanation")
+        {
+            // The camera of the 3D companion who tells the explanation.
+            var camera = new GameObject("CameraChallenge3D", typeof(Camera));
+            camera.SetActive(false);
+            roots.Add(camera);
+            Child(Child(camera, "Character"), "Companion");
+        }
+        if (scene.StartsWith("Challenge_") && scene != "Challenge_Explanation")
+        {
+            // A challenge plays on its own canvas, with its sound sources.
+            var challenge = roots[0].GetComponent<Challenge>();
+            if (challenge == null) return;
+            roots[0].AddComponent<RectTransform>();
+            roots[0].AddComponent<Canvas>();
+            roots[0].AddComponent<CanvasGroup>();
+            challenge.sounds = new[] { roots[0].AddComponent<AudioSource>() };
+            if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
+            {
+                // The sticker template (a button image) in the grid that lays out the copies.
+                dobble.m_gridLayoutGroup = dobble.image.AddComponent<GridLayoutGroup>();
+                dobble.image = Child(dobble.image, "Sticker");
+                dobble.image.AddComponent<Image>();
+                dobble.image.AddComponent<Button>();
+                dobble.image.AddComponent<Dobble_Image>();
+            }
+        }
+        if (scene != "Main") return;
+        var ui = roots.Select(r => r.GetComponent<UIController>()).FirstOrDefault(c => c != null);
+        if (ui == null) return;
+        // The AR controller with the marker sets, on its own object.
+        var ar = new GameObject("PleIQARController");
+        ar.SetActive(false);
+        roots.Add(ar);
+        var controller = Add(ar, "PleIQARController");
+        Serialized(controller, 0);
+        Set(controller, "objVisualLoaderExp", Template("VisualLoaderExperience", "VisualLoaderHandler"));
+        // The image targets, one for each marker of the marker list, each with its tracking handler.
+        var markers = Resources.Load<TextAsset>(PleIQARController.TRACKABLES_RESOURCE);
+        foreach (Match m in Regex.Matches(markers?.text ?? "", "\"trackable\"\\s*:\\s*\"([^\"]+)\""))
+        {
+            var target = new GameObject(m.Groups[1].Value);
+            target.SetActive(false);
+            roots.Add(target);
+            target.AddComponent<TrackableBehaviour>().TrackableName = m.Groups[1].Value;
+            Add(target, "PleIQTrackableEventHandler");
+        }
+        // The menu button sits first in the bottom-left bar; the test-access matrix has three rows.
+        Child(ui.contMenuBottomLeft, "ButtonMenu");
+        ui.matrixOptionRowsLayouts = Enumerable.Range(0, 3).Select(i => Child(ui.matrixOption, "Row" + i).AddComponent<HorizontalLayoutGroup>()).ToArray();
+        // The flags of the three app languages (es, en, pt).
+        ui.flagSpritesLanguage = Sprites(3);
+        // The catalogue's cards: a tap plays the card's activity.
+        var windows = ui.uIWindowsAccessActivities;
+        windows.cardActivityPhone = windows.cardActivityTablet = Template("CardActivity", "UIAccessActivityElement", "windowsAccessActivities", "windowsAccessHubActivitiesDeeplink");
+        var card = windows.cardActivityPhone.GetComponent<UIAccessActivityElement>();
+        windows.cardActivityPhone.AddComponent<Button>().onClick.AddListener(card.PlayAccess);
+        // The shelf's title rows are texts; its cards: a tap picks the cubes or the book.
+        var shelf = ui.gridShelf;
+        foreach (var row in new[] { shelf.rowLineTitle, shelf.rowLineSubTitle, ui.gridPreview.rowLineTitle }) row.AddComponent<Text>();
+        shelf.cardWelveLor = Template("CardCubes", "UIGridItemPleIQ", "shelfGrid");
+        shelf.cardWelveLor.AddComponent<Button>().onClick.AddListener(shelf.cardWelveLor.GetComponent<UIGridItemPleIQ>().TouchItemPleIQ);
+        shelf.cardCXBookVertical = shelf.cardCXBookHorizontal = shelf.cardCXBookSquare = Template("CardBook", "UIGridCoverCX", "shelfGrid");
+        shelf.cardCXBookVertical.AddComponent<Button>().onClick.AddListener(shelf.cardCXBookVertical.GetComponent<UIGridCoverCX>().TouchCover);
+        // The code window shows the book's cover.
+        foreach (var book in new[] { shelf.uIWindowsCodeActivation.bookVertical, shelf.uIWindowsCodeActivation.bookHorizontal })
+            Serialized(Add(book, "UIGridCoverCX"), 0);
+        // The AR-mode switch's icon is its button's image.
+        ui.swichModeAR.buttonIcon.gameObject.AddComponent<Button>();
+        // A scene's buttons and controls draw with an image of their own.
+        foreach (var root in roots)
+            foreach (var control in root.GetComponentsInChildren<Selectable>(true))
+                if (control.image == null) control.image = control.gameObject.GetComponent<Image>() ?? control.gameObject.AddComponent<Image>();
+    }
+
+    static List<Sprite> Sprites(int count) =>
+        Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
+
+    /// <summary>
+    /// A prefab: an object carrying the project's component of that type, its fields given as a scene gives them but for
+    /// those named empty (the scene's objects that the code gives each copy). It is kept under an inactive holder, so it
+    /// runs nothing itself; its copies (Instantiate) are live.
+    /// </summary>
+    static GameObject Template(string name, string typeName, params string[] empty)
+    {
+        var saved = building.ToList();
+        building.Clear();
+        var holder = new GameObject(name + " (prefab)");
+        holder.SetActive(false);
+        var prefab = Child(holder, name);
+        var c = Add(prefab, typeName);
+        Serialized(c, 0);
+        foreach (var f in empty.Select(f => c.GetType().GetField(f)))
+        {
+            UnityEngine.Object.Destroy(((Component)f.GetValue(c)).gameObject);
+            f.SetValue(c, null);
+        }
+        building.Clear();
+        building.AddRange(saved);
+        return prefab;
+    }
+}

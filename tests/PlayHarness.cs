@@ -1,0 +1,177 @@
+// Harness for the play jobs: the content a device gets beyond Resources/ (marker list, bundle index and manifest, bundles on the
+// server stand-in's bundle path), and the Main scene entered through the free trial or as a saved parent.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Vuforia;
+
+public static class Play
+{
+    // Bundle key -> the asset paths it holds (a bundle on the stand-in is its asset list, one path a line).
+    static readonly Dictionary<string, string[]> Bundles = new Dictionary<string, string[]>
+    {
+        ["obj/prefabs/sun"] = new[] { "assets/assetbundle/objects/sun.prefab" },
+        ["env/sun_environment"] = new[] { "assets/assetbundle/environments/sun_environment.prefab" },
+        ["obj/names/en/sun"] = new[] { "assets/assetbundle/names/en/sun.wav" },
+        ["challenges/lin_vis_dobble_1"] = new[] { "assets/assetbundle/challenges/lin_vis_dobble_1/sticker_magnifier_1.png" },
+    };
+
+    // The bundle index: the bundles each activity needs.
+    static readonly Dictionary<string, string> Activities = new Dictionary<string, string>
+    {
+        ["LIN_VIS_Dobble_1"] = "challenges/lin_vis_dobble_1",
+    };
+
+    /// <summary>A challenge of the catalogue: find the sticker of the magnifier among nine (the "Dobble" activity).</summary>
+    public static ActivityInfo Dobble => new ActivityInfo
+    {
+        slugActivity = "LIN_VIS_Dobble_1", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE,
+        languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
+    };
+
+    // The marker list: cube 4 (its hub face and its letters).
+    const string Markers = @"{""groups"":[{""group"":""Cube4"",""markers"":[
+        {""key"":""4"",""trackable"":""cube_04_companion"",""slug"":""""},
+        {""key"":""P"",""trackable"":""cube_04_letter_p"",""slug"":""planet""},
+        {""key"":""Q"",""trackable"":""cube_04_letter_q"",""slug"":""quixote""},
+        {""key"":""R"",""trackable"":""cube_04_letter_r"",""slug"":""robot""},
+        {""key"":""S"",""trackable"":""cube_04_letter_s"",""slug"":""sun""},
+        {""key"":""T"",""trackable"":""cube_04_letter_t"",""slug"":""turtle_ar""}]},
+      {""group"":""CX_TLN1"",""markers"":[{""key"":""0"",""trackable"":""marker_tln1_03_lion"",""book"":""TLN1"",""page"":3}]}]}";
+
+    // The activity catalogue: two LIN challenges, the first one open in the free trial.
+    const string Catalogue = @"{""hubsPleIQ"":[{""slugIntelligence"":""LIN"",""activities"":[
+        {""slugActivity"":""LIN_VIS_Dobble_1"",""nameActivity"":""act_dobble"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]},
+        {""slugActivity"":""LIN_VIS_Face_Parts_1"",""nameActivity"":""act_face_parts"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":false,""books"":[]}]}]}";
+
+    // The shelf: the cubes, and two books (one that needs its code, one always open).
+    const string Shelf = @"{""catWelveLor"":{""type"":""WELVELOR"",""idTitle"":""ui_shelf_cubes"",""idSubTitle"":""ui_shelf_cubes"",""items"":[
+        {""slug"":""CUBES"",""slugSecondary"":"""",""type"":""WELVELOR"",""onlyThisCountry"":[]}]},
+      ""catCXToPrint"":{""type"":""CX"",""idTitle"":""ui_shelf_books"",""idSubTitle"":""ui_shelf_books"",""items"":[
+        {""slug"":""TLN1"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]},
+        {""slug"":""CIMX"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]}]}}";
+
+    static string content;
+    public static bool Logs;
+    /// <summary>The scenes loaded since the app started.</summary>
+    public static readonly List<string> Loaded = new List<string>();
+
+    /// <summary>
+    /// A fresh device (Run.FreshDevice) whose Resources are the repository's plus the content above, with the camera
+    /// permission granted and the server stand-in serving the bundles.
+    /// </summary>
+    public static void FreshDevice(string name)
+    {
+        Run.FreshDevice(name);
+        NewProcess();
+        Loaded.Clear();
+        Servers.PointAt(Servers.Server.BaseUrl);
+        Host.ResourcesPath = Content();
+        Servers.Server.BundlesFolder = Path.Combine(content, "..", "bundles");
+        UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
+    }
+
+    /// <summary>The project's static state as a new launch of the app finds it: every type initialised again.</summary>
+    static void NewProcess()
+    {
+        foreach (var type in typeof(StartGame).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+        {
+            foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (type.TypeInitializer == null) continue;
+            var init = new DynamicMethod("init", null, Type.EmptyTypes, type.Module, true);
+            var il = init.GetILGenerator();
+            il.Emit(OpCodes.Call, type.TypeInitializer);
+            il.Emit(OpCodes.Ret);
+            ((Action)init.CreateDelegate(typeof(Action)))();
+        }
+    }
+
+    static string Content()
+    {
+        if (content != null) return content;
+        string root = Path.Combine(Path.GetTempPath(), "play-content-" + Guid.NewGuid().ToString("N"));
+        string repo = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(repo, "Resources"))) repo = Path.GetDirectoryName(repo);
+        repo = Path.Combine(repo, "Resources");
+        content = Path.Combine(root, "Resources");
+        foreach (var file in Directory.GetFiles(repo, "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(content, Path.GetRelativePath(repo, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        Write("Trackables/trackables.json", Markers);
+        Write("SceneData/AccessInfo.json", Catalogue);
+        Write("SceneData/UIGridShelf.json", Shelf);
+        var items = new List<string>();
+        Directory.CreateDirectory(Path.Combine(root, "bundles"));
+        foreach (var bundle in Bundles)
+        {
+            string file = bundle.Key.Replace('/', '_');
+            File.WriteAllLines(Path.Combine(root, "bundles", file), bundle.Value);
+            items.Add($"{{\"assetBundle\":\"{bundle.Key}\",\"versionHashStr\":\"{Math.Abs(bundle.Key.GetHashCode()):x32}\",\"crc\":0,\"size\":0,\"fileName\":\"{file}\"}}");
+        }
+        Write("AssetBundleInfo/StandaloneLinux64/assetBundleInfo.json.json", "{\"items\":[" + string.Join(",", items) + "]}");
+        foreach (var activity in Activities)
+            Write("_AssetsBundlesIndex/" + activity.Key + ".json", "{\"assetBundleData\":[{\"bundle\":\"" + activity.Value + "\",\"variant\":\"\",\"version\":0,\"filter\":\"\"}]}");
+        return content;
+    }
+
+    static void Write(string path, string text)
+    {
+        string to = Path.Combine(content, path);
+        Directory.CreateDirectory(Path.GetDirectoryName(to));
+        File.WriteAllText(to, text);
+    }
+
+    /// <summary>Starts the app and takes the free trial from the Login scene to Main (English).</summary>
+    public static void TrialInMain()
+    {
+        Host.SceneBuilder = Build;
+        PlayerPrefs.SetString("LANGUAGE", "EN");
+        Scenes.Build(Scenes.First);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
+        UnityEngine.Object.FindObjectOfType<OnboardingLoginSignUp>().OpenFreeTrial();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.vuforiaHasInitialized);
+    }
+
+    /// <summary>
+    /// A parent account on the server stand-in (with a running licence the test grants and one child), saved on the device as
+    /// an earlier login leaves it; the app starts, synchronizes and opens Main. Gives the child's id.
+    /// </summary>
+    public static string ParentInMain()
+    {
+        string email = "parent-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        var session = Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + email +
+            "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}");
+        string token = (string)session["jwt"];
+        Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
+        var child = Run.Call("POST", "children", "{\"child\":{\"name\":\"Tomas\",\"age\":5,\"color\":\"blue\"}}", token);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "user_info.json"),
+            "{\"jwt\":\"" + token + "\",\"email\":\"" + email + "\",\"typeUser\":\"Parent\",\"locale\":\"en\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
+        foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", "EN") }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
+        PlayerPrefs.SetInt("LOGED_USER", 1);
+        PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
+        Host.SceneBuilder = Build;
+        Scenes.Build(Scenes.First);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.vuforiaHasInitialized);
+        return (string)child["id"];
+    }
+
+    static void Build(string scene)
+    {
+        Loaded.Add(scene);
+        Scenes.Build(scene);
+        if (Logs) Debug.unityLogger.logEnabled = true;
+    }
+
+    /// <summary>The marker object of that trackable in the Main scene.</summary>
+    public static TrackableBehaviour Marker(string trackable) =>
+        UnityEngine.Object.FindObjectsOfType<TrackableBehaviour>().First(t => t.TrackableName == trackable);
+}
