@@ -14,11 +14,10 @@ public static partial class Scenes
 
     static readonly Assembly Project = typeof(StartGame).Assembly;
 
-    // What a prefab carries next to the project's component: the companion its accessories and voice, the level bar its animator.
+    // What a prefab carries next to the project's component: the companion its accessories and voice.
     static readonly Dictionary<string, Type[]> Beside = new Dictionary<string, Type[]>
     {
         ["Companion_In_Canvas"] = new[] { Project.GetType("CompanionAccesoriesSwitcher"), Project.GetType("Speak") },
-        ["LevelBarChallenge"] = new[] { typeof(Animator) },
     };
 
     // The components of the scene being built, for the references between them.
@@ -59,15 +58,7 @@ public static partial class Scenes
                 foreach (var manager in new[] { "ABManager", "ChallengeController", "ChildrensController", "CoinsController",
                                                 "AdaptiveController", "ProcessDeepLinkMngr", "FCM" })
                     Add(Root(manager), manager);
-                var views = Add(Root("UIViewsController", ui: true), "UIViewsController");
-                // The message bar is drawn with an image and its shadow.
-                var bar = Child(views.gameObject, "barMsg");
-                bar.AddComponent<UnityEngine.UI.Image>();
-                bar.AddComponent<UnityEngine.UI.Shadow>();
-                Set(views, "barMsg", bar);
-                // The companion's message banner holds the circle pictures of its three characters (blank art).
-                var companion = Add(Child(views.gameObject, "companionMsg"), "UICompanionMessage");
-                Set(companion, "imagesCharacters", Enumerable.Range(0, 3).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
+                Add(Root("UIViewsController", ui: true), "UIViewsController");
                 break;
             case "Intro":
                 Add(Root("CanvasUI", ui: true), "UIIntroApp");

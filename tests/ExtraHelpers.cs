@@ -1,4 +1,4 @@
-// Helpers for the extra-job tests: a device in the free trial or logged in as a parent in Main, scene-like objects, and the log of opened URLs.
+// Helpers for the extra-job tests: a device in the free trial or logged in as a parent in Main, and scene-like objects.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,16 +9,21 @@ using UnityEngine.SceneManagement;
 
 public static class Extra
 {
+    /// <summary>
+    /// A fresh device as the play tests make it (the project's static state new), reading the repository's
+    /// Resources: the tests here give the marker sets they scan themselves.
+    /// </summary>
+    static void FreshDevice(string name)
+    {
+        Play.FreshDevice(name);
+        Host.ResourcesPath = null;
+    }
+
     /// <summary>A fresh device that takes the free trial from the Login scene and reaches Main.</summary>
     public static void TrialInMain()
     {
-        Run.FreshDevice("extra-trial");
-        Host.SceneBuilder = Scenes.Build;
-        Scenes.Build(Scenes.First);
-        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
-        UnityEngine.Object.FindObjectOfType<OnboardingLoginSignUp>().OpenFreeTrial();
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
-        Host.Run(30);
+        FreshDevice("extra-trial");
+        Play.TrialInMain();
     }
 
     /// <summary>
@@ -28,7 +33,7 @@ public static class Extra
     /// </summary>
     public static void ParentInMain(Action<string> grant = null)
     {
-        Run.FreshDevice("extra-parent");
+        FreshDevice("extra-parent");
         string email = "extra-" + Guid.NewGuid().ToString("N") + "@mail.example";
         var session = Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + email +
             "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}");
@@ -43,8 +48,7 @@ public static class Extra
         PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
         Host.SceneBuilder = Scenes.Build;
         Scenes.Build(Scenes.First);
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
-        Host.Run(30);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.vuforiaHasInitialized);
     }
 
     /// <summary>
@@ -58,33 +62,5 @@ public static class Extra
         var c = Scenes.Add(go, typeof(T).FullName);
         typeof(Scenes).GetMethod("Serialized", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { c, 0 });
         return (T)c;
-    }
-
-    /// <summary>What the project logs while it runs (not printed), and the URLs it opens.</summary>
-    public sealed class Log : ILogHandler, IDisposable
-    {
-        readonly ILogHandler previous = Debug.unityLogger.logHandler;
-        readonly bool wasEnabled = Debug.unityLogger.logEnabled;
-        public readonly List<string> Lines = new List<string>();
-
-        public Log()
-        {
-            Debug.unityLogger.logHandler = this;
-            Debug.unityLogger.logEnabled = true;
-        }
-
-        public IEnumerable<string> Urls =>
-            Lines.Where(l => l.StartsWith("Application.OpenURL: ")).Select(l => l.Substring("Application.OpenURL: ".Length));
-
-        public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args) =>
-            Lines.Add(args == null || args.Length == 0 ? format : string.Format(format, args));
-
-        public void LogException(Exception exception, UnityEngine.Object context) => Lines.Add("Exception: " + exception);
-
-        public void Dispose()
-        {
-            Debug.unityLogger.logHandler = previous;
-            Debug.unityLogger.logEnabled = wasEnabled;
-        }
     }
 }

@@ -48,13 +48,13 @@ public class ExtraJobTests
         var window = UnityEngine.Object.FindObjectOfType<UIWindowsTrialMoreInfo>();
         UIGridShelf.currentTypeItem = UIGridShelf.TYPE_ITEM.CX;
         UIGridShelf.currentItemSelected = "CICAL";
-        using var log = new Extra.Log();
+        int opened = Host.OpenedURLs.Count;
 
         window.ShowWindowsTrialMoreInfo();
         window.TouchButtonAction();
 
         Assert.Equal(DataController.instance.GetTextUI("ui_trial_case_books_cx_title"), window.textTitle.text);
-        Assert.Equal(new[] { "https://downloads.example/downloads/interactive_book_cal.pdf" }, log.Urls);
+        Assert.Equal(new[] { "https://downloads.example/downloads/interactive_book_cal.pdf" }, Host.OpenedURLs.Skip(opened));
     }
 
     [Fact]
@@ -90,7 +90,6 @@ public class ExtraJobTests
         marker.TrackableName = "cube_06_number_" + face;
         marker.gameObject.AddComponent<PleIQTrackableEventHandler>();
         Host.Run(1);
-        PleIQDataTrackable.trackableInTracking.Clear();
         return marker;
     }
 
@@ -125,7 +124,6 @@ public class ExtraJobTests
     // The pets grid with one dog of the ADIV1 product: the card prefab and the pets list the scene holds.
     static UIGridCoverCalbenixPetSelection PetCard(UIController ui)
     {
-        UIGridShelfPetsSelection.needScanPet = UIGridShelfPetsSelection.needActivedPet = false;
         ui.gridCalbenixPetSelection.cardCalbenixPetsSelection = Extra.Made<UIGridCoverCalbenixPetSelection>("card").gameObject;
         WelveLorInfo.instance.petsInfo.petsDogs = new List<CalbenixPetInfo>
         {
@@ -149,7 +147,6 @@ public class ExtraJobTests
         marker.TrackableName = "calbenix_adiv1_cover";
         marker.gameObject.AddComponent<PleIQTrackableEventHandler>();
         Host.Run(1);
-        PleIQDataTrackable.trackableInTracking.Clear();
         return marker;
     }
 
@@ -179,9 +176,6 @@ public class ExtraJobTests
         var ui = UnityEngine.Object.FindObjectOfType<UIController>();
         var activation = ui.gridShelf.uIWindowsCodeActivation;
         UIViewsController.instance.TurnOffCanvasGroup(activation.canvasGroup);
-        // The window's texts and book cover, as its scene objects carry them.
-        foreach (var text in new[] { activation.textTitle, activation.textDesc1, activation.textDesc2 }) text.gameObject.AddComponent<UnityEngine.UI.Text>();
-        activation.bookVertical.AddComponent<UIGridCoverCX>();
         var card = PetCard(ui);
         Assert.False(card.actived);
 
@@ -228,9 +222,9 @@ public class ExtraJobTests
         Run.Until(() => process.view2.activeSelf);
         Assert.Contains("POST /calbenix/template3d", Servers.Server.Requests.ToArray());
 
-        using var log = new Extra.Log();
+        int opened = Host.OpenedURLs.Count;
         process.TouchButtonOpenLink();
-        Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, log.Urls);
+        Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));
     }
 
     [Fact]
@@ -254,7 +248,7 @@ public class ExtraJobTests
         var read = Extra.Made<SoundPlayback.SoundPlaybackReadDynamic>("read");
         read.transform.SetParent(challenge.transform, false);
         read.levelEnd = true;
-        read.text = read.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
+        read.text = read.gameObject.AddComponent<TMPro.TextMeshPro>();
         var sentences = Extra.Made<SoundPlaybackOptionsBank>("sentences");
         sentences.options = new[] { new PlaybackData { text = "Mi mamá me mima", audioId = "read_1", optionData = new OptionData("UAC_SPRD", "read_1") } };
         read.optionsBanks = new[] { sentences };
