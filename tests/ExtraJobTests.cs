@@ -254,7 +254,7 @@ public class ExtraJobTests
         var read = Extra.Made<SoundPlayback.SoundPlaybackReadDynamic>("read");
         read.transform.SetParent(challenge.transform, false);
         read.levelEnd = true;
-        read.text = read.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
+        read.text = read.gameObject.AddComponent<TMPro.TextMeshPro>();
         var sentences = Extra.Made<SoundPlaybackOptionsBank>("sentences");
         sentences.options = new[] { new PlaybackData { text = "Mi mamá me mima", audioId = "read_1", optionData = new OptionData("UAC_SPRD", "read_1") } };
         read.optionsBanks = new[] { sentences };

@@ -13,6 +13,7 @@ namespace UnityEngine
 
     public partial interface ILogger : ILogHandler
     {
+        ILogHandler logHandler { get; set; }
         bool logEnabled { get; set; }
         void Log(LogType logType, object message);
     }
