@@ -228,6 +228,23 @@ public class ExtraJobTests
     }
 
     [Fact]
+    public void CalbenixTemplateIsNotReportedSentWhenTheSessionHasEnded()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
+        var template = FlowerTemplate();
+        var process = template.mainScript.windowsProcess;
+        template.Touch();
+        // The session ends on the server (the account logged out elsewhere).
+        Run.Call("DELETE", "users/logout", null, DataController.instance.parent.jwt);
+
+        process.TouchButtonSendEmail();
+        Run.Until(() => DataController.instance.api.sessionExpired);
+        Host.Run(5);
+
+        Assert.False(process.view2.activeSelf);
+    }
+
+    [Fact]
     public void CalbenixTemplateWithoutItsProductAsksForACode()
     {
         Extra.ParentInMain();
