@@ -138,8 +138,6 @@ public static class Scenes
 
     // ---- serialized fields ----
 
-    const int Depth = 3;
-
     static bool IsSerialized(FieldInfo f) =>
         !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute))
         && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
@@ -189,9 +187,10 @@ public static class Scenes
                            .FirstOrDefault(s => s.FieldType == type)?.GetValue(null) as Component;
             if (kept != null) return kept;
         }
-        var go = Child(owner.gameObject, name);
-        var c = go.AddComponent(type);
-        if (type.Assembly == Project && depth < Depth)
+        // The table's own components get the project's objects they name; deeper ones only link to what exists.
+        if (type.Assembly == Project && depth > 0) return null;
+        var c = Child(owner.gameObject, name).AddComponent(type);
+        if (type.Assembly == Project)
         {
             building.Add(c);
             Serialized(c, depth + 1);
