@@ -124,7 +124,7 @@ public class UIWindowsCountrySelector : MonoBehaviour
     {
         // Country names must be loaded for the current language before PopulateBaseList looks them
         // up.
-        DataController.instance.LoadI18NTextCountriesName("welvelor_" + DataController.lang.ToString().ToLower());
+        DataController.instance.LoadI18NTextCountriesName("pleiq_" + DataController.lang.ToString().ToLower());
 
         PopulateBaseList();
 
@@ -175,7 +175,7 @@ public class UIWindowsCountrySelector : MonoBehaviour
         // Entries are deduplicated by English name, so each region appears once.
         foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
         {
-            RegionInfo region = new RegionInfo(culture.LCID);
+            RegionInfo region = new RegionInfo(culture.Name);
 
 
 

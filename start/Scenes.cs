@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using Vuforia;
 
-public static class Scenes
+public static partial class Scenes
 {
     public const string First = "Start";
 
@@ -61,7 +61,22 @@ public static class Scenes
                 Add(Root("CanvasUI", ui: true), "UISceneLoader");
                 break;
             case "Login":
-                Add(Root("CanvasUI", ui: true), "OnboardingLoginSignUp");
+                // The companion model (first, so its voice is set up before the screen greets with it) carries its
+                // animator and the voice that moves its mouth.
+                var companion = Root("Companion");
+                companion.AddComponent<Animator>();
+                Add(companion, "Speak");
+                Add(companion, "Companion_In_Login");
+                var login = Add(Root("CanvasUI", ui: true), "OnboardingLoginSignUp");
+                // The sign-up views' six avatar colour swatches and three role options (representative, teacher, student).
+                Set(login, "colorsAvatars", List(login, "UIColorAvatarSignUp", 6));
+                var roles = List(login, "UIRoleOption", 3);
+                for (int i = 0; i < (roles?.Count ?? 0); i++)
+                    Set((Component)roles[i], "role", Enum.ToObject(roles[i].GetType().GetField("role").FieldType, i + 1));
+                Set(login, "roles", roles);
+                if ((object)login != null) Set(login, "buttonContinue", Child(login.gameObject, "ButtonContinue").AddComponent<UnityEngine.UI.Button>().gameObject);
+                // The five product images of the congratulations view (blank).
+                Set(login, "imgsProducts", Enumerable.Range(0, 5).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
                 break;
             case "Synchronization":
                 var canvas = Root("CanvasUI", ui: true);
@@ -78,10 +93,20 @@ public static class Scenes
                 var lights = Child(arCamera, "Lights");
                 var ui = Add(Root("CanvasUI", ui: true), "UIController");
                 Add(ui?.gameObject ?? roots.Last(), "PleIQReviewLogs");
-                Add(Root("CanvasUIMenu", ui: true), "UIMenuWindows");
+                var menu = Add(Root("CanvasUIMenu", ui: true), "UIMenuWindows");
+                // The menu's profile removal window: the child's avatar and the button that confirms.
+                if ((object)menu != null)
+                {
+                    Set(menu, "avatarWindowsRemoveConfirmation", Add(Child(menu.gameObject, "avatarWindowsRemoveConfirmation"), "UIAvatarModeCamera")?.gameObject);
+                    var removal = Child(menu.gameObject, "windowRemoveConfirmation");
+                    Child(removal, "Button_RemoveChildrenProfile").AddComponent<UnityEngine.UI.Button>();
+                    Set(menu, "windowRemoveConfirmation", removal);
+                }
                 Set(ui, "arCamera", arCamera);
                 Set(ui, "vuforiaBehaviour", vuforia);
                 Set(ui, "lightsCamera", lights);
+                // The coin counter of the interface, which the menu finds by its name.
+                Set(Add(Child(ui?.gameObject ?? roots.Last(), "Coins_Indicator"), "UICoinsIndicator"), "inMain", true);
                 break;
             case "Story":
                 Add(Root("Story"), "Story");
@@ -101,6 +126,8 @@ public static class Scenes
         if (scene != First) Root("EventSystem").AddComponent<EventSystem>();
 
         foreach (var c in building.ToArray()) Serialized(c, 0);
+        Play(scene, roots);
+        Parts(scene, roots);
         foreach (var root in roots) root.SetActive(true);
         building.Clear();
     }
@@ -127,6 +154,16 @@ public static class Scenes
         return c;
     }
 
+    /// <summary>A serialized list of scene objects, each carrying the project's component of that type.</summary>
+    static IList List(Component owner, string typeName, int count)
+    {
+        var type = Project.GetType(typeName);
+        if ((object)owner == null || type == null) return null;
+        var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(type));
+        for (int i = 0; i < count; i++) list.Add(Add(Child(owner.gameObject, typeName + i), typeName));
+        return list;
+    }
+
     /// <summary>Sets a serialized field by name (the field's type may be out of the build).</summary>
     public static void Set(Component c, string field, object value)
     {
@@ -137,6 +174,8 @@ public static class Scenes
     }
 
     // ---- serialized fields ----
+
+    const int Depth = 3;
 
     static bool IsSerialized(FieldInfo f) =>
         !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute))
@@ -187,15 +226,41 @@ public static class Scenes
                            .FirstOrDefault(s => s.FieldType == type)?.GetValue(null) as Component;
             if (kept != null) return kept;
         }
-        // The table's own components get the project's objects they name; deeper ones only link to what exists.
-        if (type.Assembly == Project && depth > 0) return null;
-        var c = Child(owner.gameObject, name).AddComponent(type);
-        if (type.Assembly == Project)
+        var go = Child(owner.gameObject, name);
+        var c = go.AddComponent(type);
+        if (c is UnityEngine.UI.InputField) InputParts(go);
+        if (type.Assembly == Project && depth < Depth)
         {
             building.Add(c);
+            if (type.Name == "UICodeActivation") CodeParts(c, depth);
             Serialized(c, depth + 1);
         }
         return c;
+    }
+
+    /// <summary>The app's input fields: a border (coloured by UIViewsController.SetRed/Green/GreyInputfield) over Unity's Text and Placeholder.</summary>
+    static void InputParts(GameObject field)
+    {
+        Child(field, "Border").AddComponent<UnityEngine.UI.Image>();
+        Child(field, "Text").AddComponent<UnityEngine.UI.Text>();
+        Child(field, "Placeholder").AddComponent<UnityEngine.UI.Text>();
+    }
+
+    /// <summary>A product-code entry's three parts, each an input field carrying its UICodeActivationInputfield (I1, I2, I3).</summary>
+    static void CodeParts(Component code, int depth)
+    {
+        for (int i = 0; i < 3; i++)
+        {
+            var go = Child(code.gameObject, "part" + (i + 1));
+            var field = go.AddComponent<UnityEngine.UI.InputField>();
+            InputParts(go);
+            var part = go.AddComponent(Project.GetType("UICodeActivationInputfield"));
+            Set(part, "inputField", field);
+            Set(part, "inputPosition", Enum.ToObject(Project.GetType("INPUT_CODE_POS"), i));
+            Set(part, "uICodeActivation", code);
+            Set(code, "part" + (i + 1), part);
+            Serialized(part, depth + 1);
+        }
     }
 
     static bool IsPlainData(Type type) =>

@@ -49,6 +49,9 @@ namespace Server
 
         public string BaseUrl { get; }
 
+        /// <summary>The asset bundle path: GET /v2.60/&lt;platform&gt;/&lt;file&gt; gives the file of that name in this folder, when set.</summary>
+        public string BundlesFolder { get; set; }
+
         public RestServer()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -66,6 +69,9 @@ namespace Server
             try { listener.Stop(); listener.Close(); } catch (ObjectDisposedException) { }
         }
 
+        /// <summary>While set, the API answers every request 503, as the server does during maintenance.</summary>
+        public bool InMaintenance { get; set; }
+
         /// <summary>Gives the account a running licence, as an accepted code would. Only tests call it.</summary>
         public void GrantLicence(string email, string licenseType, DateTime expiry)
         {
@@ -77,6 +83,18 @@ namespace Server
                 a.expired = false;
                 a.activated = true;
             }
+        }
+
+        /// <summary>Confirms the account's e-mail, as its owner following the confirmation link would. Only tests call it.</summary>
+        public void ConfirmEmail(string email)
+        {
+            lock (gate) accounts[email].confirmed = true;
+        }
+
+        /// <summary>Withdraws the account's activation (its code revoked) and keeps its licence dates. Only tests call it.</summary>
+        public void Deactivate(string email)
+        {
+            lock (gate) accounts[email].activated = false;
         }
 
         async Task Serve()
@@ -107,9 +125,11 @@ namespace Server
                 (status, reply) = Route(request.HttpMethod, path.Split('/', StringSplitOptions.RemoveEmptyEntries), request.QueryString, sent, account);
             }
             byte[] bytes = Encoding.UTF8.GetBytes(reply?.ToJsonString() ?? "");
+            string bundle = BundlesFolder != null && path.StartsWith("/v2") ? Path.Combine(BundlesFolder, Path.GetFileName(path)) : null;
+            if (bundle != null && File.Exists(bundle)) (status, bytes) = (200, File.ReadAllBytes(bundle));
             var response = context.Response;
             response.StatusCode = status;
-            response.ContentType = "application/json";
+            response.ContentType = bundle != null ? "application/octet-stream" : "application/json";
             response.ContentLength64 = bytes.Length;
             try { response.OutputStream.Write(bytes, 0, bytes.Length); response.Close(); }
             catch (Exception) { }
@@ -127,6 +147,7 @@ namespace Server
             if (shape.Length >= 2 && shape[0] == "children") shape[1] = "{}";
             if (shape.Length >= 3 && shape[0] == "school") shape[2] = "{}";
             string route = method + " " + string.Join("/", shape);
+            if (InMaintenance && route != "GET ") return (503, Errors("api", "maintenance"));
             // Paths that need no session.
             switch (route)
             {
@@ -151,7 +172,7 @@ namespace Server
                 case "PUT activation-code/promo": return (200, new JsonObject { ["email"] = (string)sent?["email"] });
                 case "GET Assets/Resources/resources_pleiq.json": return (200, new JsonObject { ["resources"] = new JsonArray() });
             }
-            // Bundles (v2.60/...) and images (Assets/...) are not kept here.
+            // Images (Assets/...) are not kept here; bundles (v2.60/...) only in BundlesFolder (see Answer).
             if (p.Length > 0 && (p[0] == "Assets" || p[0].StartsWith("v2"))) return (404, Errors("api", "record_not_found"));
             if (account == null) return (401, Errors("api", "session_expired"));
 

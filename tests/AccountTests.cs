@@ -1,0 +1,367 @@
+// Account and onboarding jobs as the screens drive them: the Login scene's OnboardingLoginSignUp, the windows of
+// UIViewsController and the parents' menu, against the server stand-in.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class AccountTests
+{
+    const string Password = "secret123";
+
+    /// <summary>A fresh device started with no saved user, run to the Login scene; gives its screen.</summary>
+    static OnboardingLoginSignUp OpenLogin()
+    {
+        Run.FreshDevice("account");
+        Host.SceneBuilder = Scenes.Build;
+        Scenes.Build(Scenes.First);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
+        Host.Frame();
+        return Object.FindObjectOfType<OnboardingLoginSignUp>();
+    }
+
+    /// <summary>An account made on the server (as on the web), with a running licence, its e-mail confirmed unless told otherwise, and children.</summary>
+    static string Account(bool confirmed = true, params string[] children)
+    {
+        string email = "ana-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        string token = (string)Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + email +
+            "\",\"password\":\"" + Password + "\",\"password_confirmation\":\"" + Password + "\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}")["jwt"];
+        Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
+        if (confirmed) Servers.Server.ConfirmEmail(email);
+        foreach (var child in children) Run.Call("POST", "children", "{\"child\":{\"name\":\"" + child + "\",\"age\":5,\"color\":\"blue\"}}", token);
+        return email;
+    }
+
+    /// <summary>Types into a field as the user does: the text, then the check its end-edit event runs.</summary>
+    static void Type(InputField field, string text, Action<GameObject> check)
+    {
+        field.text = text;
+        check(field.gameObject);
+    }
+
+    /// <summary>The login view: "I want to use my resource", "log in", then the e-mail and password.</summary>
+    static void LogIn(OnboardingLoginSignUp screen, string email, string password)
+    {
+        screen.TouchButtonIWantUseMyResouce();
+        screen.TouchButtonLoginAccount();
+        Host.Run(2);
+        Type(screen.inputFieldLoginEmail, email, screen.ReviewEmailSelected);
+        Type(screen.inputFieldLoginPassword, password, screen.ReviewPassword);
+        screen.ReviewUsersToLogin();
+    }
+
+    [Fact]
+    public void LoginSceneOffersTheStartChoices()
+    {
+        var screen = OpenLogin();
+
+        Assert.True(screen.contButtonsInitial.activeSelf);
+        Assert.Equal(DataController.instance.GetTextUI("login_log_0"), screen.textTitle.text);
+        screen.TouchButtonIWantUseMyResouce();
+        Assert.False(screen.contButtonsInitial.activeSelf);
+        Assert.True(screen.contButtonsIWantUseReource.activeSelf);
+    }
+
+    [Fact]
+    public void FreeTrialOpensMainWithALocalTrialParentAndSavesNothing()
+    {
+        var screen = OpenLogin();
+
+        screen.TouchButtonFreeResouce();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        Host.Run(30);
+
+        Assert.Equal("TRIAL", PlayerPrefs.GetString("MODE_APP"));
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.True(DataController.instance.InTrialdMode());
+        Assert.Equal("Trial", DataController.instance.parent.name);
+        Assert.Single(DataController.instance.parent.childrens);
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "user_info.json")));
+    }
+
+    [Fact]
+    public void LogInDownloadsTheChildrenAndGoesToMain()
+    {
+        var screen = OpenLogin();
+        string email = Account(true, "Tomas");
+
+        LogIn(screen, email, Password);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+
+        Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Equal("PARENT", PlayerPrefs.GetString("USER_TYPE"));
+        Assert.Equal("COMPLETED", PlayerPrefs.GetString("MODE_APP"));
+        string saved = File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"));
+        Assert.Contains(email, saved);
+        Assert.Contains("Tomas", saved);
+    }
+
+    [Fact]
+    public void SignUpAddsTheChildThenTheCodeIsRefused()
+    {
+        var screen = OpenLogin();
+        string email = "new-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        screen.TouchButtonIWantUseMyResouce();
+        screen.TouchCreateAccount();
+        Host.Run(2);
+
+        // Step 1: name, e-mail twice, password.
+        Type(screen.inputFielSignUpName, "Ana Diaz", screen.ReviewUserName);
+        Type(screen.inputFielSignUpEmail, email, screen.ReviewEmailSelected);
+        Type(screen.inputFielSignUpEmailConfirmation, email, screen.ReviewEmailSelected);
+        Type(screen.inputFielSignUpPassword, Password, screen.ReviewPassword);
+        screen.TouchButtonContinue();
+        Run.Until(() => !screen.contInputFieldsSignUp.activeSelf);
+        // Step 2: the role.
+        screen.roles[0].TouchRole();
+        screen.TouchButtonContinue();
+        Run.Until(() => !screen.contRoleOptions.activeSelf);
+        // Step 3: the child.
+        screen.inputFieldStudentName.text = "Tomas";
+        screen.inputFieldStudentAge.text = "5";
+        screen.SaveDataChildren();
+        screen.TouchButtonContinue();
+        Run.Until(() => !screen.contProfileStudent.activeSelf);
+        // Step 4: a product code, which the server refuses.
+        var code = screen.uICodeActivation;
+        foreach (var (part, text) in new[] { (code.part1, "CXA"), (code.part2, "123"), (code.part3, "456") })
+        {
+            part.inputField.text = text;
+            part.ChangeValueInputField();
+        }
+        screen.TouchButtonContinue();
+        Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_error_code_invalid"));
+
+        Assert.True(screen.contCodeActivation.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Equal("representative", PlayerPrefs.GetString("ROLE_PROFILE_SIGNUP"));
+        var account = Run.Call("POST", "users/login/", "{\"auth\":{\"email\":\"" + email + "\",\"password\":\"" + Password + "\"}}");
+        Assert.False((bool)account["user"]["activated"]);
+        var children = Run.Call("GET", "children", token: (string)account["jwt"]).AsArray();
+        Assert.Equal("Tomas", (string)Assert.Single(children)["name"]);
+        Assert.Equal((string)children[0]["id"], PlayerPrefs.GetString("CHILD_SET"));
+    }
+
+    /// <summary>Runs frames for a while (replies come on other threads), for what should not happen.</summary>
+    static void Wait(double seconds)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (DateTime.Now < end)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(2);
+        }
+    }
+
+    static int Sent(string request) => Servers.Server.Requests.ToArray().Count(r => r == request);
+
+    [Fact]
+    public void UnconfirmedAccountLogsInToTheConfirmationViewThatResendsTwiceAtMost()
+    {
+        var screen = OpenLogin();
+        string email = Account(false, "Tomas");
+        int resent = Sent("POST /users/resend_confirmation_email");
+
+        LogIn(screen, email, Password);
+        Run.Until(() => screen.textTitle.text == DataController.instance.GetTextUI("ui_email_confirmation_confirm_account"));
+        Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
+        for (int tap = 1; tap <= 2; tap++)
+        {
+            screen.TouchResendEmailConfirmation();
+            Run.Until(() => Sent("POST /users/resend_confirmation_email") == resent + tap);
+        }
+        Wait(0.5);
+        screen.TouchResendEmailConfirmation();
+        Wait(0.5);
+        Assert.Equal(resent + 2, Sent("POST /users/resend_confirmation_email"));
+
+        screen.TouchContinueEmailConfirmation();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+    }
+
+    [Fact]
+    public void RecoverPasswordSendsTheResetForAKnownEmailOnly()
+    {
+        var screen = OpenLogin();
+        string email = Account();
+        var views = UIViewsController.instance;
+        int resets = Sent("POST /users/reset_password");
+        screen.TouchRecoverPassword();
+
+        Type(views.inputEmailRecovery, "nobody-" + Guid.NewGuid().ToString("N") + "@mail.example", views.ReviewEmailRecoverSelected);
+        views.RecoveryPassword();
+        Run.Until(() => views.textbarMsg.text == DataController.instance.GetTextUI("ui_error_unauthorized"));
+        Type(views.inputEmailRecovery, email, views.ReviewEmailRecoverSelected);
+        views.RecoveryPassword();
+        Run.Until(() => views.inputEmailRecovery.text == "");
+
+        Assert.Equal(resets + 1, Sent("POST /users/reset_password"));
+    }
+
+    [Fact]
+    public void OpenBookLinkPrefillsSignUpOrLogin()
+    {
+        string newEmail = "link-" + Guid.NewGuid().ToString("N") + "@mail.example";
+        Application.absoluteURL = "app://openbook?email=" + newEmail + "&name=Ana%20Diaz&book=bn3&code=CXA-123-456&child=Tomas";
+        try
+        {
+            // Opened by the link with an e-mail that has no account: the sign-up view, prefilled.
+            var screen = OpenLogin();
+            Run.Until(() => screen.inputFielSignUpEmail.text == newEmail);
+            Assert.Equal(newEmail, screen.inputFielSignUpEmailConfirmation.text);
+            Assert.Equal("Ana Diaz ", screen.inputFielSignUpName.text);
+            Assert.Equal("CXA", screen.uICodeActivation.part1.inputField.text);
+            Assert.Equal("456", screen.uICodeActivation.part3.inputField.text);
+            Assert.Equal("Tomas", screen.inputFieldStudentName.text);
+
+            // A link for an existing account while the screen is shown: the login view with its e-mail.
+            string email = Account();
+            Host.OpenDeepLink("app://openbook?email=" + email + "&book=bn3");
+            Run.Until(() => screen.inputFieldLoginEmail.text == email);
+            Assert.True(screen.contInputFieldsLogin.activeSelf);
+        }
+        finally { Application.absoluteURL = ""; }
+    }
+
+    /// <summary>A parent's device logged in by an earlier run, opened to Main.</summary>
+    static void InMain(string name)
+    {
+        ParentDevice.Saved(name);
+        ParentDevice.Open();
+    }
+
+    /// <summary>What Application.OpenURL was given while the action ran (the stand-in logs it).</summary>
+    static string OpenedUrl(Action action)
+    {
+        var log = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        Debug.unityLogger.logEnabled = true;
+        try { action(); }
+        finally
+        {
+            Debug.unityLogger.logEnabled = false;
+            Console.SetOut(console);
+        }
+        return log.ToString().Split('\n').Select(l => l.Trim()).LastOrDefault(l => l.StartsWith("Application.OpenURL: "))?.Substring(21);
+    }
+
+    static string SavedUser() => File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"));
+
+    [Fact]
+    public void LogOutEndsTheSessionAndForgetsTheAccount()
+    {
+        InMain("logout");
+        ParentDevice.OpenMenu();
+
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.LOGOUT).TouchButton();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
+
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.DoesNotContain(ParentDevice.Email, SavedUser());
+        Assert.Equal("session_expired", (string)Run.Call("GET", "users/details", token: ParentDevice.Token)["errors"]["api"][0]);
+    }
+
+    [Fact]
+    public void ExpiredSessionInMainSendsBackToLogin()
+    {
+        InMain("expired");
+        ParentDevice.OpenMenu();
+        // The session ends on the server (e.g. the account logged out on another device).
+        Run.Call("DELETE", "users/logout", token: ParentDevice.Token);
+
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).TouchButton();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
+
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Equal(0, PlayerPrefs.GetInt("PRE_LOGIN_USER"));
+        Assert.DoesNotContain(ParentDevice.Email, SavedUser());
+    }
+
+    [Fact]
+    public void DeleteAccountAndStoreLinksOpenTheirPages()
+    {
+        InMain("links");
+        // The menu never lists the delete row (UIMenuAccountSection.BuildSection hides it); the row of that function, touched.
+        var row = new GameObject("ItemEliminate").AddComponent<UIItemAccountNormal>();
+        row.typeItem = TYPE_FUCTION_ACCOUT.ELIMINATE;
+        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(row.TouchButton));
+
+        // The code window of a book not yet bought (the cover tap names it): obtain it, or renew it.
+        UIGridShelf.currentItemMoreInfo = "bn3";
+        var window = Object.FindObjectOfType<UIWindowsCodeActivation>();
+        Assert.StartsWith("https://", OpenedUrl(window.TouchButtonObtain));
+        Assert.Equal("https://store.example/products/codigo-de-renovacion-licencia-balancin", OpenedUrl(window.TouchButtonObtainCodeRenovation));
+    }
+
+    [Fact]
+    public void MenuAddsRenamesSelectsAndDeletesChildProfiles()
+    {
+        InMain("profiles");
+        ParentDevice.OpenMenu();
+        var menu = Object.FindObjectOfType<UIMenuWindows>();
+        JsonArray Children() => Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
+
+        // Add: the form's name and age.
+        menu.DisplayWindowAddNewProfileChildren();
+        Wait(0.5);
+        menu.inputNameChildren.text = "Sofia";
+        menu.inputAgeChildren.text = "4";
+        menu.AddNewProfileChild();
+        Run.Until(() => Children().Count == 2 && UIMenuWindows.profilesField.Count == 2);
+        string sofia = (string)Children().Single(c => (string)c["name"] == "Sofia")["id"];
+
+        // Rename her, then pick her to play.
+        var field = UIMenuWindows.profilesField.Single(f => f.nameInitialCompleted == "Sofia");
+        field.EnableInputField();
+        field.inputNameChildren.text = "Sofia Diaz";
+        field.DisableInputField();
+        Run.Until(() => (string)Children().Single(c => (string)c["id"] == sofia)["name"] == "Sofia Diaz" && DataController.instance.logs.childrenlogs.Count == 0);
+        field.SelectChildren();
+        Assert.Equal(sofia, PlayerPrefs.GetString("CHILD_SET"));
+
+        // Delete the other one, confirming in the warning window.
+        UIMenuWindows.profilesField.Single(f => f.code == ParentDevice.ChildId).EliminateChildren();
+        menu.windowRemoveConfirmation.transform.Find("Button_RemoveChildrenProfile").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => Children().Count == 1);
+        Run.Until(() => !SavedUser().Contains(ParentDevice.ChildId));
+        Assert.Equal(new[] { sofia }, DataController.instance.parent.childrens.Select(c => c.id));
+    }
+
+    [Fact]
+    public void LicenceWhoseDateHasPassedRefusesLogin()
+    {
+        var screen = OpenLogin();
+        string email = Account(true, "Tomas");
+        Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddDays(-1));
+
+        LogIn(screen, email, Password);
+        Run.Until(() => UIViewsController.instance.textMessage.text == DataController.instance.GetTextUI("msg_expires_license"));
+        Wait(0.3);
+
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Equal("", PlayerPrefs.GetString("USER_TYPE"));
+    }
+
+    [Fact]
+    public void AccountNotActivatedIsSentToTheCodeStep()
+    {
+        var screen = OpenLogin();
+        string email = Account(true, "Tomas");
+        Servers.Server.Deactivate(email);
+
+        LogIn(screen, email, Password);
+        Run.Until(() => screen.textSubTitle.text == DataController.instance.GetTextUI("ui_signup_set_activation_code"));
+        Wait(0.3);
+
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.False(screen.buttonBack.activeSelf);
+    }
+}
