@@ -66,8 +66,8 @@ public static partial class Scenes
                 bar.AddComponent<UnityEngine.UI.Shadow>();
                 Set(views, "barMsg", bar);
                 // The companion's message banner holds the circle pictures of its three characters (blank art).
-                var companion = Add(Child(views.gameObject, "companionMsg"), "UICompanionMessage");
-                Set(companion, "imagesCharacters", Enumerable.Range(0, 3).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
+                var banner = Add(Child(views.gameObject, "companionMsg"), "UICompanionMessage");
+                Set(banner, "imagesCharacters", Enumerable.Range(0, 3).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
                 break;
             case "Intro":
                 Add(Root("CanvasUI", ui: true), "UIIntroApp");
