@@ -364,4 +364,33 @@ public class AccountTests
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
         Assert.False(screen.buttonBack.activeSelf);
     }
+
+    [Fact]
+    public void OnlyASchoolsUniqueAccountLogsInWithItsCourseAndStudents()
+    {
+        var screen = OpenLogin();
+        string shared = Account(), unique = Account();
+        Servers.Server.MakeSchool(shared, "user", "Kinder", "K-A", "Tomas");
+        Servers.Server.MakeSchool(unique, "coordinator", "Kinder", "K-B", "Tomas", "Sofia");
+
+        // A school's shared account is refused on the login view.
+        int before = Servers.Server.Requests.Count;
+        LogIn(screen, shared, Password);
+        Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_msg_school_unique_account"));
+        Wait(0.3);
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.DoesNotContain("GET /school/levels", Servers.Server.Requests.ToArray().Skip(before));
+
+        // Its unique account takes the levels, courses and students, then Main.
+        Type(screen.inputFieldLoginEmail, unique, screen.ReviewEmailSelected);
+        screen.ReviewUsersToLogin();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        Assert.Equal("SCHOOL", PlayerPrefs.GetString("USER_TYPE"));
+        Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
+        var course = Assert.Single(Assert.Single(DataController.instance.school.levels).courses);
+        Assert.Equal("K-B", course.name);
+        Assert.Equal(new[] { "Sofia", "Tomas" }, course.children.Select(c => c.name).OrderBy(n => n));
+        Assert.Contains(unique, File.ReadAllText(Path.Combine(Application.persistentDataPath, "school_user_info_unique_acount.json")));
+    }
 }

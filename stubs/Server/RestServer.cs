@@ -25,6 +25,8 @@ namespace Server
         class Account
         {
             public string id, first_name, last_name, email, password, app_role = "", app_country = "";
+            public string account_type = "Parent", role;
+            public List<(string id, string name, List<(string id, string name, List<Child> students)> courses)> levels = new();
             public string locale, locale2, created_at, updated_at, license_type, license_expiry_date;
             public bool marketing, weekly, confirmed, activated, expired = true;
             public List<string> visited = new List<string>();
@@ -92,6 +94,22 @@ namespace Server
         public void Deactivate(string email)
         {
             lock (gate) accounts[email].activated = false;
+        }
+
+        /// <summary>
+        /// Makes the account a school's (role "user" for a shared school account, else its own unique one) with one level
+        /// holding one course of those students, as the school's platform would set it up. Only tests call it.
+        /// </summary>
+        public void MakeSchool(string email, string role, string level, string course, params string[] students)
+        {
+            lock (gate)
+            {
+                var a = accounts[email];
+                a.account_type = "School";
+                a.role = role;
+                a.levels.Add((Guid.NewGuid().ToString(), level, new() { (Guid.NewGuid().ToString(), course,
+                    students.Select(s => new Child { id = Guid.NewGuid().ToString(), name = s, age = 5, color = "blue", created_at = Now(), updated_at = Now() }).ToList()) }));
+            }
         }
 
         async Task Serve()
@@ -247,8 +265,19 @@ namespace Server
                 case "POST calbenix/template2d":
                 case "POST calbenix/template3d": return (200, new JsonObject { ["slug"] = (string)sent?["slug"] });
                 case "GET school/levels":
+                    return (200, new JsonArray(account.levels.Select(l => (JsonNode)new JsonObject
+                        { ["id"] = l.id, ["name"] = l.name, ["courses_count"] = l.courses.Count, ["created_at"] = account.created_at, ["updated_at"] = account.updated_at }).ToArray()));
                 case "GET school/levels/{}/courses":
-                case "GET school/courses/{}/students": return (200, new JsonArray());
+                    return (200, new JsonArray(account.levels.Where(l => l.id == p[2]).SelectMany(l => l.courses.Select(c => (JsonNode)new JsonObject
+                        { ["id"] = c.id, ["name"] = c.name, ["students_count"] = c.students.Count, ["level_id"] = l.id, ["level_name"] = l.name,
+                          ["created_at"] = account.created_at, ["updated_at"] = account.updated_at })).ToArray()));
+                case "GET school/courses/{}/students":
+                    return (200, new JsonArray(account.levels.SelectMany(l => l.courses).Where(c => c.id == p[2]).SelectMany(c => c.students.Select(s =>
+                    {
+                        var json = ChildJson(s).AsObject();
+                        json["course_id"] = c.id;
+                        return (JsonNode)json;
+                    })).ToArray()));
             }
             return (404, Errors("api", "record_not_found"));
         }
@@ -288,7 +317,7 @@ namespace Server
         static JsonObject Details(Account a) => new JsonObject
         {
             ["id"] = a.id, ["name"] = a.first_name + " " + a.last_name, ["first_name"] = a.first_name, ["last_name"] = a.last_name,
-            ["email"] = a.email, ["pleiq_code"] = null, ["account_type"] = "Parent",
+            ["email"] = a.email, ["pleiq_code"] = null, ["account_type"] = a.account_type, ["role"] = a.role,
             ["activated"] = a.activated, ["confirmed"] = a.confirmed, ["confirmed_at"] = null,
             ["created_at"] = a.created_at, ["updated_at"] = a.updated_at,
             ["preferences"] = new JsonObject
