@@ -55,6 +55,44 @@ public class AccountTests
         screen.ReviewUsersToLogin();
     }
 
+    /// <summary>Runs frames for a while (replies come on other threads), for what should not happen.</summary>
+    static void Wait(double seconds)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (DateTime.Now < end)
+        {
+            Host.Frame();
+            System.Threading.Thread.Sleep(2);
+        }
+    }
+
+    static int Sent(string request) => Servers.Server.Requests.ToArray().Count(r => r == request);
+
+    /// <summary>A parent's device logged in by an earlier run, opened to Main.</summary>
+    static void InMain(string name)
+    {
+        ParentDevice.Saved(name);
+        ParentDevice.Open();
+    }
+
+    /// <summary>What Application.OpenURL was given while the action ran (the stand-in logs it).</summary>
+    static string OpenedUrl(Action action)
+    {
+        var log = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        Debug.unityLogger.logEnabled = true;
+        try { action(); }
+        finally
+        {
+            Debug.unityLogger.logEnabled = false;
+            Console.SetOut(console);
+        }
+        return log.ToString().Split('\n').Select(l => l.Trim()).LastOrDefault(l => l.StartsWith("Application.OpenURL: "))?.Substring(21);
+    }
+
+    static string SavedUser() => File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"));
+
     [Fact]
     public void LoginSceneOffersTheStartChoices()
     {
@@ -147,19 +185,6 @@ public class AccountTests
         Assert.Equal((string)children[0]["id"], PlayerPrefs.GetString("CHILD_SET"));
     }
 
-    /// <summary>Runs frames for a while (replies come on other threads), for what should not happen.</summary>
-    static void Wait(double seconds)
-    {
-        var end = DateTime.Now.AddSeconds(seconds);
-        while (DateTime.Now < end)
-        {
-            Host.Frame();
-            System.Threading.Thread.Sleep(2);
-        }
-    }
-
-    static int Sent(string request) => Servers.Server.Requests.ToArray().Count(r => r == request);
-
     [Fact]
     public void UnconfirmedAccountLogsInToTheConfirmationViewThatResendsTwiceAtMost()
     {
@@ -227,31 +252,6 @@ public class AccountTests
         }
         finally { Application.absoluteURL = ""; }
     }
-
-    /// <summary>A parent's device logged in by an earlier run, opened to Main.</summary>
-    static void InMain(string name)
-    {
-        ParentDevice.Saved(name);
-        ParentDevice.Open();
-    }
-
-    /// <summary>What Application.OpenURL was given while the action ran (the stand-in logs it).</summary>
-    static string OpenedUrl(Action action)
-    {
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        Debug.unityLogger.logEnabled = true;
-        try { action(); }
-        finally
-        {
-            Debug.unityLogger.logEnabled = false;
-            Console.SetOut(console);
-        }
-        return log.ToString().Split('\n').Select(l => l.Trim()).LastOrDefault(l => l.StartsWith("Application.OpenURL: "))?.Substring(21);
-    }
-
-    static string SavedUser() => File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"));
 
     [Fact]
     public void LogOutEndsTheSessionAndForgetsTheAccount()
