@@ -14,6 +14,13 @@ public static partial class Scenes
 
     static readonly Assembly Project = typeof(StartGame).Assembly;
 
+    // What a prefab carries next to the project's component: the companion its accessories and voice, the level bar its animator.
+    static readonly Dictionary<string, Type[]> Beside = new Dictionary<string, Type[]>
+    {
+        ["Companion_In_Canvas"] = new[] { Project.GetType("CompanionAccesoriesSwitcher"), Project.GetType("Speak") },
+        ["LevelBarChallenge"] = new[] { typeof(Animator) },
+    };
+
     // The components of the scene being built, for the references between them.
     static readonly List<Component> building = new List<Component>();
 
@@ -52,7 +59,15 @@ public static partial class Scenes
                 foreach (var manager in new[] { "ABManager", "ChallengeController", "ChildrensController", "CoinsController",
                                                 "AdaptiveController", "ProcessDeepLinkMngr", "FCM" })
                     Add(Root(manager), manager);
-                Add(Root("UIViewsController", ui: true), "UIViewsController");
+                var views = Add(Root("UIViewsController", ui: true), "UIViewsController");
+                // The message bar is drawn with an image and its shadow.
+                var bar = Child(views.gameObject, "barMsg");
+                bar.AddComponent<UnityEngine.UI.Image>();
+                bar.AddComponent<UnityEngine.UI.Shadow>();
+                Set(views, "barMsg", bar);
+                // The companion's message banner holds the circle pictures of its three characters (blank art).
+                var companion = Add(Child(views.gameObject, "companionMsg"), "UICompanionMessage");
+                Set(companion, "imagesCharacters", Enumerable.Range(0, 3).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
                 break;
             case "Intro":
                 Add(Root("CanvasUI", ui: true), "UIIntroApp");
@@ -102,6 +117,8 @@ public static partial class Scenes
                     Child(removal, "Button_RemoveChildrenProfile").AddComponent<UnityEngine.UI.Button>();
                     Set(menu, "windowRemoveConfirmation", removal);
                 }
+                // The trial's "more info" window, which its buttons open.
+                Add(Child(ui.gameObject, "WindowsTrialMoreInfo"), "UIWindowsTrialMoreInfo");
                 Set(ui, "arCamera", arCamera);
                 Set(ui, "vuforiaBehaviour", vuforia);
                 Set(ui, "lightsCamera", lights);
@@ -229,6 +246,12 @@ public static partial class Scenes
         var go = Child(owner.gameObject, name);
         var c = go.AddComponent(type);
         if (c is UnityEngine.UI.InputField) InputParts(go);
+        if (Beside.TryGetValue(type.Name, out var parts))
+            foreach (var part in parts)
+            {
+                var p = go.AddComponent(part);
+                if (part.Assembly == Project) Serialized(p, Depth);
+            }
         if (type.Assembly == Project && depth < Depth)
         {
             building.Add(c);
@@ -265,7 +288,7 @@ public static partial class Scenes
 
     static bool IsPlainData(Type type) =>
         type == typeof(string) || type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-        || (type.IsClass && (type.Attributes & TypeAttributes.Serializable) != 0 && !(type.Namespace ?? "").StartsWith("System")
+        || (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !(type.Namespace ?? "").StartsWith("System")
             && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type))
         || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(type);
 

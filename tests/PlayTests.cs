@@ -1,6 +1,10 @@
 // The play jobs (shelf, bundles, AR markers, hubs, reminders, activities) and the locks and AR gates they rest on.
+using System.IO;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Vuforia;
 using Xunit;
 
@@ -32,5 +36,109 @@ public class PlayTests
 
         Assert.Null(page.GetComponent<WelveLorGeneration>());
         Assert.Equal(DataController.instance.GetTextUI("ui_this_experience"), UIViewsController.instance.textbarMsg.text);
+    }
+
+    [Fact]
+    public void OpeningAnActivityLoadsItsBundlesFromTheServer()
+    {
+        Play.FreshDevice("bundles");
+        Play.ParentInMain();
+
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dobble, true);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+
+        Assert.Contains("GET /v2.60/StandaloneLinux64/challenges_lin_vis_dobble_1", Servers.Server.Requests);
+        Assert.NotNull(ABManager.GetInstance().GetAsset<Sprite>("sticker_magnifier_1"));
+        Assert.True(Directory.Exists(Path.Combine(Application.persistentDataPath, "UnityCache", "Shared", "challenges-lin_vis_dobble_1")));
+    }
+
+    [Fact]
+    public void PlayingAChallengeSendsItsAttempt()
+    {
+        Play.FreshDevice("challenge");
+        string child = Play.ParentInMain();
+        Play.Loaded.Clear();
+
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dobble, true);
+        Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
+        var game = Challenge_LIN_VIS_Dobble_1.instance;
+        Run.Until(() => game.GetComponent<CanvasGroup>().interactable);
+        game.current.GetComponent<Button>().onClick.Invoke();
+        ChallengeController.instance.contButtonExitScene.GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.Contains("POST /challenge_attempts"));
+
+        Assert.Equal(new[] { "Loader", "Challenge_Explanation", "Loader", "Challenge_LIN_VIS_Dobble_1", "Loader", "Main" }, Play.Loaded);
+        var cards = Run.Call("GET", "children/" + child + "/achievement_card_scores/super", null, DataController.instance.parent.jwt);
+        Assert.Equal("UAC_DOBB1", (string)cards[0]["slug"]);
+        Assert.Equal(100f, (float)cards[0]["score"]);
+    }
+
+    static UIAccessActivityElement Card(string slug) =>
+        Object.FindObjectsOfType<UIAccessActivityElement>().Single(c => c.info.slugActivity == slug);
+
+    [Fact]
+    public void TheCatalogueListsTheActivitiesAndACardOpensItsActivity()
+    {
+        Play.FreshDevice("catalogue");
+        Play.ParentInMain();
+
+        Object.FindObjectOfType<UIController>().uIWindowsAccessActivities.ShowWindowsAccessActivities();
+
+        Assert.False(Card("LIN_VIS_Face_Parts_1").locked);
+        Card("LIN_VIS_Dobble_1").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+        Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
+    }
+
+    [Fact]
+    public void TheTrialOpensOnlyItsTrialActivities()
+    {
+        Play.FreshDevice("trial-locks");
+        Play.TrialInMain();
+        var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
+        windows.ShowWindowsAccessActivities();
+
+        Card("LIN_VIS_Face_Parts_1").GetComponent<Button>().onClick.Invoke();
+        Host.Run(3);
+        Assert.Equal("Main", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, windows.canvasGroupMoreInfo.alpha);
+
+        Card("LIN_VIS_Dobble_1").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+    }
+
+    static UIGridCoverCX Book(string slug) => Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == slug);
+
+    [Fact]
+    public void ChoosingABookOnTheShelfReopensMainInBookMode()
+    {
+        Play.FreshDevice("shelf");
+        Play.ParentInMain();
+        Play.Loaded.Clear();
+
+        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Book("CIMX").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => Play.Loaded.Count == 2 && SceneManager.GetActiveScene().name == "Main");
+
+        Assert.Equal("CIMX", PlayerPrefs.GetString("MODE_CX"));
+        Assert.Equal("CX", PlayerPrefs.GetString("SELECTED_MODE_APP"));
+        Assert.Equal(ARDISPLAY.BOOKS, DataController.ARDisplay);
+    }
+
+    [Fact]
+    public void ABookWithoutAnActiveLicenceOpensTheCodeWindowInstead()
+    {
+        Play.FreshDevice("book-locked");
+        Play.ParentInMain();
+        var ui = Object.FindObjectOfType<UIController>();
+
+        ui.DisplayShelfProductsCX();
+        Assert.Equal(STATUS_LICENSE.NEVER_USED, Book("TLN1").status);
+        Book("TLN1").GetComponent<Button>().onClick.Invoke();
+        Host.Run(30);
+
+        Assert.Equal(1f, ui.gridShelf.uIWindowsCodeActivation.canvasGroup.alpha);
+        Assert.Equal("", PlayerPrefs.GetString("MODE_CX"));
+        Assert.Equal(ARDISPLAY.CUBES, DataController.ARDisplay);
     }
 }

@@ -30,6 +30,7 @@ namespace Server
             public string locale, locale2, created_at, updated_at, license_type, license_expiry_date;
             public bool marketing, weekly, confirmed, activated, expired = true;
             public List<string> visited = new List<string>();
+            public Dictionary<string, string> calbenixProducts = new Dictionary<string, string>();
             public List<Child> children = new List<Child>();
         }
 
@@ -71,6 +72,9 @@ namespace Server
             try { listener.Stop(); listener.Close(); } catch (ObjectDisposedException) { }
         }
 
+        /// <summary>While set, the API answers every request 503, as the server does during maintenance.</summary>
+        public bool InMaintenance { get; set; }
+
         /// <summary>Gives the account a running licence, as an accepted code would. Only tests call it.</summary>
         public void GrantLicence(string email, string licenseType, DateTime expiry)
         {
@@ -110,6 +114,12 @@ namespace Server
                 a.levels.Add((Guid.NewGuid().ToString(), level, new() { (Guid.NewGuid().ToString(), course,
                     students.Select(s => new Child { id = Guid.NewGuid().ToString(), name = s, age = 5, color = "blue", created_at = Now(), updated_at = Now() }).ToList()) }));
             }
+        }
+
+        /// <summary>Gives the account a Calbenix product until expiry, as an accepted Calbenix code would. Only tests call it.</summary>
+        public void GrantCalbenixProduct(string email, string productSlug, DateTime expiry)
+        {
+            lock (gate) accounts[email].calbenixProducts[productSlug] = expiry.ToString("yyyy-MM-dd");
         }
 
         async Task Serve()
@@ -162,6 +172,7 @@ namespace Server
             if (shape.Length >= 2 && shape[0] == "children") shape[1] = "{}";
             if (shape.Length >= 3 && shape[0] == "school") shape[2] = "{}";
             string route = method + " " + string.Join("/", shape);
+            if (InMaintenance && route != "GET ") return (503, Errors("api", "maintenance"));
             // Paths that need no session.
             switch (route)
             {
@@ -328,7 +339,7 @@ namespace Server
             ["license_type"] = a.license_type, ["license_expiry_date"] = a.license_expiry_date, ["expired"] = a.expired,
             ["children_count"] = a.children.Count, ["app_role"] = a.app_role, ["app_country"] = a.app_country,
             ["visited_experiences"] = new JsonArray(a.visited.Select(v => (JsonNode)v).ToArray()),
-            ["active_codes"] = new JsonArray(), ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(),
+            ["active_codes"] = new JsonArray(), ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(a.calbenixProducts.Select(p => (JsonNode)new JsonObject { ["product_slug"] = p.Key, ["expiry_date"] = p.Value }).ToArray()),
             ["bravefen_books"] = new JsonArray(),
         };
 
