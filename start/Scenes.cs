@@ -78,10 +78,10 @@ public static partial class Scenes
             case "Login":
                 // The companion model (first, so its voice is set up before the screen greets with it) carries its
                 // animator and the voice that moves its mouth.
-                var companion = Root("Companion");
-                companion.AddComponent<Animator>();
-                Add(companion, "Speak");
-                Add(companion, "Companion_In_Login");
+                var companionModel = Root("Companion");
+                companionModel.AddComponent<Animator>();
+                Add(companionModel, "Speak");
+                Add(companionModel, "Companion_In_Login");
                 var login = Add(Root("CanvasUI", ui: true), "OnboardingLoginSignUp");
                 // The sign-up views' six avatar colour swatches and three role options (representative, teacher, student).
                 Set(login, "colorsAvatars", List(login, "UIColorAvatarSignUp", 6));
