@@ -326,9 +326,8 @@ public class TimeTracker : REST
 
     public void LoadTimes()
     {
-        // If the file is missing or cannot be read, tracked stays null until SaveTime creates an
-        // empty one.
-        tracked = null;
+        // If the file is missing or cannot be read, tracking starts from an empty list.
+        tracked = new TimesTracked();
         try
         {
             string file = Path.Combine(Application.persistentDataPath, NAME_CHILDREN_TIMER_TRACKER);
