@@ -15,6 +15,8 @@ public static partial class Scenes
         foreach (var window in building.Where(c => c.GetType().Name.StartsWith("UIWindows")).ToArray())
             foreach (var f in window.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (f.GetValue(window) is CanvasGroup group) Hidden(group);
+        // The play-time tracker reports every minute.
+        if (Held("TimeTracker") is Component tracker) Set(tracker, "reportInterval", 60f);
         // Each language selector has a row of flags for the main language and one for the second, one flag per app language.
         foreach (var flags in building.Where(c => c.GetType().Name == "UIContainerFlagsLanguage").ToArray())
             foreach (var row in new[] { "primaryOptions", "secondaryOptions" })
