@@ -388,4 +388,27 @@ public class ProgressSettingsTests
         ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Main");
         Assert.Equal(new[] { "Loader", "Tutorial", "Loader", "Main" }, loaded);
     }
+
+    // E5: the time the child plays is kept on the device when the app quits (user_timer_tracker.json), sent when it opens again
+    // (PUT /children/{id}/time), and then reported every minute.
+    [Fact]
+    public void PlayTimeIsKeptAtQuitAndReportedAfterwards()
+    {
+        ParentDevice.Saved("play-time");
+        ParentDevice.Open();
+        Host.Run(10 * 30);
+        Application.Quit();
+        var kept = JsonUtility.FromJson<TimeTracker.TimesTracked>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_timer_tracker.json")));
+        int played = kept.childrenTimes.Single(t => t.childId == ParentDevice.ChildId).time;
+        Assert.InRange(played, 10, 20);
+
+        Host.Reset(Scenes.First);
+        string time = "PUT /children/" + ParentDevice.ChildId + "/time";
+        ParentDevice.Open();
+        ParentDevice.Frames(() => Servers.Server.Requests.Contains(time));
+        Assert.Equal(played, (int)ParentDevice.Child["total_time"]);
+        Host.Run(61 * 30);
+        ParentDevice.Frames(() => Servers.Server.Requests.Count(r => r == time) == 2);
+        Assert.InRange((int)ParentDevice.Child["total_time"], played + 59, played + 62);
+    }
 }
