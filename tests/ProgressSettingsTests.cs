@@ -411,4 +411,66 @@ public class ProgressSettingsTests
         ParentDevice.Frames(() => Servers.Server.Requests.Count(r => r == time) == 2);
         Assert.InRange((int)ParentDevice.Child["total_time"], played + 59, played + 62);
     }
+
+    // G5: a blocked hub opens the invitation; with the e-mail confirmed it is sent to the promotion API (PUT
+    // /activation-code/promo, on the stand-in) and the device remembers it; an unconfirmed e-mail sends nothing.
+    [Fact]
+    public void PromoInvitationIsSentOnceTheEmailIsConfirmed()
+    {
+        ParentDevice.Saved("promo");
+        ParentDevice.Open();
+        UIViewsController.instance.ShowWindowsInvitation();
+        var invitation = UIViewsController.instance.uIWindowsInvitation;
+        invitation.TouchStartButton();
+        invitation.inputName.text = "Ana Diaz";
+        invitation.ReviewName(invitation.inputName.gameObject);
+        invitation.inputEmail1.text = ParentDevice.Email;
+        invitation.inputEmail2.text = "other@mail.example";
+        int before = Servers.Server.Requests.Count;
+        invitation.TouchSentButton();
+        Host.Run(60);
+        Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.Skip(before));
+
+        invitation.inputEmail2.text = ParentDevice.Email;
+        invitation.TouchSentButton();
+        ParentDevice.Frames(() => invitation.contDone.activeSelf);
+        Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.Skip(before));
+        Assert.Equal(1, PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV));
+    }
+
+    // G2: the internet check asks the check host, which the start sends to the server stand-in on 127.0.0.1; a host that does not
+    // answer, or no network at all, counts as offline.
+    [Fact]
+    public void InternetCheckGoesToTheStandIn()
+    {
+        ParentDevice.Saved("internet");
+        ParentDevice.Open();
+        bool? Check()
+        {
+            bool? online = null;
+            UIViewsController.instance.StartCoroutine(WelveLorInfo.CheckInternetConnection(false, r => online = r));
+            Run.Until(() => online != null, 30);
+            return online;
+        }
+        int before = Servers.Server.Requests.Count;
+        Assert.True(Check());
+        Assert.Contains("GET /", Servers.Server.Requests.Skip(before));
+        Assert.StartsWith("http://127.0.0.1:", UnityEngine.Networking.UnityWebRequest.hostRedirects["google.com"]);
+
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        try
+        {
+            UnityEngine.Networking.UnityWebRequest.hostRedirects["google.com"] = "http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port + "/";
+            Assert.False(Check());
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Assert.False(Check());
+        }
+        finally
+        {
+            listener.Stop();
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Servers.PointAt(Servers.Server.BaseUrl);
+        }
+    }
 }
