@@ -45,6 +45,9 @@ public static partial class Scenes
         var ui = Held("UIController");
         if (ui == null) return;
         foreach (var group in new[] { "canvasGroupUIMenu", "canvasGroupUITestAccessMenu" }) Hidden(Get(ui, group) as CanvasGroup);
+        // The sight-words switch is a button of the camera screen.
+        var sightWords = Add(Child(ui.gameObject, "ButtonSightWords"), "SightWordSwitcher");
+        sightWords?.gameObject.AddComponent<Image>();
         // The AR mode switch's icon is a button.
         if (Get(Get(ui, "swichModeAR") as Component, "buttonIcon") is Image modeIcon && modeIcon.GetComponent<Button>() == null) modeIcon.gameObject.AddComponent<Button>();
         // The parental gate's grid, three rows of three: each option is an animated card holding one product.
