@@ -473,4 +473,35 @@ public class ProgressSettingsTests
             Servers.PointAt(Servers.Server.BaseUrl);
         }
     }
+
+    // F6: background sound and sight words switch from the camera screen, break time and continue-activity from the menu;
+    // each choice is kept in prefs, break time off stops the play-time count, and a reopened app starts with them.
+    [Fact]
+    public void TogglesAreKeptAndTakeEffect()
+    {
+        ParentDevice.Saved("toggles");
+        ParentDevice.Open();
+        var ui = ParentDevice.UI;
+        Assert.True(WelveLorInfo.instance.SOUND_BACKGROUND_APP);
+        ui.ChangeSoundBackground();
+        Assert.Equal((2, false), (PlayerPrefs.GetInt("SOUND_BACKGROUND"), WelveLorInfo.instance.SOUND_BACKGROUND_APP));
+        UnityEngine.Object.FindObjectOfType<SightWordSwitcher>().SightWordSwitcherController();
+        Assert.Equal(1, PlayerPrefs.GetInt("SIGHT_WORD"));
+
+        ParentDevice.OpenMenu();
+        var rows = UnityEngine.Object.FindObjectsOfType<UIItemAccountExtendedDouble>();
+        rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).TouchButtonRight();
+        rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.CONTINUE_ACTIVITY).TouchButtonRight();
+        Assert.Equal((2, 2), (PlayerPrefs.GetInt("BREAK_TIME_ACTIVED"), PlayerPrefs.GetInt("CONTINUE_ACTIVITY_ACTIVED")));
+        UnityEngine.Object.FindObjectOfType<UIMenuBar>().CloseMenu();
+        string used = "SCREEN_TIME" + ParentDevice.ChildId;
+        int counted = PlayerPrefs.GetInt(used);
+        Host.Run(5 * 30);
+        Assert.Equal(counted, PlayerPrefs.GetInt(used));
+
+        Host.Reset(Scenes.First);
+        ParentDevice.Open();
+        Assert.False(WelveLorInfo.instance.SOUND_BACKGROUND_APP);
+        Assert.True(WelveLorInfo.instance.SIGHT_WORD_APP);
+    }
 }
