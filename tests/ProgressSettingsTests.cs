@@ -78,6 +78,24 @@ public static class ParentDevice
         UnityEngine.Object.FindObjectsOfType<UIItemAccountNormal>().First(r => r.typeItem == function);
 
     public static void Frames(Func<bool> done) => Run.Until(done);
+
+    /// <summary>
+    /// The child plays the letter cards from the catalogue: each answer is given as the challenge gives it (SetOptionInCard on
+    /// the letter's card), the levels are won (their coins), and the challenge is closed back to Main.
+    /// </summary>
+    public static void PlayLetterCards(int levels, params (string letter, bool right)[] answers)
+    {
+        var activity = new ActivityInfo { slugActivity = "LIN_VIS_1_Cards", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE, haveTutorial = false };
+        UnityEngine.Object.FindObjectOfType<HubAccessActivities>().OpenActivity(activity, fromView: true);
+        Frames(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards" && UnityEngine.Object.FindObjectOfType<Challenge>() != null);
+        foreach (var (letter, right) in answers) ChallengeController.instance.SetOptionInCard(letter, right, "UAC_COL" + letter);
+        for (int level = 1; level <= levels; level++) CoinsController.instance.AddCoinsByChallenge(level);
+        UnityEngine.Object.FindObjectOfType<Challenge>().CloseChallenge();
+        Frames(() => SceneManager.GetActiveScene().name == "Main" && UI != null);
+        Host.Run(30);
+    }
+
+    public static string ChildFile(string name) => Path.Combine(Application.persistentDataPath, ChildId, name + "_" + ChildId + ".json");
 }
 
 public class ProgressSettingsTests
@@ -503,5 +521,46 @@ public class ProgressSettingsTests
         ParentDevice.Open();
         Assert.False(WelveLorInfo.instance.SOUND_BACKGROUND_APP);
         Assert.True(WelveLorInfo.instance.SIGHT_WORD_APP);
+    }
+
+    // E1: closing a played challenge keeps its progress in the child's folder: the intelligence file (the challenge's and the
+    // intelligence's progress from the cards) and the cards file (each question's attempts and successes).
+    [Fact]
+    public void ClosingAChallengeStoresItsProgressOnTheDevice()
+    {
+        ParentDevice.Saved("store");
+        ParentDevice.Open();
+        ParentDevice.PlayLetterCards(1, ("A", true), ("B", false), ("B", true));
+
+        var lin = JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(ParentDevice.ChildFile("lin_data")));
+        // The letters card averages its 26 letters: A 100 %, B 50 %.
+        Assert.Equal(150f / 26, lin.proInteDevice, 3);
+        Assert.Equal(150f / 26, lin.challenges.Single(c => c.name == "LIN_VIS_1_Cards").progressChallenge, 3);
+        var cards = JsonNode.Parse(File.ReadAllText(ParentDevice.ChildFile("cards")))["cards"]["unique"].AsArray();
+        var asked = cards.Where(c => c["questionsCard"].AsArray().Count > 0)
+                         .ToDictionary(c => (string)c["id"], c => ((int)c["questionsCard"][0]["attempts"], (int)c["questionsCard"][0]["success"]));
+        Assert.Equal(new Dictionary<string, (int, int)> { ["UAC_COLA"] = (1, 1), ["UAC_COLB"] = (2, 1) }, asked);
+    }
+
+    // E4: the coins won in a challenge go to the child (kept in the device's user file) and to the coins log; the menu's sync sends
+    // them (PUT /children/{id}/coins) and empties the log.
+    [Fact]
+    public void CoinsWonAreKeptThenSentByTheMenuSync()
+    {
+        ParentDevice.Saved("coins");
+        ParentDevice.Open();
+        ParentDevice.PlayLetterCards(2, ("A", true));
+
+        // Low complexity: level 1 gives 1 coin, level 2 gives 2.
+        var saved = JsonUtility.FromJson<Parent>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json")));
+        Assert.Equal(3, saved.childrens.Single(c => c.id == ParentDevice.ChildId).coins);
+        string logs = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        Assert.Equal(3, JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Single(c => c.id == ParentDevice.ChildId).coins);
+        Assert.Equal(0, (int)ParentDevice.Child["coins"]);
+
+        ParentDevice.OpenMenu();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).TouchButton();
+        ParentDevice.Frames(() => (int)ParentDevice.Child["coins"] == 3);
+        ParentDevice.Frames(() => JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Count == 0);
     }
 }
