@@ -563,4 +563,48 @@ public class ProgressSettingsTests
         ParentDevice.Frames(() => (int)ParentDevice.Child["coins"] == 3);
         ParentDevice.Frames(() => JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Count == 0);
     }
+
+    // Rule: a session ended elsewhere (the token no longer accepted) stops the opening sync at its first request; the app logs out
+    // to Login and the attempt stays on the device for the next login.
+    [Fact]
+    public void AnExpiredSessionStopsTheSyncAndKeepsTheLogs()
+    {
+        ParentDevice.Saved("expired");
+        var logs = new ElvoNix.WelveLorLogs();
+        logs.challengesPlayedLogs.Add(new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ParentDevice.ChildId, "LIN_VIS_1_Cards"));
+        string file = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        File.WriteAllText(file, JsonUtility.ToJson(logs));
+        Run.Call("DELETE", "users/logout", token: ParentDevice.Token);
+
+        Host.SceneBuilder = Scenes.Build;
+        Scenes.Build(Scenes.First);
+        ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Login");
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Single(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
+        string token = (string)Run.Call("POST", "users/login/", "{\"auth\":{\"email\":\"" + ParentDevice.Email + "\",\"password\":\"secret123\"}}")["jwt"];
+        Assert.Empty(Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: token).AsArray());
+    }
+
+    // Rule: the free trial keeps nothing of a played challenge: no progress or cards on the device, no attempt or coins sent or
+    // logged, and the parents' area stays closed.
+    [Fact]
+    public void TheTrialStoresAndSendsNothing()
+    {
+        Run.FreshDevice("trial");
+        UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
+        Play.TrialInMain();
+        int before = Servers.Server.Requests.Count;
+        ParentDevice.PlayLetterCards(1, ("A", true));
+
+        string child = ChildrensController.instance.childPlaying.id;
+        var cards = JsonNode.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, child, "cards_" + child + ".json")))["cards"]["unique"].AsArray();
+        Assert.All(cards, c => Assert.Empty(c["questionsCard"].AsArray()));
+        var lin = JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(Path.Combine(Application.persistentDataPath, child, "lin_data_" + child + ".json")));
+        Assert.Equal((0f, 0), (lin.proInteDevice, lin.challenges.Count));
+        var logs = JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_logs.json")));
+        Assert.Empty(logs.challengesPlayedLogs.Concat<object>(logs.coinsLogs));
+        Assert.DoesNotContain(Servers.Server.Requests.Skip(before), r => r.StartsWith("POST /challenge_attempts") || r.EndsWith("/coins") || r.EndsWith("/time"));
+        ParentDevice.UI.DisplayWindowsAccessMenu();
+        Assert.Equal(0, ParentDevice.UI.canvasGroupUITestAccessMenu.alpha);
+    }
 }
