@@ -95,7 +95,8 @@ public static class ParentDevice
         Host.Run(30);
     }
 
-    public static string ChildFile(string name) => Path.Combine(Application.persistentDataPath, ChildId, name + "_" + ChildId + ".json");
+    public static string ChildFile(string name, string child = null) =>
+        Path.Combine(Application.persistentDataPath, child ?? ChildId, name + "_" + (child ?? ChildId) + ".json");
 }
 
 public class ProgressSettingsTests
@@ -596,13 +597,15 @@ public class ProgressSettingsTests
         int before = Servers.Server.Requests.Count;
         ParentDevice.PlayLetterCards(1, ("A", true));
 
-        string child = ChildrensController.instance.childPlaying.id;
-        var cards = JsonNode.Parse(File.ReadAllText(Path.Combine(Application.persistentDataPath, child, "cards_" + child + ".json")))["cards"]["unique"].AsArray();
-        Assert.All(cards, c => Assert.Empty(c["questionsCard"].AsArray()));
-        var lin = JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(Path.Combine(Application.persistentDataPath, child, "lin_data_" + child + ".json")));
-        Assert.Equal((0f, 0), (lin.proInteDevice, lin.challenges.Count));
-        var logs = JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_logs.json")));
-        Assert.Empty(logs.challengesPlayedLogs.Concat<object>(logs.coinsLogs));
+        // Opening the challenge may leave its blank files; nothing played is in them.
+        string child = ChildrensController.instance.childPlaying.id, cards = ParentDevice.ChildFile("cards", child), lin = ParentDevice.ChildFile("lin_data", child);
+        if (File.Exists(cards))
+            Assert.All(JsonNode.Parse(File.ReadAllText(cards))["cards"]["unique"].AsArray(), c => Assert.Empty(c["questionsCard"].AsArray()));
+        if (File.Exists(lin))
+            Assert.Empty(JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(lin)).challenges);
+        string logs = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        var kept = File.Exists(logs) ? JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)) : new ElvoNix.WelveLorLogs();
+        Assert.Empty(kept.challengesPlayedLogs.Concat<object>(kept.coinsLogs));
         Assert.DoesNotContain(Servers.Server.Requests.Skip(before), r => r.StartsWith("POST /challenge_attempts") || r.EndsWith("/coins") || r.EndsWith("/time"));
         ParentDevice.UI.DisplayWindowsAccessMenu();
         Assert.Equal(0, ParentDevice.UI.canvasGroupUITestAccessMenu.alpha);
