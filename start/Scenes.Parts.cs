@@ -15,6 +15,8 @@ public static partial class Scenes
         foreach (var window in building.Where(c => c.GetType().Name.StartsWith("UIWindows")).ToArray())
             foreach (var f in window.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (f.GetValue(window) is CanvasGroup group) Hidden(group);
+        // The play-time tracker reports every minute.
+        if (Held("TimeTracker") is Component tracker) Set(tracker, "reportInterval", 60f);
         // Each language selector has a row of flags for the main language and one for the second, one flag per app language.
         foreach (var flags in building.Where(c => c.GetType().Name == "UIContainerFlagsLanguage").ToArray())
             foreach (var row in new[] { "primaryOptions", "secondaryOptions" })
@@ -43,6 +45,9 @@ public static partial class Scenes
         var ui = Held("UIController");
         if (ui == null) return;
         foreach (var group in new[] { "canvasGroupUIMenu", "canvasGroupUITestAccessMenu" }) Hidden(Get(ui, group) as CanvasGroup);
+        // The sight-words switch is a button of the camera screen.
+        var sightWords = Add(Child(ui.gameObject, "ButtonSightWords"), "SightWordSwitcher");
+        sightWords?.gameObject.AddComponent<Image>();
         // The AR mode switch's icon is a button.
         if (Get(Get(ui, "swichModeAR") as Component, "buttonIcon") is Image modeIcon && modeIcon.GetComponent<Button>() == null) modeIcon.gameObject.AddComponent<Button>();
         // The parental gate's grid, three rows of three: each option is an animated card holding one product.
