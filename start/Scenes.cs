@@ -14,6 +14,12 @@ public static partial class Scenes
 
     static readonly Assembly Project = typeof(StartGame).Assembly;
 
+    // What a prefab carries next to the project's component: the companion its accessories and voice.
+    static readonly Dictionary<string, Type[]> Beside = new Dictionary<string, Type[]>
+    {
+        ["Companion_In_Canvas"] = new[] { Project.GetType("CompanionAccesoriesSwitcher"), Project.GetType("Speak") },
+    };
+
     // The components of the scene being built, for the references between them.
     static readonly List<Component> building = new List<Component>();
 
@@ -52,15 +58,7 @@ public static partial class Scenes
                 foreach (var manager in new[] { "ABManager", "ChallengeController", "ChildrensController", "CoinsController",
                                                 "AdaptiveController", "ProcessDeepLinkMngr", "FCM" })
                     Add(Root(manager), manager);
-                var views = Add(Root("UIViewsController", ui: true), "UIViewsController");
-                // The message bar is an image with a shadow, tinted for advice or error.
-                if ((object)views != null)
-                {
-                    var bar = Child(views.gameObject, "barMsg");
-                    bar.AddComponent<UnityEngine.UI.Image>();
-                    bar.AddComponent<UnityEngine.UI.Shadow>();
-                    Set(views, "barMsg", bar);
-                }
+                Add(Root("UIViewsController", ui: true), "UIViewsController");
                 break;
             case "Intro":
                 Add(Root("CanvasUI", ui: true), "UIIntroApp");
@@ -71,10 +69,10 @@ public static partial class Scenes
             case "Login":
                 // The companion model (first, so its voice is set up before the screen greets with it) carries its
                 // animator and the voice that moves its mouth.
-                var companion = Root("Companion");
-                companion.AddComponent<Animator>();
-                Add(companion, "Speak");
-                Add(companion, "Companion_In_Login");
+                var companionModel = Root("Companion");
+                companionModel.AddComponent<Animator>();
+                Add(companionModel, "Speak");
+                Add(companionModel, "Companion_In_Login");
                 var login = Add(Root("CanvasUI", ui: true), "OnboardingLoginSignUp");
                 // The sign-up views' six avatar colour swatches and three role options (representative, teacher, student).
                 Set(login, "colorsAvatars", List(login, "UIColorAvatarSignUp", 6));
@@ -101,10 +99,22 @@ public static partial class Scenes
                 var lights = Child(arCamera, "Lights");
                 var ui = Add(Root("CanvasUI", ui: true), "UIController");
                 Add(ui?.gameObject ?? roots.Last(), "PleIQReviewLogs");
-                Add(Root("CanvasUIMenu", ui: true), "UIMenuWindows");
+                var menu = Add(Root("CanvasUIMenu", ui: true), "UIMenuWindows");
+                // The menu's profile removal window: the child's avatar and the button that confirms.
+                if ((object)menu != null)
+                {
+                    Set(menu, "avatarWindowsRemoveConfirmation", Add(Child(menu.gameObject, "avatarWindowsRemoveConfirmation"), "UIAvatarModeCamera")?.gameObject);
+                    var removal = Child(menu.gameObject, "windowRemoveConfirmation");
+                    Child(removal, "Button_RemoveChildrenProfile").AddComponent<UnityEngine.UI.Button>();
+                    Set(menu, "windowRemoveConfirmation", removal);
+                }
+                // The trial's "more info" window, which its buttons open.
+                Add(Child(ui.gameObject, "WindowsTrialMoreInfo"), "UIWindowsTrialMoreInfo");
                 Set(ui, "arCamera", arCamera);
                 Set(ui, "vuforiaBehaviour", vuforia);
                 Set(ui, "lightsCamera", lights);
+                // The coin counter of the interface, which the menu finds by its name.
+                Set(Add(Child(ui?.gameObject ?? roots.Last(), "Coins_Indicator"), "UICoinsIndicator"), "inMain", true);
                 break;
             case "Story":
                 Add(Root("Story"), "Story");
@@ -227,6 +237,12 @@ public static partial class Scenes
         var go = Child(owner.gameObject, name);
         var c = go.AddComponent(type);
         if (c is UnityEngine.UI.InputField) InputParts(go);
+        if (Beside.TryGetValue(type.Name, out var parts))
+            foreach (var part in parts)
+            {
+                var p = go.AddComponent(part);
+                if (part.Assembly == Project) Serialized(p, Depth);
+            }
         if (type.Assembly == Project && depth < Depth)
         {
             building.Add(c);
@@ -263,7 +279,7 @@ public static partial class Scenes
 
     static bool IsPlainData(Type type) =>
         type == typeof(string) || type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-        || (type.IsClass && (type.Attributes & TypeAttributes.Serializable) != 0 && !(type.Namespace ?? "").StartsWith("System")
+        || (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && !(type.Namespace ?? "").StartsWith("System")
             && !typeof(UnityEngine.Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type))
         || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(type);
 

@@ -25,9 +25,12 @@ namespace Server
         class Account
         {
             public string id, first_name, last_name, email, password, app_role = "", app_country = "";
+            public string account_type = "Parent", role;
+            public List<(string id, string name, List<(string id, string name, List<Child> students)> courses)> levels = new();
             public string locale, locale2, created_at, updated_at, license_type, license_expiry_date;
             public bool marketing, weekly, confirmed, activated, expired = true;
             public List<string> visited = new List<string>();
+            public Dictionary<string, string> calbenixProducts = new Dictionary<string, string>();
             public List<Child> children = new List<Child>();
         }
 
@@ -69,6 +72,9 @@ namespace Server
             try { listener.Stop(); listener.Close(); } catch (ObjectDisposedException) { }
         }
 
+        /// <summary>While set, the API answers every request 503, as the server does during maintenance.</summary>
+        public bool InMaintenance { get; set; }
+
         /// <summary>Gives the account a running licence, as an accepted code would. Only tests call it.</summary>
         public void GrantLicence(string email, string licenseType, DateTime expiry)
         {
@@ -86,6 +92,34 @@ namespace Server
         public void ConfirmEmail(string email)
         {
             lock (gate) accounts[email].confirmed = true;
+        }
+
+        /// <summary>Withdraws the account's activation (its code revoked) and keeps its licence dates. Only tests call it.</summary>
+        public void Deactivate(string email)
+        {
+            lock (gate) accounts[email].activated = false;
+        }
+
+        /// <summary>
+        /// Makes the account a school's (role "user" for a shared school account, else its own unique one) with one level
+        /// holding one course of those students, as the school's platform would set it up. Only tests call it.
+        /// </summary>
+        public void MakeSchool(string email, string role, string level, string course, params string[] students)
+        {
+            lock (gate)
+            {
+                var a = accounts[email];
+                a.account_type = "School";
+                a.role = role;
+                a.levels.Add((Guid.NewGuid().ToString(), level, new() { (Guid.NewGuid().ToString(), course,
+                    students.Select(s => new Child { id = Guid.NewGuid().ToString(), name = s, age = 5, color = "blue", created_at = Now(), updated_at = Now() }).ToList()) }));
+            }
+        }
+
+        /// <summary>Gives the account a Calbenix product until expiry, as an accepted Calbenix code would. Only tests call it.</summary>
+        public void GrantCalbenixProduct(string email, string productSlug, DateTime expiry)
+        {
+            lock (gate) accounts[email].calbenixProducts[productSlug] = expiry.ToString("yyyy-MM-dd");
         }
 
         async Task Serve()
@@ -138,6 +172,7 @@ namespace Server
             if (shape.Length >= 2 && shape[0] == "children") shape[1] = "{}";
             if (shape.Length >= 3 && shape[0] == "school") shape[2] = "{}";
             string route = method + " " + string.Join("/", shape);
+            if (InMaintenance && route != "GET ") return (503, Errors("api", "maintenance"));
             // Paths that need no session.
             switch (route)
             {
@@ -241,8 +276,19 @@ namespace Server
                 case "POST calbenix/template2d":
                 case "POST calbenix/template3d": return (200, new JsonObject { ["slug"] = (string)sent?["slug"] });
                 case "GET school/levels":
+                    return (200, new JsonArray(account.levels.Select(l => (JsonNode)new JsonObject
+                        { ["id"] = l.id, ["name"] = l.name, ["courses_count"] = l.courses.Count, ["created_at"] = account.created_at, ["updated_at"] = account.updated_at }).ToArray()));
                 case "GET school/levels/{}/courses":
-                case "GET school/courses/{}/students": return (200, new JsonArray());
+                    return (200, new JsonArray(account.levels.Where(l => l.id == p[2]).SelectMany(l => l.courses.Select(c => (JsonNode)new JsonObject
+                        { ["id"] = c.id, ["name"] = c.name, ["students_count"] = c.students.Count, ["level_id"] = l.id, ["level_name"] = l.name,
+                          ["created_at"] = account.created_at, ["updated_at"] = account.updated_at })).ToArray()));
+                case "GET school/courses/{}/students":
+                    return (200, new JsonArray(account.levels.SelectMany(l => l.courses).Where(c => c.id == p[2]).SelectMany(c => c.students.Select(s =>
+                    {
+                        var json = ChildJson(s).AsObject();
+                        json["course_id"] = c.id;
+                        return (JsonNode)json;
+                    })).ToArray()));
             }
             return (404, Errors("api", "record_not_found"));
         }
@@ -282,7 +328,7 @@ namespace Server
         static JsonObject Details(Account a) => new JsonObject
         {
             ["id"] = a.id, ["name"] = a.first_name + " " + a.last_name, ["first_name"] = a.first_name, ["last_name"] = a.last_name,
-            ["email"] = a.email, ["pleiq_code"] = null, ["account_type"] = "Parent",
+            ["email"] = a.email, ["pleiq_code"] = null, ["account_type"] = a.account_type, ["role"] = a.role,
             ["activated"] = a.activated, ["confirmed"] = a.confirmed, ["confirmed_at"] = null,
             ["created_at"] = a.created_at, ["updated_at"] = a.updated_at,
             ["preferences"] = new JsonObject
@@ -293,7 +339,7 @@ namespace Server
             ["license_type"] = a.license_type, ["license_expiry_date"] = a.license_expiry_date, ["expired"] = a.expired,
             ["children_count"] = a.children.Count, ["app_role"] = a.app_role, ["app_country"] = a.app_country,
             ["visited_experiences"] = new JsonArray(a.visited.Select(v => (JsonNode)v).ToArray()),
-            ["active_codes"] = new JsonArray(), ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(),
+            ["active_codes"] = new JsonArray(), ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(a.calbenixProducts.Select(p => (JsonNode)new JsonObject { ["product_slug"] = p.Key, ["expiry_date"] = p.Value }).ToArray()),
             ["bravefen_books"] = new JsonArray(),
         };
 

@@ -36,13 +36,8 @@ namespace UnityEngine
             }
             set { s_PersistentDataPath = value; Directory.CreateDirectory(value); }
         }
-        public static string dataPath => Path.Combine(AppContext.BaseDirectory, "Data");
-        public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-        public static string temporaryCachePath => Path.Combine(Path.GetTempPath(), "unity-standin", "cache");
 
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
         public static bool isPlaying => true;
         public static string version { get; set; } = "1.0";
         public static string identifier { get; set; } = "com.example.app";
@@ -59,7 +54,8 @@ namespace UnityEngine
             deepLinkActivated?.Invoke(url);
         }
 
-        public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
+        // The system opens the URL whatever the app's logger is set to: it is written out and kept in Host.OpenedURLs.
+        public static void OpenURL(string url) { Host.OpenedURLs.Add(url); Console.Out.WriteLine("Application.OpenURL: " + url); }
         public static void Quit() => Quit(0);
         public static void Quit(int exitCode)
         {

@@ -1,0 +1,301 @@
+// The extra jobs: handwriting books, trial "more info", numbers on cubes, Calbenix pets and art extras, microphone, activity timing.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using RalraRa;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Vuforia;
+using Xunit;
+
+public class ExtraJobTests
+{
+    // A book cover as the shelf makes it (UIGridShelf.PutItemInRow).
+    static UIGridCoverCX Cover(UIGridShelf shelf, string slug)
+    {
+        var cover = Extra.Made<UIGridCoverCX>(slug);
+        cover.option = DataController.instance.GetCXMode(slug);
+        cover.slugItem = slug;
+        cover.shelfGrid = shelf;
+        cover.info = new ItemShelfInfo { slug = slug, type = ItemShelfInfo.TYPE_ITEM.CX };
+        cover.onTouch = s => { };
+        cover.RefreshStatus();
+        return cover;
+    }
+
+    [Fact]
+    public void HandwritingBookOpensTheInstallWindowOffAndroid()
+    {
+        Extra.TrialInMain();
+        var shelf = UnityEngine.Object.FindObjectOfType<UIController>().gridShelf;
+        var install = shelf.uIWindowsCaligrafiaApp;
+        install.TouchButtonBack();
+        UIGridShelf.touched = false;
+
+        // Off Android the handwriting app can't be looked up, so the tap asks to install it; the book is not opened here.
+        Cover(shelf, "CAL30").TouchCover();
+        Host.Run(30);
+
+        Assert.Equal(1f, install.canvasGroup.alpha);
+        Assert.Equal("", PlayerPrefs.GetString("MODE_CX"));
+    }
+
+    [Fact]
+    public void TrialMoreInfoOpensTheBookPdf()
+    {
+        Extra.TrialInMain();
+        var window = UnityEngine.Object.FindObjectOfType<UIWindowsTrialMoreInfo>();
+        UIGridShelf.currentTypeItem = UIGridShelf.TYPE_ITEM.CX;
+        UIGridShelf.currentItemSelected = "CICAL";
+        int opened = Host.OpenedURLs.Count;
+
+        window.ShowWindowsTrialMoreInfo();
+        window.TouchButtonAction();
+
+        Assert.Equal(DataController.instance.GetTextUI("ui_trial_case_books_cx_title"), window.textTitle.text);
+        Assert.Equal(new[] { "https://downloads.example/downloads/interactive_book_cal.pdf" }, Host.OpenedURLs.Skip(opened));
+    }
+
+    [Fact]
+    public void ActivityTimeCountsFromOpeningUntilItsChallengeCloses()
+    {
+        Extra.TrialInMain();
+        var analytics = DataController.instance.ANA;
+        var seconds = typeof(WelveLorAnalytics).GetField("secondsEventActivity", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        // A card of the activities catalogue opens a challenge.
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(new ActivityInfo
+        {
+            slugActivity = "LIN_VIS_Sort_Alpha", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE,
+        }, true);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+        Host.Run(30);
+        float opened = (float)seconds.GetValue(analytics);
+        Assert.True(opened >= 1f, "seconds counted: " + opened);
+
+        // Leaving it unfinished stops the count.
+        UnityEngine.Object.FindObjectOfType<Challenge>().CloseChallengeUncompleted();
+        Host.Run(30);
+        float closed = (float)seconds.GetValue(analytics);
+        Assert.InRange(closed, opened, opened + 0.1f);
+    }
+
+    // Cube 6's faces as the marker list names them (Resources holds no marker list), and a marker object of the AR scene.
+    static TrackableBehaviour CubeSixFace(char face)
+    {
+        PleIQARController.Cube6 = new WelveLorCube();
+        foreach (char c in "6012345") PleIQARController.Cube6.trackables[c] = "cube_06_number_" + c;
+        var marker = new GameObject("marker").AddComponent<TrackableBehaviour>();
+        marker.TrackableName = "cube_06_number_" + face;
+        marker.gameObject.AddComponent<PleIQTrackableEventHandler>();
+        Host.Run(1);
+        return marker;
+    }
+
+    [Fact]
+    public void CubeNumberFaceShowsItsCountingScene()
+    {
+        Extra.TrialInMain();
+        var marker = CubeSixFace('3');
+
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Host.Run(5);
+
+        Assert.NotNull(marker.GetComponent<Number_3>());
+        var loader = marker.GetComponent<VisualLoaderExperience>();
+        Assert.Contains("obj/prefabs/elephant", loader.dependencies);
+        Assert.Contains("obj/names/EN/elephant_s", loader.dependencies);
+    }
+
+    [Fact]
+    public void CubeNumberFaceIsNotShownWithoutTheCubes()
+    {
+        Extra.ParentInMain();
+        var marker = CubeSixFace('3');
+
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Host.Run(5);
+
+        Assert.DoesNotContain(marker.TrackableName, PleIQDataTrackable.trackableInTracking);
+        Assert.Null(marker.GetComponent<Number_3>());
+    }
+
+    // The pets grid with one dog of the ADIV1 product: the card prefab and the pets list the scene holds.
+    static UIGridCoverCalbenixPetSelection PetCard(UIController ui)
+    {
+        ui.gridCalbenixPetSelection.cardCalbenixPetsSelection = Extra.Made<UIGridCoverCalbenixPetSelection>("card").gameObject;
+        WelveLorInfo.instance.petsInfo.petsDogs = new List<CalbenixPetInfo>
+        {
+            new CalbenixPetInfo { slugPet = "dog_dalmatian", enabledIn = new List<ARTELMODE> { ARTELMODE.ADIV1 },
+                                  parameters = new CalbenixPetParameters(), infoAudios = new CalbenixPetNumAudiosType() },
+        };
+        WelveLorInfo.instance.petsInfo.petsCats = new List<CalbenixPetInfo>();
+        ui.TouchButtonPetsSelection();
+        var card = UnityEngine.Object.FindObjectsOfType<UIGridCoverCalbenixPetSelection>().Single(c => c.name == "Template_1");
+        card.TouchPetCover();
+        Host.Run(30);
+        return card;
+    }
+
+    // The pets cover of the ADIV1 book as the marker list names it.
+    static TrackableBehaviour PetsCover()
+    {
+        PleIQARController.CoverPets = new WelveLorCalbenix();
+        PleIQARController.CoverPets.trackables[0] = new InfoPage(0, "calbenix_adiv1_cover", "ADIV1");
+        var marker = new GameObject("marker").AddComponent<TrackableBehaviour>();
+        marker.TrackableName = "calbenix_adiv1_cover";
+        marker.gameObject.AddComponent<PleIQTrackableEventHandler>();
+        Host.Run(1);
+        return marker;
+    }
+
+    [Fact]
+    public void CalbenixPetChosenInTheGridIsScannedIntoAR()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ADIV1", DateTime.Today.AddYears(1)));
+        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        var card = PetCard(ui);
+        Assert.True(card.actived);
+
+        ui.gridCalbenixPetSelection.TouchSeeInAR();
+        var marker = PetsCover();
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Host.Run(5);
+
+        // The pets cover shows the chosen pet's realistic model, with the pet controls.
+        Assert.True(UIGridShelfPetsSelection.needScanPet);
+        Assert.NotNull(PleIQDataTrackable.canvasCalbenixPetAR);
+        Assert.Equal("obj/realistic/dog_dalmatian", marker.GetComponent<VisualLoaderExperience>().dependencies[0]);
+    }
+
+    [Fact]
+    public void CalbenixPetWithoutItsProductAsksForACode()
+    {
+        Extra.ParentInMain();
+        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        var activation = ui.gridShelf.uIWindowsCodeActivation;
+        UIViewsController.instance.TurnOffCanvasGroup(activation.canvasGroup);
+        var card = PetCard(ui);
+        Assert.False(card.actived);
+
+        ui.gridCalbenixPetSelection.TouchSeeInAR();
+        var marker = PetsCover();
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Host.Run(5);
+
+        Assert.False(UIGridShelfPetsSelection.needScanPet);
+        Assert.Equal(1f, activation.canvasGroup.alpha);
+        Assert.DoesNotContain(marker.TrackableName, PleIQDataTrackable.trackableInTracking);
+        Assert.Null(marker.GetComponent<VisualLoaderExperience>());
+    }
+
+    // The 3D colouring challenge opened from the activities catalogue, and its template of the flower (ACOL1) as its grid makes it.
+    static UICalbenixItemGrid3DColoring FlowerTemplate()
+    {
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(new ActivityInfo
+        {
+            slugActivity = "VIS_NAT_3D_Coloring_1", slugIntelligence = "VIS", typeActivity = TYPE_ACTIVITY.CHALLENGE, haveTutorial = false,
+        }, true);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_VIS_NAT_3D_Coloring_1");
+        Host.Run(5);
+        var challenge = UnityEngine.Object.FindObjectOfType<Challenge_VIS_NAT_3D_Coloring_1>();
+        challenge.windowsProcess.HideWindowsProcess();
+        UIViewsController.instance.TurnOffCanvasGroup(challenge.windowsActivation.canvasGroup);
+        var template = Extra.Made<UICalbenixItemGrid3DColoring>("flower");
+        template.mainScript = challenge;
+        template.infoObject = new UICalbenixItemObject3DInfo { slugObject3D = "flower", product = ARTELMODE.ACOL1 };
+        challenge.ReviewStatusCover(template);
+        return template;
+    }
+
+    [Fact]
+    public void CalbenixTemplateIsEmailedAndItsPdfOpened()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
+        var template = FlowerTemplate();
+        var process = template.mainScript.windowsProcess;
+
+        template.Touch();
+        Assert.Equal(1f, process.canvasGroup.alpha);
+        process.TouchButtonSendEmail();
+        Run.Until(() => process.view2.activeSelf);
+        Assert.Contains("POST /calbenix/template3d", Servers.Server.Requests.ToArray());
+
+        int opened = Host.OpenedURLs.Count;
+        process.TouchButtonOpenLink();
+        Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));
+    }
+
+    [Fact]
+    public void CalbenixTemplateIsNotReportedSentWhenTheSessionHasEnded()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
+        var template = FlowerTemplate();
+        var process = template.mainScript.windowsProcess;
+        template.Touch();
+        // The session ends on the server (the account logged out elsewhere).
+        Run.Call("DELETE", "users/logout", null, DataController.instance.parent.jwt);
+
+        process.TouchButtonSendEmail();
+        Run.Until(() => DataController.instance.api.sessionExpired);
+        Host.Run(5);
+
+        Assert.False(process.view2.activeSelf);
+    }
+
+    [Fact]
+    public void CalbenixTemplateWithoutItsProductAsksForACode()
+    {
+        Extra.ParentInMain();
+        var template = FlowerTemplate();
+
+        template.Touch();
+
+        Assert.Equal(1f, template.mainScript.windowsActivation.canvasGroup.alpha);
+        Assert.Equal(0f, template.mainScript.windowsProcess.canvasGroup.alpha);
+    }
+
+    [Fact]
+    public void ReadingAloudIsRecordedAndConfirmedWithoutAMicrophone()
+    {
+        Extra.TrialInMain();
+        // A dynamic challenge with one reading step and its sentences, as its scene holds them.
+        var challenge = Extra.Made<DynamicChallenge>("Challenge");
+        var read = Extra.Made<SoundPlayback.SoundPlaybackReadDynamic>("read");
+        read.transform.SetParent(challenge.transform, false);
+        read.levelEnd = true;
+        read.text = read.gameObject.AddComponent<TMPro.TextMeshPro>();
+        var sentences = Extra.Made<SoundPlaybackOptionsBank>("sentences");
+        sentences.options = new[] { new PlaybackData { text = "Mi mamá me mima", audioId = "read_1", optionData = new OptionData("UAC_SPRD", "read_1") } };
+        read.optionsBanks = new[] { sentences };
+        Host.Run(2);
+        Assert.Equal("Mi mamá me mima", read.text.text);
+
+        // The stand-in has no microphone: the recording holds nothing and plays nothing back.
+        read.PressRecord();
+        read.PressRecord();
+        Assert.True(read.playbackView.activeSelf);
+        read.PlayRecording();
+        Assert.False(read.audioSource.isPlaying);
+
+        Assert.False(ChallengeController.instance.finishChallenge);
+        read.OnPressOk();
+        Run.Until(() => ChallengeController.instance.finishChallenge);
+    }
+
+    [Fact]
+    public void RecorderWithoutAMicrophoneIsReadyAgainAfterItsPlayback()
+    {
+        Extra.TrialInMain();
+        var recorder = Extra.Made<SoundRecorder>();
+
+        recorder.OnPressRecord();
+        recorder.OnPressStopRecord();
+        Host.Run(2);
+
+        Assert.True(recorder.buttonRecord.interactable);
+        Assert.True(recorder.buttonContinue.interactable);
+        Assert.False(recorder.buttonStop.gameObject.activeSelf);
+    }
+}
