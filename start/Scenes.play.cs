@@ -23,6 +23,9 @@ public static partial class Scenes
             // The companion of the start screens is an animated model.
             foreach (var companion in roots.SelectMany(r => r.GetComponentsInChildren<Companion_In_Login>(true))) companion.gameObject.AddComponent<Animator>();
             var views = roots.Select(r => r.GetComponent<UIViewsController>()).First(c => c != null);
+            // The message bar is an image with a shadow, tinted for advice or error.
+            views.barMsg.AddComponent<Image>();
+            views.barMsg.AddComponent<Shadow>();
             // The companion's banner pictures (companion, Sytaro, Beto).
             views.companionMsg.imagesCharacters = Sprites(3);
             // The exit button over a challenge closes it as uncompleted.

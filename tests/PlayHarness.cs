@@ -94,6 +94,13 @@ public static class Play
         UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
     }
 
+    /// <summary>Back to the repository's Resources and a server stand-in without bundles.</summary>
+    public static void Leave()
+    {
+        Host.ResourcesPath = null;
+        Servers.Server.BundlesFolder = null;
+    }
+
     /// <summary>The project's static state as a new launch of the app finds it: every type initialised again.</summary>
     static void NewProcess()
     {

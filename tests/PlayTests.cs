@@ -8,8 +8,11 @@ using UnityEngine.UI;
 using Vuforia;
 using Xunit;
 
-public class PlayTests
+public class PlayTests : System.IDisposable
 {
+    // The next tests read the repository's Resources again.
+    public void Dispose() => Play.Leave();
+
     [Fact]
     public void ScanningACubeFaceShowsItsExperience()
     {
@@ -153,7 +156,7 @@ public class PlayTests
         var buttons = Object.FindObjectsOfType<HubButtonInfo>();
         Assert.Equal(new[] { "LIN_VIS_Dobble_1", "LIN_VIS_Face_Parts_1" }, buttons.Select(b => b.infoActivity.slugActivity).OrderBy(s => s));
 
-        buttons.Single(b => b.infoActivity.slugActivity == "LIN_VIS_Dobble_1").SendMessage("OnMouseDown");
+        buttons.Single(b => b.infoActivity.slugActivity == "LIN_VIS_Dobble_1").SendMessage("OnMouseDown", null);
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
         Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
     }
