@@ -69,6 +69,16 @@ public static partial class Scenes
                 dobble.image.AddComponent<Dobble_Image>();
             }
         }
+        if (scene == "Story")
+        {
+            // The story's page and title texts, and its page buttons.
+            var story = roots[0].GetComponent<Story>();
+            story.pageText = Child(story.gameObject, "PageText").AddComponent<TMPro.TextMeshPro>();
+            story.titleText = Child(story.gameObject, "TitleText").AddComponent<TMPro.TextMeshPro>();
+            story.ui.imagePage.gameObject.AddComponent<RawImage>();
+            foreach (var button in new[] { story.ui.buttonNext, story.ui.buttonBack })
+                button.AddComponent<Button>().image = button.AddComponent<Image>();
+        }
         if (scene != "Main") return;
         var ui = roots.Select(r => r.GetComponent<UIController>()).FirstOrDefault(c => c != null);
         if (ui == null) return;
@@ -101,6 +111,9 @@ public static partial class Scenes
         windows.cardActivityPhone = windows.cardActivityTablet = Template("CardActivity", "UIAccessActivityElement");
         var card = windows.cardActivityPhone.GetComponent<UIAccessActivityElement>();
         windows.cardActivityPhone.AddComponent<Button>().onClick.AddListener(card.PlayAccess);
+        // The printable resources' cards: a tap opens the resource.
+        windows.cardResourcePhone = windows.cardResourceTablet = Template("CardResource", "UIAccessResourceElement");
+        windows.cardResourcePhone.AddComponent<Button>().onClick.AddListener(windows.cardResourcePhone.GetComponent<UIAccessResourceElement>().TouchSeeResource);
         // The shelf's title rows are texts; its cards: a tap picks the cubes or the book.
         var shelf = ui.gridShelf;
         foreach (var row in new[] { shelf.rowLineTitle, shelf.rowLineSubTitle, ui.gridPreview.rowLineTitle }) row.AddComponent<Text>();

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
@@ -24,10 +25,32 @@ public static class Play
         ["challenges/lin_vis_dobble_1"] = new[] { "assets/assetbundle/challenges/lin_vis_dobble_1/sticker_magnifier_1.png" },
     };
 
+    // Bundles with content (a zip of asset path -> text): a story's script and the narration of its pages.
+    static readonly Dictionary<string, (string path, string text)[]> Zips = new Dictionary<string, (string, string)[]>
+    {
+        ["stories/k_inter_my_pink_skateboard/en"] = new[]
+        {
+            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/script/script_en.json",
+             "{\"chapters\":[{\"pages\":[{\"title\":true,\"text\":\"My pink skateboard\",\"id\":\"p0\",\"image\":\"cover\"}]}," +
+             "{\"pages\":[{\"title\":false,\"text\":\"Ana rides her skateboard.\",\"id\":\"p1\",\"image\":\"p1\"}]}],\"keywords\":{}}"),
+            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/en/sounds/p0.wav", ""),
+            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/en/sounds/p1.wav", ""),
+            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/en/images/cover.png", ""),
+            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/en/images/p1.png", ""),
+        },
+    };
+
     // The bundle index: the bundles each activity needs.
     static readonly Dictionary<string, string> Activities = new Dictionary<string, string>
     {
         ["LIN_VIS_Dobble_1"] = "challenges/lin_vis_dobble_1",
+    };
+
+    /// <summary>A story of the catalogue.</summary>
+    public static ActivityInfo Skateboard => new ActivityInfo
+    {
+        slugActivity = "K_INTER_My_Pink_Skateboard", slugIntelligence = "INTER", typeActivity = TYPE_ACTIVITY.STORY,
+        languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
     };
 
     /// <summary>A challenge of the catalogue: find the sticker of the magnifier among nine (the "Dobble" activity).</summary>
@@ -99,6 +122,7 @@ public static class Play
     {
         Host.ResourcesPath = null;
         Servers.Server.BundlesFolder = null;
+        Servers.Server.PrintableResources = new System.Text.Json.Nodes.JsonArray();
     }
 
     /// <summary>The project's static state as a new launch of the app finds it: every type initialised again.</summary>
@@ -140,6 +164,14 @@ public static class Play
         {
             string file = bundle.Key.Replace('/', '_');
             File.WriteAllLines(Path.Combine(root, "bundles", file), bundle.Value);
+            items.Add($"{{\"assetBundle\":\"{bundle.Key}\",\"versionHashStr\":\"{Math.Abs(bundle.Key.GetHashCode()):x32}\",\"crc\":0,\"size\":0,\"fileName\":\"{file}\"}}");
+        }
+        foreach (var bundle in Zips)
+        {
+            string file = bundle.Key.Replace('/', '_');
+            using (var zip = ZipFile.Open(Path.Combine(root, "bundles", file), ZipArchiveMode.Create))
+                foreach (var asset in bundle.Value)
+                    using (var entry = new StreamWriter(zip.CreateEntry(asset.path).Open())) entry.Write(asset.text);
             items.Add($"{{\"assetBundle\":\"{bundle.Key}\",\"versionHashStr\":\"{Math.Abs(bundle.Key.GetHashCode()):x32}\",\"crc\":0,\"size\":0,\"fileName\":\"{file}\"}}");
         }
         Write("AssetBundleInfo/StandaloneLinux64/assetBundleInfo.json.json", "{\"items\":[" + string.Join(",", items) + "]}");

@@ -1,6 +1,7 @@
 // The play jobs (shelf, bundles, AR markers, hubs, reminders, activities) and the locks and AR gates they rest on.
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
@@ -196,5 +197,38 @@ public class PlayTests : System.IDisposable
         Assert.Contains(voice.clip.name, new[] { "Hello_Are_You_There", "Hello_Are_You_There_Lets_Explore", "Hello_Are_You_There_Lets_Learn",
                                                  "Hello_Are_You_There_Lets_Play", "Hey_Do_You_Want_Play_With_Me" });
         Assert.True(ui.reminderTracking.visualReminder.activeSelf);
+    }
+
+    [Fact]
+    public void PlayingAStoryOpensItsScriptFromTheStoryBundle()
+    {
+        Play.FreshDevice("story");
+        Play.ParentInMain();
+
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Skateboard, true);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Story" && Object.FindObjectOfType<Story>().titleText.text != "");
+
+        Assert.Equal("My pink skateboard", Object.FindObjectOfType<Story>().titleText.text);
+        Assert.Contains("GET /v2.60/StandaloneLinux64/stories_k_inter_my_pink_skateboard_en", Servers.Server.Requests);
+    }
+
+    [Fact]
+    public void ThePrintableResourcesAreListedKeptAndOpened()
+    {
+        Play.FreshDevice("resources");
+        Servers.Server.PrintableResources = (JsonArray)JsonNode.Parse(@"[{""title"":{""es"":""Plantilla"",""en"":""Template"",""pt"":""Modelo""},
+            ""desc"":{""es"":"""",""en"":"""",""pt"":""""},""info"":{""es"":"""",""en"":"""",""pt"":""""},
+            ""urls"":{""es"":""https://downloads.example/es.pdf"",""en"":""https://downloads.example/en.pdf"",""pt"":""https://downloads.example/pt.pdf""}}]");
+        Play.ParentInMain();
+        var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
+        string kept = Path.Combine(Application.persistentDataPath, "Resources", "resources_pleiq.json");
+
+        windows.ShowWindowsAccessActivities();
+        Run.Until(() => File.Exists(kept));
+        windows.ShowContentResources();
+        Object.FindObjectOfType<UIAccessResourceElement>().GetComponent<Button>().onClick.Invoke();
+
+        Assert.Contains("https://downloads.example/en.pdf", File.ReadAllText(kept));
+        Assert.Equal("https://downloads.example/en.pdf", Host.OpenedURLs.Last());
     }
 }

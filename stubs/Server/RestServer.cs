@@ -55,6 +55,9 @@ namespace Server
         /// <summary>The asset bundle path: GET /v2.60/&lt;platform&gt;/&lt;file&gt; gives the file of that name in this folder, when set.</summary>
         public string BundlesFolder { get; set; }
 
+        /// <summary>The printable resources list (resources_pleiq.json) the resources host gives; empty unless a test fills it.</summary>
+        public JsonArray PrintableResources { get; set; } = new JsonArray();
+
         public RestServer()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
@@ -195,7 +198,7 @@ namespace Server
                     return (200, new JsonObject { ["email"] = email });
                 }
                 case "PUT activation-code/promo": return (200, new JsonObject { ["email"] = (string)sent?["email"] });
-                case "GET Assets/Resources/resources_pleiq.json": return (200, new JsonObject { ["resources"] = new JsonArray() });
+                case "GET Assets/Resources/resources_pleiq.json": return (200, new JsonObject { ["resources"] = PrintableResources.DeepClone() });
             }
             // Images (Assets/...) are not kept here; bundles (v2.60/...) only in BundlesFolder (see Answer).
             if (p.Length > 0 && (p[0] == "Assets" || p[0].StartsWith("v2"))) return (404, Errors("api", "record_not_found"));
