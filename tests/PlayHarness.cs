@@ -85,10 +85,11 @@ public static class Play
       {""group"":""CX_TLN1"",""markers"":[{""key"":""0"",""trackable"":""marker_tln1_03_lion"",""book"":""TLN1"",""page"":3}]}],
       ""relationships"":[{""slug1"":""sun"",""slug2"":""xylophone_ar""}]}";
 
-    // The activity catalogue: two LIN challenges, the first one open in the free trial.
+    // The activity catalogue: three LIN challenges, the first and the last open in the free trial.
     const string Catalogue = @"{""hubsPleIQ"":[{""slugIntelligence"":""LIN"",""activities"":[
         {""slugActivity"":""LIN_VIS_Dobble_1"",""nameActivity"":""act_dobble"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]},
-        {""slugActivity"":""LIN_VIS_Face_Parts_1"",""nameActivity"":""act_face_parts"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":false,""books"":[]}]}]}";
+        {""slugActivity"":""LIN_VIS_Face_Parts_1"",""nameActivity"":""act_face_parts"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":false,""books"":[]},
+        {""slugActivity"":""LIN_VIS_2_Space"",""nameActivity"":""act_space"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]}]}]}";
 
     // The shelf: the cubes, and two books (one that needs its code, one always open).
     const string Shelf = @"{""catWelveLor"":{""type"":""WELVELOR"",""idTitle"":""ui_shelf_cubes"",""idSubTitle"":""ui_shelf_cubes"",""items"":[

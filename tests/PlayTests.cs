@@ -154,6 +154,7 @@ public class PlayTests : System.IDisposable
 
         Play.Marker("cube_01_companion").SetStatus(TrackableBehaviour.Status.TRACKED);
         Run.Until(() => Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
+        // The trial's hub leaves out the space letters outside Spanish.
         var buttons = Object.FindObjectsOfType<HubButtonInfo>();
         Assert.Equal(new[] { "LIN_VIS_Dobble_1", "LIN_VIS_Face_Parts_1" }, buttons.Select(b => b.infoActivity.slugActivity).OrderBy(s => s));
 
