@@ -354,7 +354,7 @@ public class UIWindowsCodeActivation : MonoBehaviour {
                                 // code" link is replaced by a problem message. That method also
                                 // disables the link's button, and it stays disabled until
                                 // SetTextWhereFoundCode runs again.
-                                if (UIGridShelf.currentItemSelected.ToUpper().Contains("JCS") == true) {
+                                if (UIGridShelf.currentItemSelected?.ToUpper().Contains("JCS") == true) {
                                     SetTextProblemWithCodeJCS();
                                 }
 
@@ -484,7 +484,7 @@ public class UIWindowsCodeActivation : MonoBehaviour {
                         case 11:
                             {
                                 Debug.Log("<api><code> - Error Invalid");
-                                if (UIGridShelf.currentItemSelected.ToUpper().Contains("JCS") == true) {
+                                if (UIGridShelf.currentItemSelected?.ToUpper().Contains("JCS") == true) {
                                     SetTextProblemWithCodeJCS();
                                 }
                                 UIViewsController.instance.PlaySerialInvalid();
