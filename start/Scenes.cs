@@ -252,10 +252,10 @@ public static partial class Scenes
                 var p = go.AddComponent(part);
                 if (part.Assembly == Project) Serialized(p, Depth);
             }
+        if (type.Name == "UICodeActivation") CodeParts(c, depth);
         if (type.Assembly == Project && depth < Depth)
         {
             building.Add(c);
-            if (type.Name == "UICodeActivation") CodeParts(c, depth);
             Serialized(c, depth + 1);
         }
         return c;
