@@ -284,19 +284,43 @@ public class AccountTests
     }
 
     [Fact]
-    public void DeleteAccountAndStoreLinksOpenTheirPages()
+    public void DeleteAccountOpensItsWebPage()
     {
-        InMain("links");
+        InMain("delete");
         // The menu never lists the delete row (UIMenuAccountSection.BuildSection hides it); the row of that function, touched.
         var row = new GameObject("ItemEliminate").AddComponent<UIItemAccountNormal>();
         row.typeItem = TYPE_FUCTION_ACCOUT.ELIMINATE;
-        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(row.TouchButton));
 
-        // The code window of a book not yet bought (the cover tap names it): obtain it, or renew it.
-        UIGridShelf.currentItemMoreInfo = "bn3";
-        var window = Object.FindObjectOfType<UIWindowsCodeActivation>();
-        Assert.StartsWith("https://", OpenedUrl(window.TouchButtonObtain));
-        Assert.Equal("https://store.example/products/codigo-de-renovacion-licencia-balancin", OpenedUrl(window.TouchButtonObtainCodeRenovation));
+        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(row.TouchButton));
+    }
+
+    [Fact]
+    public void ShelfCodeWindowRefusesTheCodeAndLinksToTheStore()
+    {
+        Play.FreshDevice("shelf-code");
+        Play.ParentInMain();
+        var ui = Object.FindObjectOfType<UIController>();
+        ui.DisplayShelfProductsCX();
+        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<Button>().onClick.Invoke();
+        Host.Run(30);
+        var window = ui.gridShelf.uIWindowsCodeActivation;
+        int sent = Sent("PUT /parents/activate");
+
+        var code = window.uICodeActivation;
+        foreach (var (part, text) in new[] { (code.part1, "TLN"), (code.part2, "123"), (code.part3, "456") })
+        {
+            part.inputField.text = text;
+            part.ChangeValueInputField();
+        }
+        window.TouchButtonActive();
+        Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_error_code_invalid"));
+        Assert.Equal(sent + 1, Sent("PUT /parents/activate"));
+        Assert.False(window.loader.activeSelf);
+        Assert.Equal(STATUS_LICENSE.NEVER_USED, DataController.instance.parent.GetStatusLicenseBook("TLN1"));
+
+        // Buy the book, or renew its code.
+        Assert.Equal(WelveLorInfo.instance.GetURLProduct("TLN1"), OpenedUrl(window.TouchButtonObtain));
+        Assert.Equal("https://store.example/products/codigo-de-renovacion-licencia-trazos-y-letras-1", OpenedUrl(window.TouchButtonObtainCodeRenovation));
     }
 
     [Fact]
