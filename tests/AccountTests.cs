@@ -14,10 +14,10 @@ public class AccountTests
 {
     const string Password = "secret123";
 
-    /// <summary>A fresh device started with no saved user, run to the Login scene; gives its screen.</summary>
+    /// <summary>A fresh device (a new launch: the project's static state as new) started with no saved user, run to the Login scene; gives its screen.</summary>
     static OnboardingLoginSignUp OpenLogin()
     {
-        Run.FreshDevice("account");
+        Play.FreshDevice("account");
         Host.SceneBuilder = Scenes.Build;
         Scenes.Build(Scenes.First);
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
@@ -68,9 +68,10 @@ public class AccountTests
 
     static int Sent(string request) => Servers.Server.Requests.ToArray().Count(r => r == request);
 
-    /// <summary>A parent's device logged in by an earlier run, opened to Main.</summary>
+    /// <summary>A parent's device logged in by an earlier run, launched anew (Play.FreshDevice) and opened to Main.</summary>
     static void InMain(string name)
     {
+        Play.FreshDevice(name);
         ParentDevice.Saved(name);
         ParentDevice.Open();
     }
