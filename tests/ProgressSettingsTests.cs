@@ -78,6 +78,25 @@ public static class ParentDevice
         UnityEngine.Object.FindObjectsOfType<UIItemAccountNormal>().First(r => r.typeItem == function);
 
     public static void Frames(Func<bool> done) => Run.Until(done);
+
+    /// <summary>
+    /// The child plays the letter cards from the catalogue: each answer is given as the challenge gives it (SetOptionInCard on
+    /// the letter's card), the levels are won (their coins), and the challenge is closed back to Main.
+    /// </summary>
+    public static void PlayLetterCards(int levels, params (string letter, bool right)[] answers)
+    {
+        var activity = new ActivityInfo { slugActivity = "LIN_VIS_1_Cards", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE, haveTutorial = false };
+        UnityEngine.Object.FindObjectOfType<HubAccessActivities>().OpenActivity(activity, fromView: true);
+        Frames(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards" && UnityEngine.Object.FindObjectOfType<Challenge>() != null);
+        foreach (var (letter, right) in answers) ChallengeController.instance.SetOptionInCard(letter, right, "UAC_COL" + letter);
+        for (int level = 1; level <= levels; level++) CoinsController.instance.AddCoinsByChallenge(level);
+        UnityEngine.Object.FindObjectOfType<Challenge>().CloseChallenge();
+        Frames(() => SceneManager.GetActiveScene().name == "Main" && UI != null);
+        Host.Run(30);
+    }
+
+    public static string ChildFile(string name, string child = null) =>
+        Path.Combine(Application.persistentDataPath, child ?? ChildId, name + "_" + (child ?? ChildId) + ".json");
 }
 
 public class ProgressSettingsTests
@@ -387,5 +406,208 @@ public class ProgressSettingsTests
         tutorial.GoToNext();
         ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Main");
         Assert.Equal(new[] { "Loader", "Tutorial", "Loader", "Main" }, loaded);
+    }
+
+    // E5: the time the child plays is kept on the device when the app quits (user_timer_tracker.json), sent when it opens again
+    // (PUT /children/{id}/time), and then reported every minute.
+    [Fact]
+    public void PlayTimeIsKeptAtQuitAndReportedAfterwards()
+    {
+        ParentDevice.Saved("play-time");
+        ParentDevice.Open();
+        Host.Run(10 * 30);
+        Application.Quit();
+        var kept = JsonUtility.FromJson<TimeTracker.TimesTracked>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_timer_tracker.json")));
+        int played = kept.childrenTimes.Single(t => t.childId == ParentDevice.ChildId).time;
+        Assert.InRange(played, 10, 20);
+
+        Host.Reset(Scenes.First);
+        string time = "PUT /children/" + ParentDevice.ChildId + "/time";
+        ParentDevice.Open();
+        ParentDevice.Frames(() => Servers.Server.Requests.Contains(time));
+        Assert.Equal(played, (int)ParentDevice.Child["total_time"]);
+        Host.Run(61 * 30);
+        ParentDevice.Frames(() => Servers.Server.Requests.Count(r => r == time) == 2);
+        Assert.InRange((int)ParentDevice.Child["total_time"], played + 59, played + 62);
+    }
+
+    // G5: a blocked hub opens the invitation; with the e-mail confirmed it is sent to the promotion API (PUT
+    // /activation-code/promo, on the stand-in) and the device remembers it; an unconfirmed e-mail sends nothing.
+    [Fact]
+    public void PromoInvitationIsSentOnceTheEmailIsConfirmed()
+    {
+        ParentDevice.Saved("promo");
+        ParentDevice.Open();
+        UIViewsController.instance.ShowWindowsInvitation();
+        var invitation = UIViewsController.instance.uIWindowsInvitation;
+        invitation.TouchStartButton();
+        invitation.inputName.text = "Ana Diaz";
+        invitation.ReviewName(invitation.inputName.gameObject);
+        invitation.inputEmail1.text = ParentDevice.Email;
+        invitation.inputEmail2.text = "other@mail.example";
+        int before = Servers.Server.Requests.Count;
+        invitation.TouchSentButton();
+        Host.Run(60);
+        Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.Skip(before));
+
+        invitation.inputEmail2.text = ParentDevice.Email;
+        invitation.TouchSentButton();
+        ParentDevice.Frames(() => invitation.contDone.activeSelf);
+        Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.Skip(before));
+        Assert.Equal(1, PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV));
+    }
+
+    // G2: the internet check asks the check host, which the start sends to the server stand-in on 127.0.0.1; a host that does not
+    // answer, or no network at all, counts as offline.
+    [Fact]
+    public void InternetCheckGoesToTheStandIn()
+    {
+        ParentDevice.Saved("internet");
+        ParentDevice.Open();
+        bool? Check()
+        {
+            bool? online = null;
+            UIViewsController.instance.StartCoroutine(WelveLorInfo.CheckInternetConnection(false, r => online = r));
+            Run.Until(() => online != null, 30);
+            return online;
+        }
+        int before = Servers.Server.Requests.Count;
+        Assert.True(Check());
+        Assert.Contains("GET /", Servers.Server.Requests.Skip(before));
+        Assert.StartsWith("http://127.0.0.1:", UnityEngine.Networking.UnityWebRequest.hostRedirects["google.com"]);
+
+        var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        listener.Start();
+        try
+        {
+            UnityEngine.Networking.UnityWebRequest.hostRedirects["google.com"] = "http://127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port + "/";
+            Assert.False(Check());
+            Application.internetReachability = NetworkReachability.NotReachable;
+            Assert.False(Check());
+        }
+        finally
+        {
+            listener.Stop();
+            Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Servers.PointAt(Servers.Server.BaseUrl);
+        }
+    }
+
+    // F6: background sound and sight words switch from the camera screen, break time and continue-activity from the menu;
+    // each choice is kept in prefs, break time off stops the play-time count, and a reopened app starts with them.
+    [Fact]
+    public void TogglesAreKeptAndTakeEffect()
+    {
+        ParentDevice.Saved("toggles");
+        ParentDevice.Open();
+        var ui = ParentDevice.UI;
+        Assert.True(WelveLorInfo.instance.SOUND_BACKGROUND_APP);
+        ui.ChangeSoundBackground();
+        Assert.Equal((2, false), (PlayerPrefs.GetInt("SOUND_BACKGROUND"), WelveLorInfo.instance.SOUND_BACKGROUND_APP));
+        UnityEngine.Object.FindObjectOfType<SightWordSwitcher>().SightWordSwitcherController();
+        Assert.Equal(1, PlayerPrefs.GetInt("SIGHT_WORD"));
+
+        ParentDevice.OpenMenu();
+        var rows = UnityEngine.Object.FindObjectsOfType<UIItemAccountExtendedDouble>();
+        rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).TouchButtonRight();
+        rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.CONTINUE_ACTIVITY).TouchButtonRight();
+        Assert.Equal((2, 2), (PlayerPrefs.GetInt("BREAK_TIME_ACTIVED"), PlayerPrefs.GetInt("CONTINUE_ACTIVITY_ACTIVED")));
+        UnityEngine.Object.FindObjectOfType<UIMenuBar>().CloseMenu();
+        string used = "SCREEN_TIME" + ParentDevice.ChildId;
+        int counted = PlayerPrefs.GetInt(used);
+        Host.Run(5 * 30);
+        Assert.Equal(counted, PlayerPrefs.GetInt(used));
+
+        Host.Reset(Scenes.First);
+        ParentDevice.Open();
+        Assert.False(WelveLorInfo.instance.SOUND_BACKGROUND_APP);
+        Assert.True(WelveLorInfo.instance.SIGHT_WORD_APP);
+    }
+
+    // E1: closing a played challenge keeps its progress in the child's folder: the intelligence file (the challenge's and the
+    // intelligence's progress from the cards) and the cards file (each question's attempts and successes).
+    [Fact]
+    public void ClosingAChallengeStoresItsProgressOnTheDevice()
+    {
+        ParentDevice.Saved("store");
+        ParentDevice.Open();
+        ParentDevice.PlayLetterCards(1, ("A", true), ("B", false), ("B", true));
+
+        var lin = JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(ParentDevice.ChildFile("lin_data")));
+        // The letters card averages its 26 letters: A 100 %, B 50 %.
+        Assert.Equal(150f / 26, lin.proInteDevice, 3);
+        Assert.Equal(150f / 26, lin.challenges.Single(c => c.name == "LIN_VIS_1_Cards").progressChallenge, 3);
+        var cards = JsonNode.Parse(File.ReadAllText(ParentDevice.ChildFile("cards")))["cards"]["unique"].AsArray();
+        var asked = cards.Where(c => c["questionsCard"].AsArray().Count > 0)
+                         .ToDictionary(c => (string)c["id"], c => ((int)c["questionsCard"][0]["attempts"], (int)c["questionsCard"][0]["success"]));
+        Assert.Equal(new Dictionary<string, (int, int)> { ["UAC_COLA"] = (1, 1), ["UAC_COLB"] = (2, 1) }, asked);
+    }
+
+    // E4: the coins won in a challenge go to the child (kept in the device's user file) and to the coins log; the menu's sync sends
+    // them (PUT /children/{id}/coins) and empties the log.
+    [Fact]
+    public void CoinsWonAreKeptThenSentByTheMenuSync()
+    {
+        ParentDevice.Saved("coins");
+        ParentDevice.Open();
+        ParentDevice.PlayLetterCards(2, ("A", true));
+
+        // Low complexity: level 1 gives 1 coin, level 2 gives 2.
+        var saved = JsonUtility.FromJson<Parent>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json")));
+        Assert.Equal(3, saved.childrens.Single(c => c.id == ParentDevice.ChildId).coins);
+        string logs = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        Assert.Equal(3, JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Single(c => c.id == ParentDevice.ChildId).coins);
+        Assert.Equal(0, (int)ParentDevice.Child["coins"]);
+
+        ParentDevice.OpenMenu();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).TouchButton();
+        ParentDevice.Frames(() => (int)ParentDevice.Child["coins"] == 3);
+        ParentDevice.Frames(() => JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Count == 0);
+    }
+
+    // Rule: a session ended elsewhere (the token no longer accepted) stops the opening sync at its first request; the app logs out
+    // to Login and the attempt stays on the device for the next login.
+    [Fact]
+    public void AnExpiredSessionStopsTheSyncAndKeepsTheLogs()
+    {
+        ParentDevice.Saved("expired");
+        var logs = new ElvoNix.WelveLorLogs();
+        logs.challengesPlayedLogs.Add(new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ParentDevice.ChildId, "LIN_VIS_1_Cards"));
+        string file = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        File.WriteAllText(file, JsonUtility.ToJson(logs));
+        Run.Call("DELETE", "users/logout", token: ParentDevice.Token);
+
+        Host.SceneBuilder = Scenes.Build;
+        Scenes.Build(Scenes.First);
+        ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Login");
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+        Assert.Single(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
+        string token = (string)Run.Call("POST", "users/login/", "{\"auth\":{\"email\":\"" + ParentDevice.Email + "\",\"password\":\"secret123\"}}")["jwt"];
+        Assert.Empty(Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: token).AsArray());
+    }
+
+    // Rule: the free trial keeps nothing of a played challenge: no progress or cards on the device, no attempt or coins sent or
+    // logged, and the parents' area stays closed.
+    [Fact]
+    public void TheTrialStoresAndSendsNothing()
+    {
+        Run.FreshDevice("trial");
+        UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
+        Play.TrialInMain();
+        int before = Servers.Server.Requests.Count;
+        ParentDevice.PlayLetterCards(1, ("A", true));
+
+        // Opening the challenge may leave its blank files; nothing played is in them.
+        string child = ChildrensController.instance.childPlaying.id, cards = ParentDevice.ChildFile("cards", child), lin = ParentDevice.ChildFile("lin_data", child);
+        if (File.Exists(cards))
+            Assert.All(JsonNode.Parse(File.ReadAllText(cards))["cards"]["unique"].AsArray(), c => Assert.Empty(c["questionsCard"].AsArray()));
+        if (File.Exists(lin))
+            Assert.Empty(JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(lin)).challenges);
+        string logs = Path.Combine(Application.persistentDataPath, "user_logs.json");
+        var kept = File.Exists(logs) ? JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)) : new ElvoNix.WelveLorLogs();
+        Assert.Empty(kept.challengesPlayedLogs.Concat<object>(kept.coinsLogs));
+        Assert.DoesNotContain(Servers.Server.Requests.Skip(before), r => r.StartsWith("POST /challenge_attempts") || r.EndsWith("/coins") || r.EndsWith("/time"));
+        ParentDevice.UI.DisplayWindowsAccessMenu();
+        Assert.Equal(0, ParentDevice.UI.canvasGroupUITestAccessMenu.alpha);
     }
 }
