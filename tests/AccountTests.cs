@@ -14,10 +14,10 @@ public class AccountTests
 {
     const string Password = "secret123";
 
-    /// <summary>A fresh device started with no saved user, run to the Login scene; gives its screen.</summary>
+    /// <summary>A fresh device (a new launch: the project's static state as new) started with no saved user, run to the Login scene; gives its screen.</summary>
     static OnboardingLoginSignUp OpenLogin()
     {
-        Run.FreshDevice("account");
+        Play.FreshDevice("account");
         Host.SceneBuilder = Scenes.Build;
         Scenes.Build(Scenes.First);
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
@@ -68,9 +68,10 @@ public class AccountTests
 
     static int Sent(string request) => Servers.Server.Requests.ToArray().Count(r => r == request);
 
-    /// <summary>A parent's device logged in by an earlier run, opened to Main.</summary>
+    /// <summary>A parent's device logged in by an earlier run, launched anew (Play.FreshDevice) and opened to Main.</summary>
     static void InMain(string name)
     {
+        Play.FreshDevice(name);
         ParentDevice.Saved(name);
         ParentDevice.Open();
     }
@@ -284,19 +285,43 @@ public class AccountTests
     }
 
     [Fact]
-    public void DeleteAccountAndStoreLinksOpenTheirPages()
+    public void DeleteAccountOpensItsWebPage()
     {
-        InMain("links");
+        InMain("delete");
         // The menu never lists the delete row (UIMenuAccountSection.BuildSection hides it); the row of that function, touched.
         var row = new GameObject("ItemEliminate").AddComponent<UIItemAccountNormal>();
         row.typeItem = TYPE_FUCTION_ACCOUT.ELIMINATE;
-        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(row.TouchButton));
 
-        // The code window of a book not yet bought (the cover tap names it): obtain it, or renew it.
-        UIGridShelf.currentItemMoreInfo = "bn3";
-        var window = Object.FindObjectOfType<UIWindowsCodeActivation>();
-        Assert.StartsWith("https://", OpenedUrl(window.TouchButtonObtain));
-        Assert.Equal("https://store.example/products/codigo-de-renovacion-licencia-balancin", OpenedUrl(window.TouchButtonObtainCodeRenovation));
+        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(row.TouchButton));
+    }
+
+    [Fact]
+    public void ShelfCodeWindowRefusesTheCodeAndLinksToTheStore()
+    {
+        Play.FreshDevice("shelf-code");
+        Play.ParentInMain();
+        var ui = Object.FindObjectOfType<UIController>();
+        ui.DisplayShelfProductsCX();
+        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<Button>().onClick.Invoke();
+        Host.Run(30);
+        var window = ui.gridShelf.uIWindowsCodeActivation;
+        int sent = Sent("PUT /parents/activate");
+
+        var code = window.uICodeActivation;
+        foreach (var (part, text) in new[] { (code.part1, "TLN"), (code.part2, "123"), (code.part3, "456") })
+        {
+            part.inputField.text = text;
+            part.ChangeValueInputField();
+        }
+        window.TouchButtonActive();
+        Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_error_code_invalid"));
+        Assert.Equal(sent + 1, Sent("PUT /parents/activate"));
+        Assert.False(window.loader.activeSelf);
+        Assert.Equal(STATUS_LICENSE.NEVER_USED, DataController.instance.parent.GetStatusLicenseBook("TLN1"));
+
+        // Buy the book, or renew its code.
+        Assert.Equal(WelveLorInfo.instance.GetURLProduct("TLN1"), OpenedUrl(window.TouchButtonObtain));
+        Assert.Equal("https://store.example/products/codigo-de-renovacion-licencia-trazos-y-letras-1", OpenedUrl(window.TouchButtonObtainCodeRenovation));
     }
 
     [Fact]
