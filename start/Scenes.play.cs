@@ -1,4 +1,4 @@
-// The scene table, continued: what the Main scene holds for the AR, shelf and activity screens (cameras, markers, hubs, catalogue).
+// The scene table, continued: the parts of scenes and prefabs the play screens need (markers, hubs, catalogue, shelf, a challenge, a story).
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -91,10 +91,8 @@ public static class Play
         {""slugActivity"":""LIN_VIS_Face_Parts_1"",""nameActivity"":""act_face_parts"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":false,""books"":[]},
         {""slugActivity"":""LIN_VIS_2_Space"",""nameActivity"":""act_space"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]}]}]}";
 
-    // The shelf: the cubes, and two books (one that needs its code, one always open).
-    const string Shelf = @"{""catWelveLor"":{""type"":""WELVELOR"",""idTitle"":""ui_shelf_cubes"",""idSubTitle"":""ui_shelf_cubes"",""items"":[
-        {""slug"":""CUBES"",""slugSecondary"":"""",""type"":""WELVELOR"",""onlyThisCountry"":[]}]},
-      ""catCXToPrint"":{""type"":""CX"",""idTitle"":""ui_shelf_books"",""idSubTitle"":""ui_shelf_books"",""items"":[
+    // The shelf's books: one that needs its code, one always open.
+    const string Shelf = @"{""catCXToPrint"":{""type"":""CX"",""idTitle"":""ui_shelf_books"",""idSubTitle"":""ui_shelf_books"",""items"":[
         {""slug"":""TLN1"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]},
         {""slug"":""CIMX"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]}]}}";
 
