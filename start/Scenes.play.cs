@@ -168,6 +168,11 @@ public static partial class Scenes
                 Parts(generation.prefabHubBase.transform.GetChild(3).gameObject, 3);
                 generation.hubButton = Parts(Template("HubButton"), 4);
                 return hub;
+            case "Prefabs/UI/ButtonWindowsLogin":
+                // The login window's button, drawn as an image.
+                var login = Template("ButtonWindowsLogin");
+                login.AddComponent<Button>().image = login.AddComponent<Image>();
+                return login;
             case "Prefabs/Relationship/CubeLink":
                 // The link drawn between two related objects on cubes in view.
                 return Template("CubeLink", "CubeConnection");
