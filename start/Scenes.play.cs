@@ -28,6 +28,9 @@ public static partial class Scenes
             views.barMsg.AddComponent<Shadow>();
             // The companion's banner pictures (companion, Sytaro, Beto).
             views.companionMsg.imagesCharacters = Sprites(3);
+            // The banner scales itself in and out: its animation is its own AnimateScaleUpDown.
+            UnityEngine.Object.DestroyImmediate(views.companionMsg.anim.gameObject);
+            views.companionMsg.anim = views.companionMsg.gameObject.AddComponent<AnimateScaleUpDown>();
             // The exit button over a challenge closes it as uncompleted.
             var challenges = roots.Select(r => r.GetComponent<ChallengeController>()).First(c => c != null);
             var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
