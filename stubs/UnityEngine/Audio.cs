@@ -10,8 +10,9 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        float[] data = new float[0];
-        public int samples { get; private set; }
+        // A blank clip is silence, as short as an imported clip can be: one sample.
+        float[] data = new float[1];
+        public int samples { get; private set; } = 1;
         public int channels { get; private set; } = 1;
         public int frequency { get; private set; } = 44100;
         public float length => frequency > 0 ? (float)samples / frequency : 0f;
