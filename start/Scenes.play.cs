@@ -114,6 +114,10 @@ public static partial class Scenes
         // The code window shows the book's cover.
         foreach (var book in new[] { shelf.uIWindowsCodeActivation.bookVertical, shelf.uIWindowsCodeActivation.bookHorizontal })
             Serialized(Add(book, "UIGridCoverCX"), 0);
+        // Its "where to find the code" line is a text that is also a button.
+        var whereFound = shelf.uIWindowsCodeActivation.textWhereFound.gameObject;
+        whereFound.AddComponent<Text>();
+        whereFound.AddComponent<Button>();
         // The idle reminder speaks from its own source, and its picture's mask is animated.
         ui.reminderTracking.gameObject.AddComponent<AudioSource>();
         ui.reminderTracking.maskVisualReminder.AddComponent<Animator>();
