@@ -75,6 +75,10 @@ public static partial class Scenes
         if (scene != "Main") return;
         var ui = roots.Select(r => r.GetComponent<UIController>()).FirstOrDefault(c => c != null);
         if (ui == null) return;
+        // UIController.intro is hidden from the inspector and nothing sets it: the scene holds no intro circle (the hubs
+        // make theirs from its prefab, under the AR camera).
+        UnityEngine.Object.DestroyImmediate(ui.intro.gameObject);
+        ui.intro = null;
         // The AR controller with the marker sets, on its own object.
         var ar = new GameObject("PleIQARController");
         ar.SetActive(false);
