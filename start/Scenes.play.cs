@@ -28,6 +28,9 @@ public static partial class Scenes
             views.barMsg.AddComponent<Shadow>();
             // The companion's banner pictures (companion, Sytaro, Beto).
             views.companionMsg.imagesCharacters = Sprites(3);
+            // The banner scales itself in and out: its animation is its own AnimateScaleUpDown.
+            UnityEngine.Object.DestroyImmediate(views.companionMsg.anim.gameObject);
+            views.companionMsg.anim = views.companionMsg.gameObject.AddComponent<AnimateScaleUpDown>();
             // The exit button over a challenge closes it as uncompleted.
             var challenges = roots.Select(r => r.GetComponent<ChallengeController>()).First(c => c != null);
             var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
@@ -82,6 +85,10 @@ public static partial class Scenes
         if (scene != "Main") return;
         var ui = roots.Select(r => r.GetComponent<UIController>()).FirstOrDefault(c => c != null);
         if (ui == null) return;
+        // UIController.intro is hidden from the inspector and nothing sets it: the scene holds no intro circle (the hubs
+        // make theirs from its prefab, under the AR camera).
+        UnityEngine.Object.DestroyImmediate(ui.intro.gameObject);
+        ui.intro = null;
         // The AR controller with the marker sets, on its own object.
         var ar = new GameObject("PleIQARController");
         ar.SetActive(false);
@@ -117,6 +124,9 @@ public static partial class Scenes
         // The shelf's title rows are texts; its cards: a tap picks the cubes or the book.
         var shelf = ui.gridShelf;
         foreach (var row in new[] { shelf.rowLineTitle, shelf.rowLineSubTitle, ui.gridPreview.rowLineTitle }) row.AddComponent<Text>();
+        // The trial preview's countries: the standard entry, which a country without its own falls back to (no preview rows).
+        if (ui.gridPreview.listPreviewCountry.Count == 0)
+            ui.gridPreview.listPreviewCountry.Add(new ItemShelfPreviewInCountry { slugCountry = "", infosPreviews = new List<INFO_PREVIEW>() });
         shelf.cardWelveLor = Template("CardCubes", "UIGridItemPleIQ");
         shelf.cardWelveLor.AddComponent<Button>().onClick.AddListener(shelf.cardWelveLor.GetComponent<UIGridItemPleIQ>().TouchItemPleIQ);
         shelf.cardCXBookVertical = shelf.cardCXBookHorizontal = shelf.cardCXBookSquare = Template("CardBook", "UIGridCoverCX", "imgDownload");
@@ -124,6 +134,10 @@ public static partial class Scenes
         // The code window shows the book's cover.
         foreach (var book in new[] { shelf.uIWindowsCodeActivation.bookVertical, shelf.uIWindowsCodeActivation.bookHorizontal })
             Serialized(Add(book, "UIGridCoverCX"), 0);
+        // Its "where to find the code" line is a text that is also a button.
+        var whereFound = shelf.uIWindowsCodeActivation.textWhereFound.gameObject;
+        whereFound.AddComponent<Text>();
+        whereFound.AddComponent<Button>();
         // The idle reminder speaks from its own source, and its picture's mask is animated.
         ui.reminderTracking.gameObject.AddComponent<AudioSource>();
         ui.reminderTracking.maskVisualReminder.AddComponent<Animator>();
@@ -181,6 +195,11 @@ public static partial class Scenes
                 Parts(generation.prefabHubBase.transform.GetChild(3).gameObject, 3);
                 generation.hubButton = Parts(Template("HubButton"), 4);
                 return hub;
+            case "Prefabs/UI/ButtonWindowsLogin":
+                // The login window's button, drawn as an image.
+                var login = Template("ButtonWindowsLogin");
+                login.AddComponent<Button>().image = login.AddComponent<Image>();
+                return login;
             case "Prefabs/Relationship/CubeLink":
                 // The link drawn between two related objects on cubes in view.
                 return Template("CubeLink", "CubeConnection");
