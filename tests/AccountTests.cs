@@ -25,13 +25,14 @@ public class AccountTests
         return Object.FindObjectOfType<OnboardingLoginSignUp>();
     }
 
-    /// <summary>An account made on the server (as on the web), with a running licence, its e-mail confirmed unless told otherwise, and children.</summary>
-    static string Account(bool confirmed = true, params string[] children)
+    /// <summary>An account made on the server (as on the web), with a running licence unless told otherwise (the server then
+    /// gives it as expired), its e-mail confirmed unless told otherwise, and children.</summary>
+    static string Account(bool confirmed = true, bool licensed = true, params string[] children)
     {
         string email = "ana-" + Guid.NewGuid().ToString("N") + "@mail.example";
         string token = (string)Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + email +
             "\",\"password\":\"" + Password + "\",\"password_confirmation\":\"" + Password + "\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}")["jwt"];
-        Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
+        if (licensed) Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
         if (confirmed) Servers.Server.ConfirmEmail(email);
         foreach (var child in children) Run.Call("POST", "children", "{\"child\":{\"name\":\"" + child + "\",\"age\":5,\"color\":\"blue\"}}", token);
         return email;
@@ -127,9 +128,18 @@ public class AccountTests
     public void LogInDownloadsTheChildrenAndGoesToMain()
     {
         var screen = OpenLogin();
-        string email = Account(true, "Tomas");
+        string email = Account(true, true, "Tomas");
 
-        LogIn(screen, email, Password);
+        // A wrong password for a known e-mail is refused as such: the e-mail marked right, the password wrong.
+        LogIn(screen, email, "not-" + Password);
+        Color Border(InputField field) => field.transform.Find("Border").GetComponent<Image>().color;
+        Run.Until(() => Border(screen.inputFieldLoginPassword) == WelveLorInfo.red.color);
+        Assert.Equal(WelveLorInfo.green.color, Border(screen.inputFieldLoginEmail));
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+
+        Type(screen.inputFieldLoginPassword, Password, screen.ReviewPassword);
+        screen.ReviewUsersToLogin();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
 
         Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
@@ -190,7 +200,7 @@ public class AccountTests
     public void UnconfirmedAccountLogsInToTheConfirmationViewThatResendsTwiceAtMost()
     {
         var screen = OpenLogin();
-        string email = Account(false, "Tomas");
+        string email = Account(false, true, "Tomas");
         int resent = Sent("POST /users/resend_confirmation_email");
 
         LogIn(screen, email, Password);
@@ -362,23 +372,33 @@ public class AccountTests
     public void LicenceWhoseDateHasPassedRefusesLogin()
     {
         var screen = OpenLogin();
-        string email = Account(true, "Tomas");
+        string email = Account(true, true, "Tomas"), never = Account(licensed: false);
         Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddDays(-1));
+        var message = UIViewsController.instance.textMessage;
 
         LogIn(screen, email, Password);
-        Run.Until(() => UIViewsController.instance.textMessage.text == DataController.instance.GetTextUI("msg_expires_license"));
+        Run.Until(() => message.text == DataController.instance.GetTextUI("msg_expires_license"));
         Wait(0.3);
 
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
         Assert.Equal("", PlayerPrefs.GetString("USER_TYPE"));
+
+        // An account the server gives as expired (never licensed) is refused the same way.
+        message.text = "";
+        Type(screen.inputFieldLoginEmail, never, screen.ReviewEmailSelected);
+        screen.ReviewUsersToLogin();
+        Run.Until(() => message.text == DataController.instance.GetTextUI("msg_expires_license"));
+        Wait(0.3);
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
     }
 
     [Fact]
     public void AccountNotActivatedIsSentToTheCodeStep()
     {
         var screen = OpenLogin();
-        string email = Account(true, "Tomas");
+        string email = Account(true, true, "Tomas");
         Servers.Server.Deactivate(email);
 
         LogIn(screen, email, Password);
