@@ -14,11 +14,15 @@ public class AccountTests
 {
     const string Password = "secret123";
 
+    /// <summary>The scenes loaded since OpenLogin started the app.</summary>
+    static readonly System.Collections.Generic.List<string> Loaded = new System.Collections.Generic.List<string>();
+
     /// <summary>A fresh device (a new launch: the project's static state as new) started with no saved user, run to the Login scene; gives its screen.</summary>
     static OnboardingLoginSignUp OpenLogin()
     {
         Play.FreshDevice("account");
-        Host.SceneBuilder = Scenes.Build;
+        Loaded.Clear();
+        Host.SceneBuilder = name => { Loaded.Add(name); Scenes.Build(name); };
         Scenes.Build(Scenes.First);
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
         Host.Frame();
@@ -100,6 +104,7 @@ public class AccountTests
     {
         var screen = OpenLogin();
 
+        Assert.Equal(new[] { "Intro", "Loader", "Login" }, Loaded);
         Assert.True(screen.contButtonsInitial.activeSelf);
         Assert.Equal(DataController.instance.GetTextUI("login_log_0"), screen.textTitle.text);
         screen.TouchButtonIWantUseMyResouce();

@@ -1,0 +1,45 @@
+// The tests' run: a fresh device, frames run until a condition holds, and direct calls to the server stand-in.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Run
+{
+    /// <summary>A fresh device (its own persistentDataPath) and an empty player loop, with the server stand-in up.</summary>
+    public static void FreshDevice(string name)
+    {
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "start-tests", name + "-" + Guid.NewGuid().ToString("N"));
+        Servers.Start();
+        Host.Reset(Scenes.First);
+    }
+
+    /// <summary>Runs frames until done (requests answer on other threads, so this waits in real time too).</summary>
+    public static void Until(Func<bool> done, int seconds = 20)
+    {
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (!done() && DateTime.Now < end)
+        {
+            Host.Frame();
+            Thread.Sleep(2);
+        }
+        Assert.True(done());
+    }
+
+    /// <summary>Calls the server stand-in directly (as another device would) and gives its answer.</summary>
+    public static JsonNode Call(string method, string path, string body = null, string token = null)
+    {
+        using var client = new HttpClient();
+        var request = new HttpRequestMessage(new HttpMethod(method), Servers.Server.BaseUrl + path);
+        if (body != null) request.Content = new StringContent(body, Encoding.UTF8, "application/json");
+        if (token != null) request.Headers.TryAddWithoutValidation("Authorization", "JWT " + token);
+        var text = client.Send(request).Content.ReadAsStringAsync().Result;
+        return JsonNode.Parse(text);
+    }
+}
