@@ -12,10 +12,11 @@ using Xunit;
 
 public static class Run
 {
-    /// <summary>A fresh device (its own persistentDataPath) and an empty player loop, with the server stand-in up.</summary>
+    /// <summary>A fresh device (its own persistentDataPath, the repository's Resources) and an empty player loop, with the server stand-in up.</summary>
     public static void FreshDevice(string name)
     {
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "start-tests", name + "-" + Guid.NewGuid().ToString("N"));
+        Host.ResourcesPath = null;
         Servers.Start();
         Host.Reset(Scenes.First);
     }
