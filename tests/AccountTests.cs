@@ -73,30 +73,6 @@ public class AccountTests
 
     static int Sent(string request) => Servers.Server.Requests.ToArray().Count(r => r == request);
 
-    /// <summary>A parent's device logged in by an earlier run, launched anew (Play.FreshDevice) and opened to Main.</summary>
-    static void InMain(string name)
-    {
-        Play.FreshDevice(name);
-        ParentDevice.Saved(name);
-        ParentDevice.Open();
-    }
-
-    /// <summary>What Application.OpenURL was given while the action ran (the stand-in logs it).</summary>
-    static string OpenedUrl(Action action)
-    {
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        Debug.unityLogger.logEnabled = true;
-        try { action(); }
-        finally
-        {
-            Debug.unityLogger.logEnabled = false;
-            Console.SetOut(console);
-        }
-        return log.ToString().Split('\n').Select(l => l.Trim()).LastOrDefault(l => l.StartsWith("Application.OpenURL: "))?.Substring(21);
-    }
-
     static string SavedUser() => File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"));
 
     [Fact]
@@ -272,7 +248,7 @@ public class AccountTests
     [Fact]
     public void LogOutEndsTheSessionAndForgetsTheAccount()
     {
-        InMain("logout");
+        Extra.ParentInMain();
         ParentDevice.OpenMenu();
 
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.LOGOUT).TouchButton();
@@ -286,7 +262,7 @@ public class AccountTests
     [Fact]
     public void ExpiredSessionInMainSendsBackToLogin()
     {
-        InMain("expired");
+        Extra.ParentInMain();
         ParentDevice.OpenMenu();
         // The session ends on the server (e.g. the account logged out on another device).
         Run.Call("DELETE", "users/logout", token: ParentDevice.Token);
@@ -302,12 +278,14 @@ public class AccountTests
     [Fact]
     public void DeleteAccountOpensItsWebPage()
     {
-        InMain("delete");
+        Extra.ParentInMain();
         // The menu never lists the delete row (UIMenuAccountSection.BuildSection hides it); the row of that function, touched.
         var row = new GameObject("ItemEliminate").AddComponent<UIItemAccountNormal>();
         row.typeItem = TYPE_FUCTION_ACCOUT.ELIMINATE;
+        int opened = Host.OpenedURLs.Count;
+        row.TouchButton();
 
-        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(row.TouchButton));
+        Assert.Equal(new[] { "https://app.learnapp.example/delete?lang=en" }, Host.OpenedURLs.Skip(opened));
     }
 
     [Fact]
@@ -335,14 +313,17 @@ public class AccountTests
         Assert.Equal(STATUS_LICENSE.NEVER_USED, DataController.instance.parent.GetStatusLicenseBook("TLN1"));
 
         // Buy the book, or renew its code.
-        Assert.Equal(WelveLorInfo.instance.GetURLProduct("TLN1"), OpenedUrl(window.TouchButtonObtain));
-        Assert.Equal("https://store.example/products/codigo-de-renovacion-licencia-trazos-y-letras-1", OpenedUrl(window.TouchButtonObtainCodeRenovation));
+        int opened = Host.OpenedURLs.Count;
+        window.TouchButtonObtain();
+        window.TouchButtonObtainCodeRenovation();
+        Assert.Equal(new[] { WelveLorInfo.instance.GetURLProduct("TLN1"), "https://store.example/products/codigo-de-renovacion-licencia-trazos-y-letras-1" },
+                     Host.OpenedURLs.Skip(opened));
     }
 
     [Fact]
     public void MenuAddsRenamesSelectsAndDeletesChildProfiles()
     {
-        InMain("profiles");
+        Extra.ParentInMain();
         ParentDevice.OpenMenu();
         var menu = Object.FindObjectOfType<UIMenuWindows>();
         JsonArray Children() => Run.Call("GET", "children", token: ParentDevice.Token).AsArray();

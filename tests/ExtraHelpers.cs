@@ -27,28 +27,16 @@ public static class Extra
     }
 
     /// <summary>
-    /// A fresh device where a parent with a running licence is saved as logged in: the app
-    /// synchronizes with the server stand-in and reaches Main. grant runs on the new account's
-    /// e-mail before the app starts (the test's own call to the server stand-in).
+    /// A parent's device (ParentDevice.Saved) launched anew, its app opened to Main with the camera up. grant runs on the
+    /// account's e-mail before the app starts (the test's own call to the server stand-in).
     /// </summary>
     public static void ParentInMain(Action<string> grant = null)
     {
         FreshDevice("extra-parent");
-        string email = "extra-" + Guid.NewGuid().ToString("N") + "@mail.example";
-        var session = Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + email +
-            "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}");
-        string token = (string)session["jwt"];
-        Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
-        grant?.Invoke(email);
-        var child = Run.Call("POST", "children", "{\"child\":{\"name\":\"Tomas\",\"age\":5,\"color\":\"blue\"}}", token);
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "user_info.json"),
-            "{\"jwt\":\"" + token + "\",\"email\":\"" + email + "\",\"typeUser\":\"Parent\",\"locale\":\"en\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
-        foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", "EN") }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
-        PlayerPrefs.SetInt("LOGED_USER", 1);
-        PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
-        Host.SceneBuilder = Scenes.Build;
-        Scenes.Build(Scenes.First);
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.vuforiaHasInitialized);
+        ParentDevice.Saved("extra-parent");
+        grant?.Invoke(ParentDevice.Email);
+        ParentDevice.Open();
+        Run.Until(() => DataController.vuforiaHasInitialized);
     }
 
     /// <summary>

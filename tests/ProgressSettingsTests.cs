@@ -77,8 +77,6 @@ public static class ParentDevice
     public static UIItemAccountNormal Row(TYPE_FUCTION_ACCOUT function) =>
         UnityEngine.Object.FindObjectsOfType<UIItemAccountNormal>().First(r => r.typeItem == function);
 
-    public static void Frames(Func<bool> done) => Run.Until(done);
-
     /// <summary>
     /// The child plays the letter cards from the catalogue: each answer is given as the challenge gives it (SetOptionInCard on
     /// the letter's card), the levels are won (their coins), and the challenge is closed back to Main.
@@ -87,11 +85,11 @@ public static class ParentDevice
     {
         var activity = new ActivityInfo { slugActivity = "LIN_VIS_1_Cards", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE, haveTutorial = false };
         UnityEngine.Object.FindObjectOfType<HubAccessActivities>().OpenActivity(activity, fromView: true);
-        Frames(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards" && UnityEngine.Object.FindObjectOfType<Challenge>() != null);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards" && UnityEngine.Object.FindObjectOfType<Challenge>() != null);
         foreach (var (letter, right) in answers) ChallengeController.instance.SetOptionInCard(letter, right, "UAC_COL" + letter);
         for (int level = 1; level <= levels; level++) CoinsController.instance.AddCoinsByChallenge(level);
         UnityEngine.Object.FindObjectOfType<Challenge>().CloseChallenge();
-        Frames(() => SceneManager.GetActiveScene().name == "Main" && UI != null);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UI != null);
         Host.Run(30);
     }
 
@@ -136,7 +134,7 @@ public class ProgressSettingsTests
 
         ParentDevice.OpenMenu();
         var bars = UnityEngine.Object.FindObjectsOfType<UIProgressChild>();
-        ParentDevice.Frames(() => Math.Abs(bars.Single(b => b.name == "LIN").barProgress.fillAmount - 0.75f) < 0.001f);
+        Run.Until(() => Math.Abs(bars.Single(b => b.name == "LIN").barProgress.fillAmount - 0.75f) < 0.001f);
         Assert.All(bars.Where(b => b.name != "LIN"), b => Assert.Equal(0f, b.barProgress.fillAmount));
         string file = Path.Combine(Application.persistentDataPath, ParentDevice.ChildId, "lin_data_" + ParentDevice.ChildId + ".json");
         Assert.Equal(75f, JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(file)).proIntePlataform);
@@ -236,14 +234,14 @@ public class ProgressSettingsTests
             Host.SceneBuilder = Scenes.Build;
             Scenes.Build(Scenes.First);
             var maintenance = () => UIViewsController.instance.uIWindowsMaintenance.canvasGroup.alpha == 1;
-            ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Synchronization" && maintenance());
+            Run.Until(() => SceneManager.GetActiveScene().name == "Synchronization" && maintenance());
             Host.Run(60);
             Assert.Equal("Synchronization", SceneManager.GetActiveScene().name);
             Assert.Single(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
 
             Servers.Server.InMaintenance = false;
             UIViewsController.instance.uIWindowsMaintenance.TouchButton();
-            ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Main");
+            Run.Until(() => SceneManager.GetActiveScene().name == "Main");
             Assert.Empty(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
             var scores = Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token);
             Assert.Equal("lin", (string)scores.AsArray().Single()["intelligence_id"]);
@@ -269,7 +267,7 @@ public class ProgressSettingsTests
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
 
         UIViewsController.instance.TouchSaveLanguage();
-        ParentDevice.Frames(() => loaded.LastOrDefault() == "Main" && ParentDevice.UI != null);
+        Run.Until(() => loaded.LastOrDefault() == "Main" && ParentDevice.UI != null);
         var preferences = ParentDevice.Account["preferences"];
         Assert.Equal(("pt", "en"), ((string)preferences["locale"], (string)preferences["locale2"]));
         Assert.Equal("pt", JsonUtility.FromJson<Parent>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"))).locale);
@@ -293,7 +291,7 @@ public class ProgressSettingsTests
         role.dropdown.value = role.listHandler.IndexOf(DataController.instance.GetTextUI("ui_onboarding_teacher"));
         role.ReviewRoleSelection();
         role.TouchButtonContinue();
-        ParentDevice.Frames(() => role.canvasGroup.alpha == 0);
+        Run.Until(() => role.canvasGroup.alpha == 0);
         Assert.Equal("teacher_app", (string)ParentDevice.Account["app_role"]);
 
         ParentDevice.OpenMenu();
@@ -304,7 +302,7 @@ public class ProgressSettingsTests
         var loaded = new List<string>();
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
         country.TouchButtonContinue();
-        ParentDevice.Frames(() => loaded.LastOrDefault() == "Main");
+        Run.Until(() => loaded.LastOrDefault() == "Main");
         Assert.Equal(new[] { "Synchronization", "Loader", "Main" }, loaded);
         Assert.Equal("CL", PlayerPrefs.GetString("COUNTRY"));
         Assert.Equal(("teacher_app", "CL"), ((string)ParentDevice.Account["app_role"], (string)ParentDevice.Account["app_country"]));
@@ -336,7 +334,7 @@ public class ProgressSettingsTests
             ParentDevice.Row(TYPE_FUCTION_ACCOUT.NOTIFICATIONS).TouchButton();
             Assert.True(window.buttonUnsubscribe.gameObject.activeSelf);
             window.TouchUnsubscribe();
-            ParentDevice.Frames(() => window.canvasGroup.alpha == 0);
+            Run.Until(() => window.canvasGroup.alpha == 0);
             Assert.DoesNotContain(FCM.TOPIC, Firebase.Messaging.FirebaseMessaging.Topics);
         }
         finally { DataController.isEnabledFirebase = false; }
@@ -399,12 +397,12 @@ public class ProgressSettingsTests
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
 
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.TUTORIAL).TouchButton();
-        ParentDevice.Frames(() => UnityEngine.Object.FindObjectsOfType<UITutorialSlider>().Length == 4);
+        Run.Until(() => UnityEngine.Object.FindObjectsOfType<UITutorialSlider>().Length == 4);
         var tutorial = UnityEngine.Object.FindObjectOfType<UITutorial>();
         tutorial.GoToBuyWelveLor();
         Assert.Equal("https://welvelor.example/en", Host.OpenedURLs.Last());
         tutorial.GoToNext();
-        ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Main");
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         Assert.Equal(new[] { "Loader", "Tutorial", "Loader", "Main" }, loaded);
     }
 
@@ -424,10 +422,10 @@ public class ProgressSettingsTests
         Host.Reset(Scenes.First);
         string time = "PUT /children/" + ParentDevice.ChildId + "/time";
         ParentDevice.Open();
-        ParentDevice.Frames(() => Servers.Server.Requests.Contains(time));
+        Run.Until(() => Servers.Server.Requests.Contains(time));
         Assert.Equal(played, (int)ParentDevice.Child["total_time"]);
         Host.Run(61 * 30);
-        ParentDevice.Frames(() => Servers.Server.Requests.Count(r => r == time) == 2);
+        Run.Until(() => Servers.Server.Requests.Count(r => r == time) == 2);
         Assert.InRange((int)ParentDevice.Child["total_time"], played + 59, played + 62);
     }
 
@@ -452,7 +450,7 @@ public class ProgressSettingsTests
 
         invitation.inputEmail2.text = ParentDevice.Email;
         invitation.TouchSentButton();
-        ParentDevice.Frames(() => invitation.contDone.activeSelf);
+        Run.Until(() => invitation.contDone.activeSelf);
         Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.Skip(before));
         Assert.Equal(1, PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV));
     }
@@ -562,8 +560,8 @@ public class ProgressSettingsTests
 
         ParentDevice.OpenMenu();
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).TouchButton();
-        ParentDevice.Frames(() => (int)ParentDevice.Child["coins"] == 3);
-        ParentDevice.Frames(() => JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Count == 0);
+        Run.Until(() => (int)ParentDevice.Child["coins"] == 3);
+        Run.Until(() => JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Count == 0);
     }
 
     // Rule: a session ended elsewhere (the token no longer accepted) stops the opening sync at its first request; the app logs out
@@ -580,7 +578,7 @@ public class ProgressSettingsTests
 
         Host.SceneBuilder = Scenes.Build;
         Scenes.Build(Scenes.First);
-        ParentDevice.Frames(() => SceneManager.GetActiveScene().name == "Login");
+        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
         Assert.Single(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
         string token = (string)Run.Call("POST", "users/login/", "{\"auth\":{\"email\":\"" + ParentDevice.Email + "\",\"password\":\"secret123\"}}")["jwt"];
@@ -592,9 +590,7 @@ public class ProgressSettingsTests
     [Fact]
     public void TheTrialStoresAndSendsNothing()
     {
-        Run.FreshDevice("trial");
-        UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
-        Play.TrialInMain();
+        Extra.TrialInMain();
         int before = Servers.Server.Requests.Count;
         ParentDevice.PlayLetterCards(1, ("A", true));
 
