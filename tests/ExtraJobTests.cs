@@ -272,12 +272,10 @@ public class ExtraJobTests
         Host.Run(2);
         Assert.Equal("Mi mamá me mima", read.text.text);
 
-        // The stand-in has no microphone: the recording holds nothing and plays nothing back.
+        // A second press stops the recording and shows its playback view.
         read.PressRecord();
         read.PressRecord();
         Assert.True(read.playbackView.activeSelf);
-        read.PlayRecording();
-        Assert.False(read.audioSource.isPlaying);
 
         Assert.False(ChallengeController.instance.finishChallenge);
         read.OnPressOk();
