@@ -172,7 +172,7 @@ public class ProgressSettingsTests
 
         var children = Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
         string sofia = (string)children.Single(c => (string)c["name"] == "Sofia")["id"];
-        var sent = Servers.Server.Requests.Skip(before).Where(r => !r.EndsWith("/time")).ToList();
+        var sent = Servers.Server.Requests.ToArray().Skip(before).Where(r => !r.EndsWith("/time")).ToList();
         Assert.Equal(new[] { "POST /children", "POST /challenge_attempts", "PUT /parents/visited_experiences", "PUT /children/" + ParentDevice.ChildId + "/coins",
                              "GET /users/details", "GET /children", "GET /intelligences" }, sent.Take(7));
         Assert.Equal(new[] { ParentDevice.ChildId, sofia }.Select(id => "GET /children/" + id + "/intelligence_scores/current").OrderBy(r => r), sent.Skip(7).Take(2).OrderBy(r => r));
@@ -425,7 +425,7 @@ public class ProgressSettingsTests
         Run.Until(() => Servers.Server.Requests.Contains(time));
         Assert.Equal(played, (int)ParentDevice.Child["total_time"]);
         Host.Run(61 * 30);
-        Run.Until(() => Servers.Server.Requests.Count(r => r == time) == 2);
+        Run.Until(() => Servers.Server.Requests.ToArray().Count(r => r == time) == 2);
         Assert.InRange((int)ParentDevice.Child["total_time"], played + 59, played + 62);
     }
 
@@ -446,12 +446,12 @@ public class ProgressSettingsTests
         int before = Servers.Server.Requests.Count;
         invitation.TouchSentButton();
         Host.Run(60);
-        Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.Skip(before));
+        Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
 
         invitation.inputEmail2.text = ParentDevice.Email;
         invitation.TouchSentButton();
         Run.Until(() => invitation.contDone.activeSelf);
-        Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.Skip(before));
+        Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
         Assert.Equal(1, PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV));
     }
 
@@ -471,7 +471,7 @@ public class ProgressSettingsTests
         }
         int before = Servers.Server.Requests.Count;
         Assert.True(Check());
-        Assert.Contains("GET /", Servers.Server.Requests.Skip(before));
+        Assert.Contains("GET /", Servers.Server.Requests.ToArray().Skip(before));
         Assert.StartsWith("http://127.0.0.1:", UnityEngine.Networking.UnityWebRequest.hostRedirects["google.com"]);
 
         var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
@@ -603,7 +603,7 @@ public class ProgressSettingsTests
         string logs = Path.Combine(Application.persistentDataPath, "user_logs.json");
         var kept = File.Exists(logs) ? JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)) : new ElvoNix.WelveLorLogs();
         Assert.Empty(kept.challengesPlayedLogs.Concat<object>(kept.coinsLogs));
-        Assert.DoesNotContain(Servers.Server.Requests.Skip(before), r => r.StartsWith("POST /challenge_attempts") || r.EndsWith("/coins") || r.EndsWith("/time"));
+        Assert.DoesNotContain(Servers.Server.Requests.ToArray().Skip(before), r => r.StartsWith("POST /challenge_attempts") || r.EndsWith("/coins") || r.EndsWith("/time"));
         ParentDevice.UI.DisplayWindowsAccessMenu();
         Assert.Equal(0, ParentDevice.UI.canvasGroupUITestAccessMenu.alpha);
     }
