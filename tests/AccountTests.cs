@@ -14,24 +14,29 @@ public class AccountTests
 {
     const string Password = "secret123";
 
+    /// <summary>The scenes loaded since OpenLogin started the app.</summary>
+    static readonly System.Collections.Generic.List<string> Loaded = new System.Collections.Generic.List<string>();
+
     /// <summary>A fresh device (a new launch: the project's static state as new) started with no saved user, run to the Login scene; gives its screen.</summary>
     static OnboardingLoginSignUp OpenLogin()
     {
         Play.FreshDevice("account");
-        Host.SceneBuilder = Scenes.Build;
+        Loaded.Clear();
+        Host.SceneBuilder = name => { Loaded.Add(name); Scenes.Build(name); };
         Scenes.Build(Scenes.First);
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
         Host.Frame();
         return Object.FindObjectOfType<OnboardingLoginSignUp>();
     }
 
-    /// <summary>An account made on the server (as on the web), with a running licence, its e-mail confirmed unless told otherwise, and children.</summary>
-    static string Account(bool confirmed = true, params string[] children)
+    /// <summary>An account made on the server (as on the web), with a running licence unless told otherwise (the server then
+    /// gives it as expired), its e-mail confirmed unless told otherwise, and children.</summary>
+    static string Account(bool confirmed = true, bool licensed = true, params string[] children)
     {
         string email = "ana-" + Guid.NewGuid().ToString("N") + "@mail.example";
         string token = (string)Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + email +
             "\",\"password\":\"" + Password + "\",\"password_confirmation\":\"" + Password + "\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}")["jwt"];
-        Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
+        if (licensed) Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
         if (confirmed) Servers.Server.ConfirmEmail(email);
         foreach (var child in children) Run.Call("POST", "children", "{\"child\":{\"name\":\"" + child + "\",\"age\":5,\"color\":\"blue\"}}", token);
         return email;
@@ -68,30 +73,6 @@ public class AccountTests
 
     static int Sent(string request) => Servers.Server.Requests.ToArray().Count(r => r == request);
 
-    /// <summary>A parent's device logged in by an earlier run, launched anew (Play.FreshDevice) and opened to Main.</summary>
-    static void InMain(string name)
-    {
-        Play.FreshDevice(name);
-        ParentDevice.Saved(name);
-        ParentDevice.Open();
-    }
-
-    /// <summary>What Application.OpenURL was given while the action ran (the stand-in logs it).</summary>
-    static string OpenedUrl(Action action)
-    {
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        Debug.unityLogger.logEnabled = true;
-        try { action(); }
-        finally
-        {
-            Debug.unityLogger.logEnabled = false;
-            Console.SetOut(console);
-        }
-        return log.ToString().Split('\n').Select(l => l.Trim()).LastOrDefault(l => l.StartsWith("Application.OpenURL: "))?.Substring(21);
-    }
-
     static string SavedUser() => File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"));
 
     [Fact]
@@ -99,6 +80,7 @@ public class AccountTests
     {
         var screen = OpenLogin();
 
+        Assert.Equal(new[] { "Intro", "Loader", "Login" }, Loaded);
         Assert.True(screen.contButtonsInitial.activeSelf);
         Assert.Equal(DataController.instance.GetTextUI("login_log_0"), screen.textTitle.text);
         screen.TouchButtonIWantUseMyResouce();
@@ -127,9 +109,18 @@ public class AccountTests
     public void LogInDownloadsTheChildrenAndGoesToMain()
     {
         var screen = OpenLogin();
-        string email = Account(true, "Tomas");
+        string email = Account(true, true, "Tomas");
 
-        LogIn(screen, email, Password);
+        // A wrong password for a known e-mail is refused as such: the e-mail marked right, the password wrong.
+        LogIn(screen, email, "not-" + Password);
+        Color Border(InputField field) => field.transform.Find("Border").GetComponent<Image>().color;
+        Run.Until(() => Border(screen.inputFieldLoginPassword) == WelveLorInfo.red.color);
+        Assert.Equal(WelveLorInfo.green.color, Border(screen.inputFieldLoginEmail));
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+
+        Type(screen.inputFieldLoginPassword, Password, screen.ReviewPassword);
+        screen.ReviewUsersToLogin();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
 
         Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
@@ -190,7 +181,7 @@ public class AccountTests
     public void UnconfirmedAccountLogsInToTheConfirmationViewThatResendsTwiceAtMost()
     {
         var screen = OpenLogin();
-        string email = Account(false, "Tomas");
+        string email = Account(false, true, "Tomas");
         int resent = Sent("POST /users/resend_confirmation_email");
 
         LogIn(screen, email, Password);
@@ -257,7 +248,7 @@ public class AccountTests
     [Fact]
     public void LogOutEndsTheSessionAndForgetsTheAccount()
     {
-        InMain("logout");
+        Extra.ParentInMain();
         ParentDevice.OpenMenu();
 
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.LOGOUT).TouchButton();
@@ -271,7 +262,7 @@ public class AccountTests
     [Fact]
     public void ExpiredSessionInMainSendsBackToLogin()
     {
-        InMain("expired");
+        Extra.ParentInMain();
         ParentDevice.OpenMenu();
         // The session ends on the server (e.g. the account logged out on another device).
         Run.Call("DELETE", "users/logout", token: ParentDevice.Token);
@@ -287,12 +278,14 @@ public class AccountTests
     [Fact]
     public void DeleteAccountOpensItsWebPage()
     {
-        InMain("delete");
+        Extra.ParentInMain();
         // The menu never lists the delete row (UIMenuAccountSection.BuildSection hides it); the row of that function, touched.
         var row = new GameObject("ItemEliminate").AddComponent<UIItemAccountNormal>();
         row.typeItem = TYPE_FUCTION_ACCOUT.ELIMINATE;
+        int opened = Host.OpenedURLs.Count;
+        row.TouchButton();
 
-        Assert.Equal("https://app.learnapp.example/delete?lang=en", OpenedUrl(row.TouchButton));
+        Assert.Equal(new[] { "https://app.learnapp.example/delete?lang=en" }, Host.OpenedURLs.Skip(opened));
     }
 
     [Fact]
@@ -320,14 +313,17 @@ public class AccountTests
         Assert.Equal(STATUS_LICENSE.NEVER_USED, DataController.instance.parent.GetStatusLicenseBook("TLN1"));
 
         // Buy the book, or renew its code.
-        Assert.Equal(WelveLorInfo.instance.GetURLProduct("TLN1"), OpenedUrl(window.TouchButtonObtain));
-        Assert.Equal("https://store.example/products/codigo-de-renovacion-licencia-trazos-y-letras-1", OpenedUrl(window.TouchButtonObtainCodeRenovation));
+        int opened = Host.OpenedURLs.Count;
+        window.TouchButtonObtain();
+        window.TouchButtonObtainCodeRenovation();
+        Assert.Equal(new[] { WelveLorInfo.instance.GetURLProduct("TLN1"), "https://store.example/products/codigo-de-renovacion-licencia-trazos-y-letras-1" },
+                     Host.OpenedURLs.Skip(opened));
     }
 
     [Fact]
     public void MenuAddsRenamesSelectsAndDeletesChildProfiles()
     {
-        InMain("profiles");
+        Extra.ParentInMain();
         ParentDevice.OpenMenu();
         var menu = Object.FindObjectOfType<UIMenuWindows>();
         JsonArray Children() => Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
@@ -362,23 +358,33 @@ public class AccountTests
     public void LicenceWhoseDateHasPassedRefusesLogin()
     {
         var screen = OpenLogin();
-        string email = Account(true, "Tomas");
+        string email = Account(true, true, "Tomas"), never = Account(licensed: false);
         Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddDays(-1));
+        var message = UIViewsController.instance.textMessage;
 
         LogIn(screen, email, Password);
-        Run.Until(() => UIViewsController.instance.textMessage.text == DataController.instance.GetTextUI("msg_expires_license"));
+        Run.Until(() => message.text == DataController.instance.GetTextUI("msg_expires_license"));
         Wait(0.3);
 
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
         Assert.Equal("", PlayerPrefs.GetString("USER_TYPE"));
+
+        // An account the server gives as expired (never licensed) is refused the same way.
+        message.text = "";
+        Type(screen.inputFieldLoginEmail, never, screen.ReviewEmailSelected);
+        screen.ReviewUsersToLogin();
+        Run.Until(() => message.text == DataController.instance.GetTextUI("msg_expires_license"));
+        Wait(0.3);
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
     }
 
     [Fact]
     public void AccountNotActivatedIsSentToTheCodeStep()
     {
         var screen = OpenLogin();
-        string email = Account(true, "Tomas");
+        string email = Account(true, true, "Tomas");
         Servers.Server.Deactivate(email);
 
         LogIn(screen, email, Password);
