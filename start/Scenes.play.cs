@@ -36,11 +36,11 @@ public static partial class Scenes
             var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
             Serialized(exit, 0);
             challenges.contButtonExitScene.gameObject.AddComponent<Button>().onClick.AddListener(exit.CloseChallengeUncompleted);
-            // The level bar's marks are animated images that fade in and out.
+            // The level bar's marks are animated images that fade in and out; a mark's animation starts when its level is won.
             foreach (var point in new[] { challenges.leverBar.pointMiddleObj, challenges.leverBar.pointEnd })
             {
                 point.AddComponent<Image>();
-                point.AddComponent<Animator>();
+                point.AddComponent<Animator>().enabled = false;
                 point.AddComponent<CanvasGroup>();
             }
             challenges.leverBar.gameObject.AddComponent<Animator>();
@@ -62,6 +62,12 @@ public static partial class Scenes
             roots[0].AddComponent<Canvas>();
             roots[0].AddComponent<CanvasGroup>();
             challenge.sounds = new[] { roots[0].AddComponent<AudioSource>() };
+            // Its 3D camera (turned back on after a level's celebration).
+            if (challenge.camera3D != null && challenge.camera3D.GetComponent<Camera>() == null) challenge.camera3D.AddComponent<Camera>();
+            // The preprocessed objects, the companion first, that a level's celebration borrows and gives back.
+            var preprocessed = new GameObject("ObjectsPreprocessed");
+            roots.Add(preprocessed);
+            Child(preprocessed, "Companion").SetActive(false);
             if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
             {
                 // The sticker template (a button image) in the grid that lays out the copies.
@@ -209,6 +215,27 @@ public static partial class Scenes
                 intro.AddComponent<Animator>();
                 Child(intro, "Circle").AddComponent<MeshRenderer>();
                 return intro;
+            case "Prefabs/Challenges/CameraChallengeLevelCompletedWin3D":
+                // The camera of the level-completed celebration, with its lights and particles.
+                var win = Template("CameraChallengeLevelCompletedWin3D");
+                win.AddComponent<Camera>();
+                foreach (var part in new[] { "Lights", "confetti_particles", "star_particles" }) Child(win, part).SetActive(false);
+                return win;
+            case "Prefabs/Challenges/CanvasChallengeLevelCompleted":
+                // The level-completed canvas: its level ring with the activity's logo, the continue module, and its
+                // "play again" and exit buttons.
+                var canvas = Template("CanvasChallengeLevelCompleted", "ChallengeLevelCompleted", "continueChallenge", "coinsIndicator");
+                canvas.AddComponent<Canvas>();
+                var ring = Child(canvas, "RadialProgressBar");
+                var bar = (RadialLevelBar)Add(ring, "RadialLevelBar");
+                Serialized(bar, 0);
+                bar.textIndicator.gameObject.AddComponent<Text>();
+                bar.loadingBar.gameObject.AddComponent<Image>();
+                Child(ring, "Image_Challenge").AddComponent<Image>();
+                var completed = canvas.GetComponent<ChallengeLevelCompleted>();
+                completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
+                completed.buttonExit.AddComponent<Button>().onClick.AddListener(completed.ExitChallenge);
+                return canvas;
             default:
                 return null;
         }

@@ -1,0 +1,36 @@
+// The continue job: an activity played to its end, then played again from the level-completed screen.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class ContinueTests : System.IDisposable
+{
+    public void Dispose() => Play.Leave();
+
+    [Fact]
+    public void AChallengePlayedToItsEndIsPlayedAgainFromTheCompletedScreen()
+    {
+        Play.FreshDevice("replay");
+        Play.ParentInMain();
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dobble, true);
+        Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
+        var game = Challenge_LIN_VIS_Dobble_1.instance;
+        ChallengeLevelCompleted completed = null;
+        Run.Until(() =>
+        {
+            completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
+            if (completed == null && game.current != null && game.GetComponent<CanvasGroup>().interactable) game.current.GetComponent<Button>().onClick.Invoke();
+            return completed != null && ChallengeController.instance.challengeFinished;
+        }, 60);
+        Play.Loaded.Clear();
+
+        completed.buttonReset.GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Dobble_1" && Play.Loaded.Count == 2, 30);
+
+        Assert.Equal(new[] { "Loader", "Challenge_LIN_VIS_Dobble_1" }, Play.Loaded);
+        Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
+        Assert.False(ChallengeController.instance.finishChallenge);
+    }
+}
