@@ -223,7 +223,7 @@ public static partial class Scenes
                 return win;
             case "Prefabs/Challenges/CanvasChallengeLevelCompleted":
                 // The level-completed canvas: its level ring with the activity's logo, the continue module, and its
-                // "play again" and exit buttons.
+                // "play again" button.
                 var canvas = Template("CanvasChallengeLevelCompleted", "ChallengeLevelCompleted", "continueChallenge", "coinsIndicator");
                 canvas.AddComponent<Canvas>();
                 var ring = Child(canvas, "RadialProgressBar");
@@ -234,7 +234,6 @@ public static partial class Scenes
                 Child(ring, "Image_Challenge").AddComponent<Image>();
                 var completed = canvas.GetComponent<ChallengeLevelCompleted>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
-                completed.buttonExit.AddComponent<Button>().onClick.AddListener(completed.ExitChallenge);
                 return canvas;
             default:
                 return null;

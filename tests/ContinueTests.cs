@@ -1,5 +1,4 @@
 // The continue job: an activity played to its end, then played again from the level-completed screen.
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
