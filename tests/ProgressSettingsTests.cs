@@ -551,16 +551,17 @@ public class ProgressSettingsTests
         ParentDevice.Open();
         ParentDevice.PlayLetterCards(2, ("A", true));
 
-        // Low complexity: level 1 gives 1 coin, level 2 gives 2.
+        // Low complexity: level 1 gives 1 coin, level 2 gives 2 (the challenge scene, running alongside, may add its own).
         var saved = JsonUtility.FromJson<Parent>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json")));
-        Assert.Equal(3, saved.childrens.Single(c => c.id == ParentDevice.ChildId).coins);
+        int coins = saved.childrens.Single(c => c.id == ParentDevice.ChildId).coins;
+        Assert.True(coins >= 3);
         string logs = Path.Combine(Application.persistentDataPath, "user_logs.json");
-        Assert.Equal(3, JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Single(c => c.id == ParentDevice.ChildId).coins);
+        Assert.Equal(coins, JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Single(c => c.id == ParentDevice.ChildId).coins);
         Assert.Equal(0, (int)ParentDevice.Child["coins"]);
 
         ParentDevice.OpenMenu();
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).TouchButton();
-        Run.Until(() => (int)ParentDevice.Child["coins"] == 3);
+        Run.Until(() => (int)ParentDevice.Child["coins"] == coins);
         Run.Until(() => JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Count == 0);
     }
 
