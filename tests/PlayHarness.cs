@@ -1,9 +1,8 @@
-// Harness for the play jobs: the content a device gets beyond Resources/ (marker list, bundle index and manifest, bundles on the
-// server stand-in's bundle path), and the Main scene entered through the free trial or as a saved parent.
+// Harness for the play jobs: the content a device gets beyond Resources/ (marker list, catalogue, shelf), and the Main scene
+// entered through the free trial or as a saved parent.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
@@ -13,43 +12,10 @@ using Vuforia;
 
 public static class Play
 {
-    // Bundle key -> the asset paths it holds (a bundle on the stand-in is its asset list, one path a line).
-    static readonly Dictionary<string, string[]> Bundles = new Dictionary<string, string[]>
-    {
-        ["obj/prefabs/sun"] = new[] { "assets/assetbundle/objects/sun.prefab" },
-        ["env/sun_environment"] = new[] { "assets/assetbundle/environments/sun_environment.prefab" },
-        ["obj/names/en/sun"] = new[] { "assets/assetbundle/names/en/sun.wav" },
-        ["obj/prefabs/xylophone_ar"] = new[] { "assets/assetbundle/objects/xylophone_ar.prefab" },
-        ["env/xylophone_environment"] = new[] { "assets/assetbundle/environments/xylophone_environment.prefab" },
-        ["obj/names/en/xylophone"] = new[] { "assets/assetbundle/names/en/xylophone.wav" },
-        ["challenges/lin_vis_dobble_1"] = new[] { "assets/assetbundle/challenges/lin_vis_dobble_1/sticker_magnifier_1.png" },
-    };
-
-    // Bundles with content (a zip of asset path -> text): a story's script and the narration of its pages.
-    static readonly Dictionary<string, (string path, string text)[]> Zips = new Dictionary<string, (string, string)[]>
-    {
-        ["stories/k_inter_my_pink_skateboard/en"] = new[]
-        {
-            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/script/script_en.json",
-             "{\"chapters\":[{\"pages\":[{\"title\":true,\"text\":\"My pink skateboard\",\"id\":\"p0\",\"image\":\"cover\"}]}," +
-             "{\"pages\":[{\"title\":false,\"text\":\"Ana rides her skateboard.\",\"id\":\"p1\",\"image\":\"p1\"}]}],\"keywords\":{}}"),
-            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/en/sounds/p0.wav", ""),
-            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/en/sounds/p1.wav", ""),
-            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/en/images/cover.png", ""),
-            ("assets/assetbundle/stories/k_inter_my_pink_skateboard/en/images/p1.png", ""),
-        },
-    };
-
-    // The bundle index: the bundles each activity needs.
-    static readonly Dictionary<string, string> Activities = new Dictionary<string, string>
-    {
-        ["LIN_VIS_Dobble_1"] = "challenges/lin_vis_dobble_1",
-    };
-
     /// <summary>A story of the catalogue.</summary>
-    public static ActivityInfo Skateboard => new ActivityInfo
+    public static ActivityInfo Dinosaurs => new ActivityInfo
     {
-        slugActivity = "K_INTER_My_Pink_Skateboard", slugIntelligence = "INTER", typeActivity = TYPE_ACTIVITY.STORY,
+        slugActivity = "K_NAT_Extinction_Dinosaurs", slugIntelligence = "NAT", typeActivity = TYPE_ACTIVITY.STORY,
         languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
     };
 
@@ -103,7 +69,7 @@ public static class Play
 
     /// <summary>
     /// A fresh device (Run.FreshDevice) whose Resources are the repository's plus the content above, with the camera
-    /// permission granted and the server stand-in serving the bundles.
+    /// permission granted.
     /// </summary>
     public static void FreshDevice(string name)
     {
@@ -112,16 +78,13 @@ public static class Play
         Loaded.Clear();
         Servers.PointAt(Servers.Server.BaseUrl);
         Host.ResourcesPath = Content();
-        Servers.Server.BundlesFolder = Path.Combine(content, "..", "bundles");
         UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
     }
 
-    /// <summary>Back to the repository's Resources and a server stand-in without bundles.</summary>
+    /// <summary>Back to the repository's Resources.</summary>
     public static void Leave()
     {
         Host.ResourcesPath = null;
-        Servers.Server.BundlesFolder = null;
-        Servers.Server.PrintableResources = new System.Text.Json.Nodes.JsonArray();
     }
 
     /// <summary>The project's static state as a new launch of the app finds it: every type initialised again.</summary>
@@ -157,25 +120,6 @@ public static class Play
         Write("Trackables/trackables.json", Markers);
         Write("SceneData/AccessInfo.json", Catalogue);
         Write("SceneData/UIGridShelf.json", Shelf);
-        var items = new List<string>();
-        Directory.CreateDirectory(Path.Combine(root, "bundles"));
-        foreach (var bundle in Bundles)
-        {
-            string file = bundle.Key.Replace('/', '_');
-            File.WriteAllLines(Path.Combine(root, "bundles", file), bundle.Value);
-            items.Add($"{{\"assetBundle\":\"{bundle.Key}\",\"versionHashStr\":\"{Math.Abs(bundle.Key.GetHashCode()):x32}\",\"crc\":0,\"size\":0,\"fileName\":\"{file}\"}}");
-        }
-        foreach (var bundle in Zips)
-        {
-            string file = bundle.Key.Replace('/', '_');
-            using (var zip = ZipFile.Open(Path.Combine(root, "bundles", file), ZipArchiveMode.Create))
-                foreach (var asset in bundle.Value)
-                    using (var entry = new StreamWriter(zip.CreateEntry(asset.path).Open())) entry.Write(asset.text);
-            items.Add($"{{\"assetBundle\":\"{bundle.Key}\",\"versionHashStr\":\"{Math.Abs(bundle.Key.GetHashCode()):x32}\",\"crc\":0,\"size\":0,\"fileName\":\"{file}\"}}");
-        }
-        Write("AssetBundleInfo/StandaloneLinux64/assetBundleInfo.json.json", "{\"items\":[" + string.Join(",", items) + "]}");
-        foreach (var activity in Activities)
-            Write("_AssetsBundlesIndex/" + activity.Key + ".json", "{\"assetBundleData\":[{\"bundle\":\"" + activity.Value + "\",\"variant\":\"\",\"version\":0,\"filter\":\"\"}]}");
         return content;
     }
 

@@ -1,7 +1,6 @@
 // The play jobs (shelf, bundles, AR markers, hubs, reminders, activities) and the locks and AR gates they rest on.
 using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
@@ -206,20 +205,17 @@ public class PlayTests : System.IDisposable
         Play.FreshDevice("story");
         Play.ParentInMain();
 
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Skateboard, true);
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dinosaurs, true);
         Run.Until(() => SceneManager.GetActiveScene().name == "Story" && Object.FindObjectOfType<Story>().titleText.text != "");
 
-        Assert.Equal("My pink skateboard", Object.FindObjectOfType<Story>().titleText.text);
-        Assert.Contains("GET /v2.60/StandaloneLinux64/stories_k_inter_my_pink_skateboard_en", Servers.Server.Requests);
+        Assert.Equal("Extinction Dinosaurs", Object.FindObjectOfType<Story>().titleText.text);
+        Assert.Contains("GET /v2.60/StandaloneLinux64/stories_k_nat_extinction_dinosaurs_en", Servers.Server.Requests);
     }
 
     [Fact]
     public void ThePrintableResourcesAreListedKeptAndOpened()
     {
         Play.FreshDevice("resources");
-        Servers.Server.PrintableResources = (JsonArray)JsonNode.Parse(@"[{""title"":{""es"":""Plantilla"",""en"":""Template"",""pt"":""Modelo""},
-            ""desc"":{""es"":"""",""en"":"""",""pt"":""""},""info"":{""es"":"""",""en"":"""",""pt"":""""},
-            ""urls"":{""es"":""https://downloads.example/es.pdf"",""en"":""https://downloads.example/en.pdf"",""pt"":""https://downloads.example/pt.pdf""}}]");
         Play.ParentInMain();
         var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
         string kept = Path.Combine(Application.persistentDataPath, "Resources", "resources_pleiq.json");
@@ -227,9 +223,11 @@ public class PlayTests : System.IDisposable
         windows.ShowWindowsAccessActivities();
         Run.Until(() => File.Exists(kept));
         windows.ShowContentResources();
-        Object.FindObjectOfType<UIAccessResourceElement>().GetComponent<Button>().onClick.Invoke();
+        var cards = Object.FindObjectsOfType<UIAccessResourceElement>();
+        Assert.Equal(2, cards.Length);
+        cards.Single(c => c.textTitle.text == "Number cards").GetComponent<Button>().onClick.Invoke();
 
-        Assert.Contains("https://downloads.example/en.pdf", File.ReadAllText(kept));
-        Assert.Equal("https://downloads.example/en.pdf", Host.OpenedURLs.Last());
+        Assert.Contains("Letter templates", File.ReadAllText(kept));
+        Assert.Equal("https://resources-dev.example/Assets/Resources/numbers_en.pdf", Host.OpenedURLs.Last());
     }
 }

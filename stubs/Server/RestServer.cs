@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -52,11 +53,23 @@ namespace Server
 
         public string BaseUrl { get; }
 
-        /// <summary>The asset bundle path: GET /v2.60/&lt;platform&gt;/&lt;file&gt; gives the file of that name in this folder, when set.</summary>
-        public string BundlesFolder { get; set; }
+        // The repository's folder of this stand-in (stubs/Server), which holds its data files.
+        static readonly string Folder = FindFolder();
 
-        /// <summary>The printable resources list (resources_pleiq.json) the resources host gives; empty unless a test fills it.</summary>
-        public JsonArray PrintableResources { get; set; } = new JsonArray();
+        /// <summary>
+        /// The asset bundle path, GET /v2.60/&lt;platform&gt;/&lt;file&gt;, serves the bundles that the platform's manifest
+        /// (Resources/AssetBundleInfo/&lt;platform&gt;/assetBundleInfo.json) lists. A bundle's assets are those named in
+        /// &lt;file&gt;.json in this folder (asset path -> its text, "" for a blank asset); a bundle with no such file holds
+        /// one blank asset named after its key.
+        /// </summary>
+        public string BundlesFolder { get; set; } = Path.Combine(Folder, "Bundles");
+
+        static string FindFolder()
+        {
+            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                if (Directory.Exists(Path.Combine(dir.FullName, "stubs", "Server"))) return Path.Combine(dir.FullName, "stubs", "Server");
+            return AppContext.BaseDirectory;
+        }
 
         public RestServer()
         {
@@ -153,14 +166,32 @@ namespace Server
                 (status, reply) = Route(request.HttpMethod, path.Split('/', StringSplitOptions.RemoveEmptyEntries), request.QueryString, sent, account);
             }
             byte[] bytes = Encoding.UTF8.GetBytes(reply?.ToJsonString() ?? "");
-            string bundle = BundlesFolder != null && path.StartsWith("/v2") ? Path.Combine(BundlesFolder, Path.GetFileName(path)) : null;
-            if (bundle != null && File.Exists(bundle)) (status, bytes) = (200, File.ReadAllBytes(bundle));
+            var segments = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
+            byte[] bundle = segments.Length == 3 && segments[0].StartsWith("v2") ? Bundle(segments[1], segments[2]) : null;
+            if (bundle != null) (status, bytes) = (200, bundle);
             var response = context.Response;
             response.StatusCode = status;
             response.ContentType = bundle != null ? "application/octet-stream" : "application/json";
             response.ContentLength64 = bytes.Length;
             try { response.OutputStream.Write(bytes, 0, bytes.Length); response.Close(); }
             catch (Exception) { }
+        }
+
+        // The bundle of that file name in the platform's manifest (see BundlesFolder), or null when it lists none.
+        byte[] Bundle(string platform, string file)
+        {
+            string manifest = Path.Combine(Folder, "..", "..", "Resources", "AssetBundleInfo", platform, "assetBundleInfo.json.json");
+            if (!File.Exists(manifest)) return null;
+            var item = JsonNode.Parse(File.ReadAllText(manifest))["items"].AsArray().FirstOrDefault(i => (string)i["fileName"] == file);
+            if (item == null) return null;
+            string assets = Path.Combine(BundlesFolder, file + ".json");
+            if (!File.Exists(assets)) return Encoding.UTF8.GetBytes("assets/assetbundle/" + (string)item["assetBundle"]);
+            using var zipped = new MemoryStream();
+            using (var zip = new ZipArchive(zipped, ZipArchiveMode.Create))
+                foreach (var asset in JsonNode.Parse(File.ReadAllText(assets)).AsObject())
+                    using (var entry = new StreamWriter(zip.CreateEntry(asset.Key).Open()))
+                        entry.Write(asset.Value is JsonValue text ? (string)text : asset.Value.ToJsonString());
+            return zipped.ToArray();
         }
 
         static JsonObject Errors(string key, string message) =>
@@ -198,9 +229,9 @@ namespace Server
                     return (200, new JsonObject { ["email"] = email });
                 }
                 case "PUT activation-code/promo": return (200, new JsonObject { ["email"] = (string)sent?["email"] });
-                case "GET Assets/Resources/resources_pleiq.json": return (200, new JsonObject { ["resources"] = PrintableResources.DeepClone() });
+                case "GET Assets/Resources/resources_pleiq.json": return (200, JsonNode.Parse(File.ReadAllText(Path.Combine(Folder, "resources_pleiq.json"))));
             }
-            // Images (Assets/...) are not kept here; bundles (v2.60/...) only in BundlesFolder (see Answer).
+            // Images (Assets/...) are not kept here; bundles (v2.60/...) are served in Answer.
             if (p.Length > 0 && (p[0] == "Assets" || p[0].StartsWith("v2"))) return (404, Errors("api", "record_not_found"));
             if (account == null) return (401, Errors("api", "session_expired"));
 
