@@ -62,7 +62,7 @@ namespace Server
         /// &lt;file&gt;.json in this folder (asset path -> its text, "" for a blank asset); a bundle with no such file holds
         /// one blank asset named after its key.
         /// </summary>
-        public string BundlesFolder { get; set; } = Path.Combine(Folder, "Bundles");
+        public string BundlesFolder { get; } = Path.Combine(Folder, "Bundles");
 
         static string FindFolder()
         {
