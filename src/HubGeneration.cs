@@ -316,6 +316,8 @@ public class HubGeneration : Experience
 
             spaceToUse -= div;
             fila1.AddComponent<HubButtonInfo>().infoActivity = act;
+            // The blocked hub's button (no content) opens the invitation window, scaling as it is tapped.
+            if (act.typeActivity == TYPE_ACTIVITY.NOT_CONTENT) fila1.AddComponent<HubButtonBlocked>().animSP = hubButtons[i].GetComponent<AnimateScaleUpDown>();
         }
         // The counter is static and shared by all hubs, so the hint appears on the first three
         // hubs built while the app runs. With no buttons it still appears, at the prefab's own

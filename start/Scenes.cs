@@ -126,8 +126,8 @@ public static partial class Scenes
                 Add(Root("CanvasUI", ui: true), "ChallengeExplanation");
                 break;
             default:
-                // A challenge scene carries the challenge class of its name, where the project has one.
-                if (scene.StartsWith("Challenge_")) Add(Root("Challenge"), scene);
+                // A challenge scene carries the challenge class of its name, where the project has one (or the class that runs it, Scenes.play.cs).
+                if (scene.StartsWith("Challenge_")) Add(Root("Challenge"), ChallengeClasses.TryGetValue(scene, out var run) ? run : scene);
                 else Console.WriteLine($"[scenes] no entry for scene '{scene}'");
                 break;
         }

@@ -44,6 +44,9 @@ public static partial class Scenes
                 point.AddComponent<CanvasGroup>();
             }
             challenges.leverBar.gameObject.AddComponent<Animator>();
+            // The invitation window checks its name field as it changes.
+            var invitation = views.uIWindowsInvitation;
+            invitation.inputName.onValueChanged.AddListener(_ => invitation.ReviewName(invitation.inputName.gameObject));
         }
         if (scene == "Challenge_Explanation")
         {
@@ -155,6 +158,49 @@ public static partial class Scenes
                 if (control.image == null) control.image = control.gameObject.GetComponent<Image>() ?? control.gameObject.AddComponent<Image>();
     }
 
+    // The challenge scenes that LoadChallengeScene names after a scene, not after the class the activity runs: scene -> class.
+    // (Challenge_LIN_VIS_Coloring_Syllables_3 has no class of its own in src; README.)
+    static readonly Dictionary<string, string> ChallengeClasses = new Dictionary<string, string>
+    {
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_1_A"] = "Challenge_INTER_LIN_1_Magic_Words",
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_3_A"] = "Challenge_INTER_LIN_1_Magic_Words",
+        ["Challenge_INTRA_LIN_1_Emotions_Lv_01_room"] = "Challenge_INTRA_LIN_1_Emotions",
+        ["Challenge_KIN_LIN_Cursive_Letters_Upper"] = "Challenge_KIN_LIN_Cursive_Letters_Lower",
+        ["Challenge_LIN_MAT_Count_Syllables_1"] = "Challenge_LIN_MAT_Count_Syllables",
+        ["Challenge_LIN_MAT_Count_Syllables_Filling_2"] = "Challenge_LIN_MAT_Count_Syllables_Filling_1",
+        ["Challenge_LIN_MAT_Count_Syllables_Filling_3"] = "Challenge_LIN_MAT_Count_Syllables_Filling_1",
+        ["Challenge_LIN_MAT_Count_Syllables_Filling_4"] = "Challenge_LIN_MAT_Count_Syllables_Filling_1",
+        ["Challenge_LIN_VIS_Capture_Final_Syllable_1"] = "LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1",
+        ["Challenge_LIN_VIS_Capture_Final_Syllable_2"] = "LIN_VIS_Capture_Final_Syllable_2",
+        ["Challenge_LIN_VIS_Integration_Syllables_Space_1"] = "LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1",
+        ["Challenge_LIN_VIS_Initial_Syllable_1"] = "Challenge_LIN_VIS_Positions_Syllable_1",
+        ["Challenge_LIN_VIS_Medial_Syllable_1"] = "Challenge_LIN_VIS_Positions_Syllable_1",
+        ["Challenge_LIN_VIS_Final_Syllable_1"] = "Challenge_LIN_VIS_Positions_Syllable_1",
+        ["Challenge_LIN_VIS_Grid_Initial_Consonantal"] = "Challenge_LIN_VIS_Grid_Positions_Consonantal",
+        // Activities that reach their scene by their own slug (LoadChallengeScene's default), run by the class of their first.
+        ["Challenge_KIN_VIS_Runner_Pets_2"] = "Challenge_KIN_VIS_Runner_Pets_1",
+        ["Challenge_LIN_KIN_Classify_Words_Syllables_2"] = "Challenge_LIN_KIN_Classify_Words_Syllables_1",
+        ["Challenge_LIN_VIS_Order_Words_Sentence_2"] = "Challenge_LIN_VIS_Order_Words_Sentence_1",
+        ["Challenge_LIN_VIS_Select_Image_Article_2"] = "Challenge_LIN_VIS_Select_Image_Article_1",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_2"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_3"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_4"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_5"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_6"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_7"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_8"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",
+        ["Challenge_LIN_VIS_Form_Words_Contain_2"] = "Challenge_LIN_VIS_Form_Words_Contain_1",
+        ["Challenge_LIN_VIS_Form_Words_Contain_3"] = "Challenge_LIN_VIS_Form_Words_Contain_1",
+        ["Challenge_LIN_VIS_Form_Words_Contain_4"] = "Challenge_LIN_VIS_Form_Words_Contain_1",
+        ["Challenge_LIN_VIS_Form_Words_Contain_5"] = "Challenge_LIN_VIS_Form_Words_Contain_1",
+        ["Challenge_LIN_VIS_Recognize_Words_2"] = "Challenge_LIN_VIS_Recognize_Words_1",
+        ["Challenge_LIN_VIS_Recognize_Words_3"] = "Challenge_LIN_VIS_Recognize_Words_1",
+        ["Challenge_LIN_VIS_Recognize_Words_4"] = "Challenge_LIN_VIS_Recognize_Words_1",
+        ["Challenge_LIN_VIS_Recognize_Words_5"] = "Challenge_LIN_VIS_Recognize_Words_1",
+        ["Challenge_LIN_VIS_Recognize_Words_6"] = "Challenge_LIN_VIS_Recognize_Words_1",
+        ["Challenge_VIS_KIN_Identify_Patterns_1"] = "VIS_KIN_Identify_Patterns_1",
+    };
+
     static List<Sprite> Sprites(int count) =>
         Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
 
@@ -200,6 +246,10 @@ public static partial class Scenes
                 generation.prefabHubBase = Parts(Template("HubBase"), 4);
                 Parts(generation.prefabHubBase.transform.GetChild(3).gameObject, 3);
                 generation.hubButton = Parts(Template("HubButton"), 4);
+                // A button scales up and back as it is tapped (the blocked hub's button plays it).
+                var tap = generation.hubButton.AddComponent<AnimateScaleUpDown>();
+                tap.scaleSizeTarget = 1.1f;
+                tap.secondsToTarget = tap.secondsToOrigin = 0.1f;
                 return hub;
             case "Prefabs/UI/ButtonWindowsLogin":
                 // The login window's button, drawn as an image.
@@ -221,6 +271,11 @@ public static partial class Scenes
                 win.AddComponent<Camera>();
                 foreach (var part in new[] { "Lights", "confetti_particles", "star_particles" }) Child(win, part).SetActive(false);
                 return win;
+            case "Prefabs/UI/CanvasCalbenixPetControllerAR":
+                // A scanned pet's controls: four action buttons with their icons, their container and the joystick that walks it.
+                var pet = Template("CanvasCalbenixPetControllerAR", "UICalbenixPetControllerAR", "joystick");
+                pet.AddComponent<Canvas>();
+                return pet;
             case "Prefabs/Challenges/CanvasChallengeLevelCompleted":
                 // The level-completed canvas: its level ring with the activity's logo, the continue module, and its
                 // "play again" button.
@@ -233,6 +288,8 @@ public static partial class Scenes
                 bar.loadingBar.gameObject.AddComponent<Image>();
                 Child(ring, "Image_Challenge").AddComponent<Image>();
                 var completed = canvas.GetComponent<ChallengeLevelCompleted>();
+                // Its texts: the coins won, the time played and the best time.
+                foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
             default:

@@ -1,4 +1,5 @@
-// The continue job: an activity played to its end, then played again from the level-completed screen.
+// The continue job: an activity played to its end (its completed screen shown without an exception), then played again from the level-completed screen.
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -8,6 +9,14 @@ public class ContinueTests : System.IDisposable
 {
     public void Dispose() => Play.Leave();
 
+    // Records the exceptions that the frame loop logs.
+    class Exceptions : ILogHandler
+    {
+        public readonly List<System.Exception> All = new List<System.Exception>();
+        public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args) { }
+        public void LogException(System.Exception exception, UnityEngine.Object context) => All.Add(exception);
+    }
+
     [Fact]
     public void AChallengePlayedToItsEndIsPlayedAgainFromTheCompletedScreen()
     {
@@ -16,6 +25,10 @@ public class ContinueTests : System.IDisposable
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dobble, true);
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
         var game = Challenge_LIN_VIS_Dobble_1.instance;
+        var exceptions = new Exceptions();
+        var log = Debug.unityLogger.logHandler;
+        Debug.unityLogger.logHandler = exceptions;
+        Debug.unityLogger.logEnabled = true;
         ChallengeLevelCompleted completed = null;
         Run.Until(() =>
         {
@@ -23,6 +36,11 @@ public class ContinueTests : System.IDisposable
             if (completed == null && game.current != null && game.GetComponent<CanvasGroup>().interactable) game.current.GetComponent<Button>().onClick.Invoke();
             return completed != null && ChallengeController.instance.challengeFinished;
         }, 60);
+        Host.Run(60);
+        Debug.unityLogger.logHandler = log;
+        Debug.unityLogger.logEnabled = false;
+        // The completed screen shows its results without an exception.
+        Assert.DoesNotContain(exceptions.All, e => e.StackTrace.Contains(nameof(ChallengeLevelCompleted)));
         Play.Loaded.Clear();
 
         completed.buttonReset.GetComponent<Button>().onClick.Invoke();

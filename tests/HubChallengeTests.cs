@@ -1,0 +1,75 @@
+// The hub and challenge jobs that rest on the scene table's parts: a blocked hub's invitation, and the challenge scenes that
+// are named after a scene rather than after the class their activity runs.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Vuforia;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class HubChallengeTests : System.IDisposable
+{
+    public void Dispose() => Play.Leave();
+
+    [Fact]
+    public void ABlockedHubButtonOpensTheInvitationAndItsSendReachesThePromoHost()
+    {
+        Play.FreshDevice("blocked-hub");
+        Play.TrialInMain();
+        // A book-mode device: a hub whose type the books' hub list lacks is the blocked hub, with one button.
+        DataController.appType = APPTYPE.CX;
+
+        Play.Marker("cube_04_companion").SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
+        var button = Object.FindObjectsOfType<HubButtonInfo>().Single();
+        Assert.Equal(TYPE_ACTIVITY.NOT_CONTENT, button.infoActivity.typeActivity);
+        button.SendMessage("OnMouseDown", null);
+        var invitation = UIViewsController.instance.uIWindowsInvitation;
+        Run.Until(() => invitation.canvasGroup.alpha == 1f);
+
+        invitation.TouchStartButton();
+        invitation.inputName.text = "Ana";
+        invitation.inputEmail1.text = invitation.inputEmail2.text = "ana@mail.example";
+        invitation.TouchSentButton();
+        Run.Until(() => PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV) == 1);
+
+        Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.ToArray());
+        Assert.True(invitation.contDone.activeSelf);
+    }
+
+    // Activities whose challenge scene is named otherwise than the class that runs it, and that class.
+    static readonly (string slug, string type)[] Renamed =
+    {
+        ("INTER_LIN_1_Magic_Words", "Challenge_INTER_LIN_1_Magic_Words"),
+        ("INTRA_LIN_1_Emotions", "Challenge_INTRA_LIN_1_Emotions"),
+        ("KIN_LIN_Cursive_Letters_Uppercase", "Challenge_KIN_LIN_Cursive_Letters_Lower"),
+        ("LIN_MAT_Count_Syllables_2", "Challenge_LIN_MAT_Count_Syllables"),
+        ("LIN_MAT_Count_Syllables_Filling_2", "Challenge_LIN_MAT_Count_Syllables_Filling_1"),
+        ("LIN_MAT_Count_Syllables_Filling_3", "Challenge_LIN_MAT_Count_Syllables_Filling_1"),
+        ("LIN_VIS_Capture_Final_Syllable_1", "LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1"),
+        ("LIN_VIS_Capture_Final_Syllable_2", "LIN_VIS_Capture_Final_Syllable_2"),
+        ("LIN_VIS_Integration_Syllables_Space_1", "LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1"),
+        ("LIN_VIS_Initial_Syllable_2", "Challenge_LIN_VIS_Positions_Syllable_1"),
+        ("LIN_VIS_Medial_Syllable_1", "Challenge_LIN_VIS_Positions_Syllable_1"),
+        ("LIN_VIS_Final_Syllable_1", "Challenge_LIN_VIS_Positions_Syllable_1"),
+        ("LIN_VIS_Grid_Final_Consonantal_1", "Challenge_LIN_VIS_Grid_Positions_Consonantal"),
+        ("LIN_VIS_Recognize_Words_3", "Challenge_LIN_VIS_Recognize_Words_1"),
+    };
+
+    [Fact]
+    public void EachRenamedChallengeSceneRunsTheClassOfItsActivity()
+    {
+        Play.FreshDevice("renamed-scenes");
+        Play.ParentInMain();
+
+        foreach (var (slug, type) in Renamed)
+        {
+            ChallengeController.instance.challengePlayed = slug;
+            ChallengeController.instance.LoadChallengeScene();
+            Run.Until(() => SceneManager.GetActiveScene().name == ChallengeController.instance.newScene && GameObject.Find("Challenge") != null);
+            var challenge = GameObject.Find("Challenge").GetComponent<Challenge>();
+            Assert.Equal(type, challenge?.GetType().FullName);
+            Assert.True(challenge.isActiveAndEnabled, slug);
+        }
+    }
+}
