@@ -83,10 +83,12 @@ public static partial class Scenes
         }
         if (scene == "Story")
         {
-            // The story's page and title texts, and its page buttons.
+            // The story's page text on its page view; its title text and picture (in a frame the code hides without one) on
+            // its title view; and its page buttons.
             var story = roots[0].GetComponent<Story>();
-            story.pageText = Child(story.gameObject, "PageText").AddComponent<TMPro.TextMeshPro>();
-            story.titleText = Child(story.gameObject, "TitleText").AddComponent<TMPro.TextMeshPro>();
+            story.pageText = Child(story.pageView, "PageText").AddComponent<TMPro.TextMeshPro>();
+            story.titleText = Child(story.titleView, "TitleText").AddComponent<TMPro.TextMeshPro>();
+            story.titleImage.transform.SetParent(Child(story.titleView, "TitleImageFrame").transform, false);
             story.ui.imagePage.gameObject.AddComponent<RawImage>();
             foreach (var button in new[] { story.ui.buttonNext, story.ui.buttonBack })
                 button.AddComponent<Button>().image = button.AddComponent<Image>();

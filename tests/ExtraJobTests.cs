@@ -165,7 +165,7 @@ public class ExtraJobTests
 
         // The pets cover shows the chosen pet's realistic model, with the pet controls.
         Assert.True(UIGridShelfPetsSelection.needScanPet);
-        Assert.NotNull(PleIQDataTrackable.canvasCalbenixPetAR);
+        Assert.True(PleIQDataTrackable.canvasCalbenixPetAR.GetComponent<UICalbenixPetControllerAR>().isActiveAndEnabled);
         Assert.Equal("obj/realistic/dog_dalmatian", marker.GetComponent<VisualLoaderExperience>().dependencies[0]);
     }
 
