@@ -201,6 +201,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Recognize_Words_5"] = "Challenge_LIN_VIS_Recognize_Words_1",
         ["Challenge_LIN_VIS_Recognize_Words_6"] = "Challenge_LIN_VIS_Recognize_Words_1",
         ["Challenge_VIS_KIN_Identify_Patterns_1"] = "VIS_KIN_Identify_Patterns_1",
+        ["Challenge_VIS_NAT_3D_Coloring_Zeppelin"] = "ARColoringSceneBase",
     };
 
     static List<Sprite> Sprites(int count) =>

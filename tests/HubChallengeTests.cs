@@ -37,8 +37,9 @@ public class HubChallengeTests : System.IDisposable
         Assert.True(invitation.contDone.activeSelf);
     }
 
-    // Activities whose challenge scene is named otherwise than the class that runs it, and that class.
-    static readonly (string slug, string type)[] Renamed =
+    // Activities whose challenge scene is named otherwise than the class that runs it, and that class: the scenes that
+    // LoadChallengeScene names, then later activities that reach Challenge_<slug> and run the class of their first.
+    static readonly (string slug, string type)[] Renamed = new[]
     {
         ("INTER_LIN_1_Magic_Words", "Challenge_INTER_LIN_1_Magic_Words"),
         ("INTRA_LIN_1_Emotions", "Challenge_INTRA_LIN_1_Emotions"),
@@ -53,8 +54,16 @@ public class HubChallengeTests : System.IDisposable
         ("LIN_VIS_Medial_Syllable_1", "Challenge_LIN_VIS_Positions_Syllable_1"),
         ("LIN_VIS_Final_Syllable_1", "Challenge_LIN_VIS_Positions_Syllable_1"),
         ("LIN_VIS_Grid_Final_Consonantal_1", "Challenge_LIN_VIS_Grid_Positions_Consonantal"),
-        ("LIN_VIS_Recognize_Words_3", "Challenge_LIN_VIS_Recognize_Words_1"),
-    };
+        ("LIN_MAT_Count_Syllables_Filling_4", "Challenge_LIN_MAT_Count_Syllables_Filling_1"),
+        ("KIN_VIS_Runner_Pets_2", "Challenge_KIN_VIS_Runner_Pets_1"),
+        ("LIN_KIN_Classify_Words_Syllables_2", "Challenge_LIN_KIN_Classify_Words_Syllables_1"),
+        ("LIN_VIS_Order_Words_Sentence_2", "Challenge_LIN_VIS_Order_Words_Sentence_1"),
+        ("LIN_VIS_Select_Image_Article_2", "Challenge_LIN_VIS_Select_Image_Article_1"),
+        ("VIS_KIN_Identify_Patterns_1", "VIS_KIN_Identify_Patterns_1"),
+        ("VIS_NAT_3D_Coloring_Zeppelin", "ARColoringSceneBase"),
+    }.Concat(Enumerable.Range(2, 7).Select(i => ("LIN_KIN_Discover_Words_Start_Letter_" + i, "Challenge_LIN_KIN_Discover_Words_Start_Letter_1")))
+     .Concat(Enumerable.Range(2, 4).Select(i => ("LIN_VIS_Form_Words_Contain_" + i, "Challenge_LIN_VIS_Form_Words_Contain_1")))
+     .Concat(Enumerable.Range(2, 5).Select(i => ("LIN_VIS_Recognize_Words_" + i, "Challenge_LIN_VIS_Recognize_Words_1"))).ToArray();
 
     [Fact]
     public void EachRenamedChallengeSceneRunsTheClassOfItsActivity()
