@@ -27,10 +27,16 @@ namespace UnityEngine.Android
     {
         public const string Camera = "android.permission.CAMERA";
 
-        // Permissions the user has granted. A request is answered as the user allowing it.
+        // Permissions the user has granted. A request is answered as the user allowing it; the system's dialog pauses the
+        // app (OnApplicationPause(true)) and gives it back at the next frame (OnApplicationPause(false)).
         public static readonly HashSet<string> granted = new HashSet<string>();
 
         public static bool HasUserAuthorizedPermission(string permission) => granted.Contains(permission);
-        public static void RequestUserPermission(string permission) { granted.Add(permission); }
+        public static void RequestUserPermission(string permission)
+        {
+            granted.Add(permission);
+            Host.SendToAll("OnApplicationPause", true);
+            Host.AtNextFrame(() => Host.SendToAll("OnApplicationPause", false));
+        }
     }
 }

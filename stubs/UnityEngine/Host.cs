@@ -24,6 +24,7 @@ namespace UnityEngine
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<(Object obj, float time)> s_DestroyQueue = new List<(Object, float)>();
+        static readonly List<Action> s_NextFrame = new List<Action>();
 
         class InvokeEntry { public MonoBehaviour owner; public string method; public float time; public float repeat; }
 
@@ -49,6 +50,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            foreach (var action in s_NextFrame.ToArray()) { s_NextFrame.Remove(action); action(); }
             foreach (var b in s_Behaviours.ToArray())
                 if (!b.m_Destroyed && b.m_Awoken && !b.m_Started && b.m_OnEnableCalled)
                 {
@@ -76,6 +78,16 @@ namespace UnityEngine
             foreach (var b in s_Behaviours.ToArray())
                 if (!b.m_Destroyed && b.m_GameObject.m_ActiveState) Call(b, message);
         }
+
+        /// <summary>Calls a message with that argument on every live behaviour of an active object (e.g. OnApplicationPause).</summary>
+        internal static void SendToAll(string message, object value)
+        {
+            foreach (var b in s_Behaviours.ToArray())
+                if (!b.m_Destroyed && b.m_GameObject.m_ActiveState) CallNamed(b, message, value);
+        }
+
+        /// <summary>Runs an action at the start of the next frame (the system giving the app back after a dialog).</summary>
+        internal static void AtNextFrame(Action action) => s_NextFrame.Add(action);
 
         static void Each(string message)
         {
@@ -303,6 +315,7 @@ namespace UnityEngine
             s_Coroutines.Clear();
             s_Invokes.Clear();
             s_DestroyQueue.Clear();
+            s_NextFrame.Clear();
             QuitRequested = false;
             Time.Reset();
             SceneManager.Reset(firstSceneName);
