@@ -2405,6 +2405,7 @@ public class PleIQDataTrackable : MonoBehaviour
     /// non-null array.
     /// </summary>
     public static VisualLoaderExperience AddExpFromBundle(string slug, GameObject obj, WelveLorGeneration gen, string[] dependencies, string slugEnv = null, bool addLetter = false, bool onlySound = false, bool withCube = true, InfoTypeLetters itl = null, bool addWord = true) {
+        slugObjectTracking = slug;
         List<string> depdencies = new List<string>();
         // Copies the caller's paths into a list so the special audio names below can be appended
         // without resizing the caller's array.
