@@ -111,7 +111,8 @@ public class ExtraJobTests
     [Fact]
     public void CubeNumberFaceIsNotShownWithoutTheCubes()
     {
-        Extra.ParentInMain();
+        // The parent's licence runs but its cubes' code is revoked: the account has no active code.
+        Extra.ParentInMain(email => Servers.Server.Deactivate(email));
         var marker = CubeSixFace('3');
 
         marker.SetStatus(TrackableBehaviour.Status.TRACKED);

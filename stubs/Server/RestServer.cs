@@ -27,7 +27,7 @@ namespace Server
             public string id, first_name, last_name, email, password, app_role = "", app_country = "";
             public string account_type = "Parent", role;
             public List<(string id, string name, List<(string id, string name, List<Child> students)> courses)> levels = new();
-            public string locale, locale2, created_at, updated_at, license_type, license_expiry_date;
+            public string locale, locale2, created_at, updated_at, license_type, license_expiry_date, code;
             public bool marketing, weekly, confirmed, activated, expired = true;
             public List<string> visited = new List<string>();
             public Dictionary<string, string> calbenixProducts = new Dictionary<string, string>();
@@ -78,12 +78,18 @@ namespace Server
         /// <summary>While set, the API answers every request 503, as the server does during maintenance.</summary>
         public bool InMaintenance { get; set; }
 
-        /// <summary>Gives the account a running licence, as an accepted code would. Only tests call it.</summary>
+        /// <summary>
+        /// Gives the account a running licence, as an accepted code would; a cubes licence (pleiq_home) also puts the cubes'
+        /// code among the account's active codes (three parts of three characters, as the code window takes them; made up
+        /// here, of no product's form but the cubes'). Only tests call it.
+        /// </summary>
         public void GrantLicence(string email, string licenseType, DateTime expiry)
         {
             lock (gate)
             {
                 var a = accounts[email];
+                string n = Guid.NewGuid().ToString("N").ToUpperInvariant();
+                a.code = licenseType == "pleiq_home" ? "HOM-" + n[..3] + "-" + n[3..6] : null;
                 a.license_type = licenseType;
                 a.license_expiry_date = expiry.ToString("yyyy-MM-dd");
                 a.expired = false;
@@ -342,7 +348,8 @@ namespace Server
             ["license_type"] = a.license_type, ["license_expiry_date"] = a.license_expiry_date, ["expired"] = a.expired,
             ["children_count"] = a.children.Count, ["app_role"] = a.app_role, ["app_country"] = a.app_country,
             ["visited_experiences"] = new JsonArray(a.visited.Select(v => (JsonNode)v).ToArray()),
-            ["active_codes"] = new JsonArray(), ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(a.calbenixProducts.Select(p => (JsonNode)new JsonObject { ["product_slug"] = p.Key, ["expiry_date"] = p.Value }).ToArray()),
+            ["active_codes"] = a.code == null || !a.activated ? new JsonArray() : new JsonArray(new JsonObject { ["code"] = a.code, ["license_type"] = a.license_type, ["license_expiry_date"] = a.license_expiry_date }),
+            ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(a.calbenixProducts.Select(p => (JsonNode)new JsonObject { ["product_slug"] = p.Key, ["expiry_date"] = p.Value }).ToArray()),
             ["bravefen_books"] = new JsonArray(),
         };
 
