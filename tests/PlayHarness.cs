@@ -60,7 +60,7 @@ public static class Play
         languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
     };
 
-    // The marker list: cubes 1, 4 and 5 (faces and the objects they show), a page of a book, and the sun and the xylophone,
+    // The marker list: cubes 1, 2, 4 and 5 (faces and the objects they show), a page of a book, and the sun and the xylophone,
     // which link when both are in view.
     const string Markers = @"{""groups"":[{""group"":""Cube1"",""markers"":[
         {""key"":""1"",""trackable"":""cube_01_companion"",""slug"":""""},
@@ -69,6 +69,13 @@ public static class Play
         {""key"":""C"",""trackable"":""cube_01_letter_c"",""slug"":""crayons""},
         {""key"":""D"",""trackable"":""cube_01_letter_d"",""slug"":""dinosaur""},
         {""key"":""E"",""trackable"":""cube_01_letter_e"",""slug"":""elephant""}]},
+      {""group"":""Cube2"",""markers"":[
+        {""key"":""2"",""trackable"":""cube_02_companion"",""slug"":""""},
+        {""key"":""F"",""trackable"":""cube_02_letter_f"",""slug"":""""},
+        {""key"":""G"",""trackable"":""cube_02_letter_g"",""slug"":""guitar_ar""},
+        {""key"":""H"",""trackable"":""cube_02_letter_h"",""slug"":""""},
+        {""key"":""I"",""trackable"":""cube_02_letter_i"",""slug"":""""},
+        {""key"":""J"",""trackable"":""cube_02_letter_j"",""slug"":""""}]},
       {""group"":""Cube4"",""markers"":[
         {""key"":""4"",""trackable"":""cube_04_companion"",""slug"":""""},
         {""key"":""P"",""trackable"":""cube_04_letter_p"",""slug"":""planet""},
@@ -199,7 +206,8 @@ public static class Play
 
     /// <summary>
     /// A parent account on the server stand-in (with a running licence the test grants and one child), saved on the device as
-    /// an earlier login leaves it; the app starts, synchronizes and opens Main. Gives the child's id.
+    /// an earlier login leaves it; the app starts, synchronizes and opens Main (its camera on, or its permission window up on
+    /// a device that has not allowed the camera). Gives the child's id.
     /// </summary>
     public static string ParentInMain()
     {
@@ -216,7 +224,8 @@ public static class Play
         PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
         Host.SceneBuilder = Build;
         Scenes.Build(Scenes.First);
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.vuforiaHasInitialized);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" &&
+                        (DataController.vuforiaHasInitialized || UIViewsController.instance.uIWindowsPermission.canvasGroup.alpha == 1f));
         return (string)child["id"];
     }
 
