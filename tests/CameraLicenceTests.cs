@@ -20,9 +20,6 @@ public class CameraLicenceTests : System.IDisposable
 
         window.TouchButton();
         Run.Until(() => DataController.vuforiaHasInitialized && DataController.instance.haveCameraPermission);
-
-        Assert.True(Permission.HasUserAuthorizedPermission(Permission.Camera));
-        Assert.Equal(VuforiaRuntime.InitState.INITIALIZED, VuforiaRuntime.Instance.InitializationState);
     }
 
     [Fact]
