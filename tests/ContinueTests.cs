@@ -13,7 +13,7 @@ public class ContinueTests : System.IDisposable
     {
         Play.FreshDevice("replay");
         Play.ParentInMain();
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dobble, true);
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
         var game = Challenge_LIN_VIS_Dobble_1.instance;
         ChallengeLevelCompleted completed = null;

@@ -1,5 +1,5 @@
-// Harness for the play jobs: the content a device gets beyond Resources/ (marker list, bundle index and manifest, bundles on the
-// server stand-in's bundle path), and the Main scene entered through the free trial or as a saved parent.
+// Harness for the play jobs: the content a device gets beyond Resources/ (bundle index and manifest, bundles on the server
+// stand-in's bundle path), and the Main scene entered through the free trial or as a saved parent.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -45,56 +45,6 @@ public static class Play
     {
         ["LIN_VIS_Dobble_1"] = "challenges/lin_vis_dobble_1",
     };
-
-    /// <summary>A story of the catalogue.</summary>
-    public static ActivityInfo Skateboard => new ActivityInfo
-    {
-        slugActivity = "K_INTER_My_Pink_Skateboard", slugIntelligence = "INTER", typeActivity = TYPE_ACTIVITY.STORY,
-        languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
-    };
-
-    /// <summary>A challenge of the catalogue: find the sticker of the magnifier among nine (the "Dobble" activity).</summary>
-    public static ActivityInfo Dobble => new ActivityInfo
-    {
-        slugActivity = "LIN_VIS_Dobble_1", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE,
-        languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
-    };
-
-    // The marker list: cubes 1, 4 and 5 (faces and the objects they show), a page of a book, and the sun and the xylophone,
-    // which link when both are in view.
-    const string Markers = @"{""groups"":[{""group"":""Cube1"",""markers"":[
-        {""key"":""1"",""trackable"":""cube_01_companion"",""slug"":""""},
-        {""key"":""A"",""trackable"":""cube_01_letter_a"",""slug"":""apple""},
-        {""key"":""B"",""trackable"":""cube_01_letter_b"",""slug"":""ball""},
-        {""key"":""C"",""trackable"":""cube_01_letter_c"",""slug"":""crayons""},
-        {""key"":""D"",""trackable"":""cube_01_letter_d"",""slug"":""dinosaur""},
-        {""key"":""E"",""trackable"":""cube_01_letter_e"",""slug"":""elephant""}]},
-      {""group"":""Cube4"",""markers"":[
-        {""key"":""4"",""trackable"":""cube_04_companion"",""slug"":""""},
-        {""key"":""P"",""trackable"":""cube_04_letter_p"",""slug"":""planet""},
-        {""key"":""Q"",""trackable"":""cube_04_letter_q"",""slug"":""quixote""},
-        {""key"":""R"",""trackable"":""cube_04_letter_r"",""slug"":""robot""},
-        {""key"":""S"",""trackable"":""cube_04_letter_s"",""slug"":""sun""},
-        {""key"":""T"",""trackable"":""cube_04_letter_t"",""slug"":""turtle_ar""}]},
-      {""group"":""Cube5"",""markers"":[
-        {""key"":""U"",""trackable"":""cube_05_letter_u"",""slug"":""umbrella""},
-        {""key"":""V"",""trackable"":""cube_05_letter_v"",""slug"":""violin""},
-        {""key"":""W"",""trackable"":""cube_05_letter_w"",""slug"":""windsurf""},
-        {""key"":""Y"",""trackable"":""cube_05_letter_y"",""slug"":""yeti""},
-        {""key"":""X"",""trackable"":""cube_05_letter_x"",""slug"":""xylophone_ar""}]},
-      {""group"":""CX_TLN1"",""markers"":[{""key"":""0"",""trackable"":""marker_tln1_03_lion"",""book"":""TLN1"",""page"":3}]}],
-      ""relationships"":[{""slug1"":""sun"",""slug2"":""xylophone_ar""}]}";
-
-    // The activity catalogue: three LIN challenges, the first and the last open in the free trial.
-    const string Catalogue = @"{""hubsPleIQ"":[{""slugIntelligence"":""LIN"",""activities"":[
-        {""slugActivity"":""LIN_VIS_Dobble_1"",""nameActivity"":""act_dobble"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]},
-        {""slugActivity"":""LIN_VIS_Face_Parts_1"",""nameActivity"":""act_face_parts"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":false,""books"":[]},
-        {""slugActivity"":""LIN_VIS_2_Space"",""nameActivity"":""act_space"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]}]}]}";
-
-    // The shelf's books: one that needs its code, one always open.
-    const string Shelf = @"{""catCXToPrint"":{""type"":""CX"",""idTitle"":""ui_shelf_books"",""idSubTitle"":""ui_shelf_books"",""items"":[
-        {""slug"":""TLN1"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]},
-        {""slug"":""CIMX"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]}]}}";
 
     static string content;
     public static bool Logs;
@@ -154,9 +104,6 @@ public static class Play
             Directory.CreateDirectory(Path.GetDirectoryName(to));
             File.Copy(file, to);
         }
-        Write("Trackables/trackables.json", Markers);
-        Write("SceneData/AccessInfo.json", Catalogue);
-        Write("SceneData/UIGridShelf.json", Shelf);
         var items = new List<string>();
         Directory.CreateDirectory(Path.Combine(root, "bundles"));
         foreach (var bundle in Bundles)
@@ -226,6 +173,12 @@ public static class Play
         Scenes.Build(scene);
         if (Logs) Debug.unityLogger.logEnabled = true;
     }
+
+    /// <summary>The activity of that slug in the catalogue the app read from Resources.</summary>
+    public static ActivityInfo Activity(string slug) => Catalogue().First(a => a.slugActivity == slug);
+
+    /// <summary>The activities of the catalogue's intelligences, in order.</summary>
+    public static IEnumerable<ActivityInfo> Catalogue() => WelveLorInfo.instance.accessInfo.hubsPleIQ.SelectMany(h => h.activities);
 
     /// <summary>The marker object of that trackable in the Main scene.</summary>
     public static TrackableBehaviour Marker(string trackable) =>

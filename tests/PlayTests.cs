@@ -34,7 +34,7 @@ public class PlayTests : System.IDisposable
         Play.FreshDevice("refused");
         Play.TrialInMain();
 
-        var page = Play.Marker("marker_tln1_03_lion");
+        var page = Play.Marker(PleIQARController.CX_TLN1.trackables[0].GetName());
         page.SetStatus(TrackableBehaviour.Status.TRACKED);
         Host.Frame();
 
@@ -48,7 +48,7 @@ public class PlayTests : System.IDisposable
         Play.FreshDevice("bundles");
         Play.ParentInMain();
 
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dobble, true);
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
 
         Assert.Contains("GET /v2.60/StandaloneLinux64/challenges_lin_vis_dobble_1", Servers.Server.Requests);
@@ -63,7 +63,7 @@ public class PlayTests : System.IDisposable
         string child = Play.ParentInMain();
         Play.Loaded.Clear();
 
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Dobble, true);
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
         var game = Challenge_LIN_VIS_Dobble_1.instance;
         Run.Until(() => game.GetComponent<CanvasGroup>().interactable);
@@ -101,14 +101,17 @@ public class PlayTests : System.IDisposable
         Play.TrialInMain();
         var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
         windows.ShowWindowsAccessActivities();
+        var locked = Play.Catalogue().First(a => !a.inTrial && a.EnableForCurrentLanguage());
+        var open = Play.Catalogue().First(a => a.inTrial && a.EnableForCurrentLanguage());
 
-        Card("LIN_VIS_Face_Parts_1").GetComponent<Button>().onClick.Invoke();
+        Card(locked.slugActivity).GetComponent<Button>().onClick.Invoke();
         Host.Run(3);
         Assert.Equal("Main", SceneManager.GetActiveScene().name);
         Assert.Equal(1f, windows.canvasGroupMoreInfo.alpha);
 
-        Card("LIN_VIS_Dobble_1").GetComponent<Button>().onClick.Invoke();
+        Card(open.slugActivity).GetComponent<Button>().onClick.Invoke();
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+        Assert.Equal(open.slugActivity, ChallengeController.instance.challengePlayed);
     }
 
     static UIGridCoverCX Book(string slug) => Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == slug);
@@ -154,9 +157,10 @@ public class PlayTests : System.IDisposable
 
         Play.Marker("cube_01_companion").SetStatus(TrackableBehaviour.Status.TRACKED);
         Run.Until(() => Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
-        // The trial's hub leaves out the space letters outside Spanish.
+        // The trial's hub shows the linguistic activities but the space letters outside Spanish.
         var buttons = Object.FindObjectsOfType<HubButtonInfo>();
-        Assert.Equal(new[] { "LIN_VIS_Dobble_1", "LIN_VIS_Face_Parts_1" }, buttons.Select(b => b.infoActivity.slugActivity).OrderBy(s => s));
+        Assert.Equal(WelveLorInfo.instance.accessInfo.hubsPleIQ.Single(h => h.slugIntelligence == "LIN").activities.Select(a => a.slugActivity)
+            .Where(s => s != "LIN_VIS_2_Space").OrderBy(s => s), buttons.Select(b => b.infoActivity.slugActivity).OrderBy(s => s));
 
         buttons.Single(b => b.infoActivity.slugActivity == "LIN_VIS_Dobble_1").SendMessage("OnMouseDown", null);
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
@@ -206,7 +210,7 @@ public class PlayTests : System.IDisposable
         Play.FreshDevice("story");
         Play.ParentInMain();
 
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Skateboard, true);
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("K_INTER_My_Pink_Skateboard"), true);
         Run.Until(() => SceneManager.GetActiveScene().name == "Story" && Object.FindObjectOfType<Story>().titleText.text != "");
 
         Assert.Equal("My pink skateboard", Object.FindObjectOfType<Story>().titleText.text);
