@@ -11,7 +11,7 @@ public static class Extra
 {
     /// <summary>
     /// A fresh device as the play tests make it (the project's static state new), reading the repository's
-    /// Resources: the tests here give the marker sets they scan themselves.
+    /// Resources.
     /// </summary>
     static void FreshDevice(string name)
     {

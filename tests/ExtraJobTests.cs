@@ -81,17 +81,8 @@ public class ExtraJobTests
         Assert.InRange(closed, opened, opened + 0.1f);
     }
 
-    // Cube 6's faces as the marker list names them (Resources holds no marker list), and a marker object of the AR scene.
-    static TrackableBehaviour CubeSixFace(char face)
-    {
-        PleIQARController.Cube6 = new WelveLorCube();
-        foreach (char c in "6012345") PleIQARController.Cube6.trackables[c] = "cube_06_number_" + c;
-        var marker = new GameObject("marker").AddComponent<TrackableBehaviour>();
-        marker.TrackableName = "cube_06_number_" + face;
-        marker.gameObject.AddComponent<PleIQTrackableEventHandler>();
-        Host.Run(1);
-        return marker;
-    }
+    // A face of cube 6 in the marker list, as the AR scene holds it.
+    static TrackableBehaviour CubeSixFace(char face) => Play.Marker(PleIQARController.Cube6.trackables[face]);
 
     [Fact]
     public void CubeNumberFaceShowsItsCountingScene()
@@ -121,34 +112,19 @@ public class ExtraJobTests
         Assert.Null(marker.GetComponent<Number_3>());
     }
 
-    // The pets grid with one dog of the ADIV1 product: the card prefab and the pets list the scene holds.
+    // The pets grid's card of the first dog (an ADIV1 pet), with the card prefab the scene holds.
     static UIGridCoverCalbenixPetSelection PetCard(UIController ui)
     {
         ui.gridCalbenixPetSelection.cardCalbenixPetsSelection = Extra.Made<UIGridCoverCalbenixPetSelection>("card").gameObject;
-        WelveLorInfo.instance.petsInfo.petsDogs = new List<CalbenixPetInfo>
-        {
-            new CalbenixPetInfo { slugPet = "dog_dalmatian", enabledIn = new List<ARTELMODE> { ARTELMODE.ADIV1 },
-                                  parameters = new CalbenixPetParameters(), infoAudios = new CalbenixPetNumAudiosType() },
-        };
-        WelveLorInfo.instance.petsInfo.petsCats = new List<CalbenixPetInfo>();
         ui.TouchButtonPetsSelection();
-        var card = UnityEngine.Object.FindObjectsOfType<UIGridCoverCalbenixPetSelection>().Single(c => c.name == "Template_1");
+        var card = UnityEngine.Object.FindObjectsOfType<UIGridCoverCalbenixPetSelection>().Single(c => c.petInfo == WelveLorInfo.instance.petsInfo.petsDogs[0]);
         card.TouchPetCover();
         Host.Run(30);
         return card;
     }
 
-    // The pets cover of the ADIV1 book as the marker list names it.
-    static TrackableBehaviour PetsCover()
-    {
-        PleIQARController.CoverPets = new WelveLorCalbenix();
-        PleIQARController.CoverPets.trackables[0] = new InfoPage(0, "calbenix_adiv1_cover", "ADIV1");
-        var marker = new GameObject("marker").AddComponent<TrackableBehaviour>();
-        marker.TrackableName = "calbenix_adiv1_cover";
-        marker.gameObject.AddComponent<PleIQTrackableEventHandler>();
-        Host.Run(1);
-        return marker;
-    }
+    // The pets cover of the ADIV1 book in the marker list, as the AR scene holds it.
+    static TrackableBehaviour PetsCover() => Play.Marker(PleIQARController.CoverPets.trackables[0].GetName());
 
     [Fact]
     public void CalbenixPetChosenInTheGridIsScannedIntoAR()
@@ -166,7 +142,7 @@ public class ExtraJobTests
         // The pets cover shows the chosen pet's realistic model, with the pet controls.
         Assert.True(UIGridShelfPetsSelection.needScanPet);
         Assert.NotNull(PleIQDataTrackable.canvasCalbenixPetAR);
-        Assert.Equal("obj/realistic/dog_dalmatian", marker.GetComponent<VisualLoaderExperience>().dependencies[0]);
+        Assert.Equal("obj/realistic/" + card.petInfo.slugPet, marker.GetComponent<VisualLoaderExperience>().dependencies[0]);
     }
 
     [Fact]
