@@ -1,5 +1,5 @@
-// Harness for the play jobs: the content a device gets beyond Resources/ (marker list, catalogue, shelf), and the Main scene
-// entered through the free trial or as a saved parent.
+// Harness for the play jobs: the Main scene entered through the free trial or as a saved parent, and the items a test
+// picks from the shipped catalogue.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,71 +12,12 @@ using Vuforia;
 
 public static class Play
 {
-    /// <summary>A story of the catalogue.</summary>
-    public static ActivityInfo Dinosaurs => new ActivityInfo
-    {
-        slugActivity = "K_NAT_Extinction_Dinosaurs", slugIntelligence = "NAT", typeActivity = TYPE_ACTIVITY.STORY,
-        languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
-    };
-
-    /// <summary>A challenge of the catalogue: find the sticker of the magnifier among nine (the "Dobble" activity).</summary>
-    public static ActivityInfo Dobble => new ActivityInfo
-    {
-        slugActivity = "LIN_VIS_Dobble_1", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE,
-        languages = new List<DataController.LANGUAGE> { DataController.LANGUAGE.EN }, books = new List<BOOK_CX>(),
-    };
-
-    // The marker list: cubes 1, 2, 4 and 5 (faces and the objects they show), a page of a book, and the sun and the xylophone,
-    // which link when both are in view.
-    const string Markers = @"{""groups"":[{""group"":""Cube1"",""markers"":[
-        {""key"":""1"",""trackable"":""cube_01_companion"",""slug"":""""},
-        {""key"":""A"",""trackable"":""cube_01_letter_a"",""slug"":""apple""},
-        {""key"":""B"",""trackable"":""cube_01_letter_b"",""slug"":""ball""},
-        {""key"":""C"",""trackable"":""cube_01_letter_c"",""slug"":""crayons""},
-        {""key"":""D"",""trackable"":""cube_01_letter_d"",""slug"":""dinosaur""},
-        {""key"":""E"",""trackable"":""cube_01_letter_e"",""slug"":""elephant""}]},
-      {""group"":""Cube2"",""markers"":[
-        {""key"":""2"",""trackable"":""cube_02_companion"",""slug"":""""},
-        {""key"":""F"",""trackable"":""cube_02_letter_f"",""slug"":""""},
-        {""key"":""G"",""trackable"":""cube_02_letter_g"",""slug"":""guitar_ar""},
-        {""key"":""H"",""trackable"":""cube_02_letter_h"",""slug"":""""},
-        {""key"":""I"",""trackable"":""cube_02_letter_i"",""slug"":""""},
-        {""key"":""J"",""trackable"":""cube_02_letter_j"",""slug"":""""}]},
-      {""group"":""Cube4"",""markers"":[
-        {""key"":""4"",""trackable"":""cube_04_companion"",""slug"":""""},
-        {""key"":""P"",""trackable"":""cube_04_letter_p"",""slug"":""planet""},
-        {""key"":""Q"",""trackable"":""cube_04_letter_q"",""slug"":""quixote""},
-        {""key"":""R"",""trackable"":""cube_04_letter_r"",""slug"":""robot""},
-        {""key"":""S"",""trackable"":""cube_04_letter_s"",""slug"":""sun""},
-        {""key"":""T"",""trackable"":""cube_04_letter_t"",""slug"":""turtle_ar""}]},
-      {""group"":""Cube5"",""markers"":[
-        {""key"":""U"",""trackable"":""cube_05_letter_u"",""slug"":""umbrella""},
-        {""key"":""V"",""trackable"":""cube_05_letter_v"",""slug"":""violin""},
-        {""key"":""W"",""trackable"":""cube_05_letter_w"",""slug"":""windsurf""},
-        {""key"":""Y"",""trackable"":""cube_05_letter_y"",""slug"":""yeti""},
-        {""key"":""X"",""trackable"":""cube_05_letter_x"",""slug"":""xylophone_ar""}]},
-      {""group"":""CX_TLN1"",""markers"":[{""key"":""0"",""trackable"":""marker_tln1_03_lion"",""book"":""TLN1"",""page"":3}]}],
-      ""relationships"":[{""slug1"":""sun"",""slug2"":""xylophone_ar""}]}";
-
-    // The activity catalogue: three LIN challenges, the first and the last open in the free trial.
-    const string Catalogue = @"{""hubsPleIQ"":[{""slugIntelligence"":""LIN"",""activities"":[
-        {""slugActivity"":""LIN_VIS_Dobble_1"",""nameActivity"":""act_dobble"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]},
-        {""slugActivity"":""LIN_VIS_Face_Parts_1"",""nameActivity"":""act_face_parts"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":false,""books"":[]},
-        {""slugActivity"":""LIN_VIS_2_Space"",""nameActivity"":""act_space"",""slugIntelligence"":""LIN"",""languages"":[""EN"",""ES""],""typeActivity"":""CHALLENGE"",""inTrial"":true,""books"":[]}]}]}";
-
-    // The shelf's books: one that needs its code, one always open.
-    const string Shelf = @"{""catCXToPrint"":{""type"":""CX"",""idTitle"":""ui_shelf_books"",""idSubTitle"":""ui_shelf_books"",""items"":[
-        {""slug"":""TLN1"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]},
-        {""slug"":""CIMX"",""slugSecondary"":"""",""type"":""CX"",""onlyThisCountry"":[]}]}}";
-
-    static string content;
     public static bool Logs;
     /// <summary>The scenes loaded since the app started.</summary>
     public static readonly List<string> Loaded = new List<string>();
 
     /// <summary>
-    /// A fresh device (Run.FreshDevice) whose Resources are the repository's plus the content above, with the camera
-    /// permission granted.
+    /// A fresh device (Run.FreshDevice), with the camera permission granted.
     /// </summary>
     public static void FreshDevice(string name)
     {
@@ -84,7 +25,6 @@ public static class Play
         NewProcess();
         Loaded.Clear();
         Servers.PointAt(Servers.Server.BaseUrl);
-        Host.ResourcesPath = Content();
         UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
     }
 
@@ -108,33 +48,6 @@ public static class Play
             il.Emit(OpCodes.Ret);
             ((Action)init.CreateDelegate(typeof(Action)))();
         }
-    }
-
-    static string Content()
-    {
-        if (content != null) return content;
-        string root = Path.Combine(Path.GetTempPath(), "play-content-" + Guid.NewGuid().ToString("N"));
-        string repo = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(repo, "Resources"))) repo = Path.GetDirectoryName(repo);
-        repo = Path.Combine(repo, "Resources");
-        content = Path.Combine(root, "Resources");
-        foreach (var file in Directory.GetFiles(repo, "*", SearchOption.AllDirectories))
-        {
-            string to = Path.Combine(content, Path.GetRelativePath(repo, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(to));
-            File.Copy(file, to);
-        }
-        Write("Trackables/trackables.json", Markers);
-        Write("SceneData/AccessInfo.json", Catalogue);
-        Write("SceneData/UIGridShelf.json", Shelf);
-        return content;
-    }
-
-    static void Write(string path, string text)
-    {
-        string to = Path.Combine(content, path);
-        Directory.CreateDirectory(Path.GetDirectoryName(to));
-        File.WriteAllText(to, text);
     }
 
     /// <summary>Starts the app and takes the free trial from the Login scene to Main (English).</summary>
@@ -179,6 +92,12 @@ public static class Play
         Scenes.Build(scene);
         if (Logs) Debug.unityLogger.logEnabled = true;
     }
+
+    /// <summary>The activity of that slug in the catalogue the app read from Resources.</summary>
+    public static ActivityInfo Activity(string slug) => Catalogue().First(a => a.slugActivity == slug);
+
+    /// <summary>The activities of the catalogue's intelligences, in order.</summary>
+    public static IEnumerable<ActivityInfo> Catalogue() => WelveLorInfo.instance.accessInfo.hubsPleIQ.SelectMany(h => h.activities);
 
     /// <summary>The marker object of that trackable in the Main scene.</summary>
     public static TrackableBehaviour Marker(string trackable) =>
