@@ -18,9 +18,14 @@ public class AccountTests
     static readonly System.Collections.Generic.List<string> Loaded = new System.Collections.Generic.List<string>();
 
     /// <summary>A fresh device (a new launch: the project's static state as new) started with no saved user, run to the Login scene; gives its screen.</summary>
-    static OnboardingLoginSignUp OpenLogin()
+    static OnboardingLoginSignUp OpenLogin(string language = null)
     {
         Play.FreshDevice("account");
+        if (language != null)
+        {
+            Host.ResourcesPath = null;
+            PlayerPrefs.SetString("LANGUAGE", language);
+        }
         Loaded.Clear();
         Host.SceneBuilder = name => { Loaded.Add(name); Scenes.Build(name); };
         Scenes.Build(Scenes.First);
@@ -86,6 +91,31 @@ public class AccountTests
         screen.TouchButtonIWantUseMyResouce();
         Assert.False(screen.contButtonsInitial.activeSelf);
         Assert.True(screen.contButtonsIWantUseReource.activeSelf);
+    }
+
+    /// <summary>The texts the screen shows: its active texts and dropdown options.</summary>
+    static string[] Shown() => Object.FindObjectsOfType<Text>().Select(t => t.text)
+        .Concat(Object.FindObjectsOfType<TMPro.TMP_Text>().Select(t => t.text))
+        .Concat(Object.FindObjectsOfType<Dropdown>().SelectMany(d => d.options.Select(o => o.text))).ToArray();
+
+    [Fact]
+    public void LoginAndTrialScreensFindTheirTextsInEachLanguage()
+    {
+        foreach (var language in new[] { "EN", "ES", "PT" })
+        {
+            var screen = OpenLogin(language);
+            var shown = Shown().ToList();
+            screen.TouchButtonIWantUseMyResouce();
+            Host.Frame();
+            shown.AddRange(Shown());
+            screen.TouchButtonFreeResouce();
+            Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+            Host.Run(30);
+            shown.AddRange(Shown());
+
+            Assert.Equal(language, DataController.lang.ToString());
+            Assert.DoesNotContain(shown, t => t != null && t.Contains("<NF ["));
+        }
     }
 
     [Fact]
