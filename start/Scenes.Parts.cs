@@ -58,6 +58,17 @@ public static partial class Scenes
             option?.gameObject.AddComponent<Animator>();
             Fill(option);
         }
+        // The shelf's cubes cards (both sets of cubes), its tab bar (in the trial, a tab for each product, from the tab prefab), the trial preview's row prefab and
+        // the Calbenix covers: a tap on a cover picks it.
+        var shelf = ((UIController)ui).gridShelf;
+        shelf.cardWelveLorRedcap = shelf.cardWelveLor;
+        var tabs = (UIGridShelfPreviewBarTabs)Add(shelf.rowTabs, "UIGridShelfPreviewBarTabs");
+        tabs.tabObj = Template("TabShelfPreview", "UIGridShelfPreviewTab");
+        Fill(tabs);
+        ((UIController)ui).gridPreview.rowGridShelfPreview = Template("RowShelfPreview", "UIGridShelfPreviewRow", "imgDownloadPro", "imgDownloadLogo");
+        shelf.cardCalbenix = Template("CardCalbenix", "UIGridCoverCalbenix", "imgDownload");
+        shelf.cardCalbenix.AddComponent<Button>().onClick.AddListener(shelf.cardCalbenix.GetComponent<UIGridCoverCalbenix>().Touch);
+        ((UIController)ui).gridCalbenixPetSelection.cardCalbenixPetsSelection = Template("CardCalbenixPet", "UIGridCoverCalbenixPetSelection", "imgDownload");
         // The parents' menu.
         var menu = Held("UIMenuWindows");
         if (menu == null) return;

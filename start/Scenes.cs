@@ -183,8 +183,6 @@ public static partial class Scenes
 
     // ---- serialized fields ----
 
-    const int Depth = 3;
-
     static bool IsSerialized(FieldInfo f) =>
         !f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute))
         && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
@@ -211,6 +209,8 @@ public static partial class Scenes
             if (value is UnityEngine.Object || (value != null && !IsPlainData(f.FieldType))) continue;
             if (value != null) { FillData(value, 0); continue; }
             var type = f.FieldType;
+            // A field hidden from the inspector holds no object of the scene: it stays as the code sets it.
+            if (f.IsDefined(typeof(HideInInspector)) && (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))) continue;
             if (type == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, f.Name));
             else if (typeof(Component).IsAssignableFrom(type)) f.SetValue(c, Reference(c, f.Name, type, depth));
             else if (typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract)
@@ -241,10 +241,11 @@ public static partial class Scenes
             foreach (var part in parts)
             {
                 var p = go.AddComponent(part);
-                if (part.Assembly == Project) Serialized(p, Depth);
+                if (part.Assembly == Project) Serialized(p, depth + 1);
             }
         if (type.Name == "UICodeActivation") CodeParts(c, depth);
-        if (type.Assembly == Project && depth < Depth)
+        // Filled at any depth: each of the project's types is made once in a scene (a held one is reused), so this ends.
+        if (type.Assembly == Project)
         {
             building.Add(c);
             Serialized(c, depth + 1);

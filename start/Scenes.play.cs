@@ -96,10 +96,6 @@ public static partial class Scenes
         if (scene != "Main") return;
         var ui = roots.Select(r => r.GetComponent<UIController>()).FirstOrDefault(c => c != null);
         if (ui == null) return;
-        // UIController.intro is hidden from the inspector and nothing sets it: the scene holds no intro circle (the hubs
-        // make theirs from its prefab, under the AR camera).
-        UnityEngine.Object.DestroyImmediate(ui.intro.gameObject);
-        ui.intro = null;
         // The AR controller with the marker sets, on its own object.
         var ar = new GameObject("PleIQARController");
         ar.SetActive(false);
@@ -226,7 +222,8 @@ public static partial class Scenes
             foreach (var f in SerializedFields(c.GetType()).Where(f => f.FieldType.Assembly == Project && !parts.Contains(f.Name)))
                 if (f.GetValue(c) is Component held)
                 {
-                    UnityEngine.Object.Destroy(held.gameObject);
+                    // At once: copies made in the scene's first frame must not copy these.
+                    UnityEngine.Object.DestroyImmediate(held.gameObject);
                     f.SetValue(c, null);
                 }
         }
