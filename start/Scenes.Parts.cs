@@ -34,6 +34,19 @@ public static partial class Scenes
         foreach (var rate in building.Where(c => c.GetType().Name == "UIFacesRate").ToArray())
             if (Get(rate, "faces") is Button[] faces && faces.Length == 0)
                 Set(rate, "faces", Enumerable.Range(1, 5).Select(i => { var face = Child(rate.gameObject, "Face" + i).AddComponent<Button>(); face.image = face.gameObject.AddComponent<Image>(); return face; }).ToArray());
+        // The sound sources a component indexes (an experience's sounds): one of its own, with no clip.
+        foreach (var c in building.ToArray())
+            foreach (var f in SerializedFields(c.GetType()).Where(f => f.FieldType == typeof(AudioSource[])))
+                if (f.GetValue(c) is AudioSource[] sources && sources.Length == 0) f.SetValue(c, new[] { c.gameObject.AddComponent<AudioSource>() });
+        if (scene == First && Held("UIViewsController") is UIViewsController views)
+        {
+            // The re-login window's e-mail and password fields sit in its container, in that order.
+            foreach (var field in new Component[] { views.inputEmailUserLogin, views.inputPasswordUserLogin })
+                field.transform.SetParent(views.containerEmailPasswordLogin.transform, false);
+            // The no-space and upgrade windows: prefabs whose container child carries the window.
+            Fill(Add(Child(Prefab(views, "prefabWindowsNeedSpace"), "ContainerNeedSpace"), "UIWindowsNeedSpace"));
+            Fill(Add(Child(Prefab(views, "prefabWindowsUpgradeSpace"), "ContainerUpgradeVersion"), "UIWindowsUpgradeVersion"));
+        }
         if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
         {
             // Four pages, each from the page prefab, with a point per page below them.
@@ -93,7 +106,8 @@ public static partial class Scenes
             label?.GetType().GetField("text").SetValue(label, name);
         }
         Prefab(progress, "progressParameter", "UIProgressParameters");
-        // The account section: its rows (a header, the settings, more information) and the prefabs they are made from.
+        // The account section: its rows (a header, the mode switches, the settings, more information) and the prefabs they are
+        // made from.
         var account = (Component)Get(menu, "uIMenuAccountSection");
         Prefab(account, "objHeaderAccountParent", "UIHeaderAccountItem");
         Prefab(account, "objItemNormal", "UIItemAccountNormal");
@@ -101,10 +115,35 @@ public static partial class Scenes
         Prefab(account, "objLineItem");
         var twofold = Prefab(account, "objItemExtendedDouble", "UIItemAccountExtendedDouble").GetComponents<Component>().Last();
         Carry(twofold, "checkmark", "Image", "UICheckmarkEnabled");
+        var modeRow = Prefab(account, "objItemExtended", "UIItemAccountExtended").GetComponents<Component>().Last();
+        Carry(modeRow, "pointSelector", "UIPointSelectorModeAR");
+        Carry(modeRow, "checkmark", "UICheckmarkEnabled");
+        // The canvases the content and licence rows open.
+        Prefab(account, "canvasContentActivities", "Canvas");
+        Prefab(account, "canvasContentLicense", "Canvas");
+        // The code windows the mode rows open: each waits hidden in a holder (its back button hides the holder), with its own
+        // code entry.
+        foreach (var (holder, window) in new[] { ("windowsCodeActivationPleIQ", "windowsCAP"), ("windowsCodeActivationCalbenix", "windowsCalbenix") })
+        {
+            var box = (GameObject)Get(account, holder);
+            var codeWindow = (Component)Get(account, window);
+            codeWindow.transform.SetParent(box.transform, false);
+            box.SetActive(false);
+            var code = Add(Child(codeWindow.gameObject, "uICodeActivation"), "UICodeActivation");
+            CodeParts(code, 1);
+            Fill(code);
+            Set(codeWindow, "uICodeActivation", code);
+        }
         Rows(account, "headerItems", ("HEADER", "EMPTY"));
-        Rows(account, "configurationAppItems", ("ITEM_NORMAL", "SYNCHRO"), ("ITEM_NORMAL", "LANGUAGE"), ("ITEM_NORMAL", "COUNTRY"),
-             ("ITEM_NORMAL", "NOTIFICATIONS"), ("ITEM_EXTEND_DOUBLE", "BREAK_TIME"), ("ITEM_EXTEND_DOUBLE", "CONTINUE_ACTIVITY"));
-        Rows(account, "moreInfoItems", ("ITEM_NORMAL", "TUTORIAL"), ("ITEM_NORMAL", "FAQ"), ("ITEM_NORMAL", "RATE_APP"), ("ITEM_NORMAL", "LOGOUT"));
+        // The mode switches, in the order the code gives them their modes: cubes, books, Calbenix.
+        Rows(account, "modeARItems", ("ITEM_EXTEND", "SWICTH_MODE_AR"), ("ITEM_EXTEND", "SWICTH_MODE_AR"), ("ITEM_EXTEND", "SWICTH_MODE_AR"));
+        var modes = (List<InfoItemAccount>)Get(account, "modeARItems");
+        for (int i = 0; i < modes.Count; i++) modes[i].appType = new[] { APPTYPE.WELVELOR, APPTYPE.CX, APPTYPE.CALBENIX }[i];
+        Rows(account, "configurationAppItems", ("ITEM_NORMAL", "SYNCHRO"), ("ITEM_NORMAL", "CONTENT"), ("ITEM_NORMAL", "LICENSE"), ("ITEM_NORMAL", "LANGUAGE"),
+             ("ITEM_NORMAL", "COUNTRY"), ("ITEM_NORMAL", "ROLE"), ("ITEM_NORMAL", "NOTIFICATIONS"), ("ITEM_EXTEND_DOUBLE", "BREAK_TIME"),
+             ("ITEM_EXTEND_DOUBLE", "CONTINUE_ACTIVITY"));
+        Rows(account, "moreInfoItems", ("ITEM_NORMAL", "TUTORIAL"), ("ITEM_NORMAL", "FAQ"), ("ITEM_NORMAL", "RATE_APP"), ("ITEM_NORMAL", "VERSION"),
+             ("ITEM_NORMAL", "ELIMINATE"), ("ITEM_NORMAL", "LOGOUT"));
     }
 
     /// <summary>A text object (named text...) carries its Text; an input field has the Placeholder and Text children Unity gives it, and a Border.</summary>

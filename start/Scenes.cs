@@ -83,6 +83,8 @@ public static partial class Scenes
                 if ((object)login != null) Set(login, "buttonContinue", Child(login.gameObject, "ButtonContinue").AddComponent<UnityEngine.UI.Button>().gameObject);
                 // The five product images of the congratulations view (blank).
                 Set(login, "imgsProducts", Enumerable.Range(0, 5).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
+                // The code step's five pictures of where each product's code is found (blank).
+                Set(login, "spritesWhereCode", Sprites(5));
                 break;
             case "Synchronization":
                 var canvas = Root("CanvasUI", ui: true);
