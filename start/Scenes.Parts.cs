@@ -71,6 +71,8 @@ public static partial class Scenes
             option?.gameObject.AddComponent<Animator>();
             Fill(option);
         }
+        // The reminder's question ("do you have it?") waits hidden until it is asked.
+        ((UIController)ui).reminderTracking.scriptVisualReminder.questionHaveResource.SetActive(false);
         // The shelf's cubes cards (both sets of cubes), its tab bar (in the trial, a tab for each product, from the tab prefab), the trial preview's row prefab and
         // the Calbenix covers: a tap on a cover picks it.
         var shelf = ((UIController)ui).gridShelf;
@@ -85,6 +87,9 @@ public static partial class Scenes
         // The parents' menu.
         var menu = Held("UIMenuWindows");
         if (menu == null) return;
+        // The new child form's name and age are its two input fields (marked red when empty).
+        Set(menu, "nameChildren", ((Component)Get(menu, "inputNameChildren")).gameObject);
+        Set(menu, "ageChildren", ((Component)Get(menu, "inputAgeChildren")).gameObject);
         // The menu's bar (its close button) on the menu's canvas.
         Fill(Add(menu.gameObject, "UIMenuBar"));
         Carry(menu, "colorAvatarSelector", "Image", "UIColorSelector");

@@ -129,6 +129,32 @@ public class PlayTests : System.IDisposable
         Assert.Equal("CIMX", PlayerPrefs.GetString("MODE_CX"));
         Assert.Equal("CX", PlayerPrefs.GetString("SELECTED_MODE_APP"));
         Assert.Equal(ARDISPLAY.BOOKS, DataController.ARDisplay);
+        Assert.Single(Object.FindObjectsOfType<UIController>());
+    }
+
+    [Fact]
+    public void TheTrialPreviewOpensTheShelfOfItsRowsProduct()
+    {
+        Play.FreshDevice("trial-shelf");
+        // The trial's form was filled on an earlier run.
+        PlayerPrefs.SetInt("TRIAL_PASS", 1);
+        Play.TrialInMain();
+        Host.Run(5);
+
+        Object.FindObjectsOfType<UIGridShelfPreviewRow>().Single(r => r.infoItem.info == INFO_PREVIEW.CX).Touch();
+        Run.Until(() => Object.FindObjectOfType<UIController>().gridShelf.coversCX.Count == 2);
+        // A tab for each product, the chosen one first.
+        Assert.Equal(new[] { INFO_PREVIEW.CX, INFO_PREVIEW.WELVELOR }, Object.FindObjectsOfType<UIGridShelfPreviewTab>()
+            .OrderBy(t => t.GetComponent<RectTransform>().anchoredPosition.x).Select(t => t.infoItem.info));
+        Book("CIMX").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => DataController.ARDisplay == ARDISPLAY.BOOKS);
+        Assert.Equal("CIMX", PlayerPrefs.GetString("MODE_CX"));
+
+        // With no book in view, the trial's reminder asks after 10 s whether the child has it.
+        var question = Object.FindObjectOfType<PleIQRemindersTracking>().scriptVisualReminder.questionHaveResource;
+        Assert.False(question.activeSelf);
+        Host.Run(11 * 30);
+        Assert.True(question.activeSelf);
     }
 
     [Fact]
