@@ -177,7 +177,10 @@ public class AccountTests
         Type(screen.inputFielSignUpPassword, Password, screen.ReviewPassword);
         screen.TouchButtonContinue();
         Run.Until(() => !screen.contInputFieldsSignUp.activeSelf);
-        // Step 2: the role.
+        // Step 2: the role; going on without one stays on this step.
+        screen.TouchButtonContinue();
+        Host.Run(60);
+        Assert.True(screen.contRoleOptions.activeSelf);
         screen.roles[0].TouchRole();
         screen.TouchButtonContinue();
         Run.Until(() => !screen.contRoleOptions.activeSelf);
@@ -358,9 +361,12 @@ public class AccountTests
         var menu = Object.FindObjectOfType<UIMenuWindows>();
         JsonArray Children() => Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
 
-        // Add: the form's name and age.
+        // Add: the form's name and age; an empty name is marked first.
         menu.DisplayWindowAddNewProfileChildren();
         Wait(0.5);
+        menu.inputAgeChildren.text = "4";
+        menu.AddNewProfileChild();
+        Assert.Equal(WelveLorInfo.red.color, menu.inputNameChildren.transform.Find("Border").GetComponent<Image>().color);
         menu.inputNameChildren.text = "Sofia";
         menu.inputAgeChildren.text = "4";
         menu.AddNewProfileChild();

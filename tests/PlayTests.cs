@@ -129,6 +129,8 @@ public class PlayTests : System.IDisposable
         Assert.Equal("CIMX", PlayerPrefs.GetString("MODE_CX"));
         Assert.Equal("CX", PlayerPrefs.GetString("SELECTED_MODE_APP"));
         Assert.Equal(ARDISPLAY.BOOKS, DataController.ARDisplay);
+        // The reopened scene holds its one interface, also once the shelf is built again.
+        Host.Run(30);
         Assert.Single(Object.FindObjectsOfType<UIController>());
     }
 

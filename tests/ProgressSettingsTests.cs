@@ -608,4 +608,50 @@ public class ProgressSettingsTests
         ParentDevice.UI.DisplayWindowsAccessMenu();
         Assert.Equal(0, ParentDevice.UI.canvasGroupUITestAccessMenu.alpha);
     }
+
+    // F: the account section offers every row the code shows a licensed parent; the content row opens the content over a stopped
+    // camera, and the Calbenix switch, with no Calbenix product, opens its code window, which turns away another product's code.
+    [Fact]
+    public void MenuRowsOpenTheContentAndTheCalbenixCodeWindow()
+    {
+        ParentDevice.Saved("menu-rows");
+        ParentDevice.Open();
+        ParentDevice.OpenMenu();
+        var account = ParentDevice.UI.menuWindows.uIMenuAccountSection;
+        var shown = account.contentScrollView.GetComponentsInChildren<UIItemAccountNormal>().Select(r => r.typeItem).ToArray();
+
+        Assert.Equal(3, account.contentScrollView.GetComponentsInChildren<UIItemAccountExtended>().Length);
+        Assert.Contains(TYPE_FUCTION_ACCOUT.CONTENT, shown);
+        Assert.Contains(TYPE_FUCTION_ACCOUT.LICENSE, shown);
+        Assert.Contains(TYPE_FUCTION_ACCOUT.ROLE, shown);
+        Assert.DoesNotContain(TYPE_FUCTION_ACCOUT.ELIMINATE, shown);
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.CONTENT).TouchButton();
+        Assert.NotNull(GameObject.Find("canvasContentActivities(Clone)"));
+        Assert.False(ParentDevice.UI.vuforiaBehaviour.enabled);
+
+        account.itemModeCalbenix.TouchButton();
+        var window = account.windowsCalbenix;
+        Assert.True(window.gameObject.activeInHierarchy);
+        var code = window.uICodeActivation;
+        foreach (var (part, text) in new[] { (code.part1, "CXA"), (code.part2, "123"), (code.part3, "456") })
+        {
+            part.inputField.text = text;
+            part.ChangeValueInputField();
+        }
+        window.TouchButtonActive();
+        Assert.Equal(DataController.instance.GetTextUI("ui_calbenix_not_code"), UIViewsController.instance.textbarMsg.text);
+        Assert.False(account.modeCalbenixEnabled);
+    }
+
+    // Rule: a download larger than the free space shows the no-space window with the space needed.
+    [Fact]
+    public void ShortStorageShowsTheNoSpaceWindow()
+    {
+        ParentDevice.Saved("no-space");
+        ParentDevice.Open();
+        float needed = SimpleDiskUtils.DiskUtils.CheckAvailableSpace() + 100;
+
+        Assert.False(DataController.instance.StorageCheckAvailableSpace(needed));
+        Assert.Equal(needed + " MB", UnityEngine.Object.FindObjectOfType<UIWindowsNeedSpace>().textSpaceNeeded.text);
+    }
 }
