@@ -116,12 +116,25 @@ public class ExtraJobTests
     // The pets grid's card of the first dog (an ADIV1 pet), with the card prefab the scene holds.
     static UIGridCoverCalbenixPetSelection PetCard(UIController ui)
     {
-        ui.gridCalbenixPetSelection.cardCalbenixPetsSelection = Extra.Made<UIGridCoverCalbenixPetSelection>("card").gameObject;
         ui.TouchButtonPetsSelection();
         var card = UnityEngine.Object.FindObjectsOfType<UIGridCoverCalbenixPetSelection>().Single(c => c.petInfo == WelveLorInfo.instance.petsInfo.petsDogs[0]);
         card.TouchPetCover();
         Host.Run(30);
         return card;
+    }
+
+    // The Calbenix shelf: the cover of an owned product turns Calbenix mode on.
+    [Fact]
+    public void CalbenixCoverOfAnOwnedProductTurnsCalbenixModeOn()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
+        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+
+        ui.DisplayShelfProductsCalbenix();
+        ui.gridShelf.itemsCalbenix.Single(c => c.slugItem == "ACOL1").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+
+        Assert.Equal(ARDISPLAY.CALBENIX, DataController.ARDisplay);
+        Assert.Equal("ACOL1", PlayerPrefs.GetString("MODE_CALBENIX"));
     }
 
     // The pets cover of the ADIV1 book in the marker list, as the AR scene holds it.
