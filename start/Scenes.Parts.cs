@@ -73,8 +73,8 @@ public static partial class Scenes
         }
         // The reminder's question ("do you have it?") waits hidden until it is asked.
         ((UIController)ui).reminderTracking.scriptVisualReminder.questionHaveResource.SetActive(false);
-        // The shelf's cubes cards (both sets of cubes), its tab bar (in the trial, a tab for each product, from the tab prefab), the trial preview's row prefab and
-        // the Calbenix covers: a tap on a cover picks it.
+        // The shelf's cubes cards (both sets of cubes), its tab bar (in the trial, a tab for each product, from the tab
+        // prefab), the trial preview's row prefab and the Calbenix covers (a tap on a cover picks it) and pet cards.
         var shelf = ((UIController)ui).gridShelf;
         shelf.cardWelveLorRedcap = shelf.cardWelveLor;
         var tabs = (UIGridShelfPreviewBarTabs)Add(shelf.rowTabs, "UIGridShelfPreviewBarTabs");

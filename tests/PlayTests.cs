@@ -144,7 +144,7 @@ public class PlayTests : System.IDisposable
         Host.Run(5);
 
         Object.FindObjectsOfType<UIGridShelfPreviewRow>().Single(r => r.infoItem.info == INFO_PREVIEW.CX).Touch();
-        Run.Until(() => Object.FindObjectOfType<UIController>().gridShelf.coversCX.Count == 2);
+        Run.Until(() => Object.FindObjectOfType<UIController>().gridShelf.coversCX.Any(c => c.slugItem == "CIMX"));
         // A tab for each product, the chosen one first.
         Assert.Equal(new[] { INFO_PREVIEW.CX, INFO_PREVIEW.WELVELOR }, Object.FindObjectsOfType<UIGridShelfPreviewTab>()
             .OrderBy(t => t.GetComponent<RectTransform>().anchoredPosition.x).Select(t => t.infoItem.info));
