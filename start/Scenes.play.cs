@@ -131,9 +131,6 @@ public static partial class Scenes
         // The shelf's title rows are texts; its cards: a tap picks the cubes or the book.
         var shelf = ui.gridShelf;
         foreach (var row in new[] { shelf.rowLineTitle, shelf.rowLineSubTitle, ui.gridPreview.rowLineTitle }) row.AddComponent<Text>();
-        // The trial preview's countries: the standard entry, which a country without its own falls back to (no preview rows).
-        if (ui.gridPreview.listPreviewCountry.Count == 0)
-            ui.gridPreview.listPreviewCountry.Add(new ItemShelfPreviewInCountry { slugCountry = "", infosPreviews = new List<INFO_PREVIEW>() });
         shelf.cardWelveLor = Template("CardCubes", "UIGridItemPleIQ");
         shelf.cardWelveLor.AddComponent<Button>().onClick.AddListener(shelf.cardWelveLor.GetComponent<UIGridItemPleIQ>().TouchItemPleIQ);
         shelf.cardCXBookVertical = shelf.cardCXBookHorizontal = shelf.cardCXBookSquare = Template("CardBook", "UIGridCoverCX", "imgDownload");
