@@ -143,7 +143,12 @@ public static partial class Scenes
         // The mode switches, in the order the code gives them their modes: cubes, books, Calbenix.
         Rows(account, "modeARItems", ("ITEM_EXTEND", "SWICTH_MODE_AR"), ("ITEM_EXTEND", "SWICTH_MODE_AR"), ("ITEM_EXTEND", "SWICTH_MODE_AR"));
         var modes = (List<InfoItemAccount>)Get(account, "modeARItems");
-        for (int i = 0; i < modes.Count; i++) modes[i].appType = new[] { APPTYPE.WELVELOR, APPTYPE.CX, APPTYPE.CALBENIX }[i];
+        for (int i = 0; i < modes.Count; i++)
+        {
+            modes[i].appType = new[] { APPTYPE.WELVELOR, APPTYPE.CX, APPTYPE.CALBENIX }[i];
+            modes[i].idTitle = "ui_account_mode_" + new[] { "cubes", "books", "calbenix" }[i];
+            modes[i].idDesc = modes[i].idTitle + "_desc";
+        }
         Rows(account, "configurationAppItems", ("ITEM_NORMAL", "SYNCHRO"), ("ITEM_NORMAL", "CONTENT"), ("ITEM_NORMAL", "LICENSE"), ("ITEM_NORMAL", "LANGUAGE"),
              ("ITEM_NORMAL", "COUNTRY"), ("ITEM_NORMAL", "ROLE"), ("ITEM_NORMAL", "NOTIFICATIONS"), ("ITEM_EXTEND_DOUBLE", "BREAK_TIME"),
              ("ITEM_EXTEND_DOUBLE", "CONTINUE_ACTIVITY"));
@@ -205,8 +210,10 @@ public static partial class Scenes
             var row = System.Activator.CreateInstance(info);
             info.GetField("type").SetValue(row, System.Enum.Parse(Project.GetType("TYPE_ITEM_ACCOUT"), type));
             info.GetField("typeFuction").SetValue(row, System.Enum.Parse(Project.GetType("TYPE_FUCTION_ACCOUT"), function));
-            info.GetField("idTitle").SetValue(row, "");
-            info.GetField("idDesc").SetValue(row, "");
+            // A row's title and description are text keys; the header has none.
+            string key = function == "EMPTY" ? "" : "ui_account_" + function.ToLowerInvariant();
+            info.GetField("idTitle").SetValue(row, key);
+            info.GetField("idDesc").SetValue(row, type.StartsWith("ITEM_EXTEND") ? key + "_desc" : "");
             list.Add(row);
         }
     }
