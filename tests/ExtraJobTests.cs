@@ -65,10 +65,7 @@ public class ExtraJobTests
         var seconds = typeof(WelveLorAnalytics).GetField("secondsEventActivity", BindingFlags.NonPublic | BindingFlags.Instance);
 
         // A card of the activities catalogue opens a challenge.
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(new ActivityInfo
-        {
-            slugActivity = "LIN_VIS_Sort_Alpha", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE,
-        }, true);
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Sort_Alpha"), true);
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
         Host.Run(30);
         float opened = (float)seconds.GetValue(analytics);

@@ -83,7 +83,7 @@ public static class ParentDevice
     /// </summary>
     public static void PlayLetterCards(int levels, params (string letter, bool right)[] answers)
     {
-        var activity = new ActivityInfo { slugActivity = "LIN_VIS_1_Cards", slugIntelligence = "LIN", typeActivity = TYPE_ACTIVITY.CHALLENGE, haveTutorial = false };
+        var activity = Play.Activity("LIN_VIS_1_Cards");
         UnityEngine.Object.FindObjectOfType<HubAccessActivities>().OpenActivity(activity, fromView: true);
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards" && UnityEngine.Object.FindObjectOfType<Challenge>() != null);
         foreach (var (letter, right) in answers) ChallengeController.instance.SetOptionInCard(letter, right, "UAC_COL" + letter);
