@@ -26,11 +26,7 @@ public static partial class Scenes
             // The message bar is an image with a shadow, tinted for advice or error.
             views.barMsg.AddComponent<Image>();
             views.barMsg.AddComponent<Shadow>();
-            // The companion's banner pictures (companion, Sytaro, Beto).
-            views.companionMsg.imagesCharacters = Sprites(3);
-            // The banner scales itself in and out: its animation is its own AnimateScaleUpDown.
-            UnityEngine.Object.DestroyImmediate(views.companionMsg.anim.gameObject);
-            views.companionMsg.anim = views.companionMsg.gameObject.AddComponent<AnimateScaleUpDown>();
+            Banner(views.companionMsg);
             // The exit button over a challenge closes it as uncompleted.
             var challenges = roots.Select(r => r.GetComponent<ChallengeController>()).First(c => c != null);
             var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
@@ -90,8 +86,17 @@ public static partial class Scenes
             story.titleText = Child(story.titleView, "TitleText").AddComponent<TMPro.TextMeshPro>();
             story.titleImage.transform.SetParent(Child(story.titleView, "TitleImageFrame").transform, false);
             story.ui.imagePage.gameObject.AddComponent<RawImage>();
-            foreach (var button in new[] { story.ui.buttonNext, story.ui.buttonBack })
+            foreach (var button in new[] { story.ui.buttonNext, story.ui.buttonBack, story.ui.buttonBegin })
                 button.AddComponent<Button>().image = button.AddComponent<Image>();
+            // "Begin" on the title page and "next" turn the page; "back" turns it back.
+            story.ui.buttonBegin.GetComponent<Button>().onClick.AddListener(story.GoNextPage);
+            story.ui.buttonNext.GetComponent<Button>().onClick.AddListener(story.GoNextPage);
+            story.ui.buttonBack.GetComponent<Button>().onClick.AddListener(story.GoPrevPage);
+            // The page turn's sound (blank), whose length the turn waits for.
+            story.passPageSound.clip = new AudioClip { name = "PassPage" };
+            // The story's own companion banner.
+            Banner(story.bannerCompanion);
+            StoryQuestions(story);
         }
         if (scene != "Main") return;
         var ui = roots.Select(r => r.GetComponent<UIController>()).FirstOrDefault(c => c != null);
@@ -196,6 +201,59 @@ public static partial class Scenes
         ["Challenge_VIS_KIN_Identify_Patterns_1"] = "VIS_KIN_Identify_Patterns_1",
         ["Challenge_VIS_NAT_3D_Coloring_Zeppelin"] = "ARColoringSceneBase",
     };
+
+    /// <summary>
+    /// A story's question views, hidden until a chapter's end asks one: the options (prefabs, each a button) lie out on a grid;
+    /// the ordering question drags four number cards, each in its own slot, onto four option slots; each view's "next"
+    /// button checks its answer.
+    /// </summary>
+    static void StoryQuestions(Story story)
+    {
+        var multi = story.uiQuestionMulti;
+        var ordering = story.uiQuestionOrdering;
+        foreach (var view in new Component[] { story.uiQuestion, multi, ordering }) view.gameObject.SetActive(false);
+        foreach (var held in new Component[] { story.uiQuestion.optionPrefab, multi.optionPrefabText, multi.optionPrefabImage })
+            UnityEngine.Object.DestroyImmediate(held.gameObject);
+        story.uiQuestion.optionPrefab = Template("OptionTextual", "OptionTextual", "handHint").GetComponent<OptionTextual>();
+        multi.optionPrefabText = Template("OptionText", "UIOptionMultipleSelectionText").GetComponent<UIOptionMultipleSelectionText>();
+        multi.optionPrefabImage = Template("OptionImage", "UIOptionMultipleSelectionImage").GetComponent<UIOptionMultipleSelectionImage>();
+        story.uiQuestion.optionPrefab.gameObject.AddComponent<Button>().onClick.AddListener(story.uiQuestion.optionPrefab.Touch);
+        multi.optionPrefabText.gameObject.AddComponent<Button>().onClick.AddListener(multi.optionPrefabText.Touch);
+        multi.optionPrefabImage.gameObject.AddComponent<Button>().onClick.AddListener(multi.optionPrefabImage.Touch);
+        foreach (var container in new[] { multi.optionsContainer, ordering.optionsContainer }) container.gameObject.AddComponent<StaticGridLayout>();
+        for (int i = 0; i < 4; i++)
+        {
+            var slot = Child(ordering.cardsContainer.gameObject, "CardSlot" + i);
+            var card = Child(slot, "Card").AddComponent<UICardOrderSequence>();
+            card.referenceSlot = slot.GetComponent<RectTransform>();
+            card.background = card.gameObject.AddComponent<Image>();
+            card.text = Child(card.gameObject, "Number").AddComponent<Text>();
+            card.audioSource = card.gameObject.AddComponent<AudioSource>();
+            var option = Child(ordering.optionsContainer.gameObject, "Option" + i).AddComponent<UIOptionOrderSequence>();
+            option.background = option.gameObject.AddComponent<Image>();
+            option.text = Child(option.gameObject, "Text").AddComponent<Text>();
+            option.cardSlot = Child(option.gameObject, "CardSlot").transform;
+            option.button = option.gameObject.AddComponent<Button>();
+            option.button.onClick.AddListener(option.Touch);
+        }
+        ordering.buttonNext = (UIButtonNextStory)Add(Child(ordering.gameObject, "buttonNext"), "UIButtonNextStory");
+        Serialized(ordering.buttonNext, 1);
+        multi.buttonNext.gameObject.AddComponent<Button>().onClick.AddListener(multi.TouchButtonNext);
+        ordering.buttonNext.gameObject.AddComponent<Button>().onClick.AddListener(ordering.TouchButtonNext);
+    }
+
+    /// <summary>The companion's message banner (the First scene's and a story's own).</summary>
+    static void Banner(UICompanionMessage banner)
+    {
+        // The banner's pictures (companion, Sytaro, Beto).
+        banner.imagesCharacters = Sprites(3);
+        // The banner scales itself in and out: its animation is its own AnimateScaleUpDown.
+        UnityEngine.Object.DestroyImmediate(banner.anim.gameObject);
+        banner.anim = banner.gameObject.AddComponent<AnimateScaleUpDown>();
+        // Its banner image is the banner's own.
+        UnityEngine.Object.DestroyImmediate(banner.imgBanner.gameObject);
+        banner.imgBanner = banner.bannerMessage.gameObject.AddComponent<Image>();
+    }
 
     static List<Sprite> Sprites(int count) =>
         Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
