@@ -236,12 +236,31 @@ public class PlayTests : System.IDisposable
     {
         Play.FreshDevice("story");
         Play.ParentInMain();
+        using var exceptions = new Exceptions();
 
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("K_NAT_Extinction_Dinosaurs"), true);
         Run.Until(() => SceneManager.GetActiveScene().name == "Story" && Object.FindObjectOfType<Story>().titleText.text != "");
+        var story = Object.FindObjectOfType<Story>();
 
-        Assert.Equal("Extinction Dinosaurs", Object.FindObjectOfType<Story>().titleText.text);
+        Assert.Equal("Extinction Dinosaurs", story.titleText.text);
+        Assert.True(story.titleView.activeSelf);
         Assert.Contains("GET /v2.60/StandaloneLinux64/stories_k_nat_extinction_dinosaurs_en", Servers.Server.Requests);
+
+        // "Begin" ends the title chapter with its question (the picture question the story adds); its right pictures and
+        // "next" turn to the next page.
+        story.ui.buttonBegin.GetComponent<Button>().onClick.Invoke();
+        var question = story.uiQuestionMultiImage;
+        Run.Until(() => question.gameObject.activeSelf && question.optionsContainer.childCount == 4);
+        foreach (var option in question.optionsContainer.GetComponentsInChildren<UIOptionMultipleSelectionImage>().Where(o => o.isCorrect))
+            option.GetComponent<Button>().onClick.Invoke();
+        question.buttonNext.GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => story.pageView.activeSelf);
+        Assert.Equal("Extinction Dinosaurs.", story.pageText.text);
+
+        // The exit button closes the story back to Main.
+        ChallengeController.instance.contButtonExitScene.GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        Assert.Empty(exceptions.All.Select(e => e.GetType().Name + " " + e.StackTrace));
     }
 
     [Fact]
