@@ -57,8 +57,10 @@ namespace UnityEngine
                 so.name = name;
                 return so;
             }
-            // Asked for no type, a path in a Sounds folder is an audio clip (the project keeps its clips there); any other a prefab.
-            if (systemTypeInstance == typeof(Object) && path.Replace('\\', '/').Split('/').Any(f => f.Equals("Sounds", StringComparison.OrdinalIgnoreCase)))
+            // Asked for no type, a sound file, or a path in a Sounds folder, is an audio clip (the project keeps its clips
+            // there); any other a prefab.
+            if (systemTypeInstance == typeof(Object) && (files.Any(f => Path.GetExtension(f) == ".wav")
+                || path.Replace('\\', '/').Split('/').Any(f => f.Equals("Sounds", StringComparison.OrdinalIgnoreCase))))
                 return Placeholder(typeof(AudioClip), name);
             return Host.BuiltPrefab(path, systemTypeInstance) ?? Placeholder(systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance, name);
         }
