@@ -246,11 +246,14 @@ public class PlayTests : System.IDisposable
         Assert.True(story.titleView.activeSelf);
         Assert.Contains("GET /v2.60/StandaloneLinux64/stories_k_nat_extinction_dinosaurs_en", Servers.Server.Requests);
 
-        // "Begin" ends the title chapter with its question (the picture question the story adds); its right pictures and
-        // "next" turn to the next page.
+        // "Begin" ends the title chapter with its question (the picture question the story adds); a wrong picture is
+        // cleared to try again; its right pictures and "next" turn to the next page.
         story.ui.buttonBegin.GetComponent<Button>().onClick.Invoke();
         var question = story.uiQuestionMultiImage;
         Run.Until(() => question.gameObject.activeSelf && question.optionsContainer.childCount == 4);
+        question.optionsContainer.GetComponentsInChildren<UIOptionMultipleSelectionImage>().First(o => !o.isCorrect).GetComponent<Button>().onClick.Invoke();
+        question.buttonNext.GetComponent<Button>().onClick.Invoke();
+        Host.Run(300);
         foreach (var option in question.optionsContainer.GetComponentsInChildren<UIOptionMultipleSelectionImage>().Where(o => o.isCorrect))
             option.GetComponent<Button>().onClick.Invoke();
         question.buttonNext.GetComponent<Button>().onClick.Invoke();
