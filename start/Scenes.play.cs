@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Vuforia;
 
@@ -58,11 +59,12 @@ public static partial class Scenes
         }
         if (scene.StartsWith("Challenge_") && scene != "Challenge_Explanation")
         {
-            // A challenge plays on its own canvas, with its sound sources.
+            // A challenge plays on its own canvas (taking touches through its raycaster), with its sound sources.
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
             roots[0].AddComponent<RectTransform>();
             roots[0].AddComponent<Canvas>();
+            roots[0].AddComponent<GraphicRaycaster>();
             roots[0].AddComponent<CanvasGroup>();
             challenge.sounds = new[] { roots[0].AddComponent<AudioSource>() };
             // Its 3D camera (turned back on after a level's celebration).
@@ -79,6 +81,19 @@ public static partial class Scenes
                 dobble.image.AddComponent<Image>();
                 dobble.image.AddComponent<Button>();
                 dobble.image.AddComponent<Dobble_Image>();
+            }
+            if (challenge is Challenge_LIN_VIS_1_Cards cards)
+            {
+                // Its canvas, which each card finds by name; the card prefab: a container holding the card (animated, from its
+                // idle state; touched through its event trigger) with its picture and the mark shown on a right answer.
+                roots[0].name = "CanvasChallengeDoubleView";
+                UnityEngine.Object.DestroyImmediate(cards.cardPrefab);
+                cards.cardPrefab = Template("CardContainer");
+                var face = Child(cards.cardPrefab, "Card");
+                face.AddComponent<Animator>().Play("Card State.card_idle");
+                face.AddComponent<EventTrigger>();
+                Child(face, "CardImage").AddComponent<Image>();
+                Child(face, "Mark").SetActive(false);
             }
         }
         if (scene == "Story")
@@ -289,6 +304,11 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
+            case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_"):
+                // A 3D letter: a drawn model.
+                var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
+                model.AddComponent<MeshRenderer>();
+                return model;
             default:
                 return null;
         }
