@@ -14,10 +14,10 @@ public static partial class Scenes
 
     static readonly Assembly Project = typeof(StartGame).Assembly;
 
-    // What a prefab carries next to the project's component: the companion its accessories and voice.
+    // What a prefab carries next to the project's component: the companion its animator, accessories and voice.
     static readonly Dictionary<string, Type[]> Beside = new Dictionary<string, Type[]>
     {
-        ["Companion_In_Canvas"] = new[] { Project.GetType("CompanionAccesoriesSwitcher"), Project.GetType("Speak") },
+        ["Companion_In_Canvas"] = new[] { typeof(Animator), Project.GetType("CompanionAccesoriesSwitcher"), Project.GetType("Speak") },
     };
 
     // The components of the scene being built, for the references between them.
