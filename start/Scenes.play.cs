@@ -59,20 +59,9 @@ public static partial class Scenes
         }
         if (scene.StartsWith("Challenge_") && scene != "Challenge_Explanation")
         {
-            // A challenge plays on its own canvas (taking touches through its raycaster), with its sound sources.
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
-            roots[0].AddComponent<RectTransform>();
-            roots[0].AddComponent<Canvas>();
-            roots[0].AddComponent<GraphicRaycaster>();
-            roots[0].AddComponent<CanvasGroup>();
-            challenge.sounds = new[] { roots[0].AddComponent<AudioSource>() };
-            // Its 3D camera (turned back on after a level's celebration).
-            if (challenge.camera3D != null && challenge.camera3D.GetComponent<Camera>() == null) challenge.camera3D.AddComponent<Camera>();
-            // The preprocessed objects, the companion first, that a level's celebration borrows and gives back.
-            var preprocessed = new GameObject("ObjectsPreprocessed");
-            roots.Add(preprocessed);
-            Child(preprocessed, "Companion").SetActive(false);
+            roots.Add(ChallengeParts(challenge));
             if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
             {
                 // The sticker template (a button image) in the grid that lays out the copies.
@@ -166,6 +155,25 @@ public static partial class Scenes
         foreach (var root in roots)
             foreach (var control in root.GetComponentsInChildren<Selectable>(true))
                 if (control.image == null) control.image = control.gameObject.GetComponent<Image>() ?? control.gameObject.AddComponent<Image>();
+    }
+
+    /// <summary>
+    /// What a challenge scene holds around its challenge: the canvas it plays on (taking touches through its raycaster), its
+    /// sound sources and its 3D camera (turned back on after a level's celebration); and, as a root of their own, the
+    /// preprocessed objects, the companion first, that a level's celebration borrows and gives back.
+    /// </summary>
+    public static GameObject ChallengeParts(Challenge challenge)
+    {
+        var root = challenge.gameObject;
+        if (root.GetComponent<RectTransform>() == null) root.AddComponent<RectTransform>();
+        root.AddComponent<Canvas>();
+        root.AddComponent<GraphicRaycaster>();
+        root.AddComponent<CanvasGroup>();
+        challenge.sounds = new[] { root.AddComponent<AudioSource>() };
+        if (challenge.camera3D != null && challenge.camera3D.GetComponent<Camera>() == null) challenge.camera3D.AddComponent<Camera>();
+        var preprocessed = new GameObject("ObjectsPreprocessed");
+        Child(preprocessed, "Companion").SetActive(false);
+        return preprocessed;
     }
 
     // The challenge scenes that LoadChallengeScene names after a scene, not after the class the activity runs: scene -> class.

@@ -200,6 +200,7 @@ public class ExtraJobTests
     public void CalbenixTemplateIsEmailedAndItsPdfOpened()
     {
         Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
+        using var exceptions = new Exceptions();
         var template = FlowerTemplate();
         var process = template.mainScript.windowsProcess;
 
@@ -211,13 +212,14 @@ public class ExtraJobTests
 
         int opened = Host.OpenedURLs.Count;
         process.TouchButtonOpenLink();
-        Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));
+        Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));        exceptions.None();
     }
 
     [Fact]
     public void CalbenixTemplateIsNotReportedSentWhenTheSessionHasEnded()
     {
         Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
+        using var exceptions = new Exceptions();
         var template = FlowerTemplate();
         var process = template.mainScript.windowsProcess;
         template.Touch();
@@ -229,26 +231,31 @@ public class ExtraJobTests
         Host.Run(5);
 
         Assert.False(process.view2.activeSelf);
+        exceptions.None();
     }
 
     [Fact]
     public void CalbenixTemplateWithoutItsProductAsksForACode()
     {
         Extra.ParentInMain();
+        using var exceptions = new Exceptions();
         var template = FlowerTemplate();
 
         template.Touch();
 
         Assert.Equal(1f, template.mainScript.windowsActivation.canvasGroup.alpha);
         Assert.Equal(0f, template.mainScript.windowsProcess.canvasGroup.alpha);
+        exceptions.None();
     }
 
     [Fact]
     public void ReadingAloudIsRecordedAndConfirmedWithoutAMicrophone()
     {
         Extra.TrialInMain();
-        // A dynamic challenge with one reading step and its sentences, as its scene holds them.
+        using var exceptions = new Exceptions();
+        // A dynamic challenge with the parts of a challenge scene, one reading step and its sentences, as its scene holds them.
         var challenge = Extra.Made<DynamicChallenge>("Challenge");
+        Scenes.ChallengeParts(challenge);
         var read = Extra.Made<SoundPlayback.SoundPlaybackReadDynamic>("read");
         read.transform.SetParent(challenge.transform, false);
         read.levelEnd = true;
@@ -267,6 +274,10 @@ public class ExtraJobTests
         Assert.False(ChallengeController.instance.finishChallenge);
         read.OnPressOk();
         Run.Until(() => ChallengeController.instance.finishChallenge);
+        // Its celebration plays out without an exception (but the step's congratulation, which the challenge's bundle
+        // would hold: no bundle is loaded for this challenge made without a scene).
+        Host.Run((int)(Challenge.timeShowLevelCompleted / Host.FrameStep) + 30);
+        Assert.DoesNotContain(exceptions.All, e => !e.StackTrace.Contains("ChallengeDynamic.AudioCR"));
     }
 
     [Fact]

@@ -79,10 +79,11 @@ public static class ParentDevice
 
     /// <summary>
     /// The child plays the letter cards from the catalogue: each answer is given as the challenge gives it (SetOptionInCard on
-    /// the letter's card), the levels are won (their coins), and the challenge is closed back to Main.
+    /// the letter's card), the levels are won (their coins), and the challenge is closed back to Main, all without an exception.
     /// </summary>
     public static void PlayLetterCards(int levels, params (string letter, bool right)[] answers)
     {
+        using var exceptions = new Exceptions();
         var activity = Play.Activity("LIN_VIS_1_Cards");
         UnityEngine.Object.FindObjectOfType<HubAccessActivities>().OpenActivity(activity, fromView: true);
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards" && UnityEngine.Object.FindObjectOfType<Challenge>() != null);
@@ -91,6 +92,7 @@ public static class ParentDevice
         UnityEngine.Object.FindObjectOfType<Challenge>().CloseChallenge();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UI != null);
         Host.Run(30);
+        exceptions.None();
     }
 
     public static string ChildFile(string name, string child = null) =>

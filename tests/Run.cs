@@ -1,5 +1,6 @@
 // The tests' run: a fresh device, frames run until a condition holds, and direct calls to the server stand-in.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -42,5 +43,33 @@ public static class Run
         if (token != null) request.Headers.TryAddWithoutValidation("Authorization", "JWT " + token);
         var text = client.Send(request).Content.ReadAsStringAsync().Result;
         return JsonNode.Parse(text);
+    }
+}
+
+/// <summary>
+/// Records the exceptions that the frame loop logs (and the app's silenced logging hides) from its making until disposed;
+/// made once the app has started (its DataController turns logging off as it wakes).
+/// </summary>
+public sealed class Exceptions : ILogHandler, IDisposable
+{
+    public readonly List<Exception> All = new List<Exception>();
+    readonly ILogHandler log = Debug.unityLogger.logHandler;
+
+    public Exceptions()
+    {
+        Debug.unityLogger.logHandler = this;
+        Debug.unityLogger.logEnabled = true;
+    }
+
+    public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args) { }
+    public void LogException(Exception exception, UnityEngine.Object context) => All.Add(exception);
+
+    /// <summary>Nothing thrown so far.</summary>
+    public void None() => Assert.True(All.Count == 0, "Thrown:\n" + string.Join("\n", All));
+
+    public void Dispose()
+    {
+        Debug.unityLogger.logHandler = log;
+        Debug.unityLogger.logEnabled = false;
     }
 }
