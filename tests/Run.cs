@@ -47,8 +47,8 @@ public static class Run
 }
 
 /// <summary>
-/// Records the exceptions that the frame loop logs (and the app's silenced logging hides) from its making until disposed;
-/// made once the app has started (its DataController turns logging off as it wakes).
+/// Records the exceptions that the frame loop logs (and the app silences) from its making until it is disposed; made once
+/// the app has started (its DataController turns logging off as it wakes).
 /// </summary>
 public sealed class Exceptions : ILogHandler, IDisposable
 {
