@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Vuforia;
 
@@ -54,19 +55,9 @@ public static partial class Scenes
         }
         if (scene.StartsWith("Challenge_") && scene != "Challenge_Explanation")
         {
-            // A challenge plays on its own canvas, with its sound sources.
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
-            roots[0].AddComponent<RectTransform>();
-            roots[0].AddComponent<Canvas>();
-            roots[0].AddComponent<CanvasGroup>();
-            challenge.sounds = new[] { roots[0].AddComponent<AudioSource>() };
-            // Its 3D camera (turned back on after a level's celebration).
-            if (challenge.camera3D != null && challenge.camera3D.GetComponent<Camera>() == null) challenge.camera3D.AddComponent<Camera>();
-            // The preprocessed objects, the companion first, that a level's celebration borrows and gives back.
-            var preprocessed = new GameObject("ObjectsPreprocessed");
-            roots.Add(preprocessed);
-            Child(preprocessed, "Companion").SetActive(false);
+            roots.Add(ChallengeParts(challenge));
             if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
             {
                 // The sticker template (a button image) in the grid that lays out the copies.
@@ -75,6 +66,19 @@ public static partial class Scenes
                 dobble.image.AddComponent<Image>();
                 dobble.image.AddComponent<Button>();
                 dobble.image.AddComponent<Dobble_Image>();
+            }
+            if (challenge is Challenge_LIN_VIS_1_Cards cards)
+            {
+                // Its canvas, which each card finds by name; the card prefab: a container holding the card (animated, from its
+                // idle state; touched through its event trigger) with its picture and the mark shown on a right answer.
+                roots[0].name = "CanvasChallengeDoubleView";
+                UnityEngine.Object.DestroyImmediate(cards.cardPrefab);
+                cards.cardPrefab = Template("CardContainer");
+                var face = Child(cards.cardPrefab, "Card");
+                face.AddComponent<Animator>().Play("Card State.card_idle");
+                face.AddComponent<EventTrigger>();
+                Child(face, "CardImage").AddComponent<Image>();
+                Child(face, "Mark").SetActive(false);
             }
         }
         if (scene == "Story")
@@ -156,6 +160,25 @@ public static partial class Scenes
         foreach (var root in roots)
             foreach (var control in root.GetComponentsInChildren<Selectable>(true))
                 if (control.image == null) control.image = control.gameObject.GetComponent<Image>() ?? control.gameObject.AddComponent<Image>();
+    }
+
+    /// <summary>
+    /// What a challenge scene holds around its challenge: the canvas it plays on (taking touches through its raycaster), its
+    /// sound sources and its 3D camera (turned back on after a level's celebration); and, as a root of their own, the
+    /// preprocessed objects, the companion first, that a level's celebration borrows and gives back.
+    /// </summary>
+    public static GameObject ChallengeParts(Challenge challenge)
+    {
+        var root = challenge.gameObject;
+        if (root.GetComponent<RectTransform>() == null) root.AddComponent<RectTransform>();
+        root.AddComponent<Canvas>();
+        root.AddComponent<GraphicRaycaster>();
+        root.AddComponent<CanvasGroup>();
+        challenge.sounds = new[] { root.AddComponent<AudioSource>() };
+        if (challenge.camera3D != null && challenge.camera3D.GetComponent<Camera>() == null) challenge.camera3D.AddComponent<Camera>();
+        var preprocessed = new GameObject("ObjectsPreprocessed");
+        Child(preprocessed, "Companion").SetActive(false);
+        return preprocessed;
     }
 
     // The challenge scenes that LoadChallengeScene names after a scene, not after the class the activity runs: scene -> class.
@@ -347,6 +370,11 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
+            case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_"):
+                // A 3D letter: a drawn model.
+                var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
+                model.AddComponent<MeshRenderer>();
+                return model;
             default:
                 return null;
         }

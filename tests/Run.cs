@@ -46,7 +46,10 @@ public static class Run
     }
 }
 
-/// <summary>Records the exceptions that the frame loop logs (and the app silences) from its making until it is disposed.</summary>
+/// <summary>
+/// Records the exceptions that the frame loop logs (and the app silences) from its making until it is disposed; made once
+/// the app has started (its DataController turns logging off as it wakes).
+/// </summary>
 public sealed class Exceptions : ILogHandler, IDisposable
 {
     public readonly List<Exception> All = new List<Exception>();
@@ -60,6 +63,9 @@ public sealed class Exceptions : ILogHandler, IDisposable
 
     public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args) { }
     public void LogException(Exception exception, UnityEngine.Object context) => All.Add(exception);
+
+    /// <summary>Nothing thrown so far.</summary>
+    public void None() => Assert.True(All.Count == 0, "Thrown:\n" + string.Join("\n", All));
 
     public void Dispose()
     {
