@@ -290,7 +290,7 @@ public static partial class Scenes
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
             default:
-                return null;
+                return BundlePrefab(path);
         }
     }
 

@@ -1,4 +1,5 @@
 // Stand-in for UnityEngine.AssetBundle (+ requests), Caching, Cache, CachedAssetBundle and Hash128: bundles hold asset names (and, for a zip, their bytes); assets are blank placeholders.
+// A prefab asset that the start's prefab table knows (Host.PrefabBuilder, asked with the asset's path in the bundle) is built as it holds it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -52,7 +53,8 @@ namespace UnityEngine
         {
             string path = Find(name);
             if (path == null) return null;
-            return Placeholder(type ?? TypeOf(path), Path.GetFileNameWithoutExtension(path), assets[path]);
+            type = type ?? TypeOf(path);
+            return Host.BuiltPrefab(path, type) ?? Placeholder(type, Path.GetFileNameWithoutExtension(path), assets[path]);
         }
 
         public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, null);

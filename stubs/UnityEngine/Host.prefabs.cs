@@ -6,8 +6,9 @@ namespace UnityEngine
     public static partial class Host
     {
         /// <summary>
-        /// Builds the prefab at a Resources path (its components and children, as the prefab asset holds them), or gives
-        /// null for a path it does not know; Resources.Load then gives a blank placeholder.
+        /// Builds the prefab at a Resources path or at an asset path in a bundle (its components and children, as the prefab
+        /// asset holds them), or gives null for a path it does not know; Resources.Load and AssetBundle.LoadAsset then give a
+        /// blank placeholder.
         /// </summary>
         public static Func<string, GameObject> PrefabBuilder;
 
