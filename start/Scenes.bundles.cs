@@ -14,9 +14,43 @@ public static partial class Scenes
         ["env/guitar_environment"] = "guitar_sheets_container; guitar_environment/guitar_case_base; SightWordController",
         ["obj/prefabs/camel"] = ": Animator SoundsHandler",
         ["env/elephant_environment"] = ": SoundsHandler; SightWordController (2)",
+        ["obj/prefabs/crocodile"] = ": Animator SoundsHandler",
         ["obj/prefabs/elephant"] = ": Animator SoundsHandler",
         ["obj/prefabs/flower"] = ": Animator SoundsHandler",
         ["env/flower_environment"] = ": SoundsHandler",
+        ["obj/prefabs/house"] = ": Animator SoundsHandler; Body_2/walls: MeshRenderer",
+        ["env/house_environment"] = ": SoundsHandler Walk.Cube",
+        ["obj/prefabs/hippopotamus"] = ": Animator SoundsHandler",
+        ["obj/prefabs/igloo"] = ": Animator SoundsHandler",
+        ["env/yeti_environment"] = ": SoundsHandler; yeti_environment_cave; SightWordController",
+        ["obj/prefabs/jaguar"] = ": Animator SoundsHandler",
+        ["env/jaguar_environment"] = ": SoundsHandler; SightWordController (1); SightWordController (2)",
+        ["obj/prefabs/karate"] = ": Animator SoundsHandler",
+        ["env/karate_environment"] = ": SoundsHandler",
+        ["obj/prefabs/lion"] = ": Animator SoundsHandler",
+        ["obj/prefabs/lizard_ar"] = ": Animator SoundsHandler; Lizard/CHAMeLEON_RIG/JOINTS/COG_Joint: LizardSwicherTextures; " +
+            "Lizard/lizard_body: SkinnedMeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask",
+        ["obj/prefabs/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
+            "keys_white_top/key_white_top_04; keys_white_bottom/keys_white_bottom_01; keys_white_bottom/keys_white_bottom_02; " +
+            "keys_white_bottom/keys_white_bottom_03; keys_white_bottom/keys_white_bottom_04",
+        ["obj/prefabs/quixote"] = ": Animator SoundsHandler Speak",
+        ["env/quixote_environment"] = ": SoundsHandler",
+        ["obj/prefabs/robot"] = ": SoundsHandler; robot_buttons/robot_buttons: Animator; robot_buttons/robot_buttons/robot_button_left; " +
+            "robot_buttons/robot_buttons/robot_button_right; robot_buttons/robot_buttons/robot_button_middle; robot_buttons/robot_buttons/robot_button_top; " +
+            "robot_head: Animator; robot_arm_left: Animator; robot_arm_right: Animator; robot_leg_left/robot_leg_left: Animator; " +
+            "robot_leg_left/robot_leg_left/robot_foot; robot_leg_right/robot_leg_right: Animator; robot_leg_right/robot_leg_right/robot_foot",
+        ["obj/prefabs/turtle_ar"] = ": Animator; JOINTS/COG_joint/particles: ParticleSystem",
+        ["env/turtle_environment"] = ": SoundsHandler; Part0; Part1; Part2/Part0; Part2/Part1; Part2/Part2",
+        ["obj/prefabs/umbrella"] = ": SoundsHandler; Part0: Animator; SightWord",
+        ["obj/prefabs/windsurf"] = "Part0: Animator; Part0/Windsurf/Windsurf_table/foam: ParticleSystem",
+        ["env/windsurf_environment"] = "Windsurf_Buoy; Windsurf_Buoy (1); Windsurf_Buoy (2); Windsurf_Buoy (3); Water_Cube",
+        ["obj/prefabs/xylophone_ar"] = ": SoundsHandler; xylophone/xylophone_bar_01; xylophone/xylophone_bar_02; xylophone/xylophone_bar_03; " +
+            "xylophone/xylophone_bar_04; xylophone/xylophone_bar_05; xylophone/xylophone_bar_06; xylophone/xylophone_bar_07; xylophone/xylophone_bar_08",
+        ["obj/prefabs/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
+        ["obj/prefabs/zeppelin"] = ": Animator SoundsHandler",
+        ["obj/prefabs/dolphin"] = ": SoundsHandler; Part0: Animator; Part0/Part0",
+        ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
+        ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
 
     /// <summary>A prefab of an AR experience that BundleParts describes (its asset path in a bundle, or its Resources path).</summary>
@@ -31,7 +65,17 @@ public static partial class Scenes
             pet.GetComponent<PetRealistic>().petType = key.Contains("dog") ? PetRealistic.PetType.dog : PetRealistic.PetType.cat;
             return pet;
         }
+        if (key.StartsWith("Prefabs/Letters Numbers/letter_"))
+        {
+            // A letter of a word shown over a face: a drawn shape.
+            var letter = Template(key.Substring(key.LastIndexOf('/') + 1));
+            letter.AddComponent<MeshRenderer>();
+            return letter;
+        }
         if (!BundleParts.TryGetValue(key, out var parts)) return null;
+        // The parts are made as the scene's are, away from the scene being built.
+        var saved = building.ToList();
+        building.Clear();
         var prefab = Template(key.Substring(key.LastIndexOf('/') + 1));
         foreach (var part in parts.Split(';'))
         {
@@ -46,6 +90,8 @@ public static partial class Scenes
                 else Serialized(Add(go, type), 0);
             }
         }
+        building.Clear();
+        building.AddRange(saved);
         return prefab;
     }
 }

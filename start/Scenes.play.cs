@@ -102,8 +102,9 @@ public static partial class Scenes
         roots.Add(ar);
         var controller = Add(ar, "PleIQARController");
         Serialized(controller, 0);
-        // The companion model shown in the hubs is animated.
+        // The companion model shown in the hubs and experiences is animated and wears its accessories.
         ((PleIQARController)controller).companionPreprocessed.AddComponent<Animator>();
+        Serialized(Add(((PleIQARController)controller).companionPreprocessed, "CompanionAccesoriesSwitcher"), 0);
         Set(controller, "objVisualLoaderExp", Template("VisualLoaderExperience", "VisualLoaderHandler"));
         // The image targets, one for each marker of the marker list, each with its tracking handler.
         var markers = Resources.Load<TextAsset>(PleIQARController.TRACKABLES_RESOURCE);
