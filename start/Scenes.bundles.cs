@@ -10,45 +10,45 @@ public static partial class Scenes
     // ("" is the prefab itself; children are made in the order given, for the code that takes them by index).
     static readonly Dictionary<string, string> BundleParts = new Dictionary<string, string>
     {
-        ["obj/prefabs/apple"] = ": SoundsHandler; Model: Animator",
+        ["objects/apple"] = ": SoundsHandler; Model: Animator",
         ["env/guitar_environment"] = "guitar_sheets_container; guitar_environment/guitar_case_base; SightWordController",
-        ["obj/prefabs/camel"] = ": Animator SoundsHandler",
+        ["objects/camel"] = ": Animator SoundsHandler",
         ["env/elephant_environment"] = ": SoundsHandler; SightWordController (2)",
-        ["obj/prefabs/crocodile"] = ": Animator SoundsHandler",
-        ["obj/prefabs/elephant"] = ": Animator SoundsHandler",
-        ["obj/prefabs/flower"] = ": Animator SoundsHandler",
+        ["objects/crocodile"] = ": Animator SoundsHandler",
+        ["objects/elephant"] = ": Animator SoundsHandler",
+        ["objects/flower"] = ": Animator SoundsHandler",
         ["env/flower_environment"] = ": SoundsHandler",
-        ["obj/prefabs/house"] = ": Animator SoundsHandler; Body_2/walls: MeshRenderer",
+        ["objects/house"] = ": Animator SoundsHandler; Body_2/walls: MeshRenderer",
         ["env/house_environment"] = ": SoundsHandler Walk.Cube",
-        ["obj/prefabs/hippopotamus"] = ": Animator SoundsHandler",
-        ["obj/prefabs/igloo"] = ": Animator SoundsHandler",
+        ["objects/hippopotamus"] = ": Animator SoundsHandler",
+        ["objects/igloo"] = ": Animator SoundsHandler",
         ["env/yeti_environment"] = ": SoundsHandler; yeti_environment_cave; SightWordController",
-        ["obj/prefabs/jaguar"] = ": Animator SoundsHandler",
+        ["objects/jaguar"] = ": Animator SoundsHandler",
         ["env/jaguar_environment"] = ": SoundsHandler; SightWordController (1); SightWordController (2)",
-        ["obj/prefabs/karate"] = ": Animator SoundsHandler",
+        ["objects/karate"] = ": Animator SoundsHandler",
         ["env/karate_environment"] = ": SoundsHandler",
-        ["obj/prefabs/lion"] = ": Animator SoundsHandler",
-        ["obj/prefabs/lizard_ar"] = ": Animator SoundsHandler; Lizard/CHAMeLEON_RIG/JOINTS/COG_Joint: LizardSwicherTextures; " +
+        ["objects/lion"] = ": Animator SoundsHandler",
+        ["objects/lizard_ar"] = ": Animator SoundsHandler; Lizard/CHAMeLEON_RIG/JOINTS/COG_Joint: LizardSwicherTextures; " +
             "Lizard/lizard_body: SkinnedMeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask",
-        ["obj/prefabs/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
+        ["objects/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
             "keys_white_top/key_white_top_04; keys_white_bottom/keys_white_bottom_01; keys_white_bottom/keys_white_bottom_02; " +
             "keys_white_bottom/keys_white_bottom_03; keys_white_bottom/keys_white_bottom_04",
-        ["obj/prefabs/quixote"] = ": Animator SoundsHandler Speak",
+        ["objects/quixote"] = ": Animator SoundsHandler Speak",
         ["env/quixote_environment"] = ": SoundsHandler",
-        ["obj/prefabs/robot"] = ": SoundsHandler; robot_buttons/robot_buttons: Animator; robot_buttons/robot_buttons/robot_button_left; " +
+        ["objects/robot"] = ": SoundsHandler; robot_buttons/robot_buttons: Animator; robot_buttons/robot_buttons/robot_button_left; " +
             "robot_buttons/robot_buttons/robot_button_right; robot_buttons/robot_buttons/robot_button_middle; robot_buttons/robot_buttons/robot_button_top; " +
             "robot_head: Animator; robot_arm_left: Animator; robot_arm_right: Animator; robot_leg_left/robot_leg_left: Animator; " +
             "robot_leg_left/robot_leg_left/robot_foot; robot_leg_right/robot_leg_right: Animator; robot_leg_right/robot_leg_right/robot_foot",
-        ["obj/prefabs/turtle_ar"] = ": Animator; JOINTS/COG_joint/particles: ParticleSystem",
+        ["objects/turtle_ar"] = ": Animator; JOINTS/COG_joint/particles: ParticleSystem",
         ["env/turtle_environment"] = ": SoundsHandler; Part0; Part1; Part2/Part0; Part2/Part1; Part2/Part2",
-        ["obj/prefabs/umbrella"] = ": SoundsHandler; Part0: Animator; SightWord",
-        ["obj/prefabs/windsurf"] = "Part0: Animator; Part0/Windsurf/Windsurf_table/foam: ParticleSystem",
+        ["objects/umbrella"] = ": SoundsHandler; Part0: Animator; SightWord",
+        ["objects/windsurf"] = "Part0: Animator; Part0/Windsurf/Windsurf_table/foam: ParticleSystem",
         ["env/windsurf_environment"] = "Windsurf_Buoy; Windsurf_Buoy (1); Windsurf_Buoy (2); Windsurf_Buoy (3); Water_Cube",
-        ["obj/prefabs/xylophone_ar"] = ": SoundsHandler; xylophone/xylophone_bar_01; xylophone/xylophone_bar_02; xylophone/xylophone_bar_03; " +
+        ["objects/xylophone_ar"] = ": SoundsHandler; xylophone/xylophone_bar_01; xylophone/xylophone_bar_02; xylophone/xylophone_bar_03; " +
             "xylophone/xylophone_bar_04; xylophone/xylophone_bar_05; xylophone/xylophone_bar_06; xylophone/xylophone_bar_07; xylophone/xylophone_bar_08",
-        ["obj/prefabs/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
-        ["obj/prefabs/zeppelin"] = ": Animator SoundsHandler",
-        ["obj/prefabs/dolphin"] = ": SoundsHandler; Part0: Animator; Part0/Part0",
+        ["objects/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
+        ["objects/zeppelin"] = ": Animator SoundsHandler",
+        ["objects/dolphin"] = ": SoundsHandler; Part0: Animator; Part0/Part0",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };

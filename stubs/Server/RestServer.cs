@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
@@ -60,7 +61,8 @@ namespace Server
         /// The asset bundle path, GET /v2.60/&lt;platform&gt;/&lt;file&gt;, serves the bundles that the platform's manifest
         /// (Resources/AssetBundleInfo/&lt;platform&gt;/assetBundleInfo.json) lists. A bundle's assets are those named in
         /// &lt;file&gt;.json in this folder (asset path -> its text, "" for a blank asset); a bundle with no such file holds
-        /// one blank asset named after its key.
+        /// one blank asset named after its key (an object's prefab, key obj/prefabs/&lt;x&gt;, in the Objects folder where the
+        /// code looks it up: "/Objects/&lt;x&gt;").
         /// </summary>
         public string BundlesFolder { get; } = Path.Combine(Folder, "Bundles");
 
@@ -191,7 +193,7 @@ namespace Server
             var item = JsonNode.Parse(File.ReadAllText(manifest))["items"].AsArray().FirstOrDefault(i => (string)i["fileName"] == file);
             if (item == null) return null;
             string assets = Path.Combine(BundlesFolder, file + ".json");
-            if (!File.Exists(assets)) return Encoding.UTF8.GetBytes("assets/assetbundle/" + (string)item["assetBundle"]);
+            if (!File.Exists(assets)) return Encoding.UTF8.GetBytes("assets/assetbundle/" + Regex.Replace((string)item["assetBundle"], "^obj/prefabs/", "objects/"));
             using var zipped = new MemoryStream();
             using (var zip = new ZipArchive(zipped, ZipArchiveMode.Create))
                 foreach (var asset in JsonNode.Parse(File.ReadAllText(assets)).AsObject())
