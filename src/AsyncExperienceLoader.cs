@@ -64,8 +64,10 @@ public class AsyncExperienceLoader : MonoBehaviour
         Debug.Log("<loader><experience><assetbundles> = LoadExperienceAssets() " + slug);
         bank.StartLoad(dependencies);
 
-        while (!bank.Loaded && !bank.Error)
+        // At least a frame passes, even when the bundles are already open, so the caller binds its loading marker first.
+        do
             yield return null;
+        while (!bank.Loaded && !bank.Error);
 
         // On failure isLoading stays true; Error marks the failed load.
         error = bank.Error;
