@@ -1,5 +1,6 @@
-// The way into AR from Main: the camera permission the app asks for, the cube faces a parent's licence opens, and the object
-// a face shows kept under its own slug.
+// The way into AR from Main: the camera permission the app asks for, the cube faces a parent's licence opens (each showing its
+// experience without an exception), and the object a face shows kept under its own slug.
+using System.Linq;
 using UnityEngine.Android;
 using Vuforia;
 using Xunit;
@@ -23,14 +24,31 @@ public class CameraLicenceTests : System.IDisposable
     }
 
     [Fact]
-    public void ALicensedParentsCubeFaceShowsItsExperience()
+    public void ALicensedParentsCubeFacesShowTheirExperiences()
     {
-        Play.FreshDevice("licensed-face");
+        Play.FreshDevice("licensed-faces");
         Play.ParentInMain();
+        // The letter, number and symbol faces of the shipped marker list (a companion face opens a hub). The guitar's and
+        // the nest's parts are looked up in the bundle manager's index, which an experience's own bundles do not reach.
+        var cubes = new[] { PleIQARController.Cube1, PleIQARController.Cube2, PleIQARController.Cube3, PleIQARController.Cube4,
+                            PleIQARController.Cube5, PleIQARController.Cube6, PleIQARController.Cube7, PleIQARController.Cube8 };
+        var faces = cubes.SelectMany(c => c.trackables.Values).Where(t => !t.Contains("companion") && t != "cube_02_letter_g" && t != "cube_03_letter_n");
 
-        var marker = Play.Marker("cube_04_letter_s");
-        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
-        Run.Until(() => marker.GetComponent<Sun_Experience>() != null);
+        foreach (var face in faces)
+        {
+            var marker = Play.Marker(face);
+            var exceptions = Run.Exceptions(() =>
+            {
+                marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+                // Its experience is built from its bundles' prefabs and plays a while; then the face leaves the camera.
+                Run.Until(() => marker.GetComponents<Letter>().Any(l => !(l is VisualLoaderExperience)) &&
+                                marker.GetComponent<AsyncExperienceLoader>() is { IsLoading: false });
+                UnityEngine.Host.Run(90);
+                marker.SetStatus(TrackableBehaviour.Status.NO_POSE);
+                UnityEngine.Host.Run(90);
+            });
+            Assert.True(exceptions.Count == 0, face + ": " + string.Join(" | ", exceptions.Select(e => e.Message + e.StackTrace)));
+        }
     }
 
     [Fact]

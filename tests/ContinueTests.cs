@@ -1,5 +1,4 @@
 // The continue job: an activity played to its end (its completed screen shown without an exception), then played again from the level-completed screen.
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -9,14 +8,6 @@ public class ContinueTests : System.IDisposable
 {
     public void Dispose() => Play.Leave();
 
-    // Records the exceptions that the frame loop logs.
-    class Exceptions : ILogHandler
-    {
-        public readonly List<System.Exception> All = new List<System.Exception>();
-        public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args) { }
-        public void LogException(System.Exception exception, UnityEngine.Object context) => All.Add(exception);
-    }
-
     [Fact]
     public void AChallengePlayedToItsEndIsPlayedAgainFromTheCompletedScreen()
     {
@@ -25,22 +16,19 @@ public class ContinueTests : System.IDisposable
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
         var game = Challenge_LIN_VIS_Dobble_1.instance;
-        var exceptions = new Exceptions();
-        var log = Debug.unityLogger.logHandler;
-        Debug.unityLogger.logHandler = exceptions;
-        Debug.unityLogger.logEnabled = true;
         ChallengeLevelCompleted completed = null;
-        Run.Until(() =>
+        var exceptions = Run.Exceptions(() =>
         {
-            completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
-            if (completed == null && game.current != null && game.GetComponent<CanvasGroup>().interactable) game.current.GetComponent<Button>().onClick.Invoke();
-            return completed != null && ChallengeController.instance.challengeFinished;
-        }, 60);
-        Host.Run(60);
-        Debug.unityLogger.logHandler = log;
-        Debug.unityLogger.logEnabled = false;
+            Run.Until(() =>
+            {
+                completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
+                if (completed == null && game.current != null && game.GetComponent<CanvasGroup>().interactable) game.current.GetComponent<Button>().onClick.Invoke();
+                return completed != null && ChallengeController.instance.challengeFinished;
+            }, 60);
+            Host.Run(60);
+        });
         // The completed screen shows its results without an exception.
-        Assert.DoesNotContain(exceptions.All, e => e.StackTrace.Contains(nameof(ChallengeLevelCompleted)));
+        Assert.DoesNotContain(exceptions, e => e.StackTrace.Contains(nameof(ChallengeLevelCompleted)));
         Play.Loaded.Clear();
 
         completed.buttonReset.GetComponent<Button>().onClick.Invoke();

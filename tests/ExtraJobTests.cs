@@ -144,6 +144,8 @@ public class ExtraJobTests
         var ui = UnityEngine.Object.FindObjectOfType<UIController>();
         var card = PetCard(ui);
         Assert.True(card.actived);
+        // The grid shows the chosen pet's realistic model, a live pet.
+        Run.Until(() => ui.gridCalbenixPetSelection.contPetDog.GetComponentInChildren<PetRealistic>() != null);
 
         ui.gridCalbenixPetSelection.TouchSeeInAR();
         var marker = PetsCover();

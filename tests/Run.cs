@@ -1,5 +1,6 @@
 // The tests' run: a fresh device, frames run until a condition holds, and direct calls to the server stand-in.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Text;
@@ -31,6 +32,30 @@ public static class Run
             Thread.Sleep(2);
         }
         Assert.True(done());
+    }
+
+    /// <summary>The exceptions that the frame loop logs while run runs (the app's logging on meanwhile).</summary>
+    public static List<Exception> Exceptions(Action run)
+    {
+        var exceptions = new Logged();
+        var log = Debug.unityLogger.logHandler;
+        Debug.unityLogger.logHandler = exceptions;
+        Debug.unityLogger.logEnabled = true;
+        try { run(); }
+        finally
+        {
+            Debug.unityLogger.logHandler = log;
+            Debug.unityLogger.logEnabled = false;
+        }
+        return exceptions.All;
+    }
+
+    // Records the exceptions that the frame loop logs.
+    class Logged : ILogHandler
+    {
+        public readonly List<Exception> All = new List<Exception>();
+        public void LogFormat(LogType logType, UnityEngine.Object context, string format, params object[] args) { }
+        public void LogException(Exception exception, UnityEngine.Object context) => All.Add(exception);
     }
 
     /// <summary>Calls the server stand-in directly (as another device would) and gives its answer.</summary>
