@@ -6,15 +6,16 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    // An experience's prefabs by their path in the bundle (or in Resources): "child/child: Component Component; ..."
-    // ("" is the prefab itself; children are made in the order given, for the code that takes them by index).
+    // An experience's prefabs by their path in the bundle (or in Resources), each part "child/child: Component Component"
+    // (no path: the prefab itself; children are made in the order given, PartN where the code takes them by index only).
     static readonly Dictionary<string, string> BundleParts = new Dictionary<string, string>
     {
-        ["objects/apple"] = ": SoundsHandler; Model: Animator",
+        ["objects/apple"] = ": SoundsHandler; Part0: Animator",
         ["env/guitar_environment"] = "guitar_sheets_container; guitar_environment/guitar_case_base; SightWordController",
         ["objects/camel"] = ": Animator SoundsHandler",
         ["env/elephant_environment"] = ": SoundsHandler; SightWordController (2)",
         ["objects/crocodile"] = ": Animator SoundsHandler",
+        ["objects/dolphin"] = ": SoundsHandler; Part0: Animator; Part0/Part0",
         ["objects/elephant"] = ": Animator SoundsHandler",
         ["objects/flower"] = ": Animator SoundsHandler",
         ["env/flower_environment"] = ": SoundsHandler",
@@ -29,7 +30,7 @@ public static partial class Scenes
         ["env/karate_environment"] = ": SoundsHandler",
         ["objects/lion"] = ": Animator SoundsHandler",
         ["objects/lizard_ar"] = ": Animator SoundsHandler; Lizard/CHAMeLEON_RIG/JOINTS/COG_Joint: LizardSwicherTextures; " +
-            "Lizard/lizard_body: SkinnedMeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask",
+            "Lizard/lizard_body: MeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask",
         ["objects/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
             "keys_white_top/key_white_top_04; keys_white_bottom/keys_white_bottom_01; keys_white_bottom/keys_white_bottom_02; " +
             "keys_white_bottom/keys_white_bottom_03; keys_white_bottom/keys_white_bottom_04",
@@ -48,7 +49,6 @@ public static partial class Scenes
             "xylophone/xylophone_bar_04; xylophone/xylophone_bar_05; xylophone/xylophone_bar_06; xylophone/xylophone_bar_07; xylophone/xylophone_bar_08",
         ["objects/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
         ["objects/zeppelin"] = ": Animator SoundsHandler",
-        ["objects/dolphin"] = ": SoundsHandler; Part0: Animator; Part0/Part0",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
