@@ -1,0 +1,97 @@
+// The scene table, continued: the prefabs that the AR experiences load from bundles (and the Resources prefabs they add), with the parts their code reads.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    // An experience's prefabs by their path in the bundle (or in Resources), each part "child/child: Component Component"
+    // (no path: the prefab itself; children are made in the order given, PartN where the code takes them by index only).
+    static readonly Dictionary<string, string> BundleParts = new Dictionary<string, string>
+    {
+        ["objects/apple"] = ": SoundsHandler; Part0: Animator",
+        ["env/guitar_environment"] = "guitar_sheets_container; guitar_environment/guitar_case_base; SightWordController",
+        ["objects/camel"] = ": Animator SoundsHandler",
+        ["env/elephant_environment"] = ": SoundsHandler; SightWordController (2)",
+        ["objects/crocodile"] = ": Animator SoundsHandler",
+        ["objects/dolphin"] = ": SoundsHandler; Part0: Animator; Part0/Part0",
+        ["objects/elephant"] = ": Animator SoundsHandler",
+        ["objects/flower"] = ": Animator SoundsHandler",
+        ["env/flower_environment"] = ": SoundsHandler",
+        ["objects/house"] = ": Animator SoundsHandler; Body_2/walls: MeshRenderer",
+        ["env/house_environment"] = ": SoundsHandler Walk.Cube",
+        ["objects/hippopotamus"] = ": Animator SoundsHandler",
+        ["objects/igloo"] = ": Animator SoundsHandler",
+        ["env/yeti_environment"] = ": SoundsHandler; yeti_environment_cave; SightWordController",
+        ["objects/jaguar"] = ": Animator SoundsHandler",
+        ["env/jaguar_environment"] = ": SoundsHandler; SightWordController (1); SightWordController (2)",
+        ["objects/karate"] = ": Animator SoundsHandler",
+        ["env/karate_environment"] = ": SoundsHandler",
+        ["objects/lion"] = ": Animator SoundsHandler",
+        ["objects/lizard_ar"] = ": Animator SoundsHandler; Lizard/CHAMeLEON_RIG/JOINTS/COG_Joint: LizardSwicherTextures; " +
+            "Lizard/lizard_body: MeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask",
+        ["objects/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
+            "keys_white_top/key_white_top_04; keys_white_bottom/keys_white_bottom_01; keys_white_bottom/keys_white_bottom_02; " +
+            "keys_white_bottom/keys_white_bottom_03; keys_white_bottom/keys_white_bottom_04",
+        ["objects/quixote"] = ": Animator SoundsHandler Speak",
+        ["env/quixote_environment"] = ": SoundsHandler",
+        ["objects/robot"] = ": SoundsHandler; robot_buttons/robot_buttons: Animator; robot_buttons/robot_buttons/robot_button_left; " +
+            "robot_buttons/robot_buttons/robot_button_right; robot_buttons/robot_buttons/robot_button_middle; robot_buttons/robot_buttons/robot_button_top; " +
+            "robot_head: Animator; robot_arm_left: Animator; robot_arm_right: Animator; robot_leg_left/robot_leg_left: Animator; " +
+            "robot_leg_left/robot_leg_left/robot_foot; robot_leg_right/robot_leg_right: Animator; robot_leg_right/robot_leg_right/robot_foot",
+        ["objects/turtle_ar"] = ": Animator; JOINTS/COG_joint/particles: ParticleSystem",
+        ["env/turtle_environment"] = ": SoundsHandler; Part0; Part1; Part2/Part0; Part2/Part1; Part2/Part2",
+        ["objects/umbrella"] = ": SoundsHandler; Part0: Animator; SightWord",
+        ["objects/windsurf"] = "Part0: Animator; Part0/Windsurf/Windsurf_table/foam: ParticleSystem",
+        ["env/windsurf_environment"] = "Windsurf_Buoy; Windsurf_Buoy (1); Windsurf_Buoy (2); Windsurf_Buoy (3); Water_Cube",
+        ["objects/xylophone_ar"] = ": SoundsHandler; xylophone/xylophone_bar_01; xylophone/xylophone_bar_02; xylophone/xylophone_bar_03; " +
+            "xylophone/xylophone_bar_04; xylophone/xylophone_bar_05; xylophone/xylophone_bar_06; xylophone/xylophone_bar_07; xylophone/xylophone_bar_08",
+        ["objects/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
+        ["objects/zeppelin"] = ": Animator SoundsHandler",
+        ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
+        ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
+    };
+
+    /// <summary>A prefab of an AR experience that BundleParts describes (its asset path in a bundle, or its Resources path).</summary>
+    static GameObject BundlePrefab(string path)
+    {
+        string key = path.StartsWith("assets/assetbundle/") ? path.Substring("assets/assetbundle/".Length) : path;
+        if (key.StartsWith("obj/realistic/"))
+        {
+            // A pet's realistic model: the pet (with what it requires: its animator, voice, sounds and collider) and its body.
+            var pet = Template(key.Substring("obj/realistic/".Length), "PetRealistic");
+            Child(pet, "Body").AddComponent<SkinnedMeshRenderer>();
+            pet.GetComponent<PetRealistic>().petType = key.Contains("dog") ? PetRealistic.PetType.dog : PetRealistic.PetType.cat;
+            return pet;
+        }
+        if (key.StartsWith("Prefabs/Letters Numbers/letter_"))
+        {
+            // A letter of a word shown over a face: a drawn shape.
+            var letter = Template(key.Substring(key.LastIndexOf('/') + 1));
+            letter.AddComponent<MeshRenderer>();
+            return letter;
+        }
+        if (!BundleParts.TryGetValue(key, out var parts)) return null;
+        // The parts are made as the scene's are, away from the scene being built.
+        var saved = building.ToList();
+        building.Clear();
+        var prefab = Template(key.Substring(key.LastIndexOf('/') + 1));
+        foreach (var part in parts.Split(';'))
+        {
+            var go = prefab;
+            string[] at = part.Split(':');
+            foreach (var name in at[0].Trim().Split('/', StringSplitOptions.RemoveEmptyEntries))
+                go = go.transform.Find(name)?.gameObject ?? Child(go, name);
+            foreach (var type in at.Length > 1 ? at[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
+            {
+                var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type);
+                if (engine != null) go.AddComponent(engine);
+                else Serialized(Add(go, type), 0);
+            }
+        }
+        building.Clear();
+        building.AddRange(saved);
+        return prefab;
+    }
+}
