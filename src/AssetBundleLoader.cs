@@ -14,6 +14,11 @@ public class AssetBundleLoader : Singleton<AssetBundleLoader>
     private Dictionary<string, AssetBundle> bundles = new Dictionary<string, AssetBundle>();
 
     /// <summary>
+    /// The bundles the banks have open.
+    /// </summary>
+    public AssetBundle[] OpenBundles { get { return new List<AssetBundle>(bundles.Values).ToArray(); } }
+
+    /// <summary>
     /// Unloads every bundle the banks opened, with the objects loaded from them.
     /// </summary>
     public void ForceUnload()

@@ -76,6 +76,12 @@ public class AsyncExperienceLoader : MonoBehaviour
 
         yield return StartCoroutine(bank.PreloadAssets());
 
+        // The experiences look their further pieces up in ABManager's index (Experience.GetExperiencePrefab), so it is
+        // handed the bundles the experiences have open.
+        ABManager manager = ABManager.GetInstance();
+        manager.assetBundles = AssetBundleLoader.Instance.OpenBundles;
+        manager.BuildIndex();
+
         prefab = bank.GetAsset<GameObject>("/Objects/" + slug) ?? bank.GetAsset<GameObject>("/" + slug);
         environment = bank.GetAsset<GameObject>("/" + envName);
         clip = bank.GetAsset<AudioClip>("/" + DataController.lang + "/" + name);

@@ -11,6 +11,8 @@ public static partial class Scenes
     static readonly Dictionary<string, string> BundleParts = new Dictionary<string, string>
     {
         ["objects/apple"] = ": SoundsHandler; Part0: Animator",
+        ["objects/guitar_ar"] = ": Animator; Part0",
+        ["objects/guitar_case"] = ": Animator SoundsHandler; Part0",
         ["env/guitar_environment"] = "guitar_sheets_container; guitar_environment/guitar_case_base; SightWordController",
         ["objects/camel"] = ": Animator SoundsHandler",
         ["env/elephant_environment"] = ": SoundsHandler; SightWordController (2)",
@@ -34,6 +36,9 @@ public static partial class Scenes
         ["objects/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
             "keys_white_top/key_white_top_04; keys_white_bottom/keys_white_bottom_01; keys_white_bottom/keys_white_bottom_02; " +
             "keys_white_bottom/keys_white_bottom_03; keys_white_bottom/keys_white_bottom_04",
+        ["objects/nest_chicken_01"] = ": Animator SoundsHandler",
+        ["objects/nest_chicken_02"] = ": Animator SoundsHandler",
+        ["objects/nest_chicken_03"] = ": Animator SoundsHandler",
         ["objects/quixote"] = ": Animator SoundsHandler Speak",
         ["env/quixote_environment"] = ": SoundsHandler",
         ["objects/robot"] = ": SoundsHandler; robot_buttons/robot_buttons: Animator; robot_buttons/robot_buttons/robot_button_left; " +

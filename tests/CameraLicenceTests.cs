@@ -28,11 +28,10 @@ public class CameraLicenceTests : System.IDisposable
     {
         Play.FreshDevice("licensed-faces");
         Play.ParentInMain();
-        // The letter, number and symbol faces of the shipped marker list (a companion face opens a hub). The guitar's and
-        // the nest's parts are looked up in the bundle manager's index, which an experience's own bundles do not reach.
+        // The letter, number and symbol faces of the shipped marker list (a companion face opens a hub).
         var cubes = new[] { PleIQARController.Cube1, PleIQARController.Cube2, PleIQARController.Cube3, PleIQARController.Cube4,
                             PleIQARController.Cube5, PleIQARController.Cube6, PleIQARController.Cube7, PleIQARController.Cube8 };
-        var faces = cubes.SelectMany(c => c.trackables.Values).Where(t => !t.Contains("companion") && t != "cube_02_letter_g" && t != "cube_03_letter_n");
+        var faces = cubes.SelectMany(c => c.trackables.Values).Where(t => !t.Contains("companion"));
 
         foreach (var face in faces)
         {
