@@ -70,13 +70,6 @@ public static partial class Scenes
             pet.GetComponent<PetRealistic>().petType = key.Contains("dog") ? PetRealistic.PetType.dog : PetRealistic.PetType.cat;
             return pet;
         }
-        if (key.StartsWith("Prefabs/Letters Numbers/letter_"))
-        {
-            // A letter of a word shown over a face: a drawn shape.
-            var letter = Template(key.Substring(key.LastIndexOf('/') + 1));
-            letter.AddComponent<MeshRenderer>();
-            return letter;
-        }
         if (!BundleParts.TryGetValue(key, out var parts)) return null;
         // The parts are made as the scene's are, away from the scene being built.
         var saved = building.ToList();
