@@ -82,7 +82,7 @@ public static partial class Scenes
                 Set(login, "roles", roles);
                 if ((object)login != null) Set(login, "buttonContinue", Child(login.gameObject, "ButtonContinue").AddComponent<UnityEngine.UI.Button>().gameObject);
                 // The five product images of the congratulations view (blank).
-                Set(login, "imgsProducts", Enumerable.Range(0, 5).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList());
+                Set(login, "imgsProducts", Sprites(5));
                 // The code step's five pictures of where each product's code is found (blank).
                 Set(login, "spritesWhereCode", Sprites(5));
                 break;
