@@ -185,15 +185,22 @@ namespace Server
             catch (Exception) { }
         }
 
+        // Each platform's manifest (bundle file name -> bundle key), read once.
+        readonly System.Collections.Concurrent.ConcurrentDictionary<string, Dictionary<string, string>> manifests = new();
+
         // The bundle of that file name in the platform's manifest (see BundlesFolder), or null when it lists none.
         byte[] Bundle(string platform, string file)
         {
-            string manifest = Path.Combine(Folder, "..", "..", "Resources", "AssetBundleInfo", platform, "assetBundleInfo.json.json");
-            if (!File.Exists(manifest)) return null;
-            var item = JsonNode.Parse(File.ReadAllText(manifest))["items"].AsArray().FirstOrDefault(i => (string)i["fileName"] == file);
-            if (item == null) return null;
+            var keys = manifests.GetOrAdd(platform, p =>
+            {
+                string manifest = Path.Combine(Folder, "..", "..", "Resources", "AssetBundleInfo", p, "assetBundleInfo.json.json");
+                return File.Exists(manifest)
+                    ? JsonNode.Parse(File.ReadAllText(manifest))["items"].AsArray().ToDictionary(i => (string)i["fileName"], i => (string)i["assetBundle"])
+                    : new Dictionary<string, string>();
+            });
+            if (!keys.TryGetValue(file, out var key)) return null;
             string assets = Path.Combine(BundlesFolder, file + ".json");
-            if (!File.Exists(assets)) return Encoding.UTF8.GetBytes("assets/assetbundle/" + Regex.Replace((string)item["assetBundle"], "^obj/prefabs/", "objects/"));
+            if (!File.Exists(assets)) return Encoding.UTF8.GetBytes("assets/assetbundle/" + Regex.Replace(key, "^obj/prefabs/", "objects/"));
             using var zipped = new MemoryStream();
             using (var zip = new ZipArchive(zipped, ZipArchiveMode.Create))
                 foreach (var asset in JsonNode.Parse(File.ReadAllText(assets)).AsObject())
