@@ -5,10 +5,8 @@ using UnityEngine.Android;
 using Vuforia;
 using Xunit;
 
-public class CameraLicenceTests : System.IDisposable
+public class CameraLicenceTests
 {
-    public void Dispose() => Play.Leave();
-
     [Fact]
     public void TappingThePermissionWindowStartsTheCamera()
     {

@@ -4,10 +4,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class ContinueTests : System.IDisposable
+public class ContinueTests
 {
-    public void Dispose() => Play.Leave();
-
     [Fact]
     public void AChallengePlayedToItsEndIsPlayedAgainFromTheCompletedScreen()
     {

@@ -7,10 +7,8 @@ using Vuforia;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class HubChallengeTests : System.IDisposable
+public class HubChallengeTests
 {
-    public void Dispose() => Play.Leave();
-
     [Fact]
     public void ABlockedHubButtonOpensTheInvitationAndItsSendReachesThePromoHost()
     {

@@ -28,12 +28,6 @@ public static class Play
         UnityEngine.Android.Permission.granted.Add(UnityEngine.Android.Permission.Camera);
     }
 
-    /// <summary>Back to the repository's Resources.</summary>
-    public static void Leave()
-    {
-        Host.ResourcesPath = null;
-    }
-
     /// <summary>The project's static state as a new launch of the app finds it: every type initialised again.</summary>
     static void NewProcess()
     {

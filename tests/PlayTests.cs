@@ -8,11 +8,8 @@ using UnityEngine.UI;
 using Vuforia;
 using Xunit;
 
-public class PlayTests : System.IDisposable
+public class PlayTests
 {
-    // The next tests read the repository's Resources again.
-    public void Dispose() => Play.Leave();
-
     [Fact]
     public void ScanningACubeFaceShowsItsExperience()
     {
