@@ -21,11 +21,7 @@ public class AccountTests
     static OnboardingLoginSignUp OpenLogin(string language = null)
     {
         Play.FreshDevice("account");
-        if (language != null)
-        {
-            Host.ResourcesPath = null;
-            PlayerPrefs.SetString("LANGUAGE", language);
-        }
+        if (language != null) PlayerPrefs.SetString("LANGUAGE", language);
         Loaded.Clear();
         Host.SceneBuilder = name => { Loaded.Add(name); Scenes.Build(name); };
         Scenes.Build(Scenes.First);
