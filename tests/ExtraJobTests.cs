@@ -214,7 +214,8 @@ public class ExtraJobTests
 
         int opened = Host.OpenedURLs.Count;
         process.TouchButtonOpenLink();
-        Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));        exceptions.None();
+        Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));
+        exceptions.None();
     }
 
     [Fact]
