@@ -203,8 +203,10 @@ public class ABManager : MonoBehaviour
         BundleObject[] loadData = this.allAssetBundles;
 
         // Free runs before the new load, which resets progress state and drops assets from the
-        // previous activity. downloadPercents is never cleared, though.
+        // previous activity.
         Free();
+        downloadPercents.Clear();
+        currentBundleIteration = 0;
         if (activityId == "Story")
         {
             this.bundleToLoad = new BundleObject

@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The progress bar of the Synchronization scene, also used by the content download: the fill
-/// follows the target amount (0 to 100) at speed per second, and ready turns true once it is full.
+/// The progress bar of the Synchronization scene, also used by the content download and the
+/// Loader: the fill follows the target amount (0 to 100) at speed per second, and ready turns
+/// true once it is full.
 /// </summary>
 public class UIProgressBarSynchronization : MonoBehaviour
 {

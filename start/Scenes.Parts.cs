@@ -46,6 +46,8 @@ public static partial class Scenes
             // The no-space and upgrade windows: prefabs whose container child carries the window.
             Fill(Add(Child(Prefab(views, "prefabWindowsNeedSpace"), "ContainerNeedSpace"), "UIWindowsNeedSpace"));
             Fill(Add(Child(Prefab(views, "prefabWindowsUpgradeSpace"), "ContainerUpgradeVersion"), "UIWindowsUpgradeVersion"));
+            // The bundle problem window waits hidden too.
+            Hidden(views.contWindowsMessageAssetBundle);
         }
         if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
         {

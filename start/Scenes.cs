@@ -64,7 +64,10 @@ public static partial class Scenes
                 Add(Root("CanvasUI", ui: true), "UIIntroApp");
                 break;
             case "Loader":
-                Add(Root("CanvasUI", ui: true), "UISceneLoader");
+                var loader = Root("CanvasUI", ui: true);
+                Add(loader, "UISceneLoader");
+                // The bar that shows the bundles' download progress.
+                Add(Child(loader, "UIProgressBarLoading"), "UIProgressBarSynchronization");
                 break;
             case "Login":
                 // The companion model (first, so its voice is set up before the screen greets with it) carries its

@@ -1,6 +1,10 @@
 // The play jobs (shelf, bundles, AR markers, hubs, reminders, activities) and the locks and AR gates they rest on.
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
@@ -45,11 +49,56 @@ public class PlayTests
         Play.ParentInMain();
 
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
-        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+        var shown = Progress(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
 
+        Assert.Equal(shown.OrderBy(p => p), shown);
+        Assert.Equal(0f, shown[0]);
+        Assert.Equal(100f, shown[^1]);
         Assert.Contains("GET /v2.60/StandaloneLinux64/challenges_lin_vis_dobble_1", Servers.Server.Requests);
         Assert.NotNull(ABManager.GetInstance().GetAsset<Sprite>("sticker_magnifier_1"));
         Assert.True(Directory.Exists(Path.Combine(Application.persistentDataPath, "UnityCache", "Shared", "challenges-lin_vis_dobble_1")));
+    }
+
+    /// <summary>The download progress that the Loader's bar is given each frame, from the Loader's first frame until done.</summary>
+    static List<float> Progress(System.Func<bool> done)
+    {
+        Run.Until(() => Object.FindObjectOfType<UIProgressBarSynchronization>() != null);
+        var bar = Object.FindObjectOfType<UIProgressBarSynchronization>();
+        var target = typeof(UIProgressBarSynchronization).GetField("targetAmount", BindingFlags.NonPublic | BindingFlags.Instance);
+        var shown = new List<float>();
+        Run.Until(() => { shown.Add((float)target.GetValue(bar)); return done(); });
+        return shown;
+    }
+
+    [Fact]
+    public void OfflineTheBundleWindowsBackReachesMainAndOnlineTheActivityPlays()
+    {
+        Play.FreshDevice("bundles-offline");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        var window = UIViewsController.instance.contWindowsMessageAssetBundle;
+        // Offline: every host the app calls goes to a closed port.
+        var offline = new TcpListener(IPAddress.Loopback, 0);
+        offline.Start();
+        Servers.PointAt("http://127.0.0.1:" + ((IPEndPoint)offline.LocalEndpoint).Port + "/");
+        offline.Stop();
+        try
+        {
+            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
+            Run.Until(() => window.alpha == 1f);
+            UIViewsController.instance.GoBackMessageProblem();
+            Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+            Host.Run(30);
+            Assert.Equal("Main", SceneManager.GetActiveScene().name);
+            Assert.Equal(0f, window.alpha);
+        }
+        finally { Servers.PointAt(Servers.Server.BaseUrl); }
+
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
+        Assert.Equal(100f, Progress(() => SceneManager.GetActiveScene().name == "Challenge_Explanation").Last());
+        Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
+        Assert.Equal(0f, window.alpha);
+        exceptions.None();
     }
 
     [Fact]
