@@ -211,17 +211,16 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
     }
 
     /// <summary>
-    /// Takes the first digit 1 to 8 in the marker name as the cube number. "cube_07_companion"
-    /// contains no "1" through "6" but does contain "7", so it maps to cube 7. With no digit,
-    /// numCube keeps its previous value.
+    /// Takes the first digit 1 to 8 in the marker name as the cube number: "cube_06_number_3" maps
+    /// to cube 6. With no digit, numCube keeps its previous value.
     /// </summary>
     bool AlreadyExitExperienceInCube(string name)
     {
-        for (int i = 1; i <= 8; i++)
+        foreach (char c in name)
         {
-            if (name.Contains(i.ToString()))
+            if (c >= '1' && c <= '8')
             {
-                numCube = i;
+                numCube = c - '0';
                 break;
             }
         }

@@ -54,6 +54,18 @@ public static partial class Scenes
             "xylophone/xylophone_bar_04; xylophone/xylophone_bar_05; xylophone/xylophone_bar_06; xylophone/xylophone_bar_07; xylophone/xylophone_bar_08",
         ["objects/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
         ["objects/zeppelin"] = ": Animator SoundsHandler",
+        // The QUADAVIK cover's and the fair stand's characters and props, and the handwriting books' guides.
+        ["objects/star"] = "star_container/Particles_Rainbow; star_container/Particle_System_Star; star_container/star_eyes; Part1",
+        ["objects/cx_cal30_sytaro"] = "Part0: Animator; : SoundsHandler",
+        ["objects/cx_cal12_abril"] = "Part0: Animator; : SoundsHandler",
+        ["objects/cx_cal40_beto"] = "Part0: Animator; : SoundsHandler",
+        ["objects/companion_gus"] = "Gus Body/companion_gus_model_animated/grp_joints/grp_jnt_scale/jnt_root/jnt_spine_01/jnt_spine_02; Gus Body/Part1; " +
+            ": Companion_Gus Speak",
+        ["objects/rocket_val"] = "Part0: Animator; : SoundsHandler",
+        ["objects/stand_mx_2024"] = "Plane (1); ap1; : SoundsHandler",
+        ["objects/spacehelmet"] = "companion_spacehelmet_model_v01/space_helmet_glass_frame",
+        ["objects/planet"] = "earth/earth_clouds_1; earth/earth_clouds_2",
+        ["Prefabs/Experiences/Cube In All/Hub_Button"] = "Part0: MeshRenderer; Part1; Part2; Part3: MeshRenderer",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };

@@ -111,9 +111,14 @@ public static partial class Scenes
         roots.Add(ar);
         var controller = Add(ar, "PleIQARController");
         Serialized(controller, 0);
-        // The companion model shown in the hubs and experiences is animated and wears its accessories.
-        ((PleIQARController)controller).companionPreprocessed.AddComponent<Animator>();
-        Serialized(Add(((PleIQARController)controller).companionPreprocessed, "CompanionAccesoriesSwitcher"), 0);
+        // The companion model shown in the hubs and experiences is animated, wears its accessories and speaks; it has its
+        // shadow and a body that holds what it wears.
+        var model = ((PleIQARController)controller).companionPreprocessed;
+        model.AddComponent<Animator>();
+        Serialized(Add(model, "CompanionAccesoriesSwitcher"), 0);
+        Serialized(Add(model, "Speak"), 0);
+        Child(model, "Companion_Shadow").AddComponent<MeshRenderer>();
+        Child(Child(Child(model, "Companion_Container"), "Body_Controller"), "Body");
         Set(controller, "objVisualLoaderExp", Template("VisualLoaderExperience", "VisualLoaderHandler"));
         // The image targets, one for each marker of the marker list, each with its tracking handler.
         var markers = Resources.Load<TextAsset>(PleIQARController.TRACKABLES_RESOURCE);

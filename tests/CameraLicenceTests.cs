@@ -1,6 +1,8 @@
-// The way into AR from Main: the camera permission the app asks for, the cube faces a parent's licence opens (each showing its
-// experience without an exception), and the object a face shows kept under its own slug.
+// The way into AR from Main: the camera permission the app asks for, the cube faces a parent's licence opens and the book
+// covers and pages (each showing its experience without an exception, a page only if its book is open to the parent), the
+// cube a face takes, and the object a face shows kept under its own slug.
 using System.Linq;
+using RalraRa;
 using UnityEngine.Android;
 using Vuforia;
 using Xunit;
@@ -22,7 +24,7 @@ public class CameraLicenceTests
     }
 
     [Fact]
-    public void ALicensedParentsCubeFacesShowTheirExperiences()
+    public void ALicensedParentsCubeFacesAndBookPagesShowTheirExperiences()
     {
         Play.FreshDevice("licensed-faces");
         Play.ParentInMain();
@@ -30,20 +32,42 @@ public class CameraLicenceTests
         var cubes = new[] { PleIQARController.Cube1, PleIQARController.Cube2, PleIQARController.Cube3, PleIQARController.Cube4,
                             PleIQARController.Cube5, PleIQARController.Cube6, PleIQARController.Cube7, PleIQARController.Cube8 };
         var faces = cubes.SelectMany(c => c.trackables.Values).Where(t => !t.Contains("companion"));
+        // Every book cover and page: those of the books open to every account (QUADAVIK, CIMX) show; the others want a code
+        // of their book, which the parent has not.
+        var pages = typeof(PleIQARController).GetFields().Where(f => f.FieldType == typeof(WelveLorBookCX))
+            .SelectMany(f => ((WelveLorBookCX)f.GetValue(null)).trackables.Values).ToList();
+        var hidden = pages.Where(p => p.book is not ("QUADAVIK" or "CIMX")).Select(p => p.nameTrackable).ToList();
 
-        foreach (var face in faces)
+        foreach (var face in faces.Concat(pages.Select(p => p.nameTrackable)))
         {
             var marker = Play.Marker(face);
+            bool shows = !hidden.Contains(face);
             using var exceptions = new Exceptions();
             marker.SetStatus(TrackableBehaviour.Status.TRACKED);
-            // Its experience is built from its bundles' prefabs and plays a while; then the face leaves the camera.
-            Run.Until(() => marker.GetComponents<Letter>().Any(l => !(l is VisualLoaderExperience)) &&
-                            marker.GetComponent<AsyncExperienceLoader>() is { IsLoading: false });
+            // Its experience (or hub) is built from its bundles' prefabs and plays a while; then the marker leaves the camera.
+            Run.Until(() => !shows || marker.GetComponents<Letter>().Any(l => !(l is VisualLoaderExperience)) &&
+                                      marker.GetComponent<AsyncExperienceLoader>() is not { IsLoading: true });
             UnityEngine.Host.Run(90);
+            Assert.True(shows == (marker.GetComponent<WelveLorGeneration>() != null), face);
             marker.SetStatus(TrackableBehaviour.Status.NO_POSE);
             UnityEngine.Host.Run(90);
             Assert.True(exceptions.All.Count == 0, face + ": " + string.Join(" | ", exceptions.All.Select(e => e.Message + e.StackTrace)));
         }
+    }
+
+    [Fact]
+    public void ANumberFaceTakesItsOwnCube()
+    {
+        Play.FreshDevice("number-cube");
+        Play.ParentInMain();
+        string three = PleIQARController.Cube6.trackables['3'], four = PleIQARController.Cube6.trackables['4'];
+        string k = PleIQARController.Cube3.trackables['K'];
+
+        // With cube 6's "3" in view a face of cube 3 shows, and cube 6's "4" is refused.
+        foreach (var face in new[] { three, k, four }) Play.Marker(face).SetStatus(TrackableBehaviour.Status.TRACKED);
+        UnityEngine.Host.Frame();
+
+        Assert.Equal(new[] { three, k }, PleIQDataTrackable.trackableInTracking);
     }
 
     [Fact]
