@@ -48,12 +48,12 @@ public class Challenge_LIN_VIS_Positions_Syllable_1 : Challenge {
 	private int[] challengeLevelsOptions;
 	private Level level;
 
-    private List<SylWord> words;
-    private List<SylWord> wordsFill;
-    private List<string> wordsHistory;
-    private List<string> syllablesHistory;
+    private List<SylWord> words = new List<SylWord>();
+    private List<SylWord> wordsFill = new List<SylWord>();
+    private List<string> wordsHistory = new List<string>();
+    private List<string> syllablesHistory = new List<string>();
     private List<ChallengeCard> cardsInGame;
-    private List<Count_Syllables_Letter> currentSylInGame;
+    private List<Count_Syllables_Letter> currentSylInGame = new List<Count_Syllables_Letter>();
 
     private SylWord currentWord;
 
@@ -192,9 +192,6 @@ public class Challenge_LIN_VIS_Positions_Syllable_1 : Challenge {
                     challengeLevels = new Level[]{new Level(1,2), new Level(2,3), new Level(3,3), new Level(3,3)};
                     challengeLevelsOptions = new int[]{2,4,6,6};
 
-                    // words and wordsFill are never assigned in the shown code, so they must be
-                    // created before Start runs. Otherwise these Add calls throw a
-                    // NullReferenceException.
                     words.Add(new SylWord(1, GetUniqueOptionFromPool(poolInitial_2), true));
                     words.Add(new SylWord(1, GetUniqueOptionFromPool(poolInitial_2), true));
 

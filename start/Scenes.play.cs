@@ -80,6 +80,21 @@ public static partial class Scenes
                 Child(face, "CardImage").AddComponent<Image>();
                 Child(face, "Mark").SetActive(false);
             }
+            if (challenge is Challenge_LIN_VIS_Positions_Syllable_1 syllables)
+            {
+                // Its syllable helper beside it; the cards' grid (faded in); the letter prefab (a text) and the card prefab
+                // (animated, with its picture and check mark).
+                Serialized(Add(roots[0], "SyllableController"), 0);
+                syllables.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
+                syllables.rectOptionsContainer.gameObject.AddComponent<CanvasGroup>();
+                UnityEngine.Object.DestroyImmediate(syllables.letterPrefab);
+                syllables.letterPrefab = Template("Letter");
+                syllables.letterPrefab.AddComponent<Text>();
+                syllables.letterPrefab.AddComponent<Count_Syllables_Letter>();
+                UnityEngine.Object.DestroyImmediate(syllables.cardPrefab);
+                syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
+                syllables.cardPrefab.AddComponent<Animator>();
+            }
         }
         if (scene == "Story")
         {

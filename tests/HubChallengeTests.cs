@@ -3,6 +3,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Vuforia;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -78,5 +79,31 @@ public class HubChallengeTests
             Assert.Equal(type, challenge?.GetType().FullName);
             Assert.True(challenge.isActiveAndEnabled, slug);
         }
+    }
+
+    static ChallengeCard RightCard() => Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect());
+
+    // The initial-syllable challenges (one class, the words of each activity) play to their end, each round's right card
+    // touched, and close back to Main.
+    [Fact]
+    public void TheInitialSyllableChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("initial-syllable");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+
+        foreach (var slug in new[] { "LIN_VIS_Initial_Syllable_1", "LIN_VIS_Initial_Syllable_2" })
+        {
+            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Initial_Syllable_1", 30);
+            while (!ChallengeController.instance.finishChallenge)
+            {
+                Run.Until(() => ChallengeController.instance.finishChallenge || RightCard() != null, 30);
+                RightCard()?.OnPointerDown(null);
+            }
+            ChallengeController.instance.contButtonExitScene.GetComponent<Button>().onClick.Invoke();
+            Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        }
+        exceptions.None();
     }
 }
