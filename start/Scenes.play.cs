@@ -211,6 +211,8 @@ public static partial class Scenes
         ["Challenge_LIN_MAT_Count_Syllables_Filling_4"] = "Challenge_LIN_MAT_Count_Syllables_Filling_1",
         ["Challenge_LIN_VIS_Capture_Final_Syllable_1"] = "LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1",
         ["Challenge_LIN_VIS_Capture_Final_Syllable_2"] = "LIN_VIS_Capture_Final_Syllable_2",
+        ["Challenge_LIN_VIS_Consonantal_Groups_Read_Gr"] = "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Consonantal_Groups_Read_Gr",
+        ["Challenge_LIN_VIS_Found_Words_Qui_1"] = "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Found_Words_Qui_1",
         ["Challenge_LIN_VIS_Integration_Syllables_Space_1"] = "LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1",
         ["Challenge_LIN_VIS_Initial_Syllable_1"] = "Challenge_LIN_VIS_Positions_Syllable_1",
         ["Challenge_LIN_VIS_Medial_Syllable_1"] = "Challenge_LIN_VIS_Positions_Syllable_1",
