@@ -1,4 +1,4 @@
-// The scene table, continued: the prefabs that the AR experiences load from bundles (and the Resources prefabs they add), with the parts their code reads.
+// The scene table, continued: the prefabs that the AR experiences and challenges load from bundles (and the Resources prefabs they add), with the parts their code reads.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,6 +54,9 @@ public static partial class Scenes
             "xylophone/xylophone_bar_04; xylophone/xylophone_bar_05; xylophone/xylophone_bar_06; xylophone/xylophone_bar_07; xylophone/xylophone_bar_08",
         ["objects/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
         ["objects/zeppelin"] = ": Animator SoundsHandler",
+        // The 3D colouring's grid: a row, and a template card (its picture, background, name and padlock).
+        ["challenges/vis_nat_3d_coloring_1/prefabs/rowselector.prefab"] = "",
+        ["challenges/vis_nat_3d_coloring_1/prefabs/uicalbenixitemgrid3dcoloring.prefab"] = ": UICalbenixItemGrid3DColoring",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
@@ -75,6 +78,8 @@ public static partial class Scenes
         var saved = building.ToList();
         building.Clear();
         var prefab = Template(key.Substring(key.LastIndexOf('/') + 1));
+        // An asset of a bundle belongs to no scene: it outlasts the scene that loaded its bundle (a challenge's, the Loader).
+        UnityEngine.Object.DontDestroyOnLoad(prefab.transform.parent.gameObject);
         foreach (var part in parts.Split(';'))
         {
             var go = prefab;

@@ -179,7 +179,7 @@ public class ExtraJobTests
         Assert.Null(marker.GetComponent<VisualLoaderExperience>());
     }
 
-    // The 3D colouring challenge opened from the activities catalogue, and its template of the flower (ACOL1) as its grid makes it.
+    // The 3D colouring challenge opened from the activities catalogue, and its template of the flower (ACOL1) in its grid.
     static UICalbenixItemGrid3DColoring FlowerTemplate()
     {
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(new ActivityInfo
@@ -191,11 +191,7 @@ public class ExtraJobTests
         var challenge = UnityEngine.Object.FindObjectOfType<Challenge_VIS_NAT_3D_Coloring_1>();
         challenge.windowsProcess.HideWindowsProcess();
         UIViewsController.instance.TurnOffCanvasGroup(challenge.windowsActivation.canvasGroup);
-        var template = Extra.Made<UICalbenixItemGrid3DColoring>("flower");
-        template.mainScript = challenge;
-        template.infoObject = new UICalbenixItemObject3DInfo { slugObject3D = "flower", product = ARTELMODE.ACOL1 };
-        challenge.ReviewStatusCover(template);
-        return template;
+        return challenge.gridOptions.Single(t => t.infoObject.slugObject3D == "flower");
     }
 
     [Fact]
@@ -205,6 +201,9 @@ public class ExtraJobTests
         using var exceptions = new Exceptions();
         var template = FlowerTemplate();
         var process = template.mainScript.windowsProcess;
+        // The grid shows the templates by name, the product's open.
+        Assert.Equal(new[] { "Flower", "Planet", "Rainbow" }, template.mainScript.gridOptions.Select(t => t.textObject.text));
+        Assert.False(template.padlock.activeSelf);
 
         template.Touch();
         Assert.Equal(1f, process.canvasGroup.alpha);
