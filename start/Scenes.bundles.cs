@@ -57,6 +57,15 @@ public static partial class Scenes
         // The 3D colouring's grid: a row, and a template card (its picture, background, name and padlock).
         ["challenges/vis_nat_3d_coloring_1/prefabs/rowselector.prefab"] = "",
         ["challenges/vis_nat_3d_coloring_1/prefabs/uicalbenixitemgrid3dcoloring.prefab"] = ": UICalbenixItemGrid3DColoring",
+        // Master Pieces' selector: a row, the blank, single and folder template cards (the folder's name bar and padlock); its
+        // tool bar (the highlight, then a button a tool), colour panel and width slider.
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/rowselector.prefab"] = "",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/template_draw_new.prefab"] = ": CanvasGroup UITemplateDrawOption_Calbenix",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/template_draw_single.prefab"] = ": UITemplateDrawOption_Calbenix",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/template_draw_folder.prefab"] = ": UITemplateDrawOptionFolder_Calbenix",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/colorselector.prefab"] = "",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };

@@ -95,6 +95,9 @@ public static partial class Scenes
                 syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
                 syllables.cardPrefab.AddComponent<Animator>();
             }
+            // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
+            if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
+                foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
         }
         if (scene == "Story")
         {

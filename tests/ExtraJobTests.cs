@@ -179,16 +179,22 @@ public class ExtraJobTests
         Assert.Null(marker.GetComponent<VisualLoaderExperience>());
     }
 
-    // The 3D colouring challenge opened from the activities catalogue, and its template of the flower (ACOL1) in its grid.
-    static UICalbenixItemGrid3DColoring FlowerTemplate()
+    // A Calbenix art challenge opened from the activities catalogue.
+    static T CalbenixChallenge<T>(string slug) where T : Challenge
     {
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(new ActivityInfo
         {
-            slugActivity = "VIS_NAT_3D_Coloring_1", slugIntelligence = "VIS", typeActivity = TYPE_ACTIVITY.CHALLENGE, haveTutorial = false,
+            slugActivity = slug, slugIntelligence = "VIS", typeActivity = TYPE_ACTIVITY.CHALLENGE, haveTutorial = false,
         }, true);
-        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_VIS_NAT_3D_Coloring_1");
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_" + slug);
         Host.Run(5);
-        var challenge = UnityEngine.Object.FindObjectOfType<Challenge_VIS_NAT_3D_Coloring_1>();
+        return UnityEngine.Object.FindObjectOfType<T>();
+    }
+
+    // The 3D colouring challenge and its template of the flower (ACOL1) in its grid.
+    static UICalbenixItemGrid3DColoring FlowerTemplate()
+    {
+        var challenge = CalbenixChallenge<Challenge_VIS_NAT_3D_Coloring_1>("VIS_NAT_3D_Coloring_1");
         challenge.windowsProcess.HideWindowsProcess();
         UIViewsController.instance.TurnOffCanvasGroup(challenge.windowsActivation.canvasGroup);
         return challenge.gridOptions.Single(t => t.infoObject.slugObject3D == "flower");
@@ -214,6 +220,30 @@ public class ExtraJobTests
         int opened = Host.OpenedURLs.Count;
         process.TouchButtonOpenLink();
         Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));
+        exceptions.None();
+    }
+
+    [Fact]
+    public void MasterPiecesFolderIsEmailedAndItsPdfOpened()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
+        using var exceptions = new Exceptions();
+        var pieces = CalbenixChallenge<Challenge_VIS_KIN_Master_Pieces_Calbenix_1>("VIS_KIN_Master_Pieces_Calbenix_1");
+        var process = pieces.windowsProcess;
+        process.HideWindowsProcess();
+        // Its template folders, those of ACOL1 open.
+        Assert.Equal(new[] { "Animals", "Farm" }, pieces.gridOptions.Where(f => f.enableProduct).Select(f => f.textBarName.text));
+        Assert.Equal(4, pieces.gridOptions.Count);
+
+        pieces.gridOptions[0].Touch();
+        Run.Until(() => process.canvasGroup.alpha == 1f);
+        process.TouchButtonSendEmail();
+        Run.Until(() => process.view2.activeSelf);
+        Assert.Contains("POST /calbenix/template2d", Servers.Server.Requests.ToArray());
+
+        int opened = Host.OpenedURLs.Count;
+        process.TouchButtonOpenLink();
+        Assert.Equal(new[] { "https://downloads.example/Assets/PDF/CALBENIX/welvelor_calbenix_2d_animals.pdf" }, Host.OpenedURLs.Skip(opened));
         exceptions.None();
     }
 
