@@ -49,8 +49,8 @@ public static partial class Scenes
         }
         if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
         {
-            // Four pages, each from the page prefab, with a point per page below them.
-            Set(tutorial, "numSliders", 4);
+            // Five pages, each from the page prefab, with a point per page below them.
+            Set(tutorial, "numSliders", 5);
             Prefab(tutorial, "sliderPrefab", "UITutorialSlider");
             Prefab(tutorial, "sliderPointPrefab", "UITutorialPoint");
         }

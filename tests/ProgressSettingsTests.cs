@@ -387,8 +387,8 @@ public class ProgressSettingsTests
         Assert.True(ParentDevice.UI.menuWindows.menuRatingSection.DisabledUser());
     }
 
-    // F7: the menu's tutorial opens the Tutorial scene with its pages; its shop link opens the store, and going on returns a
-    // logged-in parent to Main.
+    // F7: the menu's tutorial opens the Tutorial scene with its five pages, each with its title and text; its shop link opens
+    // the store, and going on returns a logged-in parent to Main.
     [Fact]
     public void TutorialFromTheMenuReturnsToMain()
     {
@@ -399,8 +399,10 @@ public class ProgressSettingsTests
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
 
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.TUTORIAL).TouchButton();
-        Run.Until(() => UnityEngine.Object.FindObjectsOfType<UITutorialSlider>().Length == 4);
+        Run.Until(() => UnityEngine.Object.FindObjectsOfType<UITutorialSlider>().Length == 5);
         var tutorial = UnityEngine.Object.FindObjectOfType<UITutorial>();
+        Assert.All(tutorial.sliders, page => Assert.DoesNotContain("<NF", page.textTitle.text + page.textInfo.text));
+        Assert.Equal("Enter the parents' area", tutorial.sliders[4].textTitle.text);
         tutorial.GoToBuyWelveLor();
         Assert.Equal("https://welvelor.example/en", Host.OpenedURLs.Last());
         tutorial.GoToNext();
