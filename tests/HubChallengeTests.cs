@@ -1,5 +1,5 @@
 // The hub and challenge jobs that rest on the scene table's parts: a blocked hub's invitation, and the challenge scenes that
-// are named after a scene rather than after the class their activity runs.
+// are named after a scene rather than after the class their activity runs (the initial-syllable ones played to their end).
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
