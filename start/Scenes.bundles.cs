@@ -1,4 +1,4 @@
-// The scene table, continued: the prefabs that the AR experiences load from bundles (and the Resources prefabs they add), with the parts their code reads.
+// The scene table, continued: the prefabs that the AR experiences and challenges load from bundles (and the Resources prefabs they add), with the parts their code reads.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -66,6 +66,18 @@ public static partial class Scenes
         ["objects/spacehelmet"] = "companion_spacehelmet_model_v01/space_helmet_glass_frame",
         ["objects/planet"] = "earth/earth_clouds_1; earth/earth_clouds_2",
         ["Prefabs/Experiences/Cube In All/Hub_Button"] = "Part0: MeshRenderer; Part1; Part2; Part3: MeshRenderer",
+        // The 3D colouring's grid: a row, and a template card (its picture, background, name and padlock).
+        ["challenges/vis_nat_3d_coloring_1/prefabs/rowselector.prefab"] = "",
+        ["challenges/vis_nat_3d_coloring_1/prefabs/uicalbenixitemgrid3dcoloring.prefab"] = ": UICalbenixItemGrid3DColoring",
+        // Master Pieces' selector: a row, the blank, single and folder template cards (the folder's name bar and padlock); its
+        // tool bar (the highlight, then a button a tool), colour panel and width slider.
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/rowselector.prefab"] = "",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/template_draw_new.prefab"] = ": CanvasGroup UITemplateDrawOption_Calbenix",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/template_draw_single.prefab"] = ": UITemplateDrawOption_Calbenix",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/template_draw_folder.prefab"] = ": UITemplateDrawOptionFolder_Calbenix",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/colorselector.prefab"] = "",
+        ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
@@ -87,6 +99,8 @@ public static partial class Scenes
         var saved = building.ToList();
         building.Clear();
         var prefab = Template(key.Substring(key.LastIndexOf('/') + 1));
+        // An asset of a bundle belongs to no scene: it outlasts the scene that loaded its bundle (a challenge's, the Loader).
+        UnityEngine.Object.DontDestroyOnLoad(prefab.transform.parent.gameObject);
         foreach (var part in parts.Split(';'))
         {
             var go = prefab;

@@ -80,6 +80,24 @@ public static partial class Scenes
                 Child(face, "CardImage").AddComponent<Image>();
                 Child(face, "Mark").SetActive(false);
             }
+            if (challenge is Challenge_LIN_VIS_Positions_Syllable_1 syllables)
+            {
+                // Its syllable helper beside it; the cards' grid (faded in); the letter prefab (a text) and the card prefab
+                // (animated, with its picture and check mark).
+                Serialized(Add(roots[0], "SyllableController"), 0);
+                syllables.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
+                syllables.rectOptionsContainer.gameObject.AddComponent<CanvasGroup>();
+                UnityEngine.Object.DestroyImmediate(syllables.letterPrefab);
+                syllables.letterPrefab = Template("Letter");
+                syllables.letterPrefab.AddComponent<Text>();
+                syllables.letterPrefab.AddComponent<Count_Syllables_Letter>();
+                UnityEngine.Object.DestroyImmediate(syllables.cardPrefab);
+                syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
+                syllables.cardPrefab.AddComponent<Animator>();
+            }
+            // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
+            if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
+                foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
         }
         if (scene == "Story")
         {
@@ -201,6 +219,8 @@ public static partial class Scenes
         ["Challenge_LIN_MAT_Count_Syllables_Filling_4"] = "Challenge_LIN_MAT_Count_Syllables_Filling_1",
         ["Challenge_LIN_VIS_Capture_Final_Syllable_1"] = "LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1",
         ["Challenge_LIN_VIS_Capture_Final_Syllable_2"] = "LIN_VIS_Capture_Final_Syllable_2",
+        ["Challenge_LIN_VIS_Consonantal_Groups_Read_Gr"] = "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Consonantal_Groups_Read_Gr",
+        ["Challenge_LIN_VIS_Found_Words_Qui_1"] = "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Found_Words_Qui_1",
         ["Challenge_LIN_VIS_Integration_Syllables_Space_1"] = "LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1",
         ["Challenge_LIN_VIS_Initial_Syllable_1"] = "Challenge_LIN_VIS_Positions_Syllable_1",
         ["Challenge_LIN_VIS_Medial_Syllable_1"] = "Challenge_LIN_VIS_Positions_Syllable_1",

@@ -1,8 +1,9 @@
 // The hub and challenge jobs that rest on the scene table's parts: a blocked hub's invitation, and the challenge scenes that
-// are named after a scene rather than after the class their activity runs.
+// are named after a scene rather than after the class their activity runs (the initial-syllable ones played to their end).
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Vuforia;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -47,6 +48,8 @@ public class HubChallengeTests
         ("LIN_MAT_Count_Syllables_Filling_3", "Challenge_LIN_MAT_Count_Syllables_Filling_1"),
         ("LIN_VIS_Capture_Final_Syllable_1", "LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1"),
         ("LIN_VIS_Capture_Final_Syllable_2", "LIN_VIS_Capture_Final_Syllable_2"),
+        ("LIN_VIS_Consonantal_Groups_Read_Gr", "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Consonantal_Groups_Read_Gr"),
+        ("LIN_VIS_Found_Words_Qui_1", "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Found_Words_Qui_1"),
         ("LIN_VIS_Integration_Syllables_Space_1", "LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1"),
         ("LIN_VIS_Initial_Syllable_2", "Challenge_LIN_VIS_Positions_Syllable_1"),
         ("LIN_VIS_Medial_Syllable_1", "Challenge_LIN_VIS_Positions_Syllable_1"),
@@ -78,5 +81,31 @@ public class HubChallengeTests
             Assert.Equal(type, challenge?.GetType().FullName);
             Assert.True(challenge.isActiveAndEnabled, slug);
         }
+    }
+
+    static ChallengeCard RightCard() => Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect());
+
+    // The initial-syllable challenges (one class, the words of each activity) play to their end, each round's right card
+    // touched, and close back to Main.
+    [Fact]
+    public void TheInitialSyllableChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("initial-syllable");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+
+        foreach (var slug in new[] { "LIN_VIS_Initial_Syllable_1", "LIN_VIS_Initial_Syllable_2" })
+        {
+            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Initial_Syllable_1", 30);
+            while (!ChallengeController.instance.finishChallenge)
+            {
+                Run.Until(() => ChallengeController.instance.finishChallenge || RightCard() != null, 30);
+                RightCard()?.OnPointerDown(null);
+            }
+            ChallengeController.instance.contButtonExitScene.GetComponent<Button>().onClick.Invoke();
+            Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        }
+        exceptions.None();
     }
 }
