@@ -123,8 +123,8 @@ public static partial class Scenes
         var modeRow = Prefab(account, "objItemExtended", "UIItemAccountExtended").GetComponents<Component>().Last();
         Carry(modeRow, "pointSelector", "UIPointSelectorModeAR");
         Carry(modeRow, "checkmark", "UICheckmarkEnabled");
-        // The canvases the content and licence rows open.
-        Prefab(account, "canvasContentActivities", "Canvas");
+        // The canvases the content and licence rows open; the content one opens the catalogue.
+        Prefab(account, "canvasContentActivities", "Canvas", "UIContentActivities");
         Prefab(account, "canvasContentLicense", "Canvas");
         // The code windows the mode rows open: each waits hidden in a holder (its back button hides the holder), with its own
         // code entry.

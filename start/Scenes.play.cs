@@ -130,11 +130,16 @@ public static partial class Scenes
         ui.matrixOptionRowsLayouts = Enumerable.Range(0, 3).Select(i => Child(ui.matrixOption, "Row" + i).AddComponent<HorizontalLayoutGroup>()).ToArray();
         // The flags of the three app languages (es, en, pt).
         ui.flagSpritesLanguage = Sprites(3);
-        // The catalogue's cards: a tap plays the card's activity.
+        // The catalogue's cards: a tap on a card's face plays its activity (the blank cells that fill a row's end are copies
+        // with no face).
         var windows = ui.uIWindowsAccessActivities;
         windows.cardActivityPhone = windows.cardActivityTablet = Template("CardActivity", "UIAccessActivityElement");
         var card = windows.cardActivityPhone.GetComponent<UIAccessActivityElement>();
-        windows.cardActivityPhone.AddComponent<Button>().onClick.AddListener(card.PlayAccess);
+        card.background.gameObject.AddComponent<Button>().onClick.AddListener(card.PlayAccess);
+        // Each tab's grid lies in the tab's pane, which the tab shows and hides.
+        foreach (var (grid, pane) in new[] { (windows.contentScrollActivities, windows.contentActivities), (windows.contentScrollBooks, windows.contentBooks),
+                                             (windows.contentScrollExperiences, windows.contentExperiences), (windows.contentScrollResources, windows.contentResources) })
+            grid.SetParent(pane, false);
         // The printable resources' cards: a tap opens the resource.
         windows.cardResourcePhone = windows.cardResourceTablet = Template("CardResource", "UIAccessResourceElement");
         windows.cardResourcePhone.AddComponent<Button>().onClick.AddListener(windows.cardResourcePhone.GetComponent<UIAccessResourceElement>().TouchSeeResource);
@@ -145,8 +150,8 @@ public static partial class Scenes
         shelf.cardWelveLor.AddComponent<Button>().onClick.AddListener(shelf.cardWelveLor.GetComponent<UIGridItemPleIQ>().TouchItemPleIQ);
         shelf.cardCXBookVertical = shelf.cardCXBookHorizontal = shelf.cardCXBookSquare = Template("CardBook", "UIGridCoverCX", "imgDownload");
         shelf.cardCXBookVertical.AddComponent<Button>().onClick.AddListener(shelf.cardCXBookVertical.GetComponent<UIGridCoverCX>().TouchCover);
-        // The code window shows the book's cover.
-        foreach (var book in new[] { shelf.uIWindowsCodeActivation.bookVertical, shelf.uIWindowsCodeActivation.bookHorizontal })
+        // The code window and the catalogue's "where to find it" window show the book's cover.
+        foreach (var book in new[] { shelf.uIWindowsCodeActivation.bookVertical, shelf.uIWindowsCodeActivation.bookHorizontal, windows.bookVertical, windows.bookHorizontal })
             Serialized(Add(book, "UIGridCoverCX"), 0);
         // Its "where to find the code" line is a text that is also a button.
         var whereFound = shelf.uIWindowsCodeActivation.textWhereFound.gameObject;

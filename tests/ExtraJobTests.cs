@@ -132,6 +132,21 @@ public class ExtraJobTests
 
         Assert.Equal(ARDISPLAY.CALBENIX, DataController.ARDisplay);
         Assert.Equal("ACOL1", PlayerPrefs.GetString("MODE_CALBENIX"));
+
+        // Its catalogue, in the Main scene the mode reopens: a card for each Calbenix activity, those of ACOL1 open.
+        using var exceptions = new Exceptions();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UnityEngine.Object.FindObjectOfType<UIController>() != ui);
+        Host.Frame();
+        var catalogue = UnityEngine.Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
+        catalogue.ShowWindowsAccessActivities();
+        Host.Frame();
+        var cards = Play.Cards(catalogue.contentScrollActivities);
+        var info = WelveLorInfo.instance.accessInfo;
+        Assert.Equal(info.hubsCalbenix.Concat(info.hubsCalbenixPets).SelectMany(h => h.activities).Select(a => a.slugActivity).Distinct().OrderBy(s => s),
+            cards.Select(c => c.info.slugActivity).OrderBy(s => s));
+        Assert.Equal(info.hubsCalbenix.Single(h => h.type == "ACOL1").activities.Select(a => a.slugActivity).OrderBy(s => s),
+            cards.Where(c => !c.locked).Select(c => c.info.slugActivity).OrderBy(s => s));
+        exceptions.None();
     }
 
     // The pets cover of the ADIV1 book in the marker list, as the AR scene holds it.

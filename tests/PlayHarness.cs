@@ -44,11 +44,11 @@ public static class Play
         }
     }
 
-    /// <summary>Starts the app and takes the free trial from the Login scene to Main (English).</summary>
-    public static void TrialInMain()
+    /// <summary>Starts the app and takes the free trial from the Login scene to Main (English unless told).</summary>
+    public static void TrialInMain(string language = "EN")
     {
         Host.SceneBuilder = Build;
-        PlayerPrefs.SetString("LANGUAGE", "EN");
+        PlayerPrefs.SetString("LANGUAGE", language);
         Scenes.Build(Scenes.First);
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
         UnityEngine.Object.FindObjectOfType<OnboardingLoginSignUp>().OpenFreeTrial();
@@ -92,6 +92,10 @@ public static class Play
 
     /// <summary>The activities of the catalogue's intelligences, in order.</summary>
     public static IEnumerable<ActivityInfo> Catalogue() => WelveLorInfo.instance.accessInfo.hubsPleIQ.SelectMany(h => h.activities);
+
+    /// <summary>The cards of a grid of the activity catalogue that take a tap (the blank cells that end a row take none).</summary>
+    public static UIAccessActivityElement[] Cards(RectTransform grid) =>
+        grid.GetComponentsInChildren<UIAccessActivityElement>().Where(c => c.GetComponentInChildren<UnityEngine.UI.Button>() != null).ToArray();
 
     /// <summary>The marker object of that trackable in the Main scene.</summary>
     public static TrackableBehaviour Marker(string trackable) =>

@@ -73,41 +73,55 @@ public class PlayTests
         Assert.Equal(100f, (float)cards[0]["score"]);
     }
 
+    static UIWindowsAccessActivities Window => Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
+
     static UIAccessActivityElement Card(string slug) =>
-        Object.FindObjectsOfType<UIAccessActivityElement>().Single(c => c.info.slugActivity == slug);
+        Window.contentScrollActivities.GetComponentsInChildren<UIAccessActivityElement>().Single(c => c.info.slugActivity == slug);
 
     [Fact]
     public void TheCatalogueListsTheActivitiesAndACardOpensItsActivity()
     {
         Play.FreshDevice("catalogue");
         Play.ParentInMain();
+        using var exceptions = new Exceptions();
 
-        Object.FindObjectOfType<UIController>().uIWindowsAccessActivities.ShowWindowsAccessActivities();
+        Window.ShowWindowsAccessActivities();
 
         Assert.False(Card("LIN_VIS_Face_Parts_1").locked);
-        Card("LIN_VIS_Dobble_1").GetComponent<Button>().onClick.Invoke();
+        Card("LIN_VIS_Dobble_1").GetComponentInChildren<Button>().onClick.Invoke();
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
         Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
+        exceptions.None();
     }
 
     [Fact]
-    public void TheTrialOpensOnlyItsTrialActivities()
+    public void TheTrialOpensOnlyItsTrialActivitiesInEachLanguage()
     {
-        Play.FreshDevice("trial-locks");
-        Play.TrialInMain();
-        var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
-        windows.ShowWindowsAccessActivities();
-        var locked = Play.Catalogue().First(a => !a.inTrial && a.EnableForCurrentLanguage());
-        var open = Play.Catalogue().First(a => a.inTrial && a.EnableForCurrentLanguage());
+        foreach (var language in new[] { "EN", "ES", "PT" })
+        {
+            Play.FreshDevice("trial-locks");
+            Play.TrialInMain(language);
+            using var exceptions = new Exceptions();
+            var windows = Window;
+            windows.ShowWindowsAccessActivities();
+            // The Spanish trial opens on the books tab. A card for each activity (the trial shows them all); the cells that fill
+            // the last row are blank.
+            windows.ShowContentActivities();
+            Host.Frame();
+            Assert.Equal(Play.Catalogue().Count(), Play.Cards(windows.contentScrollActivities).Length);
+            var locked = Play.Catalogue().First(a => !a.inTrial && a.EnableForCurrentLanguage());
+            var open = Play.Catalogue().First(a => a.inTrial && a.EnableForCurrentLanguage());
 
-        Card(locked.slugActivity).GetComponent<Button>().onClick.Invoke();
-        Host.Run(3);
-        Assert.Equal("Main", SceneManager.GetActiveScene().name);
-        Assert.Equal(1f, windows.canvasGroupMoreInfo.alpha);
+            Card(locked.slugActivity).GetComponentInChildren<Button>().onClick.Invoke();
+            Host.Run(3);
+            Assert.Equal("Main", SceneManager.GetActiveScene().name);
+            Assert.Equal(1f, windows.canvasGroupMoreInfo.alpha);
 
-        Card(open.slugActivity).GetComponent<Button>().onClick.Invoke();
-        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
-        Assert.Equal(open.slugActivity, ChallengeController.instance.challengePlayed);
+            Card(open.slugActivity).GetComponentInChildren<Button>().onClick.Invoke();
+            Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+            Assert.Equal(open.slugActivity, ChallengeController.instance.challengePlayed);
+            exceptions.None();
+        }
     }
 
     static UIGridCoverCX Book(string slug) => Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == slug);
@@ -154,6 +168,22 @@ public class PlayTests
         Assert.False(question.activeSelf);
         Host.Run(11 * 30);
         Assert.True(question.activeSelf);
+
+        // "No": the catalogue opens on its books tab, a card for each of the books' activities (locked in the trial) and no
+        // card of the cubes' activities in view; a card tells in which book its activity is found.
+        using var exceptions = new Exceptions();
+        Object.FindObjectOfType<PleIQRemindersTracking>().scriptVisualReminder.TouchNoOption();
+        Host.Frame();
+        var windows = Window;
+        var cards = Play.Cards(windows.contentScrollBooks);
+        var books = WelveLorInfo.instance.accessInfo.hubsCX.SelectMany(h => h.activities).Where(a => a.EnableForCurrentLanguage());
+        Assert.Equal(books.Select(a => a.imgActivity).Distinct().Count(), cards.Length);
+        Assert.True(windows.contentScrollBooks.gameObject.activeInHierarchy);
+        Assert.False(windows.contentScrollActivities.gameObject.activeInHierarchy);
+        cards[0].GetComponentInChildren<Button>().onClick.Invoke();
+        Assert.Equal(1f, windows.canvasGroupMoreInfo.alpha);
+        Assert.EndsWith("\"" + DataController.instance.GetTextUI("ui_cx_" + cards[0].info.books[0].ToString().ToLower()) + "\"", windows.textTitleMoreInfo.text);
+        exceptions.None();
     }
 
     [Fact]

@@ -611,8 +611,8 @@ public class ProgressSettingsTests
         Assert.Equal(0, ParentDevice.UI.canvasGroupUITestAccessMenu.alpha);
     }
 
-    // F: the account section offers every row the code shows a licensed parent; the content row opens the content over a stopped
-    // camera, and the Calbenix switch, with no Calbenix product, opens its code window, which turns away another product's code.
+    // F: the account section offers every row the code shows a licensed parent; the content row opens the activity catalogue over a
+    // stopped camera, and the Calbenix switch, with no Calbenix product, opens its code window, which turns away another product's code.
     [Fact]
     public void MenuRowsOpenTheContentAndTheCalbenixCodeWindow()
     {
@@ -627,9 +627,17 @@ public class ProgressSettingsTests
         Assert.Contains(TYPE_FUCTION_ACCOUT.LICENSE, shown);
         Assert.Contains(TYPE_FUCTION_ACCOUT.ROLE, shown);
         Assert.DoesNotContain(TYPE_FUCTION_ACCOUT.ELIMINATE, shown);
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.CONTENT).TouchButton();
-        Assert.NotNull(GameObject.Find("canvasContentActivities(Clone)"));
+        var catalogue = ParentDevice.UI.uIWindowsAccessActivities;
+        catalogue.HideWindowsAccessActivities();
+        using (var exceptions = new Exceptions())
+        {
+            ParentDevice.Row(TYPE_FUCTION_ACCOUT.CONTENT).TouchButton();
+            Host.Frame();
+            exceptions.None();
+        }
         Assert.False(ParentDevice.UI.vuforiaBehaviour.enabled);
+        Assert.Equal(1f, catalogue.canvasGroup.alpha);
+        Assert.Contains(catalogue.contentScrollActivities.GetComponentsInChildren<UIAccessActivityElement>(), c => c.info.slugActivity == "LIN_VIS_Dobble_1");
 
         account.itemModeCalbenix.TouchButton();
         var window = account.windowsCalbenix;
