@@ -4,6 +4,7 @@
 using System.Linq;
 using RalraRa;
 using UnityEngine.Android;
+using UnityEngine.UI;
 using Vuforia;
 using Xunit;
 
@@ -80,5 +81,29 @@ public class CameraLicenceTests
         UnityEngine.Host.Frame();
 
         Assert.Contains("guitar_ar", PleIQDataTrackable.slugsObjectsInTracking);
+    }
+
+    [Fact]
+    public void TheHiddenHandwritingToggleOpensACal30PageWithItsHub()
+    {
+        Play.FreshDevice("cal30-hub");
+        Play.ParentInMain();
+
+        // The coin counter's 20th tap turns on the handwriting books' mockups and reloads Main; CAL30 then opens without a code.
+        var coins = UnityEngine.Object.FindObjectOfType<UICoinsIndicator>();
+        for (int i = 0; i < 20; i++) coins.Touch();
+        Run.Until(() => UnityEngine.Object.FindObjectOfType<UICoinsIndicator>() is { } reloaded && reloaded != coins);
+        UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "CAL30").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.cxMode == CXMODE.CAL30 &&
+                        DataController.ARDisplay == ARDISPLAY.BOOKS);
+        UnityEngine.Host.Run(30);
+
+        // The book's first page: Sytaro's hub holds the page's activity, not the blocked hub's one button.
+        using var exceptions = new Exceptions();
+        Play.Marker(PleIQARController.CX_CAL30.trackables[0].nameTrackable).SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
+        Assert.Equal(new[] { "LIN_VIS_Read_Texts_Fluently" }, UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Select(b => b.infoActivity.slugActivity));
+        exceptions.None();
     }
 }

@@ -227,6 +227,12 @@ public class PlayTests
         var cards = Play.Cards(windows.contentScrollBooks);
         var books = WelveLorInfo.instance.accessInfo.hubsCX.SelectMany(h => h.activities).Where(a => a.EnableForCurrentLanguage());
         Assert.Equal(books.Select(a => a.imgActivity).Distinct().Count(), cards.Length);
+        // The handwriting books' activities are among them.
+        var ai = WelveLorInfo.instance.accessInfo;
+        var handwriting = new[] { ai.hubsCAL11, ai.hubsCAL12, ai.hubsCAL20, ai.hubsCAL30, ai.hubsCAL40, ai.hubsVAL1, ai.hubsFSC45, ai.hubsFSC56 }
+            .SelectMany(l => l).SelectMany(h => h.activities).Select(a => a.imgActivity).ToHashSet();
+        Assert.NotEmpty(handwriting);
+        Assert.Subset(cards.Select(c => c.info.imgActivity).ToHashSet(), handwriting);
         Assert.True(windows.contentScrollBooks.gameObject.activeInHierarchy);
         Assert.False(windows.contentScrollActivities.gameObject.activeInHierarchy);
         cards[0].GetComponentInChildren<Button>().onClick.Invoke();
