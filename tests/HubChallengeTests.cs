@@ -108,4 +108,25 @@ public class HubChallengeTests
         }
         exceptions.None();
     }
+
+    // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the
+    // scene table's parts and their bundles' assets.
+    static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1" };
+
+    [Fact]
+    public void CatalogueChallengesOpenAndRunWithNoException()
+    {
+        Play.FreshDevice("running");
+        Play.ParentInMain();
+        foreach (var slug in Running)
+        {
+            using var exceptions = new Exceptions();
+            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
+            Host.Run(300);
+            Assert.True(exceptions.All.Count == 0, slug + " threw:\n" + string.Join("\n", exceptions.All));
+            ChallengeController.instance.LoadMainScene();
+            Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        }
+    }
 }
