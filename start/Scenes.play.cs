@@ -58,6 +58,15 @@ public static partial class Scenes
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
             roots.Add(ChallengeParts(challenge));
+            // An option grid's row and card prefabs: a card is a button drawn as an image (tinted when the grid colours its cards).
+            foreach (var grid in roots[0].GetComponentsInChildren<UIGridGeneric>(true))
+            {
+                UnityEngine.Object.DestroyImmediate(grid.rowPrefab);
+                grid.rowPrefab = Template("Row");
+                UnityEngine.Object.DestroyImmediate(grid.cardPrefab.gameObject);
+                grid.cardPrefab = Template("Card", "UIGridGenericCard").GetComponent<UIGridGenericCard>();
+                grid.cardPrefab.gameObject.AddComponent<Button>().image = grid.cardPrefab.gameObject.AddComponent<Image>();
+            }
             if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
             {
                 // The sticker template (a button image) in the grid that lays out the copies.

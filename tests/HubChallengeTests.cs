@@ -111,7 +111,13 @@ public class HubChallengeTests
 
     // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the
     // scene table's parts and their bundles' assets.
-    static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1" };
+    static readonly string[] Running =
+    {
+        "LIN_VIS_Vowel_Final_Relation_1",
+        "KIN_LIN_Cursive_Letters_Pair_Vocals", "KIN_LIN_Cursive_Letters_Pair_Consonants", "KIN_LIN_Cursive_Letters_Pair_Consonants_2",
+        "KIN_LIN_Script_Letters_Pair_Vocals", "KIN_LIN_Script_Letters_Pair_Consonants", "KIN_LIN_Script_Letters_Pair_Consonants_2",
+        "KIN_LIN_Cursive_Letters_Pair_TLN3", "KIN_LIN_Script_Letters_Pair_Consonants_TLN3",
+    };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
