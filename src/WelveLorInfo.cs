@@ -766,6 +766,7 @@ public class WelveLorInfo : MonoBehaviour
             changeStatusCamera = false;
             spaceBackground.SetActive(false);
             SetColors();
+            SetDictionaryShapesSides();
             SetColorsAvatars();
         }
     }

@@ -104,6 +104,7 @@ public static partial class Scenes
                 syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
                 syllables.cardPrefab.AddComponent<Animator>();
             }
+            if (challenge is Challenge_C2 tracing) Tracing(tracing);
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -303,6 +304,61 @@ public static partial class Scenes
         Serialized(ordering.buttonNext, 1);
         multi.buttonNext.gameObject.AddComponent<Button>().onClick.AddListener(multi.TouchButtonNext);
         ordering.buttonNext.gameObject.AddComponent<Button>().onClick.AddListener(ordering.TouchButtonNext);
+    }
+
+    /// <summary>
+    /// The tracing challenge: its canvas, which the levels and draw canvases find by name; its levels in order (the numbers'
+    /// third and fourth trace two digits on two canvases). A level: its card (a picture, then a colour card with its number),
+    /// the letter's background and its draw canvas slots, each loading the draw canvas (the letter's image, the drawing over
+    /// its base, the guide point and the feedback objects); the word level also spells its word.
+    /// </summary>
+    static void Tracing(Challenge_C2 tracing)
+    {
+        tracing.gameObject.name = "CanvasChallengeDoubleView";
+        var letter = Template("LetterCanvas").AddComponent<LetterCanvas>();
+        var draw = Child(letter.gameObject, "DrawCanvas").AddComponent<Challenge_C2_Draw>();
+        draw.letter_image = Child(letter.gameObject, "ImageLetter").AddComponent<RawImage>();
+        draw.draw_canvas = draw.gameObject.AddComponent<RTCanvas>();
+        draw.gameObject.AddComponent<RawImage>();
+        draw.base_canvas = Child(letter.gameObject, "BaseCanvas").AddComponent<RTCanvas>();
+        draw.base_canvas.gameObject.AddComponent<RawImage>();
+        letter.rectImageLetter = draw.letter_image.rectTransform;
+        letter.rectDrawCanvas = draw.GetComponent<RectTransform>();
+        letter.rectBaseCanvas = draw.base_canvas.GetComponent<RectTransform>();
+        draw.guide_point = Child(draw.gameObject, "GuidePoint").GetComponent<RectTransform>();
+        draw.bad_object = Child(draw.gameObject, "Bad");
+        draw.good_object = Child(draw.gameObject, "Good");
+        draw.letter_object = Child(draw.gameObject, "Letter");
+        draw.good_job = Child(draw.gameObject, "GoodJob");
+        foreach (var feedback in new[] { draw.bad_object, draw.good_object, draw.letter_object, draw.good_job }) feedback.SetActive(false);
+        GameObject Level(string type, params string[] slots)
+        {
+            var level = Template(type, type);
+            var card = Child(level, "CardWord");
+            Child(card, "Picture").AddComponent<RawImage>();
+            var color = Child(card, "ColorImageCard");
+            color.AddComponent<RawImage>();
+            Child(color, "Number").AddComponent<Text>();
+            Child(level, "Background Letter").AddComponent<Image>();
+            foreach (var slot in slots)
+            {
+                var instancer = Child(level, slot).AddComponent<Instancer>();
+                instancer.prefab = letter.gameObject;
+                instancer.GetComponent<RectTransform>().sizeDelta = new Vector2(256, 256);
+            }
+            return level;
+        }
+        var one = Level("Challenge_C2_Level_1", "LetterCanvasContainer");
+        var two = Level("Challenge_C2_Level_2", "LetterCanvasContainer");
+        var three = Level("Challenge_C2_Level_3", "LetterCanvasContainer");
+        var digits = Level("Challenge_C2_Level_3_4N", "LetterCanvasContainer1", "LetterCanvasContainer2");
+        var words = Level("Challenge_C2_Level_4", "LetterCanvasContainer");
+        var word = Child(words, "Word").AddComponent<Chall2Word>();
+        word.tmpl = Template("Symbol");
+        word.tmpl.AddComponent<RawImage>();
+        tracing.levelsLetters = new[] { one, two, three, words };
+        tracing.levelsNumbers = new[] { one, two, digits, digits };
+        tracing.levelsShapes = new[] { one, two, three, Level("Challenge_C2_Level_4S", "LetterCanvasContainer") };
     }
 
     /// <summary>The companion's message banner (the First scene's and a story's own).</summary>
