@@ -78,9 +78,36 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
+        // The syllables-in-space gun (Scenes.bundles.cs builds its planets and syllable text).
+        ["challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
+
+    /// <summary>A syllable of the syllables-in-space word: a text that sounds when touched, over its blank's line.</summary>
+    static GameObject Syllable2D()
+    {
+        var syllable = Template("Syllable2D");
+        UnityEngine.Object.DontDestroyOnLoad(syllable.transform.parent.gameObject);
+        syllable.AddComponent<UnityEngine.UI.Text>();
+        syllable.AddComponent<InteractiveElement>().audioSource = syllable.AddComponent<AudioSource>();
+        Child(syllable, "line").AddComponent<UnityEngine.UI.Image>();
+        return syllable;
+    }
+
+    /// <summary>The syllables-in-space planets, one for each word the challenge keys by planet id, each with its 3D syllable.</summary>
+    static GameObject Planets()
+    {
+        var planets = Template("Planets");
+        UnityEngine.Object.DontDestroyOnLoad(planets.transform.parent.gameObject);
+        foreach (var id in new[] { "earth", "mars", "mercury", "venus", "jupiter", "saturn", "neptune", "uranus" })
+        {
+            var planet = Child(planets, id).AddComponent<LIN_VIS_Integration_Syllables_Space_1.Planet>();
+            planet.id = id;
+            planet.syllable = Child(planet.gameObject, "Syllable").AddComponent<LIN_VIS_Integration_Syllables_Space_1.Syllable3D>();
+        }
+        return planets;
+    }
 
     /// <summary>A prefab of an AR experience that BundleParts describes (its asset path in a bundle, or its Resources path).</summary>
     static GameObject BundlePrefab(string path)
@@ -94,6 +121,8 @@ public static partial class Scenes
             pet.GetComponent<PetRealistic>().petType = key.Contains("dog") ? PetRealistic.PetType.dog : PetRealistic.PetType.cat;
             return pet;
         }
+        if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
+        if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();
         if (!BundleParts.TryGetValue(key, out var parts)) return null;
         // The parts are made as the scene's are, away from the scene being built.
         var saved = building.ToList();

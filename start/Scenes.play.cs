@@ -95,6 +95,8 @@ public static partial class Scenes
                 syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
                 syllables.cardPrefab.AddComponent<Animator>();
             }
+            // The energy challenge's badge template is a text.
+            if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();

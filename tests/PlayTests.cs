@@ -169,6 +169,9 @@ public class PlayTests
             Card(open.slugActivity).GetComponentInChildren<Button>().onClick.Invoke();
             Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
             Assert.Equal(open.slugActivity, ChallengeController.instance.challengePlayed);
+            // Its challenge opens after the explanation and runs clean.
+            Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_" + open.slugActivity);
+            Host.Run(300);
             exceptions.None();
         }
     }
