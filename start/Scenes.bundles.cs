@@ -80,6 +80,12 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The syllables-in-space gun (Scenes.bundles.cs builds its planets and syllable text).
         ["challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        // The flock challenge's bird, its islands and clouds (drawn), and a value's cloud face.
+        ["challenges/inter_kin_lead_flock_1/prefabs/albatross.prefab"] = ": Animator ALB_bird",
+        ["challenges/inter_kin_lead_flock_1/prefabs/island1.prefab"] = ": MeshRenderer",
+        ["challenges/inter_kin_lead_flock_1/prefabs/island2.prefab"] = ": MeshRenderer",
+        ["challenges/inter_kin_lead_flock_1/prefabs/cloud.prefab"] = ": MeshRenderer",
+        ["challenges/inter_kin_lead_flock_1/prefabs/cloud_face.prefab"] = ": BoxCollider ALB_Face",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
@@ -123,11 +129,16 @@ public static partial class Scenes
         }
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();
-        if (!BundleParts.TryGetValue(key, out var parts)) return null;
+        if (!BundleParts.TryGetValue(key, out var parts))
+        {
+            // The funny faces' halves, UI parts.
+            if (!key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) return null;
+            parts = "";
+        }
         // The parts are made as the scene's are, away from the scene being built.
         var saved = building.ToList();
         building.Clear();
-        var prefab = Template(key.Substring(key.LastIndexOf('/') + 1));
+        var prefab = Template(System.IO.Path.GetFileNameWithoutExtension(key));
         // An asset of a bundle belongs to no scene: it outlasts the scene that loaded its bundle (a challenge's, the Loader).
         UnityEngine.Object.DontDestroyOnLoad(prefab.transform.parent.gameObject);
         foreach (var part in parts.Split(';'))

@@ -97,6 +97,48 @@ public static partial class Scenes
             }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
+            if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
+            {
+                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab.
+                ecosystem.plane.gameObject.AddComponent<MeshRenderer>();
+                ecosystem.animateCamera.gameObject.AddComponent<Talteto.GradientSkyCamera>();
+                UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
+                ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
+            }
+            if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
+            {
+                // Its three error voices; the xylophone's bars, one a note (each drawn, springing, with its checkmark, note
+                // name and letter) and the note's 3D word.
+                xylophone.error_ = Enumerable.Range(0, 3).Select(i => Child(roots[0], "error" + i).AddComponent<AudioSource>()).ToArray();
+                xylophone.keys = Enumerable.Range(0, 8).Select(i =>
+                {
+                    var bar = Child(xylophone.xylo, "bar" + i);
+                    bar.AddComponent<MeshRenderer>();
+                    bar.AddComponent<PBDSpring>();
+                    foreach (var part in new[] { "Checkmark", "N", "L" }) Child(bar, part).AddComponent<TextMesh>();
+                    var key = (NoteKey)Add(bar, "NoteKey");
+                    Serialized(key, 0);
+                    return new Challenge_MUS_LIN_1_Xylophone.NoteInfo { key = key, word_3d = Child(xylophone.w3d_o, "word" + i), note = "", voice_audio_name = "" };
+                }).ToArray();
+            }
+            if (challenge is Challenge_INTER_KIN_Lead_Flock_1 flock)
+            {
+                // The flock challenge's world of islands and clouds, beside it; its faces' colours (blank: white).
+                roots[0].AddComponent<ALB_Enviro>();
+                flock.goodColors = flock.badColors = new Color32[] { Color.white };
+            }
+            if (challenge is Challenge_INTRA_VIS_1_Creation_Emotions faces)
+            {
+                // The funny faces' parts that fade are images; the cloud's text fades in; the three, four and six halves
+                // that a level's buttons drag, in groups that fade in.
+                faces.faceToCreateTop.gameObject.AddComponent<Image>();
+                faces.dialogueCloudText.gameObject.AddComponent<FadingUI>();
+                foreach (var (group, count) in new[] { (faces.threeButtonsValues, 3), (faces.fourButtonsValues, 4), (faces.sixButtonsValues, 6) })
+                {
+                    group.AddComponent<FadingUI>();
+                    for (int i = 0; i < count; i++) Child(group, "Button" + i).AddComponent<DragUI>();
+                }
+            }
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();

@@ -111,7 +111,8 @@ public class HubChallengeTests
 
     // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the
     // scene table's parts and their bundles' assets.
-    static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1", "LIN_VIS_Integration_Syllables_Space_1", "NAT_VIS_Sources_Energy_1" };
+    static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1", "LIN_VIS_Integration_Syllables_Space_1", "NAT_VIS_Sources_Energy_1",
+        "NAT_VIS_1_Ecosystem", "MUS_LIN_1_Xylophone", "INTER_KIN_Lead_Flock_1", "INTRA_VIS_1_Creation_Emotions" };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
