@@ -86,6 +86,13 @@ public static partial class Scenes
         ["challenges/inter_kin_lead_flock_1/prefabs/island2.prefab"] = ": MeshRenderer",
         ["challenges/inter_kin_lead_flock_1/prefabs/cloud.prefab"] = ": MeshRenderer",
         ["challenges/inter_kin_lead_flock_1/prefabs/cloud_face.prefab"] = ": BoxCollider ALB_Face",
+        // The emotion machine's world: its drop area's two labels, the limit of play, the dropping spaces and their tops, and
+        // the robot arm (its grab detector, three fingers, each with three helper colliders, and their centre).
+        ["challenges/intra_vis_emotion_machine_1/prefabs/world.prefab"] =
+            "Dropping Area/DROPPED EMOTIONS/Left/Text: TextMesh; Dropping Area/DROPPED EMOTIONS/Right/Text: TextMesh; Limit; " +
+            "LEFT TOP POSITION; RIGHT TOP POSITION; Positive Emotions Space; Negative Emotions Space; ROBOT/CollisionDetector: BoxCollider ActionOnTrigger; " +
+            "ROBOT/Fingers Center; " + string.Join("; ", Enumerable.Range(1, 3).Select(f => $"ROBOT/hand_finger_{f}: Rigidbody; " +
+                string.Join("; ", Enumerable.Range(1, 3).Select(c => $"ROBOT/hand_finger_{f}/Finger {f} Helper Collider {c}: BoxCollider")))),
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
