@@ -93,6 +93,11 @@ public static partial class Scenes
             "LEFT TOP POSITION; RIGHT TOP POSITION; Positive Emotions Space; Negative Emotions Space; ROBOT/CollisionDetector: BoxCollider ActionOnTrigger; " +
             "ROBOT/Fingers Center; " + string.Join("; ", Enumerable.Range(1, 3).Select(f => $"ROBOT/hand_finger_{f}: Rigidbody; " +
                 string.Join("; ", Enumerable.Range(1, 3).Select(c => $"ROBOT/hand_finger_{f}/Finger {f} Helper Collider {c}: BoxCollider")))),
+        // The musical instruments' theatre, with its curtain.
+        ["challenges/mus_vis_musical_instruments_1/prefabs/music_theatre.prefab"] = ": MusicTheatreController",
+        // The ocean recycling's sea with its animals and the companion's basket (its target, border and helper colliders).
+        ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_recycle.prefab"] = ": UnderwaterAnimationsStudy.UnderwaterAnimals",
+        ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_basket.prefab"] = "basket_target; basket_border: MeshRenderer; colliders/ColliderHelpers",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
@@ -138,9 +143,10 @@ public static partial class Scenes
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();
         if (!BundleParts.TryGetValue(key, out var parts))
         {
-            // The funny faces' halves, UI parts.
-            if (!key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) return null;
-            parts = "";
+            // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged.
+            if (key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) parts = "";
+            else if (key.StartsWith("challenges/nat_kin_recycle_ocean_1/prefabs2/")) parts = ": Rigidbody BoxCollider DragWasteObject";
+            else return null;
         }
         // The parts are made as the scene's are, away from the scene being built.
         var saved = building.ToList();

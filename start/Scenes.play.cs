@@ -139,6 +139,23 @@ public static partial class Scenes
                     for (int i = 0; i < count; i++) Child(group, "Button" + i).AddComponent<DragUI>();
                 }
             }
+            if (challenge is Challenge_MUS_VIS_Musical_Instruments_1 instruments)
+            {
+                // The instruments' "next" button; its sound button is a fading procedural image that plays the sound; the
+                // answer button prefab.
+                instruments.buttonNext.gameObject.AddComponent<Button>();
+                UnityEngine.Object.DestroyImmediate(instruments.optionButtonReference);
+                instruments.optionButtonReference = Template("OptionButton", "SimpleButton");
+                instruments.audioButton.gameObject.AddComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>();
+                instruments.audioButton.gameObject.AddComponent<FadingUI>();
+                instruments.audioButton.gameObject.AddComponent<AudioSource>();
+            }
+            if (challenge is Challenge_NAT_KIN_Recycle_Ocean_1 ocean)
+            {
+                // The ocean's clock and its hand are images.
+                ocean.timer.AddComponent<Image>();
+                ocean.timerIndicator.gameObject.AddComponent<Image>();
+            }
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
