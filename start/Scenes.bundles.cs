@@ -98,6 +98,10 @@ public static partial class Scenes
         // The ocean recycling's sea with its animals and the companion's basket (its target, border and helper colliders).
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_recycle.prefab"] = ": UnderwaterAnimationsStudy.UnderwaterAnimals",
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_basket.prefab"] = "basket_target; basket_border: MeshRenderer; colliders/ColliderHelpers",
+        // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice and its
+        // drawn count).
+        ["challenges/nat_kin_1_recycle/prefabs/beach_environment.prefab"] = "beach_sand: BoxCollider",
+        ["challenges/nat_kin_1_recycle/prefabs/container.prefab"] = ": MeshRenderer AudioSource NAT_KIN_1_Recycle.Container; count_display: MeshRenderer",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
@@ -143,9 +147,10 @@ public static partial class Scenes
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();
         if (!BundleParts.TryGetValue(key, out var parts))
         {
-            // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged.
+            // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged; the island's residues, drawn.
             if (key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) parts = "";
             else if (key.StartsWith("challenges/nat_kin_recycle_ocean_1/prefabs2/")) parts = ": Rigidbody BoxCollider DragWasteObject";
+            else if (key.StartsWith("challenges/nat_kin_1_recycle/prefabs/recycling_")) parts = ": MeshRenderer";
             else return null;
         }
         // The parts are made as the scene's are, away from the scene being built.

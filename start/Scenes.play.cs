@@ -156,6 +156,19 @@ public static partial class Scenes
                 ocean.timer.AddComponent<Image>();
                 ocean.timerIndicator.gameObject.AddComponent<Image>();
             }
+            if (challenge is Challenge_NAT_KIN_1_Recycle recycle)
+            {
+                // The recycling companion, who speaks (with no residue to fetch yet); the residues' highlight (drawn); the
+                // camera; the containers' row.
+                UnityEngine.Object.DestroyImmediate(recycle.comp.nt.gameObject);
+                recycle.comp.nt = null;
+                UnityEngine.Object.DestroyImmediate(recycle.companion);
+                recycle.companion = recycle.comp.gameObject;
+                Serialized(Add(recycle.companion, "CompanionSound"), 0);
+                recycle.recycle_hl.AddComponent<MeshRenderer>();
+                recycle.main.AddComponent<Camera>();
+                recycle.container_parent.AddComponent<NAT_KIN_1_Recycle.ContainerSet>();
+            }
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
