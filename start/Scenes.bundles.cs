@@ -102,6 +102,11 @@ public static partial class Scenes
         // drawn count).
         ["challenges/nat_kin_1_recycle/prefabs/beach_environment.prefab"] = "beach_sand: BoxCollider",
         ["challenges/nat_kin_1_recycle/prefabs/container.prefab"] = ": MeshRenderer AudioSource NAT_KIN_1_Recycle.Container; count_display: MeshRenderer",
+        // The inclusion planet's value cloud, dragged, with its text; a citizen's faces, one for each emotion (a procedural
+        // image with a star shape it may take).
+        ["challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab"] = ": DragUI; Text: UI.Text",
+        // The hand hint's canvas and its hand.
+        ["Prefabs/UI/PleIQCanvasHandHint"] = ": Canvas; Hand: UIHandHint",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
@@ -147,10 +152,13 @@ public static partial class Scenes
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();
         if (!BundleParts.TryGetValue(key, out var parts))
         {
-            // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged; the island's residues, drawn.
+            // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged; the island's residues, drawn;
+            // the citizens' faces.
             if (key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) parts = "";
             else if (key.StartsWith("challenges/nat_kin_recycle_ocean_1/prefabs2/")) parts = ": Rigidbody BoxCollider DragWasteObject";
             else if (key.StartsWith("challenges/nat_kin_1_recycle/prefabs/recycling_")) parts = ": MeshRenderer";
+            else if (key.StartsWith("Prefabs/Emotions/") && !key.Contains("hair"))
+                parts = ": UI.ProceduralImage.ProceduralImage ProceduralImageResponsiveBorder FaceExpressionUICreator; starShapeContainer: UI.Image";
             else return null;
         }
         // The parts are made as the scene's are, away from the scene being built.

@@ -169,6 +169,15 @@ public static partial class Scenes
                 recycle.main.AddComponent<Camera>();
                 recycle.container_parent.AddComponent<NAT_KIN_1_Recycle.ContainerSet>();
             }
+            if (challenge is Challenge_INTER_LIN_1_Inclusion_Values inclusion)
+            {
+                // The citizen model wears the faces it is given, in their wrapper; the value clouds' slots in each layout.
+                inclusion.citizenModel.AddComponent<FaceExpressionUIController>().emotionsWrapper = Child(inclusion.citizenModel, "Emotions").transform;
+                inclusion.twoButtons = Slots(inclusion.twoButtonsContainer, 2);
+                inclusion.threeButtonsV1 = Slots(inclusion.threeButtonsContainerV1, 3);
+                inclusion.threeButtonsV2 = Slots(inclusion.threeButtonsContainerV2, 3);
+                inclusion.fourButtons = Slots(inclusion.fourButtonsContainer, 4);
+            }
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -382,6 +391,8 @@ public static partial class Scenes
         UnityEngine.Object.DestroyImmediate(banner.imgBanner.gameObject);
         banner.imgBanner = banner.bannerMessage.gameObject.AddComponent<Image>();
     }
+
+    static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
 
     static List<Sprite> Sprites(int count) =>
         Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();

@@ -115,7 +115,7 @@ public class HubChallengeTests
         "NAT_VIS_1_Ecosystem", "MUS_LIN_1_Xylophone", "INTER_KIN_Lead_Flock_1", "INTRA_VIS_1_Creation_Emotions",
         "INTRA_LIN_1_Emotions", "INTRA_VIS_Emotion_Machine_1",
         "MUS_VIS_Musical_Instruments_1", "NAT_KIN_Recycle_Ocean_1",
-        "NAT_KIN_1_Recycle" };
+        "NAT_KIN_1_Recycle", "INTER_LIN_1_Inclusion_Values" };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
