@@ -112,10 +112,9 @@ public class HubChallengeTests
     // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the
     // scene table's parts and their bundles' assets.
     static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1", "LIN_VIS_Integration_Syllables_Space_1", "NAT_VIS_Sources_Energy_1",
-        "NAT_VIS_1_Ecosystem", "MUS_LIN_1_Xylophone", "INTER_KIN_Lead_Flock_1", "INTRA_VIS_1_Creation_Emotions",
-        "INTRA_LIN_1_Emotions", "INTRA_VIS_Emotion_Machine_1",
-        "MUS_VIS_Musical_Instruments_1", "NAT_KIN_Recycle_Ocean_1",
-        "NAT_KIN_1_Recycle", "INTER_LIN_1_Inclusion_Values" };
+        "NAT_KIN_1_Recycle", "NAT_VIS_1_Ecosystem", "NAT_KIN_Recycle_Ocean_1", "MUS_LIN_1_Xylophone", "MUS_VIS_Musical_Instruments_1",
+        "INTER_LIN_1_Inclusion_Values", "INTER_KIN_Lead_Flock_1", "INTRA_LIN_1_Emotions", "INTRA_VIS_1_Creation_Emotions",
+        "INTRA_VIS_Emotion_Machine_1" };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
