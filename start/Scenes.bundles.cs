@@ -78,9 +78,63 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
+        // The syllables-in-space gun (Planets and Syllable2D below build its planets and syllable text).
+        ["challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        // The flock challenge's bird, its islands and clouds (drawn), and a value's cloud face.
+        ["challenges/inter_kin_lead_flock_1/prefabs/albatross.prefab"] = ": Animator ALB_bird",
+        ["challenges/inter_kin_lead_flock_1/prefabs/island1.prefab"] = ": MeshRenderer",
+        ["challenges/inter_kin_lead_flock_1/prefabs/island2.prefab"] = ": MeshRenderer",
+        ["challenges/inter_kin_lead_flock_1/prefabs/cloud.prefab"] = ": MeshRenderer",
+        ["challenges/inter_kin_lead_flock_1/prefabs/cloud_face.prefab"] = ": BoxCollider ALB_Face",
+        // The emotion machine's world: its drop area's two labels, the limit of play, the dropping spaces and their tops, and
+        // the robot arm (its grab detector, three fingers, each with three helper colliders, and their centre).
+        ["challenges/intra_vis_emotion_machine_1/prefabs/world.prefab"] =
+            "Dropping Area/DROPPED EMOTIONS/Left/Text: TextMesh; Dropping Area/DROPPED EMOTIONS/Right/Text: TextMesh; Limit; " +
+            "LEFT TOP POSITION; RIGHT TOP POSITION; Positive Emotions Space; Negative Emotions Space; ROBOT/CollisionDetector: BoxCollider ActionOnTrigger; " +
+            "ROBOT/Fingers Center; " + string.Join("; ", Enumerable.Range(1, 3).Select(f => $"ROBOT/hand_finger_{f}: Rigidbody; " +
+                string.Join("; ", Enumerable.Range(1, 3).Select(c => $"ROBOT/hand_finger_{f}/Finger {f} Helper Collider {c}: BoxCollider")))),
+        // The musical instruments' theatre, with its curtain.
+        ["challenges/mus_vis_musical_instruments_1/prefabs/music_theatre.prefab"] = ": MusicTheatreController",
+        // The ocean recycling's sea with its animals and the companion's basket (its target, border and helper colliders).
+        ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_recycle.prefab"] = ": UnderwaterAnimationsStudy.UnderwaterAnimals",
+        ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_basket.prefab"] = "basket_target; basket_border: MeshRenderer; colliders/ColliderHelpers",
+        // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice and its
+        // drawn count).
+        ["challenges/nat_kin_1_recycle/prefabs/beach_environment.prefab"] = "beach_sand: BoxCollider",
+        ["challenges/nat_kin_1_recycle/prefabs/container.prefab"] = ": MeshRenderer AudioSource NAT_KIN_1_Recycle.Container; count_display: MeshRenderer",
+        // The inclusion planet's value cloud, dragged, with its text; a citizen's faces, one for each emotion (a procedural
+        // image with a star shape it may take).
+        ["challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab"] = ": DragUI; Text: UI.Text",
+        // The hand hint's canvas and its hand.
+        ["Prefabs/UI/PleIQCanvasHandHint"] = ": Canvas; Hand: UIHandHint",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
+
+    /// <summary>A syllable of the syllables-in-space word: a text that sounds when touched, over its blank's line.</summary>
+    static GameObject Syllable2D()
+    {
+        var syllable = Template("Syllable2D");
+        UnityEngine.Object.DontDestroyOnLoad(syllable.transform.parent.gameObject);
+        syllable.AddComponent<UnityEngine.UI.Text>();
+        syllable.AddComponent<InteractiveElement>().audioSource = syllable.AddComponent<AudioSource>();
+        Child(syllable, "line").AddComponent<UnityEngine.UI.Image>();
+        return syllable;
+    }
+
+    /// <summary>The syllables-in-space planets, one for each word the challenge keys by planet id, each with its 3D syllable.</summary>
+    static GameObject Planets()
+    {
+        var planets = Template("Planets");
+        UnityEngine.Object.DontDestroyOnLoad(planets.transform.parent.gameObject);
+        foreach (var id in new[] { "earth", "mars", "mercury", "venus", "jupiter", "saturn", "neptune", "uranus" })
+        {
+            var planet = Child(planets, id).AddComponent<LIN_VIS_Integration_Syllables_Space_1.Planet>();
+            planet.id = id;
+            planet.syllable = Child(planet.gameObject, "Syllable").AddComponent<LIN_VIS_Integration_Syllables_Space_1.Syllable3D>();
+        }
+        return planets;
+    }
 
     /// <summary>A prefab of an AR experience that BundleParts describes (its asset path in a bundle, or its Resources path).</summary>
     static GameObject BundlePrefab(string path)
@@ -94,11 +148,23 @@ public static partial class Scenes
             pet.GetComponent<PetRealistic>().petType = key.Contains("dog") ? PetRealistic.PetType.dog : PetRealistic.PetType.cat;
             return pet;
         }
-        if (!BundleParts.TryGetValue(key, out var parts)) return null;
+        if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
+        if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();
+        if (!BundleParts.TryGetValue(key, out var parts))
+        {
+            // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged; the island's residues, drawn;
+            // the citizens' faces.
+            if (key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) parts = "";
+            else if (key.StartsWith("challenges/nat_kin_recycle_ocean_1/prefabs2/")) parts = ": Rigidbody BoxCollider DragWasteObject";
+            else if (key.StartsWith("challenges/nat_kin_1_recycle/prefabs/recycling_")) parts = ": MeshRenderer";
+            else if (key.StartsWith("Prefabs/Emotions/") && !key.Contains("hair"))
+                parts = ": UI.ProceduralImage.ProceduralImage ProceduralImageResponsiveBorder FaceExpressionUICreator; starShapeContainer: UI.Image";
+            else return null;
+        }
         // The parts are made as the scene's are, away from the scene being built.
         var saved = building.ToList();
         building.Clear();
-        var prefab = Template(key.Substring(key.LastIndexOf('/') + 1));
+        var prefab = Template(System.IO.Path.GetFileNameWithoutExtension(key));
         // An asset of a bundle belongs to no scene: it outlasts the scene that loaded its bundle (a challenge's, the Loader).
         UnityEngine.Object.DontDestroyOnLoad(prefab.transform.parent.gameObject);
         foreach (var part in parts.Split(';'))
