@@ -94,6 +94,16 @@ public static partial class Scenes
             pet.GetComponent<PetRealistic>().petType = key.Contains("dog") ? PetRealistic.PetType.dog : PetRealistic.PetType.cat;
             return pet;
         }
+        if (System.Text.RegularExpressions.Regex.IsMatch(key, "^challenges/mat_vis_\\d_(sum|subtraction)_sets/prefabs/(group2?|plus)\\.prefab$"))
+        {
+            // The sets' challenges (each level its bundle): a group card (its number, picture, line to the answer, glow, check
+            // and answer) and the operator's sign; both rounded cards.
+            string name = System.IO.Path.GetFileNameWithoutExtension(key);
+            var card = Template(char.ToUpper(name[0]) + name.Substring(1), name == "plus" ? null : "Sum_Sets_Group");
+            card.AddComponent<ProceduralImageGroup>();
+            UnityEngine.Object.DontDestroyOnLoad(card.transform.parent.gameObject);
+            return card;
+        }
         if (!BundleParts.TryGetValue(key, out var parts)) return null;
         // The parts are made as the scene's are, away from the scene being built.
         var saved = building.ToList();

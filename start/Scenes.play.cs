@@ -95,6 +95,12 @@ public static partial class Scenes
                 syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
                 syllables.cardPrefab.AddComponent<Animator>();
             }
+            // The sets' sum and subtraction: the row that lays out the groups and the grid of the number cards.
+            if (challenge is Challenge_MAT_VIS_1_Sum_Sets || challenge is Challenge_MAT_VIS_1_Subtraction_Sets)
+            {
+                ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
+                ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
+            }
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -401,6 +407,17 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
+            case "prefabs/challenges/NumberCardDragAndDrop":
+                // A number card that the sets' challenges drag: its number, background and borders; a rounded card with the
+                // collider it is dropped with (the challenge gives each copy itself).
+                var number = Template("NumberCardDragAndDrop");
+                var drag = number.AddComponent<ChallengeNumberCardDrag>();
+                drag.uiText = Child(number, "Number").AddComponent<Text>();
+                drag.bg = Child(number, "Background").GetComponent<RectTransform>();
+                drag.borders = Child(number, "Borders").GetComponent<RectTransform>();
+                number.AddComponent<ProceduralImageGroup>();
+                number.AddComponent<BoxCollider2D>();
+                return number;
             case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_"):
                 // A 3D letter: a drawn model.
                 var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
