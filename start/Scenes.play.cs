@@ -95,6 +95,35 @@ public static partial class Scenes
                 syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
                 syllables.cardPrefab.AddComponent<Animator>();
             }
+            if (challenge is Challenge_MAT_VIS_1_Balloons balloons)
+            {
+                // It plays on its own canvas, which its bubble finds by name, as its balloons find its 3D camera.
+                UnityEngine.Object.DestroyImmediate(balloons.canvas);
+                balloons.canvas = roots[0];
+                roots[0].name = "CanvasChallengeEmptyView";
+                balloons.camera3D.name = "CameraChallenge63D";
+                // Its companion, animated and wearing its accessories, speaks the instructions.
+                balloons.companion.AddComponent<Animator>();
+                foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(balloons.companion, type), 0);
+            }
+            if (challenge is Challenge_MAT_VIS_1_Sequence sequence)
+            {
+                // The bar's grid lays out the number tiles; the hole prefab (its pipe an image, touched through its collider)
+                // and the option prefab (a tile holding the draggable number on its own canvas).
+                sequence.optionBar.gameObject.AddComponent<GridLayoutGroup>();
+                UnityEngine.Object.DestroyImmediate(sequence.prefabHole);
+                sequence.prefabHole = Template("Hole", "Challenge_MAT_VIS_1_Hole");
+                sequence.prefabHole.AddComponent<BoxCollider2D>();
+                sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().pipe.gameObject.AddComponent<Image>();
+                UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
+                sequence.optionPrefab = Template("Option");
+                var tile = Child(sequence.optionPrefab, "Tile");
+                tile.AddComponent<Canvas>();
+                tile.AddComponent<BoxCollider2D>();
+                var option = tile.AddComponent<Seq_Option>();
+                option.uiBackground = tile.AddComponent<Image>();
+                option.uiNumber = Child(tile, "Number").AddComponent<Text>();
+            }
             // The sets' sum and subtraction: the row that lays out the groups and the grid of the number cards.
             if (challenge is Challenge_MAT_VIS_1_Sum_Sets || challenge is Challenge_MAT_VIS_1_Subtraction_Sets)
             {
@@ -418,8 +447,8 @@ public static partial class Scenes
                 number.AddComponent<ProceduralImageGroup>();
                 number.AddComponent<BoxCollider2D>();
                 return number;
-            case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_"):
-                // A 3D letter: a drawn model.
+            case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_") || letter.StartsWith("Prefabs/Challenges/C6/Balloon"):
+                // A 3D letter or balloon: a drawn model.
                 var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
                 model.AddComponent<MeshRenderer>();
                 return model;

@@ -112,7 +112,7 @@ public class HubChallengeTests
     // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the
     // scene table's parts and their bundles' assets.
     static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1", "MAT_VIS_1_Sum_Sets", "MAT_VIS_2_Sum_Sets", "MAT_VIS_3_Sum_Sets",
-        "MAT_VIS_1_Subtraction_Sets", "MAT_VIS_2_Subtraction_Sets", "MAT_VIS_3_Subtraction_Sets" };
+        "MAT_VIS_1_Subtraction_Sets", "MAT_VIS_2_Subtraction_Sets", "MAT_VIS_3_Subtraction_Sets", "MAT_VIS_1_Balloons", "MAT_VIS_1_Sequence" };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
