@@ -78,6 +78,18 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
+        // The first Master Pieces' selector and tools, as the Calbenix one's with its own template cards.
+        ["challenges/vis_kin_1_master_pieces/prefabs/rowselector.prefab"] = "",
+        ["challenges/vis_kin_1_master_pieces/prefabs/template_draw_new.prefab"] = ": CanvasGroup UITemplateDrawOption",
+        ["challenges/vis_kin_1_master_pieces/prefabs/template_draw_single.prefab"] = ": UITemplateDrawOption",
+        ["challenges/vis_kin_1_master_pieces/prefabs/template_draw_folder.prefab"] = ": UITemplateDrawOptionFolder",
+        ["challenges/vis_kin_1_master_pieces/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
+        ["challenges/vis_kin_1_master_pieces/prefabs/colorselector.prefab"] = "",
+        ["challenges/vis_kin_1_master_pieces/prefabs/widthselector.prefab"] = ": UI.Slider",
+        // The weights' balance robot (animated), its cards (buttons) and the bubbles that are dragged onto the balance.
+        ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot",
+        ["challenges/mat_vis_comparing_weights_1/prefabs/ui/cardweight.prefab"] = ": UI.Button Comparing_Weights_Card",
+        ["challenges/mat_vis_comparing_weights_1/prefabs/bubbledrag.prefab"] = ": SphereCollider Comparing_Weights_Bubble",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };

@@ -124,6 +124,14 @@ public static partial class Scenes
                 option.uiBackground = tile.AddComponent<Image>();
                 option.uiNumber = Child(tile, "Number").AddComponent<Text>();
             }
+            if (challenge is Challenge_MAT_NAT_1_Cells cells)
+            {
+                // Its camera plays the background stream; the cells' container watches them, with its own sound source.
+                cells.cameraObj.AddComponent<Camera>();
+                cells.cameraObj.AddComponent<AudioSource>();
+                cells.CellsContainer.AddComponent<AudioSource>();
+                Serialized(Add(cells.CellsContainer, "Cells.CellsWatcher"), 0);
+            }
             // The sets' sum and subtraction: the row that lays out the groups and the grid of the number cards.
             if (challenge is Challenge_MAT_VIS_1_Sum_Sets || challenge is Challenge_MAT_VIS_1_Subtraction_Sets)
             {
@@ -133,6 +141,13 @@ public static partial class Scenes
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
+            // The first Master Pieces' windows serve it (the scene's challenge), not a Calbenix one of their own.
+            if (challenge is Challenge_VIS_KIN_1_Master_Pieces first)
+                foreach (var window in new Component[] { first.windowsProcess, first.windowsActivation })
+                {
+                    UnityEngine.Object.DestroyImmediate((Component)Get(window, "mainScript"));
+                    Set(window, "mainScript", first);
+                }
         }
         if (scene == "Story")
         {
@@ -436,6 +451,13 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
+            case "Prefabs/UI/PleIQCanvasHandHint":
+                // The hand-hint canvas: its hand, an image.
+                var hintCanvas = Template("PleIQCanvasHandHint");
+                hintCanvas.AddComponent<Canvas>();
+                var hand = Child(hintCanvas, "HandHint").AddComponent<UIHandHint>();
+                hand.handImage = hand.gameObject.AddComponent<Image>();
+                return hintCanvas;
             case "prefabs/challenges/NumberCardDragAndDrop":
                 // A number card that the sets' challenges drag: its number, background and borders; a rounded card with the
                 // collider it is dropped with (the challenge gives each copy itself).
@@ -447,6 +469,17 @@ public static partial class Scenes
                 number.AddComponent<ProceduralImageGroup>();
                 number.AddComponent<BoxCollider2D>();
                 return number;
+            case "assets/assetbundle/challenges/mat_nat_1_cells/prefabs/cell.prefab":
+                // A cell (a drawn sprite with its collider and body) that moves, squishes and turns, is dragged and merges with
+                // the cell it touches, showing its plus sign; its number is a 3D text.
+                var cell = Template("cell");
+                UnityEngine.Object.DontDestroyOnLoad(cell.transform.parent.gameObject);
+                foreach (var type in new[] { typeof(SpriteRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(Cells.CollisionDetector),
+                                             typeof(Cells.DragObject), typeof(Cells.Mover), typeof(Cells.SquishAndRotate) })
+                    cell.AddComponent(type);
+                cell.GetComponent<Cells.CollisionDetector>().cellPlusSignPrefab = Template("CellPlusSign");
+                Child(cell, "Number").AddComponent<TextMesh>();
+                return cell;
             case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_") || letter.StartsWith("Prefabs/Challenges/C6/Balloon"):
                 // A 3D letter or balloon: a drawn model.
                 var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));

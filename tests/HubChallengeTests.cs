@@ -112,7 +112,8 @@ public class HubChallengeTests
     // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the
     // scene table's parts and their bundles' assets.
     static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1", "MAT_VIS_1_Sum_Sets", "MAT_VIS_2_Sum_Sets", "MAT_VIS_3_Sum_Sets",
-        "MAT_VIS_1_Subtraction_Sets", "MAT_VIS_2_Subtraction_Sets", "MAT_VIS_3_Subtraction_Sets", "MAT_VIS_1_Balloons", "MAT_VIS_1_Sequence" };
+        "MAT_VIS_1_Subtraction_Sets", "MAT_VIS_2_Subtraction_Sets", "MAT_VIS_3_Subtraction_Sets", "MAT_VIS_1_Balloons", "MAT_VIS_1_Sequence",
+        "VIS_KIN_1_Master_Pieces", "MAT_NAT_1_Cells", "MAT_VIS_Comparing_Weights_1" };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
