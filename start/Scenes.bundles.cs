@@ -90,6 +90,12 @@ public static partial class Scenes
         ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot",
         ["challenges/mat_vis_comparing_weights_1/prefabs/ui/cardweight.prefab"] = ": UI.Button Comparing_Weights_Card",
         ["challenges/mat_vis_comparing_weights_1/prefabs/bubbledrag.prefab"] = ": SphereCollider Comparing_Weights_Bubble",
+        // The rings' environment (its particles and three zones of three places for the towers), its arrow and the fitted ring
+        // (drawn).
+        ["challenges/mat_vis_1_rings/prefabs/enviroment.prefab"] = "Particle_RING: ParticleSystem; Particle_TOWER: ParticleSystem; " +
+            "Zones/Zone0/Part0; Zones/Zone0/Part1; Zones/Zone0/Part2; Zones/Zone1/Part0; Zones/Zone1/Part1; Zones/Zone1/Part2; Zones/Zone2/Part0; Zones/Zone2/Part1; Zones/Zone2/Part2",
+        ["challenges/mat_vis_1_rings/prefabs/arrow.prefab"] = "",
+        ["challenges/mat_vis_1_rings/prefabs/ring_fit.prefab"] = ": MeshRenderer",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
@@ -115,6 +121,27 @@ public static partial class Scenes
             card.AddComponent<ProceduralImageGroup>();
             UnityEngine.Object.DontDestroyOnLoad(card.transform.parent.gameObject);
             return card;
+        }
+        var tower = System.Text.RegularExpressions.Regex.Match(key, "^challenges/mat_vis_1_rings/prefabs/towers/ring_tower_(\\d+)\\.prefab$");
+        if (tower.Success)
+        {
+            // A ring tower: as many drawn segments as its number, its drawn number and the collider its rings fit on.
+            var built = Template("ring_tower_" + tower.Groups[1].Value);
+            UnityEngine.Object.DontDestroyOnLoad(built.transform.parent.gameObject);
+            built.AddComponent<BoxCollider>();
+            Parts(Child(built, "tower_segments"), int.Parse(tower.Groups[1].Value));
+            Child(built, "number").AddComponent<MeshRenderer>();
+            built.AddComponent<RIN_Tower>();
+            return built;
+        }
+        if (key == "challenges/mat_vis_1_rings/prefabs/ring_trow.prefab")
+        {
+            // The thrown ring, drawn (it finds its challenge itself; the bundle is loaded before the challenge is).
+            var ring = Template("ring_trow");
+            UnityEngine.Object.DontDestroyOnLoad(ring.transform.parent.gameObject);
+            ring.AddComponent<MeshRenderer>();
+            ring.AddComponent<RIN_Ring>();
+            return ring;
         }
         if (!BundleParts.TryGetValue(key, out var parts)) return null;
         // The parts are made as the scene's are, away from the scene being built.

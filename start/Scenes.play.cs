@@ -132,6 +132,12 @@ public static partial class Scenes
                 cells.CellsContainer.AddComponent<AudioSource>();
                 Serialized(Add(cells.CellsContainer, "Cells.CellsWatcher"), 0);
             }
+            if (challenge is Challenge_MAT_VIS_1_Rings rings)
+            {
+                // Its canvas, which the thrown ring finds by name; its companion is animated.
+                roots[0].name = "CanvasChallenge";
+                rings.companion.AddComponent<Animator>();
+            }
             // The sets' sum and subtraction: the row that lays out the groups and the grid of the number cards.
             if (challenge is Challenge_MAT_VIS_1_Sum_Sets || challenge is Challenge_MAT_VIS_1_Subtraction_Sets)
             {
