@@ -32,7 +32,9 @@ public static partial class Scenes
         ["env/karate_environment"] = ": SoundsHandler",
         ["objects/lion"] = ": Animator SoundsHandler",
         ["objects/lizard_ar"] = ": Animator SoundsHandler; Lizard/CHAMeLEON_RIG/JOINTS/COG_Joint: LizardSwicherTextures; " +
-            "Lizard/lizard_body: MeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask",
+            "Lizard/lizard_body: MeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask; " +
+            "Lizard_branch; Lizard/fly; lizard_caterpillar_model_01",
+        ["objects/unicorn"] = "JOINTS/COG/Particles_Rainbow",
         ["objects/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
             "keys_white_top/key_white_top_04; keys_white_bottom/keys_white_bottom_01; keys_white_bottom/keys_white_bottom_02; " +
             "keys_white_bottom/keys_white_bottom_03; keys_white_bottom/keys_white_bottom_04",

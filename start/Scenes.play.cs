@@ -138,6 +138,8 @@ public static partial class Scenes
                 roots[0].name = "CanvasChallenge";
                 rings.companion.AddComponent<Animator>();
             }
+            // The animals' count plays on its canvas, where it finds the canvas by name to lay out its cards.
+            if (challenge is Challenge_MAT_NAT_1_Animals) roots[0].name = "CanvasChallengeDoubleView";
             // The sets' sum and subtraction: the row that lays out the groups and the grid of the number cards.
             if (challenge is Challenge_MAT_VIS_1_Sum_Sets || challenge is Challenge_MAT_VIS_1_Subtraction_Sets)
             {
@@ -457,6 +459,13 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
+            case "Prefabs/Challenges/NumberCard":
+                // A number card (animated, touched through its event trigger): its colour picture holding its number, a text.
+                var numberCard = Template("NumberCard");
+                numberCard.AddComponent<Animator>();
+                numberCard.AddComponent<EventTrigger>();
+                Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>();
+                return numberCard;
             case "Prefabs/UI/PleIQCanvasHandHint":
                 // The hand-hint canvas: its hand, an image.
                 var hintCanvas = Template("PleIQCanvasHandHint");

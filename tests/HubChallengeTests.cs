@@ -113,7 +113,8 @@ public class HubChallengeTests
     // scene table's parts and their bundles' assets.
     static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1", "MAT_VIS_1_Sum_Sets", "MAT_VIS_2_Sum_Sets", "MAT_VIS_3_Sum_Sets",
         "MAT_VIS_1_Subtraction_Sets", "MAT_VIS_2_Subtraction_Sets", "MAT_VIS_3_Subtraction_Sets", "MAT_VIS_1_Balloons", "MAT_VIS_1_Sequence",
-        "VIS_KIN_1_Master_Pieces", "MAT_NAT_1_Cells", "MAT_VIS_Comparing_Weights_1", "MAT_VIS_1_Rings" };
+        "VIS_KIN_1_Master_Pieces", "MAT_NAT_1_Cells", "MAT_VIS_Comparing_Weights_1", "MAT_VIS_1_Rings",
+        "MAT_NAT_1_Animals" };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
