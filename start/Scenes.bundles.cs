@@ -98,6 +98,9 @@ public static partial class Scenes
             "Zones/Zone0/Part0; Zones/Zone0/Part1; Zones/Zone0/Part2; Zones/Zone1/Part0; Zones/Zone1/Part1; Zones/Zone1/Part2; Zones/Zone2/Part0; Zones/Zone2/Part1; Zones/Zone2/Part2",
         ["challenges/mat_vis_1_rings/prefabs/arrow.prefab"] = "",
         ["challenges/mat_vis_1_rings/prefabs/ring_fit.prefab"] = ": MeshRenderer",
+        // The sets' hubs' padlock over a card not yet open.
+        ["challenges/mat_vis_sets_hub_sum/prefabs/cardlocked.prefab"] = "",
+        ["challenges/mat_vis_sets_hub_subtraction/prefabs/cardlocked.prefab"] = "",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
