@@ -32,7 +32,9 @@ public static partial class Scenes
         ["env/karate_environment"] = ": SoundsHandler",
         ["objects/lion"] = ": Animator SoundsHandler",
         ["objects/lizard_ar"] = ": Animator SoundsHandler; Lizard/CHAMeLEON_RIG/JOINTS/COG_Joint: LizardSwicherTextures; " +
-            "Lizard/lizard_body: MeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask",
+            "Lizard/lizard_body: MeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask; " +
+            "Lizard_branch; Lizard/fly; lizard_caterpillar_model_01",
+        ["objects/unicorn"] = "JOINTS/COG/Particles_Rainbow",
         ["objects/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
             "keys_white_top/key_white_top_04; keys_white_bottom/keys_white_bottom_01; keys_white_bottom/keys_white_bottom_02; " +
             "keys_white_bottom/keys_white_bottom_03; keys_white_bottom/keys_white_bottom_04",
@@ -105,8 +107,27 @@ public static partial class Scenes
         // The inclusion planet's value cloud, dragged, with its text; a citizen's faces, one for each emotion (a procedural
         // image with a star shape it may take).
         ["challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab"] = ": DragUI; Text: UI.Text",
-        // The hand hint's canvas and its hand.
-        ["Prefabs/UI/PleIQCanvasHandHint"] = ": Canvas; Hand: UIHandHint",
+        // The first Master Pieces' selector and tools, as the Calbenix one's with its own template cards.
+        ["challenges/vis_kin_1_master_pieces/prefabs/rowselector.prefab"] = "",
+        ["challenges/vis_kin_1_master_pieces/prefabs/template_draw_new.prefab"] = ": CanvasGroup UITemplateDrawOption",
+        ["challenges/vis_kin_1_master_pieces/prefabs/template_draw_single.prefab"] = ": UITemplateDrawOption",
+        ["challenges/vis_kin_1_master_pieces/prefabs/template_draw_folder.prefab"] = ": UITemplateDrawOptionFolder",
+        ["challenges/vis_kin_1_master_pieces/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
+        ["challenges/vis_kin_1_master_pieces/prefabs/colorselector.prefab"] = "",
+        ["challenges/vis_kin_1_master_pieces/prefabs/widthselector.prefab"] = ": UI.Slider",
+        // The weights' balance robot (animated), its cards (buttons) and the bubbles that are dragged onto the balance.
+        ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot",
+        ["challenges/mat_vis_comparing_weights_1/prefabs/ui/cardweight.prefab"] = ": UI.Button Comparing_Weights_Card",
+        ["challenges/mat_vis_comparing_weights_1/prefabs/bubbledrag.prefab"] = ": SphereCollider Comparing_Weights_Bubble",
+        // The rings' environment (its particles and three zones of three places for the towers), its arrow and the fitted ring
+        // (drawn).
+        ["challenges/mat_vis_1_rings/prefabs/enviroment.prefab"] = "Particle_RING: ParticleSystem; Particle_TOWER: ParticleSystem; " +
+            "Zones/Zone0/Part0; Zones/Zone0/Part1; Zones/Zone0/Part2; Zones/Zone1/Part0; Zones/Zone1/Part1; Zones/Zone1/Part2; Zones/Zone2/Part0; Zones/Zone2/Part1; Zones/Zone2/Part2",
+        ["challenges/mat_vis_1_rings/prefabs/arrow.prefab"] = "",
+        ["challenges/mat_vis_1_rings/prefabs/ring_fit.prefab"] = ": MeshRenderer",
+        // The sets' hubs' padlock over a card not yet open.
+        ["challenges/mat_vis_sets_hub_sum/prefabs/cardlocked.prefab"] = "",
+        ["challenges/mat_vis_sets_hub_subtraction/prefabs/cardlocked.prefab"] = "",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
@@ -147,6 +168,37 @@ public static partial class Scenes
             Child(pet, "Body").AddComponent<SkinnedMeshRenderer>();
             pet.GetComponent<PetRealistic>().petType = key.Contains("dog") ? PetRealistic.PetType.dog : PetRealistic.PetType.cat;
             return pet;
+        }
+        if (System.Text.RegularExpressions.Regex.IsMatch(key, "^challenges/mat_vis_\\d_(sum|subtraction)_sets/prefabs/(group2?|plus)\\.prefab$"))
+        {
+            // The sets' challenges (each level its bundle): a group card (its number, picture, line to the answer, glow, check
+            // and answer) and the operator's sign; both rounded cards.
+            string name = System.IO.Path.GetFileNameWithoutExtension(key);
+            var card = Template(char.ToUpper(name[0]) + name.Substring(1), name == "plus" ? null : "Sum_Sets_Group");
+            card.AddComponent<ProceduralImageGroup>();
+            UnityEngine.Object.DontDestroyOnLoad(card.transform.parent.gameObject);
+            return card;
+        }
+        var tower = System.Text.RegularExpressions.Regex.Match(key, "^challenges/mat_vis_1_rings/prefabs/towers/ring_tower_(\\d+)\\.prefab$");
+        if (tower.Success)
+        {
+            // A ring tower: as many drawn segments as its number, its drawn number and the collider its rings fit on.
+            var built = Template("ring_tower_" + tower.Groups[1].Value);
+            UnityEngine.Object.DontDestroyOnLoad(built.transform.parent.gameObject);
+            built.AddComponent<BoxCollider>();
+            Parts(Child(built, "tower_segments"), int.Parse(tower.Groups[1].Value));
+            Child(built, "number").AddComponent<MeshRenderer>();
+            built.AddComponent<RIN_Tower>();
+            return built;
+        }
+        if (key == "challenges/mat_vis_1_rings/prefabs/ring_trow.prefab")
+        {
+            // The thrown ring, drawn (it finds its challenge itself; the bundle is loaded before the challenge is).
+            var ring = Template("ring_trow");
+            UnityEngine.Object.DontDestroyOnLoad(ring.transform.parent.gameObject);
+            ring.AddComponent<MeshRenderer>();
+            ring.AddComponent<RIN_Ring>();
+            return ring;
         }
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();

@@ -188,9 +188,67 @@ public static partial class Scenes
                 inclusion.threeButtonsV2 = Slots(inclusion.threeButtonsContainerV2, 3);
                 inclusion.fourButtons = Slots(inclusion.fourButtonsContainer, 4);
             }
+            if (challenge is Challenge_MAT_VIS_1_Balloons balloons)
+            {
+                // It plays on its own canvas, which its bubble finds by name, as its balloons find its 3D camera.
+                UnityEngine.Object.DestroyImmediate(balloons.canvas);
+                balloons.canvas = roots[0];
+                roots[0].name = "CanvasChallengeEmptyView";
+                balloons.camera3D.name = "CameraChallenge63D";
+                // Its companion, animated and wearing its accessories, speaks the instructions.
+                balloons.companion.AddComponent<Animator>();
+                foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(balloons.companion, type), 0);
+            }
+            if (challenge is Challenge_MAT_VIS_1_Sequence sequence)
+            {
+                // The bar's grid lays out the number tiles; the hole prefab (its pipe an image, touched through its collider)
+                // and the option prefab (a tile holding the draggable number on its own canvas).
+                sequence.optionBar.gameObject.AddComponent<GridLayoutGroup>();
+                UnityEngine.Object.DestroyImmediate(sequence.prefabHole);
+                sequence.prefabHole = Template("Hole", "Challenge_MAT_VIS_1_Hole");
+                sequence.prefabHole.AddComponent<BoxCollider2D>();
+                sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().pipe.gameObject.AddComponent<Image>();
+                UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
+                sequence.optionPrefab = Template("Option");
+                var tile = Child(sequence.optionPrefab, "Tile");
+                tile.AddComponent<Canvas>();
+                tile.AddComponent<BoxCollider2D>();
+                var option = tile.AddComponent<Seq_Option>();
+                option.uiBackground = tile.AddComponent<Image>();
+                option.uiNumber = Child(tile, "Number").AddComponent<Text>();
+            }
+            if (challenge is Challenge_MAT_NAT_1_Cells cells)
+            {
+                // Its camera plays the background stream; the cells' container watches them, with its own sound source.
+                cells.cameraObj.AddComponent<Camera>();
+                cells.cameraObj.AddComponent<AudioSource>();
+                cells.CellsContainer.AddComponent<AudioSource>();
+                Serialized(Add(cells.CellsContainer, "Cells.CellsWatcher"), 0);
+            }
+            if (challenge is Challenge_MAT_VIS_1_Rings rings)
+            {
+                // Its canvas, which the thrown ring finds by name; its companion is animated.
+                roots[0].name = "CanvasChallenge";
+                rings.companion.AddComponent<Animator>();
+            }
+            // The animals' count plays on its canvas, where it finds the canvas by name to lay out its cards.
+            if (challenge is Challenge_MAT_NAT_1_Animals) roots[0].name = "CanvasChallengeDoubleView";
+            // The sets' sum and subtraction: the row that lays out the groups and the grid of the number cards.
+            if (challenge is Challenge_MAT_VIS_1_Sum_Sets || challenge is Challenge_MAT_VIS_1_Subtraction_Sets)
+            {
+                ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
+                ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
+            }
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
+            // The first Master Pieces' windows serve it (the scene's challenge), not a Calbenix one of their own.
+            if (challenge is Challenge_VIS_KIN_1_Master_Pieces first)
+                foreach (var window in new Component[] { first.windowsProcess, first.windowsActivation })
+                {
+                    UnityEngine.Object.DestroyImmediate((Component)Get(window, "mainScript"));
+                    Set(window, "mainScript", first);
+                }
         }
         if (scene == "Story")
         {
@@ -551,8 +609,44 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
-            case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_"):
-                // A 3D letter: a drawn model.
+            case "Prefabs/Challenges/NumberCard":
+                // A number card (animated, touched through its event trigger): its colour picture holding its number, a text.
+                var numberCard = Template("NumberCard");
+                numberCard.AddComponent<Animator>();
+                numberCard.AddComponent<EventTrigger>();
+                Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>();
+                return numberCard;
+            case "Prefabs/UI/PleIQCanvasHandHint":
+                // The hand-hint canvas: its hand, an image.
+                var hintCanvas = Template("PleIQCanvasHandHint");
+                hintCanvas.AddComponent<Canvas>();
+                var hand = Child(hintCanvas, "HandHint").AddComponent<UIHandHint>();
+                hand.handImage = hand.gameObject.AddComponent<Image>();
+                return hintCanvas;
+            case "prefabs/challenges/NumberCardDragAndDrop":
+                // A number card that the sets' challenges drag: its number, background and borders; a rounded card with the
+                // collider it is dropped with (the challenge gives each copy itself).
+                var number = Template("NumberCardDragAndDrop");
+                var drag = number.AddComponent<ChallengeNumberCardDrag>();
+                drag.uiText = Child(number, "Number").AddComponent<Text>();
+                drag.bg = Child(number, "Background").GetComponent<RectTransform>();
+                drag.borders = Child(number, "Borders").GetComponent<RectTransform>();
+                number.AddComponent<ProceduralImageGroup>();
+                number.AddComponent<BoxCollider2D>();
+                return number;
+            case "assets/assetbundle/challenges/mat_nat_1_cells/prefabs/cell.prefab":
+                // A cell (a drawn sprite with its collider and body) that moves, squishes and turns, is dragged and merges with
+                // the cell it touches, showing its plus sign; its number is a 3D text.
+                var cell = Template("cell");
+                UnityEngine.Object.DontDestroyOnLoad(cell.transform.parent.gameObject);
+                foreach (var type in new[] { typeof(SpriteRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(Cells.CollisionDetector),
+                                             typeof(Cells.DragObject), typeof(Cells.Mover), typeof(Cells.SquishAndRotate) })
+                    cell.AddComponent(type);
+                cell.GetComponent<Cells.CollisionDetector>().cellPlusSignPrefab = Template("CellPlusSign");
+                Child(cell, "Number").AddComponent<TextMesh>();
+                return cell;
+            case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_") || letter.StartsWith("Prefabs/Challenges/C6/Balloon"):
+                // A 3D letter or balloon: a drawn model.
                 var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
                 model.AddComponent<MeshRenderer>();
                 return model;
