@@ -120,6 +120,7 @@ public class HubChallengeTests
         "LIN_VIS_Integration_Syllables_Space_1", "NAT_VIS_Sources_Energy_1", "NAT_KIN_1_Recycle", "NAT_VIS_1_Ecosystem",
         "NAT_KIN_Recycle_Ocean_1", "MUS_LIN_1_Xylophone", "MUS_VIS_Musical_Instruments_1", "INTER_LIN_1_Inclusion_Values",
         "INTER_KIN_Lead_Flock_1", "INTRA_LIN_1_Emotions", "INTRA_VIS_1_Creation_Emotions", "INTRA_VIS_Emotion_Machine_1",
+        "MAT_VIS_Sets_Hub_Sum", "MAT_VIS_Sets_Hub_Subtraction",
         "MAT_VIS_1_Sum_Sets", "MAT_VIS_2_Sum_Sets", "MAT_VIS_3_Sum_Sets", "MAT_VIS_1_Subtraction_Sets",
         "MAT_VIS_2_Subtraction_Sets", "MAT_VIS_3_Subtraction_Sets", "MAT_VIS_1_Balloons", "MAT_VIS_1_Sequence",
         "VIS_KIN_1_Master_Pieces", "MAT_NAT_1_Cells", "MAT_VIS_Comparing_Weights_1", "MAT_VIS_1_Rings", "MAT_NAT_1_Animals",
