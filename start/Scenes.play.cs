@@ -58,6 +58,8 @@ public static partial class Scenes
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
             roots.Add(ChallengeParts(challenge));
+            // The challenges that take their syllable helper from their own object carry one beside them.
+            if (SyllableHelped.Contains(challenge.GetType().Name)) Serialized(Add(roots[0], "SyllableController"), 0);
             if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
             {
                 // The sticker template (a button image) in the grid that lays out the copies.
@@ -94,7 +96,13 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(syllables.cardPrefab);
                 syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
                 syllables.cardPrefab.AddComponent<Animator>();
+                // The medial and final scenes set where the syllable lies.
+                syllables.syllableLocation = scene.Contains("Medial") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.medial
+                    : scene.Contains("Final") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.final : syllables.syllableLocation;
             }
+            // A drawing surface paints over its image's texture (blank art).
+            foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
+                draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -209,6 +217,8 @@ public static partial class Scenes
         Child(preprocessed, "Companion").SetActive(false);
         return preprocessed;
     }
+
+    static readonly string[] SyllableHelped = { "Challenge_LIN_VIS_Vocal_Initial_1" };
 
     // The challenge scenes that LoadChallengeScene names after a scene, not after the class the activity runs: scene -> class.
     // (Challenge_LIN_VIS_Coloring_Syllables_3 has no class of its own in src; README.)

@@ -111,7 +111,7 @@ public class HubChallengeTests
 
     // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the
     // scene table's parts and their bundles' assets.
-    static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1" };
+    static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1", "LIN_VIS_Medial_Syllable_1", "LIN_VIS_Medial_Syllable_2", "LIN_VIS_Vocal_Initial_1" };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
