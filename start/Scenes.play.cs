@@ -58,8 +58,7 @@ public static partial class Scenes
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
             roots.Add(ChallengeParts(challenge));
-            // The challenges that take their syllable helper from their own object carry one beside them.
-            if (SyllableHelped.Contains(challenge.GetType().Name)) Serialized(Add(roots[0], "SyllableController"), 0);
+            if (ChallengeObjects.TryGetValue(challenge.GetType().Name, out var carried)) Objects(challenge, carried);
             if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
             {
                 // The sticker template (a button image) in the grid that lays out the copies.
@@ -218,7 +217,75 @@ public static partial class Scenes
         return preprocessed;
     }
 
-    static readonly string[] SyllableHelped = { "Challenge_LIN_VIS_Vocal_Initial_1" };
+    // What the objects of a challenge's scene carry besides what its fields give, by the challenge's class: parts as in
+    // BundleParts, each path from the object a field of the challenge holds (no path: the challenge's own object;
+    // "^Name": a holder of that name put between the object and its parent).
+    static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
+    {
+        ["Challenge_LIN_VIS_Vocal_Initial_1"] = ": SyllableController",
+        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = ": SyllableController; rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button",
+        ["Challenge_LIN_VIS_Noun_Gender"] = ": ProceduralImageGroup; pill: Noun_Gender_Option; pill/Text: Text",
+        ["Challenge_LIN_VIS_Order_Words_1"] = ": ProceduralImageGroup; phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
+        ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
+        ["Challenge_LIN_VIS_Phonemic_Integration_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus",
+        ["Challenge_LIN_VIS_Position_Objects_1"] = ": ProceduralImageGroup; placeIndicator: HorizontalLayoutGroup",
+        ["Challenge_LIN_VIS_Read_Description_Word_1"] = ": ProceduralImageGroup; card/^Cards: GridLayoutGroup; card: Read_Description_Drag",
+        ["Challenge_LIN_VIS_Read_Words_1"] = ": ProceduralImageGroup; cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": ProceduralImageGroup VerticalLayoutGroup; prefabBlock: LVRW_DR1_Block; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
+        ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Read_Words_GL_1"] = ": ProceduralImageGroup; prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption: LVRW_GL_Opt",
+        ["Challenge_LIN_VIS_Recognize_Words_1"] = ": SyllableController ProceduralImageGroup; cardsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button",
+        ["Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1"] = ": SyllableController; rectOptions: GridLayoutGroup; rectVowels: GridLayoutGroup; raw3D/^Experience: GridLayoutGroup; raw3D: Button",
+        ["Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1"] = ": SyllableController; rectOptionsFirstContainer: GridLayoutGroup; rectPiecesFirstContainer: GridLayoutGroup; rectOptionsSecondContainer: GridLayoutGroup; cgDropZone: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup",
+        ["Challenge_LIN_VIS_Objects_Syllables_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = ": SyllableController; m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = ": SyllableController; m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
+        ["Challenge_LIN_VIS_Vowel_Sequence_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
+        ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup",
+    };
+
+    static void Objects(Challenge challenge, string parts)
+    {
+        foreach (var part in parts.Split(';'))
+        {
+            var go = challenge.gameObject;
+            System.Reflection.FieldInfo prefabField = null;
+            string[] at = part.Split(':');
+            foreach (var name in at[0].Trim().Split('/', System.StringSplitOptions.RemoveEmptyEntries))
+                if (name.StartsWith("="))
+                {
+                    // A prefab the field holds (made once, as Template makes one).
+                    prefabField = challenge.GetType().GetField(name.Substring(1));
+                    var old = prefabField.GetValue(challenge) as UnityEngine.Object;
+                    go = old as GameObject ?? (old as Component)?.gameObject;
+                    if (go?.transform.parent?.name == name.Substring(1) + " (prefab)") continue;
+                    if (go != null) UnityEngine.Object.DestroyImmediate(go);
+                    go = Template(name.Substring(1));
+                }
+                else if (go == challenge.gameObject && challenge.GetType().GetField(name)?.GetValue(challenge) is UnityEngine.Object held)
+                    go = held as GameObject ?? ((Component)held).gameObject;
+                else if (name.StartsWith("^"))
+                {
+                    var holder = Child(go.transform.parent.gameObject, name.Substring(1));
+                    go.transform.SetParent(holder.transform, false);
+                    go = holder;
+                }
+                else go = go.transform.Find(name)?.gameObject ?? Child(go, name);
+            var saved = building.ToList();
+            if (prefabField != null) building.Clear();
+            foreach (var type in at.Length > 1 ? at[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
+                if (Project.GetType(type) != null) Serialized(Add(go, type), 0);
+                else if (go.GetComponent(TypeOf(type)) == null) go.AddComponent(TypeOf(type));
+            if (prefabField == null) continue;
+            building.Clear();
+            building.AddRange(saved);
+            var prefab = go;
+            while (!prefab.transform.parent.name.EndsWith(" (prefab)")) prefab = prefab.transform.parent.gameObject;
+            prefabField.SetValue(challenge, prefabField.FieldType == typeof(GameObject) ? prefab : (object)prefab.GetComponent(prefabField.FieldType));
+        }
+    }
 
     // The challenge scenes that LoadChallengeScene names after a scene, not after the class the activity runs: scene -> class.
     // (Challenge_LIN_VIS_Coloring_Syllables_3 has no class of its own in src; README.)
@@ -411,6 +478,11 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
+            case "Prefabs/UI/PleIQCanvasHandHint":
+                // The hand hint's canvas, with its hand.
+                var hint = Template("PleIQCanvasHandHint", "UIHandHint");
+                hint.AddComponent<Canvas>();
+                return hint;
             case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_"):
                 // A 3D letter: a drawn model.
                 var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
