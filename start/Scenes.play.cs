@@ -219,7 +219,8 @@ public static partial class Scenes
 
     // What the objects of a challenge's scene carry besides what its fields give, by the challenge's class: parts as in
     // BundleParts, each path from the object a field of the challenge holds (no path: the challenge's own object;
-    // "^Name": a holder of that name put between the object and its parent).
+    // "^Name": a holder of that name put between the object and its parent; "=field": the prefab the field holds;
+    // "field[N]": an array field of N objects).
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
         ["Challenge_LIN_VIS_Vocal_Initial_1"] = ": SyllableController",
@@ -244,6 +245,16 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = ": SyllableController; m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
         ["Challenge_LIN_VIS_Vowel_Sequence_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup",
+        ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
+        ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
+        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = ": ProceduralImageGroup; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
+        ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Select_Element_Group_1"] = ": ProceduralImageGroup; cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup",
+        ["Challenge_LIN_VIS_Use_Gender_Words_1"] = ": ProceduralImageGroup; containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]",
+        ["Challenge_LIN_VIS_Sort_Alpha"] = ": ProceduralImageGroup; prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
     };
 
     static void Objects(Challenge challenge, string parts)
@@ -253,6 +264,20 @@ public static partial class Scenes
             var go = challenge.gameObject;
             System.Reflection.FieldInfo prefabField = null;
             string[] at = part.Split(':');
+            var array = Regex.Match(at[0].Trim(), @"^(\w+)\[(\d+)\]$");
+            if (array.Success)
+            {
+                // An array field of that many of the challenge's objects (its own sound sources, or children of its object).
+                var field = challenge.GetType().GetField(array.Groups[1].Value);
+                var items = System.Array.CreateInstance(field.FieldType.GetElementType(), int.Parse(array.Groups[2].Value));
+                for (int i = 0; i < items.Length; i++)
+                {
+                    var item = field.FieldType == typeof(AudioSource[]) ? go : Child(go, field.Name + i);
+                    items.SetValue(field.FieldType == typeof(GameObject[]) ? item : (object)item.AddComponent(field.FieldType.GetElementType()), i);
+                }
+                field.SetValue(challenge, items);
+                continue;
+            }
             foreach (var name in at[0].Trim().Split('/', System.StringSplitOptions.RemoveEmptyEntries))
                 if (name.StartsWith("="))
                 {
