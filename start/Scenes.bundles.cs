@@ -78,6 +78,16 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
+        // The LIN_VIS challenges' letter boxes, letters, sub-text and number cards, and the timer's clock.
+        ["challenges/lin_vis_sound_consonantal_cards_1/prefabs/letterbox.prefab"] = ": ChallengeLetterBlock",
+        ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/letter.prefab"] = ": Medial_Final_Filling_Letter",
+        ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/vowel.prefab"] = ": UI.Image UI.Button Medial_Final_Filling_Vowel",
+        ["challenges/lin_vis_sound_consonantal_cards_1/en/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow",
+        ["challenges/lin_vis_sound_consonantal_cards_1/es/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow",
+        ["challenges/lin_vis_sound_consonantal_cards_1/pt/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow",
+        ["challenges/lin_vis_manipulation_integration_syllabic_1/prefabs/subtextcard.prefab"] = ": AudioSource Manipulation_Integration_Syllabic_SubText",
+        ["challenges/lin_vis_information_integration_cards_1/prefabs/numbercard.prefab"] = ": BoxCollider2D Information_Integration_Number; m_background: UI.Shadow",
+        ["challenges/lin_vis_initial_consonant_timer_1/clock.prefab"] = ": Animator SoundsHandler ClockBehaviour",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };
