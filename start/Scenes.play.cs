@@ -244,7 +244,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = ": SyllableController; m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
         ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = ": SyllableController; m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
         ["Challenge_LIN_VIS_Vowel_Sequence_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
-        ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup",
+        ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
         ["Challenge_LIN_VIS_Recognize_Synonym_1"] = ": ProceduralImageGroup; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
