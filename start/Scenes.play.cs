@@ -228,7 +228,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Noun_Gender"] = ": ProceduralImageGroup; pill: Noun_Gender_Option; pill/Text: Text",
         ["Challenge_LIN_VIS_Order_Words_1"] = ": ProceduralImageGroup; phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
-        ["Challenge_LIN_VIS_Phonemic_Integration_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus",
+        ["Challenge_LIN_VIS_Phonemic_Integration_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Position_Objects_1"] = ": ProceduralImageGroup; placeIndicator: HorizontalLayoutGroup",
         ["Challenge_LIN_VIS_Read_Description_Word_1"] = ": ProceduralImageGroup; card/^Cards: GridLayoutGroup; card: BoxCollider2D UniversalDragNDrop Read_Description_Drag",
         ["Challenge_LIN_VIS_Read_Words_1"] = ": ProceduralImageGroup; cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
@@ -236,7 +236,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Read_Words_GL_1"] = ": ProceduralImageGroup; prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
         ["Challenge_LIN_VIS_Recognize_Words_1"] = ": SyllableController ProceduralImageGroup; cardsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button",
+        ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1"] = ": SyllableController; rectOptions: GridLayoutGroup; rectVowels: GridLayoutGroup; raw3D/^Experience: GridLayoutGroup; raw3D: Button",
         ["Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1"] = ": SyllableController; rectOptionsFirstContainer: GridLayoutGroup; rectPiecesFirstContainer: GridLayoutGroup; rectOptionsSecondContainer: GridLayoutGroup; cgDropZone: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; dropZone: BoxCollider2D Image",
         ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup",
@@ -255,6 +255,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]",
         ["Challenge_LIN_VIS_Sort_Alpha"] = ": ProceduralImageGroup; prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
+        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
     };
 
     static void Objects(Challenge challenge, string parts)
