@@ -93,6 +93,7 @@ public static partial class Scenes
         ["challenges/lin_vis_initial_consonant_timer_1/letter_b.prefab"] = ": MeshRenderer",
         ["challenges/lin_vis_initial_consonant_timer_1/letter_f.prefab"] = ": MeshRenderer",
         ["challenges/lin_vis_initial_consonant_timer_1/letter_r.prefab"] = ": MeshRenderer",
+        ["challenges/lin_vis_riddle_1/park.prefab"] = "",
         // The word and bucket prefabs of the LIN_VIS sorting challenges.
         ["challenges/lin_vis_recognize_words_number_syllables_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
         ["challenges/lin_vis_recognize_words_number_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
