@@ -265,6 +265,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
         ["Challenge_LIN_VIS_Riddle_1"] = "companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: Image Button",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
+        ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
     };
 
     static void Objects(Challenge challenge, string parts)
@@ -311,8 +312,15 @@ public static partial class Scenes
             var saved = building.ToList();
             if (prefabField != null) building.Clear();
             foreach (var type in at.Length > 1 ? at[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
-                if (Project.GetType(type) != null) Serialized(Add(go, type), 0);
-                else if (go.GetComponent(TypeOf(type)) == null) go.AddComponent(TypeOf(type));
+                if (Project.GetType(type) == null) { if (go.GetComponent(TypeOf(type)) == null) go.AddComponent(TypeOf(type)); }
+                else
+                {
+                    var c = Add(go, type);
+                    Serialized(c, 0);
+                    // A prefab's component holds none of the project's components: the code gives each copy those.
+                    foreach (var f in SerializedFields(c.GetType()).Where(f => prefabField != null && f.FieldType.Assembly == Project))
+                        if (f.GetValue(c) is Component held) { UnityEngine.Object.DestroyImmediate(held.gameObject); f.SetValue(c, null); }
+                }
             if (prefabField == null) continue;
             building.Clear();
             building.AddRange(saved);

@@ -120,7 +120,8 @@ public class HubChallengeTests
         "LIN_VIS_Initial_Consonant_Timer_1", "LIN_VIS_Phonemic_Synthesis_1", "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Phonemic_Integration_2", "LIN_VIS_Same_Final_Syllable_1",
         "LIN_VIS_Vowel_Sequence_1", "LIN_VIS_Underline_Word_1",
         "LIN_VIS_Recognize_Words_Number_Syllables_1", "LIN_VIS_Read_Words_F_1",
-        "LIN_VIS_Riddle_1", "LIN_VIS_Use_Qualifying_Adjectives_Correctly" };
+        "LIN_VIS_Riddle_1", "LIN_VIS_Use_Qualifying_Adjectives_Correctly",
+        "LIN_VIS_Vowel_Sequence_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_3" };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
