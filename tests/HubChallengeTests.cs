@@ -121,7 +121,6 @@ public class HubChallengeTests
         "LIN_VIS_Vowel_Sequence_1", "LIN_VIS_Underline_Word_1",
         "LIN_VIS_Recognize_Words_Number_Syllables_1", "LIN_VIS_Read_Words_F_1",
         "LIN_VIS_Riddle_1", "LIN_VIS_Use_Qualifying_Adjectives_Correctly",
-        "LIN_VIS_Vowel_Sequence_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_3",
         "LIN_VIS_Select_Demonstrative_Adjectives", "LIN_VIS_Replace_Subject_Personal_Pronoun" };
 
     [Fact]
