@@ -128,6 +128,27 @@ public static partial class Scenes
         // The sets' hubs' padlock over a card not yet open.
         ["challenges/mat_vis_sets_hub_sum/prefabs/cardlocked.prefab"] = "",
         ["challenges/mat_vis_sets_hub_subtraction/prefabs/cardlocked.prefab"] = "",
+        // The LIN_VIS challenges' letter boxes, letters, sub-text and number cards, and the timer's clock and letters.
+        ["challenges/lin_vis_sound_consonantal_cards_1/prefabs/letterbox.prefab"] = ": ChallengeLetterBlock",
+        ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/letter.prefab"] = ": Medial_Final_Filling_Letter",
+        ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/vowel.prefab"] = ": UI.Image UI.Button Medial_Final_Filling_Vowel",
+        ["challenges/lin_vis_sound_consonantal_cards_1/en/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow; Borders: UI.ProceduralImage.ProceduralImage",
+        ["challenges/lin_vis_sound_consonantal_cards_1/es/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow; Borders: UI.ProceduralImage.ProceduralImage",
+        ["challenges/lin_vis_sound_consonantal_cards_1/pt/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow; Borders: UI.ProceduralImage.ProceduralImage",
+        ["challenges/lin_vis_manipulation_integration_syllabic_1/prefabs/piece.prefab"] = ": AudioSource BoxCollider2D Manipulation_Integration_Syllabic_DragPiece",
+        ["challenges/lin_vis_manipulation_integration_syllabic_1/prefabs/subtextcard.prefab"] = ": AudioSource Manipulation_Integration_Syllabic_SubText",
+        ["challenges/lin_vis_information_integration_cards_1/prefabs/numbercard.prefab"] = ": BoxCollider2D Information_Integration_Number; m_background: UI.Shadow",
+        ["challenges/lin_vis_initial_consonant_timer_1/prefabs/lettercard.prefab"] = "",
+        ["challenges/lin_vis_initial_consonant_timer_1/clock.prefab"] = ": Animator SoundsHandler ClockBehaviour",
+        ["challenges/lin_vis_initial_consonant_timer_1/letter_b.prefab"] = ": MeshRenderer",
+        ["challenges/lin_vis_initial_consonant_timer_1/letter_f.prefab"] = ": MeshRenderer",
+        ["challenges/lin_vis_initial_consonant_timer_1/letter_r.prefab"] = ": MeshRenderer",
+        ["challenges/lin_vis_riddle_1/park.prefab"] = "",
+        // The word and bucket prefabs of the LIN_VIS sorting challenges.
+        ["challenges/lin_vis_recognize_words_number_syllables_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
+        ["challenges/lin_vis_recognize_words_number_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
+        ["challenges/lin_vis_read_words_f_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
+        ["challenges/lin_vis_read_words_f_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
     };

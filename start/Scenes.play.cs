@@ -67,6 +67,7 @@ public static partial class Scenes
                 grid.cardPrefab = Template("Card", "UIGridGenericCard").GetComponent<UIGridGenericCard>();
                 grid.cardPrefab.gameObject.AddComponent<Button>().image = grid.cardPrefab.gameObject.AddComponent<Image>();
             }
+            if (ChallengeObjects.TryGetValue(challenge.GetType().Name, out var carried)) Objects(challenge, carried);
             if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
             {
                 // The sticker template (a button image) in the grid that lays out the copies.
@@ -103,6 +104,9 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(syllables.cardPrefab);
                 syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
                 syllables.cardPrefab.AddComponent<Animator>();
+                // The medial and final scenes set where the syllable lies.
+                syllables.syllableLocation = scene.Contains("Medial") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.medial
+                    : scene.Contains("Final") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.final : syllables.syllableLocation;
             }
             if (challenge is Challenge_C2 tracing) Tracing(tracing);
             // The energy challenge's badge template is a text.
@@ -239,6 +243,16 @@ public static partial class Scenes
                 ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
                 ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
             }
+            // A drawing surface paints over its image's texture (blank art).
+            foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
+                draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
+            // Underline_Word's words are underlined by a slider whose fill and handle are images.
+            if (challenge is Challenge_LIN_VIS_Underline_Word_1 underline)
+                foreach (var mark in underline.prefabText.GetComponentsInChildren<Slider>(true))
+                {
+                    mark.fillRect = Child(mark.gameObject, "Fill").AddComponent<Image>().rectTransform;
+                    mark.handleRect = Child(mark.gameObject, "Handle").AddComponent<Image>().rectTransform;
+                }
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -359,6 +373,114 @@ public static partial class Scenes
         var preprocessed = new GameObject("ObjectsPreprocessed");
         Child(preprocessed, "Companion").SetActive(false);
         return preprocessed;
+    }
+
+    // What the objects of a challenge's scene carry besides what its fields give, by the challenge's class: parts as in
+    // BundleParts, each path from the object a field of the challenge holds (no path: the challenge's own object;
+    // "^Name": a holder of that name put between the object and its parent; "=field": the prefab the field holds;
+    // "field[N]": an array field of N objects).
+    static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
+    {
+        ["Challenge_LIN_VIS_Vocal_Initial_1"] = ": SyllableController",
+        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = ": SyllableController; rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button",
+        ["Challenge_LIN_VIS_Noun_Gender"] = ": ProceduralImageGroup; pill: Noun_Gender_Option; pill/Text: Text",
+        ["Challenge_LIN_VIS_Order_Words_1"] = ": ProceduralImageGroup; phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
+        ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
+        ["Challenge_LIN_VIS_Phonemic_Integration_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Position_Objects_1"] = ": ProceduralImageGroup; placeIndicator: HorizontalLayoutGroup",
+        ["Challenge_LIN_VIS_Read_Description_Word_1"] = ": ProceduralImageGroup; card/^Cards: GridLayoutGroup; card: BoxCollider2D UniversalDragNDrop Read_Description_Drag",
+        ["Challenge_LIN_VIS_Read_Words_1"] = ": ProceduralImageGroup; cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": ProceduralImageGroup VerticalLayoutGroup; prefabBlock: LVRW_DR1_Block; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
+        ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Read_Words_GL_1"] = ": ProceduralImageGroup; prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
+        ["Challenge_LIN_VIS_Recognize_Words_1"] = ": SyllableController ProceduralImageGroup; cardsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1"] = ": SyllableController; rectOptions: GridLayoutGroup; rectVowels: GridLayoutGroup; raw3D/^Experience: GridLayoutGroup; raw3D: Button",
+        ["Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1"] = ": SyllableController; rectOptionsFirstContainer: GridLayoutGroup; rectPiecesFirstContainer: GridLayoutGroup; rectOptionsSecondContainer: GridLayoutGroup; cgDropZone: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; dropZone: BoxCollider2D Image",
+        ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup",
+        ["Challenge_LIN_VIS_Objects_Syllables_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = ": SyllableController; m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
+        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = ": SyllableController; m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
+        ["Challenge_LIN_VIS_Vowel_Sequence_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
+        ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
+        ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
+        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = ": ProceduralImageGroup; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
+        ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Select_Element_Group_1"] = ": ProceduralImageGroup; cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
+        ["Challenge_LIN_VIS_Use_Gender_Words_1"] = ": ProceduralImageGroup; containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]",
+        ["Challenge_LIN_VIS_Sort_Alpha"] = ": ProceduralImageGroup; prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
+        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
+        ["Challenge_LIN_VIS_Riddle_1"] = "companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
+        ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
+        ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: Image; prefabTextPill/Text: Text",
+        ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "prefab/Text: Text",
+    };
+
+    static void Objects(Challenge challenge, string parts)
+    {
+        foreach (var part in parts.Split(';'))
+        {
+            var go = challenge.gameObject;
+            System.Reflection.FieldInfo prefabField = null;
+            string[] at = part.Split(':');
+            var array = Regex.Match(at[0].Trim(), @"^(\w+)\[(\d+)\]$");
+            if (array.Success)
+            {
+                // An array field of that many of the challenge's objects (its own sound sources, or children of its object).
+                var field = challenge.GetType().GetField(array.Groups[1].Value);
+                var items = System.Array.CreateInstance(field.FieldType.GetElementType(), int.Parse(array.Groups[2].Value));
+                for (int i = 0; i < items.Length; i++)
+                {
+                    var item = field.FieldType == typeof(AudioSource[]) ? go : Child(go, field.Name + i);
+                    items.SetValue(field.FieldType == typeof(GameObject[]) ? item : (object)item.AddComponent(field.FieldType.GetElementType()), i);
+                }
+                field.SetValue(challenge, items);
+                continue;
+            }
+            foreach (var name in at[0].Trim().Split('/', System.StringSplitOptions.RemoveEmptyEntries))
+                if (name.StartsWith("="))
+                {
+                    // A prefab the field holds (made once, as Template makes one).
+                    prefabField = challenge.GetType().GetField(name.Substring(1));
+                    var old = prefabField.GetValue(challenge) as UnityEngine.Object;
+                    go = old as GameObject ?? (old as Component)?.gameObject;
+                    if (go?.transform.parent?.name == name.Substring(1) + " (prefab)") continue;
+                    if (go != null) UnityEngine.Object.DestroyImmediate(go);
+                    go = Template(name.Substring(1));
+                }
+                else if (go == challenge.gameObject && challenge.GetType().GetField(name)?.GetValue(challenge) is UnityEngine.Object held)
+                    go = held as GameObject ?? ((Component)held).gameObject;
+                else if (name.StartsWith("^"))
+                {
+                    var holder = Child(go.transform.parent.gameObject, name.Substring(1));
+                    go.transform.SetParent(holder.transform, false);
+                    go = holder;
+                }
+                else go = go.transform.Find(name)?.gameObject ?? Child(go, name);
+            var saved = building.ToList();
+            if (prefabField != null) building.Clear();
+            foreach (var type in at.Length > 1 ? at[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
+                if (Project.GetType(type) == null) { if (go.GetComponent(TypeOf(type)) == null) go.AddComponent(TypeOf(type)); }
+                else
+                {
+                    var c = Add(go, type);
+                    Serialized(c, 0);
+                    // A prefab's component holds none of the project's components: the code gives each copy those.
+                    foreach (var f in SerializedFields(c.GetType()).Where(f => prefabField != null && f.FieldType.Assembly == Project))
+                        if (f.GetValue(c) is Component held) { UnityEngine.Object.DestroyImmediate(held.gameObject); f.SetValue(c, null); }
+                }
+            if (prefabField == null) continue;
+            building.Clear();
+            building.AddRange(saved);
+            var prefab = go;
+            while (!prefab.transform.parent.name.EndsWith(" (prefab)")) prefab = prefab.transform.parent.gameObject;
+            prefabField.SetValue(challenge, prefabField.FieldType == typeof(GameObject) ? prefab : (object)prefab.GetComponent(prefabField.FieldType));
+        }
     }
 
     // The challenge scenes that LoadChallengeScene names after a scene, not after the class the activity runs: scene -> class.
