@@ -47,17 +47,23 @@ public static partial class Scenes
         }
         if (scene == "Challenge_Explanation")
         {
-            // The camera of the 3D companion who tells the explanation.
+            // The camera of the 3D companion who tells the explanation, with the voice that moves its mouth.
             var camera = new GameObject("CameraChallenge3D", typeof(Camera));
             camera.SetActive(false);
             roots.Add(camera);
-            Child(Child(camera, "Character"), "Companion");
+            Serialized(Add(Child(Child(camera, "Character"), "Companion"), "Speak"), 0);
         }
         if (scene.StartsWith("Challenge_") && scene != "Challenge_Explanation")
         {
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
             roots.Add(ChallengeParts(challenge));
+            // A linear progress bar fills an image and shows its percent in a text.
+            foreach (var bar in roots[0].GetComponentsInChildren<LinearProgressBar>(true))
+            {
+                bar.loadingBar.gameObject.AddComponent<Image>();
+                bar.textIndicator.gameObject.AddComponent<Text>();
+            }
             if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
             {
                 // The sticker template (a button image) in the grid that lays out the copies.
