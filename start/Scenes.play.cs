@@ -101,6 +101,33 @@ public static partial class Scenes
                 syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
                 syllables.cardPrefab.AddComponent<Animator>();
             }
+            if (challenge is Challenge_LIN_MAT_Count_Syllables count)
+            {
+                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture).
+                count.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
+                UnityEngine.Object.DestroyImmediate(count.letterPrefab);
+                count.letterPrefab = Template("Letter", "Count_Syllables_Letter");
+                count.letterPrefab.AddComponent<Text>();
+                UnityEngine.Object.DestroyImmediate(count.numberPrefab);
+                count.numberPrefab = Template("Number", "Count_Syllables_Number");
+                count.numberPrefab.AddComponent<Animator>();
+            }
+            if (challenge is Challenge_LIN_MAT_Count_Syllables_Filling_1 filling)
+            {
+                // The circles' grid; the letter prefab (a text) and the circle to fill (its mask, brush, background and hint).
+                filling.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
+                UnityEngine.Object.DestroyImmediate(filling.letterPrefab);
+                filling.letterPrefab = Template("Letter", "Count_Syllables_Letter");
+                filling.letterPrefab.AddComponent<Text>();
+                UnityEngine.Object.DestroyImmediate(filling.fillHolePrefab);
+                filling.fillHolePrefab = Template("FillHole", "Count_Syllable_Filling_Hole");
+                // Each scene names the activity it plays.
+                filling.slug = (Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug)System.Enum.Parse(typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug), scene.Substring("Challenge_".Length));
+            }
+            // A challenge that takes the syllable helper from its own object carries it beside it.
+            if (challenge.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                    .Any(f => f.FieldType == typeof(SyllableController)) && challenge.GetComponent<SyllableController>() == null)
+                Serialized(Add(roots[0], "SyllableController"), 0);
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -407,6 +434,12 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
+            case "Prefabs/UI/PleIQCanvasHandHint":
+                // The hand that shows where to touch (its image), on a canvas of its own.
+                var hand = Template("PleIQCanvasHandHint");
+                hand.AddComponent<Canvas>();
+                Serialized(Add(Child(hand, "HandHint"), "UIHandHint"), 0);
+                return hand;
             case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_"):
                 // A 3D letter: a drawn model.
                 var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
