@@ -124,10 +124,29 @@ public static partial class Scenes
                 // Each scene names the activity it plays.
                 filling.slug = (Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug)System.Enum.Parse(typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug), scene.Substring("Challenge_".Length));
             }
-            // A challenge that takes the syllable helper from its own object carries it beside it.
-            if (challenge.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                    .Any(f => f.FieldType == typeof(SyllableController)) && challenge.GetComponent<SyllableController>() == null)
-                Serialized(Add(roots[0], "SyllableController"), 0);
+            // The identify-serious-words challenge's two stages (the picking and the typing), faded in turn.
+            if (challenge is Challenge_LIN_VIS_Identify_Serious_Words serious)
+                serious.stages = new[] { Child(roots[0], "Stage0").AddComponent<CanvasGroup>(), Child(roots[0], "Stage1").AddComponent<CanvasGroup>() };
+            // The parts its code takes from the scene objects its fields hold.
+            if (ChallengeFieldParts.TryGetValue(challenge.GetType().Name, out var fieldParts))
+                foreach (var part in fieldParts.Split("; ").Select(l => l.Split(':')))
+                {
+                    var path = part[0].Trim().Split('/');
+                    var held = challenge.GetType().GetField(path[0]).GetValue(challenge);
+                    var go = (held as Component)?.gameObject ?? (GameObject)held;
+                    foreach (var name in path.Skip(1)) go = go.transform.Find(name)?.gameObject ?? Child(go, name);
+                    foreach (var type in part.Length > 1 ? part[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
+                    {
+                        var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type) ?? typeof(Image).Assembly.GetType("UnityEngine.UI." + type);
+                        if (engine != null) go.AddComponent(engine);
+                        else Serialized(Add(go, type), 0);
+                    }
+                }
+            // A challenge that takes the syllable helper or the rounded cards' group from its own object carries it beside it.
+            foreach (var helper in new[] { typeof(SyllableController), typeof(ProceduralImageGroup) })
+                if (challenge.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                        .Any(f => f.FieldType == helper) && challenge.GetComponent(helper) == null)
+                    Serialized(Add(roots[0], helper.Name), 0);
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -287,6 +306,23 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Recognize_Words_6"] = "Challenge_LIN_VIS_Recognize_Words_1",
         ["Challenge_VIS_KIN_Identify_Patterns_1"] = "VIS_KIN_Identify_Patterns_1",
         ["Challenge_VIS_NAT_3D_Coloring_Zeppelin"] = "ARColoringSceneBase",
+    };
+
+    // The parts that a challenge's code takes from the scene objects its fields hold (layout groups, a prefab's children by
+    // index): challenge -> "field/child: Component ...; ..." (children made in the order given).
+    static readonly Dictionary<string, string> ChallengeFieldParts = new Dictionary<string, string>
+    {
+        ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup; optionsContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup; containerPhrase: HorizontalLayoutGroup",
+        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill/Part0; prefabPill/Part1: Text",
+        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: Image; elementPrefab/Label/Text: Text",
     };
 
     /// <summary>

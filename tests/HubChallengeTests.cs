@@ -112,7 +112,8 @@ public class HubChallengeTests
     // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the
     // scene table's parts and their bundles' assets.
     static readonly string[] Running = { "LIN_VIS_Vowel_Final_Relation_1", "LIN_MAT_Count_Syllables_1", "LIN_MAT_Count_Syllables_2",
-        "LIN_MAT_Count_Syllables_3", "LIN_MAT_Count_Syllables_Filling_1", "LIN_MAT_Count_Syllables_Filling_2", "LIN_MAT_Count_Syllables_Filling_3" };
+        "LIN_MAT_Count_Syllables_3", "LIN_MAT_Count_Syllables_Filling_1", "LIN_MAT_Count_Syllables_Filling_2", "LIN_MAT_Count_Syllables_Filling_3",
+        "LIN_VIS_Identify_Hiatus_Words", "LIN_VIS_Identify_Serious_Words" };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
