@@ -127,6 +127,9 @@ public static partial class Scenes
             // The identify-serious-words challenge's two stages (the picking and the typing), faded in turn.
             if (challenge is Challenge_LIN_VIS_Identify_Serious_Words serious)
                 serious.stages = new[] { Child(roots[0], "Stage0").AddComponent<CanvasGroup>(), Child(roots[0], "Stage1").AddComponent<CanvasGroup>() };
+            // The synonyms challenge's two phrase pieces, each with its text.
+            if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
+                synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
             // The parts its code takes from the scene objects its fields hold.
             if (ChallengeFieldParts.TryGetValue(challenge.GetType().Name, out var fieldParts))
                 foreach (var part in fieldParts.Split("; ").Select(l => l.Split(':')))
@@ -134,7 +137,7 @@ public static partial class Scenes
                     var path = part[0].Trim().Split('/');
                     var held = challenge.GetType().GetField(path[0]).GetValue(challenge);
                     var go = (held as Component)?.gameObject ?? (GameObject)held;
-                    foreach (var name in path.Skip(1)) go = go.transform.Find(name)?.gameObject ?? Child(go, name);
+                    foreach (var name in path.Skip(1)) go = name == ".." ? go.transform.parent.gameObject : go.transform.Find(name)?.gameObject ?? Child(go, name);
                     foreach (var type in part.Length > 1 ? part[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
                     {
                         var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type) ?? typeof(Image).Assembly.GetType("UnityEngine.UI." + type);
@@ -309,18 +312,28 @@ public static partial class Scenes
     };
 
     // The parts that a challenge's code takes from the scene objects its fields hold (layout groups, a prefab's children by
-    // index): challenge -> "field/child: Component ...; ..." (children made in the order given).
+    // index): challenge -> "field/child: Component ...; ..." (children made in the order given, ".." the parent).
     static readonly Dictionary<string, string> ChallengeFieldParts = new Dictionary<string, string>
     {
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup; optionsContainer: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup",
         ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup",
         ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup",
         ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup; containerPhrase: HorizontalLayoutGroup",
+        ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
+            "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
+        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: BoxCollider2D; prefabArticle/Card/Text: Text",
+        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
+        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: BoxCollider2D Image; categoryPrefab/Text: Text; " +
+            "stageSelectionPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: Image; prefabArrowDrag/Text: Text; prefabArrowDrop: Image; prefabArrowDrop/Text: Text; " +
+            "prefabBox/Text: Text; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Complete_Word_CR_1"] = "phrasePrefab/..: VerticalLayoutGroup; optionPrefab: VerticalLayoutGroup; optionPrefab/..: HorizontalLayoutGroup; " +
+            "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
+        ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: BoxCollider2D ISyn_Option",
+        ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
+            "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
+        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: Image; elementPrefab/Label/Text: Text",
     };
