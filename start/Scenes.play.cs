@@ -124,9 +124,17 @@ public static partial class Scenes
                 // Each scene names the activity it plays.
                 filling.slug = (Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug)System.Enum.Parse(typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug), scene.Substring("Challenge_".Length));
             }
-            // The identify-serious-words challenge's two stages (the picking and the typing), faded in turn.
-            if (challenge is Challenge_LIN_VIS_Identify_Serious_Words serious)
-                serious.stages = new[] { Child(roots[0], "Stage0").AddComponent<CanvasGroup>(), Child(roots[0], "Stage1").AddComponent<CanvasGroup>() };
+            // The serious and esdrújulas words challenges' two stages (the picking and the typing), faded in turn.
+            if (challenge is Challenge_LIN_VIS_Identify_Serious_Words || challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words)
+                Set(challenge, "stages", new[] { Child(roots[0], "Stage0").AddComponent<CanvasGroup>(), Child(roots[0], "Stage1").AddComponent<CanvasGroup>() });
+            if (challenge is Challenge_LIN_VIS_Form_New_Words_1 newWords)
+            {
+                // The card prefab (animated, with its picture) and the five groups faded in turn (the two cards' take the first two).
+                UnityEngine.Object.DestroyImmediate(newWords.cardPrefab);
+                newWords.cardPrefab = Template("Card", "ChallengeCard", "icon");
+                newWords.cardPrefab.AddComponent<Animator>();
+                newWords.canvasGroupFade = Enumerable.Range(0, 5).Select(i => Child(roots[0], "Fade" + i).AddComponent<CanvasGroup>()).ToArray();
+            }
             // The synonyms challenge's two phrase pieces, each with its text.
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
                 synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
@@ -135,13 +143,23 @@ public static partial class Scenes
                 foreach (var part in fieldParts.Split("; ").Select(l => l.Split(':')))
                 {
                     var path = part[0].Trim().Split('/');
-                    var held = challenge.GetType().GetField(path[0]).GetValue(challenge);
+                    var field = challenge.GetType().GetField(path[0]);
+                    var held = field.GetValue(challenge);
                     var go = (held as Component)?.gameObject ?? (GameObject)held;
+                    if (part.Length > 1 && part[1].Trim().StartsWith("prefab") && path.Length == 1)
+                    {
+                        // A prefab, not an object of the scene.
+                        UnityEngine.Object.DestroyImmediate(go);
+                        go = Template(path[0]);
+                        field.SetValue(challenge, field.FieldType == typeof(GameObject) ? go : go.GetComponent(field.FieldType));
+                    }
                     foreach (var name in path.Skip(1)) go = name == ".." ? go.transform.parent.gameObject : go.transform.Find(name)?.gameObject ?? Child(go, name);
                     foreach (var type in part.Length > 1 ? part[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
                     {
                         var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type) ?? typeof(Image).Assembly.GetType("UnityEngine.UI." + type);
-                        if (engine != null) go.AddComponent(engine);
+                        if (type == "prefab") continue;
+                        if (type == "inactive") go.SetActive(false);
+                        else if (engine != null) go.AddComponent(engine);
                         else Serialized(Add(go, type), 0);
                     }
                 }
@@ -312,14 +330,15 @@ public static partial class Scenes
     };
 
     // The parts that a challenge's code takes from the scene objects its fields hold (layout groups, a prefab's children by
-    // index): challenge -> "field/child: Component ...; ..." (children made in the order given, ".." the parent).
+    // index): challenge -> "field/child: Component ...; ..." (children made in the order given, ".." the parent; "inactive": a template that waits hidden, "prefab": a prefab).
     static readonly Dictionary<string, string> ChallengeFieldParts = new Dictionary<string, string>
     {
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup; optionsContainer: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; letterPrefab: prefab Text Count_Syllables_Letter",
         ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
+            "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
             "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
         ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: BoxCollider2D; prefabArticle/Card/Text: Text",
@@ -334,6 +353,14 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
             "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
         ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
+        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text",
+        ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
+            "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; " +
+            "prefabR: inactive; prefabR/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
+        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: Image; elementPrefab/Label/Text: Text",
     };
