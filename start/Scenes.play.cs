@@ -158,7 +158,12 @@ public static partial class Scenes
                     {
                         var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type) ?? typeof(Image).Assembly.GetType("UnityEngine.UI." + type);
                         if (type == "prefab") continue;
-                        if (type == "inactive") go.SetActive(false);
+                        if (type == "inactive")
+                        {
+                            // A hidden template lies in a container of its own, which the code fills with its copies and clears.
+                            if (path.Length == 1) go.transform.SetParent(Child(go.transform.parent.gameObject, path[0] + "Container").transform, false);
+                            go.SetActive(false);
+                        }
                         else if (engine != null) go.AddComponent(engine);
                         else Serialized(Add(go, type), 0);
                     }
@@ -341,15 +346,15 @@ public static partial class Scenes
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
             "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
-        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: BoxCollider2D; prefabArticle/Card/Text: Text",
+        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text",
         ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
-        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: BoxCollider2D Image; categoryPrefab/Text: Text; " +
-            "stageSelectionPrefab/Text: Text",
-        ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: Image; prefabArrowDrag/Text: Text; prefabArrowDrop: Image; prefabArrowDrop/Text: Text; " +
-            "prefabBox/Text: Text; prefabOption/Text: Text",
-        ["Challenge_LIN_VIS_Complete_Word_CR_1"] = "phrasePrefab/..: VerticalLayoutGroup; optionPrefab: VerticalLayoutGroup; optionPrefab/..: HorizontalLayoutGroup; " +
+        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
+            "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
+            "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Complete_Word_CR_1"] = "phrasePrefab: inactive; optionPrefab: inactive; phrasePrefab/..: VerticalLayoutGroup; optionPrefab: VerticalLayoutGroup; optionPrefab/..: HorizontalLayoutGroup; " +
             "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
-        ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: BoxCollider2D ISyn_Option",
+        ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
             "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
         ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
@@ -361,8 +366,9 @@ public static partial class Scenes
             "prefabR: inactive; prefabR/Text: Text",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
-        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill/Part0; prefabPill/Part1: Text",
-        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: Image; elementPrefab/Label/Text: Text",
+        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
+        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
     };
 
     /// <summary>
