@@ -135,6 +135,20 @@ public static partial class Scenes
                 newWords.cardPrefab.AddComponent<Animator>();
                 newWords.canvasGroupFade = Enumerable.Range(0, 5).Select(i => Child(roots[0], "Fade" + i).AddComponent<CanvasGroup>()).ToArray();
             }
+            // The colouring challenges' two pictures side by side: each one's image, its place and its container.
+            if (challenge is Challenge_LIN_VIS_Coloring_Syllables_1 || challenge is Challenge_LIN_VIS_Coloring_Consonantal_1 || challenge is Challenge_LIN_VIS_Coloring_Final_Syllable_1)
+                foreach (var (field, type) in new[] { ("images", typeof(RawImage)), ("split_rects", typeof(RectTransform)), ("containers", typeof(RectTransform)) })
+                {
+                    var array = System.Array.CreateInstance(type, 2);
+                    for (int i = 0; i < 2; i++) { var side = Child(roots[0], field + i); array.SetValue(side.GetComponent(type) ?? side.AddComponent(type), i); }
+                    Set(challenge, field, array);
+                }
+            // The plural words challenge plays its card sounds on its third sound source.
+            if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3)
+                challenge.sounds = Enumerable.Range(0, 3).Select(i => roots[0].AddComponent<AudioSource>()).ToArray();
+            // The sobresdrújulas challenge's three games, one a level.
+            if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words)
+                Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
             // The synonyms challenge's two phrase pieces, each with its text.
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
                 synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
@@ -168,8 +182,8 @@ public static partial class Scenes
                         else Serialized(Add(go, type), 0);
                     }
                 }
-            // A challenge that takes the syllable helper or the rounded cards' group from its own object carries it beside it.
-            foreach (var helper in new[] { typeof(SyllableController), typeof(ProceduralImageGroup) })
+            // A challenge that takes the syllable helper, the rounded cards' group or the sound player from its own object carries it beside it.
+            foreach (var helper in new[] { typeof(SyllableController), typeof(ProceduralImageGroup), typeof(AudioPlayer) })
                 if (challenge.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
                         .Any(f => f.FieldType == helper) && challenge.GetComponent(helper) == null)
                     Serialized(Add(roots[0], helper.Name), 0);
@@ -367,6 +381,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
     };
