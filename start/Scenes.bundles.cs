@@ -78,6 +78,9 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
+        // The boy whose face parts the face parts challenge names.
+        ["objects/body_boy"] = "face_parts/eye; face_parts/eyebrow; face_parts/nose; face_parts/ear; face_parts/mouth; face_parts/eyelash; " +
+            "face_parts/cheek; face_parts/chin; face_parts/forehead; face_parts/hair",
         // The form-new-words challenge's syllable indicator: a circle a syllable.
         ["challenges/lin_vis_form_new_words_1/prefabs/circles_indicators.prefab"] = ": ProceduralImageGroup Form_New_Words_Indicator; Part0: UI.Image; Part1: UI.Image; " +
             "Part2: UI.Image; Part3: UI.Image; Part4: UI.Image",

@@ -382,6 +382,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
+        ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
     };
