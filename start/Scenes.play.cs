@@ -149,6 +149,12 @@ public static partial class Scenes
             // The sobresdrújulas challenge's three games, one a level.
             if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words)
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
+            // The final consonant challenge's syllable: a letter, its text drawn with a font (the editor gives every text one).
+            if (challenge is Challenge_LIN_VIS_Final_Consonant_Sound_1 consonant)
+            {
+                consonant.syllabeView.syllabePrefab.font = new Font { name = "Arial" };
+                Serialized(Add(consonant.syllabeView.syllabePrefab.gameObject, "Count_Syllables_Letter"), 0);
+            }
             // The synonyms challenge's two phrase pieces, each with its text.
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
                 synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
@@ -384,6 +390,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
+        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
     };
