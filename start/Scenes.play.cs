@@ -176,7 +176,8 @@ public static partial class Scenes
                     foreach (var name in path.Skip(1)) go = name == ".." ? go.transform.parent.gameObject : go.transform.Find(name)?.gameObject ?? Child(go, name);
                     foreach (var type in part.Length > 1 ? part[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
                     {
-                        var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type) ?? typeof(Image).Assembly.GetType("UnityEngine.UI." + type);
+                        var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type) ?? typeof(Image).Assembly.GetType("UnityEngine.UI." + type)
+                                     ?? typeof(EventTrigger).Assembly.GetType("UnityEngine.EventSystems." + type);
                         if (type == "prefab") continue;
                         if (type == "inactive")
                         {
@@ -188,6 +189,11 @@ public static partial class Scenes
                         else Serialized(Add(go, type), 0);
                     }
                 }
+            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving.
+            if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
+                foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
+                                                           (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
+                    template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
             // A challenge that takes the syllable helper, the rounded cards' group or the sound player from its own object carries it beside it.
             foreach (var helper in new[] { typeof(SyllableController), typeof(ProceduralImageGroup), typeof(AudioPlayer) })
                 if (challenge.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
@@ -391,6 +397,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
+        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "srcSyllablePrefab: prefab Text AudioSource EventTrigger; dstSyllablePrefab: prefab Text EventTrigger; " +
+            "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
     };
