@@ -81,6 +81,9 @@ public static partial class Scenes
         // The boy whose face parts the face parts challenge names.
         ["objects/body_boy"] = "face_parts/eye; face_parts/eyebrow; face_parts/nose; face_parts/ear; face_parts/mouth; face_parts/eyelash; " +
             "face_parts/cheek; face_parts/chin; face_parts/forehead; face_parts/hair",
+        // The kitchens' table, whose plate takes the plate of foods.
+        ["challenges/lin_kin_kitchen_words_diphthongs_1/prefabs/kitchen.prefab"] = "Table/plate",
+        ["challenges/lin_mat_syllable_kitchen_1/prefabs/kitchen.prefab"] = "Table/plate",
         // The form-new-words challenge's syllable indicator: a circle a syllable.
         ["challenges/lin_vis_form_new_words_1/prefabs/circles_indicators.prefab"] = ": ProceduralImageGroup Form_New_Words_Indicator; Part0: UI.Image; Part1: UI.Image; " +
             "Part2: UI.Image; Part3: UI.Image; Part4: UI.Image",

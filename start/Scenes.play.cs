@@ -399,6 +399,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
         ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "srcSyllablePrefab: prefab Text AudioSource EventTrigger; dstSyllablePrefab: prefab Text EventTrigger; " +
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
+        ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "prefabCardFilled: prefab UILetterPiece; prefabCardEmpty: prefab UILetterPieceEmpty",
+        ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "letterPrefab: prefab Text Count_Syllables_Letter",
+        ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
     };
