@@ -47,11 +47,11 @@ public static partial class Scenes
         }
         if (scene == "Challenge_Explanation")
         {
-            // The camera of the 3D companion who tells the explanation.
+            // The camera of the 3D companion who tells the explanation, with the voice that moves its mouth.
             var camera = new GameObject("CameraChallenge3D", typeof(Camera));
             camera.SetActive(false);
             roots.Add(camera);
-            Child(Child(camera, "Character"), "Companion");
+            Serialized(Add(Child(Child(camera, "Character"), "Companion"), "Speak"), 0);
         }
         if (scene.StartsWith("Challenge_") && scene != "Challenge_Explanation")
         {
@@ -68,6 +68,12 @@ public static partial class Scenes
                 grid.cardPrefab.gameObject.AddComponent<Button>().image = grid.cardPrefab.gameObject.AddComponent<Image>();
             }
             if (ChallengeObjects.TryGetValue(challenge.GetType().Name, out var carried)) Objects(challenge, carried);
+            // A linear progress bar fills an image and shows its percent in a text.
+            foreach (var bar in roots[0].GetComponentsInChildren<LinearProgressBar>(true))
+            {
+                bar.loadingBar.gameObject.AddComponent<Image>();
+                bar.textIndicator.gameObject.AddComponent<Text>();
+            }
             if (challenge is Challenge_LIN_VIS_Dobble_1 dobble)
             {
                 // The sticker template (a button image) in the grid that lays out the copies.
@@ -147,10 +153,10 @@ public static partial class Scenes
                 // that a level's buttons drag, in groups that fade in.
                 faces.faceToCreateTop.gameObject.AddComponent<Image>();
                 faces.dialogueCloudText.gameObject.AddComponent<FadingUI>();
-                foreach (var (group, count) in new[] { (faces.threeButtonsValues, 3), (faces.fourButtonsValues, 4), (faces.sixButtonsValues, 6) })
+                foreach (var (group, halves) in new[] { (faces.threeButtonsValues, 3), (faces.fourButtonsValues, 4), (faces.sixButtonsValues, 6) })
                 {
                     group.AddComponent<FadingUI>();
-                    for (int i = 0; i < count; i++) Child(group, "Button" + i).AddComponent<DragUI>();
+                    for (int i = 0; i < halves; i++) Child(group, "Button" + i).AddComponent<DragUI>();
                 }
             }
             if (challenge is Challenge_MUS_VIS_Musical_Instruments_1 instruments)
@@ -253,6 +259,104 @@ public static partial class Scenes
                     mark.fillRect = Child(mark.gameObject, "Fill").AddComponent<Image>().rectTransform;
                     mark.handleRect = Child(mark.gameObject, "Handle").AddComponent<Image>().rectTransform;
                 }
+            if (challenge is Challenge_LIN_MAT_Count_Syllables count)
+            {
+                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture).
+                count.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
+                UnityEngine.Object.DestroyImmediate(count.letterPrefab);
+                count.letterPrefab = Template("Letter", "Count_Syllables_Letter");
+                count.letterPrefab.AddComponent<Text>();
+                UnityEngine.Object.DestroyImmediate(count.numberPrefab);
+                count.numberPrefab = Template("Number", "Count_Syllables_Number");
+                count.numberPrefab.AddComponent<Animator>();
+            }
+            if (challenge is Challenge_LIN_MAT_Count_Syllables_Filling_1 filling)
+            {
+                // The circles' grid; the letter prefab (a text) and the circle to fill (its mask, brush, background and hint).
+                filling.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
+                UnityEngine.Object.DestroyImmediate(filling.letterPrefab);
+                filling.letterPrefab = Template("Letter", "Count_Syllables_Letter");
+                filling.letterPrefab.AddComponent<Text>();
+                UnityEngine.Object.DestroyImmediate(filling.fillHolePrefab);
+                filling.fillHolePrefab = Template("FillHole", "Count_Syllable_Filling_Hole");
+                // Each scene names the activity it plays.
+                filling.slug = (Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug)System.Enum.Parse(typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug), scene.Substring("Challenge_".Length));
+            }
+            // The serious and esdrújulas words challenges' two stages (the picking and the typing), faded in turn.
+            if (challenge is Challenge_LIN_VIS_Identify_Serious_Words || challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words)
+                Set(challenge, "stages", new[] { Child(roots[0], "Stage0").AddComponent<CanvasGroup>(), Child(roots[0], "Stage1").AddComponent<CanvasGroup>() });
+            if (challenge is Challenge_LIN_VIS_Form_New_Words_1 newWords)
+            {
+                // The card prefab (animated, with its picture) and the five groups faded in turn (the two cards' take the first two).
+                UnityEngine.Object.DestroyImmediate(newWords.cardPrefab);
+                newWords.cardPrefab = Template("Card", "ChallengeCard", "icon");
+                newWords.cardPrefab.AddComponent<Animator>();
+                newWords.canvasGroupFade = Enumerable.Range(0, 5).Select(i => Child(roots[0], "Fade" + i).AddComponent<CanvasGroup>()).ToArray();
+            }
+            // The colouring challenges' two pictures side by side: each one's image, its place and its container.
+            if (challenge is Challenge_LIN_VIS_Coloring_Syllables_1 || challenge is Challenge_LIN_VIS_Coloring_Consonantal_1 || challenge is Challenge_LIN_VIS_Coloring_Final_Syllable_1)
+                foreach (var (field, type) in new[] { ("images", typeof(RawImage)), ("split_rects", typeof(RectTransform)), ("containers", typeof(RectTransform)) })
+                {
+                    var array = System.Array.CreateInstance(type, 2);
+                    for (int i = 0; i < 2; i++) { var side = Child(roots[0], field + i); array.SetValue(side.GetComponent(type) ?? side.AddComponent(type), i); }
+                    Set(challenge, field, array);
+                }
+            // The plural words challenge plays its card sounds on its third sound source.
+            if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3)
+                challenge.sounds = Enumerable.Range(0, 3).Select(i => roots[0].AddComponent<AudioSource>()).ToArray();
+            // The sobresdrújulas challenge's three games, one a level.
+            if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words)
+                Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
+            // The final consonant challenge's syllable: a letter, its text drawn with a font (the editor gives every text one).
+            if (challenge is Challenge_LIN_VIS_Final_Consonant_Sound_1 consonant)
+            {
+                consonant.syllabeView.syllabePrefab.font = new Font { name = "Arial" };
+                Serialized(Add(consonant.syllabeView.syllabePrefab.gameObject, "Count_Syllables_Letter"), 0);
+            }
+            // The synonyms challenge's two phrase pieces, each with its text.
+            if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
+                synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
+            // The parts its code takes from the scene objects its fields hold.
+            if (ChallengeFieldParts.TryGetValue(challenge.GetType().Name, out var fieldParts))
+                foreach (var part in fieldParts.Split("; ").Select(l => l.Split(':')))
+                {
+                    var path = part[0].Trim().Split('/');
+                    var field = challenge.GetType().GetField(path[0]);
+                    var held = field.GetValue(challenge);
+                    var go = (held as Component)?.gameObject ?? (GameObject)held;
+                    if (part.Length > 1 && part[1].Trim().StartsWith("prefab") && path.Length == 1)
+                    {
+                        // A prefab, not an object of the scene.
+                        UnityEngine.Object.DestroyImmediate(go);
+                        go = Template(path[0]);
+                        field.SetValue(challenge, field.FieldType == typeof(GameObject) ? go : go.GetComponent(field.FieldType));
+                    }
+                    foreach (var name in path.Skip(1)) go = name == ".." ? go.transform.parent.gameObject : go.transform.Find(name)?.gameObject ?? Child(go, name);
+                    foreach (var type in part.Length > 1 ? part[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
+                    {
+                        var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type) ?? typeof(Image).Assembly.GetType("UnityEngine.UI." + type)
+                                     ?? typeof(EventTrigger).Assembly.GetType("UnityEngine.EventSystems." + type);
+                        if (type == "prefab") continue;
+                        if (type == "inactive")
+                        {
+                            // A hidden template lies in a container of its own, which the code fills with its copies and clears.
+                            if (path.Length == 1) go.transform.SetParent(Child(go.transform.parent.gameObject, path[0] + "Container").transform, false);
+                            go.SetActive(false);
+                        }
+                        else if (engine != null) go.AddComponent(engine);
+                        else Serialized(Add(go, type), 0);
+                    }
+                }
+            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving.
+            if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
+                foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
+                                                           (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
+                    template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
+            // A challenge that takes the syllable helper, the rounded cards' group or the sound player from its own object carries it beside it.
+            foreach (var helper in new[] { typeof(SyllableController), typeof(ProceduralImageGroup), typeof(AudioPlayer) })
+                if (challenge.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                        .Any(f => f.FieldType == helper) && challenge.GetComponent(helper) == null)
+                    Serialized(Add(roots[0], helper.Name), 0);
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -527,6 +631,52 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Recognize_Words_6"] = "Challenge_LIN_VIS_Recognize_Words_1",
         ["Challenge_VIS_KIN_Identify_Patterns_1"] = "VIS_KIN_Identify_Patterns_1",
         ["Challenge_VIS_NAT_3D_Coloring_Zeppelin"] = "ARColoringSceneBase",
+    };
+
+    // The parts that a challenge's code takes from the scene objects its fields hold (layout groups, a prefab's children by
+    // index): challenge -> "field/child: Component ...; ..." (children made in the order given, ".." the parent; "inactive": a template that waits hidden, "prefab": a prefab).
+    static readonly Dictionary<string, string> ChallengeFieldParts = new Dictionary<string, string>
+    {
+        ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup; optionsContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; letterPrefab: prefab Text Count_Syllables_Letter",
+        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
+            "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
+        ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
+            "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
+        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text",
+        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
+        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
+            "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
+            "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Complete_Word_CR_1"] = "phrasePrefab: inactive; optionPrefab: inactive; phrasePrefab/..: VerticalLayoutGroup; optionPrefab: VerticalLayoutGroup; optionPrefab/..: HorizontalLayoutGroup; " +
+            "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
+        ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
+        ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
+            "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
+        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
+        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text",
+        ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
+            "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; " +
+            "prefabR: inactive; prefabR/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
+        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
+        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
+        ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
+        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
+        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "srcSyllablePrefab: prefab Text AudioSource EventTrigger; dstSyllablePrefab: prefab Text EventTrigger; " +
+            "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
+        ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "prefabCardFilled: prefab UILetterPiece; prefabCardEmpty: prefab UILetterPieceEmpty",
+        ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "letterPrefab: prefab Text Count_Syllables_Letter",
+        ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
+        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
+        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
     };
 
     /// <summary>

@@ -134,7 +134,18 @@ public class HubChallengeTests
         "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Phonemic_Integration_2", "LIN_VIS_Same_Final_Syllable_1",
         "LIN_VIS_Vowel_Sequence_1", "LIN_VIS_Underline_Word_1", "LIN_VIS_Recognize_Words_Number_Syllables_1",
         "LIN_VIS_Read_Words_F_1", "LIN_VIS_Riddle_1", "LIN_VIS_Use_Qualifying_Adjectives_Correctly",
-        "LIN_VIS_Select_Demonstrative_Adjectives", "LIN_VIS_Replace_Subject_Personal_Pronoun",
+        "LIN_VIS_Select_Demonstrative_Adjectives", "LIN_VIS_Replace_Subject_Personal_Pronoun", "LIN_MAT_Count_Syllables_1",
+        "LIN_MAT_Count_Syllables_2", "LIN_MAT_Count_Syllables_3", "LIN_MAT_Count_Syllables_Filling_1",
+        "LIN_MAT_Count_Syllables_Filling_2", "LIN_MAT_Count_Syllables_Filling_3", "LIN_VIS_Identify_Hiatus_Words",
+        "LIN_VIS_Identify_Serious_Words", "LIN_VIS_Associate_Articles_1", "LIN_VIS_Identify_Verb_Time",
+        "LIN_VIS_Complete_Word_1", "LIN_VIS_Association_Initial_Letter_Word_4", "LIN_VIS_Completed_Words_Bl_1",
+        "LIN_VIS_Form_Words_Contain_1", "LIN_VIS_Identifies_Synonyms_1", "LIN_VIS_Complete_Word_CR_1",
+        "LIN_VIS_Identify_Verb_Tenses_1", "LIN_VIS_Article_Definite_Indefinite", "LIN_VIS_Correct_Use_AHA",
+        "LIN_VIS_Identify_Esdrujulas_Words", "LIN_VIS_Apply_Rules_NV_DV_BV_Venir", "LIN_VIS_Identify_Article_1",
+        "LIN_VIS_Identify_Diminutive_Words_1", "LIN_KIN_Read_Understand_Select_1", "LIN_VIS_Apply_Plural_Words_3",
+        "LIN_VIS_Identify_Sobresdrujulas_Words", "LIN_VIS_Apply_Cognates_1", "LIN_VIS_Final_Consonant_Sound_1",
+        "LIN_VIS_Build_Words_Syllables_1", "LIN_VIS_Consonant_Sequence_Cards_1", "LIN_VIS_Consonant_Sequence_Cards_2",
+        "LIN_KIN_Kitchen_Words_Diphthongs_1", "LIN_VIS_Form_New_Words_1",
     };
 
     [Fact]
