@@ -316,37 +316,6 @@ public static partial class Scenes
             // The synonyms challenge's two phrase pieces, each with its text.
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
                 synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
-            // The parts its code takes from the scene objects its fields hold.
-            if (ChallengeFieldParts.TryGetValue(challenge.GetType().Name, out var fieldParts))
-                foreach (var part in fieldParts.Split("; ").Select(l => l.Split(':')))
-                {
-                    var path = part[0].Trim().Split('/');
-                    var field = challenge.GetType().GetField(path[0]);
-                    var held = field.GetValue(challenge);
-                    var go = (held as Component)?.gameObject ?? (GameObject)held;
-                    if (part.Length > 1 && part[1].Trim().StartsWith("prefab") && path.Length == 1)
-                    {
-                        // A prefab, not an object of the scene.
-                        UnityEngine.Object.DestroyImmediate(go);
-                        go = Template(path[0]);
-                        field.SetValue(challenge, field.FieldType == typeof(GameObject) ? go : go.GetComponent(field.FieldType));
-                    }
-                    foreach (var name in path.Skip(1)) go = name == ".." ? go.transform.parent.gameObject : go.transform.Find(name)?.gameObject ?? Child(go, name);
-                    foreach (var type in part.Length > 1 ? part[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
-                    {
-                        var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type) ?? typeof(Image).Assembly.GetType("UnityEngine.UI." + type)
-                                     ?? typeof(EventTrigger).Assembly.GetType("UnityEngine.EventSystems." + type);
-                        if (type == "prefab") continue;
-                        if (type == "inactive")
-                        {
-                            // A hidden template lies in a container of its own, which the code fills with its copies and clears.
-                            if (path.Length == 1) go.transform.SetParent(Child(go.transform.parent.gameObject, path[0] + "Container").transform, false);
-                            go.SetActive(false);
-                        }
-                        else if (engine != null) go.AddComponent(engine);
-                        else Serialized(Add(go, type), 0);
-                    }
-                }
             // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving.
             if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
@@ -481,8 +450,8 @@ public static partial class Scenes
 
     // What the objects of a challenge's scene carry besides what its fields give, by the challenge's class: parts as in
     // BundleParts, each path from the object a field of the challenge holds (no path: the challenge's own object;
-    // "^Name": a holder of that name put between the object and its parent; "=field": the prefab the field holds;
-    // "field[N]": an array field of N objects).
+    // "^Name": a holder of that name put between the object and its parent; "..": the parent; "=field": the prefab the
+    // field holds; "field[N]": an array field of N objects; "inactive": a template that waits hidden).
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
         ["Challenge_LIN_VIS_Vocal_Initial_1"] = ": SyllableController",
@@ -523,6 +492,45 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
         ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: Image; prefabTextPill/Text: Text",
         ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "prefab/Text: Text",
+        ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup; optionsContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter",
+        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
+            "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
+        ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
+            "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
+        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text",
+        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
+        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
+            "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
+            "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Complete_Word_CR_1"] = "phrasePrefab: inactive; optionPrefab: inactive; phrasePrefab/..: VerticalLayoutGroup; optionPrefab: VerticalLayoutGroup; optionPrefab/..: HorizontalLayoutGroup; " +
+            "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
+        ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
+        ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
+            "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
+        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
+        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text",
+        ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
+            "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; " +
+            "prefabR: inactive; prefabR/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
+        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
+        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
+        ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
+        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
+        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; " +
+            "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
+        ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
+        ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
+        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
+        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
     };
 
     static void Objects(Challenge challenge, string parts)
@@ -565,11 +573,18 @@ public static partial class Scenes
                     go.transform.SetParent(holder.transform, false);
                     go = holder;
                 }
+                else if (name == "..") go = go.transform.parent.gameObject;
                 else go = go.transform.Find(name)?.gameObject ?? Child(go, name);
             var saved = building.ToList();
             if (prefabField != null) building.Clear();
             foreach (var type in at.Length > 1 ? at[1].Split(' ', System.StringSplitOptions.RemoveEmptyEntries) : new string[0])
-                if (Project.GetType(type) == null) { if (go.GetComponent(TypeOf(type)) == null) go.AddComponent(TypeOf(type)); }
+                if (type == "inactive")
+                {
+                    // A hidden template lies in a container of its own, which the code fills with its copies and clears.
+                    if (!at[0].Contains('/')) go.transform.SetParent(Child(go.transform.parent.gameObject, at[0].Trim() + "Container").transform, false);
+                    go.SetActive(false);
+                }
+                else if (Project.GetType(type) == null) { if (go.GetComponent(TypeOf(type)) == null) go.AddComponent(TypeOf(type)); }
                 else
                 {
                     var c = Add(go, type);
@@ -633,51 +648,6 @@ public static partial class Scenes
         ["Challenge_VIS_NAT_3D_Coloring_Zeppelin"] = "ARColoringSceneBase",
     };
 
-    // The parts that a challenge's code takes from the scene objects its fields hold (layout groups, a prefab's children by
-    // index): challenge -> "field/child: Component ...; ..." (children made in the order given, ".." the parent; "inactive": a template that waits hidden, "prefab": a prefab).
-    static readonly Dictionary<string, string> ChallengeFieldParts = new Dictionary<string, string>
-    {
-        ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup; optionsContainer: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; letterPrefab: prefab Text Count_Syllables_Letter",
-        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
-            "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
-        ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
-            "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
-        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text",
-        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
-        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
-            "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
-        ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
-            "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",
-        ["Challenge_LIN_VIS_Complete_Word_CR_1"] = "phrasePrefab: inactive; optionPrefab: inactive; phrasePrefab/..: VerticalLayoutGroup; optionPrefab: VerticalLayoutGroup; optionPrefab/..: HorizontalLayoutGroup; " +
-            "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
-        ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
-        ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
-            "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
-        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
-        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text",
-        ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
-        ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
-            "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
-        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; " +
-            "prefabR: inactive; prefabR/Text: Text",
-        ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
-        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
-        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
-        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
-        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
-        ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
-        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
-        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "srcSyllablePrefab: prefab Text AudioSource EventTrigger; dstSyllablePrefab: prefab Text EventTrigger; " +
-            "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
-        ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "prefabCardFilled: prefab UILetterPiece; prefabCardEmpty: prefab UILetterPieceEmpty",
-        ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "letterPrefab: prefab Text Count_Syllables_Letter",
-        ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
-        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
-        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
-    };
 
     /// <summary>
     /// A story's question views, hidden until a chapter's end asks one: the options (prefabs, each a button) lie out on a grid;
