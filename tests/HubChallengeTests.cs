@@ -146,6 +146,9 @@ public class HubChallengeTests
         "LIN_VIS_Identify_Sobresdrujulas_Words", "LIN_VIS_Apply_Cognates_1", "LIN_VIS_Final_Consonant_Sound_1",
         "LIN_VIS_Build_Words_Syllables_1", "LIN_VIS_Consonant_Sequence_Cards_1", "LIN_VIS_Consonant_Sequence_Cards_2",
         "LIN_KIN_Kitchen_Words_Diphthongs_1", "LIN_VIS_Form_New_Words_1",
+        "LIN_KIN_Vocal_Initial_1", "LIN_KIN_Vocal_Initial_2", "LIN_VIS_Vowel_Sequence_Cards_2", "LIN_VIS_Vowel_Initial_Relation_1",
+        "LIN_VIS_Vowel_Initial_Relation_2", "LIN_VIS_Syllable_Medial_Relation_1", "KIN_LIN_Cursive_Letters_Uppercase",
+        "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1",
     };
 
     [Fact]
