@@ -34,7 +34,7 @@ public static partial class Scenes
         ["objects/lizard_ar"] = ": Animator SoundsHandler; Lizard/CHAMeLEON_RIG/JOINTS/COG_Joint: LizardSwicherTextures; " +
             "Lizard/lizard_body: MeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask; " +
             "Lizard_branch; Lizard/fly; lizard_caterpillar_model_01",
-        ["objects/unicorn"] = "JOINTS/COG/Particles_Rainbow",
+        ["objects/unicorn"] = "JOINTS/COG/Particles_Rainbow; Part1/Part0/Part0; Part1/Part0/Part1; Part1/Part0/Part2; Part1/Part0/Part3; Part1/Part0/Part4",
         ["objects/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
             "keys_white_top/key_white_top_04; keys_white_bottom/keys_white_bottom_01; keys_white_bottom/keys_white_bottom_02; " +
             "keys_white_bottom/keys_white_bottom_03; keys_white_bottom/keys_white_bottom_04",
@@ -69,6 +69,7 @@ public static partial class Scenes
         ["objects/planet"] = "earth/earth_clouds_1; earth/earth_clouds_2",
         ["Prefabs/Experiences/Cube In All/Hub_Button"] = "Part0: MeshRenderer; Part1; Part2; Part3: MeshRenderer",
         // The 3D colouring's grid: a row, and a template card (its picture, background, name and padlock).
+        ["challenges/lin_vis_position_objects_1/prefabs/room.prefab"] = "Part0/Part0; Part0/Part1",
         ["challenges/vis_nat_3d_coloring_1/prefabs/rowselector.prefab"] = "",
         ["challenges/vis_nat_3d_coloring_1/prefabs/uicalbenixitemgrid3dcoloring.prefab"] = ": UICalbenixItemGrid3DColoring",
         // Master Pieces' selector: a row, the blank, single and folder template cards (the folder's name bar and padlock); its

@@ -321,6 +321,10 @@ public static partial class Scenes
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
                                                            (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
                     template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
+            // The phonemic synthesis cards' boxes and number buttons take a drag.
+            if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1 synthesis)
+                foreach (var trigger in synthesis.squareContainer.GetComponentsInChildren<EventTrigger>(true).Concat(synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>(true)))
+                    trigger.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.Drag });
             // A challenge that takes the syllable helper, the rounded cards' group or the sound player from its own object carries it beside it.
             foreach (var helper in new[] { typeof(SyllableController), typeof(ProceduralImageGroup), typeof(AudioPlayer) })
                 if (challenge.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
@@ -460,7 +464,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Order_Words_1"] = ": ProceduralImageGroup; phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
         ["Challenge_LIN_VIS_Phonemic_Integration_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Position_Objects_1"] = ": ProceduralImageGroup; placeIndicator: HorizontalLayoutGroup",
+        ["Challenge_LIN_VIS_Position_Objects_1"] = ": ProceduralImageGroup; placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]",
         ["Challenge_LIN_VIS_Read_Description_Word_1"] = ": ProceduralImageGroup; card/^Cards: GridLayoutGroup; card: BoxCollider2D UniversalDragNDrop Read_Description_Drag",
         ["Challenge_LIN_VIS_Read_Words_1"] = ": ProceduralImageGroup; cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": ProceduralImageGroup VerticalLayoutGroup; prefabBlock: LVRW_DR1_Block; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
@@ -470,7 +474,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1"] = ": SyllableController; rectOptions: GridLayoutGroup; rectVowels: GridLayoutGroup; raw3D/^Experience: GridLayoutGroup; raw3D: Button",
         ["Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1"] = ": SyllableController; rectOptionsFirstContainer: GridLayoutGroup; rectPiecesFirstContainer: GridLayoutGroup; rectOptionsSecondContainer: GridLayoutGroup; cgDropZone: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; dropZone: BoxCollider2D Image",
-        ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup",
+        ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Objects_Syllables_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = ": SyllableController; m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
         ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = ": SyllableController; m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
@@ -486,6 +490,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]",
         ["Challenge_LIN_VIS_Sort_Alpha"] = ": ProceduralImageGroup; prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
+        ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
+            $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
         ["Challenge_LIN_VIS_Riddle_1"] = "companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: Image Button",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",

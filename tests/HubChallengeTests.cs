@@ -148,7 +148,8 @@ public class HubChallengeTests
         "LIN_KIN_Kitchen_Words_Diphthongs_1", "LIN_VIS_Form_New_Words_1",
         "LIN_KIN_Vocal_Initial_1", "LIN_KIN_Vocal_Initial_2", "LIN_VIS_Vowel_Sequence_Cards_2", "LIN_VIS_Vowel_Initial_Relation_1",
         "LIN_VIS_Vowel_Initial_Relation_2", "LIN_VIS_Syllable_Medial_Relation_1", "KIN_LIN_Cursive_Letters_Uppercase",
-        "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1",
+        "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1", "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Manipulation_Sylabic_2",
+        "LIN_VIS_Phonemic_Synthesis_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_3",
     };
 
     [Fact]
