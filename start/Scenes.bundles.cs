@@ -125,9 +125,13 @@ public static partial class Scenes
             "Zones/Zone0/Part0; Zones/Zone0/Part1; Zones/Zone0/Part2; Zones/Zone1/Part0; Zones/Zone1/Part1; Zones/Zone1/Part2; Zones/Zone2/Part0; Zones/Zone2/Part1; Zones/Zone2/Part2",
         ["challenges/mat_vis_1_rings/prefabs/arrow.prefab"] = "",
         ["challenges/mat_vis_1_rings/prefabs/ring_fit.prefab"] = ": MeshRenderer",
-        // The sets' hubs' padlock over a card not yet open.
+        // The sets' hubs' and the consonant grids' padlock over a card not yet open.
         ["challenges/mat_vis_sets_hub_sum/prefabs/cardlocked.prefab"] = "",
         ["challenges/mat_vis_sets_hub_subtraction/prefabs/cardlocked.prefab"] = "",
+        ["challenges/lin_vis_grid_initial_consonantal_1/prefabs/cardlocked.prefab"] = "",
+        ["challenges/lin_vis_grid_final_consonantal_1/prefabs/cardlocked.prefab"] = "",
+        ["challenges/lin_vis_grid_medial_consonantal_1/prefabs/cardlocked.prefab"] = "",
+        ["challenges/lin_vis_grid_positions_consonantal/prefabs/cardlocked.prefab"] = "",
         // The LIN_VIS challenges' letter boxes, letters, sub-text and number cards, and the timer's clock and letters.
         ["challenges/lin_vis_sound_consonantal_cards_1/prefabs/letterbox.prefab"] = ": ChallengeLetterBlock",
         ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/letter.prefab"] = ": Medial_Final_Filling_Letter",

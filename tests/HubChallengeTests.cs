@@ -148,7 +148,9 @@ public class HubChallengeTests
         "LIN_KIN_Kitchen_Words_Diphthongs_1", "LIN_VIS_Form_New_Words_1",
         "LIN_KIN_Vocal_Initial_1", "LIN_KIN_Vocal_Initial_2", "LIN_VIS_Vowel_Sequence_Cards_2", "LIN_VIS_Vowel_Initial_Relation_1",
         "LIN_VIS_Vowel_Initial_Relation_2", "LIN_VIS_Syllable_Medial_Relation_1", "KIN_LIN_Cursive_Letters_Uppercase",
-        "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1",
+        "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1", "LIN_VIS_Grid_Initial_Consonantal_1",
+        "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
+        "LIN_VIS_Final_Syllable_1",
     };
 
     [Fact]
