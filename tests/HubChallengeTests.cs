@@ -150,7 +150,7 @@ public class HubChallengeTests
         "LIN_VIS_Vowel_Initial_Relation_2", "LIN_VIS_Syllable_Medial_Relation_1", "KIN_LIN_Cursive_Letters_Uppercase",
         "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1", "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Manipulation_Sylabic_2",
         "LIN_VIS_Phonemic_Synthesis_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_3",
-        "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1", "LIN_VIS_Grid_Initial_Consonantal_1",
+        "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
     };
