@@ -171,7 +171,6 @@ public static partial class Scenes
     static GameObject Syllable2D()
     {
         var syllable = Template("Syllable2D");
-        UnityEngine.Object.DontDestroyOnLoad(syllable.transform.parent.gameObject);
         syllable.AddComponent<UnityEngine.UI.Text>();
         syllable.AddComponent<InteractiveElement>().audioSource = syllable.AddComponent<AudioSource>();
         Child(syllable, "line").AddComponent<UnityEngine.UI.Image>();
@@ -182,7 +181,6 @@ public static partial class Scenes
     static GameObject Planets()
     {
         var planets = Template("Planets");
-        UnityEngine.Object.DontDestroyOnLoad(planets.transform.parent.gameObject);
         foreach (var id in new[] { "earth", "mars", "mercury", "venus", "jupiter", "saturn", "neptune", "uranus" })
         {
             var planet = Child(planets, id).AddComponent<LIN_VIS_Integration_Syllables_Space_1.Planet>();
@@ -192,10 +190,17 @@ public static partial class Scenes
         return planets;
     }
 
-    /// <summary>A prefab of an AR experience that BundleParts describes (its asset path in a bundle, or its Resources path).</summary>
+    /// <summary>A prefab of an AR experience or a challenge that BundleParts describes (its asset path in a bundle, or its Resources path).</summary>
     static GameObject BundlePrefab(string path)
     {
-        string key = path.StartsWith("assets/assetbundle/") ? path.Substring("assets/assetbundle/".Length) : path;
+        var prefab = BuildBundlePrefab(path.StartsWith("assets/assetbundle/") ? path.Substring("assets/assetbundle/".Length) : path);
+        // An asset of a bundle belongs to no scene: it outlasts the scene that loaded its bundle (a challenge's, the Loader).
+        if (prefab != null) UnityEngine.Object.DontDestroyOnLoad(prefab.transform.parent.gameObject);
+        return prefab;
+    }
+
+    static GameObject BuildBundlePrefab(string key)
+    {
         if (key.StartsWith("obj/realistic/"))
         {
             // A pet's realistic model: the pet (with what it requires: its animator, voice, sounds and collider) and its body.
@@ -211,16 +216,14 @@ public static partial class Scenes
             string name = System.IO.Path.GetFileNameWithoutExtension(key);
             var card = Template(char.ToUpper(name[0]) + name.Substring(1), name == "plus" ? null : "Sum_Sets_Group");
             card.AddComponent<ProceduralImageGroup>();
-            UnityEngine.Object.DontDestroyOnLoad(card.transform.parent.gameObject);
-            return card;
+                return card;
         }
         var tower = System.Text.RegularExpressions.Regex.Match(key, "^challenges/mat_vis_1_rings/prefabs/towers/ring_tower_(\\d+)\\.prefab$");
         if (tower.Success)
         {
             // A ring tower: as many drawn segments as its number, its drawn number and the collider its rings fit on.
             var built = Template("ring_tower_" + tower.Groups[1].Value);
-            UnityEngine.Object.DontDestroyOnLoad(built.transform.parent.gameObject);
-            built.AddComponent<BoxCollider>();
+                built.AddComponent<BoxCollider>();
             Parts(Child(built, "tower_segments"), int.Parse(tower.Groups[1].Value));
             Child(built, "number").AddComponent<MeshRenderer>();
             built.AddComponent<RIN_Tower>();
@@ -230,10 +233,21 @@ public static partial class Scenes
         {
             // The thrown ring, drawn (it finds its challenge itself; the bundle is loaded before the challenge is).
             var ring = Template("ring_trow");
-            UnityEngine.Object.DontDestroyOnLoad(ring.transform.parent.gameObject);
-            ring.AddComponent<MeshRenderer>();
+                ring.AddComponent<MeshRenderer>();
             ring.AddComponent<RIN_Ring>();
             return ring;
+        }
+        if (key == "challenges/mat_nat_1_cells/prefabs/cell.prefab")
+        {
+            // A cell (a drawn sprite with its collider and body) that moves, squishes and turns, is dragged and merges with
+            // the cell it touches, showing its plus sign; its number is a 3D text.
+            var cell = Template("cell");
+            foreach (var type in new[] { typeof(SpriteRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(Cells.CollisionDetector),
+                                         typeof(Cells.DragObject), typeof(Cells.Mover), typeof(Cells.SquishAndRotate) })
+                cell.AddComponent(type);
+            cell.GetComponent<Cells.CollisionDetector>().cellPlusSignPrefab = Template("CellPlusSign");
+            Child(cell, "Number").AddComponent<TextMesh>();
+            return cell;
         }
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();
@@ -252,8 +266,6 @@ public static partial class Scenes
         var saved = building.ToList();
         building.Clear();
         var prefab = Template(System.IO.Path.GetFileNameWithoutExtension(key));
-        // An asset of a bundle belongs to no scene: it outlasts the scene that loaded its bundle (a challenge's, the Loader).
-        UnityEngine.Object.DontDestroyOnLoad(prefab.transform.parent.gameObject);
         foreach (var part in parts.Split(';'))
         {
             var go = prefab;

@@ -882,17 +882,6 @@ public static partial class Scenes
                 number.AddComponent<ProceduralImageGroup>();
                 number.AddComponent<BoxCollider2D>();
                 return number;
-            case "assets/assetbundle/challenges/mat_nat_1_cells/prefabs/cell.prefab":
-                // A cell (a drawn sprite with its collider and body) that moves, squishes and turns, is dragged and merges with
-                // the cell it touches, showing its plus sign; its number is a 3D text.
-                var cell = Template("cell");
-                UnityEngine.Object.DontDestroyOnLoad(cell.transform.parent.gameObject);
-                foreach (var type in new[] { typeof(SpriteRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(Cells.CollisionDetector),
-                                             typeof(Cells.DragObject), typeof(Cells.Mover), typeof(Cells.SquishAndRotate) })
-                    cell.AddComponent(type);
-                cell.GetComponent<Cells.CollisionDetector>().cellPlusSignPrefab = Template("CellPlusSign");
-                Child(cell, "Number").AddComponent<TextMesh>();
-                return cell;
             case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_") || letter.StartsWith("Prefabs/Challenges/C6/Balloon"):
                 // A 3D letter or balloon: a drawn model.
                 var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
