@@ -199,6 +199,15 @@ public static partial class Scenes
         UnityParts(c.gameObject);
     }
 
+    /// <summary>Gives the object a component by its name: an engine one once, one of the project's filled as a scene's are.</summary>
+    static Component Carry(GameObject go, string type)
+    {
+        if (Project.GetType(type) == null) return go.GetComponent(TypeOf(type)) ?? go.AddComponent(TypeOf(type));
+        var c = Add(go, type);
+        Serialized(c, 0);
+        return c;
+    }
+
     static System.Type TypeOf(string name) =>
         Project.GetType(name) ?? typeof(Text).Assembly.GetType("UnityEngine.UI." + name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name)
         ?? typeof(UnityEngine.EventSystems.EventTrigger).Assembly.GetType("UnityEngine.EventSystems." + name);

@@ -273,11 +273,7 @@ public static partial class Scenes
             foreach (var name in at[0].Trim().Split('/', StringSplitOptions.RemoveEmptyEntries))
                 go = go.transform.Find(name)?.gameObject ?? Child(go, name);
             foreach (var type in at.Length > 1 ? at[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
-            {
-                var engine = typeof(GameObject).Assembly.GetType("UnityEngine." + type);
-                if (engine != null) go.AddComponent(engine);
-                else Serialized(Add(go, type), 0);
-            }
+                Carry(go, type);
         }
         building.Clear();
         building.AddRange(saved);

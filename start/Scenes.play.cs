@@ -590,11 +590,9 @@ public static partial class Scenes
                     if (!at[0].Contains('/')) go.transform.SetParent(Child(go.transform.parent.gameObject, at[0].Trim() + "Container").transform, false);
                     go.SetActive(false);
                 }
-                else if (Project.GetType(type) == null) { if (go.GetComponent(TypeOf(type)) == null) go.AddComponent(TypeOf(type)); }
                 else
                 {
-                    var c = Add(go, type);
-                    Serialized(c, 0);
+                    var c = Carry(go, type);
                     // A prefab's component holds none of the project's components: the code gives each copy those.
                     foreach (var f in SerializedFields(c.GetType()).Where(f => prefabField != null && f.FieldType.Assembly == Project))
                         if (f.GetValue(c) is Component held) { UnityEngine.Object.DestroyImmediate(held.gameObject); f.SetValue(c, null); }
