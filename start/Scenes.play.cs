@@ -67,6 +67,11 @@ public static partial class Scenes
                 grid.cardPrefab = Template("Card", "UIGridGenericCard").GetComponent<UIGridGenericCard>();
                 grid.cardPrefab.gameObject.AddComponent<Button>().image = grid.cardPrefab.gameObject.AddComponent<Image>();
             }
+            // A challenge that takes the syllable helper, the rounded cards' group or the sound player from its own object carries it beside it.
+            foreach (var helper in new[] { typeof(SyllableController), typeof(ProceduralImageGroup), typeof(AudioPlayer) })
+                if (challenge.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                        .Any(f => f.FieldType == helper) && challenge.GetComponent(helper) == null)
+                    Serialized(Add(roots[0], helper.Name), 0);
             if (ChallengeObjects.TryGetValue(challenge.GetType().Name, out var carried)) Objects(challenge, carried);
             // A linear progress bar fills an image and shows its percent in a text.
             foreach (var bar in roots[0].GetComponentsInChildren<LinearProgressBar>(true))
@@ -98,9 +103,8 @@ public static partial class Scenes
             }
             if (challenge is Challenge_LIN_VIS_Positions_Syllable_1 syllables)
             {
-                // Its syllable helper beside it; the cards' grid (faded in); the letter prefab (a text) and the card prefab
-                // (animated, with its picture and check mark).
-                Serialized(Add(roots[0], "SyllableController"), 0);
+                // The cards' grid (faded in); the letter prefab (a text) and the card prefab (animated, with its picture and
+                // check mark).
                 syllables.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
                 syllables.rectOptionsContainer.gameObject.AddComponent<CanvasGroup>();
                 UnityEngine.Object.DestroyImmediate(syllables.letterPrefab);
@@ -325,11 +329,6 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1 synthesis)
                 foreach (var trigger in synthesis.squareContainer.GetComponentsInChildren<EventTrigger>(true).Concat(synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>(true)))
                     trigger.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.Drag });
-            // A challenge that takes the syllable helper, the rounded cards' group or the sound player from its own object carries it beside it.
-            foreach (var helper in new[] { typeof(SyllableController), typeof(ProceduralImageGroup), typeof(AudioPlayer) })
-                if (challenge.GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                        .Any(f => f.FieldType == helper) && challenge.GetComponent(helper) == null)
-                    Serialized(Add(roots[0], helper.Name), 0);
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -458,38 +457,37 @@ public static partial class Scenes
     // field holds; "field[N]": an array field of N objects; "inactive": a template that waits hidden).
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
-        ["Challenge_LIN_VIS_Vocal_Initial_1"] = ": SyllableController",
-        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = ": SyllableController; rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button",
-        ["Challenge_LIN_VIS_Noun_Gender"] = ": ProceduralImageGroup; pill: Noun_Gender_Option; pill/Text: Text",
-        ["Challenge_LIN_VIS_Order_Words_1"] = ": ProceduralImageGroup; phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
+        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button",
+        ["Challenge_LIN_VIS_Noun_Gender"] = "pill: Noun_Gender_Option; pill/Text: Text",
+        ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
-        ["Challenge_LIN_VIS_Phonemic_Integration_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Position_Objects_1"] = ": ProceduralImageGroup; placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]",
-        ["Challenge_LIN_VIS_Read_Description_Word_1"] = ": ProceduralImageGroup; card/^Cards: GridLayoutGroup; card: BoxCollider2D UniversalDragNDrop Read_Description_Drag",
-        ["Challenge_LIN_VIS_Read_Words_1"] = ": ProceduralImageGroup; cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": ProceduralImageGroup VerticalLayoutGroup; prefabBlock: LVRW_DR1_Block; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
+        ["Challenge_LIN_VIS_Phonemic_Integration_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Position_Objects_1"] = "placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]",
+        ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card/^Cards: GridLayoutGroup; card: BoxCollider2D UniversalDragNDrop Read_Description_Drag",
+        ["Challenge_LIN_VIS_Read_Words_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: LVRW_DR1_Block; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
         ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Read_Words_GL_1"] = ": ProceduralImageGroup; prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
-        ["Challenge_LIN_VIS_Recognize_Words_1"] = ": SyllableController ProceduralImageGroup; cardsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1"] = ": SyllableController; rectOptions: GridLayoutGroup; rectVowels: GridLayoutGroup; raw3D/^Experience: GridLayoutGroup; raw3D: Button",
-        ["Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1"] = ": SyllableController; rectOptionsFirstContainer: GridLayoutGroup; rectPiecesFirstContainer: GridLayoutGroup; rectOptionsSecondContainer: GridLayoutGroup; cgDropZone: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; dropZone: BoxCollider2D Image",
-        ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Objects_Syllables_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = ": SyllableController; m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
-        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = ": SyllableController; m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
-        ["Challenge_LIN_VIS_Vowel_Sequence_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
-        ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = ": SyllableController; rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Read_Words_GL_1"] = "prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
+        ["Challenge_LIN_VIS_Recognize_Words_1"] = "cardsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1"] = "rectOptions: GridLayoutGroup; rectVowels: GridLayoutGroup; raw3D/^Experience: GridLayoutGroup; raw3D: Button",
+        ["Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1"] = "rectOptionsFirstContainer: GridLayoutGroup; rectPiecesFirstContainer: GridLayoutGroup; rectOptionsSecondContainer: GridLayoutGroup; cgDropZone: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; dropZone: BoxCollider2D Image",
+        ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Objects_Syllables_1"] = "rectOptionsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = "m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
+        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = "m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
+        ["Challenge_LIN_VIS_Vowel_Sequence_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
+        ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
-        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = ": ProceduralImageGroup; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
+        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
         ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Select_Element_Group_1"] = ": ProceduralImageGroup; cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
-        ["Challenge_LIN_VIS_Use_Gender_Words_1"] = ": ProceduralImageGroup; containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]",
-        ["Challenge_LIN_VIS_Sort_Alpha"] = ": ProceduralImageGroup; prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
+        ["Challenge_LIN_VIS_Sort_Alpha"] = "prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
