@@ -33,6 +33,7 @@ namespace Server
             public bool marketing, weekly, confirmed, activated, expired = true;
             public List<string> visited = new List<string>();
             public Dictionary<string, string> calbenixProducts = new Dictionary<string, string>();
+            public List<JsonObject> bookCodes = new List<JsonObject>();
             public List<Child> children = new List<Child>();
         }
 
@@ -144,6 +145,16 @@ namespace Server
         public void GrantCalbenixProduct(string email, string productSlug, DateTime expiry)
         {
             lock (gate) accounts[email].calbenixProducts[productSlug] = expiry.ToString("yyyy-MM-dd");
+        }
+
+        /// <summary>
+        /// Lists a workbook code (pleiq_home_cx) of that book's prefix (e.g. "CXA-") among the account's active codes until
+        /// expiry, as an accepted book code would. Only tests call it.
+        /// </summary>
+        public void GrantBookCode(string email, string prefix, DateTime expiry)
+        {
+            string n = Guid.NewGuid().ToString("N").ToUpperInvariant();
+            lock (gate) accounts[email].bookCodes.Add(new JsonObject { ["code"] = prefix + n[..3] + "-" + n[3..6], ["license_type"] = "pleiq_home_cx", ["license_expiry_date"] = expiry.ToString("yyyy-MM-dd") });
         }
 
         async Task Serve()
@@ -388,7 +399,8 @@ namespace Server
             ["license_type"] = a.license_type, ["license_expiry_date"] = a.license_expiry_date, ["expired"] = a.expired,
             ["children_count"] = a.children.Count, ["app_role"] = a.app_role, ["app_country"] = a.app_country,
             ["visited_experiences"] = new JsonArray(a.visited.Select(v => (JsonNode)v).ToArray()),
-            ["active_codes"] = a.code == null || !a.activated ? new JsonArray() : new JsonArray(new JsonObject { ["code"] = a.code, ["license_type"] = a.license_type, ["license_expiry_date"] = a.license_expiry_date }),
+            ["active_codes"] = new JsonArray((a.code == null || !a.activated ? new JsonNode[0] : new JsonNode[] { new JsonObject { ["code"] = a.code, ["license_type"] = a.license_type, ["license_expiry_date"] = a.license_expiry_date } })
+                .Concat(a.bookCodes.Select(c => c.DeepClone())).ToArray()),
             ["inactive_codes"] = new JsonArray(), ["calbenix_products"] = new JsonArray(a.calbenixProducts.Select(p => (JsonNode)new JsonObject { ["product_slug"] = p.Key, ["expiry_date"] = p.Value }).ToArray()),
             ["bravefen_books"] = new JsonArray(),
         };
