@@ -344,6 +344,7 @@ public class UIContinueChallenge : MonoBehaviour
     }
 
     public static bool DisplayModuleChallenge() {
+        enabledContinueChallenge = PlayerPrefs.GetInt(WelveLorInfo.CONTINUE_ACTIVITY_ACTIVED, 0) != 2;
         Debug.Log("<ui><module> DisplayModuleChallenge() - hideByProblem: " + hideByProblem + " enabledContinueChallenge: " + enabledContinueChallenge);
         if(!hideByProblem) {
             if(enabledContinueChallenge) {

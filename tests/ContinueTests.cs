@@ -1,32 +1,40 @@
-// The continue job: an activity played to its end without an exception (its completed screen shown), then played again from the level-completed screen.
+// The continue job: an activity played to its end without an exception (its completed screen shown), then played again from the level-completed screen;
+// the parents' menu continue switch decides whether that screen offers the continue module.
+using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class ContinueTests
 {
+    // Dobble played to its completed screen without an exception.
+    static ChallengeLevelCompleted Completed()
+    {
+        ChallengeLevelCompleted completed = null;
+        using var exceptions = new Exceptions();
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
+        Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
+        var game = Challenge_LIN_VIS_Dobble_1.instance;
+        Run.Until(() =>
+        {
+            completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
+            if (completed == null && game.current != null && game.GetComponent<CanvasGroup>().interactable) game.current.GetComponent<Button>().onClick.Invoke();
+            return completed != null && ChallengeController.instance.challengeFinished;
+        }, 60);
+        Host.Run(60);
+        exceptions.None();
+        return completed;
+    }
+
     [Fact]
     public void AChallengePlayedToItsEndIsPlayedAgainFromTheCompletedScreen()
     {
         Play.FreshDevice("replay");
         Play.ParentInMain();
-        ChallengeLevelCompleted completed = null;
-        using (var exceptions = new Exceptions())
-        {
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
-            Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
-            var game = Challenge_LIN_VIS_Dobble_1.instance;
-            Run.Until(() =>
-            {
-                completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
-                if (completed == null && game.current != null && game.GetComponent<CanvasGroup>().interactable) game.current.GetComponent<Button>().onClick.Invoke();
-                return completed != null && ChallengeController.instance.challengeFinished;
-            }, 60);
-            Host.Run(60);
-            // The challenge is played to its completed screen without an exception.
-            exceptions.None();
-        }
+        var completed = Completed();
         Play.Loaded.Clear();
 
         completed.buttonReset.GetComponent<Button>().onClick.Invoke();
@@ -35,5 +43,44 @@ public class ContinueTests
         Assert.Equal(new[] { "Loader", "Challenge_LIN_VIS_Dobble_1" }, Play.Loaded);
         Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
         Assert.False(ChallengeController.instance.finishChallenge);
+    }
+
+    // The parents' menu continue switch (shown outside the workbooks' mode) holds for the workbooks: with it off, the completed
+    // screen of an activity of the FSC45 workbook (its code granted, the book chosen on the shelf) shows no continue module, also
+    // after a restart; with it on, it shows it.
+    [Fact]
+    public void TheContinueSwitchDecidesWhetherTheContinueModuleShows()
+    {
+        static void Switch()
+        {
+            ParentDevice.OpenMenu();
+            Object.FindObjectsOfType<UIItemAccountExtendedDouble>().First(r => r.typeItem == TYPE_FUCTION_ACCOUT.CONTINUE_ACTIVITY).TouchButtonRight();
+            Object.FindObjectOfType<UIMenuBar>().CloseMenu();
+        }
+        static bool Shown() => Completed().rectContinueChallenge.gameObject.activeSelf;
+        static void Restart() { Host.Reset(Scenes.First); ParentDevice.Open(); }
+        // Main in the FSC45 workbook's mode (reopened when the mode changed the language).
+        static void InTheWorkbook(Action touch)
+        {
+            var ui = ParentDevice.UI;
+            touch();
+            Run.Until(() => DataController.cxMode == CXMODE.FSC45 && DataController.ARDisplay == ARDISPLAY.BOOKS && (!ui.reload || ParentDevice.UI is { } now && now != ui));
+            Host.Run(30);
+        }
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", DateTime.Today.AddYears(1)));
+        Switch();
+        ParentDevice.UI.DisplayShelfProductsCX();
+        InTheWorkbook(Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "FSC45").GetComponent<Button>().onClick.Invoke);
+        Assert.False(Shown());
+        Restart();
+        Assert.False(Shown());
+
+        // Switched on in the cubes' mode, back in the workbook's.
+        Restart();
+        ParentDevice.UI.swichModeAR.TouchButton();
+        Run.Until(() => DataController.ARDisplay == ARDISPLAY.CUBES);
+        Switch();
+        InTheWorkbook(ParentDevice.UI.swichModeAR.TouchButton);
+        Assert.True(Shown());
     }
 }

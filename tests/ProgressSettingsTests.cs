@@ -613,13 +613,21 @@ public class ProgressSettingsTests
         Assert.Equal(0, ParentDevice.UI.canvasGroupUITestAccessMenu.alpha);
     }
 
-    // F: the account section offers every row the code shows a licensed parent; the content row opens the activity catalogue over a
-    // stopped camera, and the Calbenix switch, with no Calbenix product, opens its code window, which turns away another product's code.
+    // F: the account section offers every row the code shows a licensed parent; the first start and the content row open the activity
+    // catalogue over a stopped camera, which is on again once the catalogue closes, and the Calbenix switch, with no Calbenix
+    // product, opens its code window, which turns away another product's code.
     [Fact]
     public void MenuRowsOpenTheContentAndTheCalbenixCodeWindow()
     {
         ParentDevice.Saved("menu-rows");
         ParentDevice.Open();
+        Run.Until(() => DataController.vuforiaHasInitialized);
+        var ui = ParentDevice.UI;
+        var catalogue = ui.uIWindowsAccessActivities;
+        Assert.Equal((1f, false), (catalogue.canvasGroup.alpha, ui.vuforiaBehaviour.enabled));
+        catalogue.HideWindowsAccessActivities();
+        Host.Frame();
+        Assert.True(ui.vuforiaBehaviour.enabled && ui.lightsCamera.activeSelf);
         ParentDevice.OpenMenu();
         var account = ParentDevice.UI.menuWindows.uIMenuAccountSection;
         var shown = account.contentScrollView.GetComponentsInChildren<UIItemAccountNormal>().Select(r => r.typeItem).ToArray();
@@ -629,17 +637,18 @@ public class ProgressSettingsTests
         Assert.Contains(TYPE_FUCTION_ACCOUT.LICENSE, shown);
         Assert.Contains(TYPE_FUCTION_ACCOUT.ROLE, shown);
         Assert.DoesNotContain(TYPE_FUCTION_ACCOUT.ELIMINATE, shown);
-        var catalogue = ParentDevice.UI.uIWindowsAccessActivities;
-        catalogue.HideWindowsAccessActivities();
         using (var exceptions = new Exceptions())
         {
             ParentDevice.Row(TYPE_FUCTION_ACCOUT.CONTENT).TouchButton();
             Host.Frame();
             exceptions.None();
         }
-        Assert.False(ParentDevice.UI.vuforiaBehaviour.enabled);
+        Assert.False(ui.vuforiaBehaviour.enabled || ui.lightsCamera.activeSelf);
         Assert.Equal(1f, catalogue.canvasGroup.alpha);
         Assert.Contains(catalogue.contentScrollActivities.GetComponentsInChildren<UIAccessActivityElement>(), c => c.info.slugActivity == "LIN_VIS_Dobble_1");
+        catalogue.HideWindowsAccessActivities();
+        Host.Frame();
+        Assert.True(ui.vuforiaBehaviour.enabled && ui.lightsCamera.activeSelf);
 
         account.itemModeCalbenix.TouchButton();
         var window = account.windowsCalbenix;
