@@ -12,9 +12,12 @@ public static partial class Scenes
     {
         foreach (var root in roots) UnityParts(root);
         // Windows wait hidden until the code shows them.
-        foreach (var window in building.Where(c => c.GetType().Name.StartsWith("UIWindows")).ToArray())
+        foreach (var window in building.Where(c => c.GetType().Name.StartsWith("UIWindows") || c.GetType().Name.StartsWith("UICalbenixWindows")).ToArray())
             foreach (var f in window.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (f.GetValue(window) is CanvasGroup group) Hidden(group);
+        // A Calbenix process window rests on its first view, its sent view and its companion's camera and lights off.
+        foreach (var window in building.Where(c => c.GetType().Name.StartsWith("UICalbenixWindowsProcess")).ToArray())
+            foreach (var part in new[] { "view2", "cameraCompanionWindows", "lightsCompanionWindows" }) (Get(window, part) as GameObject)?.SetActive(false);
         // The play-time tracker reports every minute.
         if (Held("TimeTracker") is Component tracker) Set(tracker, "reportInterval", 60f);
         // Each language selector has a row of flags for the main language and one for the second, one flag per app language.

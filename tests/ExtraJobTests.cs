@@ -120,27 +120,33 @@ public class ExtraJobTests
         return card;
     }
 
-    // The Calbenix shelf: the cover of an owned product turns Calbenix mode on.
-    [Fact]
-    public void CalbenixCoverOfAnOwnedProductTurnsCalbenixModeOn()
+    // The parent picks the product's cover on the Calbenix shelf (Calbenix mode, which speaks Spanish) and, in the Main
+    // scene the mode reopens, opens the activities catalogue: its cards.
+    static UIAccessActivityElement[] CalbenixCatalogue(string product)
     {
-        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
         var ui = UnityEngine.Object.FindObjectOfType<UIController>();
-
         ui.DisplayShelfProductsCalbenix();
-        ui.gridShelf.itemsCalbenix.Single(c => c.slugItem == "ACOL1").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-
-        Assert.Equal(ARDISPLAY.CALBENIX, DataController.ARDisplay);
-        Assert.Equal("ACOL1", PlayerPrefs.GetString("MODE_CALBENIX"));
-
-        // Its catalogue, in the Main scene the mode reopens: a card for each Calbenix activity, those of ACOL1 open.
-        using var exceptions = new Exceptions();
+        ui.gridShelf.itemsCalbenix.Single(c => c.slugItem == product).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UnityEngine.Object.FindObjectOfType<UIController>() != ui);
         Host.Frame();
         var catalogue = UnityEngine.Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
         catalogue.ShowWindowsAccessActivities();
         Host.Frame();
-        var cards = Play.Cards(catalogue.contentScrollActivities);
+        return Play.Cards(catalogue.contentScrollActivities);
+    }
+
+    // The Calbenix shelf: the cover of an owned product turns Calbenix mode on.
+    [Fact]
+    public void CalbenixCoverOfAnOwnedProductTurnsCalbenixModeOn()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
+
+        using var exceptions = new Exceptions();
+        var cards = CalbenixCatalogue("ACOL1");
+
+        Assert.Equal(ARDISPLAY.CALBENIX, DataController.ARDisplay);
+        Assert.Equal("ACOL1", PlayerPrefs.GetString("MODE_CALBENIX"));
+        // Its catalogue, in the Main scene the mode reopens: a card for each Calbenix activity, those of ACOL1 open.
         var info = WelveLorInfo.instance.accessInfo;
         Assert.Equal(info.hubsCalbenix.Concat(info.hubsCalbenixPets).SelectMany(h => h.activities).Select(a => a.slugActivity).Distinct().OrderBy(s => s),
             cards.Select(c => c.info.slugActivity).OrderBy(s => s));
@@ -194,26 +200,23 @@ public class ExtraJobTests
         Assert.Null(marker.GetComponent<VisualLoaderExperience>());
     }
 
-    // A Calbenix art challenge opened from the activities catalogue.
-    static T CalbenixChallenge<T>(string slug) where T : Challenge
+    // A Calbenix art challenge opened from its card in the catalogue of that product's Calbenix mode: it opens on its grid,
+    // no window over it.
+    static T CalbenixChallenge<T>(string slug, string product = "ACOL1") where T : Challenge
     {
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(new ActivityInfo
-        {
-            slugActivity = slug, slugIntelligence = "VIS", typeActivity = TYPE_ACTIVITY.CHALLENGE, haveTutorial = false,
-        }, true);
+        CalbenixCatalogue(product).Single(c => c.info.slugActivity == slug).GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_" + slug);
         Host.Run(5);
-        return UnityEngine.Object.FindObjectOfType<T>();
+        var challenge = UnityEngine.Object.FindObjectOfType<T>();
+        Assert.All(challenge.GetComponentsInChildren<MonoBehaviour>(true).Where(w => w.GetType().Name.StartsWith("UICalbenixWindows")),
+            w => Assert.Equal(0f, ((CanvasGroup)w.GetType().GetField("canvasGroup").GetValue(w)).alpha));
+        return challenge;
     }
 
     // The 3D colouring challenge and its template of the flower (ACOL1) in its grid.
-    static UICalbenixItemGrid3DColoring FlowerTemplate()
-    {
-        var challenge = CalbenixChallenge<Challenge_VIS_NAT_3D_Coloring_1>("VIS_NAT_3D_Coloring_1");
-        challenge.windowsProcess.HideWindowsProcess();
-        UIViewsController.instance.TurnOffCanvasGroup(challenge.windowsActivation.canvasGroup);
-        return challenge.gridOptions.Single(t => t.infoObject.slugObject3D == "flower");
-    }
+    static UICalbenixItemGrid3DColoring FlowerTemplate(string product = "ACOL1") =>
+        CalbenixChallenge<Challenge_VIS_NAT_3D_Coloring_1>("VIS_NAT_3D_Coloring_1", product)
+            .gridOptions.Single(t => t.infoObject.slugObject3D == "flower");
 
     [Fact]
     public void CalbenixTemplateIsEmailedAndItsPdfOpened()
@@ -223,7 +226,7 @@ public class ExtraJobTests
         var template = FlowerTemplate();
         var process = template.mainScript.windowsProcess;
         // The grid shows the templates by name, the product's open.
-        Assert.Equal(new[] { "Flower", "Planet", "Rainbow" }, template.mainScript.gridOptions.Select(t => t.textObject.text));
+        Assert.Equal(new[] { "Flor", "Planeta", "Arcoíris" }, template.mainScript.gridOptions.Select(t => t.textObject.text));
         Assert.False(template.padlock.activeSelf);
 
         template.Touch();
@@ -239,16 +242,18 @@ public class ExtraJobTests
     }
 
     [Fact]
-    public void MasterPiecesFolderIsEmailedAndItsPdfOpened()
+    public void MasterPiecesFolderIsEmailedItsPdfOpenedAndATemplatePainted()
     {
         Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
         using var exceptions = new Exceptions();
         var pieces = CalbenixChallenge<Challenge_VIS_KIN_Master_Pieces_Calbenix_1>("VIS_KIN_Master_Pieces_Calbenix_1");
         var process = pieces.windowsProcess;
-        process.HideWindowsProcess();
-        // Its template folders, those of ACOL1 open.
-        Assert.Equal(new[] { "Animals", "Farm" }, pieces.gridOptions.Where(f => f.enableProduct).Select(f => f.textBarName.text));
-        Assert.Equal(4, pieces.gridOptions.Count);
+        var companion = UIViewsController.instance.companionMsg.textMessage;
+        string shown() => companion.text + string.Concat(pieces.GetComponentsInChildren<UnityEngine.UI.Text>(true).Select(t => t.text));
+        // Its template folders, each named after its own, those of ACOL1 open; no text is missing.
+        Assert.Equal(new[] { "Animales", "Granja", "Pueblos originarios", "Dinosaurios" }, pieces.gridOptions.Select(f => f.textBarName.text));
+        Assert.Equal(new[] { "Animales", "Granja" }, pieces.gridOptions.Where(f => f.enableProduct).Select(f => f.textBarName.text));
+        Assert.DoesNotContain("<NF", shown());
 
         pieces.gridOptions[0].Touch();
         Run.Until(() => process.canvasGroup.alpha == 1f);
@@ -259,6 +264,14 @@ public class ExtraJobTests
         int opened = Host.OpenedURLs.Count;
         process.TouchButtonOpenLink();
         Assert.Equal(new[] { "https://downloads.example/Assets/PDF/CALBENIX/welvelor_calbenix_2d_animals.pdf" }, Host.OpenedURLs.Skip(opened));
+
+        // The folder's templates; the first one chosen is painted on.
+        process.OpenCategory();
+        pieces.contentFolder.GetComponentsInChildren<UITemplateDrawOption_Calbenix>().First(t => t.type == TypeTemplateOption.SINGLE_DRAW).Touch();
+        Host.Run(2);
+        Assert.Equal("template_calbenix_chilean_animals_1", pieces.rawImageTemplate.texture.name);
+        Assert.Equal("¡Vamos a pintar!", companion.text);
+        Assert.DoesNotContain("<NF", shown());
         exceptions.None();
     }
 
@@ -284,9 +297,9 @@ public class ExtraJobTests
     [Fact]
     public void CalbenixTemplateWithoutItsProductAsksForACode()
     {
-        Extra.ParentInMain();
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "AMAR1", DateTime.Today.AddYears(1)));
         using var exceptions = new Exceptions();
-        var template = FlowerTemplate();
+        var template = FlowerTemplate("AMAR1");
 
         template.Touch();
 
