@@ -56,6 +56,27 @@ public static partial class Scenes
             "xylophone/xylophone_bar_04; xylophone/xylophone_bar_05; xylophone/xylophone_bar_06; xylophone/xylophone_bar_07; xylophone/xylophone_bar_08",
         ["objects/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
         ["objects/zeppelin"] = ": Animator SoundsHandler",
+        // The books' page characters: each with its sounds and, but the rain and the pronouns' group, its animator, on itself
+        // or on its model (Part0; the ghost's body inside its mover). Their environments carry their ambience's sounds (the
+        // rule below).
+        ["objects/airplane"] = ": Animator SoundsHandler",
+        ["objects/dragon"] = "Part0: Animator; : SoundsHandler",
+        ["objects/frog"] = ": Animator SoundsHandler",
+        ["objects/ghost"] = "Part0: Animator; Part0/Part0: Animator; : SoundsHandler",
+        ["objects/ladybug"] = ": Animator SoundsHandler",
+        ["objects/nnandu"] = ": Animator SoundsHandler",
+        ["objects/penguin"] = ": Animator SoundsHandler",
+        ["objects/pig"] = ": Animator SoundsHandler",
+        ["objects/pig_cl"] = ": Animator SoundsHandler",
+        ["objects/pronouns_cal20"] = ": SoundsHandler",
+        ["objects/rabbit"] = ": Animator SoundsHandler",
+        ["objects/rain"] = ": SoundsHandler",
+        ["objects/rocket"] = "Part0: Animator; : SoundsHandler",
+        ["objects/sheep"] = ": Animator SoundsHandler",
+        ["objects/spider"] = ": Animator SoundsHandler",
+        ["objects/witch"] = "Part0: Animator; : SoundsHandler",
+        // The play button of a page's story or poem, which plays the clip it is given.
+        ["Button Experience Play/button_experience_play"] = ": ButtonExperiencePlay",
         // The QUADAVIK cover's and the fair stand's characters and props, and the handwriting books' guides.
         ["objects/star"] = "star_container/Particles_Rainbow; star_container/Particle_System_Star; star_container/star_eyes; Part1",
         ["objects/cx_cal30_sytaro"] = "Part0: Animator; : SoundsHandler",
@@ -254,10 +275,11 @@ public static partial class Scenes
         if (!BundleParts.TryGetValue(key, out var parts))
         {
             // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged; the island's residues, drawn;
-            // the citizens' faces.
+            // an experience's environment, with the sounds of its ambience; the citizens' faces.
             if (key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) parts = "";
             else if (key.StartsWith("challenges/nat_kin_recycle_ocean_1/prefabs2/")) parts = ": Rigidbody BoxCollider DragWasteObject";
             else if (key.StartsWith("challenges/nat_kin_1_recycle/prefabs/recycling_")) parts = ": MeshRenderer";
+            else if (key.StartsWith("env/")) parts = ": SoundsHandler";
             else if (key.StartsWith("Prefabs/Emotions/") && !key.Contains("hair"))
                 parts = ": UI.ProceduralImage.ProceduralImage ProceduralImageResponsiveBorder FaceExpressionUICreator; starShapeContainer: UI.Image";
             else return null;
