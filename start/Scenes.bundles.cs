@@ -7,7 +7,8 @@ using UnityEngine;
 public static partial class Scenes
 {
     // An experience's prefabs by their path in the bundle (or in Resources), each part "child/child: Component Component"
-    // (no path: the prefab itself; children are made in the order given, PartN where the code takes them by index only).
+    // (no path: the prefab itself; children are made in the order given, PartN where the code takes them by index only;
+    // "^Name": a holder of that name put between the object and its parent, as in ChallengeObjects).
     static readonly Dictionary<string, string> BundleParts = new Dictionary<string, string>
     {
         ["objects/apple"] = ": SoundsHandler; Part0: Animator",
@@ -56,6 +57,38 @@ public static partial class Scenes
             "xylophone/xylophone_bar_04; xylophone/xylophone_bar_05; xylophone/xylophone_bar_06; xylophone/xylophone_bar_07; xylophone/xylophone_bar_08",
         ["objects/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
         ["objects/zeppelin"] = ": Animator SoundsHandler",
+        // The books' pages' characters: animated on their first child (the fish also on its child's first child, the nail
+        // knocked down there) or on themselves; the butterfly's nest, whose third child goes outside the cubes' mode.
+        ["objects/athlete"] = ": SoundsHandler; Part0: Animator",
+        ["objects/banana"] = "Part0: Animator",
+        ["objects/bat"] = ": Animator SoundsHandler",
+        ["objects/butterfly"] = ": Animator SoundsHandler",
+        ["env/nest_environment"] = "Part0; Part1; Part2",
+        ["objects/fish"] = ": SoundsHandler; Part0: Animator; Part0/Part0: Animator",
+        ["objects/flute"] = ": SoundsHandler; Part0: Animator",
+        ["objects/gorilla"] = ": SoundsHandler; Part0: Animator",
+        ["objects/gramophone"] = ": SoundsHandler; Part0: Animator",
+        ["objects/island"] = ": Animator SoundsHandler",
+        ["objects/nail_clavo"] = ": SoundsHandler; Part0: Nail_Clavo_Move",
+        ["objects/primate"] = ": SoundsHandler; Part0: Animator",
+        ["objects/racquet"] = ": SoundsHandler; Part0: Animator",
+        ["objects/rhino"] = ": SoundsHandler; Part0: Animator",
+        ["objects/shark"] = ": Animator SoundsHandler",
+        ["objects/skull"] = ": SoundsHandler; Part0: Animator",
+        ["objects/sunflower"] = ": SoundsHandler; Part0: Animator",
+        ["objects/tiger"] = ": SoundsHandler; Part0: Animator",
+        ["objects/trumpet"] = ": Animator SoundsHandler",
+        ["objects/zebra"] = ": Animator SoundsHandler",
+        // The sound blackboards (their text's container in a board the code hides while loading) and the kites' game (on
+        // the prefab's first child, with its syllable helper and the companion whose eyes follow the camera); the mirror
+        // that the intrapersonal companion's eyes look at (its first child).
+        ["Prefabs/CX/Blackboards/blackboard_sound_1"] = ": LIN_VIS_Blackboard_Sound_1; bbContainer/^Board",
+        ["Prefabs/CX/Blackboards/blackboard_sound_2"] = ": LIN_VIS_Blackboard_Sound_1; bbContainer/^Board",
+        ["Prefabs/CX/Blackboards/blackboard_sound_3"] = ": LIN_VIS_Blackboard_Sound_1; bbContainer/^Board",
+        ["Prefabs/CX/Blackboards/blackboard_sound_4"] = ": LIN_VIS_Blackboard_Sound_1; bbContainer/^Board",
+        ["Prefabs/CX/Blackboards/blackboard_sound_5"] = ": LIN_VIS_Blackboard_Sound_1; bbContainer/^Board",
+        ["Prefabs/CX/lin_vis_medial_consonant_exp_1"] = "Part0: LIN_VIS_Medial_Consonant_Exp_1 SyllableController; Part0/companionObj: CompanionEyes",
+        ["Prefabs/Experiences/Mirror/Mirror"] = "Part0",
         // The QUADAVIK cover's and the fair stand's characters and props, and the handwriting books' guides.
         ["objects/star"] = "star_container/Particles_Rainbow; star_container/Particle_System_Star; star_container/star_eyes; Part1",
         ["objects/cx_cal30_sytaro"] = "Part0: Animator; : SoundsHandler",
@@ -271,7 +304,13 @@ public static partial class Scenes
             var go = prefab;
             string[] at = part.Split(':');
             foreach (var name in at[0].Trim().Split('/', StringSplitOptions.RemoveEmptyEntries))
-                go = go.transform.Find(name)?.gameObject ?? Child(go, name);
+                if (name.StartsWith("^"))
+                {
+                    var holder = Child(go.transform.parent.gameObject, name.Substring(1));
+                    go.transform.SetParent(holder.transform, false);
+                    go = holder;
+                }
+                else go = go.transform.Find(name)?.gameObject ?? Child(go, name);
             foreach (var type in at.Length > 1 ? at[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
                 Carry(go, type);
         }

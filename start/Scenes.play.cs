@@ -370,12 +370,13 @@ public static partial class Scenes
         roots.Add(ar);
         var controller = Add(ar, "PleIQARController");
         Serialized(controller, 0);
-        // The companion model shown in the hubs and experiences is animated, wears its accessories and speaks; it has its
-        // shadow and a body that holds what it wears.
+        // The companion model shown in the hubs and experiences is animated, wears its accessories, speaks and turns its eyes
+        // to what it looks at; it has its shadow and a body that holds what it wears.
         var model = ((PleIQARController)controller).companionPreprocessed;
         model.AddComponent<Animator>();
         Serialized(Add(model, "CompanionAccesoriesSwitcher"), 0);
         Serialized(Add(model, "Speak"), 0);
+        Serialized(Add(model, "CompanionEyes"), 0);
         Child(model, "Companion_Shadow").AddComponent<MeshRenderer>();
         Child(Child(Child(model, "Companion_Container"), "Body_Controller"), "Body");
         Set(controller, "objVisualLoaderExp", Template("VisualLoaderExperience", "VisualLoaderHandler"));
@@ -883,6 +884,13 @@ public static partial class Scenes
                 var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
                 model.AddComponent<MeshRenderer>();
                 return model;
+            case "Prefabs/CX/lin_vis_medial_consonant_exp_1":
+                // The kites' game (BundleParts): the UI controller it hides is the scene's, which it finds by name.
+                var kites = BundlePrefab(path);
+                var game = kites.GetComponentInChildren<LIN_VIS_Medial_Consonant_Exp_1>(true);
+                UnityEngine.Object.DestroyImmediate(game.uicontroller.gameObject);
+                game.uicontroller = null;
+                return kites;
             default:
                 return BundlePrefab(path);
         }
