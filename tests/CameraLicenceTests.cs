@@ -1,6 +1,6 @@
 // The way into AR from Main: the camera permission the app asks for, the cube faces a parent's licence opens and the book
-// covers and pages (each showing its experience without an exception, a page only if its book is open to the parent), the
-// cube a face takes, and the object a face shows kept under its own slug.
+// covers and pages (each showing its experience without an exception, a page only if its book is open to the parent; a page's
+// hub of an owned book), the cube a face takes, and the object a face shows kept under its own slug.
 using System.Linq;
 using RalraRa;
 using UnityEngine.Android;
@@ -54,6 +54,29 @@ public class CameraLicenceTests
             UnityEngine.Host.Run(90);
             Assert.True(exceptions.All.Count == 0, face + ": " + string.Join(" | ", exceptions.All.Select(e => e.Message + e.StackTrace)));
         }
+    }
+
+    [Fact]
+    public void AnOwnedBooksPageHubShowsItsTypesActivitiesAndOneOpens()
+    {
+        Play.FreshDevice("book-hub");
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
+        UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.cxMode == CXMODE.TLN1 &&
+                        DataController.ARDisplay == ARDISPLAY.BOOKS);
+        UnityEngine.Host.Run(30);
+
+        // The tracing page's hub ("TracingUpLow") holds the book's letters to trace and the pattern trace, not the blocked button.
+        Play.Marker(PleIQARController.CX_TLN1.trackables[7].nameTrackable).SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
+        var buttons = UnityEngine.Object.FindObjectsOfType<HubButtonInfo>();
+        Assert.Equal(new[] { "KIN_LIN_1_Uppercase", "KIN_LIN_2_Lowercase", "KIN_VIS_Pattern_Trace_1" },
+            buttons.Select(b => b.infoActivity.slugActivity).OrderBy(s => s));
+
+        buttons.Single(b => b.infoActivity.slugActivity == "KIN_LIN_1_Uppercase").SendMessage("OnMouseDown", null);
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_Explanation");
+        Assert.Equal("KIN_LIN_1_Uppercase", ChallengeController.instance.challengePlayed);
     }
 
     [Fact]

@@ -221,7 +221,7 @@ public class PlayTests
         Host.Run(11 * 30);
         Assert.True(question.activeSelf);
 
-        // "No": the catalogue opens on its books tab, a card for each of the books' activities (locked in the trial) and no
+        // "No": the catalogue opens on its books tab, a card for each of the books' activities (locked but the trial's own) and no
         // card of the cubes' activities in view; a card tells in which book its activity is found.
         using var exceptions = new Exceptions();
         Object.FindObjectOfType<PleIQRemindersTracking>().scriptVisualReminder.TouchNoOption();
@@ -238,9 +238,15 @@ public class PlayTests
         Assert.Subset(cards.Select(c => c.info.imgActivity).ToHashSet(), handwriting);
         Assert.True(windows.contentScrollBooks.gameObject.activeInHierarchy);
         Assert.False(windows.contentScrollActivities.gameObject.activeInHierarchy);
-        cards[0].GetComponentInChildren<Button>().onClick.Invoke();
+        var locked = cards.First(c => !c.info.inTrial);
+        locked.GetComponentInChildren<Button>().onClick.Invoke();
         Assert.Equal(1f, windows.canvasGroupMoreInfo.alpha);
-        Assert.EndsWith("\"" + DataController.instance.GetTextUI("ui_cx_" + cards[0].info.books[0].ToString().ToLower()) + "\"", windows.textTitleMoreInfo.text);
+        Assert.EndsWith("\"" + DataController.instance.GetTextUI("ui_cx_" + locked.info.books[0].ToString().ToLower()) + "\"", windows.textTitleMoreInfo.text);
+        // The books row set Spanish, in which the trial's space letters (a book's activity too) open.
+        Assert.Equal("ES", WelveLorInfo.instance.LANGUAGE_APP);
+        cards.Single(c => c.info.slugActivity == "LIN_VIS_2_Space").GetComponentInChildren<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+        Assert.Equal("LIN_VIS_2_Space", ChallengeController.instance.challengePlayed);
         exceptions.None();
     }
 
