@@ -18,7 +18,7 @@ public static partial class Scenes
         ["env/elephant_environment"] = ": SoundsHandler; SightWordController (2)",
         ["objects/crocodile"] = ": Animator SoundsHandler",
         ["objects/dolphin"] = ": SoundsHandler; Part0: Animator; Part0/Part0",
-        ["objects/elephant"] = ": Animator SoundsHandler",
+        ["objects/elephant"] = ": Animator SoundsHandler MatSwap; ELEFANT_RIG/Elephant_GEO/group1/Part0",
         ["objects/flower"] = ": Animator SoundsHandler",
         ["env/flower_environment"] = ": SoundsHandler",
         ["objects/house"] = ": Animator SoundsHandler; Body_2/walls: MeshRenderer",
@@ -34,7 +34,7 @@ public static partial class Scenes
         ["objects/lizard_ar"] = ": Animator SoundsHandler; Lizard/CHAMeLEON_RIG/JOINTS/COG_Joint: LizardSwicherTextures; " +
             "Lizard/lizard_body: MeshRenderer; Lizard/lizard_eye_left: MeshRenderer; Lizard/lizard_eye_right: MeshRenderer; pleiq_cube_mask; " +
             "Lizard_branch; Lizard/fly; lizard_caterpillar_model_01",
-        ["objects/unicorn"] = "JOINTS/COG/Particles_Rainbow; Part1/Part0/Part0; Part1/Part0/Part1; Part1/Part0/Part2; Part1/Part0/Part3; Part1/Part0/Part4",
+        ["objects/unicorn"] = ": Animator SoundsHandler; JOINTS/COG/Particles_Rainbow; JOINTS/COG/Spine_joint2; Part1/Part0/Part0; Part1/Part0/Part1; Part1/Part0/Part2; Part1/Part0/Part3; Part1/Part0/Part4",
         ["objects/organ"] = ": SoundsHandler; keys_white_top/key_white_top_01; keys_white_top/key_white_top_02; keys_white_top/key_white_top_03; " +
             "keys_white_top/key_white_top_04; keys_white_bottom/keys_white_bottom_01; keys_white_bottom/keys_white_bottom_02; " +
             "keys_white_bottom/keys_white_bottom_03; keys_white_bottom/keys_white_bottom_04",
@@ -57,16 +57,36 @@ public static partial class Scenes
         ["objects/yeti"] = ": Animator SoundsHandler; JumpDust1: ParticleSystem; JumpDust2: ParticleSystem",
         ["objects/zeppelin"] = ": Animator SoundsHandler",
         // The QUADAVIK cover's and the fair stand's characters and props, and the handwriting books' guides.
-        ["objects/star"] = "star_container/Particles_Rainbow; star_container/Particle_System_Star; star_container/star_eyes; Part1",
+        ["objects/star"] = "star_container: Animator; star_container/Particles_Rainbow; star_container/Particle_System_Star; star_container/star_eyes; Part1; " +
+            ": SoundsHandler CompanionEyes",
         ["objects/cx_cal30_sytaro"] = "Part0: Animator; : SoundsHandler",
         ["objects/cx_cal12_abril"] = "Part0: Animator; : SoundsHandler",
         ["objects/cx_cal40_beto"] = "Part0: Animator; : SoundsHandler",
+        ["objects/cx_cal11_max"] = "Part0: Animator; : SoundsHandler",
+        ["objects/cx_cal20_rex"] = "Part0: Animator; : SoundsHandler",
+        // The CAL covers' rooms (one of whose variants the cover shows), the TLN and FSC covers' scenes and the props the
+        // FSC covers hide or ride on, and the TLN2 cover's hot air balloon (a companion rides on its base).
+        ["objects/rainbow_cover_cal"] = "Part0; Part1",
+        ["objects/forest_cover_cal12"] = "Part0; Part1; Part2",
+        ["objects/sports_cover_cal20"] = "Part0; Part1; Part2",
+        ["objects/cover_tln1_ar"] = "Generators; tree_main",
+        ["objects/cover_tln2_ar"] = "chair",
+        ["objects/island"] = "Island/Coconuts; Island/Island_terrain; Island/Palm; island_coconut_model_01; SightWordController; " +
+            "SightWordController (1); SightWordController (2); SightWordController (3)",
+        ["objects/hot_air"] = "hotair_balloon_model_v01/balloon_base",
+        ["objects/dog"] = "Part0: Animator; : SoundsHandler",
+        ["prefabs/cover_tln2_hot_air_balloon_container.prefab"] = "cover_tln2_hot_air_balloon/balloon_base",
+        // The bee that carries the honey on its joint; the eating scene's companion, who takes the foods.
+        ["objects/bee"] = ": Animator SoundsHandler; bee_joints/grp_scale_joint/jnt_COG_01",
+        ["objects/eating_cal20"] = "companion_eating_cal20: Animator SoundsHandler Speak Companion_Eating_CAL20",
         ["objects/companion_gus"] = "Gus Body/companion_gus_model_animated/grp_joints/grp_jnt_scale/jnt_root/jnt_spine_01/jnt_spine_02; Gus Body/Part1; " +
             ": Companion_Gus Speak",
         ["objects/rocket_val"] = "Part0: Animator; : SoundsHandler",
         ["objects/stand_mx_2024"] = "Plane (1); ap1; : SoundsHandler",
         ["objects/spacehelmet"] = "companion_spacehelmet_model_v01/space_helmet_glass_frame",
         ["objects/planet"] = "earth/earth_clouds_1; earth/earth_clouds_2",
+        // The TLN1 cover's canvas: its vowel grid.
+        ["Prefabs/UI/UICover_tln1_canvas"] = ": Cover_TLN1_Grid",
         ["Prefabs/Experiences/Cube In All/Hub_Button"] = "Part0: MeshRenderer; Part1; Part2; Part3: MeshRenderer",
         // The 3D colouring's grid: a row, and a template card (its picture, background, name and padlock).
         ["challenges/lin_vis_position_objects_1/prefabs/room.prefab"] = "Part0/Part0; Part0/Part1",
@@ -277,6 +297,8 @@ public static partial class Scenes
         }
         building.Clear();
         building.AddRange(saved);
+        // The elephant's two looks (MatSwap), the second of which the TLN1 cover gives its first elephant.
+        if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
         return prefab;
     }
 }
