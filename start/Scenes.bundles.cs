@@ -89,7 +89,6 @@ public static partial class Scenes
         ["objects/flute"] = ": SoundsHandler; Part0: Animator",
         ["objects/gorilla"] = ": SoundsHandler; Part0: Animator",
         ["objects/gramophone"] = ": SoundsHandler; Part0: Animator",
-        ["objects/island"] = ": Animator SoundsHandler",
         ["objects/nail_clavo"] = ": SoundsHandler; Part0: Nail_Clavo_Move",
         ["objects/primate"] = ": SoundsHandler; Part0: Animator",
         ["objects/racquet"] = ": SoundsHandler; Part0: Animator",
@@ -125,7 +124,7 @@ public static partial class Scenes
         ["objects/sports_cover_cal20"] = "Part0; Part1; Part2",
         ["objects/cover_tln1_ar"] = "Generators; tree_main",
         ["objects/cover_tln2_ar"] = "chair",
-        ["objects/island"] = "Island/Coconuts; Island/Island_terrain; Island/Palm; island_coconut_model_01; SightWordController; " +
+        ["objects/island"] = ": Animator SoundsHandler; Island/Coconuts; Island/Island_terrain; Island/Palm; island_coconut_model_01; SightWordController; " +
             "SightWordController (1); SightWordController (2); SightWordController (3)",
         ["objects/hot_air"] = "hotair_balloon_model_v01/balloon_base",
         ["objects/dog"] = "Part0: Animator; : SoundsHandler",

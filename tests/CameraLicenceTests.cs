@@ -1,6 +1,6 @@
 // The way into AR from Main: the camera permission the app asks for, the cube faces a parent's licence opens and the book
-// covers and pages (each showing its experience without an exception, a page only if its book is open to the parent; a page's
-// hub of an owned book), the cube a face takes, and the object a face shows kept under its own slug.
+// covers and pages of the books the parent owns (each showing its experience without an exception, in the cubes' mode and in
+// its book's own mode; a page's hub), the cube a face takes, and the object a face shows kept under its own slug.
 using System.Linq;
 using RalraRa;
 using UnityEngine.Android;
@@ -28,32 +28,74 @@ public class CameraLicenceTests
     public void ALicensedParentsCubeFacesAndBookPagesShowTheirExperiences()
     {
         Play.FreshDevice("licensed-faces");
-        Play.ParentInMain();
+        Extra.ParentInMain(OwnEveryBook);
         // The letter, number and symbol faces of the shipped marker list (a companion face opens a hub).
         var cubes = new[] { PleIQARController.Cube1, PleIQARController.Cube2, PleIQARController.Cube3, PleIQARController.Cube4,
                             PleIQARController.Cube5, PleIQARController.Cube6, PleIQARController.Cube7, PleIQARController.Cube8 };
         var faces = cubes.SelectMany(c => c.trackables.Values).Where(t => !t.Contains("companion"));
-        // Every book cover and page: those of the books open to every account (QUADAVIK, CIMX) show; the others want a code
-        // of their book, which the parent has not.
-        var pages = typeof(PleIQARController).GetFields().Where(f => f.FieldType == typeof(WelveLorBookCX))
-            .SelectMany(f => ((WelveLorBookCX)f.GetValue(null)).trackables.Values).ToList();
-        var hidden = pages.Where(p => p.book is not ("QUADAVIK" or "CIMX")).Select(p => p.nameTrackable).ToList();
 
-        foreach (var face in faces.Concat(pages.Select(p => p.nameTrackable)))
+        foreach (var face in faces) Scan(face);
+        // Every book cover and page, in the cubes' mode: the parent owns every book (the TV's marker is of none).
+        foreach (var page in Pages()) Scan(page.nameTrackable, !string.IsNullOrEmpty(page.book));
+    }
+
+    [Fact]
+    public void EveryBooksPagesShowTheirExperiencesInTheBooksOwnMode()
+    {
+        Extra.ParentInMain(OwnEveryBook); // the app reads its marker lists as it starts
+        foreach (var book in Pages().GroupBy(p => p.book).Where(b => !string.IsNullOrEmpty(b.Key)).ToList())
         {
-            var marker = Play.Marker(face);
-            bool shows = !hidden.Contains(face);
-            using var exceptions = new Exceptions();
-            marker.SetStatus(TrackableBehaviour.Status.TRACKED);
-            // Its experience (or hub) is built from its bundles' prefabs and plays a while; then the marker leaves the camera.
-            Run.Until(() => !shows || marker.GetComponents<Letter>().Any(l => !(l is VisualLoaderExperience)) &&
-                                      marker.GetComponent<AsyncExperienceLoader>() is not { IsLoading: true });
-            UnityEngine.Host.Run(90);
-            Assert.True(shows == (marker.GetComponent<WelveLorGeneration>() != null), face);
-            marker.SetStatus(TrackableBehaviour.Status.NO_POSE);
-            UnityEngine.Host.Run(90);
-            Assert.True(exceptions.All.Count == 0, face + ": " + string.Join(" | ", exceptions.All.Select(e => e.Message + e.StackTrace)));
+            // Each book on a device just started, chosen on the shelf; the coin counter's hidden toggle opens the handwriting
+            // books CAL30 and CAL40 here instead of their own app.
+            Extra.ParentInMain(OwnEveryBook);
+            if (book.Key is "CAL30" or "CAL40")
+            {
+                var coins = UnityEngine.Object.FindObjectOfType<UICoinsIndicator>();
+                for (int i = 0; i < 20; i++) coins.Touch();
+                Run.Until(() => UnityEngine.Object.FindObjectOfType<UICoinsIndicator>() is { } reloaded && reloaded != coins);
+            }
+            OpenBook(book.Key);
+            foreach (var page in book) Scan(page.nameTrackable);
         }
+    }
+
+    /// <summary>A code of every book among the parent's active codes (the test's own call, as accepted codes would list them).</summary>
+    static void OwnEveryBook(string email)
+    {
+        foreach (char c in "ABCDEFHIJKLMNOPQRSTUV") Servers.Server.GrantBookCode(email, "CX" + c + "-", System.DateTime.Today.AddYears(1));
+    }
+
+    /// <summary>The covers and pages of every book that the app's marker lists hold.</summary>
+    static System.Collections.Generic.List<InfoPage> Pages() => typeof(PleIQARController).GetFields().Where(f => f.FieldType == typeof(WelveLorBookCX))
+        .SelectMany(f => ((WelveLorBookCX)f.GetValue(null)).trackables.Values).ToList();
+
+    /// <summary>Chooses the book on the shelf, which reopens Main in its mode.</summary>
+    static void OpenBook(string book)
+    {
+        UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().First(c => c.slugItem == book).GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.cxMode.ToString() == book &&
+                        DataController.ARDisplay == ARDISPLAY.BOOKS);
+        UnityEngine.Host.Run(30);
+    }
+
+    /// <summary>
+    /// The marker comes into view: its experience (or hub) is built from its bundles' prefabs and plays a while; then the marker
+    /// leaves the camera. Nothing throws.
+    /// </summary>
+    static void Scan(string face, bool shows = true)
+    {
+        var marker = Play.Marker(face);
+        using var exceptions = new Exceptions();
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        var end = System.DateTime.Now.AddSeconds(shows ? 3 : 0);
+        while (System.DateTime.Now < end && !(marker.GetComponents<Letter>().Any(l => !(l is VisualLoaderExperience)) &&
+                                              marker.GetComponent<AsyncExperienceLoader>() is not { IsLoading: true })) UnityEngine.Host.Frame();
+        UnityEngine.Host.Run(90);
+        Assert.True(shows == (marker.GetComponent<WelveLorGeneration>() != null), face);
+        marker.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        UnityEngine.Host.Run(90);
+        Assert.True(exceptions.All.Count == 0, face + ": " + string.Join(" | ", exceptions.All.Select(e => e.Message + e.StackTrace)));
     }
 
     [Fact]
