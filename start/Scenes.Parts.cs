@@ -211,6 +211,14 @@ public static partial class Scenes
         return c;
     }
 
+    /// <summary>Puts a holder of that name between the object and its parent ("^Name" in the parts' tables); gives the holder.</summary>
+    static GameObject Holder(GameObject go, string name)
+    {
+        var holder = Child(go.transform.parent.gameObject, name);
+        go.transform.SetParent(holder.transform, false);
+        return holder;
+    }
+
     static System.Type TypeOf(string name) =>
         Project.GetType(name) ?? typeof(Text).Assembly.GetType("UnityEngine.UI." + name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name)
         ?? typeof(UnityEngine.EventSystems.EventTrigger).Assembly.GetType("UnityEngine.EventSystems." + name);

@@ -345,13 +345,7 @@ public static partial class Scenes
             var go = prefab;
             string[] at = part.Split(':');
             foreach (var name in at[0].Trim().Split('/', StringSplitOptions.RemoveEmptyEntries))
-                if (name.StartsWith("^"))
-                {
-                    var holder = Child(go.transform.parent.gameObject, name.Substring(1));
-                    go.transform.SetParent(holder.transform, false);
-                    go = holder;
-                }
-                else go = go.transform.Find(name)?.gameObject ?? Child(go, name);
+                go = name.StartsWith("^") ? Holder(go, name.Substring(1)) : go.transform.Find(name)?.gameObject ?? Child(go, name);
             foreach (var type in at.Length > 1 ? at[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
                 Carry(go, type);
         }

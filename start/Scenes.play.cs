@@ -572,12 +572,7 @@ public static partial class Scenes
                 }
                 else if (go == challenge.gameObject && challenge.GetType().GetField(name)?.GetValue(challenge) is UnityEngine.Object held)
                     go = held as GameObject ?? ((Component)held).gameObject;
-                else if (name.StartsWith("^"))
-                {
-                    var holder = Child(go.transform.parent.gameObject, name.Substring(1));
-                    go.transform.SetParent(holder.transform, false);
-                    go = holder;
-                }
+                else if (name.StartsWith("^")) go = Holder(go, name.Substring(1));
                 else if (name == "..") go = go.transform.parent.gameObject;
                 else go = go.transform.Find(name)?.gameObject ?? Child(go, name);
             var saved = building.ToList();
