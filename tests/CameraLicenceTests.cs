@@ -48,12 +48,7 @@ public class CameraLicenceTests
             // Each book on a device just started, chosen on the shelf; the coin counter's hidden toggle opens the handwriting
             // books CAL30 and CAL40 here instead of their own app.
             Extra.ParentInMain(OwnEveryBook);
-            if (book.Key is "CAL30" or "CAL40")
-            {
-                var coins = UnityEngine.Object.FindObjectOfType<UICoinsIndicator>();
-                for (int i = 0; i < 20; i++) coins.Touch();
-                Run.Until(() => UnityEngine.Object.FindObjectOfType<UICoinsIndicator>() is { } reloaded && reloaded != coins);
-            }
+            if (book.Key is "CAL30" or "CAL40") HandwritingMockups();
             OpenBook(book.Key);
             foreach (var page in book) Scan(page.nameTrackable);
         }
@@ -73,10 +68,18 @@ public class CameraLicenceTests
     static void OpenBook(string book)
     {
         UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
-        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().First(c => c.slugItem == book).GetComponent<Button>().onClick.Invoke();
+        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == book).GetComponent<Button>().onClick.Invoke();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.cxMode.ToString() == book &&
                         DataController.ARDisplay == ARDISPLAY.BOOKS);
         UnityEngine.Host.Run(30);
+    }
+
+    /// <summary>The coin counter's 20th tap turns on the handwriting books' mockups and reloads Main; CAL30 and CAL40 then open here.</summary>
+    static void HandwritingMockups()
+    {
+        var coins = UnityEngine.Object.FindObjectOfType<UICoinsIndicator>();
+        for (int i = 0; i < 20; i++) coins.Touch();
+        Run.Until(() => UnityEngine.Object.FindObjectOfType<UICoinsIndicator>() is { } reloaded && reloaded != coins);
     }
 
     /// <summary>
@@ -101,13 +104,8 @@ public class CameraLicenceTests
     [Fact]
     public void AnOwnedBooksPageHubShowsItsTypesActivitiesAndOneOpens()
     {
-        Play.FreshDevice("book-hub");
         Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
-        UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
-        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<Button>().onClick.Invoke();
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.cxMode == CXMODE.TLN1 &&
-                        DataController.ARDisplay == ARDISPLAY.BOOKS);
-        UnityEngine.Host.Run(30);
+        OpenBook("TLN1");
 
         // The tracing page's hub ("TracingUpLow") holds the book's letters to trace and the pattern trace, not the blocked button.
         Play.Marker(PleIQARController.CX_TLN1.trackables[7].nameTrackable).SetStatus(TrackableBehaviour.Status.TRACKED);
@@ -154,15 +152,9 @@ public class CameraLicenceTests
         Play.FreshDevice("cal30-hub");
         Play.ParentInMain();
 
-        // The coin counter's 20th tap turns on the handwriting books' mockups and reloads Main; CAL30 then opens without a code.
-        var coins = UnityEngine.Object.FindObjectOfType<UICoinsIndicator>();
-        for (int i = 0; i < 20; i++) coins.Touch();
-        Run.Until(() => UnityEngine.Object.FindObjectOfType<UICoinsIndicator>() is { } reloaded && reloaded != coins);
-        UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
-        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "CAL30").GetComponent<Button>().onClick.Invoke();
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.cxMode == CXMODE.CAL30 &&
-                        DataController.ARDisplay == ARDISPLAY.BOOKS);
-        UnityEngine.Host.Run(30);
+        // With the handwriting books' mockups on, CAL30 opens without a code.
+        HandwritingMockups();
+        OpenBook("CAL30");
 
         // The book's first page: Sytaro's hub holds the page's activity, not the blocked hub's one button.
         using var exceptions = new Exceptions();
