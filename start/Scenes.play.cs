@@ -521,6 +521,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
             "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; " +
             "prefabR: inactive; prefabR/Text: Text",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",

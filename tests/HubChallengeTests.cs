@@ -153,6 +153,7 @@ public class HubChallengeTests
         "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
+        "LIN_VIS_Identify_Conjunctions", "LIN_VIS_Identify_Subject_Predicate", "LIN_VIS_Read_Words_CL_1",
     };
 
     [Fact]
