@@ -227,9 +227,28 @@ public static partial class Scenes
         ["challenges/lin_vis_recognize_words_number_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         ["challenges/lin_vis_read_words_f_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
         ["challenges/lin_vis_read_words_f_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
-        // The boy whose face parts the face parts challenge names.
+        // The boy whose face parts the face parts challenge names (and whose body parts the body parts challenge names).
         ["objects/body_boy"] = "face_parts/eye; face_parts/eyebrow; face_parts/nose; face_parts/ear; face_parts/mouth; face_parts/eyelash; " +
-            "face_parts/cheek; face_parts/chin; face_parts/forehead; face_parts/hair",
+            "face_parts/cheek; face_parts/chin; face_parts/forehead; face_parts/hair; " +
+            "body_parts/leg; body_parts/foot; body_parts/knee; body_parts/elbow; body_parts/wrist; body_parts/ankle; body_parts/thumb; body_parts/chest",
+        // The body parts' dragged word; the r words' and gender words' word and bucket.
+        ["challenges/lin_vis_body_parts_1/prefabs/bodypartdrag.prefab"] = ": UI.Image BoxCollider2D UniversalDragNDrop LIN_VIS_Body_Parts_BodyPieceDrag",
+        ["challenges/lin_vis_recognize_strong_soft_r_2/prefabs/word.prefab"] = ": UI.Image BoxCollider2D UniversalDragNDrop SSR2_Word",
+        ["challenges/lin_vis_recognize_strong_soft_r_2/prefabs/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button SSR2_Bucket",
+        ["challenges/lin_vis_use_gender_words_1/prefabs/word.prefab"] = ": UI.Image BoxCollider2D UniversalDragNDrop UGW_Word",
+        ["challenges/lin_vis_use_gender_words_1/prefabs/bucket.prefab"] = ": UI.Image BoxCollider2D UGW_Bucket",
+        // The colour mixer's buckets (the transparent one fills its paint; the paint bucket's parts and the drop are drawn)
+        // and its dragged UI bucket (drawn from its camera); the step drawing's row and object card.
+        ["challenges/vis_mat_color_mixer_1/bucket/bucket_transparent.prefab"] = ": EmptyBucket; paint/Part0: MeshRenderer",
+        ["challenges/vis_mat_color_mixer_1/bucket/bucket_paint.prefab"] = "Part0: MeshRenderer",
+        ["challenges/vis_mat_color_mixer_1/gout/paint_gout.prefab"] = ": MeshRenderer",
+        ["challenges/vis_mat_color_mixer_1/prefab/bucket.prefab"] = ": UI.RawImage BoxCollider2D VIS_MAT_BucketDrag",
+        ["challenges/vis_mat_color_mixer_2/bucket/bucket_transparent.prefab"] = ": EmptyBucket; paint/Part0: MeshRenderer",
+        ["challenges/vis_mat_color_mixer_2/bucket/bucket_paint.prefab"] = "Part0: MeshRenderer",
+        ["challenges/vis_mat_color_mixer_2/gout/paint_gout.prefab"] = ": MeshRenderer",
+        ["challenges/vis_mat_color_mixer_2/prefab/bucket.prefab"] = ": UI.RawImage BoxCollider2D VIS_MAT_BucketDrag",
+        ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",
+        ["challenges/vis_mat_step_drawing_1/prefabs/uicalbenixitemgridstepdrawing.prefab"] = ": CanvasGroup CalbenixStepDrawingItem",
         // The kitchens' table, whose plate takes the plate of foods.
         ["challenges/lin_kin_kitchen_words_diphthongs_1/prefabs/kitchen.prefab"] = "Table/plate",
         ["challenges/lin_mat_syllable_kitchen_1/prefabs/kitchen.prefab"] = "Table/plate",

@@ -153,6 +153,7 @@ public class HubChallengeTests
         "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
+        "LIN_KIN_Listening_Relation_Words_1", "LIN_KIN_Read_Relation_1", "LIN_KIN_Read_Relation_Words_1", "LIN_KIN_Words_Rhyme_Relation_1", "LIN_VIS_Body_Parts_1", "LIN_VIS_Recognize_Strong_Soft_R_2", "LIN_VIS_Use_Gender_Words_1", "KIN_LIN_1_Uppercase", "KIN_LIN_2_Lowercase", "KIN_MAT_1_Numbers", "KIN_MAT_2_Shapes", "KIN_MAT_2_Numbers", "VIS_KIN_Identify_Volumes_1", "VIS_KIN_Identify_Patterns_1", "VIS_MAT_Color_Mixer_1", "VIS_MAT_Color_Mixer_2", "VIS_MAT_Step_Drawing_1",
     };
 
     [Fact]
