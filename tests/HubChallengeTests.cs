@@ -146,14 +146,21 @@ public class HubChallengeTests
         "LIN_VIS_Identify_Sobresdrujulas_Words", "LIN_VIS_Apply_Cognates_1", "LIN_VIS_Final_Consonant_Sound_1",
         "LIN_VIS_Build_Words_Syllables_1", "LIN_VIS_Consonant_Sequence_Cards_1", "LIN_VIS_Consonant_Sequence_Cards_2",
         "LIN_KIN_Kitchen_Words_Diphthongs_1", "LIN_VIS_Form_New_Words_1",
-        "LIN_KIN_Vocal_Initial_1", "LIN_KIN_Vocal_Initial_2", "LIN_VIS_Vowel_Sequence_Cards_2", "LIN_VIS_Vowel_Initial_Relation_1",
+        "LIN_KIN_Vocal_Initial_1", "LIN_KIN_Vocal_Initial_2", "LIN_VIS_Vowel_Sequence_Cards_2",
+        "LIN_VIS_Vowel_Initial_Relation_1",
         "LIN_VIS_Vowel_Initial_Relation_2", "LIN_VIS_Syllable_Medial_Relation_1", "KIN_LIN_Cursive_Letters_Uppercase",
-        "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1", "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Manipulation_Sylabic_2",
+        "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1", "LIN_VIS_Manipulation_Sylabic_1",
+        "LIN_VIS_Manipulation_Sylabic_2",
         "LIN_VIS_Phonemic_Synthesis_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_3",
         "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
         "LIN_VIS_Identify_Conjunctions", "LIN_VIS_Identify_Subject_Predicate", "LIN_VIS_Read_Words_CL_1",
+        "LIN_KIN_Listening_Relation_Words_1", "LIN_KIN_Read_Relation_1", "LIN_KIN_Read_Relation_Words_1",
+        "LIN_KIN_Words_Rhyme_Relation_1", "LIN_VIS_Body_Parts_1", "LIN_VIS_Recognize_Strong_Soft_R_2",
+        "LIN_VIS_Use_Gender_Words_1", "KIN_LIN_1_Uppercase", "KIN_LIN_2_Lowercase", "KIN_MAT_1_Numbers",
+        "KIN_MAT_2_Shapes", "KIN_MAT_2_Numbers", "VIS_KIN_Identify_Volumes_1", "VIS_KIN_Identify_Patterns_1",
+        "VIS_MAT_Color_Mixer_1", "VIS_MAT_Color_Mixer_2", "VIS_MAT_Step_Drawing_1",
     };
 
     [Fact]
