@@ -320,6 +320,27 @@ public static partial class Scenes
             // The synonyms challenge's two phrase pieces, each with its text.
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
                 synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
+            // The Fl words' answer cards.
+            if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
+            // The J and RR words' answer cards, each with its word.
+            if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
+            if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
+            // The article's picture cards, two in each level's container (shown when its level comes).
+            if (challenge is Challenge_LIN_VIS_Select_Image_Article_1 article)
+                article.containersPerLevel = Enumerable.Range(0, 3).Select(i => { var level = Child(roots[0], "Level" + i); Cards(level, 2); level.SetActive(i == 0); return level.transform; }).ToArray();
+            // The nouns' and the personal pronouns' texts, selected over their TMP texts.
+            if (challenge is Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 nouns) nouns.selector.textMesh = nouns.selector.gameObject.AddComponent<TMPro.TextMeshPro>();
+            if (challenge is Challenge_LIN_VIS_identify_Personal_Pronouns_1 pronouns) pronouns.selector.textMesh = pronouns.selector.gameObject.AddComponent<TMPro.TextMeshPro>();
+            // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
+            // child), one slot over it and one under it, each side's slots in that side's drop area.
+            if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
+            {
+                var place = Child(roots[0], "shelf");
+                var look = Child(place, "LookAt");
+                foreach (var point in new[] { "Look", "Camera" }) Child(look, point);
+                position.places = new List<Challenge_LIN_VIS_Position_Objects_1.Place> { new Challenge_LIN_VIS_Position_Objects_1.Place {
+                    id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 1), under = Slots(Child(place, "Under"), 1) } };
+            }
             // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving.
             if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
@@ -463,8 +484,11 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
         ["Challenge_LIN_VIS_Phonemic_Integration_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Position_Objects_1"] = "placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]",
+        ["Challenge_LIN_VIS_Position_Objects_1"] = "placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]; dropBox: MeshRenderer BoxCollider",
         ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card/^Cards: GridLayoutGroup; card: BoxCollider2D UniversalDragNDrop Read_Description_Drag",
+        ["Challenge_LIN_VIS_Read_Words_Fl_1"] = "image: AudioSource InteractiveElement",
+        ["Challenge_LIN_VIS_Select_Words_J_1"] = "image: AudioSource",
+        ["Challenge_LIN_VIS_Select_Image_Article_1"] = "text: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Read_Words_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: LVRW_DR1_Block; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
         ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
@@ -487,7 +511,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
         ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
-        ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]",
+        ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]; " +
+            "prefabOption/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption/DragOpt/..: inactive; prefabOption2/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption2/DragOpt/..: inactive; " +
+            "prefabBox: Image BoxCollider2D WSP_Box; prefabBox/uiText/..: inactive",
         ["Challenge_LIN_VIS_Sort_Alpha"] = "prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
@@ -756,6 +782,16 @@ public static partial class Scenes
     }
 
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
+
+    /// <summary>Answer cards on the challenge's canvas, each animated, with its sound, its word (a text) and, as a scene gives it, its picture and check mark.</summary>
+    static ChallengeCard[] Cards(GameObject parent, int count) => Enumerable.Range(0, count).Select(i =>
+    {
+        var card = Child(parent, "Card" + i);
+        card.AddComponent<Animator>();
+        card.AddComponent<AudioSource>();
+        Child(card, "Text").AddComponent<Text>();
+        return (ChallengeCard)Carry(card, "ChallengeCard");
+    }).ToArray();
 
     static List<Sprite> Sprites(int count) =>
         Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();

@@ -153,6 +153,7 @@ public class HubChallengeTests
         "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
+        "LIN_VIS_Position_Objects_1", "LIN_VIS_Read_Words_Fl_1", "LIN_VIS_Recognize_Common_Proper_Nouns_1", "LIN_VIS_Select_Image_Article_1", "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1", "LIN_VIS_Words_Singular_Plural_1", "LIN_VIS_identify_Personal_Pronouns_1",
     };
 
     [Fact]
