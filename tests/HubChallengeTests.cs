@@ -161,6 +161,9 @@ public class HubChallengeTests
         "LIN_VIS_Use_Gender_Words_1", "KIN_LIN_1_Uppercase", "KIN_LIN_2_Lowercase", "KIN_MAT_1_Numbers",
         "KIN_MAT_2_Shapes", "KIN_MAT_2_Numbers", "VIS_KIN_Identify_Volumes_1", "VIS_KIN_Identify_Patterns_1",
         "VIS_MAT_Color_Mixer_1", "VIS_MAT_Color_Mixer_2", "VIS_MAT_Step_Drawing_1",
+        "LIN_VIS_Position_Objects_1", "LIN_VIS_Read_Words_Fl_1", "LIN_VIS_Recognize_Common_Proper_Nouns_1",
+        "LIN_VIS_Select_Image_Article_1", "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1",
+        "LIN_VIS_Words_Singular_Plural_1", "LIN_VIS_identify_Personal_Pronouns_1",
     };
 
     [Fact]
