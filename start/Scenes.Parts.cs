@@ -208,6 +208,8 @@ public static partial class Scenes
         if (Project.GetType(type) == null) return go.GetComponent(TypeOf(type)) ?? go.AddComponent(TypeOf(type));
         var c = Add(go, type);
         Serialized(c, 0);
+        // The inspector data a scene or prefab gives that type (Resources/SceneData/<type>), as Play gives a scene's own.
+        if (Resources.Load<TextAsset>("SceneData/" + c.GetType().Name) is TextAsset data) JsonUtility.FromJsonOverwrite(data.text, c);
         return c;
     }
 

@@ -8,7 +8,8 @@ public static partial class Scenes
 {
     // An experience's prefabs by their path in the bundle (or in Resources), each part "child/child: Component Component"
     // (no path: the prefab itself; children are made in the order given, PartN where the code takes them by index only;
-    // "^Name": a holder of that name put between the object and its parent, as in ChallengeObjects).
+    // "^Name": a holder of that name put between the object and its parent, as in ChallengeObjects; "inactive": a template
+    // that waits hidden).
     static readonly Dictionary<string, string> BundleParts = new Dictionary<string, string>
     {
         ["objects/apple"] = ": SoundsHandler; Part0: Animator",
@@ -238,6 +239,22 @@ public static partial class Scenes
             "Part2: UI.Image; Part3: UI.Image; Part4: UI.Image",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
+        // The notes runner's road chunk (moving, its drawn road), and the scene's assets with the music particles.
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_road_chunk.prefab"] = ": RUN_Chunk; MusicalRoadChunk: MeshRenderer",
+        ["challenges/mus_vis_1_notes_runner/prefabs/scene_assets.prefab"] = "fx_music: ParticleSystem",
+        // The claw machine's world: its claw (animated, its collider and cable) and the box and creature templates, hidden (a
+        // box painted on its drawn part, with its name; a creature drawn, falling, with its word).
+        ["challenges/lin_kin_machine_words_1/prefabs/3dworld.prefab"] = ": Machine_3DWorld; m_claw: Animator BoxCollider LineRenderer; m_box: inactive Machine_Box; m_box/box: MeshRenderer; " +
+            "m_char: inactive Machine_Char MeshRenderer Rigidbody BoxCollider; m_char/Text: TextMesh",
+        // The monster of letters (its voice, mouth, bubbles and crumbs, and the hint bubble on its spine joint) and its cookies (the
+        // letter's text in a holder).
+        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_monster_01.prefab"] = ": MonsterOfCookies AudioSource Animator BoxCollider2D; MouthInside; " +
+            "Color Bubble Particles: AudioSource; Color Bubble Particles/Particle System 1: ColorBubblesParticles; Color Bubble Particles/Particle System 2: ColorBubblesParticles; " +
+            "Crumb Particles: ColorBubblesParticles; Character_cookie_monster_rig_wip_03:grp_RIG_cookie_monster/Character_cookie_monster_rig_wip_03:grp_joint/" +
+            "Character_cookie_monster_rig_wip_03:grp_scale_joint/Character_cookie_monster_rig_wip_03:jnt_COG_01/Character_cookie_monster_rig_wip_03:jnt_spine_01/HelpingBubble: ActionOnMouseEvents3D",
+        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie.prefab"] = ": Drag3DSimple RotateObject; Part0/Part0: TextMesh MeshRenderer",
+        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie_square.prefab"] = ": Drag3DSimple RotateObject; Part0/Part0: TextMesh MeshRenderer",
+        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie_star.prefab"] = ": Drag3DSimple RotateObject; Part0/Part0: TextMesh MeshRenderer",
     };
 
     /// <summary>A syllable of the syllables-in-space word: a text that sounds when touched, over its blank's line.</summary>
@@ -327,11 +344,12 @@ public static partial class Scenes
         if (!BundleParts.TryGetValue(key, out var parts))
         {
             // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged; the island's residues, drawn;
-            // an experience's environment, with the sounds of its ambience; the citizens' faces.
+            // an experience's environment, with the sounds of its ambience; the notes runner's 3D letters, drawn; the citizens' faces.
             if (key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) parts = "";
             else if (key.StartsWith("challenges/nat_kin_recycle_ocean_1/prefabs2/")) parts = ": Rigidbody BoxCollider DragWasteObject";
             else if (key.StartsWith("challenges/nat_kin_1_recycle/prefabs/recycling_")) parts = ": MeshRenderer";
             else if (key.StartsWith("env/")) parts = ": SoundsHandler";
+            else if (key.StartsWith("challenges/mus_vis_1_notes_runner/yellow3d/")) parts = ": MeshRenderer";
             else if (key.StartsWith("Prefabs/Emotions/") && !key.Contains("hair"))
                 parts = ": UI.ProceduralImage.ProceduralImage ProceduralImageResponsiveBorder FaceExpressionUICreator; starShapeContainer: UI.Image";
             else return null;
@@ -343,16 +361,20 @@ public static partial class Scenes
         foreach (var part in parts.Split(';'))
         {
             var go = prefab;
-            string[] at = part.Split(':');
+            // (A name may hold a colon, as a rig's joints do: the components follow ": ".)
+            string[] at = part.Split(": ");
             foreach (var name in at[0].Trim().Split('/', StringSplitOptions.RemoveEmptyEntries))
                 go = name.StartsWith("^") ? Holder(go, name.Substring(1)) : go.transform.Find(name)?.gameObject ?? Child(go, name);
             foreach (var type in at.Length > 1 ? at[1].Split(' ', StringSplitOptions.RemoveEmptyEntries) : new string[0])
-                Carry(go, type);
+                if (type == "inactive") go.SetActive(false);
+                else Carry(go, type);
         }
         building.Clear();
         building.AddRange(saved);
         // The elephant's two looks (MatSwap), the second of which the TLN1 cover gives its first elephant.
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
+        // The claw machine's creature shows its word on its text.
+        if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature) creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
         return prefab;
     }
 }

@@ -119,6 +119,37 @@ public static partial class Scenes
                     : scene.Contains("Final") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.final : syllables.syllableLocation;
             }
             if (challenge is Challenge_C2 tracing) Tracing(tracing);
+            // The nouns' shelf keeps its object template by name as it clears the copies.
+            if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns) nouns.g01_shelfObject.name = "CLONE";
+            // The adjectives' description field holds its texts first, under its border.
+            if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives) adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
+            if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
+            {
+                // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first.
+                UnityEngine.Object.DestroyImmediate(crossword.crossWordEngine.eventsCallback);
+                crossword.crossWordEngine.eventsCallback = crossword.gameObject;
+            }
+            // The notes runner's playlist: one song, as its song files read (a speed line, then a note a line: the scale, by the
+            // names the code gives the notes).
+            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner) runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+            if (challenge is Challenge_LIN_KIN_Machine_Words_1 machine)
+            {
+                // The claw machine's world is the bundle's, which it makes itself.
+                UnityEngine.Object.DestroyImmediate(machine.world.gameObject);
+                machine.world = null;
+            }
+            if (challenge is Challenge_LIN_VIS_1_Monster_Letters monster)
+            {
+                // The letters' menu scrolls its row of cards, laid out once they exist; it waits, off, until the cards are made.
+                var scroll = monster.lettersMenu.GetComponent<ScrollRect>();
+                scroll.content = scroll.transform.Find("Content").GetComponent<RectTransform>();
+                scroll.content.GetComponent<HorizontalLayoutGroup>().enabled = false;
+                monster.lettersMenu.enabled = false;
+                // The monster is the bundle's, which it makes itself, with the two bubble systems it takes into their slots.
+                UnityEngine.Object.DestroyImmediate(monster.monsterOfCookies.gameObject);
+                monster.monsterOfCookies = null;
+                monster.colorBubblesParticles = new ColorBubblesParticles[2];
+            }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
@@ -536,6 +567,21 @@ public static partial class Scenes
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
+        ["Challenge_LIN_KIN_Machine_Words_1"] = "sounds[3]",
+        ["Challenge_LIN_VIS_Identify_Syllable_Word_1"] = "letterPrefab/CardBase: ProceduralImage.ProceduralImage",
+        ["Challenge_LIN_VIS_Nouns_Plural_Singular"] = "g01_shelfObject: inactive BoxCollider2D NPS_Shelf_Object; g01_shelfObject/..: GridLayoutGroup; g03_shelfObject: inactive BoxCollider2D; " +
+            "g03_shelfObject/Text: Text; g03_shelfObject/..: GridLayoutGroup; g03_dropObject: inactive BoxCollider2D; g03_dropObject/Text: Text; g01_dropZone/^DropZones: GridLayoutGroup; " +
+            "g01_dropZone/Drop: GridLayoutGroup BoxCollider2D; buttonValidate/^Validate: Button; buttonSingular/^Singular: Button; buttonPlural/^Plural: Button; toDrag: inactive NPS_Word_Drag",
+        ["Challenge_LIN_VIS_Qualifying_Adjective_1"] = "stepsGameObjects[3]; s1_cardPrefab/Grid: GridLayoutGroup; s1_cardPrefab/Grid/Adjective/Text: Text; " +
+            "s1_cardPrefab: inactive Image BoxCollider2D TaleCharacter_Card; s1_cardPrefab/qualifyOpt/Text: Text; s1_optPrefab: inactive BoxCollider2D TaleCharacter_Option; " +
+            "s1_optPrefab/..: GridLayoutGroup; s2_box: GridLayoutGroup; s2_confirmButton: Image Button; s2_confirmButton/Text: Text; s3_confirmButton: Image Button; " +
+            "s3_confirmButton/Text: Text; s2_characterPrefab: inactive Image; s2_characterPrefab/..: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
+            "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
+        ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
+        ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource",
+        ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
+            "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
     };
 
     static void Objects(Challenge challenge, string parts)

@@ -120,6 +120,22 @@ public class CameraLicenceTests
     }
 
     [Fact]
+    public void TheCardsHubOfTln1sPage14PlaysTheCardsInTheBooksMode()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
+        OpenBook("TLN1");
+
+        // Page 14's hub ("Cards") opens the letter cards in TLN1's mode, which run a while.
+        Play.Marker(PleIQARController.CX_TLN1.trackables[14].nameTrackable).SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
+        using var exceptions = new Exceptions();
+        UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Single(b => b.infoActivity.slugActivity == "LIN_VIS_1_Cards").SendMessage("OnMouseDown", null);
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards");
+        UnityEngine.Host.Run(300);
+        exceptions.None();
+    }
+
+    [Fact]
     public void ANumberFaceTakesItsOwnCube()
     {
         Play.FreshDevice("number-cube");

@@ -153,6 +153,7 @@ public class HubChallengeTests
         "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
+        "LIN_VIS_1_Monster_Letters", "LIN_KIN_Machine_Words_1", "LIN_VIS_Identify_Syllable_Word_1", "LIN_VIS_Nouns_Plural_Singular", "LIN_VIS_Qualifying_Adjective_1", "LIN_VIS_Write_Nouns_4", "MUS_VIS_1_Notes_Runner",
     };
 
     [Fact]
