@@ -164,6 +164,9 @@ public class HubChallengeTests
         "LIN_VIS_Position_Objects_1", "LIN_VIS_Read_Words_Fl_1", "LIN_VIS_Recognize_Common_Proper_Nouns_1",
         "LIN_VIS_Select_Image_Article_1", "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1",
         "LIN_VIS_Words_Singular_Plural_1", "LIN_VIS_identify_Personal_Pronouns_1",
+        "LIN_VIS_1_Monster_Letters", "LIN_KIN_Machine_Words_1", "LIN_VIS_Identify_Syllable_Word_1",
+        "LIN_VIS_Nouns_Plural_Singular", "LIN_VIS_Qualifying_Adjective_1", "LIN_VIS_Write_Nouns_4",
+        "MUS_VIS_1_Notes_Runner",
     };
 
     [Fact]
