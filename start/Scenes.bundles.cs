@@ -156,6 +156,7 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The syllables-in-space gun (Planets and Syllable2D below build its planets and syllable text).
         ["challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_found_words_qui_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
         // The flock challenge's bird, its islands and clouds (drawn), and a value's cloud face.
         ["challenges/inter_kin_lead_flock_1/prefabs/albatross.prefab"] = ": Animator ALB_bird",
         ["challenges/inter_kin_lead_flock_1/prefabs/island1.prefab"] = ": MeshRenderer",
@@ -227,6 +228,8 @@ public static partial class Scenes
         ["challenges/lin_vis_recognize_words_number_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         ["challenges/lin_vis_read_words_f_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
         ["challenges/lin_vis_read_words_f_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
+        // The word search's card of a found word (its picture, its name's sound).
+        ["challenges/lin_kin_discover_words_start_letter_1/wordcard.prefab"] = ": UI.Image AudioSource",
         // The boy whose face parts the face parts challenge names.
         ["objects/body_boy"] = "face_parts/eye; face_parts/eyebrow; face_parts/nose; face_parts/ear; face_parts/mouth; face_parts/eyelash; " +
             "face_parts/cheek; face_parts/chin; face_parts/forehead; face_parts/hair",
@@ -324,6 +327,15 @@ public static partial class Scenes
         }
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();
+        // The qui-que words' bubble, drawn in its level's colour.
+        if (key == "challenges/lin_vis_found_words_qui_1/prefabs/wordbubble.prefab")
+        {
+            var bubble = Template("wordBubble", "LIN_VIS_Capture_Final_Syllable_1.ObjectBubble");
+            bubble.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>().render = bubble.AddComponent<MeshRenderer>();
+            return bubble;
+        }
+        // The FSC stories' answer option (its letter, text, picture and marks); the challenge sets itself as each copy's owner.
+        if (key.StartsWith("challenges/lin_vis_stories_fsc_") && key.EndsWith("/prefabs/uistorieoptionfsc.prefab")) return Template("uistorieoptionfsc", "UIStorieOptionFSC");
         if (!BundleParts.TryGetValue(key, out var parts))
         {
             // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged; the island's residues, drawn;

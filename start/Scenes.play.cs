@@ -305,6 +305,15 @@ public static partial class Scenes
                     for (int i = 0; i < 2; i++) { var side = Child(roots[0], field + i); array.SetValue(side.GetComponent(type) ?? side.AddComponent(type), i); }
                     Set(challenge, field, array);
                 }
+            // A colour palette's swatch prefab (the drawing's and the colouring challenges'): its colour an image, its name a sound.
+            foreach (var palette in roots[0].GetComponentsInChildren<Challenge_VIS_NAT_1.ColorPalette>(true))
+            {
+                UnityEngine.Object.DestroyImmediate(palette.button_prefab);
+                palette.button_prefab = Template("ColorButton", "Challenge_VIS_NAT_1.ColorButton");
+                palette.button_prefab.AddComponent<AudioSource>();
+            }
+            // The interrogative phrases' paragraph is a TextMesh Pro text, which its selector marks.
+            if (challenge is Challenge_LIN_VIS_Interrog_Phrases_1 phrases) phrases.selector.textMesh = phrases.selector.gameObject.AddComponent<TMPro.TextMeshPro>();
             // The plural words challenge plays its card sounds on its third sound source.
             if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3)
                 challenge.sounds = Enumerable.Range(0, 3).Select(i => roots[0].AddComponent<AudioSource>()).ToArray();
@@ -483,6 +492,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
         ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
         ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
+        ["Challenge_LIN_VIS_Interrog_Phrases_1"] = "buttons[1]; buttons0: Image; buttons0/Color: Image",
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
         ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",

@@ -153,6 +153,7 @@ public class HubChallengeTests
         "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
+        "LIN_VIS_Coloring_Syllables_1", "LIN_VIS_Coloring_Consonantal_1", "LIN_VIS_Coloring_Final_Syllable_1", "LIN_VIS_Stories_FSC_1", "LIN_VIS_Stories_FSC_2", "LIN_VIS_Stories_FSC_3", "LIN_KIN_Discover_Words_Start_Letter_1", "LIN_VIS_Face_Parts_1", "LIN_VIS_Found_Words_Qui_1", "LIN_VIS_Interrog_Phrases_1", "VIS_NAT_1_Draw",
     };
 
     [Fact]
