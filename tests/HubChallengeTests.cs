@@ -167,6 +167,9 @@ public class HubChallengeTests
         "LIN_VIS_1_Monster_Letters", "LIN_KIN_Machine_Words_1", "LIN_VIS_Identify_Syllable_Word_1",
         "LIN_VIS_Nouns_Plural_Singular", "LIN_VIS_Qualifying_Adjective_1", "LIN_VIS_Write_Nouns_4",
         "MUS_VIS_1_Notes_Runner",
+        "LIN_VIS_Coloring_Syllables_1", "LIN_VIS_Coloring_Consonantal_1", "LIN_VIS_Coloring_Final_Syllable_1",
+        "LIN_VIS_Stories_FSC_1", "LIN_VIS_Stories_FSC_2", "LIN_VIS_Stories_FSC_3", "LIN_KIN_Discover_Words_Start_Letter_1",
+        "LIN_VIS_Face_Parts_1", "LIN_VIS_Found_Words_Qui_1", "LIN_VIS_Interrog_Phrases_1", "VIS_NAT_1_Draw",
     };
 
     [Fact]
