@@ -369,7 +369,7 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Select_Image_Article_1 article)
                 article.containersPerLevel = Enumerable.Range(0, 3).Select(i => { var level = Child(roots[0], "Level" + i); Cards(level, 2); level.SetActive(i == 0); return level.transform; }).ToArray();
             // The nouns' and the personal pronouns' texts, selected over their TMP texts.
-            if (challenge is Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 nouns) nouns.selector.textMesh = nouns.selector.gameObject.AddComponent<TMPro.TextMeshPro>();
+            if (challenge is Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 properNouns) properNouns.selector.textMesh = properNouns.selector.gameObject.AddComponent<TMPro.TextMeshPro>();
             if (challenge is Challenge_LIN_VIS_identify_Personal_Pronouns_1 pronouns) pronouns.selector.textMesh = pronouns.selector.gameObject.AddComponent<TMPro.TextMeshPro>();
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
