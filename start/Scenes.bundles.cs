@@ -189,6 +189,13 @@ public static partial class Scenes
         ["challenges/vis_kin_1_master_pieces/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera",
         ["challenges/vis_kin_1_master_pieces/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_kin_1_master_pieces/prefabs/widthselector.prefab"] = ": UI.Slider",
+        // The stickers' stories' selector, as Master Pieces': a row, the template card (a button), its tool bar (the highlight,
+        // then a button a tool, the stickers' a button), colour panel and width slider.
+        ["challenges/vis_nat_stickers_histories_1/prefabs/rowselector.prefab"] = "",
+        ["challenges/vis_nat_stickers_histories_1/prefabs/template_draw_single.prefab"] = ": UI.Button UITemplateDrawOption_Stickers",
+        ["challenges/vis_nat_stickers_histories_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera; stickers: UI.Button",
+        ["challenges/vis_nat_stickers_histories_1/prefabs/colorselector.prefab"] = "",
+        ["challenges/vis_nat_stickers_histories_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The weights' balance robot (animated), its cards (buttons) and the bubbles that are dragged onto the balance.
         ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot",
         ["challenges/mat_vis_comparing_weights_1/prefabs/ui/cardweight.prefab"] = ": UI.Button Comparing_Weights_Card",
@@ -238,6 +245,13 @@ public static partial class Scenes
             "Part2: UI.Image; Part3: UI.Image; Part4: UI.Image",
         ["Prefabs/Experiences/Elements/water_cube"] = ": WaterCube MeshFilter MeshRenderer BoxCollider",
         ["Prefabs/Elements/Music_Particle_System"] = ": ParticleSystem",
+        // The realistic pets' effects (PetRealistic.PlayEffect loads them from Resources by name), each a particle system.
+        ["Prefabs/Particle Effects/effect_happy"] = ": ParticleSystem",
+        ["Prefabs/Particle Effects/effect_love"] = ": ParticleSystem",
+        ["Prefabs/Particle Effects/effect_sad"] = ": ParticleSystem",
+        ["Prefabs/Particle Effects/effect_tick"] = ": ParticleSystem",
+        ["Prefabs/Particle Effects/effect_food"] = ": ParticleSystem",
+        ["Prefabs/Particle Effects/effect_bubbles"] = ": ParticleSystem",
     };
 
     /// <summary>A syllable of the syllables-in-space word: a text that sounds when touched, over its blank's line.</summary>
@@ -321,6 +335,14 @@ public static partial class Scenes
             cell.GetComponent<Cells.CollisionDetector>().cellPlusSignPrefab = Template("CellPlusSign");
             Child(cell, "Number").AddComponent<TextMesh>();
             return cell;
+        }
+        if (key == "challenges/kin_vis_runner_pets_1/prefabs/road.prefab")
+        {
+            // The pets' runner's road segment (it finds its challenge itself): its scenery, one object it may show, and the
+            // place of its obstacles.
+            var road = Template("road", "KIN_VIS_Runner_Road");
+            Child(road.GetComponent<KIN_VIS_Runner_Road>().enviroments.gameObject, "Part0");
+            return road;
         }
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();

@@ -286,6 +286,18 @@ public static partial class Scenes
                 // Each scene names the activity it plays.
                 filling.slug = (Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug)System.Enum.Parse(typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug), scene.Substring("Challenge_".Length));
             }
+            // The pets' and stickers' challenges: each scene names the activity its class plays (the class's slug).
+            if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
+                || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
+                Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The dogs' size order lines its dogs up in a 3D layout group.
+            if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
+            // The stickers' scroll view: its viewport and the content that holds the stickers.
+            if (challenge is Challenge_VIS_NAT_Stickers_Histories_1 stickers)
+            {
+                stickers.stickersScroll.viewport = Child(stickers.stickersScroll.gameObject, "Viewport").GetComponent<RectTransform>();
+                stickers.stickersScroll.content = Child(stickers.stickersScroll.viewport.gameObject, "Content").GetComponent<RectTransform>();
+            }
             // The serious and esdrújulas words challenges' two stages (the picking and the typing), faded in turn.
             if (challenge is Challenge_LIN_VIS_Identify_Serious_Words || challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words)
                 Set(challenge, "stages", new[] { Child(roots[0], "Stage0").AddComponent<CanvasGroup>(), Child(roots[0], "Stage1").AddComponent<CanvasGroup>() });
@@ -536,6 +548,16 @@ public static partial class Scenes
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
+        ["Challenge_VIS_NAT_Feed_Pet_1"] = "sounds[2]; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
+        ["Challenge_VIS_NAT_Pet_Take_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak CompanionEyes",
+        ["Challenge_INTER_VIS_Home_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
+        ["Challenge_INTER_NAT_Home_Shower_1"] = "m_cursor: Image; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
+        ["Challenge_VIS_NAT_Home_Adopt_1"] = "sounds[4]; cameraPet: CharacterController; joyRect/Knob; btnTryAgain/Text: Text; playerStartLocations/Part0; " +
+            "weatherRain: ParticleSystemRenderer; mapIndicatorPlayer: MeshRenderer; mapIndicatorPetLocation: MeshRenderer" +
+            string.Concat(Enumerable.Range(0, 6).Select(i => $"; petLocations/Part{i}")),
+        ["Challenge_VIS_KIN_Order_Size_Dogs_1"] = "arrowsTexts[2]",
+        ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera",
+        ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button",
     };
 
     static void Objects(Challenge challenge, string parts)
@@ -623,6 +645,11 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Grid_Initial_Consonantal"] = "Challenge_LIN_VIS_Grid_Positions_Consonantal",
         // Activities that reach their scene by their own slug (LoadChallengeScene's default), run by the class of their first.
         ["Challenge_KIN_VIS_Runner_Pets_2"] = "Challenge_KIN_VIS_Runner_Pets_1",
+        ["Challenge_VIS_NAT_Feed_Pet_2"] = "Challenge_VIS_NAT_Feed_Pet_1",
+        ["Challenge_VIS_NAT_Pet_Take_Care_2"] = "Challenge_VIS_NAT_Pet_Take_Care_1",
+        ["Challenge_INTER_VIS_Home_Care_2"] = "Challenge_INTER_VIS_Home_Care_1",
+        ["Challenge_VIS_NAT_Stickers_Histories_2"] = "Challenge_VIS_NAT_Stickers_Histories_1",
+        ["Challenge_VIS_NAT_Stickers_Histories_3"] = "Challenge_VIS_NAT_Stickers_Histories_1",
         ["Challenge_LIN_KIN_Classify_Words_Syllables_2"] = "Challenge_LIN_KIN_Classify_Words_Syllables_1",
         ["Challenge_LIN_VIS_Order_Words_Sentence_2"] = "Challenge_LIN_VIS_Order_Words_Sentence_1",
         ["Challenge_LIN_VIS_Select_Image_Article_2"] = "Challenge_LIN_VIS_Select_Image_Article_1",

@@ -153,6 +153,9 @@ public class HubChallengeTests
         "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
+        "VIS_NAT_Feed_Pet_1", "VIS_NAT_Feed_Pet_2", "VIS_NAT_Pet_Take_Care_1", "VIS_NAT_Pet_Take_Care_2", "INTER_VIS_Home_Care_1",
+        "INTER_VIS_Home_Care_2", "INTER_NAT_Home_Shower_1", "VIS_NAT_Home_Adopt_1", "KIN_VIS_Runner_Pets_1", "KIN_VIS_Runner_Pets_2",
+        "VIS_KIN_Order_Size_Dogs_1", "VIS_NAT_Stickers_Histories_1", "VIS_NAT_Stickers_Histories_2", "VIS_NAT_Stickers_Histories_3",
     };
 
     [Fact]

@@ -87,8 +87,9 @@ public static class Play
         if (Logs) Debug.unityLogger.logEnabled = true;
     }
 
-    /// <summary>The activity of that slug in the catalogue the app read from Resources.</summary>
-    public static ActivityInfo Activity(string slug) => Catalogue().First(a => a.slugActivity == slug);
+    /// <summary>The activity of that slug in the catalogue the app read from Resources (the intelligences', then the Calbenix hubs').</summary>
+    public static ActivityInfo Activity(string slug) => Catalogue().Concat(WelveLorInfo.instance.accessInfo.hubsCalbenix.Concat(WelveLorInfo.instance.accessInfo.hubsCalbenixPets)
+        .SelectMany(h => h.activities)).First(a => a.slugActivity == slug);
 
     /// <summary>The activities of the catalogue's intelligences, in order.</summary>
     public static IEnumerable<ActivityInfo> Catalogue() => WelveLorInfo.instance.accessInfo.hubsPleIQ.SelectMany(h => h.activities);
