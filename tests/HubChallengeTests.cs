@@ -170,6 +170,12 @@ public class HubChallengeTests
         "LIN_VIS_Coloring_Syllables_1", "LIN_VIS_Coloring_Consonantal_1", "LIN_VIS_Coloring_Final_Syllable_1",
         "LIN_VIS_Stories_FSC_1", "LIN_VIS_Stories_FSC_2", "LIN_VIS_Stories_FSC_3", "LIN_KIN_Discover_Words_Start_Letter_1",
         "LIN_VIS_Face_Parts_1", "LIN_VIS_Found_Words_Qui_1", "LIN_VIS_Interrog_Phrases_1", "VIS_NAT_1_Draw",
+        "VIS_NAT_Feed_Pet_1", "VIS_NAT_Feed_Pet_2", "VIS_NAT_Pet_Take_Care_1", "VIS_NAT_Pet_Take_Care_2",
+        "INTER_VIS_Home_Care_1",
+        "INTER_VIS_Home_Care_2", "INTER_NAT_Home_Shower_1", "VIS_NAT_Home_Adopt_1", "KIN_VIS_Runner_Pets_1",
+        "KIN_VIS_Runner_Pets_2",
+        "VIS_KIN_Order_Size_Dogs_1", "VIS_NAT_Stickers_Histories_1", "VIS_NAT_Stickers_Histories_2",
+        "VIS_NAT_Stickers_Histories_3",
     };
 
     [Fact]
