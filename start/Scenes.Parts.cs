@@ -221,7 +221,8 @@ public static partial class Scenes
 
     static System.Type TypeOf(string name) =>
         Project.GetType(name) ?? typeof(Text).Assembly.GetType("UnityEngine.UI." + name) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + name)
-        ?? typeof(UnityEngine.EventSystems.EventTrigger).Assembly.GetType("UnityEngine.EventSystems." + name);
+        ?? typeof(UnityEngine.EventSystems.EventTrigger).Assembly.GetType("UnityEngine.EventSystems." + name)
+        ?? typeof(TMPro.TMP_Text).Assembly.GetType(name);
 
     /// <summary>Fills a list of InfoItemAccount rows (kind of row, function) as the inspector lists them.</summary>
     static void Rows(Component section, string field, params (string type, string function)[] rows)

@@ -156,6 +156,26 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The syllables-in-space gun (Planets and Syllable2D below build its planets and syllable text).
         ["challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        // The capture challenges' gun, and their word bubble (drawn; the pictures and letters it shows, its text).
+        ["challenges/lin_vis_capture_final_syllable_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_capture_final_syllable_2/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_consonantal_groups_find_fr_fl/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_consonantal_groups_read_gr/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_identify_words_start_capital_letter_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_space_letters_handwritten_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_capture_final_syllable_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
+        ["challenges/lin_vis_capture_final_syllable_2/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
+        ["challenges/lin_vis_consonantal_groups_find_fr_fl/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble; Sprite: MeshRenderer",
+        ["challenges/lin_vis_consonantal_groups_read_gr/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
+        ["challenges/lin_vis_identify_words_start_capital_letter_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble; Text: TMPro.TextMeshPro",
+        ["challenges/lin_vis_space_letters_handwritten_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble; Sprite: MeshRenderer; Sprite2: MeshRenderer",
+        // The alphabet spiral's road segment (its drawn, solid segments, a tunnel, the obstacle, the letters' spawn and the goal) and
+        // the companion on its board.
+        ["challenges/lin_vis_1_alphabet_spiral/prefabs/spiral_segment.prefab"] = ": SPI_Chunk; segments/Part0: MeshRenderer MeshCollider; tunnels/Part0",
+        ["challenges/lin_vis_1_alphabet_spiral/prefabs/companion_in_board.prefab"] = "Part0/Part0: SPI_Companion",
+        // The memory game's card (turned over between its two faces) and the syllable it shows.
+        ["challenges/lin_vis_memorice_initial_syllable_1/prefabs/rcard.prefab"] = ": LIN_VIS_Memorice_Initial_Syllable_1.RotatingCard",
+        ["challenges/lin_vis_memorice_initial_syllable_1/prefabs/syllableprefab.prefab"] = ": LIN_VIS_Memorice_Initial_Syllable_1.Syllable",
         // The flock challenge's bird, its islands and clouds (drawn), and a value's cloud face.
         ["challenges/inter_kin_lead_flock_1/prefabs/albatross.prefab"] = ": Animator ALB_bird",
         ["challenges/inter_kin_lead_flock_1/prefabs/island1.prefab"] = ": MeshRenderer",
@@ -227,6 +247,8 @@ public static partial class Scenes
         ["challenges/lin_vis_recognize_words_number_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         ["challenges/lin_vis_read_words_f_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
         ["challenges/lin_vis_read_words_f_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
+        ["challenges/lin_kin_classify_words_syllables_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
+        ["challenges/lin_kin_classify_words_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         // The boy whose face parts the face parts challenge names.
         ["objects/body_boy"] = "face_parts/eye; face_parts/eyebrow; face_parts/nose; face_parts/ear; face_parts/mouth; face_parts/eyelash; " +
             "face_parts/cheek; face_parts/chin; face_parts/forehead; face_parts/hair",
@@ -353,6 +375,8 @@ public static partial class Scenes
         building.AddRange(saved);
         // The elephant's two looks (MatSwap), the second of which the TLN1 cover gives its first elephant.
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
+        // A capture challenge's word bubble is tinted through its own renderer.
+        if (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>() is LIN_VIS_Capture_Final_Syllable_1.ObjectBubble bubble) bubble.render = prefab.GetComponent<Renderer>();
         return prefab;
     }
 }

@@ -536,6 +536,7 @@ public static partial class Scenes
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
+        ["Challenge_LIN_VIS_Memorice_Initial_Syllable_1"] = "gridLayout: AspectRatioFitter",
     };
 
     static void Objects(Challenge challenge, string parts)

@@ -153,6 +153,7 @@ public class HubChallengeTests
         "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
+        "LIN_VIS_Consonantal_Groups_Find_Fr_Fl", "LIN_VIS_Consonantal_Groups_Read_Gr", "LIN_VIS_Identify_Words_Start_Capital_Letter_1", "LIN_VIS_Space_Letters_Handwritten_1", "LIN_VIS_Capture_Final_Syllable_1", "LIN_VIS_Capture_Final_Syllable_2", "LIN_VIS_1_Alphabet_Spiral", "LIN_MAT_Syllable_Kitchen_1", "LIN_VIS_Coloring_Syllables_2", "LIN_VIS_Objects_Syllables_1", "LIN_VIS_Memorice_Initial_Syllable_1", "LIN_KIN_Classify_Words_Syllables_1",
     };
 
     [Fact]
