@@ -158,6 +158,28 @@ public static partial class Scenes
         // The syllables-in-space gun (Planets and Syllable2D below build its planets and syllable text).
         ["challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
         ["challenges/lin_vis_found_words_qui_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        // The capture challenges' gun, and their word bubble (drawn; the pictures and letters it shows, its text; the qui-que words'
+        // bubble too).
+        ["challenges/lin_vis_capture_final_syllable_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_capture_final_syllable_2/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_consonantal_groups_find_fr_fl/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_consonantal_groups_read_gr/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_identify_words_start_capital_letter_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_space_letters_handwritten_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_capture_final_syllable_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
+        ["challenges/lin_vis_capture_final_syllable_2/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
+        ["challenges/lin_vis_consonantal_groups_find_fr_fl/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble; Sprite: MeshRenderer",
+        ["challenges/lin_vis_consonantal_groups_read_gr/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
+        ["challenges/lin_vis_identify_words_start_capital_letter_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble; Text: TMPro.TextMeshPro",
+        ["challenges/lin_vis_space_letters_handwritten_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble; Sprite: MeshRenderer; Sprite2: MeshRenderer",
+        ["challenges/lin_vis_found_words_qui_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
+        // The alphabet spiral's road segment (its drawn, solid segments, a tunnel, the obstacle, the letters' spawn and the goal) and
+        // the companion on its board.
+        ["challenges/lin_vis_1_alphabet_spiral/prefabs/spiral_segment.prefab"] = ": SPI_Chunk; segments/Part0: MeshRenderer MeshCollider; tunnels/Part0",
+        ["challenges/lin_vis_1_alphabet_spiral/prefabs/companion_in_board.prefab"] = "Part0/Part0: SPI_Companion",
+        // The memory game's card (turned over between its two faces) and the syllable it shows.
+        ["challenges/lin_vis_memorice_initial_syllable_1/prefabs/rcard.prefab"] = ": LIN_VIS_Memorice_Initial_Syllable_1.RotatingCard",
+        ["challenges/lin_vis_memorice_initial_syllable_1/prefabs/syllableprefab.prefab"] = ": LIN_VIS_Memorice_Initial_Syllable_1.Syllable",
         // The flock challenge's bird, its islands and clouds (drawn), and a value's cloud face.
         ["challenges/inter_kin_lead_flock_1/prefabs/albatross.prefab"] = ": Animator ALB_bird",
         ["challenges/inter_kin_lead_flock_1/prefabs/island1.prefab"] = ": MeshRenderer",
@@ -236,6 +258,8 @@ public static partial class Scenes
         ["challenges/lin_vis_recognize_words_number_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         ["challenges/lin_vis_read_words_f_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
         ["challenges/lin_vis_read_words_f_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
+        ["challenges/lin_kin_classify_words_syllables_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
+        ["challenges/lin_kin_classify_words_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         // The word search's card of a found word (its picture, its name's sound).
         ["challenges/lin_kin_discover_words_start_letter_1/wordcard.prefab"] = ": UI.Image AudioSource",
         // The boy whose face parts the face parts challenge names (and whose body parts the body parts challenge names).
@@ -385,13 +409,6 @@ public static partial class Scenes
         }
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/planets")) return Planets();
-        // The qui-que words' bubble, drawn in its level's colour.
-        if (key == "challenges/lin_vis_found_words_qui_1/prefabs/wordbubble.prefab")
-        {
-            var bubble = Template("wordBubble", "LIN_VIS_Capture_Final_Syllable_1.ObjectBubble");
-            bubble.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>().render = bubble.AddComponent<MeshRenderer>();
-            return bubble;
-        }
         // The FSC stories' answer option (its letter, text, picture and marks); the challenge sets itself as each copy's owner.
         if (key.StartsWith("challenges/lin_vis_stories_fsc_") && key.EndsWith("/prefabs/uistorieoptionfsc.prefab")) return Template("uistorieoptionfsc", "UIStorieOptionFSC");
         if (!BundleParts.TryGetValue(key, out var parts))
@@ -428,6 +445,8 @@ public static partial class Scenes
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
         // The claw machine's creature shows its word on its text.
         if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature) creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
+        // A capture challenge's word bubble is tinted through its own renderer.
+        if (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>() is LIN_VIS_Capture_Final_Syllable_1.ObjectBubble bubble) bubble.render = prefab.GetComponent<Renderer>();
         return prefab;
     }
 }
