@@ -160,27 +160,23 @@ public class HubChallengeTests
         "LIN_KIN_Words_Rhyme_Relation_1", "LIN_VIS_Body_Parts_1", "LIN_VIS_Recognize_Strong_Soft_R_2",
         "LIN_VIS_Use_Gender_Words_1", "KIN_LIN_1_Uppercase", "KIN_LIN_2_Lowercase", "KIN_MAT_1_Numbers",
         "KIN_MAT_2_Shapes", "KIN_MAT_2_Numbers", "VIS_KIN_Identify_Volumes_1", "VIS_KIN_Identify_Patterns_1",
-        "VIS_MAT_Color_Mixer_1", "VIS_MAT_Color_Mixer_2", "VIS_MAT_Step_Drawing_1",
-        "LIN_VIS_Position_Objects_1", "LIN_VIS_Read_Words_Fl_1", "LIN_VIS_Recognize_Common_Proper_Nouns_1",
-        "LIN_VIS_Select_Image_Article_1", "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1",
-        "LIN_VIS_Words_Singular_Plural_1", "LIN_VIS_identify_Personal_Pronouns_1",
-        "LIN_VIS_1_Monster_Letters", "LIN_KIN_Machine_Words_1", "LIN_VIS_Identify_Syllable_Word_1",
-        "LIN_VIS_Nouns_Plural_Singular", "LIN_VIS_Qualifying_Adjective_1", "LIN_VIS_Write_Nouns_4",
-        "MUS_VIS_1_Notes_Runner",
-        "LIN_VIS_Coloring_Syllables_1", "LIN_VIS_Coloring_Consonantal_1", "LIN_VIS_Coloring_Final_Syllable_1",
-        "LIN_VIS_Stories_FSC_1", "LIN_VIS_Stories_FSC_2", "LIN_VIS_Stories_FSC_3", "LIN_KIN_Discover_Words_Start_Letter_1",
-        "LIN_VIS_Face_Parts_1", "LIN_VIS_Found_Words_Qui_1", "LIN_VIS_Interrog_Phrases_1", "VIS_NAT_1_Draw",
-        "VIS_NAT_Feed_Pet_1", "VIS_NAT_Feed_Pet_2", "VIS_NAT_Pet_Take_Care_1", "VIS_NAT_Pet_Take_Care_2",
-        "INTER_VIS_Home_Care_1",
+        "VIS_MAT_Color_Mixer_1", "VIS_MAT_Color_Mixer_2", "VIS_MAT_Step_Drawing_1", "LIN_VIS_Position_Objects_1",
+        "LIN_VIS_Read_Words_Fl_1", "LIN_VIS_Recognize_Common_Proper_Nouns_1", "LIN_VIS_Select_Image_Article_1",
+        "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1", "LIN_VIS_Words_Singular_Plural_1",
+        "LIN_VIS_identify_Personal_Pronouns_1", "LIN_VIS_1_Monster_Letters", "LIN_KIN_Machine_Words_1",
+        "LIN_VIS_Identify_Syllable_Word_1", "LIN_VIS_Nouns_Plural_Singular", "LIN_VIS_Qualifying_Adjective_1",
+        "LIN_VIS_Write_Nouns_4", "MUS_VIS_1_Notes_Runner", "LIN_VIS_Coloring_Syllables_1",
+        "LIN_VIS_Coloring_Consonantal_1", "LIN_VIS_Coloring_Final_Syllable_1", "LIN_VIS_Stories_FSC_1",
+        "LIN_VIS_Stories_FSC_2", "LIN_VIS_Stories_FSC_3", "LIN_KIN_Discover_Words_Start_Letter_1", "LIN_VIS_Face_Parts_1",
+        "LIN_VIS_Found_Words_Qui_1", "LIN_VIS_Interrog_Phrases_1", "VIS_NAT_1_Draw", "VIS_NAT_Feed_Pet_1",
+        "VIS_NAT_Feed_Pet_2", "VIS_NAT_Pet_Take_Care_1", "VIS_NAT_Pet_Take_Care_2", "INTER_VIS_Home_Care_1",
         "INTER_VIS_Home_Care_2", "INTER_NAT_Home_Shower_1", "VIS_NAT_Home_Adopt_1", "KIN_VIS_Runner_Pets_1",
-        "KIN_VIS_Runner_Pets_2",
-        "VIS_KIN_Order_Size_Dogs_1", "VIS_NAT_Stickers_Histories_1", "VIS_NAT_Stickers_Histories_2",
-        "VIS_NAT_Stickers_Histories_3",
-        "LIN_VIS_Consonantal_Groups_Find_Fr_Fl", "LIN_VIS_Consonantal_Groups_Read_Gr",
-        "LIN_VIS_Identify_Words_Start_Capital_Letter_1", "LIN_VIS_Space_Letters_Handwritten_1",
-        "LIN_VIS_Capture_Final_Syllable_1", "LIN_VIS_Capture_Final_Syllable_2", "LIN_VIS_1_Alphabet_Spiral",
-        "LIN_MAT_Syllable_Kitchen_1", "LIN_VIS_Coloring_Syllables_2", "LIN_VIS_Objects_Syllables_1",
-        "LIN_VIS_Memorice_Initial_Syllable_1", "LIN_KIN_Classify_Words_Syllables_1",
+        "KIN_VIS_Runner_Pets_2", "VIS_KIN_Order_Size_Dogs_1", "VIS_NAT_Stickers_Histories_1",
+        "VIS_NAT_Stickers_Histories_2", "VIS_NAT_Stickers_Histories_3", "LIN_VIS_Consonantal_Groups_Find_Fr_Fl",
+        "LIN_VIS_Consonantal_Groups_Read_Gr", "LIN_VIS_Identify_Words_Start_Capital_Letter_1",
+        "LIN_VIS_Space_Letters_Handwritten_1", "LIN_VIS_Capture_Final_Syllable_1", "LIN_VIS_Capture_Final_Syllable_2",
+        "LIN_VIS_1_Alphabet_Spiral", "LIN_MAT_Syllable_Kitchen_1", "LIN_VIS_Coloring_Syllables_2",
+        "LIN_VIS_Objects_Syllables_1", "LIN_VIS_Memorice_Initial_Syllable_1", "LIN_KIN_Classify_Words_Syllables_1",
     };
 
     [Fact]
@@ -188,15 +184,29 @@ public class HubChallengeTests
     {
         Play.FreshDevice("running");
         Play.ParentInMain();
-        foreach (var slug in Running)
-        {
-            using var exceptions = new Exceptions();
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
-            Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
-            Host.Run(300);
-            Assert.True(exceptions.All.Count == 0, slug + " threw:\n" + string.Join("\n", exceptions.All));
-            ChallengeController.instance.LoadMainScene();
-            Run.Until(() => SceneManager.GetActiveScene().name == "Main");
-        }
+        foreach (var slug in Running) OpenAndRun(slug);
+    }
+
+    // The element group challenge finds its right card by the word's name in the app's language, from the Spanish and
+    // Portuguese words its code lists: the catalogue has it in those languages, and in Spanish each round has its card.
+    [Fact]
+    public void ASpanishAndPortugueseChallengeRunsInSpanish()
+    {
+        Play.FreshDevice("running-es");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Select_Element_Group_1").EnableForLanguage("EN"));
+        OpenAndRun("LIN_VIS_Select_Element_Group_1");
+    }
+
+    // Opens a catalogue challenge, runs its first 300 frames with no exception and goes back to Main.
+    static void OpenAndRun(string slug)
+    {
+        using var exceptions = new Exceptions();
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+        Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
+        Host.Run(300);
+        Assert.True(exceptions.All.Count == 0, slug + " threw:\n" + string.Join("\n", exceptions.All));
+        ChallengeController.instance.LoadMainScene();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
     }
 }

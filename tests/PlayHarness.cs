@@ -58,19 +58,20 @@ public static class Play
     /// <summary>
     /// A parent account on the server stand-in (with a running licence the test grants and one child), saved on the device as
     /// an earlier login leaves it; the app starts, synchronizes and opens Main (its camera on, or its permission window up on
-    /// a device that has not allowed the camera). Gives the child's id.
+    /// a device that has not allowed the camera), in English unless told. Gives the child's id.
     /// </summary>
-    public static string ParentInMain()
+    public static string ParentInMain(string language = "EN")
     {
+        string locale = language.ToLower();
         string email = "parent-" + Guid.NewGuid().ToString("N") + "@mail.example";
         var session = Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + email +
-            "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}");
+            "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"" + locale + "\",\"locale2\":\"es\"}}}");
         string token = (string)session["jwt"];
         Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
         var child = Run.Call("POST", "children", "{\"child\":{\"name\":\"Tomas\",\"age\":5,\"color\":\"blue\"}}", token);
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "user_info.json"),
-            "{\"jwt\":\"" + token + "\",\"email\":\"" + email + "\",\"typeUser\":\"Parent\",\"locale\":\"en\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
-        foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", "EN") }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
+            "{\"jwt\":\"" + token + "\",\"email\":\"" + email + "\",\"typeUser\":\"Parent\",\"locale\":\"" + locale + "\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
+        foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", language) }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
         PlayerPrefs.SetInt("LOGED_USER", 1);
         PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
         Host.SceneBuilder = Build;
