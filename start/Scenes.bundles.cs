@@ -308,13 +308,6 @@ public static partial class Scenes
         ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie.prefab"] = ": Drag3DSimple RotateObject; Part0/Part0: TextMesh MeshRenderer",
         ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie_square.prefab"] = ": Drag3DSimple RotateObject; Part0/Part0: TextMesh MeshRenderer",
         ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie_star.prefab"] = ": Drag3DSimple RotateObject; Part0/Part0: TextMesh MeshRenderer",
-        // The realistic pets' effects (PetRealistic.PlayEffect loads them from Resources by name), each a particle system.
-        ["Prefabs/Particle Effects/effect_happy"] = ": ParticleSystem",
-        ["Prefabs/Particle Effects/effect_love"] = ": ParticleSystem",
-        ["Prefabs/Particle Effects/effect_sad"] = ": ParticleSystem",
-        ["Prefabs/Particle Effects/effect_tick"] = ": ParticleSystem",
-        ["Prefabs/Particle Effects/effect_food"] = ": ParticleSystem",
-        ["Prefabs/Particle Effects/effect_bubbles"] = ": ParticleSystem",
     };
 
     /// <summary>A syllable of the syllables-in-space word: a text that sounds when touched, over its blank's line.</summary>
@@ -414,12 +407,15 @@ public static partial class Scenes
         if (!BundleParts.TryGetValue(key, out var parts))
         {
             // The funny faces' halves, UI parts; the ocean's waste, which falls and is dragged; the island's residues, drawn;
-            // an experience's environment, with the sounds of its ambience; the notes runner's 3D letters, drawn; the citizens' faces.
+            // an experience's environment, with the sounds of its ambience; the notes runner's 3D letters, drawn; the realistic pets'
+            // effects (PetRealistic.PlayEffect loads "effect_" and the effect's name from Resources), each a particle system; the
+            // citizens' faces.
             if (key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) parts = "";
             else if (key.StartsWith("challenges/nat_kin_recycle_ocean_1/prefabs2/")) parts = ": Rigidbody BoxCollider DragWasteObject";
             else if (key.StartsWith("challenges/nat_kin_1_recycle/prefabs/recycling_")) parts = ": MeshRenderer";
             else if (key.StartsWith("env/")) parts = ": SoundsHandler";
             else if (key.StartsWith("challenges/mus_vis_1_notes_runner/yellow3d/")) parts = ": MeshRenderer";
+            else if (key.StartsWith("Prefabs/Particle Effects/effect_")) parts = ": ParticleSystem";
             else if (key.StartsWith("Prefabs/Emotions/") && !key.Contains("hair"))
                 parts = ": UI.ProceduralImage.ProceduralImage ProceduralImageResponsiveBorder FaceExpressionUICreator; starShapeContainer: UI.Image";
             else return null;

@@ -355,8 +355,9 @@ public static partial class Scenes
                 palette.button_prefab = Template("ColorButton", "Challenge_VIS_NAT_1.ColorButton");
                 palette.button_prefab.AddComponent<AudioSource>();
             }
-            // The interrogative phrases' paragraph is a TextMesh Pro text, which its selector marks.
-            if (challenge is Challenge_LIN_VIS_Interrog_Phrases_1 phrases) phrases.selector.textMesh = phrases.selector.gameObject.AddComponent<TMPro.TextMeshPro>();
+            // A text selector (the interrogative phrases', the nouns' and the personal pronouns') marks the TextMesh Pro text on its
+            // own object.
+            foreach (var selector in roots[0].GetComponentsInChildren<TMP_Selector>(true)) selector.textMesh = selector.gameObject.AddComponent<TMPro.TextMeshPro>();
             // The plural words challenge plays its card sounds on its third sound source.
             if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3)
                 challenge.sounds = Enumerable.Range(0, 3).Select(i => roots[0].AddComponent<AudioSource>()).ToArray();
@@ -380,9 +381,6 @@ public static partial class Scenes
             // The article's picture cards, two in each level's container (shown when its level comes).
             if (challenge is Challenge_LIN_VIS_Select_Image_Article_1 article)
                 article.containersPerLevel = Enumerable.Range(0, 3).Select(i => { var level = Child(roots[0], "Level" + i); Cards(level, 2); level.SetActive(i == 0); return level.transform; }).ToArray();
-            // The nouns' and the personal pronouns' texts, selected over their TMP texts.
-            if (challenge is Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 properNouns) properNouns.selector.textMesh = properNouns.selector.gameObject.AddComponent<TMPro.TextMeshPro>();
-            if (challenge is Challenge_LIN_VIS_identify_Personal_Pronouns_1 pronouns) pronouns.selector.textMesh = pronouns.selector.gameObject.AddComponent<TMPro.TextMeshPro>();
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
