@@ -101,16 +101,21 @@ public class CameraLicenceTests
         Assert.True(exceptions.All.Count == 0, face + ": " + string.Join(" | ", exceptions.All.Select(e => e.Message + e.StackTrace)));
     }
 
-    [Fact]
-    public void AnOwnedBooksPageHubShowsItsTypesActivitiesAndOneOpens()
+    // A parent owning TLN1's workbook code chooses the book on the shelf and scans that page: its hub's buttons.
+    static HubButtonInfo[] Tln1PageHub(int page)
     {
         Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
         OpenBook("TLN1");
-
-        // The tracing page's hub ("TracingUpLow") holds the book's letters to trace and the pattern trace, not the blocked button.
-        Play.Marker(PleIQARController.CX_TLN1.trackables[7].nameTrackable).SetStatus(TrackableBehaviour.Status.TRACKED);
+        Play.Marker(PleIQARController.CX_TLN1.trackables[page].nameTrackable).SetStatus(TrackableBehaviour.Status.TRACKED);
         Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
-        var buttons = UnityEngine.Object.FindObjectsOfType<HubButtonInfo>();
+        return UnityEngine.Object.FindObjectsOfType<HubButtonInfo>();
+    }
+
+    [Fact]
+    public void AnOwnedBooksPageHubShowsItsTypesActivitiesAndOneOpens()
+    {
+        // The tracing page's hub ("TracingUpLow") holds the book's letters to trace and the pattern trace, not the blocked button.
+        var buttons = Tln1PageHub(7);
         Assert.Equal(new[] { "KIN_LIN_1_Uppercase", "KIN_LIN_2_Lowercase", "KIN_VIS_Pattern_Trace_1" },
             buttons.Select(b => b.infoActivity.slugActivity).OrderBy(s => s));
 
@@ -122,14 +127,10 @@ public class CameraLicenceTests
     [Fact]
     public void TheCardsHubOfTln1sPage14PlaysTheCardsInTheBooksMode()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
-        OpenBook("TLN1");
-
         // Page 14's hub ("Cards") opens the letter cards in TLN1's mode, which run a while.
-        Play.Marker(PleIQARController.CX_TLN1.trackables[14].nameTrackable).SetStatus(TrackableBehaviour.Status.TRACKED);
-        Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
+        var buttons = Tln1PageHub(14);
         using var exceptions = new Exceptions();
-        UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Single(b => b.infoActivity.slugActivity == "LIN_VIS_1_Cards").SendMessage("OnMouseDown", null);
+        buttons.Single(b => b.infoActivity.slugActivity == "LIN_VIS_1_Cards").SendMessage("OnMouseDown", null);
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards");
         UnityEngine.Host.Run(300);
         exceptions.None();
