@@ -92,21 +92,9 @@ public class HubChallengeTests
     {
         Play.FreshDevice("initial-syllable");
         Play.ParentInMain();
-        using var exceptions = new Exceptions();
 
         foreach (var slug in new[] { "LIN_VIS_Initial_Syllable_1", "LIN_VIS_Initial_Syllable_2" })
-        {
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
-            Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Initial_Syllable_1", 30);
-            while (!ChallengeController.instance.finishChallenge)
-            {
-                Run.Until(() => ChallengeController.instance.finishChallenge || RightCard() != null, 30);
-                RightCard()?.OnPointerDown(null);
-            }
-            ChallengeController.instance.contButtonExitScene.GetComponent<Button>().onClick.Invoke();
-            Run.Until(() => SceneManager.GetActiveScene().name == "Main");
-        }
-        exceptions.None();
+            Play.ToTheEnd(slug, () => RightCard()?.OnPointerDown(null));
     }
 
     // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the

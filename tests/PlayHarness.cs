@@ -9,6 +9,7 @@ using System.Reflection.Emit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Vuforia;
+using Xunit;
 
 public static class Play
 {
@@ -91,6 +92,31 @@ public static class Play
     /// <summary>The activity of that slug in the catalogue the app read from Resources (the intelligences', then the Calbenix hubs').</summary>
     public static ActivityInfo Activity(string slug) => Catalogue().Concat(WelveLorInfo.instance.accessInfo.hubsCalbenix.Concat(WelveLorInfo.instance.accessInfo.hubsCalbenixPets)
         .SelectMany(h => h.activities)).First(a => a.slugActivity == slug);
+
+    /// <summary>
+    /// Opens a catalogue challenge from its card and plays it as a child does: after each frame, `touch` makes the child's
+    /// next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; its exit
+    /// button then goes back to Main. Fails on any exception on the way, and when it posts no attempt unless told.
+    /// </summary>
+    public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60)
+    {
+        using var exceptions = new Exceptions();
+        int before = Servers.Server.Requests.Count;
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Activity(slug), true);
+        Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation", 30);
+        var end = DateTime.Now.AddSeconds(seconds);
+        while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && DateTime.Now < end)
+        {
+            Host.Frame();
+            touch();
+        }
+        exceptions.None();
+        Assert.True(ChallengeController.instance.finishChallenge, slug + " did not finish");
+        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        exceptions.None();
+        if (posts) Assert.Contains("POST /challenge_attempts", Servers.Server.Requests.Skip(before).ToArray());
+    }
 
     /// <summary>The activities of the catalogue's intelligences, in order.</summary>
     public static IEnumerable<ActivityInfo> Catalogue() => WelveLorInfo.instance.accessInfo.hubsPleIQ.SelectMany(h => h.activities);
