@@ -1,0 +1,68 @@
+// The syllable, sound and letter challenges of the catalogue played from their cards to their end as a child plays them:
+// one wrong answer where there is one, then right ones, through their levels, to the completed screen and back to Main.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayedSyllablesTests
+{
+    /// <summary>A touch on the cards of a card challenge: a wrong card once, then the right card of each round.</summary>
+    static Action WrongThenRightCards()
+    {
+        bool wrong = false;
+        return () =>
+        {
+            var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction).ToArray();
+            var card = wrong ? cards.FirstOrDefault(c => c.IsCorrect()) : cards.FirstOrDefault(c => !c.IsCorrect());
+            wrong |= card != null;
+            card?.OnPointerDown(null);
+        };
+    }
+
+    // The syllabic manipulation's and the phonemic integration's cards (the word left, the word heard).
+    [Fact]
+    public void TheCardChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("syllable-cards");
+        Play.ParentInMain();
+
+        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1" })
+            Play.ToTheEnd(slug, WrongThenRightCards());
+    }
+
+    // The syllable filling: each syllable's circle rubbed in turn (a rub on another circle first), the pointer moving over it.
+    [Fact]
+    public void TheSyllableFillingChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("syllable-filling");
+        Play.ParentInMain();
+
+        foreach (var slug in new[] { "LIN_MAT_Count_Syllables_Filling_1", "LIN_MAT_Count_Syllables_Filling_2" })
+        {
+            bool wrong = false;
+            float angle = 0;
+            Count_Syllable_Filling_Hole rubbed = null;
+            Play.ToTheEnd(slug, () =>
+            {
+                var filling = Challenge_LIN_MAT_Count_Syllables_Filling_1.instance;
+                if (filling == null || filling.blockInteraction) { rubbed?.OnPointerUp(null); rubbed = null; return; }
+                var holes = Object.FindObjectsOfType<Count_Syllable_Filling_Hole>();
+                var hole = holes.FirstOrDefault(h => (h.circlePosition == filling.currentCircleToPaint) == wrong);
+                if (hole == null) return;
+                if (!wrong)
+                {
+                    wrong = true;
+                    hole.OnPointerDown(null);
+                    Host.Frame();
+                    hole.OnPointerUp(null);
+                    return;
+                }
+                if (rubbed != hole) { rubbed?.OnPointerUp(null); (rubbed = hole).OnPointerDown(null); }
+                angle += 1;
+                Input.SetMousePosition(hole.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * 10);
+            });
+        }
+    }
+}
