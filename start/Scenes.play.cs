@@ -296,7 +296,8 @@ public static partial class Scenes
                 }
             if (challenge is Challenge_LIN_MAT_Count_Syllables count)
             {
-                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture).
+                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture,
+                // and its check mark, hidden until a right answer).
                 count.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
                 UnityEngine.Object.DestroyImmediate(count.letterPrefab);
                 count.letterPrefab = Template("Letter", "Count_Syllables_Letter");
@@ -304,6 +305,7 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(count.numberPrefab);
                 count.numberPrefab = Template("Number", "Count_Syllables_Number");
                 count.numberPrefab.AddComponent<Animator>();
+                Child(count.numberPrefab, "CardCheckmark").SetActive(false);
             }
             if (challenge is Challenge_LIN_MAT_Count_Syllables_Filling_1 filling)
             {

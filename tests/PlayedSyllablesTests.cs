@@ -65,4 +65,22 @@ public class PlayedSyllablesTests
             });
         }
     }
+
+    // The syllable count: a wrong number card, then the number of syllables of each word.
+    [Fact]
+    public void TheSyllableCountPlaysToItsEnd()
+    {
+        Play.FreshDevice("syllable-count");
+        Play.ParentInMain();
+        var right = typeof(Count_Syllables_Number).GetField("isCorrect", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+        bool wrong = false;
+        Play.ToTheEnd("LIN_MAT_Count_Syllables_1", () =>
+        {
+            if (Challenge_LIN_MAT_Count_Syllables.instance?.blockInteraction != false) return;
+            var card = Object.FindObjectsOfType<Count_Syllables_Number>().FirstOrDefault(n => (bool)right.GetValue(n) == wrong);
+            wrong |= card != null;
+            card?.OnPointerDown(null);
+        });
+    }
 }
