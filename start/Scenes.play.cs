@@ -150,6 +150,12 @@ public static partial class Scenes
                 monster.monsterOfCookies = null;
                 monster.colorBubblesParticles = new ColorBubblesParticles[2];
             }
+            // A relation challenge's sounds of a wrong and of a right line (blank clips).
+            if (challenge is RelationActivityChallengeBase relation)
+            {
+                relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                relation.rightAudio.clip = new AudioClip { name = "card_success" };
+            }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)

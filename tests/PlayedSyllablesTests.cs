@@ -83,4 +83,33 @@ public class PlayedSyllablesTests
             card?.OnPointerDown(null);
         });
     }
+
+    // The vowel relations: a line drawn from a picture to a wrong vowel, then each picture's line to its vowel (the handle
+    // pressed, the other entered, the pointer released).
+    [Fact]
+    public void TheVowelRelationsPlayToTheirEnd()
+    {
+        Play.FreshDevice("vowel-relations");
+        Play.ParentInMain();
+        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+        foreach (var slug in new[] { "LIN_VIS_Vowel_Final_Relation_1", "LIN_VIS_Vowel_Initial_Relation_2" })
+        {
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
+                if (relation == null || (bool)evaluating.GetValue(relation) || Input.GetMouseButtonUp(0)) return;
+                var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
+                var picture = handles.FirstOrDefault(h => h.isLeft);
+                var vowel = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == wrong);
+                if (vowel == null) return;
+                wrong = true;
+                picture.MouseDown();
+                vowel.MouseEnter();
+                Input.SetMouseButton(0, true);
+                Input.SetMouseButton(0, false);
+            });
+        }
+    }
 }
