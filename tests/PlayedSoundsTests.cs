@@ -1,0 +1,32 @@
+// Group 1's sound, letter and word challenges (catalogue items 28-53) played from their catalogue cards to their end as a
+// child plays them: a wrong answer first where there is one, then right ones, through their levels, back to Main.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayedSoundsTests
+{
+    static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
+
+    // The read-and-select words: the word under the picture pressed among its options, a wrong one first.
+    [Fact]
+    public void TheReadAndSelectWordsPlayToTheirEnd()
+    {
+        Play.FreshDevice("read-understand-select");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("LIN_KIN_Read_Understand_Select_1", () =>
+        {
+            var select = Object.FindObjectOfType<Challenge_LIN_KIN_Read_Understand_Select_1>();
+            var current = select == null ? null : Field(select, "current");
+            if (current == null || !select.prefabOption.parent.GetComponent<CanvasGroup>().interactable) return;
+            string id = (string)Field(current, "id");
+            var option = select.prefabOption.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == id) == wrong);
+            if (option == null) return;
+            wrong = true;
+            select.OnPressButton(option);
+        });
+    }
+}
