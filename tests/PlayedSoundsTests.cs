@@ -3,6 +3,7 @@
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -27,6 +28,30 @@ public class PlayedSoundsTests
             if (option == null) return;
             wrong = true;
             select.OnPressButton(option);
+        });
+    }
+
+    // The phonemic analysis: the letter that is not in the word dragged to the bin (its trigger raised as the engine would),
+    // a letter of the word first.
+    [Fact]
+    public void ThePhonemicAnalysisPlaysToItsEnd()
+    {
+        Play.FreshDevice("phonemic-analysis");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Phonemic_Analysis_1", () =>
+        {
+            var analysis = Object.FindObjectOfType<Challenge_LIN_VIS_Phonemic_Analysis_1>();
+            var letter = analysis?.m_gridLayoutGroupOptions.GetComponentsInChildren<SimpleCharCard>()
+                .FirstOrDefault(c => c.interactable && (bool)Field(c, "correctOption") == wrong);
+            if (letter == null) return;
+            wrong = true;
+            var drag = new PointerEventData(null);
+            letter.OnPointerDown(drag);
+            letter.OnBeginDrag(drag);
+            letter.OnDrag(drag);
+            letter.SendMessage("OnTriggerEnter2D", analysis.m_gridLayoutGroupDropZone.transform.Find("drop_area").GetComponent<Collider2D>());
+            letter.OnEndDrag(drag);
         });
     }
 }
