@@ -533,7 +533,7 @@ public static partial class Scenes
     // field holds; "field[N]": an array field of N objects; "inactive": a template that waits hidden).
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
-        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button",
+        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button; wordsDrop/Words: BoxCollider2D; m_glgDropZone/Syl: BoxCollider2D",
         ["Challenge_LIN_VIS_Noun_Gender"] = "pill: Noun_Gender_Option; pill/Text: Text",
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",

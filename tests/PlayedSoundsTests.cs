@@ -46,12 +46,37 @@ public class PlayedSoundsTests
                 .FirstOrDefault(c => c.interactable && (bool)Field(c, "correctOption") == wrong);
             if (letter == null) return;
             wrong = true;
-            var drag = new PointerEventData(null);
-            letter.OnPointerDown(drag);
-            letter.OnBeginDrag(drag);
-            letter.OnDrag(drag);
-            letter.SendMessage("OnTriggerEnter2D", analysis.m_gridLayoutGroupDropZone.transform.Find("drop_area").GetComponent<Collider2D>());
-            letter.OnEndDrag(drag);
+            Drop(letter, analysis.m_gridLayoutGroupDropZone.transform.Find("drop_area").GetComponent<Collider2D>());
         });
+    }
+
+    // The information integration: the number of words dragged to the red box, then the number of syllables to the blue
+    // one (each box's trigger raised as the engine would), a wrong number first.
+    [Fact]
+    public void TheInformationIntegrationPlaysToItsEnd()
+    {
+        Play.FreshDevice("information-integration");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Information_Integration_Cards_1", () =>
+        {
+            var integration = Object.FindObjectOfType<Challenge_LIN_VIS_Information_Integration_Cards_1>();
+            var number = integration?.m_glgOptions.GetComponentsInChildren<Information_Integration_Number>()
+                .FirstOrDefault(c => c.interactable && (bool)Field(c, "correctOption") == wrong);
+            if (number == null) return;
+            wrong = true;
+            Drop(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == integration.gameMode.ToString()));
+        });
+    }
+
+    /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
+    static void Drop(MonoBehaviour card, Collider2D box)
+    {
+        var drag = new PointerEventData(null);
+        ((IPointerDownHandler)card).OnPointerDown(drag);
+        ((IBeginDragHandler)card).OnBeginDrag(drag);
+        ((IDragHandler)card).OnDrag(drag);
+        card.SendMessage("OnTriggerEnter2D", box);
+        ((IEndDragHandler)card).OnEndDrag(drag);
     }
 }
