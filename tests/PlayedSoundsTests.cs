@@ -31,12 +31,13 @@ public class PlayedSoundsTests
         });
     }
 
-    // The phonemic analysis: the letter that is not in the word dragged to the bin (its trigger raised as the engine would),
-    // a letter of the word first.
+    // The challenges whose cards are dragged onto a box (each box's trigger raised as the engine would), a wrong card first:
+    // the phonemic analysis' extra letter to the bin; the information integration's number of words to the red box, then of
+    // syllables to the blue one; the consonantal sounds' number of syllables and of letters to their boxes.
     [Fact]
-    public void ThePhonemicAnalysisPlaysToItsEnd()
+    public void TheDragToBoxChallengesPlayToTheirEnd()
     {
-        Play.FreshDevice("phonemic-analysis");
+        Play.FreshDevice("drag-to-box");
         Play.ParentInMain();
         bool wrong = false;
         Play.ToTheEnd("LIN_VIS_Phonemic_Analysis_1", () =>
@@ -48,16 +49,8 @@ public class PlayedSoundsTests
             wrong = true;
             Drop(letter, analysis.m_gridLayoutGroupDropZone.transform.Find("drop_area").GetComponent<Collider2D>());
         });
-    }
 
-    // The information integration: the number of words dragged to the red box, then the number of syllables to the blue
-    // one (each box's trigger raised as the engine would), a wrong number first.
-    [Fact]
-    public void TheInformationIntegrationPlaysToItsEnd()
-    {
-        Play.FreshDevice("information-integration");
-        Play.ParentInMain();
-        bool wrong = false;
+        wrong = false;
         Play.ToTheEnd("LIN_VIS_Information_Integration_Cards_1", () =>
         {
             var integration = Object.FindObjectOfType<Challenge_LIN_VIS_Information_Integration_Cards_1>();
@@ -66,6 +59,17 @@ public class PlayedSoundsTests
             if (number == null) return;
             wrong = true;
             Drop(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == integration.gameMode.ToString()));
+        });
+
+        wrong = false;
+        Play.ToTheEnd("LIN_VIS_Sound_Consonantal_Cards_1", () =>
+        {
+            var sounds = Object.FindObjectOfType<Challenge_LIN_VIS_Sound_Consonantal_Cards_1>();
+            var number = sounds?.m_glgOptions.GetComponentsInChildren<Sound_Consonantal_Card_Number>()
+                .FirstOrDefault(c => c.interactable && (c.type != "") == wrong);
+            if (number == null) return;
+            wrong = true;
+            Drop(number, sounds.m_glgDropZone.transform.Find(number.type == "" ? "letter" : number.type).GetComponent<Collider2D>());
         });
     }
 
