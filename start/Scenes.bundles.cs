@@ -239,7 +239,7 @@ public static partial class Scenes
         ["challenges/lin_vis_grid_positions_consonantal/prefabs/cardlocked.prefab"] = "",
         // The LIN_VIS challenges' letter boxes, letters, sub-text and number cards, and the timer's clock and letters.
         ["challenges/lin_vis_sound_consonantal_cards_1/prefabs/letterbox.prefab"] = ": ChallengeLetterBlock",
-        ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/letter.prefab"] = ": Medial_Final_Filling_Letter",
+        ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/letter.prefab"] = ": Medial_Final_Filling_Letter; paintBrush: UI.Image",
         ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/vowel.prefab"] = ": UI.Image UI.Button Medial_Final_Filling_Vowel",
         ["challenges/lin_vis_sound_consonantal_cards_1/en/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow; Borders: UI.ProceduralImage.ProceduralImage",
         ["challenges/lin_vis_sound_consonantal_cards_1/es/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow; Borders: UI.ProceduralImage.ProceduralImage",
