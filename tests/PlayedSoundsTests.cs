@@ -73,6 +73,25 @@ public class PlayedSoundsTests
         });
     }
 
+    // The form-new-words challenge: of the two 3D objects, the button under the word that the two pictures' first syllables
+    // form, the other one first.
+    [Fact]
+    public void TheFormNewWordsPlaysToItsEnd()
+    {
+        Play.FreshDevice("form-new-words");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Form_New_Words_1", () =>
+        {
+            var words = Object.FindObjectOfType<Challenge_LIN_VIS_Form_New_Words_1>();
+            if (words == null || !words.enableInteracion) return;
+            var answer = Field(Field(words, "currentPair"), "anwser");
+            var button = words.buttonResponses.First(b => (b.sylWord == answer) == wrong);
+            wrong = true;
+            button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        });
+    }
+
     /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
     static void Drop(MonoBehaviour card, Collider2D box)
     {
