@@ -119,6 +119,8 @@ public static partial class Scenes
                     : scene.Contains("Final") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.final : syllables.syllableLocation;
             }
             if (challenge is Challenge_C2 tracing) Tracing(tracing);
+            // The syllabic integration's drop zone, which its pieces know by name.
+            if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration) integration.dropZone.name = "DropDashed";
             // The nouns' shelf keeps its object template by name as it clears the copies.
             if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns) nouns.g01_shelfObject.name = "CLONE";
             // The adjectives' description field holds its texts first, under its border.
@@ -377,6 +379,10 @@ public static partial class Scenes
             {
                 consonant.syllabeView.syllabePrefab.font = new Font { name = "Arial" };
                 Serialized(Add(consonant.syllabeView.syllabePrefab.gameObject, "Count_Syllables_Letter"), 0);
+                // Its second answer card, a card of its own beside the first (animated, with its sound).
+                consonant.card1 = (ChallengeCard2)Carry(Child(consonant.card0.transform.parent.gameObject, "card1"), "ChallengeCard2");
+                consonant.card1.gameObject.AddComponent<Animator>();
+                consonant.card1.gameObject.AddComponent<AudioSource>();
             }
             // The synonyms challenge's two phrase pieces, each with its text.
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
@@ -537,7 +543,7 @@ public static partial class Scenes
     // field holds; "field[N]": an array field of N objects; "inactive": a template that waits hidden).
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
-        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button",
+        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button; wordsDrop/Words: BoxCollider2D; m_glgDropZone/Syl: BoxCollider2D",
         ["Challenge_LIN_VIS_Noun_Gender"] = "pill: Noun_Gender_Option; pill/Text: Text",
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
@@ -557,8 +563,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1"] = "rectOptionsFirstContainer: GridLayoutGroup; rectPiecesFirstContainer: GridLayoutGroup; rectOptionsSecondContainer: GridLayoutGroup; cgDropZone: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; dropZone: BoxCollider2D Image",
         ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Objects_Syllables_1"] = "rectOptionsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = "m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
-        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = "m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
+        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = "m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; m_gridLayoutGroupDropZone/drop_area: BoxCollider2D; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
+        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = "m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgDropZone/syllable: BoxCollider2D; m_glgDropZone/letter: BoxCollider2D; m_glgOptions: CanvasGroup",
         ["Challenge_LIN_VIS_Vowel_Sequence_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
@@ -587,7 +593,8 @@ public static partial class Scenes
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup CanvasGroup; optionsContainer: GridLayoutGroup; sounds[2]" + string.Concat(new[] { "leg", "foot", "knee", "elbow", "wrist", "ankle", "thumb", "chest" }
             .Select(part => $"; bodyPartsUI/{part}: UI.Image BoxCollider2D LIN_VIS_Body_Parts_BodyPieceUI")),
-        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter",
+        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter; " +
+            "canvas3DExperience[2]; buttonResponses[2]; buttonResponses0: Button; buttonResponses1: Button",
         ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
         ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
@@ -615,11 +622,11 @@ public static partial class Scenes
             "prefabR: inactive; prefabR/Text: Text",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
-        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
+        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
-        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
+        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource",
         ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; " +
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
