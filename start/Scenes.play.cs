@@ -370,9 +370,18 @@ public static partial class Scenes
                 consonant.syllabeView.syllabePrefab.font = new Font { name = "Arial" };
                 Serialized(Add(consonant.syllabeView.syllabePrefab.gameObject, "Count_Syllables_Letter"), 0);
             }
-            // The synonyms challenge's two phrase pieces, each with its text.
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
+            {
+                // The synonyms challenge's two phrase pieces, each with its text: the base word's, and the synonym's, whose
+                // collider takes the dropped word (the piece is named after the answer); the words' template lies in the
+                // options' grid, among its copies.
                 synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
+                synonyms.phrasePieces[1].gameObject.AddComponent<BoxCollider2D>();
+                foreach (var text in new[] { synonyms.baseWord, synonyms.synonymWord }) UnityEngine.Object.DestroyImmediate(text.gameObject);
+                synonyms.baseWord = synonyms.phrasePieces[0].GetComponentInChildren<Text>(true);
+                synonyms.synonymWord = synonyms.phrasePieces[1].GetComponentInChildren<Text>(true);
+                synonyms.prefabWord.SetParent(synonyms.containerOptions, false);
+            }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The J and RR words' answer cards, each with its word.
@@ -609,7 +618,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
-        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
+        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
         ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; " +
