@@ -382,6 +382,22 @@ public static partial class Scenes
                 synonyms.synonymWord = synonyms.phrasePieces[1].GetComponentInChildren<Text>(true);
                 synonyms.prefabWord.SetParent(synonyms.containerOptions, false);
             }
+            // The diminutive words' dragged word shows its text.
+            if (challenge is Challenge_LIN_VIS_Identify_Diminutive_Words_1 diminutive)
+            {
+                var word = diminutive.prefabWord.GetComponentInChildren<IDW_Word>(true);
+                word.texts = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+            }
+            // The conjunctions' option meets no phrase until it is dragged onto one.
+            if (challenge is Challenge_LIN_VIS_Identify_Conjunctions conjunctions)
+            {
+                var option = conjunctions.prefabOption.GetComponent<LVIConjuntions_Option>();
+                UnityEngine.Object.DestroyImmediate(option.tr.gameObject);
+                option.tr = null;
+            }
+            // The interrogative phrases' mode button picks the kind of word to select.
+            if (challenge is Challenge_LIN_VIS_Interrog_Phrases_1 interrogative)
+                interrogative.buttons[0].AddComponent<Button>().onClick.AddListener(() => interrogative.SelectMode(0));
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The J and RR words' answer cards, each with its word.
@@ -610,7 +626,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
             "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
-        ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text; prefabOption: BoxCollider2D LVIConjuntions_Option; uiTextMain: BoxCollider2D",
         ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; " +
             "prefabR: inactive; prefabR/Text: Text",

@@ -20,6 +20,16 @@ public class PlayedWordsTests
     static readonly PointerEventData Pointer = new PointerEventData(null);
 
     /// <summary>
+    /// Plays a challenge to its end (Play.ToTheEnd), then lets Main start, as it does before a child can tap the next card: its
+    /// start reads the child's progress into the challenges' intelligence data, which a challenge opened before it loses.
+    /// </summary>
+    static void ToTheEnd(string slug, Action touch, bool posts = true)
+    {
+        Play.ToTheEnd(slug, touch, posts);
+        Host.Frame();
+    }
+
+    /// <summary>
     /// A child's touches: every few frames, `touch` is given whether this one is to be right (the first that takes place
     /// is wrong); it says whether it touched anything.
     /// </summary>
@@ -41,7 +51,7 @@ public class PlayedWordsTests
         Play.FreshDevice("played-words-touched");
         Play.ParentInMain();
 
-        Play.ToTheEnd("LIN_VIS_Apply_Cognates_1", Child(right =>
+        ToTheEnd("LIN_VIS_Apply_Cognates_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Apply_Cognates_1>();
             var box = Object.FindObjectsOfType<LVAC_Box>().FirstOrDefault(b => challenge.IsCorrect(b.id) == right);
@@ -50,7 +60,7 @@ public class PlayedWordsTests
             box.OnMouseDown();
             return true;
         }, 1));
-        Play.ToTheEnd("LIN_VIS_Dobble_1", Child(right =>
+        ToTheEnd("LIN_VIS_Dobble_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Dobble_1>();
             var sticker = Get<System.Collections.Generic.List<Dobble_Image>>(challenge, "images").FirstOrDefault(i => (i.nameId == challenge.current?.nameId) == right);
@@ -58,7 +68,7 @@ public class PlayedWordsTests
             sticker.GetComponent<Button>().onClick.Invoke();
             return true;
         }, 1));
-        Play.ToTheEnd("LIN_VIS_Face_Parts_1", Child(right =>
+        ToTheEnd("LIN_VIS_Face_Parts_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Face_Parts_1>();
             string word = Get<string>(challenge, "currentWord");
@@ -67,7 +77,7 @@ public class PlayedWordsTests
             part.SendMessage("OnMouseDown");
             return true;
         }));
-        Play.ToTheEnd("LIN_VIS_Body_Parts_1", Child(right =>
+        ToTheEnd("LIN_VIS_Body_Parts_1", Child(right =>
         {
             // The dragged word's ray (Physics2D.Raycast) meets the body's slot it is released over.
             var word = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceDrag>().FirstOrDefault(p => p.GetComponent<UniversalDragNDrop>().enabled);
@@ -79,7 +89,7 @@ public class PlayedWordsTests
             drag.OnPointerUp(Pointer);
             return true;
         }));
-        Play.ToTheEnd("LIN_VIS_Complete_Word_CR_1", Child(right =>
+        ToTheEnd("LIN_VIS_Complete_Word_CR_1", Child(right =>
         {
             var phrases = Object.FindObjectsOfType<CWCR_Phrase>();
             var option = Object.FindObjectsOfType<CWCR_Opt>().FirstOrDefault(o => phrases.Any(p => p.id == o.id));
@@ -90,7 +100,7 @@ public class PlayedWordsTests
             option.OnRelease();
             return true;
         }));
-        Play.ToTheEnd("LIN_VIS_Identifies_Synonyms_1", Child(right =>
+        ToTheEnd("LIN_VIS_Identifies_Synonyms_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identifies_Synonyms_1>();
             var option = Object.FindObjectsOfType<ISyn_Option>().FirstOrDefault(o => o.correct == right);
@@ -98,6 +108,58 @@ public class PlayedWordsTests
             option.OnPress();
             Trigger(option, "OnTriggerEnter2D", challenge.synonymWord.transform.parent.GetComponent<Collider2D>());
             option.OnRelease();
+            return true;
+        }));
+    }
+
+    // The diminutive words' and the conjunctions' dragged words, the hiatus words' pills (no attempt: their UNAME_AC is
+    // "", the code's own) and the interrogative words selected in their phrase.
+    [Fact]
+    public void TheDiminutiveHiatusConjunctionAndInterrogativeChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-grammar");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Identify_Diminutive_Words_1", Child(right =>
+        {
+            var cards = Object.FindObjectsOfType<IDW_Card>().Where(c => c.wordDiminutive != null).ToArray();
+            var word = Object.FindObjectsOfType<IDW_Word>().FirstOrDefault(w => w.wordDiminutive != null && w.wordDiminutive.isCorrect && cards.Any(c => c.wordDiminutive.id == w.wordDiminutive.id));
+            var card = cards.FirstOrDefault(c => (c.wordDiminutive.id == word?.wordDiminutive.id) == right);
+            if (card == null) return false;
+            word.OnDrag();
+            Trigger(word, "OnTriggerEnter2D", card.GetComponent<Collider2D>());
+            word.OnDrop();
+            return true;
+        }));
+        ToTheEnd("LIN_VIS_Identify_Hiatus_Words", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Hiatus_Words>();
+            var current = Get<object>(challenge, "current");
+            var pill = challenge.prefabPill.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf &&
+                (bool)current.GetType().GetMethod("IsCorrect").Invoke(current, new object[] { t.name }) == right);
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || pill == null) return false;
+            challenge.Validate(pill);
+            return true;
+        }, 1), posts: false);
+        ToTheEnd("LIN_VIS_Identify_Conjunctions", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Conjunctions>();
+            var option = Object.FindObjectsOfType<LVIConjuntions_Option>().FirstOrDefault(o => (o.name == challenge.uiTextMain.name) == right);
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || option == null) return false;
+            option.OnClick();
+            Trigger(option, "OnTriggerEnter2D", challenge.uiTextMain.GetComponent<Collider2D>());
+            option.OnUp();
+            return true;
+        }, 1), posts: false);
+        ToTheEnd("LIN_VIS_Interrog_Phrases_1", Child(right =>
+        {
+            // The selection's first and last characters, as the text's pointer handlers give them.
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Interrog_Phrases_1>();
+            var phrase = Get<Challenge_LIN_VIS_Interrog_Phrases_1.Paragraph>(challenge, "currentPattern");
+            if (Get<bool>(challenge, "locked") || phrase == null) return false;
+            challenge.buttons[0].GetComponent<Button>().onClick.Invoke();
+            int first = right ? phrase.text.IndexOf(phrase.words[0].text) : 0;
+            challenge.selector.onSelectionEnd(first, right ? first + phrase.words[0].text.Length - 1 : 0);
             return true;
         }));
     }
