@@ -358,9 +358,15 @@ public static partial class Scenes
             // A text selector (the interrogative phrases', the nouns' and the personal pronouns') marks the TextMesh Pro text on its
             // own object.
             foreach (var selector in roots[0].GetComponentsInChildren<TMP_Selector>(true)) selector.textMesh = selector.gameObject.AddComponent<TMPro.TextMeshPro>();
-            // The plural words challenge plays its card sounds on its third sound source.
-            if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3)
+            if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3 plural)
+            {
+                // The plural words challenge plays its card sounds on its third sound source; a card's tap turns it over; the
+                // typed plural is checked as it is typed.
                 challenge.sounds = Enumerable.Range(0, 3).Select(i => roots[0].AddComponent<AudioSource>()).ToArray();
+                var pluralCard = plural.cardPrefab.GetComponent<APW_Card>();
+                pluralCard.GetComponent<Button>().onClick.AddListener(pluralCard.Show);
+                plural.uiInput.onValueChanged.AddListener(_ => plural.OnInput());
+            }
             // The sobresdrújulas challenge's three games, one a level.
             if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words)
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
@@ -398,6 +404,13 @@ public static partial class Scenes
             // The interrogative phrases' mode button picks the kind of word to select.
             if (challenge is Challenge_LIN_VIS_Interrog_Phrases_1 interrogative)
                 interrogative.buttons[0].AddComponent<Button>().onClick.AddListener(() => interrogative.SelectMode(0));
+            // The articles' dragged options tell the challenge when they are taken and let go.
+            if (challenge is Challenge_LIN_VIS_Article_Definite_Indefinite articles)
+            {
+                var drag = articles.prefabOptionLv2.GetComponent<UniversalDragNDrop>();
+                drag.onDown.AddListener(articles.OnOptionDown);
+                drag.onUp.AddListener(articles.OnOptionUp);
+            }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The J and RR words' answer cards, each with its word.
@@ -622,18 +635,19 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
             "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
         ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
-        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text",
+        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
+            "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
             "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
         ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text; prefabOption: BoxCollider2D LVIConjuntions_Option; uiTextMain: BoxCollider2D",
         ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
-        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; " +
-            "prefabR: inactive; prefabR/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
+            "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
-        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",

@@ -163,4 +163,61 @@ public class PlayedWordsTests
             return true;
         }));
     }
+
+    // The plural words' memory cards (turned by their button; a pair of the word and its plural) and typed plural; the NV, DV,
+    // BV and venir words' lines drawn to their rule (press on the word, the pointer entering the rule, release); the
+    // articles' buttons and dragged articles. None posts an attempt: their UNAME_AC is "" (the code's own).
+    [Fact]
+    public void ThePluralRulesAndArticlesChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-rules");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Apply_Plural_Words_3", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Apply_Plural_Words_3>();
+            if (challenge.uiInput.interactable && Get<object>(challenge, "current") is object phrase)
+            {
+                // The child types the plural that the picture shows.
+                string plural = DataController.instance.GetTextNameCharacter((string)phrase.GetType().GetField("plural").GetValue(phrase)).ToLower();
+                challenge.uiInput.text = right ? plural : new string('x', plural.Length);
+                return true;
+            }
+            var picked = Get<System.Collections.Generic.List<int>>(challenge, "pickedIds");
+            var cards = Get<System.Collections.Generic.List<APW_Card>>(challenge, "cardsInGame").Where(c => c != null && !c.completed && !Get<bool>(c, "open")).ToArray();
+            var card = picked.Count == 0 ? cards.FirstOrDefault() : cards.FirstOrDefault(c => (c.id == picked[0]) == right);
+            card?.GetComponent<Button>().onClick.Invoke();
+            return picked.Count == 1 && card != null;
+        }, 30), posts: false);
+        ToTheEnd("LIN_VIS_Apply_Rules_NV_DV_BV_Venir", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir>();
+            var word = challenge.prefabL.transform.parent.GetComponentsInChildren<LineDraw>().FirstOrDefault(w => w.enabled);
+            var rule = challenge.prefabR.transform.parent.GetComponentsInChildren<LineDetect>().FirstOrDefault(d => (d.name == word?.name) == right);
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || rule == null) return false;
+            word.OnPointerDown(Pointer);
+            rule.OnPointerEnter(Pointer);
+            word.OnPointerUp(Pointer);
+            return true;
+        }, 30), posts: false);
+        ToTheEnd("LIN_VIS_Article_Definite_Indefinite", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Article_Definite_Indefinite>();
+            var current = Get<Challenge_LIN_VIS_Article_Definite_Indefinite.ArticleDefInf>(challenge, "current");
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            if (challenge.currentLevel == 0)
+            {
+                // The first level's article buttons (their listener gives the challenge the button touched).
+                var button = challenge.prefabOptionLv1.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == current.correct) == right);
+                if (button != null) challenge.OnButtonsPress(button);
+                return button != null;
+            }
+            var article = challenge.prefabOptionLv2.transform.parent.GetComponentsInChildren<UniversalDragNDrop>().FirstOrDefault(d => (d.name == current.correct) == right);
+            if (article == null) return false;
+            article.OnPointerDown(Pointer);
+            Trigger(article, "OnTriggerEnter2D", challenge.uiPhraseText.GetComponent<Collider2D>());
+            article.OnPointerUp(Pointer);
+            return true;
+        }, 30), posts: false);
+    }
 }
