@@ -287,12 +287,14 @@ public static partial class Scenes
             // A drawing surface paints over its image's texture (blank art).
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
-            // Underline_Word's words are underlined by a slider whose fill and handle are images.
+            // Underline_Word's words are underlined by a slider whose fill and handle are images; the word reads its slider as
+            // it moves.
             if (challenge is Challenge_LIN_VIS_Underline_Word_1 underline)
                 foreach (var mark in underline.prefabText.GetComponentsInChildren<Slider>(true))
                 {
                     mark.fillRect = Child(mark.gameObject, "Fill").AddComponent<Image>().rectTransform;
                     mark.handleRect = Child(mark.gameObject, "Handle").AddComponent<Image>().rectTransform;
+                    mark.onValueChanged.AddListener(Listener<float>(underline.prefabText.GetComponent<UnderlineMark>(), nameof(SliderMoved)));
                 }
             if (challenge is Challenge_LIN_MAT_Count_Syllables count)
             {
@@ -381,6 +383,20 @@ public static partial class Scenes
             // The article's picture cards, two in each level's container (shown when its level comes).
             if (challenge is Challenge_LIN_VIS_Select_Image_Article_1 article)
                 article.containersPerLevel = Enumerable.Range(0, 3).Select(i => { var level = Child(roots[0], "Level" + i); Cards(level, 2); level.SetActive(i == 0); return level.transform; }).ToArray();
+            // The singular and plural words: each dragged word shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Words_Singular_Plural_1 numbers)
+                foreach (var word in new[] { numbers.prefabOption, numbers.prefabOption2 }.Select(o => o.GetComponentInChildren<WSP_Opt>(true)))
+                {
+                    word.uiText = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+                    Dragged(word);
+                }
+            // The CL words' syllables: each shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Read_Words_CL_1 cl)
+            {
+                var syllable = cl.prefabOptions.GetComponentInChildren<RWCL_Opt>(true);
+                syllable.uiText = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                Dragged(syllable);
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -555,7 +571,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
-        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
+        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab: inactive Button LIN_VIS_Recognize_Synonym_Opt; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image",
         ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
@@ -563,7 +579,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
         ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; prefabPill: inactive UI.Image UI.Button UGW_Pill",
-        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption: inactive Image Button; prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image",
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]; " +
             "prefabOption/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption/DragOpt/..: inactive; prefabOption2/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption2/DragOpt/..: inactive; " +
             "prefabBox: Image BoxCollider2D WSP_Box; prefabBox/uiText/..: inactive",
@@ -874,6 +890,26 @@ public static partial class Scenes
         // Its banner image is the banner's own.
         UnityEngine.Object.DestroyImmediate(banner.imgBanner.gameObject);
         banner.imgBanner = banner.bannerMessage.gameObject.AddComponent<Image>();
+    }
+
+    /// <summary>
+    /// A listener that the inspector wires to a component's method with no argument of its own: a delegate bound to the
+    /// component (so each copy of a prefab calls its own), through one of the static methods below.
+    /// </summary>
+    static UnityEngine.Events.UnityAction<T> Listener<T>(Component target, string method) =>
+        (UnityEngine.Events.UnityAction<T>)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<T>), target,
+            typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+
+    static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
+    static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
+    static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
+
+    /// <summary>An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own OnPress and OnRelease.</summary>
+    static void Dragged(Component option)
+    {
+        var drag = option.GetComponent<UniversalDragNDrop>() ?? option.gameObject.AddComponent<UniversalDragNDrop>();
+        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, nameof(Pressed)));
+        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, nameof(Released)));
     }
 
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();

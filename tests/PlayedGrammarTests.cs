@@ -1,0 +1,139 @@
+// The LIN word and grammar challenges (the catalogue's second group, from the ordered sentences on) played from their
+// catalogue cards to their end as a child plays them: one wrong answer first, then right ones. Where a touch reaches the
+// code through a trigger (which the stand-in does not raise), the test calls the handler with the collider it would meet.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayedGrammarTests
+{
+    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, Fields).GetValue(o);
+    static readonly PointerEventData Pointer = new PointerEventData(null);
+
+    /// <summary>
+    /// A child's touches: every few frames, `touch` is given whether this one is to be right (the first that takes place
+    /// is wrong); it says whether it touched anything.
+    /// </summary>
+    static Action Child(Func<bool, bool> touch, int frames = 20)
+    {
+        int frame = 0;
+        bool wrongDone = false;
+        return () =>
+        {
+            if (++frame % frames == 0 && touch(wrongDone)) wrongDone = true;
+        };
+    }
+
+    /// <summary>An option dragged by its UniversalDragNDrop onto a collider: pressed, over the collider (its trigger), released.</summary>
+    static void Drop(Component option, Collider2D on)
+    {
+        var drag = option.GetComponent<UniversalDragNDrop>();
+        drag.OnPointerDown(Pointer);
+        foreach (var c in option.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
+            c.GetType().GetMethod("OnTriggerEnter2D", Fields).Invoke(c, new object[] { on });
+        drag.OnPointerUp(Pointer);
+    }
+
+    // The underlined word (its slider slid full), the professions' and synonyms' option buttons, and the pronouns selected
+    // in their text.
+    [Fact]
+    public void TheUnderlinedAndTappedWordChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-grammar-tapped");
+        Play.ParentInMain();
+
+        Play.ToTheEnd("LIN_VIS_Underline_Word_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Underline_Word_1>();
+            var word = challenge.phraseContainer.GetComponentsInChildren<UnderlineMark>().FirstOrDefault(m => Get<bool>(m, "isCorrect") == right && m.mark.value == 0);
+            if (!challenge.phraseContainer.GetComponent<CanvasGroup>().interactable || word == null) return false;
+            word.mark.value = 1;
+            return true;
+        }));
+        Play.ToTheEnd("LIN_VIS_Vocabulary_Professions_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Vocabulary_Professions_1>();
+            var answer = Get<Challenge_LIN_VIS_Vocabulary_Professions_1.ProfessionMatch>(challenge, "current")?.correct;
+            var options = challenge.prefabOption.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+            var option = options.FirstOrDefault(t => (t.name == answer) == right);
+            if (!Get<CanvasGroup>(challenge, "canvasGroupMain").interactable || option == null) return false;
+            Assert.Equal(2, options.Length);
+            option.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }));
+        Play.ToTheEnd("LIN_VIS_Recognize_Synonym_1", Child(right =>
+        {
+            var options = Object.FindObjectsOfType<LIN_VIS_Recognize_Synonym_Opt>();
+            var option = options.FirstOrDefault(o => o.correct == right);
+            if (option == null) return false;
+            Assert.Equal(2, options.Length);
+            option.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40));
+        Play.ToTheEnd("LIN_VIS_identify_Personal_Pronouns_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_identify_Personal_Pronouns_1>();
+            var text = Get<object>(challenge, "currentText");
+            if (Get<bool>(challenge, "locked") || text == null) return false;
+            if (!right)
+            {
+                challenge.selector.onSelectionEnd(0, 0);
+                return true;
+            }
+            foreach (var found in (System.Collections.IEnumerable)Get<object>(text, "words"))
+            {
+                int index = Get<int>(found, "index");
+                if (challenge.selector.Marked(index)) continue;
+                challenge.selector.onSelectionEnd(index, index + Get<Challenge_LIN_VIS_identify_Personal_Pronouns_1.Word>(found, "word").text.Length - 1);
+                return true;
+            }
+            return false;
+        }));
+    }
+
+    // The singular and plural words dropped in their number's bucket and in their phrase, and the CL syllables dropped in
+    // their word.
+    [Fact]
+    public void TheDroppedWordChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-grammar-dropped");
+        Play.ParentInMain();
+
+        Play.ToTheEnd("LIN_VIS_Words_Singular_Plural_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Words_Singular_Plural_1>();
+            var words = Object.FindObjectsOfType<WSP_Opt>();
+            if (challenge.activityParts[0].activeSelf)
+            {
+                foreach (var word in words)
+                    foreach (var box in Object.FindObjectsOfType<WSP_Box>())
+                        if ((word.gramarNumber == box.id) == right)
+                        {
+                            Drop(word, box.GetComponent<BoxCollider2D>());
+                            return true;
+                        }
+                return false;
+            }
+            var answer = words.FirstOrDefault(w => (w.id == challenge.uiTextPhrase.name) == right);
+            if (answer == null) return false;
+            Drop(answer, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
+            return true;
+        }));
+        Play.ToTheEnd("LIN_VIS_Read_Words_CL_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Read_Words_CL_1>();
+            var answer = Get<Challenge_LIN_VIS_Read_Words_CL_1.Word>(challenge, "currentWord")?.correct;
+            var syllable = Object.FindObjectsOfType<RWCL_Opt>().FirstOrDefault(o => (Get<string>(o, "syllable") == answer) == right);
+            if (syllable == null) return false;
+            Assert.Equal(Get<string>(syllable, "syllable"), syllable.uiText[0].text);
+            Drop(syllable, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
+            return true;
+        }, 40));
+    }
+}
