@@ -374,9 +374,11 @@ public static partial class Scenes
         }
         if (key == "challenges/mat_vis_1_rings/prefabs/ring_trow.prefab")
         {
-            // The thrown ring, drawn (it finds its challenge itself; the bundle is loaded before the challenge is).
+            // The thrown ring, drawn, with the collider a tower's trigger meets (it finds its challenge itself; the bundle is
+            // loaded before the challenge is).
             var ring = Template("ring_trow");
                 ring.AddComponent<MeshRenderer>();
+            ring.AddComponent<SphereCollider>();
             ring.AddComponent<RIN_Ring>();
             return ring;
         }
