@@ -355,10 +355,16 @@ public static partial class Scenes
         if (System.Text.RegularExpressions.Regex.IsMatch(key, "^challenges/mat_vis_\\d_(sum|subtraction)_sets/prefabs/(group2?|plus)\\.prefab$"))
         {
             // The sets' challenges (each level its bundle): a group card (its number, picture, line to the answer, glow, check
-            // and answer) and the operator's sign; both rounded cards.
+            // and answer) and the operator's sign; both rounded cards. A number card is dropped on the group's number box,
+            // which carries the collider its trigger meets (the box takes the group's value as its name).
             string name = System.IO.Path.GetFileNameWithoutExtension(key);
             var card = Template(char.ToUpper(name[0]) + name.Substring(1), name == "plus" ? null : "Sum_Sets_Group");
             card.AddComponent<ProceduralImageGroup>();
+            if (card.GetComponent<Sum_Sets_Group>() is Sum_Sets_Group group)
+            {
+                UnityEngine.Object.DestroyImmediate(group.m_boxCollider2D.gameObject);
+                group.m_boxCollider2D = group.m_rectTransform.gameObject.AddComponent<BoxCollider2D>();
+            }
                 return card;
         }
         var tower = System.Text.RegularExpressions.Regex.Match(key, "^challenges/mat_vis_1_rings/prefabs/towers/ring_tower_(\\d+)\\.prefab$");

@@ -284,6 +284,17 @@ public static partial class Scenes
                 ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
                 ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
             }
+            // The sets' hub plays on the scene's UI canvas, which the opening of a chosen card finds by name to hide it, under
+            // the scene's camera (ARCamera, by name), which holds the opening's white circle.
+            if (challenge is Challenge_MAT_VIS_Sets_Hub)
+            {
+                roots[0].name = "CanvasUI";
+                var camera = new GameObject("ARCamera", typeof(Camera));
+                camera.SetActive(false);
+                roots.Add(camera);
+            }
+            // The sum's answer row is the mark (tagged HIT) that the groups' lines lean to.
+            if (challenge is Challenge_MAT_VIS_1_Sum_Sets sum) sum.cardsContainer2.gameObject.tag = "HIT";
             // A drawing surface paints over its image's texture (blank art).
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);

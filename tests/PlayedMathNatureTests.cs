@@ -44,4 +44,40 @@ public class PlayedMathNatureTests
             ring.Trow();
         });
     }
+
+    // The sets' sum (opened from its hub's first card, and from its own card) and subtraction: a number card whose number
+    // is in no group dropped first, then each group's number dropped on it (a card dragged over a group's number box enters
+    // its trigger), then the sum's.
+    [Fact]
+    public void TheSetsSumAndSubtractionPlayToTheirEnd()
+    {
+        Play.FreshDevice("sets");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "MAT_VIS_Sets_Hub_Sum", "MAT_VIS_1_Sum_Sets", "MAT_VIS_1_Subtraction_Sets" })
+        {
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                if (Object.FindObjectOfType<Challenge_MAT_VIS_Sets_Hub>() is Challenge_MAT_VIS_Sets_Hub hub)
+                    hub.GetComponentsInChildren<UIGridGenericCard>().FirstOrDefault(c => c.GetComponent<UnityEngine.UI.Button>().interactable)
+                        ?.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                Challenge sets = Object.FindObjectOfType<Challenge_MAT_VIS_1_Sum_Sets>();
+                sets = sets ?? Object.FindObjectOfType<Challenge_MAT_VIS_1_Subtraction_Sets>();
+                if (sets == null) return;
+                var groups = (sets is Challenge_MAT_VIS_1_Sum_Sets && (int)Get(sets, "currentPhase") == 2 ? new[] { "ssg3" }
+                    : sets is Challenge_MAT_VIS_1_Sum_Sets ? new[] { "ssg1", "ssg2" } : new[] { "ssg1" }).Select(g => (Sum_Sets_Group)Get(sets, g)).Where(g => g != null).ToArray();
+                var cards = Object.FindObjectsOfType<ChallengeNumberCardDrag>().Where(c => c.interactable).ToArray();
+                if (groups.Length == 0 || cards.Length == 0) return;
+                var card = wrong ? cards.FirstOrDefault(c => groups.Any(g => g.value == c.value)) : cards.FirstOrDefault(c => groups.All(g => g.value != c.value));
+                if (card == null) return;
+                var group = wrong ? groups.First(g => g.value == card.value) : groups[0];
+                wrong = true;
+                var drag = new UnityEngine.EventSystems.PointerEventData(null);
+                card.OnBeginDrag(drag);
+                card.OnDrag(drag);
+                Call(card, "OnTriggerEnter2D", group.m_boxCollider2D);
+                card.OnEndDrag(drag);
+            });
+        }
+    }
 }
