@@ -220,8 +220,9 @@ public static partial class Scenes
         ["challenges/vis_nat_stickers_histories_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera; stickers: UI.Button",
         ["challenges/vis_nat_stickers_histories_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_nat_stickers_histories_1/prefabs/widthselector.prefab"] = ": UI.Slider",
-        // The weights' balance robot (animated), its cards (buttons) and the bubbles that are dragged onto the balance.
-        ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot",
+        // The weights' balance robot (animated, with the collider, named robot, that a bubble dropped on it meets), its cards
+        // (buttons) and the bubbles that are dragged onto the balance.
+        ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot; robot: BoxCollider",
         ["challenges/mat_vis_comparing_weights_1/prefabs/ui/cardweight.prefab"] = ": UI.Button Comparing_Weights_Card",
         ["challenges/mat_vis_comparing_weights_1/prefabs/bubbledrag.prefab"] = ": SphereCollider Comparing_Weights_Bubble",
         // The rings' environment (its particles and three zones of three places for the towers), its arrow and the fitted ring

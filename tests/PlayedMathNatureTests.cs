@@ -80,4 +80,33 @@ public class PlayedMathNatureTests
             });
         }
     }
+
+    // The weights: each object's bubble taken (the engine's mouse hit) and dropped on the robot's balance (its collision),
+    // then the lighter object's card, then the heavier one's.
+    [Fact]
+    public void TheWeightsPlayToTheirEnd()
+    {
+        Play.FreshDevice("weights");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MAT_VIS_Comparing_Weights_1", () =>
+        {
+            var weights = Challenge_MAT_VIS_Comparing_Weights_1.instance;
+            if (weights == null) return;
+            var cards = Object.FindObjectsOfType<Comparing_Weights_Card>().Where(c => c.GetComponent<UnityEngine.UI.Button>().interactable).ToArray();
+            if (cards.Length == 2 && !weights.isCheckingCard)
+            {
+                var heavier = ((ScaleObjectPair)Get(weights, "currentPair")).GetHeavier();
+                cards.First(c => (c.obj.i18 == heavier.i18) == wrong).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                wrong = true;
+                return;
+            }
+            var bubble = Object.FindObjectOfType<Comparing_Weights_Bubble>();
+            if (!weights.enableInteraction || weights.scaling || bubble == null) return;
+            Call(bubble, "OnMouseDown");
+            var balance = new Collision();
+            typeof(Collision).GetProperty("collider").SetValue(balance, Object.FindObjectOfType<Comparing_Weights_Robot>().transform.Find("robot").GetComponent<Collider>());
+            Call(bubble, "OnCollisionEnter", balance);
+        });
+    }
 }
