@@ -253,6 +253,9 @@ public static partial class Scenes
                 sequence.prefabHole = Template("Hole", "Challenge_MAT_VIS_1_Hole");
                 sequence.prefabHole.AddComponent<BoxCollider2D>();
                 sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().pipe.gameObject.AddComponent<Image>();
+                // The hole's flash on a right tile is an image; the water's material scrolls along the pipes.
+                sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().fxHoleCorrect.gameObject.AddComponent<Image>();
+                sequence.waterMaterialShader = new Material((Shader)null);
                 UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
                 sequence.optionPrefab = Template("Option");
                 var tile = Child(sequence.optionPrefab, "Tile");

@@ -109,4 +109,37 @@ public class PlayedMathNatureTests
             Call(bubble, "OnCollisionEnter", balance);
         });
     }
+
+    // The sequence: a number tile that fills no gap dragged onto a gap, then each gap's number dragged onto it (a tile let
+    // go over a gap stays in its trigger); after each round's shower, "next" (a moment after it shows).
+    [Fact]
+    public void TheSequencePlaysToItsEnd()
+    {
+        Play.FreshDevice("sequence");
+        Play.ParentInMain();
+        bool wrong = false;
+        int shown = 0;
+        Play.ToTheEnd("MAT_VIS_1_Sequence", () =>
+        {
+            var sequence = Challenge_MAT_VIS_1_Sequence._instance;
+            if (sequence == null) return;
+            if (sequence.nextButton.gameObject.activeInHierarchy)
+            {
+                if (++shown % 30 == 0) sequence.nextButton.onClick.Invoke();
+                return;
+            }
+            if (sequence.blockInteraction) return;
+            var gaps = Object.FindObjectsOfType<Challenge_MAT_VIS_1_Hole>().Where(h => h.IsAHole() && !h.IsOpen() && h.GetComponent<BoxCollider2D>().enabled).ToArray();
+            var tiles = Object.FindObjectsOfType<Seq_Option>().Where(o => (bool)Get(o, "canDrag") && !(bool)Get(o, "done") && o.GetComponent<BoxCollider2D>().enabled).ToArray();
+            var tile = wrong ? tiles.FirstOrDefault(t => gaps.Any(g => g.GetNumber() == (int)Get(t, "number")))
+                : tiles.FirstOrDefault(t => gaps.All(g => g.GetNumber() != (int)Get(t, "number")));
+            if (tile == null || gaps.Length == 0) return;
+            var gap = wrong ? gaps.First(g => g.GetNumber() == (int)Get(tile, "number")) : gaps[0];
+            wrong = true;
+            var drag = new UnityEngine.EventSystems.PointerEventData(null);
+            tile.OnDrag(drag);
+            tile.OnEndDrag(drag);
+            Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
+        });
+    }
 }
