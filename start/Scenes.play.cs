@@ -995,12 +995,18 @@ public static partial class Scenes
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
             case "Prefabs/Challenges/NumberCard":
-                // A number card (animated, touched through its event trigger): its colour picture holding its number, a text.
+                // A number card (animated, from its idle state; touched through its event trigger): its colour picture holding its
+                // number, a text.
                 var numberCard = Template("NumberCard");
-                numberCard.AddComponent<Animator>();
+                numberCard.AddComponent<Animator>().Play("Card State.card_idle");
                 numberCard.AddComponent<EventTrigger>();
                 Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>();
                 return numberCard;
+            case "Prefabs/Challenges/C1/CardCheckmark":
+                // The check mark put over a right card: an image.
+                var checkmark = Template("CardCheckmark");
+                checkmark.AddComponent<Image>();
+                return checkmark;
             case "Prefabs/UI/PleIQCanvasHandHint":
                 // The hand-hint canvas: its hand, an image.
                 var hintCanvas = Template("PleIQCanvasHandHint");
