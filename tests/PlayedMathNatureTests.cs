@@ -142,4 +142,28 @@ public class PlayedMathNatureTests
             Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
         });
     }
+
+    // The inclusion planet: a bad value's cloud dropped on the land first (the drop's raycast finds the land), then the good
+    // values' clouds, once each has come to its place.
+    [Fact]
+    public void TheInclusionValuesPlayToTheirEnd()
+    {
+        Play.FreshDevice("inclusion");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("INTER_LIN_1_Inclusion_Values", () =>
+        {
+            var inclusion = Object.FindObjectOfType<Challenge_INTER_LIN_1_Inclusion_Values>();
+            if (inclusion == null || !(Get(inclusion, "goodValuesOptions") is System.Collections.IList values)) return;
+            var good = values.Cast<object>().Select(v => (string)Get(v, "name")).ToList();
+            var cloud = Object.FindObjectsOfType<DragUI>().FirstOrDefault(d => d.forcedInitialPosition && d.actionDroppedOnTarget != null && good.Contains(d.id) == wrong);
+            if (cloud == null) return;
+            wrong = true;
+            var drag = new UnityEngine.EventSystems.PointerEventData(null);
+            cloud.OnBeginDrag(drag);
+            cloud.OnDrag(drag);
+            cloud.actionDroppedOnTarget(cloud);
+            cloud.ResetPosition();
+        });
+    }
 }
