@@ -261,6 +261,9 @@ public static partial class Scenes
                 sequence.prefabHole = Template("Hole", "Challenge_MAT_VIS_1_Hole");
                 sequence.prefabHole.AddComponent<BoxCollider2D>();
                 sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().pipe.gameObject.AddComponent<Image>();
+                // The hole's flash on a right tile is an image; the water's material scrolls along the pipes.
+                sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().fxHoleCorrect.gameObject.AddComponent<Image>();
+                sequence.waterMaterialShader = new Material((Shader)null);
                 UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
                 sequence.optionPrefab = Template("Option");
                 var tile = Child(sequence.optionPrefab, "Tile");
@@ -292,6 +295,17 @@ public static partial class Scenes
                 ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
                 ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
             }
+            // The sets' hub plays on the scene's UI canvas, which the opening of a chosen card finds by name to hide it, under
+            // the scene's camera (ARCamera, by name), which holds the opening's white circle.
+            if (challenge is Challenge_MAT_VIS_Sets_Hub)
+            {
+                roots[0].name = "CanvasUI";
+                var camera = new GameObject("ARCamera", typeof(Camera));
+                camera.SetActive(false);
+                roots.Add(camera);
+            }
+            // The sum's answer row is the mark (tagged HIT) that the groups' lines lean to.
+            if (challenge is Challenge_MAT_VIS_1_Sum_Sets sum) sum.cardsContainer2.gameObject.tag = "HIT";
             // A drawing surface paints over its image's texture (blank art).
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
@@ -1071,12 +1085,18 @@ public static partial class Scenes
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
             case "Prefabs/Challenges/NumberCard":
-                // A number card (animated, touched through its event trigger): its colour picture holding its number, a text.
+                // A number card (animated, from its idle state; touched through its event trigger): its colour picture holding its
+                // number, a text.
                 var numberCard = Template("NumberCard");
-                numberCard.AddComponent<Animator>();
+                numberCard.AddComponent<Animator>().Play("Card State.card_idle");
                 numberCard.AddComponent<EventTrigger>();
                 Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>();
                 return numberCard;
+            case "Prefabs/Challenges/C1/CardCheckmark":
+                // The check mark put over a right card: an image.
+                var checkmark = Template("CardCheckmark");
+                checkmark.AddComponent<Image>();
+                return checkmark;
             case "Prefabs/UI/PleIQCanvasHandHint":
                 // The hand-hint canvas: its hand, an image.
                 var hintCanvas = Template("PleIQCanvasHandHint");
