@@ -113,9 +113,9 @@ public static class Play
         exceptions.None();
         Assert.True(ChallengeController.instance.finishChallenge, slug + " did not finish");
         ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        // The attempt goes out as the challenge closes; the server stand-in answers it on another thread.
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && (!posts || Servers.Server.Requests.ToArray().Skip(before).Contains("POST /challenge_attempts")));
         exceptions.None();
-        if (posts) Assert.Contains("POST /challenge_attempts", Servers.Server.Requests.Skip(before).ToArray());
     }
 
     /// <summary>The activities of the catalogue's intelligences, in order.</summary>
