@@ -416,23 +416,34 @@ namespace UnityEngine
             return s_FieldCache[type] = list.ToArray();
         }
 
+        static readonly Dictionary<Type, bool[]> s_SerializedCache = new Dictionary<Type, bool[]>();
+
+        // Which of FieldsOf(type) Unity's serializer keeps: public or [SerializeField], not [NonSerialized], readonly or const.
+        static bool[] SerializedOf(Type type)
+        {
+            if (s_SerializedCache.TryGetValue(type, out var serialized)) return serialized;
+            return s_SerializedCache[type] = FieldsOf(type).Select(f => !f.IsInitOnly && !f.IsLiteral && !f.IsDefined(typeof(NonSerializedAttribute))
+                && (f.IsPublic || f.IsDefined(typeof(SerializeField)))).ToArray();
+        }
+
         static void Remap(Component c, Dictionary<Object, Object> map)
         {
-            foreach (var f in FieldsOf(c.GetType()))
+            var fields = FieldsOf(c.GetType());
+            var serialized = SerializedOf(c.GetType());
+            for (int k = 0; k < fields.Length; k++)
             {
+                var f = fields[k];
                 var value = f.GetValue(c);
                 if (value is Object o)
                 {
                     if (map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
                 }
                 else if (value is Events.UnityEventBase unityEvent)
+                    f.SetValue(c, CopyEvent(unityEvent, map));
+                else if (serialized[k])
                 {
-                    // The clone gets its own event with the original's listeners, a listener on an object of the copied tree
-                    // calling that object's copy.
-                    var copy = (Events.UnityEventBase)Activator.CreateInstance(unityEvent.GetType());
-                    foreach (var d in unityEvent.m_Listeners)
-                        copy.m_Listeners.Add(d.Target is Object t && map.TryGetValue(t, out var to) ? Delegate.CreateDelegate(d.GetType(), to, d.Method) : d);
-                    f.SetValue(c, copy);
+                    var copy = CopySerialized(value, map, 0);
+                    if (!ReferenceEquals(copy, value)) f.SetValue(c, copy);
                 }
                 else if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
                 {
@@ -449,6 +460,73 @@ namespace UnityEngine
                     f.SetValue(c, copy);
                 }
             }
+        }
+
+        // The clone gets its own event with the original's listeners, a listener on an object of the copied tree calling that
+        // object's copy.
+        static Events.UnityEventBase CopyEvent(Events.UnityEventBase unityEvent, Dictionary<Object, Object> map)
+        {
+            var copy = (Events.UnityEventBase)Activator.CreateInstance(unityEvent.GetType());
+            foreach (var d in unityEvent.m_Listeners)
+                copy.m_Listeners.Add(d.Target is Object t && map.TryGetValue(t, out var to) ? Delegate.CreateDelegate(d.GetType(), to, d.Method) : d);
+            return copy;
+        }
+
+        // Unity's serializer goes no deeper than this into plain objects; below it a copy keeps the original's values.
+        const int SerializationDepth = 10;
+
+        static readonly Func<object, object> s_MemberwiseClone = (Func<object, object>)Delegate.CreateDelegate(typeof(Func<object, object>),
+            typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic));
+
+        /// <summary>
+        /// A serialized value as Instantiate copies it: an Object of the copied tree is its copy (one outside stays), a UnityEvent
+        /// gets its own copy, a list, an array and a [Serializable] object get their own copies of what they hold; plain values stay.
+        /// </summary>
+        static object CopySerialized(object value, Dictionary<Object, Object> map, int depth)
+        {
+            if (value == null || value is string) return value;
+            if (value is Object o) return map.TryGetValue(o, out var mapped) ? mapped : o;
+            if (value is Events.UnityEventBase unityEvent) return CopyEvent(unityEvent, map);
+            var type = value.GetType();
+            if (Kept(type) || depth >= SerializationDepth) return value;
+            if (value is Array array)
+            {
+                var copy = (Array)array.Clone();
+                if (array.Rank == 1 && !Kept(type.GetElementType()))
+                    for (int i = 0; i < copy.Length; i++) copy.SetValue(CopySerialized(copy.GetValue(i), map, depth + 1), i);
+                return copy;
+            }
+            if (value is IList list && type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                if (Kept(type.GetGenericArguments()[0])) return Activator.CreateInstance(type, list);
+                var copy = (IList)Activator.CreateInstance(type, list.Count);
+                foreach (var e in list) copy.Add(CopySerialized(e, map, depth + 1));
+                return copy;
+            }
+            // Unity serializes no type of the system's (a dictionary) nor a delegate: that value stays the original's.
+            if (!type.IsDefined(typeof(SerializableAttribute), false) || (type.Namespace ?? "").StartsWith("System") || value is Delegate) return value;
+            var clone = s_MemberwiseClone(value);
+            var fields = FieldsOf(type);
+            var serialized = SerializedOf(type);
+            for (int i = 0; i < fields.Length; i++)
+                if (serialized[i])
+                {
+                    var field = fields[i].GetValue(clone);
+                    var copied = CopySerialized(field, map, depth + 1);
+                    if (!ReferenceEquals(copied, field)) fields[i].SetValue(clone, copied);
+                }
+            return clone;
+        }
+
+        static readonly Dictionary<Type, bool> s_KeptCache = new Dictionary<Type, bool>();
+
+        // A value of that type is copied as it is: a primitive, an enum, a string, a struct of such values (a vector, a colour).
+        static bool Kept(Type type)
+        {
+            if (s_KeptCache.TryGetValue(type, out var kept)) return kept;
+            kept = type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal)
+                   || (type.IsValueType && FieldsOf(type).All(f => Kept(f.FieldType)));
+            return s_KeptCache[type] = kept;
         }
 
         // ---- messages by reflection ----
