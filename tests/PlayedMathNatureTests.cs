@@ -1,0 +1,169 @@
+// The maths, nature, music, visual and interpersonal challenges of the catalogue, played from their cards as a child plays
+// them (a wrong answer first where there is one, then right ones) to their completed screen and back to Main.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayedMathNatureTests
+{
+    static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+    static void Set(object o, string field, object value) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
+    static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+
+    // The rings: a throw that misses, then throws at a tower still open (the companion's aim hits it: the engine's raycast);
+    // a ring arriving at its tower enters its trigger.
+    [Fact]
+    public void TheRingsPlayToTheirEnd()
+    {
+        Play.FreshDevice("rings");
+        Play.ParentInMain();
+        bool missed = false;
+        Play.ToTheEnd("MAT_VIS_1_Rings", () =>
+        {
+            var rings = Challenge_MAT_VIS_1_Rings.instance;
+            if (rings == null || rings.gameStatus != Challenge_MAT_VIS_1_Rings.GAME_STATUS.Playing || !(bool)Get(rings, "canTrow")) return;
+            var ring = Object.FindObjectOfType<RIN_Ring>();
+            if (ring.isFlying)
+            {
+                if ((bool)Get(ring, "niceTrow") && Get(ring, "targetTower") is Transform aimed && aimed.GetComponent<BoxCollider>().enabled &&
+                    (ring.transform.position - aimed.position).magnitude < 1.5f)
+                    Call(aimed.GetComponent<RIN_Tower>(), "OnTriggerEnter", ring.GetComponent<Collider>());
+                return;
+            }
+            var tower = rings.ringTowersList.FirstOrDefault(t => t.gameObject.activeInHierarchy && t.GetComponent<BoxCollider>().enabled);
+            if (missed && tower != null)
+            {
+                Set(ring, "niceTrow", true);
+                Set(ring, "targetPostion", tower.transform.position + new Vector3(0, 0.8f, 0));
+                Set(ring, "targetTower", tower.transform);
+            }
+            missed = true;
+            rings.PlayLaunchRing();
+            ring.Trow();
+        });
+    }
+
+    // The sets' sum (opened from its hub's first card, and from its own card) and subtraction: a number card whose number
+    // is in no group dropped first, then each group's number dropped on it (a card dragged over a group's number box enters
+    // its trigger), then the sum's.
+    [Fact]
+    public void TheSetsSumAndSubtractionPlayToTheirEnd()
+    {
+        Play.FreshDevice("sets");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "MAT_VIS_Sets_Hub_Sum", "MAT_VIS_1_Sum_Sets", "MAT_VIS_1_Subtraction_Sets" })
+        {
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                if (Object.FindObjectOfType<Challenge_MAT_VIS_Sets_Hub>() is Challenge_MAT_VIS_Sets_Hub hub)
+                    hub.GetComponentsInChildren<UIGridGenericCard>().FirstOrDefault(c => c.GetComponent<UnityEngine.UI.Button>().interactable)
+                        ?.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                Challenge sets = Object.FindObjectOfType<Challenge_MAT_VIS_1_Sum_Sets>();
+                sets = sets ?? Object.FindObjectOfType<Challenge_MAT_VIS_1_Subtraction_Sets>();
+                if (sets == null) return;
+                var groups = (sets is Challenge_MAT_VIS_1_Sum_Sets && (int)Get(sets, "currentPhase") == 2 ? new[] { "ssg3" }
+                    : sets is Challenge_MAT_VIS_1_Sum_Sets ? new[] { "ssg1", "ssg2" } : new[] { "ssg1" }).Select(g => (Sum_Sets_Group)Get(sets, g)).Where(g => g != null).ToArray();
+                var cards = Object.FindObjectsOfType<ChallengeNumberCardDrag>().Where(c => c.interactable).ToArray();
+                if (groups.Length == 0 || cards.Length == 0) return;
+                var card = wrong ? cards.FirstOrDefault(c => groups.Any(g => g.value == c.value)) : cards.FirstOrDefault(c => groups.All(g => g.value != c.value));
+                if (card == null) return;
+                var group = wrong ? groups.First(g => g.value == card.value) : groups[0];
+                wrong = true;
+                var drag = new UnityEngine.EventSystems.PointerEventData(null);
+                card.OnBeginDrag(drag);
+                card.OnDrag(drag);
+                Call(card, "OnTriggerEnter2D", group.m_boxCollider2D);
+                card.OnEndDrag(drag);
+            });
+        }
+    }
+
+    // The weights: each object's bubble taken (the engine's mouse hit) and dropped on the robot's balance (its collision),
+    // then the lighter object's card, then the heavier one's.
+    [Fact]
+    public void TheWeightsPlayToTheirEnd()
+    {
+        Play.FreshDevice("weights");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MAT_VIS_Comparing_Weights_1", () =>
+        {
+            var weights = Challenge_MAT_VIS_Comparing_Weights_1.instance;
+            if (weights == null) return;
+            var cards = Object.FindObjectsOfType<Comparing_Weights_Card>().Where(c => c.GetComponent<UnityEngine.UI.Button>().interactable).ToArray();
+            if (cards.Length == 2 && !weights.isCheckingCard)
+            {
+                var heavier = ((ScaleObjectPair)Get(weights, "currentPair")).GetHeavier();
+                cards.First(c => (c.obj.i18 == heavier.i18) == wrong).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                wrong = true;
+                return;
+            }
+            var bubble = Object.FindObjectOfType<Comparing_Weights_Bubble>();
+            if (!weights.enableInteraction || weights.scaling || bubble == null) return;
+            Call(bubble, "OnMouseDown");
+            var balance = new Collision();
+            typeof(Collision).GetProperty("collider").SetValue(balance, Object.FindObjectOfType<Comparing_Weights_Robot>().transform.Find("robot").GetComponent<Collider>());
+            Call(bubble, "OnCollisionEnter", balance);
+        });
+    }
+
+    // The sequence: a number tile that fills no gap dragged onto a gap, then each gap's number dragged onto it (a tile let
+    // go over a gap stays in its trigger); after each round's shower, "next" (a moment after it shows).
+    [Fact]
+    public void TheSequencePlaysToItsEnd()
+    {
+        Play.FreshDevice("sequence");
+        Play.ParentInMain();
+        bool wrong = false;
+        int shown = 0;
+        Play.ToTheEnd("MAT_VIS_1_Sequence", () =>
+        {
+            var sequence = Challenge_MAT_VIS_1_Sequence._instance;
+            if (sequence == null) return;
+            if (sequence.nextButton.gameObject.activeInHierarchy)
+            {
+                if (++shown % 30 == 0) sequence.nextButton.onClick.Invoke();
+                return;
+            }
+            if (sequence.blockInteraction) return;
+            var gaps = Object.FindObjectsOfType<Challenge_MAT_VIS_1_Hole>().Where(h => h.IsAHole() && !h.IsOpen() && h.GetComponent<BoxCollider2D>().enabled).ToArray();
+            var tiles = Object.FindObjectsOfType<Seq_Option>().Where(o => (bool)Get(o, "canDrag") && !(bool)Get(o, "done") && o.GetComponent<BoxCollider2D>().enabled).ToArray();
+            var tile = wrong ? tiles.FirstOrDefault(t => gaps.Any(g => g.GetNumber() == (int)Get(t, "number")))
+                : tiles.FirstOrDefault(t => gaps.All(g => g.GetNumber() != (int)Get(t, "number")));
+            if (tile == null || gaps.Length == 0) return;
+            var gap = wrong ? gaps.First(g => g.GetNumber() == (int)Get(tile, "number")) : gaps[0];
+            wrong = true;
+            var drag = new UnityEngine.EventSystems.PointerEventData(null);
+            tile.OnDrag(drag);
+            tile.OnEndDrag(drag);
+            Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
+        });
+    }
+
+    // The inclusion planet: a bad value's cloud dropped on the land first (the drop's raycast finds the land), then the good
+    // values' clouds, once each has come to its place.
+    [Fact]
+    public void TheInclusionValuesPlayToTheirEnd()
+    {
+        Play.FreshDevice("inclusion");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("INTER_LIN_1_Inclusion_Values", () =>
+        {
+            var inclusion = Object.FindObjectOfType<Challenge_INTER_LIN_1_Inclusion_Values>();
+            if (inclusion == null || !(Get(inclusion, "goodValuesOptions") is System.Collections.IList values)) return;
+            var good = values.Cast<object>().Select(v => (string)Get(v, "name")).ToList();
+            var cloud = Object.FindObjectsOfType<DragUI>().FirstOrDefault(d => d.forcedInitialPosition && d.actionDroppedOnTarget != null && good.Contains(d.id) == wrong);
+            if (cloud == null) return;
+            wrong = true;
+            var drag = new UnityEngine.EventSystems.PointerEventData(null);
+            cloud.OnBeginDrag(drag);
+            cloud.OnDrag(drag);
+            cloud.actionDroppedOnTarget(cloud);
+            cloud.ResetPosition();
+        });
+    }
+}
