@@ -156,6 +156,13 @@ public static partial class Scenes
                 relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 relation.rightAudio.clip = new AudioClip { name = "card_success" };
             }
+            // The capture challenges' sounds of a right and of a wrong shot (blank clips); their camera turns with the device.
+            if (challenge is LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1 capture)
+            {
+                capture.rightAudio.clip = new AudioClip { name = "card_success" };
+                capture.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                capture.cam.gameObject.AddComponent<CameraGyroscope>();
+            }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)

@@ -112,4 +112,49 @@ public class PlayedSyllablesTests
             });
         }
     }
+
+    // The capture challenges (one class and the scenes that share it): the child turns the device until a bubble is in the
+    // sight (a wrong one first, then the right ones) and presses the gun's button; the gun's shot animation tells its end.
+    [Fact]
+    public void TheCaptureChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("capture");
+        Play.ParentInMain();
+        var canShoot = typeof(LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1).GetField("canShoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+
+        // Capture_Final_Syllable_2 posts no attempt: the base's SetACBySlug has no case for it (LIN_VIS_Capture_Final_Syllable_1.cs:201).
+        // It comes last: after a challenge that posts none, the app refreshes the child's progress from the server as Main
+        // opens, and a card opened in the same instant has its challenge's data replaced by the refresh.
+        foreach (var slug in new[] { "LIN_VIS_Capture_Final_Syllable_1", "LIN_VIS_Consonantal_Groups_Find_Fr_Fl", "LIN_VIS_Consonantal_Groups_Read_Gr",
+                                     "LIN_VIS_Found_Words_Qui_1", "LIN_VIS_Identify_Words_Start_Capital_Letter_1", "LIN_VIS_Space_Letters_Handwritten_1",
+                                     "LIN_VIS_Capture_Final_Syllable_2" })
+        {
+            bool wrong = false;
+            LIN_VIS_Capture_Final_Syllable_1.ObjectBubble aimed = null;
+            float up = 0;
+            Play.ToTheEnd(slug, () =>
+            {
+                var capture = Object.FindObjectOfType<LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1>();
+                var gun = Object.FindObjectOfType<LIN_VIS_Capture_Final_Syllable_1.Gun>();
+                if (capture == null || gun == null) return;
+                gun.OnGunAnimationFinish();
+                // The gun's buttons stay pushed in (half height) until its shot is over.
+                up = up == 0 ? gun.buttonLeft.transform.localScale.y : up;
+                if (!(bool)canShoot.GetValue(capture) || gun.buttonLeft.transform.localScale.y < up) { aimed = null; return; }
+                var bubble = Object.FindObjectsOfType<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>().FirstOrDefault(b => !b.attracting && b.rightAnswer == wrong);
+                if (bubble == null) return;
+                if (bubble == aimed)
+                {
+                    wrong = true;
+                    aimed = null;
+                    gun.buttonLeft.SendMessage("OnMouseDown");
+                    return;
+                }
+                // The device's attitude that turns the camera (CameraGyroscope) to look just beside the bubble.
+                var look = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.LookRotation(bubble.transform.position.normalized + new Vector3(0.02f, 0.02f, 0.02f));
+                Input.gyro.attitude = new Quaternion(look.x, look.y, -look.z, -look.w);
+                aimed = bubble;
+            }, posts: slug != "LIN_VIS_Capture_Final_Syllable_2");
+        }
+    }
 }
