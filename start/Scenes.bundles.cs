@@ -220,8 +220,9 @@ public static partial class Scenes
         ["challenges/vis_nat_stickers_histories_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera; stickers: UI.Button",
         ["challenges/vis_nat_stickers_histories_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_nat_stickers_histories_1/prefabs/widthselector.prefab"] = ": UI.Slider",
-        // The weights' balance robot (animated), its cards (buttons) and the bubbles that are dragged onto the balance.
-        ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot",
+        // The weights' balance robot (animated, with the collider, named robot, that a bubble dropped on it meets), its cards
+        // (buttons) and the bubbles that are dragged onto the balance.
+        ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot; robot: BoxCollider",
         ["challenges/mat_vis_comparing_weights_1/prefabs/ui/cardweight.prefab"] = ": UI.Button Comparing_Weights_Card",
         ["challenges/mat_vis_comparing_weights_1/prefabs/bubbledrag.prefab"] = ": SphereCollider Comparing_Weights_Bubble",
         // The rings' environment (its particles and three zones of three places for the towers), its arrow and the fitted ring
@@ -239,7 +240,7 @@ public static partial class Scenes
         ["challenges/lin_vis_grid_positions_consonantal/prefabs/cardlocked.prefab"] = "",
         // The LIN_VIS challenges' letter boxes, letters, sub-text and number cards, and the timer's clock and letters.
         ["challenges/lin_vis_sound_consonantal_cards_1/prefabs/letterbox.prefab"] = ": ChallengeLetterBlock",
-        ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/letter.prefab"] = ": Medial_Final_Filling_Letter",
+        ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/letter.prefab"] = ": Medial_Final_Filling_Letter; paintBrush: UI.Image",
         ["challenges/lin_vis_vocal_medial_final_filling_1/prefabs/vowel.prefab"] = ": UI.Image UI.Button Medial_Final_Filling_Vowel",
         ["challenges/lin_vis_sound_consonantal_cards_1/en/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow; Borders: UI.ProceduralImage.ProceduralImage",
         ["challenges/lin_vis_sound_consonantal_cards_1/es/prefabs/numbercard.prefab"] = ": BoxCollider2D Sound_Consonantal_Card_Number; m_background: UI.Shadow; Borders: UI.ProceduralImage.ProceduralImage",
@@ -355,10 +356,16 @@ public static partial class Scenes
         if (System.Text.RegularExpressions.Regex.IsMatch(key, "^challenges/mat_vis_\\d_(sum|subtraction)_sets/prefabs/(group2?|plus)\\.prefab$"))
         {
             // The sets' challenges (each level its bundle): a group card (its number, picture, line to the answer, glow, check
-            // and answer) and the operator's sign; both rounded cards.
+            // and answer) and the operator's sign; both rounded cards. A number card is dropped on the group's number box,
+            // which carries the collider its trigger meets (the box takes the group's value as its name).
             string name = System.IO.Path.GetFileNameWithoutExtension(key);
             var card = Template(char.ToUpper(name[0]) + name.Substring(1), name == "plus" ? null : "Sum_Sets_Group");
             card.AddComponent<ProceduralImageGroup>();
+            if (card.GetComponent<Sum_Sets_Group>() is Sum_Sets_Group group)
+            {
+                UnityEngine.Object.DestroyImmediate(group.m_boxCollider2D.gameObject);
+                group.m_boxCollider2D = group.m_rectTransform.gameObject.AddComponent<BoxCollider2D>();
+            }
                 return card;
         }
         var tower = System.Text.RegularExpressions.Regex.Match(key, "^challenges/mat_vis_1_rings/prefabs/towers/ring_tower_(\\d+)\\.prefab$");
@@ -374,9 +381,11 @@ public static partial class Scenes
         }
         if (key == "challenges/mat_vis_1_rings/prefabs/ring_trow.prefab")
         {
-            // The thrown ring, drawn (it finds its challenge itself; the bundle is loaded before the challenge is).
+            // The thrown ring, drawn, with the collider a tower's trigger meets (it finds its challenge itself; the bundle is
+            // loaded before the challenge is).
             var ring = Template("ring_trow");
                 ring.AddComponent<MeshRenderer>();
+            ring.AddComponent<SphereCollider>();
             ring.AddComponent<RIN_Ring>();
             return ring;
         }
