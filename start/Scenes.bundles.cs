@@ -173,9 +173,10 @@ public static partial class Scenes
         ["challenges/lin_vis_identify_words_start_capital_letter_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble; Text: TMPro.TextMeshPro",
         ["challenges/lin_vis_space_letters_handwritten_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble; Sprite: MeshRenderer; Sprite2: MeshRenderer",
         ["challenges/lin_vis_found_words_qui_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
-        // The alphabet spiral's road segment (its drawn, solid segments, a tunnel, the obstacle, the letters' spawn and the goal) and
+        // The alphabet spiral's road segment (the box the rider enters, which lays the next segment; its drawn, solid segments, a
+        // tunnel, the obstacle, the letters' spawn and the goal) and
         // the companion on its board.
-        ["challenges/lin_vis_1_alphabet_spiral/prefabs/spiral_segment.prefab"] = ": SPI_Chunk; segments/Part0: MeshRenderer MeshCollider; tunnels/Part0",
+        ["challenges/lin_vis_1_alphabet_spiral/prefabs/spiral_segment.prefab"] = ": SPI_Chunk BoxCollider; segments/Part0: MeshRenderer MeshCollider; tunnels/Part0",
         ["challenges/lin_vis_1_alphabet_spiral/prefabs/companion_in_board.prefab"] = "Part0/Part0: SPI_Companion",
         // The memory game's card (turned over between its two faces) and the syllable it shows.
         ["challenges/lin_vis_memorice_initial_syllable_1/prefabs/rcard.prefab"] = ": LIN_VIS_Memorice_Initial_Syllable_1.RotatingCard",
@@ -452,6 +453,12 @@ public static partial class Scenes
         if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature) creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
         // A capture challenge's word bubble is tinted through its own renderer.
         if (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>() is LIN_VIS_Capture_Final_Syllable_1.ObjectBubble bubble) bubble.render = prefab.GetComponent<Renderer>();
+        // The alphabet spiral's obstacle is a solid box that ends the ride (the rider's trigger reads its tag).
+        if (prefab.GetComponent<SPI_Chunk>() is SPI_Chunk chunk)
+        {
+            chunk.obstacle.gameObject.AddComponent<BoxCollider>();
+            chunk.obstacle.gameObject.tag = "HIT";
+        }
         return prefab;
     }
 }

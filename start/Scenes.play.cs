@@ -165,6 +165,8 @@ public static partial class Scenes
                 capture.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 capture.cam.gameObject.AddComponent<CameraGyroscope>();
             }
+            // The alphabet spiral's Play button starts a new ride.
+            if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
