@@ -397,11 +397,16 @@ public static partial class Scenes
                 position.places = new List<Challenge_LIN_VIS_Position_Objects_1.Place> { new Challenge_LIN_VIS_Position_Objects_1.Place {
                     id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 1), under = Slots(Child(place, "Under"), 1) } };
             }
-            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving.
+            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving; its
+            // right and wrong sounds (blank).
             if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
+            {
+                build.rightAudio.clip = new AudioClip { name = "card_success" };
+                build.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
                                                            (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
                     template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
+            }
             // The phonemic synthesis cards' boxes and number buttons take a drag.
             if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1 synthesis)
                 foreach (var trigger in synthesis.squareContainer.GetComponentsInChildren<EventTrigger>(true).Concat(synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>(true)))
@@ -619,7 +624,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource",
-        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; " +
+        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger AudioSource InteractiveElement; " +
+            "=dstSyllablePrefab/Hint: inactive; =dstSyllablePrefab/Checkmark: inactive; " +
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
