@@ -152,6 +152,12 @@ public static partial class Scenes
                 monster.monsterOfCookies = null;
                 monster.colorBubblesParticles = new ColorBubblesParticles[2];
             }
+            // A relation challenge's sounds of a wrong and of a right line (blank clips).
+            if (challenge is RelationActivityChallengeBase relation)
+            {
+                relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                relation.rightAudio.clip = new AudioClip { name = "card_success" };
+            }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
@@ -255,6 +261,9 @@ public static partial class Scenes
                 sequence.prefabHole = Template("Hole", "Challenge_MAT_VIS_1_Hole");
                 sequence.prefabHole.AddComponent<BoxCollider2D>();
                 sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().pipe.gameObject.AddComponent<Image>();
+                // The hole's flash on a right tile is an image; the water's material scrolls along the pipes.
+                sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().fxHoleCorrect.gameObject.AddComponent<Image>();
+                sequence.waterMaterialShader = new Material((Shader)null);
                 UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
                 sequence.optionPrefab = Template("Option");
                 var tile = Child(sequence.optionPrefab, "Tile");
@@ -286,19 +295,33 @@ public static partial class Scenes
                 ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
                 ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
             }
+            // The sets' hub plays on the scene's UI canvas, which the opening of a chosen card finds by name to hide it, under
+            // the scene's camera (ARCamera, by name), which holds the opening's white circle.
+            if (challenge is Challenge_MAT_VIS_Sets_Hub)
+            {
+                roots[0].name = "CanvasUI";
+                var camera = new GameObject("ARCamera", typeof(Camera));
+                camera.SetActive(false);
+                roots.Add(camera);
+            }
+            // The sum's answer row is the mark (tagged HIT) that the groups' lines lean to.
+            if (challenge is Challenge_MAT_VIS_1_Sum_Sets sum) sum.cardsContainer2.gameObject.tag = "HIT";
             // A drawing surface paints over its image's texture (blank art).
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
-            // Underline_Word's words are underlined by a slider whose fill and handle are images.
+            // Underline_Word's words are underlined by a slider whose fill and handle are images; the word reads its slider as
+            // it moves.
             if (challenge is Challenge_LIN_VIS_Underline_Word_1 underline)
                 foreach (var mark in underline.prefabText.GetComponentsInChildren<Slider>(true))
                 {
                     mark.fillRect = Child(mark.gameObject, "Fill").AddComponent<Image>().rectTransform;
                     mark.handleRect = Child(mark.gameObject, "Handle").AddComponent<Image>().rectTransform;
+                    mark.onValueChanged.AddListener(Listener<float>(underline.prefabText.GetComponent<UnderlineMark>(), nameof(SliderMoved)));
                 }
             if (challenge is Challenge_LIN_MAT_Count_Syllables count)
             {
-                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture).
+                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture,
+                // and its check mark, hidden until a right answer).
                 count.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
                 UnityEngine.Object.DestroyImmediate(count.letterPrefab);
                 count.letterPrefab = Template("Letter", "Count_Syllables_Letter");
@@ -306,6 +329,7 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(count.numberPrefab);
                 count.numberPrefab = Template("Number", "Count_Syllables_Number");
                 count.numberPrefab.AddComponent<Animator>();
+                Child(count.numberPrefab, "CardCheckmark").SetActive(false);
             }
             if (challenge is Challenge_LIN_MAT_Count_Syllables_Filling_1 filling)
             {
@@ -360,9 +384,15 @@ public static partial class Scenes
             // A text selector (the interrogative phrases', the nouns' and the personal pronouns') marks the TextMesh Pro text on its
             // own object.
             foreach (var selector in roots[0].GetComponentsInChildren<TMP_Selector>(true)) selector.textMesh = selector.gameObject.AddComponent<TMPro.TextMeshPro>();
-            // The plural words challenge plays its card sounds on its third sound source.
-            if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3)
+            if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3 plural)
+            {
+                // The plural words challenge plays its card sounds on its third sound source; a card's tap turns it over; the
+                // typed plural is checked as it is typed.
                 challenge.sounds = Enumerable.Range(0, 3).Select(i => roots[0].AddComponent<AudioSource>()).ToArray();
+                var pluralCard = plural.cardPrefab.GetComponent<APW_Card>();
+                pluralCard.GetComponent<Button>().onClick.AddListener(pluralCard.Show);
+                plural.uiInput.onValueChanged.AddListener(_ => plural.OnInput());
+            }
             // The sobresdrújulas challenge's three games, one a level.
             if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words)
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
@@ -376,9 +406,41 @@ public static partial class Scenes
                 consonant.card1.gameObject.AddComponent<Animator>();
                 consonant.card1.gameObject.AddComponent<AudioSource>();
             }
-            // The synonyms challenge's two phrase pieces, each with its text.
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
+            {
+                // The synonyms challenge's two phrase pieces, each with its text: the base word's, and the synonym's, whose
+                // collider takes the dropped word (the piece is named after the answer); the words' template lies in the
+                // options' grid, among its copies.
                 synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
+                synonyms.phrasePieces[1].gameObject.AddComponent<BoxCollider2D>();
+                foreach (var text in new[] { synonyms.baseWord, synonyms.synonymWord }) UnityEngine.Object.DestroyImmediate(text.gameObject);
+                synonyms.baseWord = synonyms.phrasePieces[0].GetComponentInChildren<Text>(true);
+                synonyms.synonymWord = synonyms.phrasePieces[1].GetComponentInChildren<Text>(true);
+                synonyms.prefabWord.SetParent(synonyms.containerOptions, false);
+            }
+            // The diminutive words' dragged word shows its text.
+            if (challenge is Challenge_LIN_VIS_Identify_Diminutive_Words_1 diminutive)
+            {
+                var word = diminutive.prefabWord.GetComponentInChildren<IDW_Word>(true);
+                word.texts = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+            }
+            // The conjunctions' option meets no phrase until it is dragged onto one.
+            if (challenge is Challenge_LIN_VIS_Identify_Conjunctions conjunctions)
+            {
+                var option = conjunctions.prefabOption.GetComponent<LVIConjuntions_Option>();
+                UnityEngine.Object.DestroyImmediate(option.tr.gameObject);
+                option.tr = null;
+            }
+            // The interrogative phrases' mode button picks the kind of word to select.
+            if (challenge is Challenge_LIN_VIS_Interrog_Phrases_1 interrogative)
+                interrogative.buttons[0].AddComponent<Button>().onClick.AddListener(() => interrogative.SelectMode(0));
+            // The articles' dragged options tell the challenge when they are taken and let go.
+            if (challenge is Challenge_LIN_VIS_Article_Definite_Indefinite articles)
+            {
+                var drag = articles.prefabOptionLv2.GetComponent<UniversalDragNDrop>();
+                drag.onDown.AddListener(articles.OnOptionDown);
+                drag.onUp.AddListener(articles.OnOptionUp);
+            }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The J and RR words' answer cards, each with its word.
@@ -387,6 +449,20 @@ public static partial class Scenes
             // The article's picture cards, two in each level's container (shown when its level comes).
             if (challenge is Challenge_LIN_VIS_Select_Image_Article_1 article)
                 article.containersPerLevel = Enumerable.Range(0, 3).Select(i => { var level = Child(roots[0], "Level" + i); Cards(level, 2); level.SetActive(i == 0); return level.transform; }).ToArray();
+            // The singular and plural words: each dragged word shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Words_Singular_Plural_1 numbers)
+                foreach (var word in new[] { numbers.prefabOption, numbers.prefabOption2 }.Select(o => o.GetComponentInChildren<WSP_Opt>(true)))
+                {
+                    word.uiText = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+                    Dragged(word);
+                }
+            // The CL words' syllables: each shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Read_Words_CL_1 cl)
+            {
+                var syllable = cl.prefabOptions.GetComponentInChildren<RWCL_Opt>(true);
+                syllable.uiText = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                Dragged(syllable);
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -566,7 +642,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
-        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
+        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab: inactive Button LIN_VIS_Recognize_Synonym_Opt; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image",
         ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
@@ -574,7 +650,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
         ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; prefabPill: inactive UI.Image UI.Button UGW_Pill",
-        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption: inactive Image Button; prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image",
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]; " +
             "prefabOption/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption/DragOpt/..: inactive; prefabOption2/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption2/DragOpt/..: inactive; " +
             "prefabBox: Image BoxCollider2D WSP_Box; prefabBox/uiText/..: inactive",
@@ -609,19 +685,20 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
             "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
         ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
-        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text",
+        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
+            "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
             "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
-        ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text; prefabOption: BoxCollider2D LVIConjuntions_Option; uiTextMain: BoxCollider2D",
         ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
-        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; " +
-            "prefabR: inactive; prefabR/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
+            "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
-        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
-        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
+        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource",
         ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger AudioSource InteractiveElement; " +
@@ -889,6 +966,26 @@ public static partial class Scenes
         banner.imgBanner = banner.bannerMessage.gameObject.AddComponent<Image>();
     }
 
+    /// <summary>
+    /// A listener that the inspector wires to a component's method with no argument of its own: a delegate bound to the
+    /// component (so each copy of a prefab calls its own), through one of the static methods below.
+    /// </summary>
+    static UnityEngine.Events.UnityAction<T> Listener<T>(Component target, string method) =>
+        (UnityEngine.Events.UnityAction<T>)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<T>), target,
+            typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+
+    static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
+    static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
+    static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
+
+    /// <summary>An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own OnPress and OnRelease.</summary>
+    static void Dragged(Component option)
+    {
+        var drag = option.GetComponent<UniversalDragNDrop>() ?? option.gameObject.AddComponent<UniversalDragNDrop>();
+        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, nameof(Pressed)));
+        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, nameof(Released)));
+    }
+
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
 
     /// <summary>Answer cards on the challenge's canvas, each animated, with its sound, its word (a text) and, as a scene gives it, its picture and check mark.</summary>
@@ -994,12 +1091,18 @@ public static partial class Scenes
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
             case "Prefabs/Challenges/NumberCard":
-                // A number card (animated, touched through its event trigger): its colour picture holding its number, a text.
+                // A number card (animated, from its idle state; touched through its event trigger): its colour picture holding its
+                // number, a text.
                 var numberCard = Template("NumberCard");
-                numberCard.AddComponent<Animator>();
+                numberCard.AddComponent<Animator>().Play("Card State.card_idle");
                 numberCard.AddComponent<EventTrigger>();
                 Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>();
                 return numberCard;
+            case "Prefabs/Challenges/C1/CardCheckmark":
+                // The check mark put over a right card: an image.
+                var checkmark = Template("CardCheckmark");
+                checkmark.AddComponent<Image>();
+                return checkmark;
             case "Prefabs/UI/PleIQCanvasHandHint":
                 // The hand-hint canvas: its hand, an image.
                 var hintCanvas = Template("PleIQCanvasHandHint");
