@@ -158,6 +158,14 @@ public static partial class Scenes
                 relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 relation.rightAudio.clip = new AudioClip { name = "card_success" };
             }
+            // The FSC stories' sounds of a right and of a wrong answer (blank clips); its canvas takes no touch until its options
+            // have been read out.
+            if (challenge is Challenge_LIN_VIS_Stories_FSC_1)
+            {
+                challenge.canvasRaycaster.enabled = false;
+                challenge.sounds[2].clip = new AudioClip { name = "card_success" };
+                challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
+            }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)

@@ -151,6 +151,24 @@ public class PlayedSoundsTests
         });
     }
 
+    // The first FSC story's questions: once its options have been read out, a wrong option, then each question's right one.
+    [Fact]
+    public void TheFirstStoryQuestionsPlayToTheirEnd()
+    {
+        Play.FreshDevice("stories-fsc");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Stories_FSC_1", () =>
+        {
+            var story = Object.FindObjectOfType<Challenge_LIN_VIS_Stories_FSC_1>();
+            if (story == null || !story.canvasRaycaster.enabled) return;
+            var option = Object.FindObjectsOfType<UIStorieOptionFSC>().FirstOrDefault(o => o.info.correct == wrong);
+            if (option == null) return;
+            wrong = true;
+            option.Touch();
+        });
+    }
+
     /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
     static void Drop(MonoBehaviour card, Collider2D box)
     {
