@@ -169,6 +169,27 @@ public class PlayedSoundsTests
         });
     }
 
+    // The claw machine: the claw launched at a creature whose group has no box first, then at each creature of the level's
+    // groups (what the claw's downward ray would hit is given to it, as the engine's physics would).
+    [Fact]
+    public void TheClawMachinePlaysToItsEnd()
+    {
+        Play.FreshDevice("claw-machine");
+        Play.ParentInMain();
+        var picked = typeof(Machine_Claw).GetField("picked", BindingFlags.NonPublic | BindingFlags.Instance);
+        bool wrong = false;
+        Play.ToTheEnd("LIN_KIN_Machine_Words_1", () =>
+        {
+            var machine = Challenge_LIN_KIN_Machine_Words_1.instance;
+            if (machine?.world == null || machine.world.m_claw.clawStatus != Machine_Claw.ClawStatus.Moving) return;
+            var creature = machine.world.charsContainer.GetComponentsInChildren<Machine_Char>().FirstOrDefault(c => (machine.GetBox(c.group) != null) == wrong);
+            if (creature == null) return;
+            wrong = true;
+            picked.SetValue(machine.world.m_claw, creature.gameObject);
+            machine.LaunchClaw();
+        });
+    }
+
     /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
     static void Drop(MonoBehaviour card, Collider2D box)
     {
