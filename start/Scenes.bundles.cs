@@ -321,15 +321,22 @@ public static partial class Scenes
         return syllable;
     }
 
-    /// <summary>The syllables-in-space planets, one for each word the challenge keys by planet id, each with its 3D syllable.</summary>
+    /// <summary>
+    /// The syllables-in-space planets, one for each word the challenge keys by planet id, each with its 3D syllable: around the
+    /// camera, an eighth of a turn apart and ten units away, each syllable on its planet's side that faces the camera.
+    /// </summary>
     static GameObject Planets()
     {
         var planets = Template("Planets");
-        foreach (var id in new[] { "earth", "mars", "mercury", "venus", "jupiter", "saturn", "neptune", "uranus" })
+        var ids = new[] { "earth", "mars", "mercury", "venus", "jupiter", "saturn", "neptune", "uranus" };
+        for (int i = 0; i < ids.Length; i++)
         {
-            var planet = Child(planets, id).AddComponent<LIN_VIS_Integration_Syllables_Space_1.Planet>();
-            planet.id = id;
+            var planet = Child(planets, ids[i]).AddComponent<LIN_VIS_Integration_Syllables_Space_1.Planet>();
+            planet.id = ids[i];
+            var away = Quaternion.Euler(0, i * 45f, 0) * Vector3.forward;
+            planet.transform.localPosition = away * 10f;
             planet.syllable = Child(planet.gameObject, "Syllable").AddComponent<LIN_VIS_Integration_Syllables_Space_1.Syllable3D>();
+            planet.syllable.transform.localPosition = -away * planet.radius * 0.75f;
         }
         return planets;
     }

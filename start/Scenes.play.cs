@@ -158,6 +158,12 @@ public static partial class Scenes
                 relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 relation.rightAudio.clip = new AudioClip { name = "card_success" };
             }
+            // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
+            if (challenge is LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1 space)
+            {
+                space.rightAudio.clip = new AudioClip { name = "card_success" };
+                space.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+            }
             // The FSC stories' sounds of a right and of a wrong answer (blank clips); its canvas takes no touch until its options
             // have been read out.
             if (challenge is Challenge_LIN_VIS_Stories_FSC_1)
