@@ -322,15 +322,22 @@ public static partial class Scenes
         return syllable;
     }
 
-    /// <summary>The syllables-in-space planets, one for each word the challenge keys by planet id, each with its 3D syllable.</summary>
+    /// <summary>
+    /// The syllables-in-space planets, one for each word the challenge keys by planet id, each with its 3D syllable: around the
+    /// camera, an eighth of a turn apart and ten units away, each syllable on its planet's side that faces the camera.
+    /// </summary>
     static GameObject Planets()
     {
         var planets = Template("Planets");
-        foreach (var id in new[] { "earth", "mars", "mercury", "venus", "jupiter", "saturn", "neptune", "uranus" })
+        var ids = new[] { "earth", "mars", "mercury", "venus", "jupiter", "saturn", "neptune", "uranus" };
+        for (int i = 0; i < ids.Length; i++)
         {
-            var planet = Child(planets, id).AddComponent<LIN_VIS_Integration_Syllables_Space_1.Planet>();
-            planet.id = id;
+            var planet = Child(planets, ids[i]).AddComponent<LIN_VIS_Integration_Syllables_Space_1.Planet>();
+            planet.id = ids[i];
+            var away = Quaternion.Euler(0, i * 45f, 0) * Vector3.forward;
+            planet.transform.localPosition = away * 10f;
             planet.syllable = Child(planet.gameObject, "Syllable").AddComponent<LIN_VIS_Integration_Syllables_Space_1.Syllable3D>();
+            planet.syllable.transform.localPosition = -away * planet.radius * 0.75f;
         }
         return planets;
     }
@@ -451,6 +458,9 @@ public static partial class Scenes
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
         // The claw machine's creature shows its word on its text.
         if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature) creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
+        // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
+        // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).
+        if (prefab.GetComponent<Companion_Gus>() is Companion_Gus gus) gus.m_animator.Play("showing_object");
         // A capture challenge's word bubble is tinted through its own renderer.
         if (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>() is LIN_VIS_Capture_Final_Syllable_1.ObjectBubble bubble) bubble.render = prefab.GetComponent<Renderer>();
         // The alphabet spiral's obstacle is a solid box that ends the ride (the rider's trigger reads its tag).

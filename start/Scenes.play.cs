@@ -167,6 +167,20 @@ public static partial class Scenes
             }
             // The alphabet spiral's Play button starts a new ride.
             if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+            // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
+            if (challenge is LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1 space)
+            {
+                space.rightAudio.clip = new AudioClip { name = "card_success" };
+                space.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+            }
+            // The FSC stories' sounds of a right and of a wrong answer (blank clips); its canvas takes no touch until its options
+            // have been read out.
+            if (challenge is Challenge_LIN_VIS_Stories_FSC_1)
+            {
+                challenge.canvasRaycaster.enabled = false;
+                challenge.sounds[2].clip = new AudioClip { name = "card_success" };
+                challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
+            }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
@@ -487,10 +501,18 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
             {
                 build.lettersColor = Color.black;
+            // right and wrong sounds (blank).
+            if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
+            {
+                build.rightAudio.clip = new AudioClip { name = "card_success" };
+                build.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
                                                            (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
                     template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
             }
+            // The phonemic synthesis' pictures take a drag.
+            if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_1 pictures)
+                pictures.imagePrefab.GetComponent<EventTrigger>().triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.Drag });
             // The phonemic synthesis cards' boxes and number buttons take a drag.
             if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1 synthesis)
                 foreach (var trigger in synthesis.squareContainer.GetComponentsInChildren<EventTrigger>(true).Concat(synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>(true)))
@@ -665,7 +687,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Sort_Alpha"] = "prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
-        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
+        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource EventTrigger InteractiveElement; =imagePrefab/check_mark: inactive",
         ["Challenge_LIN_VIS_Riddle_1"] = "companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: Image Button",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
@@ -711,6 +733,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource",
         ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; =dstSyllablePrefab/Hint: inactive; " +
             "=dstSyllablePrefab/Checkmark: inactive; " +
+        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger AudioSource InteractiveElement; " +
+            "=dstSyllablePrefab/Hint: inactive; =dstSyllablePrefab/Checkmark: inactive; " +
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
