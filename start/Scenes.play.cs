@@ -321,6 +321,9 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The initial letter's words: the scene names the activity its class plays.
+            if (challenge is Challenge_LIN_VIS_Association_Initial_Letter_Word_4 letterWords)
+                letterWords.slug = (Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug), scene.Substring("Challenge_".Length));
             // The dogs' size order lines its dogs up in a 3D layout group.
             if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
             // The stickers' scroll view: its viewport and the content that holds the stickers.
@@ -411,6 +414,8 @@ public static partial class Scenes
                 drag.onDown.AddListener(articles.OnOptionDown);
                 drag.onUp.AddListener(articles.OnOptionUp);
             }
+            // The article dropped on the word's article box is judged there.
+            if (challenge is Challenge_LIN_VIS_Associate_Articles_1 associate) associate.uiArticleTop.GetComponent<UniversalTrigger>().onDrop.AddListener(associate.Evaluate);
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The J and RR words' answer cards, each with its word.
@@ -623,9 +628,9 @@ public static partial class Scenes
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
             "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
-        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text",
+        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D UniversalTrigger; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text; prefabArticle: UniversalDragNDrop",
         ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
-        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
+        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; optionPrefab: Initial_Letter_Word_4_Opt; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
             "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
             "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",

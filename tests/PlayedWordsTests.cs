@@ -220,4 +220,42 @@ public class PlayedWordsTests
             return true;
         }, 30), posts: false);
     }
+
+    // The articles dragged to a word (its 3D object from the challenge's bundle) and the initial letter's words dragged to
+    // their category (a letter picked first; no attempt, UNAME_AC "", the code's own).
+    [Fact]
+    public void TheAssociatedArticlesAndInitialLetterWordsPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-associate");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Associate_Articles_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Associate_Articles_1>();
+            var current = Get<Challenge_LIN_VIS_Associate_Articles_1.ArticleWord>(challenge, "current");
+            var article = challenge.prefabArticle.transform.parent.GetComponentsInChildren<UniversalDragNDrop>().FirstOrDefault(d => (d.name == current?.correct) == right);
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").blocksRaycasts || article == null) return false;
+            article.OnPointerDown(Pointer);
+            Trigger(article, "OnTriggerEnter2D", challenge.uiArticleTop.GetComponent<Collider2D>());
+            article.OnPointerUp(Pointer);
+            return true;
+        }, 30));
+        ToTheEnd("LIN_VIS_Association_Initial_Letter_Word_4", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Association_Initial_Letter_Word_4>();
+            if (challenge.canvasGroupStageSelection.interactable)
+            {
+                // A letter's button (its listener gives the challenge the letter's text).
+                var letter = challenge.stageSelectionPrefab.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf);
+                if (letter != null) challenge.OnClickButtonStageSelection(letter.GetChild(0).GetComponent<Text>());
+                return false;
+            }
+            var word = challenge.optionPrefab.transform.parent.GetComponentsInChildren<Initial_Letter_Word_4_Opt>().FirstOrDefault(o => o.name != "__");
+            var category = challenge.categoryPrefab.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word?.name) == right);
+            if (!challenge.canvasGroupGameplay.interactable || category == null) return false;
+            Trigger(word, "OnTriggerEnter2D", category.GetComponent<Collider2D>());
+            word.Validate();
+            return true;
+        }, 30), posts: false);
+    }
 }
