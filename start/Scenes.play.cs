@@ -416,6 +416,29 @@ public static partial class Scenes
             }
             // The article dropped on the word's article box is judged there.
             if (challenge is Challenge_LIN_VIS_Associate_Articles_1 associate) associate.uiArticleTop.GetComponent<UniversalTrigger>().onDrop.AddListener(associate.Evaluate);
+            if (challenge is Challenge_LIN_VIS_Complete_Word_1 completeWord)
+            {
+                // The word's phrase is the hit area its syllables are dropped on; a syllable shows its text.
+                completeWord.phrase.gameObject.tag = "HIT";
+                var syllable = completeWord.prefabDrag.GetComponentInChildren<UIDragIA2>(true);
+                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Completed_Words_Bl_1 completed)
+            {
+                // A syllable's slot is its own drop area (named after its syllable as it is set); the dragged syllable, with its
+                // text, meets it with its own collider.
+                OwnCollider(completed.dropPrefab.GetComponent<Order_Words_Slot>(), "boxCollider2");
+                var syllable = completed.optionPrefab.GetComponentInChildren<Completed_Words_Drag>(true);
+                OwnCollider(syllable, "boxCollider2");
+                syllable.texts = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Form_Words_Contain_1 formWords)
+            {
+                // A word's syllable slot is the hit area its syllables are dropped on; a dragged syllable shows its text.
+                formWords.prefabDrop.tag = "HIT";
+                var syllable = formWords.prefabDrag.GetComponentInChildren<UIDragSyllableFormWords>(true);
+                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The J and RR words' answer cards, each with its word.
@@ -629,7 +652,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
             "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
         ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D UniversalTrigger; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text; prefabArticle: UniversalDragNDrop",
-        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
+        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup; prefabDrag: inactive; prefabDrag/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA2",
         ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; optionPrefab: Initial_Letter_Word_4_Opt; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
             "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
@@ -638,8 +661,8 @@ public static partial class Scenes
             "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
         ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
-            "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
-        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
+            "=prefabDrop: BoxCollider2D UIOptionSyllableFormWords; =prefabDrag/DRAG: BoxCollider2D UniversalDragNDrop UIDragSyllableFormWords",
+        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; =dropPrefab: Order_Words_Slot; =optionPrefab/DRAG: UniversalDragNDrop Completed_Words_Drag",
         ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
             "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
@@ -918,6 +941,13 @@ public static partial class Scenes
         // Its banner image is the banner's own.
         UnityEngine.Object.DestroyImmediate(banner.imgBanner.gameObject);
         banner.imgBanner = banner.bannerMessage.gameObject.AddComponent<Image>();
+    }
+
+    /// <summary>Gives a component's collider field the collider of its own object (the object the code names and a drop meets).</summary>
+    static void OwnCollider(Component c, string field)
+    {
+        if (Get(c, field) is Component held && held.gameObject != c.gameObject) UnityEngine.Object.DestroyImmediate(held.gameObject);
+        Set(c, field, c.GetComponent<BoxCollider2D>() ?? c.gameObject.AddComponent<BoxCollider2D>());
     }
 
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();

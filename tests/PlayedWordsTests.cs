@@ -258,4 +258,52 @@ public class PlayedWordsTests
             return true;
         }, 30), posts: false);
     }
+
+    // The syllables dragged to complete a word: its phrase (Complete_Word_1) or its slots (Form_Words_Contain_1, a word's
+    // 3D object from the challenge's bundle when it is complete). A drag's release reaches its handler through the
+    // drag's trigger with the tagged hit area.
+    [Fact]
+    public void TheCompletedWordsPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-complete");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Complete_Word_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Complete_Word_1>();
+            var blank = challenge.phrase.GetComponent<UIOptionaIA3>();
+            var syllable = Get<System.Collections.Generic.List<UIDragIA2>>(challenge, "ua")?.FirstOrDefault(d => d != null && d.gameObject.activeInHierarchy &&
+                d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.value) == right);
+            if (syllable == null) return false;
+            Drag(syllable.GetComponent<UniversalDragNDrop>(), syllable.OnClick, challenge.phrase.GetComponent<Collider2D>(), syllable.CheckDrop);
+            return true;
+        }, 30));
+        ToTheEnd("LIN_VIS_Form_Words_Contain_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Form_Words_Contain_1>();
+            var slot = challenge.topContainer.GetComponentsInChildren<UIOptionSyllableFormWords>().FirstOrDefault(s => !s.valueGo.activeSelf);
+            var syllables = challenge.bottomContainer.GetComponentsInChildren<UIDragSyllableFormWords>().Where(d => d.GetComponent<UniversalDragNDrop>().enabled).ToArray();
+            // A word of one syllable has no wrong one to drag.
+            var syllable = syllables.FirstOrDefault(d => (d.value == slot?.textValue.text) == (right || syllables.Length == 1));
+            if (slot == null || syllable == null) return false;
+            Drag(syllable.GetComponent<UniversalDragNDrop>(), syllable.OnClick, slot.GetComponent<Collider2D>(), syllable.CheckDrop);
+            return true;
+        }, 30));
+    }
+
+    /// <summary>A drag from its press (with what its press calls) over a collider to its release (with what its release calls).</summary>
+    static void Drag(UniversalDragNDrop drag, Action pressed, Collider2D over, Action released)
+    {
+        drag.OnPointerDown(Pointer);
+        pressed();
+        Enter(drag.gameObject, over);
+        drag.OnPointerUp(Pointer);
+        released();
+    }
+
+    /// <summary>The engine's OnTriggerEnter2D to each of the object's components that takes it, with the collider it met.</summary>
+    static void Enter(GameObject go, Collider2D with)
+    {
+        foreach (var c in go.GetComponents<MonoBehaviour>().Where(c => c.GetType().GetMethod("OnTriggerEnter2D", Fields) != null)) Trigger(c, "OnTriggerEnter2D", with);
+    }
 }
