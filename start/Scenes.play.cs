@@ -439,6 +439,13 @@ public static partial class Scenes
                 var syllable = formWords.prefabDrag.GetComponentInChildren<UIDragSyllableFormWords>(true);
                 syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
             }
+            if (challenge is Challenge_LIN_VIS_Identify_Article_1 identifyArticle)
+            {
+                // The phrase is the hit area its articles are dropped on; a dragged article shows its text.
+                identifyArticle.phraseText.gameObject.tag = "HIT";
+                var articleDrag = identifyArticle.optionPrefab.GetComponentInChildren<UIDragIA1>(true);
+                articleDrag.textValue = new[] { Child(articleDrag.gameObject, "Text").AddComponent<Text>() };
+            }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The J and RR words' answer cards, each with its word.
@@ -673,7 +680,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
             "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
-        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
+        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",

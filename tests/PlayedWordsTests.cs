@@ -260,8 +260,8 @@ public class PlayedWordsTests
     }
 
     // The syllables dragged to complete a word: its phrase (Complete_Word_1) or its slots (Form_Words_Contain_1, a word's
-    // 3D object from the challenge's bundle when it is complete). A drag's release reaches its handler through the
-    // drag's trigger with the tagged hit area.
+    // 3D object from the challenge's bundle when it is complete); the article dragged to complete a phrase. A drag's
+    // release reaches its handler through the drag's trigger with the tagged hit area.
     [Fact]
     public void TheCompletedWordsPlayToTheirEnd()
     {
@@ -287,6 +287,15 @@ public class PlayedWordsTests
             var syllable = syllables.FirstOrDefault(d => (d.value == slot?.textValue.text) == (right || syllables.Length == 1));
             if (slot == null || syllable == null) return false;
             Drag(syllable.GetComponent<UniversalDragNDrop>(), syllable.OnClick, slot.GetComponent<Collider2D>(), syllable.CheckDrop);
+            return true;
+        }, 30));
+        ToTheEnd("LIN_VIS_Identify_Article_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Article_1>();
+            var blank = challenge.phraseText.GetComponent<UIPhraseTextDrop>();
+            var article = challenge.optionsContainer.GetComponentsInChildren<UIDragIA1>().FirstOrDefault(d => d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.GetValue()) == right);
+            if (article == null) return false;
+            Drag(article.GetComponent<UniversalDragNDrop>(), () => { }, challenge.phraseText.GetComponent<Collider2D>(), article.CheckDrop);
             return true;
         }, 30));
     }
