@@ -119,6 +119,8 @@ public static partial class Scenes
                     : scene.Contains("Final") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.final : syllables.syllableLocation;
             }
             if (challenge is Challenge_C2 tracing) Tracing(tracing);
+            // The syllabic integration's drop zone, which its pieces know by name.
+            if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration) integration.dropZone.name = "DropDashed";
             // The nouns' shelf keeps its object template by name as it clears the copies.
             if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns) nouns.g01_shelfObject.name = "CLONE";
             // The adjectives' description field holds its texts first, under its border.
@@ -149,6 +151,12 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(monster.monsterOfCookies.gameObject);
                 monster.monsterOfCookies = null;
                 monster.colorBubblesParticles = new ColorBubblesParticles[2];
+            }
+            // A relation challenge's sounds of a wrong and of a right line (blank clips).
+            if (challenge is RelationActivityChallengeBase relation)
+            {
+                relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                relation.rightAudio.clip = new AudioClip { name = "card_success" };
             }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
@@ -253,6 +261,9 @@ public static partial class Scenes
                 sequence.prefabHole = Template("Hole", "Challenge_MAT_VIS_1_Hole");
                 sequence.prefabHole.AddComponent<BoxCollider2D>();
                 sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().pipe.gameObject.AddComponent<Image>();
+                // The hole's flash on a right tile is an image; the water's material scrolls along the pipes.
+                sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().fxHoleCorrect.gameObject.AddComponent<Image>();
+                sequence.waterMaterialShader = new Material((Shader)null);
                 UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
                 sequence.optionPrefab = Template("Option");
                 var tile = Child(sequence.optionPrefab, "Tile");
@@ -284,19 +295,33 @@ public static partial class Scenes
                 ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
                 ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
             }
+            // The sets' hub plays on the scene's UI canvas, which the opening of a chosen card finds by name to hide it, under
+            // the scene's camera (ARCamera, by name), which holds the opening's white circle.
+            if (challenge is Challenge_MAT_VIS_Sets_Hub)
+            {
+                roots[0].name = "CanvasUI";
+                var camera = new GameObject("ARCamera", typeof(Camera));
+                camera.SetActive(false);
+                roots.Add(camera);
+            }
+            // The sum's answer row is the mark (tagged HIT) that the groups' lines lean to.
+            if (challenge is Challenge_MAT_VIS_1_Sum_Sets sum) sum.cardsContainer2.gameObject.tag = "HIT";
             // A drawing surface paints over its image's texture (blank art).
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
-            // Underline_Word's words are underlined by a slider whose fill and handle are images.
+            // Underline_Word's words are underlined by a slider whose fill and handle are images; the word reads its slider as
+            // it moves.
             if (challenge is Challenge_LIN_VIS_Underline_Word_1 underline)
                 foreach (var mark in underline.prefabText.GetComponentsInChildren<Slider>(true))
                 {
                     mark.fillRect = Child(mark.gameObject, "Fill").AddComponent<Image>().rectTransform;
                     mark.handleRect = Child(mark.gameObject, "Handle").AddComponent<Image>().rectTransform;
+                    mark.onValueChanged.AddListener(Listener<float>(underline.prefabText.GetComponent<UnderlineMark>(), nameof(SliderMoved)));
                 }
             if (challenge is Challenge_LIN_MAT_Count_Syllables count)
             {
-                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture).
+                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture,
+                // and its check mark, hidden until a right answer).
                 count.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
                 UnityEngine.Object.DestroyImmediate(count.letterPrefab);
                 count.letterPrefab = Template("Letter", "Count_Syllables_Letter");
@@ -304,6 +329,7 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(count.numberPrefab);
                 count.numberPrefab = Template("Number", "Count_Syllables_Number");
                 count.numberPrefab.AddComponent<Animator>();
+                Child(count.numberPrefab, "CardCheckmark").SetActive(false);
             }
             if (challenge is Challenge_LIN_MAT_Count_Syllables_Filling_1 filling)
             {
@@ -378,6 +404,10 @@ public static partial class Scenes
             {
                 consonant.syllabeView.syllabePrefab.font = new Font { name = "Arial" };
                 Serialized(Add(consonant.syllabeView.syllabePrefab.gameObject, "Count_Syllables_Letter"), 0);
+                // Its second answer card, a card of its own beside the first (animated, with its sound).
+                consonant.card1 = (ChallengeCard2)Carry(Child(consonant.card0.transform.parent.gameObject, "card1"), "ChallengeCard2");
+                consonant.card1.gameObject.AddComponent<Animator>();
+                consonant.card1.gameObject.AddComponent<AudioSource>();
             }
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
             {
@@ -454,6 +484,20 @@ public static partial class Scenes
             // The article's picture cards, two in each level's container (shown when its level comes).
             if (challenge is Challenge_LIN_VIS_Select_Image_Article_1 article)
                 article.containersPerLevel = Enumerable.Range(0, 3).Select(i => { var level = Child(roots[0], "Level" + i); Cards(level, 2); level.SetActive(i == 0); return level.transform; }).ToArray();
+            // The singular and plural words: each dragged word shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Words_Singular_Plural_1 numbers)
+                foreach (var word in new[] { numbers.prefabOption, numbers.prefabOption2 }.Select(o => o.GetComponentInChildren<WSP_Opt>(true)))
+                {
+                    word.uiText = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+                    Dragged(word);
+                }
+            // The CL words' syllables: each shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Read_Words_CL_1 cl)
+            {
+                var syllable = cl.prefabOptions.GetComponentInChildren<RWCL_Opt>(true);
+                syllable.uiText = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                Dragged(syllable);
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -602,7 +646,7 @@ public static partial class Scenes
     // field holds; "field[N]": an array field of N objects; "inactive": a template that waits hidden).
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
-        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button",
+        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button; wordsDrop/Words: BoxCollider2D; m_glgDropZone/Syl: BoxCollider2D",
         ["Challenge_LIN_VIS_Noun_Gender"] = "pill: Noun_Gender_Option; pill/Text: Text",
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
@@ -622,13 +666,13 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1"] = "rectOptionsFirstContainer: GridLayoutGroup; rectPiecesFirstContainer: GridLayoutGroup; rectOptionsSecondContainer: GridLayoutGroup; cgDropZone: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; dropZone: BoxCollider2D Image",
         ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Objects_Syllables_1"] = "rectOptionsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = "m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
-        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = "m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
+        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = "m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; m_gridLayoutGroupDropZone/drop_area: BoxCollider2D; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
+        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = "m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgDropZone/syllable: BoxCollider2D; m_glgDropZone/letter: BoxCollider2D; m_glgOptions: CanvasGroup",
         ["Challenge_LIN_VIS_Vowel_Sequence_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
-        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
+        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab: inactive Button LIN_VIS_Recognize_Synonym_Opt; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image",
         ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
@@ -636,7 +680,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
         ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; prefabPill: inactive UI.Image UI.Button UGW_Pill",
-        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption: inactive Image Button; prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image",
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]; " +
             "prefabOption/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption/DragOpt/..: inactive; prefabOption2/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption2/DragOpt/..: inactive; " +
             "prefabBox: Image BoxCollider2D WSP_Box; prefabBox/uiText/..: inactive",
@@ -652,7 +696,8 @@ public static partial class Scenes
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup CanvasGroup; optionsContainer: GridLayoutGroup; sounds[2]" + string.Concat(new[] { "leg", "foot", "knee", "elbow", "wrist", "ankle", "thumb", "chest" }
             .Select(part => $"; bodyPartsUI/{part}: UI.Image BoxCollider2D LIN_VIS_Body_Parts_BodyPieceUI")),
-        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter",
+        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter; " +
+            "canvas3DExperience[2]; buttonResponses[2]; buttonResponses0: Button; buttonResponses1: Button",
         ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
         ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
@@ -681,11 +726,11 @@ public static partial class Scenes
             "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
-        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
+        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
-        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
+        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource",
         ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; " +
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
@@ -957,6 +1002,26 @@ public static partial class Scenes
         Set(c, field, c.GetComponent<BoxCollider2D>() ?? c.gameObject.AddComponent<BoxCollider2D>());
     }
 
+    /// <summary>
+    /// A listener that the inspector wires to a component's method with no argument of its own: a delegate bound to the
+    /// component (so each copy of a prefab calls its own), through one of the static methods below.
+    /// </summary>
+    static UnityEngine.Events.UnityAction<T> Listener<T>(Component target, string method) =>
+        (UnityEngine.Events.UnityAction<T>)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<T>), target,
+            typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+
+    static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
+    static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
+    static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
+
+    /// <summary>An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own OnPress and OnRelease.</summary>
+    static void Dragged(Component option)
+    {
+        var drag = option.GetComponent<UniversalDragNDrop>() ?? option.gameObject.AddComponent<UniversalDragNDrop>();
+        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, nameof(Pressed)));
+        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, nameof(Released)));
+    }
+
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
 
     /// <summary>Answer cards on the challenge's canvas, each animated, with its sound, its word (a text) and, as a scene gives it, its picture and check mark.</summary>
@@ -1062,12 +1127,18 @@ public static partial class Scenes
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
             case "Prefabs/Challenges/NumberCard":
-                // A number card (animated, touched through its event trigger): its colour picture holding its number, a text.
+                // A number card (animated, from its idle state; touched through its event trigger): its colour picture holding its
+                // number, a text.
                 var numberCard = Template("NumberCard");
-                numberCard.AddComponent<Animator>();
+                numberCard.AddComponent<Animator>().Play("Card State.card_idle");
                 numberCard.AddComponent<EventTrigger>();
                 Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>();
                 return numberCard;
+            case "Prefabs/Challenges/C1/CardCheckmark":
+                // The check mark put over a right card: an image.
+                var checkmark = Template("CardCheckmark");
+                checkmark.AddComponent<Image>();
+                return checkmark;
             case "Prefabs/UI/PleIQCanvasHandHint":
                 // The hand-hint canvas: its hand, an image.
                 var hintCanvas = Template("PleIQCanvasHandHint");
