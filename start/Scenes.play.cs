@@ -370,6 +370,9 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The initial letter's words: the scene names the activity its class plays.
+            if (challenge is Challenge_LIN_VIS_Association_Initial_Letter_Word_4 letterWords)
+                letterWords.slug = (Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug), scene.Substring("Challenge_".Length));
             // The dogs' size order lines its dogs up in a 3D layout group.
             if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
             // The stickers' scroll view: its viewport and the content that holds the stickers.
@@ -463,6 +466,38 @@ public static partial class Scenes
                 var drag = articles.prefabOptionLv2.GetComponent<UniversalDragNDrop>();
                 drag.onDown.AddListener(articles.OnOptionDown);
                 drag.onUp.AddListener(articles.OnOptionUp);
+            }
+            // The article dropped on the word's article box is judged there.
+            if (challenge is Challenge_LIN_VIS_Associate_Articles_1 associate) associate.uiArticleTop.GetComponent<UniversalTrigger>().onDrop.AddListener(associate.Evaluate);
+            if (challenge is Challenge_LIN_VIS_Complete_Word_1 completeWord)
+            {
+                // The word's phrase is the hit area its syllables are dropped on; a syllable shows its text.
+                completeWord.phrase.gameObject.tag = "HIT";
+                var syllable = completeWord.prefabDrag.GetComponentInChildren<UIDragIA2>(true);
+                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Completed_Words_Bl_1 completed)
+            {
+                // A syllable's slot is its own drop area (named after its syllable as it is set); the dragged syllable, with its
+                // text, meets it with its own collider.
+                OwnCollider(completed.dropPrefab.GetComponent<Order_Words_Slot>(), "boxCollider2");
+                var syllable = completed.optionPrefab.GetComponentInChildren<Completed_Words_Drag>(true);
+                OwnCollider(syllable, "boxCollider2");
+                syllable.texts = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Form_Words_Contain_1 formWords)
+            {
+                // A word's syllable slot is the hit area its syllables are dropped on; a dragged syllable shows its text.
+                formWords.prefabDrop.tag = "HIT";
+                var syllable = formWords.prefabDrag.GetComponentInChildren<UIDragSyllableFormWords>(true);
+                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Identify_Article_1 identifyArticle)
+            {
+                // The phrase is the hit area its articles are dropped on; a dragged article shows its text.
+                identifyArticle.phraseText.gameObject.tag = "HIT";
+                var articleDrag = identifyArticle.optionPrefab.GetComponentInChildren<UIDragIA1>(true);
+                articleDrag.textValue = new[] { Child(articleDrag.gameObject, "Text").AddComponent<Text>() };
             }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
@@ -703,9 +738,9 @@ public static partial class Scenes
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
             "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
-        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text",
-        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
-        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
+        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D UniversalTrigger; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text; prefabArticle: UniversalDragNDrop",
+        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup; prefabDrag: inactive; prefabDrag/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA2",
+        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; optionPrefab: Initial_Letter_Word_4_Opt; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
             "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
             "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",
@@ -713,8 +748,8 @@ public static partial class Scenes
             "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
         ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
-            "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
-        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
+            "=prefabDrop: BoxCollider2D UIOptionSyllableFormWords; =prefabDrag/DRAG: BoxCollider2D UniversalDragNDrop UIDragSyllableFormWords",
+        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; =dropPrefab: Order_Words_Slot; =optionPrefab/DRAG: UniversalDragNDrop Completed_Words_Drag",
         ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
             "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
@@ -725,7 +760,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
             "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
-        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
+        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
@@ -996,6 +1031,13 @@ public static partial class Scenes
         // Its banner image is the banner's own.
         UnityEngine.Object.DestroyImmediate(banner.imgBanner.gameObject);
         banner.imgBanner = banner.bannerMessage.gameObject.AddComponent<Image>();
+    }
+
+    /// <summary>Gives a component's collider field the collider of its own object (the object the code names and a drop meets).</summary>
+    static void OwnCollider(Component c, string field)
+    {
+        if (Get(c, field) is Component held && held.gameObject != c.gameObject) UnityEngine.Object.DestroyImmediate(held.gameObject);
+        Set(c, field, c.GetComponent<BoxCollider2D>() ?? c.gameObject.AddComponent<BoxCollider2D>());
     }
 
     /// <summary>
