@@ -397,6 +397,28 @@ public static partial class Scenes
                 syllable.uiText = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
                 Dragged(syllable);
             }
+            // The gender words' pills are answered by a tap.
+            if (challenge is Challenge_LIN_VIS_Use_Gender_Words_1 gender)
+            {
+                var pill = gender.prefabPill.GetComponent<UGW_Pill>();
+                pill.GetComponent<Button>().onClick.AddListener(pill.OnPressCircle);
+            }
+            if (challenge is Challenge_LIN_VIS_Select_Demonstrative_Adjectives demonstrative)
+            {
+                // A picture card and a phrase pill answer with themselves when tapped; the typed adjective is checked as it is typed.
+                foreach (var answer in new[] { demonstrative.prefabCard, demonstrative.prefabTextPill })
+                    answer.GetComponent<Button>().onClick.AddListener(Listener(answer.transform, nameof(DemonstrativeTapped)));
+                demonstrative.uiInput.onValueChanged.AddListener(_ => demonstrative.CheckInputField());
+            }
+            // The common and proper nouns' colour key: a button a kind of noun (kind 0, common; 1, proper), each of its own colour,
+            // that picks the colour the selection marks.
+            if (challenge is Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 commonProper)
+                for (int i = 0; i < commonProper.buttons.Length; i++)
+                {
+                    int kind = i;
+                    commonProper.buttons[i].transform.Find("Color").GetComponent<Image>().color = i == 0 ? Color.blue : Color.red;
+                    commonProper.buttons[i].GetComponent<Button>().onClick.AddListener(() => commonProper.SelectMode(kind));
+                }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -576,6 +598,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
         ["Challenge_LIN_VIS_Interrog_Phrases_1"] = "buttons[1]; buttons0: Image; buttons0/Color: Image",
+        ["Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1"] = "buttons[2]; buttons0: Image Button; buttons0/Color: Image; buttons1: Image Button; buttons1/Color: Image",
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
         ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; prefabPill: inactive UI.Image UI.Button UGW_Pill",
@@ -590,7 +613,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Riddle_1"] = "companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: Image Button",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
-        ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: Image; prefabTextPill/Text: Text",
+        ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: inactive Image Button; prefabTextPill: inactive Button; prefabTextPill/Text: Text",
         ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "prefab/Text: Text",
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup CanvasGroup; optionsContainer: GridLayoutGroup; sounds[2]" + string.Concat(new[] { "leg", "foot", "knee", "elbow", "wrist", "ankle", "thumb", "chest" }
@@ -900,16 +923,26 @@ public static partial class Scenes
         (UnityEngine.Events.UnityAction<T>)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<T>), target,
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
+    static UnityEngine.Events.UnityAction Listener(Component target, string method) =>
+        (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target,
+            typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+
+    static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
     static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
+    static void GenderWordDragged(UGW_Word word, UniversalDragNDrop drag) => word.OnDrag();
+    static void GenderWordDropped(UGW_Word word, UniversalDragNDrop drag) => word.OnDrop();
 
-    /// <summary>An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own OnPress and OnRelease.</summary>
-    static void Dragged(Component option)
+    /// <summary>
+    /// An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own methods
+    /// (OnPress and OnRelease, unless named).
+    /// </summary>
+    static void Dragged(Component option, string pressed = nameof(Pressed), string released = nameof(Released))
     {
         var drag = option.GetComponent<UniversalDragNDrop>() ?? option.gameObject.AddComponent<UniversalDragNDrop>();
-        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, nameof(Pressed)));
-        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, nameof(Released)));
+        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, pressed));
+        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, released));
     }
 
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();

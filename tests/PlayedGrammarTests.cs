@@ -40,8 +40,8 @@ public class PlayedGrammarTests
         drag.OnPointerUp(Pointer);
     }
 
-    // The underlined word (its slider slid full), the professions' and synonyms' option buttons, and the pronouns selected
-    // in their text.
+    // The underlined word (its slider slid full), the professions' and synonyms' option buttons, the pronouns and the
+    // common and proper nouns selected in their text, and the demonstratives' cards, pills and typed adjective.
     [Fact]
     public void TheUnderlinedAndTappedWordChallengesPlayToTheirEnd()
     {
@@ -95,10 +95,46 @@ public class PlayedGrammarTests
             }
             return false;
         }));
+        Play.ToTheEnd("LIN_VIS_Recognize_Common_Proper_Nouns_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1>();
+            var paragraph = Get<Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1.Paragraph>(challenge, "currentPattern");
+            if (Get<bool>(challenge, "locked") || paragraph == null) return false;
+            foreach (var noun in paragraph.words)
+            {
+                int index = Get<int[]>(noun, "indexes")[0];
+                if (challenge.selector.Marked(index)) continue;
+                // The colour of its kind (or of the other kind), then the noun selected.
+                challenge.buttons[right ? noun.kind : 1 - noun.kind].GetComponent<Button>().onClick.Invoke();
+                challenge.selector.onSelectionEnd(index, index + noun.text.Length - 1);
+                return true;
+            }
+            return false;
+        }));
+        // The demonstratives' picture cards, then phrase pills, then the adjective typed (no attempt: its UNAME_AC is "").
+        Play.ToTheEnd("LIN_VIS_Select_Demonstrative_Adjectives", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Select_Demonstrative_Adjectives>();
+            var word = Get<Challenge_LIN_VIS_Select_Demonstrative_Adjectives.DemoAdjWord>(challenge, "current");
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || word == null) return false;
+            if (challenge.currentLevel == 2)
+            {
+                if (!challenge.uiInput.interactable) return false;
+                // The last round's answer erased, then the answer typed.
+                challenge.uiInput.text = "";
+                challenge.uiInput.text = right ? word.GetAdjective() : new string('x', word.GetAdjective().Length);
+                return true;
+            }
+            var template = challenge.currentLevel == 0 ? challenge.prefabCard : challenge.prefabTextPill;
+            var answer = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word.correctCurrent?.id) == right);
+            if (answer == null) return false;
+            answer.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40), posts: false);
     }
 
-    // The singular and plural words dropped in their number's bucket and in their phrase, and the CL syllables dropped in
-    // their word.
+    // The singular and plural words dropped in their number's bucket and in their phrase, the CL syllables dropped in
+    // their word, and the r and gender words dropped in their buckets.
     [Fact]
     public void TheDroppedWordChallengesPlayToTheirEnd()
     {
@@ -134,6 +170,33 @@ public class PlayedGrammarTests
             Assert.Equal(Get<string>(syllable, "syllable"), syllable.uiText[0].text);
             Drop(syllable, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
             return true;
+        }, 40));
+        Play.ToTheEnd("LIN_VIS_Recognize_Strong_Soft_R_2", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Recognize_Strong_Soft_R_2>();
+            var bucket = Object.FindObjectsOfType<SSR2_Bucket>().FirstOrDefault(b => b.value == challenge.currentType);
+            var word = Object.FindObjectsOfType<SSR2_Word>().FirstOrDefault(w => w.transform.localScale.x > 0.9f && (w.rType == challenge.currentType) == right);
+            if (bucket == null || word == null) return false;
+            Drop(word, bucket.GetComponent<BoxCollider2D>());
+            return true;
+        }, 40));
+        // The gender words dropped in their gender's bucket, then the pills tapped.
+        Play.ToTheEnd("LIN_VIS_Use_Gender_Words_1", Child(right =>
+        {
+            var pill = Object.FindObjectsOfType<UGW_Pill>().FirstOrDefault(p => p.isCorrect == right && p.GetComponent<Button>().enabled);
+            if (pill != null)
+            {
+                pill.GetComponent<Button>().onClick.Invoke();
+                return true;
+            }
+            foreach (var word in Object.FindObjectsOfType<UGW_Word>())
+                foreach (var bucket in Object.FindObjectsOfType<UGW_Bucket>())
+                    if ((Get<string>(word, "gender") == bucket.gender) == right)
+                    {
+                        Drop(word, bucket.GetComponent<BoxCollider2D>());
+                        return true;
+                    }
+            return false;
         }, 40));
     }
 }
