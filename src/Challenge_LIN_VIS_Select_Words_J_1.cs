@@ -85,7 +85,9 @@ public class Challenge_LIN_VIS_Select_Words_J_1 : Challenge {
 		image.GetComponent<AudioSource> ().clip =
 			cards [0].GetComponent<AudioSource> ().clip = vfs.Get<AudioClip> (question.soundId);
 		// Card 0 is the correct one and is identified by its sound id.
-		cards [0].Set (gameObject, question.soundId, (Sprite)null, true);
+		// Mended: the cards ask for confirmation (the last argument), as this class takes taps only through
+		// OnFirstTouchCard/OnSecondTouchCard and as the RR words' cards do; without it a tap reached no receiver.
+		cards [0].Set (gameObject, question.soundId, (Sprite)null, true, false, true);
 		cardTexts [0].text = question.text;
 
 		options.Shuffle ();
@@ -96,7 +98,7 @@ public class Challenge_LIN_VIS_Select_Words_J_1 : Challenge {
 			if (options [j].soundId == question.soundId)
 				j++;
 			cards [i].GetComponent<AudioSource> ().clip = vfs.Get<AudioClip> (options [j].soundId);
-			cards [i].Set (gameObject, options [j].soundId, (Sprite)null);
+			cards [i].Set (gameObject, options [j].soundId, (Sprite)null, false, false, true);
 			cardTexts [i].text = options [j].text;
 			j++;
 		}

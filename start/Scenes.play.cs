@@ -443,6 +443,13 @@ public static partial class Scenes
             }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
+            // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
+            if (challenge is Challenge_LIN_VIS_Select_Words_J_1 || challenge is Challenge_LIN_VIS_Select_Words_RR_1
+                || challenge is Challenge_LIN_VIS_Select_Image_Article_1 || challenge is Challenge_LIN_VIS_Read_Words_Fl_1)
+            {
+                ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
+                ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
+            }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();

@@ -199,4 +199,46 @@ public class PlayedGrammarTests
             return false;
         }, 40));
     }
+
+    /// <summary>A child's taps on the answer cards (twice on a card that asks for confirmation: chosen, then confirmed).</summary>
+    static Action Cards(bool confirmed) => Child(right =>
+    {
+        var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == right);
+        if (card == null) return false;
+        card.OnPointerDown(Pointer);
+        if (confirmed) card.OnPointerDown(Pointer);
+        return true;
+    }, 40);
+
+    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), and the element group's cards in
+    // Spanish (a language it is listed in); a relation's lines drawn (the picture's handle pressed, the vowel's entered,
+    // the pointer released).
+    [Fact]
+    public void TheCardAndRelationChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-grammar-cards");
+        Play.ParentInMain();
+
+        foreach (var slug in new[] { "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1", "LIN_VIS_Select_Image_Article_1" })
+            Play.ToTheEnd(slug, Cards(true));
+        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
+        Play.ToTheEnd("LIN_VIS_Vowel_Initial_Relation_1", Child(right =>
+        {
+            var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
+            if (relation == null || (bool)evaluating.GetValue(relation) || Input.GetMouseButtonUp(0)) return false;
+            var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
+            var picture = handles.FirstOrDefault(h => h.isLeft);
+            var vowel = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == right);
+            if (vowel == null) return false;
+            picture.MouseDown();
+            vowel.MouseEnter();
+            Input.SetMouseButton(0, true);
+            Input.SetMouseButton(0, false);
+            return true;
+        }, 1));
+
+        Play.FreshDevice("played-grammar-cards-es");
+        Play.ParentInMain("ES");
+        Play.ToTheEnd("LIN_VIS_Select_Element_Group_1", Cards(false));
+    }
 }
