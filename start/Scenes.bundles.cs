@@ -454,7 +454,7 @@ public static partial class Scenes
         if (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>() is LIN_VIS_Capture_Final_Syllable_1.ObjectBubble bubble) bubble.render = prefab.GetComponent<Renderer>();
         // The r and gender words are dragged, their press and release heard by the word.
         if (prefab.GetComponent<SSR2_Word>() is SSR2_Word rWord) Dragged(rWord);
-        if (prefab.GetComponent<UGW_Word>() is UGW_Word genderWord) Dragged(genderWord, nameof(GenderWordDragged), nameof(GenderWordDropped));
+        if (prefab.GetComponent<UGW_Word>() is UGW_Word genderWord) Dragged(genderWord, nameof(Picked), nameof(Dropped));
         return prefab;
     }
 }

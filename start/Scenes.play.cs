@@ -492,6 +492,28 @@ public static partial class Scenes
                     commonProper.buttons[i].transform.Find("Color").GetComponent<Image>().color = i == 0 ? Color.blue : Color.red;
                     commonProper.buttons[i].GetComponent<Button>().onClick.AddListener(() => commonProper.SelectMode(kind));
                 }
+            if (challenge is Challenge_LIN_VIS_Order_Words_Sentence_1 sentence)
+            {
+                // A slot (named after its word) and a word tile each take their trigger on their own collider; the tile shows its word and
+                // is dragged, its drag and drop heard by it.
+                var slot = sentence.phraseWordPrefab.GetComponent<Order_Words_Slot>();
+                slot.boxCollider2 = OwnCollider(slot, slot.boxCollider2);
+                var tile = sentence.phraseWordDragPrefab.GetComponentInChildren<Order_Words_Drag>(true);
+                tile.boxCollider2 = OwnCollider(tile, tile.boxCollider2);
+                tile.texts = new[] { Child(tile.gameObject, "Text").AddComponent<Text>() };
+                Dragged(tile, nameof(Picked), nameof(Dropped));
+            }
+            if (challenge is Challenge_LIN_VIS_Sort_Alpha sort)
+            {
+                // A word shows its name on its text (its first child), has met no drop box yet, and is dragged: picked, then validated
+                // where it is let go.
+                var word = sort.prefabOption.GetComponent<Sort_Alpha_Option>();
+                UnityEngine.Object.DestroyImmediate(word.text.gameObject);
+                word.text = sort.prefabOption.transform.GetChild(0).GetComponent<Text>();
+                UnityEngine.Object.DestroyImmediate(word.obj.gameObject);
+                word.obj = null;
+                Dragged(word, nameof(PickedWord), nameof(Validated));
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -679,7 +701,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]; " +
             "prefabOption/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption/DragOpt/..: inactive; prefabOption2/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption2/DragOpt/..: inactive; " +
             "prefabBox: Image BoxCollider2D WSP_Box; prefabBox/uiText/..: inactive",
-        ["Challenge_LIN_VIS_Sort_Alpha"] = "prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
+        ["Challenge_LIN_VIS_Sort_Alpha"] = "sounds[2]; prefabDropBox: inactive; prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon/Image: Image; prefabDropBox: GridLayoutGroup BoxCollider2D; " +
+            "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
@@ -1006,8 +1029,17 @@ public static partial class Scenes
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
     static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
-    static void GenderWordDragged(UGW_Word word, UniversalDragNDrop drag) => word.OnDrag();
-    static void GenderWordDropped(UGW_Word word, UniversalDragNDrop drag) => word.OnDrop();
+    static void PickedWord(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.OnPick();
+    static void Validated(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.Validate();
+    static void Picked(Component option, UniversalDragNDrop drag) => option.GetType().GetMethod("OnDrag", System.Type.EmptyTypes).Invoke(option, null);
+    static void Dropped(Component option, UniversalDragNDrop drag) => option.GetType().GetMethod("OnDrop", System.Type.EmptyTypes).Invoke(option, null);
+
+    /// <summary>A component's collider on the component's own object (where the code's trigger and name checks find it), not on a child of its own.</summary>
+    static BoxCollider2D OwnCollider(Component owner, BoxCollider2D held)
+    {
+        if (held != null && held.gameObject != owner.gameObject) UnityEngine.Object.DestroyImmediate(held.gameObject);
+        return owner.GetComponent<BoxCollider2D>() ?? owner.gameObject.AddComponent<BoxCollider2D>();
+    }
 
     /// <summary>
     /// An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own methods

@@ -134,7 +134,8 @@ public class PlayedGrammarTests
     }
 
     // The singular and plural words dropped in their number's bucket and in their phrase, the CL syllables dropped in
-    // their word, and the r and gender words dropped in their buckets.
+    // their word, the r and gender words dropped in their buckets, the sentence's words on their slots and the sorted words in
+    // their boxes.
     [Fact]
     public void TheDroppedWordChallengesPlayToTheirEnd()
     {
@@ -180,6 +181,18 @@ public class PlayedGrammarTests
             Drop(word, bucket.GetComponent<BoxCollider2D>());
             return true;
         }, 40));
+        // The sentence's words dropped on their slots.
+        Play.ToTheEnd("LIN_VIS_Order_Words_Sentence_1", Child(right =>
+        {
+            foreach (var word in Object.FindObjectsOfType<Order_Words_Drag>())
+                foreach (var slot in Object.FindObjectsOfType<Order_Words_Slot>().Where(s => s.boxCollider2.enabled))
+                    if ((word.id == slot.name) == right)
+                    {
+                        Drop(word, slot.boxCollider2);
+                        return true;
+                    }
+            return false;
+        }, 40));
         // The gender words dropped in their gender's bucket, then the pills tapped.
         Play.ToTheEnd("LIN_VIS_Use_Gender_Words_1", Child(right =>
         {
@@ -198,6 +211,22 @@ public class PlayedGrammarTests
                     }
             return false;
         }, 40));
+        // The words sorted into their numbered boxes (no attempt: its UNAME_AC is ""; last, as a challenge that records no
+        // answer leaves the next one's exit throwing at Children.cs:287).
+        Play.ToTheEnd("LIN_VIS_Sort_Alpha", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Sort_Alpha>();
+            if (challenge.GetComponent<CanvasGroup>().alpha < 1) return false;
+            var boxes = challenge.prefabDropBox.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+            foreach (var word in Object.FindObjectsOfType<Sort_Alpha_Option>())
+                foreach (var box in boxes)
+                    if ((box.name == word.sortWord.id) == right)
+                    {
+                        Drop(word, box.GetComponent<BoxCollider2D>());
+                        return true;
+                    }
+            return false;
+        }, 40), posts: false);
     }
 
     /// <summary>A child's taps on the answer cards (twice on a card that asks for confirmation: chosen, then confirmed).</summary>
