@@ -127,9 +127,11 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives) adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
             if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
             {
-                // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first.
+                // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first;
+                // it reads its input as it is typed.
                 UnityEngine.Object.DestroyImmediate(crossword.crossWordEngine.eventsCallback);
                 crossword.crossWordEngine.eventsCallback = crossword.gameObject;
+                crossword.crossWordEngine.transform.Find("Input/Field").GetComponent<InputField>().onValueChanged.AddListener(_ => crossword.crossWordEngine.OnWordEnter());
             }
             // The notes runner's playlist: one song, as its song files read (a speed line, then a note a line: the scale, by the
             // names the code gives the notes).
@@ -706,7 +708,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
-        ["Challenge_LIN_VIS_Riddle_1"] = "companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Riddle_1"] = "sounds[2]; companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: inactive Image Button; prefabOption/Check: inactive Image",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
         ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: inactive Image Button; prefabTextPill: inactive Button; prefabTextPill/Text: Text",

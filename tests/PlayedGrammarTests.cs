@@ -40,7 +40,7 @@ public class PlayedGrammarTests
         drag.OnPointerUp(Pointer);
     }
 
-    // The underlined word (its slider slid full), the professions' and synonyms' option buttons, the pronouns and the
+    // The underlined word (its slider slid full), the professions', synonyms' and riddles' option buttons, the pronouns and the
     // common and proper nouns selected in their text, and the demonstratives' cards, pills and typed adjective.
     [Fact]
     public void TheUnderlinedAndTappedWordChallengesPlayToTheirEnd()
@@ -111,6 +111,16 @@ public class PlayedGrammarTests
             }
             return false;
         }));
+        Play.ToTheEnd("LIN_VIS_Riddle_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Riddle_1>();
+            var options = challenge.prefabOption.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+            var option = options.FirstOrDefault(t => (t.name == challenge.current.getCorrect(t.name)) == right);
+            if (!challenge.GetComponent<CanvasGroup>().interactable || option == null) return false;
+            Assert.Equal(2, options.Length);
+            option.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40));
         // The demonstratives' picture cards, then phrase pills, then the adjective typed (no attempt: its UNAME_AC is "").
         Play.ToTheEnd("LIN_VIS_Select_Demonstrative_Adjectives", Child(right =>
         {
@@ -239,8 +249,8 @@ public class PlayedGrammarTests
         return true;
     }, 40);
 
-    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), and the element group's cards in
-    // Spanish (a language it is listed in); a relation's lines drawn (the picture's handle pressed, the vowel's entered,
+    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the element group's cards and the
+    // (Spanish) crossword in Spanish (a language the element group is listed in); a relation's lines drawn (the picture's handle pressed, the vowel's entered,
     // the pointer released).
     [Fact]
     public void TheCardAndRelationChallengesPlayToTheirEnd()
@@ -269,5 +279,21 @@ public class PlayedGrammarTests
         Play.FreshDevice("played-grammar-cards-es");
         Play.ParentInMain("ES");
         Play.ToTheEnd("LIN_VIS_Select_Element_Group_1", Cards(false));
+        // The crossword's clue tapped, then its word typed a letter at a time (a wrong word first; no attempt: its UNAME_AC
+        // is "").
+        Play.ToTheEnd("LIN_VIS_Write_Nouns_4", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Write_Nouns_4>();
+            var crossword = challenge.crossWordEngine;
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            if (crossword.current == null || !crossword.current.go.activeSelf)
+            {
+                crossword.highLights.FirstOrDefault(h => h.go.activeSelf)?.go.GetComponent<Button>().onClick.Invoke();
+                return false;
+            }
+            string word = crossword.wordSelected.word, typed = crossword.uiInput.text;
+            crossword.uiInput.text = typed + (right ? word[typed.Length] : 'x');
+            return typed.Length + 1 == word.Length;
+        }, 5), posts: false);
     }
 }
