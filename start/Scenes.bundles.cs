@@ -469,6 +469,9 @@ public static partial class Scenes
             chunk.obstacle.gameObject.AddComponent<BoxCollider>();
             chunk.obstacle.gameObject.tag = "HIT";
         }
+        // The r and gender words are dragged, their press and release heard by the word.
+        if (prefab.GetComponent<SSR2_Word>() is SSR2_Word rWord) Dragged(rWord);
+        if (prefab.GetComponent<UGW_Word>() is UGW_Word genderWord) Dragged(genderWord, nameof(Picked), nameof(Dropped));
         return prefab;
     }
 }

@@ -127,9 +127,11 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives) adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
             if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
             {
-                // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first.
+                // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first;
+                // it reads its input as it is typed.
                 UnityEngine.Object.DestroyImmediate(crossword.crossWordEngine.eventsCallback);
                 crossword.crossWordEngine.eventsCallback = crossword.gameObject;
+                crossword.crossWordEngine.transform.Find("Input/Field").GetComponent<InputField>().onValueChanged.AddListener(_ => crossword.crossWordEngine.OnWordEnter());
             }
             // The notes runner's playlist: one song, as its song files read (a speed line, then a note a line: the scale, by the
             // names the code gives the notes).
@@ -501,6 +503,13 @@ public static partial class Scenes
             }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
+            // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
+            if (challenge is Challenge_LIN_VIS_Select_Words_J_1 || challenge is Challenge_LIN_VIS_Select_Words_RR_1
+                || challenge is Challenge_LIN_VIS_Select_Image_Article_1 || challenge is Challenge_LIN_VIS_Read_Words_Fl_1)
+            {
+                ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
+                ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
+            }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
@@ -520,6 +529,50 @@ public static partial class Scenes
                 var syllable = cl.prefabOptions.GetComponentInChildren<RWCL_Opt>(true);
                 syllable.uiText = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
                 Dragged(syllable);
+            }
+            // The gender words' pills are answered by a tap.
+            if (challenge is Challenge_LIN_VIS_Use_Gender_Words_1 gender)
+            {
+                var pill = gender.prefabPill.GetComponent<UGW_Pill>();
+                pill.GetComponent<Button>().onClick.AddListener(pill.OnPressCircle);
+            }
+            if (challenge is Challenge_LIN_VIS_Select_Demonstrative_Adjectives demonstrative)
+            {
+                // A picture card and a phrase pill answer with themselves when tapped; the typed adjective is checked as it is typed.
+                foreach (var answer in new[] { demonstrative.prefabCard, demonstrative.prefabTextPill })
+                    answer.GetComponent<Button>().onClick.AddListener(Listener(answer.transform, nameof(DemonstrativeTapped)));
+                demonstrative.uiInput.onValueChanged.AddListener(_ => demonstrative.CheckInputField());
+            }
+            // The common and proper nouns' colour key: a button a kind of noun (kind 0, common; 1, proper), each of its own colour,
+            // that picks the colour the selection marks.
+            if (challenge is Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 commonProper)
+                for (int i = 0; i < commonProper.buttons.Length; i++)
+                {
+                    int kind = i;
+                    commonProper.buttons[i].transform.Find("Color").GetComponent<Image>().color = i == 0 ? Color.blue : Color.red;
+                    commonProper.buttons[i].GetComponent<Button>().onClick.AddListener(() => commonProper.SelectMode(kind));
+                }
+            if (challenge is Challenge_LIN_VIS_Order_Words_Sentence_1 sentence)
+            {
+                // A slot (named after its word) and a word tile each take their trigger on their own collider; the tile shows its word and
+                // is dragged, its drag and drop heard by it.
+                var slot = sentence.phraseWordPrefab.GetComponent<Order_Words_Slot>();
+                slot.boxCollider2 = OwnCollider(slot, slot.boxCollider2);
+                var tile = sentence.phraseWordDragPrefab.GetComponentInChildren<Order_Words_Drag>(true);
+                tile.boxCollider2 = OwnCollider(tile, tile.boxCollider2);
+                tile.texts = new[] { Child(tile.gameObject, "Text").AddComponent<Text>() };
+                Dragged(tile, nameof(Picked), nameof(Dropped));
+            }
+            if (challenge is Challenge_LIN_VIS_Sort_Alpha sort)
+            {
+                // A word shows its name on its text (its first child), has met no drop box yet, and is dragged: picked, then validated
+                // where it is let go.
+                var word = sort.prefabOption.GetComponent<Sort_Alpha_Option>();
+                UnityEngine.Object.DestroyImmediate(word.text.gameObject);
+                word.text = sort.prefabOption.transform.GetChild(0).GetComponent<Text>();
+                UnityEngine.Object.DestroyImmediate(word.obj.gameObject);
+                word.obj = null;
+                Dragged(word, nameof(PickedWord), nameof(Validated));
             }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
@@ -712,6 +765,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
         ["Challenge_LIN_VIS_Interrog_Phrases_1"] = "buttons[1]; buttons0: Image; buttons0/Color: Image",
+        ["Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1"] = "buttons[2]; buttons0: Image Button; buttons0/Color: Image; buttons1: Image Button; buttons1/Color: Image",
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
         ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; prefabPill: inactive UI.Image UI.Button UGW_Pill",
@@ -719,14 +773,15 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]; " +
             "prefabOption/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption/DragOpt/..: inactive; prefabOption2/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption2/DragOpt/..: inactive; " +
             "prefabBox: Image BoxCollider2D WSP_Box; prefabBox/uiText/..: inactive",
-        ["Challenge_LIN_VIS_Sort_Alpha"] = "prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
+        ["Challenge_LIN_VIS_Sort_Alpha"] = "sounds[2]; prefabDropBox: inactive; prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon/Image: Image; prefabDropBox: GridLayoutGroup BoxCollider2D; " +
+            "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource EventTrigger InteractiveElement; =imagePrefab/check_mark: inactive",
-        ["Challenge_LIN_VIS_Riddle_1"] = "companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Riddle_1"] = "sounds[2]; companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: inactive Image Button; prefabOption/Check: inactive Image",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
-        ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: Image; prefabTextPill/Text: Text",
+        ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: inactive Image Button; prefabTextPill: inactive Button; prefabTextPill/Text: Text",
         ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "prefab/Text: Text",
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup CanvasGroup; optionsContainer: GridLayoutGroup; sounds[2]" + string.Concat(new[] { "leg", "foot", "knee", "elbow", "wrist", "ankle", "thumb", "chest" }
@@ -1048,16 +1103,35 @@ public static partial class Scenes
         (UnityEngine.Events.UnityAction<T>)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<T>), target,
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
+    static UnityEngine.Events.UnityAction Listener(Component target, string method) =>
+        (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target,
+            typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+
+    static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
     static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
+    static void PickedWord(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.OnPick();
+    static void Validated(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.Validate();
+    static void Picked(Component option, UniversalDragNDrop drag) => option.GetType().GetMethod("OnDrag", System.Type.EmptyTypes).Invoke(option, null);
+    static void Dropped(Component option, UniversalDragNDrop drag) => option.GetType().GetMethod("OnDrop", System.Type.EmptyTypes).Invoke(option, null);
 
-    /// <summary>An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own OnPress and OnRelease.</summary>
-    static void Dragged(Component option)
+    /// <summary>A component's collider on the component's own object (where the code's trigger and name checks find it), not on a child of its own.</summary>
+    static BoxCollider2D OwnCollider(Component owner, BoxCollider2D held)
+    {
+        if (held != null && held.gameObject != owner.gameObject) UnityEngine.Object.DestroyImmediate(held.gameObject);
+        return owner.GetComponent<BoxCollider2D>() ?? owner.gameObject.AddComponent<BoxCollider2D>();
+    }
+
+    /// <summary>
+    /// An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own methods
+    /// (OnPress and OnRelease, unless named).
+    /// </summary>
+    static void Dragged(Component option, string pressed = nameof(Pressed), string released = nameof(Released))
     {
         var drag = option.GetComponent<UniversalDragNDrop>() ?? option.gameObject.AddComponent<UniversalDragNDrop>();
-        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, nameof(Pressed)));
-        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, nameof(Released)));
+        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, pressed));
+        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, released));
     }
 
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
