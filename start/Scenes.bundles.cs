@@ -198,10 +198,10 @@ public static partial class Scenes
         // The ocean recycling's sea with its animals and the companion's basket (its target, border and helper colliders).
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_recycle.prefab"] = ": UnderwaterAnimationsStudy.UnderwaterAnimals",
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_basket.prefab"] = "basket_target; basket_border: MeshRenderer; colliders/ColliderHelpers",
-        // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice and its
-        // drawn count).
+        // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice, its drawn
+        // count and the collider a residue dragged over it enters).
         ["challenges/nat_kin_1_recycle/prefabs/beach_environment.prefab"] = "beach_sand: BoxCollider",
-        ["challenges/nat_kin_1_recycle/prefabs/container.prefab"] = ": MeshRenderer AudioSource NAT_KIN_1_Recycle.Container; count_display: MeshRenderer",
+        ["challenges/nat_kin_1_recycle/prefabs/container.prefab"] = ": MeshRenderer AudioSource BoxCollider NAT_KIN_1_Recycle.Container; count_display: MeshRenderer",
         // The inclusion planet's value cloud, dragged, with its text; a citizen's faces, one for each emotion (a procedural
         // image with a star shape it may take).
         ["challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab"] = ": DragUI; Text: UI.Text",

@@ -222,7 +222,8 @@ public static partial class Scenes
             if (challenge is Challenge_NAT_KIN_1_Recycle recycle)
             {
                 // The recycling companion, who speaks (with no residue to fetch yet); the residues' highlight (drawn); the
-                // camera; the containers' row.
+                // camera; the containers' row, with the ground line a carried residue shrinks toward; the sounds of a right
+                // and of a wrong container (blank clips).
                 UnityEngine.Object.DestroyImmediate(recycle.comp.nt.gameObject);
                 recycle.comp.nt = null;
                 UnityEngine.Object.DestroyImmediate(recycle.companion);
@@ -230,7 +231,9 @@ public static partial class Scenes
                 Serialized(Add(recycle.companion, "CompanionSound"), 0);
                 recycle.recycle_hl.AddComponent<MeshRenderer>();
                 recycle.main.AddComponent<Camera>();
-                recycle.container_parent.AddComponent<NAT_KIN_1_Recycle.ContainerSet>();
+                Serialized(Add(recycle.container_parent, "NAT_KIN_1_Recycle.ContainerSet"), 0);
+                recycle.correct_sound.clip = new AudioClip { name = "card_success" };
+                recycle.incorrect_sound.clip = new AudioClip { name = "card_wrong" };
             }
             if (challenge is Challenge_INTER_LIN_1_Inclusion_Values inclusion)
             {
