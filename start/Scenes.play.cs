@@ -170,9 +170,14 @@ public static partial class Scenes
             }
             if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
             {
-                // Its three error voices; the xylophone's bars, one a note (each drawn, springing, with its checkmark, note
-                // name and letter) and the note's 3D word.
+                // Its three error voices and the sounds of a right and of a wrong bar (blank clips); the xylophone's bars, one a
+                // note (each drawn, springing, with its checkmark, note name and letter) and the note's 3D word.
                 xylophone.error_ = Enumerable.Range(0, 3).Select(i => Child(roots[0], "error" + i).AddComponent<AudioSource>()).ToArray();
+                xylophone.good.clip = new AudioClip { name = "card_success" };
+                // Its canvas is the scene's, hidden over a level's celebration.
+                UnityEngine.Object.DestroyImmediate(xylophone.canvasChallenge);
+                xylophone.canvasChallenge = roots[0];
+                xylophone.bad.clip = new AudioClip { name = "card_wrong" };
                 xylophone.keys = Enumerable.Range(0, 8).Select(i =>
                 {
                     var bar = Child(xylophone.xylo, "bar" + i);

@@ -166,4 +166,22 @@ public class PlayedMathNatureTests
             cloud.ResetPosition();
         });
     }
+
+    // The xylophone: a bar that is not the note asked for (the engine's mouse hit on the bar), then the right bar each time.
+    [Fact]
+    public void TheXylophonePlaysToItsEnd()
+    {
+        Play.FreshDevice("xylophone");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MUS_LIN_1_Xylophone", () =>
+        {
+            var xylophone = Object.FindObjectOfType<Challenge_MUS_LIN_1_Xylophone>();
+            if (xylophone == null || !NoteKey.keyAvailable || !(Get(xylophone, "cnote") is string note)) return;
+            var bar = xylophone.keys.Select(k => k.key).FirstOrDefault(k => (k.note == note) == wrong);
+            if (bar == null) return;
+            wrong = true;
+            Call(bar, "OnMouseDown");
+        });
+    }
 }
