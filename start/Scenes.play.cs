@@ -162,11 +162,13 @@ public static partial class Scenes
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
             {
-                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab.
+                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab (it scales
+                // down when the answer is given).
                 ecosystem.plane.gameObject.AddComponent<MeshRenderer>();
                 ecosystem.animateCamera.gameObject.AddComponent<Talteto.GradientSkyCamera>();
                 UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
                 ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
+                ecosystem.optionButtonReference.AddComponent<AnimateScaleUpDown>();
             }
             if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
             {
@@ -210,13 +212,17 @@ public static partial class Scenes
             if (challenge is Challenge_MUS_VIS_Musical_Instruments_1 instruments)
             {
                 // The instruments' "next" button; its sound button is a fading procedural image that plays the sound; the
-                // answer button prefab.
+                // answer button prefab (it scales down when the answer is given).
                 instruments.buttonNext.gameObject.AddComponent<Button>();
                 UnityEngine.Object.DestroyImmediate(instruments.optionButtonReference);
                 instruments.optionButtonReference = Template("OptionButton", "SimpleButton");
+                instruments.optionButtonReference.AddComponent<AnimateScaleUpDown>();
                 instruments.audioButton.gameObject.AddComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>();
                 instruments.audioButton.gameObject.AddComponent<FadingUI>();
                 instruments.audioButton.gameObject.AddComponent<AudioSource>();
+                // The companion who plays the instruments is animated (its animator is the one the challenge triggers).
+                UnityEngine.Object.DestroyImmediate(instruments.companionAnimator.gameObject);
+                instruments.companionAnimator = instruments.companion.AddComponent<Animator>();
             }
             if (challenge is Challenge_NAT_KIN_Recycle_Ocean_1 ocean)
             {
@@ -727,6 +733,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
             "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
         ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
+        // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
+        // on its first child.
+        ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
         ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource",
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",

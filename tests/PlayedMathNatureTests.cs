@@ -184,4 +184,22 @@ public class PlayedMathNatureTests
             Call(bar, "OnMouseDown");
         });
     }
+
+    // The musical instruments: a wrong instrument's button, then the right one each round, once all the round's buttons are
+    // out.
+    [Fact]
+    public void TheMusicalInstrumentsPlayToTheirEnd()
+    {
+        Play.FreshDevice("instruments");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MUS_VIS_Musical_Instruments_1", () =>
+        {
+            var button = Object.FindObjectsOfType<SimpleButton>().FirstOrDefault(b => b.proceduralImage != null && b.proceduralImage.raycastTarget &&
+                Get(b, "siblings") != null && (b.onCorrectAnswer != null ? wrong : b.onWrongAnswer != null && !wrong));
+            if (button == null) return;
+            wrong = true;
+            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+        });
+    }
 }
