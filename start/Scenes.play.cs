@@ -169,6 +169,8 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
                 ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
                 ecosystem.optionButtonReference.AddComponent<AnimateScaleUpDown>();
+                // Its "next" button fades in when an animal has found its ecosystem.
+                ecosystem.buttonNext.gameObject.AddComponent<FadingUI>();
             }
             if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
             {

@@ -202,4 +202,28 @@ public class PlayedMathNatureTests
             ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
         });
     }
+
+    // The ecosystems: a wrong ecosystem's button, then the right one for each animal, and "next" once it shows.
+    [Fact]
+    public void TheEcosystemsPlayToTheirEnd()
+    {
+        Play.FreshDevice("ecosystems");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("NAT_VIS_1_Ecosystem", () =>
+        {
+            var ecosystem = Object.FindObjectOfType<Challenge_NAT_VIS_1_Ecosystem>();
+            if (ecosystem == null) return;
+            if (ecosystem.buttonNext.enabled && ecosystem.buttonNext.GetComponent<CanvasGroup>()?.alpha == 1)
+            {
+                ecosystem.buttonNext.onClick.Invoke();
+                return;
+            }
+            var button = Object.FindObjectsOfType<SimpleButton>().FirstOrDefault(b => b.proceduralImage != null && b.proceduralImage.raycastTarget &&
+                Get(b, "siblings") != null && (b.onCorrectAnswer != null ? wrong : b.onWrongAnswer != null && !wrong));
+            if (button == null) return;
+            wrong = true;
+            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+        });
+    }
 }
