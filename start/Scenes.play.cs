@@ -228,7 +228,8 @@ public static partial class Scenes
             }
             if (challenge is Challenge_NAT_KIN_Recycle_Ocean_1 ocean)
             {
-                // The ocean's clock and its hand are images.
+                // The ocean's clock and its hand are images; its play button starts the mini game (the inspector wires it).
+                ocean.playButton.AddComponent<Button>().onClick.AddListener(ocean.StartMiniGame);
                 ocean.timer.AddComponent<Image>();
                 ocean.timerIndicator.gameObject.AddComponent<Image>();
             }
