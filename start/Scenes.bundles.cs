@@ -296,6 +296,10 @@ public static partial class Scenes
         // The notes runner's road chunk (moving, its drawn road), and the scene's assets with the music particles.
         ["challenges/mus_vis_1_notes_runner/prefabs/music_road_chunk.prefab"] = ": RUN_Chunk; MusicalRoadChunk: MeshRenderer",
         ["challenges/mus_vis_1_notes_runner/prefabs/scene_assets.prefab"] = "fx_music: ParticleSystem",
+        // The runner's obstacles, each with the collider the companion runs into.
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_cone.prefab"] = ": BoxCollider",
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_box.prefab"] = ": BoxCollider",
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_frame.prefab"] = ": BoxCollider",
         // The claw machine's world: its claw (animated, its collider and cable) and the box and creature templates, hidden (a
         // box painted on its drawn part, with its name; a creature drawn, falling, with its word).
         ["challenges/lin_kin_machine_words_1/prefabs/3dworld.prefab"] = ": Machine_3DWorld; m_claw: Animator BoxCollider LineRenderer; m_box: inactive Machine_Box; m_box/box: MeshRenderer; " +

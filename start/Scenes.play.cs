@@ -133,7 +133,12 @@ public static partial class Scenes
             }
             // The notes runner's playlist: one song, as its song files read (a speed line, then a note a line: the scale, by the
             // names the code gives the notes).
-            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner) runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner)
+            {
+                runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+                // Its "play again" button starts the game again (the inspector wires it).
+                runner.buttonPlayAgain.onClick.AddListener(runner.StartGame);
+            }
             if (challenge is Challenge_LIN_KIN_Machine_Words_1 machine)
             {
                 // The claw machine's world is the bundle's, which it makes itself.

@@ -226,4 +226,42 @@ public class PlayedMathNatureTests
             ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
         });
     }
+
+    // The notes runner: the companion runs into the first obstacle (its trigger), the child plays again, then steps into
+    // each note's lane (a tap on that side) and runs through it (its trigger) to the song's last note.
+    [Fact]
+    public void TheNotesRunnerPlaysToItsEnd()
+    {
+        Play.FreshDevice("notes-runner");
+        Play.ParentInMain();
+        bool wrong = false;
+        int notes = 0;
+        Play.ToTheEnd("MUS_VIS_1_Notes_Runner", () =>
+        {
+            var runner = Challenge_MUS_VIS_1_Notes_Runner.instance;
+            if (runner == null) return;
+            if (runner.gameStatus == Challenge_MUS_VIS_1_Notes_Runner.GAME_STATUS.lose && runner.buttonPlayAgain.gameObject.activeInHierarchy) runner.buttonPlayAgain.onClick.Invoke();
+            if (runner.gameStatus != Challenge_MUS_VIS_1_Notes_Runner.GAME_STATUS.playing || runner.companion == null) return;
+            var companion = runner.companion.GetComponent<RUN_Companion>();
+            var at = runner.companion.transform.position;
+            var ahead = Object.FindObjectsOfType<BoxCollider>().Where(c => c.gameObject.activeInHierarchy && c.transform.position.z > at.z - 0.5f &&
+                (c.CompareTag("Note") || c.CompareTag("LastNote") || c.name.StartsWith("music_"))).OrderBy(c => c.transform.position.z).ToArray();
+            var next = wrong ? ahead.FirstOrDefault(c => !c.name.StartsWith("music_")) : ahead.FirstOrDefault(c => c.name.StartsWith("music_"));
+            if (next == null) return;
+            int lane = (int)Get(companion, "lane"), to = Mathf.RoundToInt(next.transform.position.x / runner.sideStepSize);
+            Input.SetMouseButton(0, false);
+            if (lane != to)
+            {
+                Input.SetMousePosition(new Vector3(to < lane ? 1 : Screen.width - 1, 10, 0));
+                Input.SetMouseButton(0, true);
+            }
+            else if (Mathf.Abs(next.transform.position.z - at.z) < 0.6f && Mathf.Abs(next.transform.position.x - at.x) < 0.3f)
+            {
+                notes += wrong ? 1 : 0;
+                wrong = true;
+                Call(companion, "OnTriggerEnter", next);
+            }
+        });
+        Assert.Equal(7, notes);
+    }
 }
