@@ -199,10 +199,10 @@ public static partial class Scenes
         // The ocean recycling's sea with its animals and the companion's basket (its target, border and helper colliders).
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_recycle.prefab"] = ": UnderwaterAnimationsStudy.UnderwaterAnimals",
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_basket.prefab"] = "basket_target; basket_border: MeshRenderer; colliders/ColliderHelpers",
-        // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice and its
-        // drawn count).
+        // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice, its drawn
+        // count and the collider a residue dragged over it enters).
         ["challenges/nat_kin_1_recycle/prefabs/beach_environment.prefab"] = "beach_sand: BoxCollider",
-        ["challenges/nat_kin_1_recycle/prefabs/container.prefab"] = ": MeshRenderer AudioSource NAT_KIN_1_Recycle.Container; count_display: MeshRenderer",
+        ["challenges/nat_kin_1_recycle/prefabs/container.prefab"] = ": MeshRenderer AudioSource BoxCollider NAT_KIN_1_Recycle.Container; count_display: MeshRenderer",
         // The inclusion planet's value cloud, dragged, with its text; a citizen's faces, one for each emotion (a procedural
         // image with a star shape it may take).
         ["challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab"] = ": DragUI; Text: UI.Text",
@@ -297,6 +297,10 @@ public static partial class Scenes
         // The notes runner's road chunk (moving, its drawn road), and the scene's assets with the music particles.
         ["challenges/mus_vis_1_notes_runner/prefabs/music_road_chunk.prefab"] = ": RUN_Chunk; MusicalRoadChunk: MeshRenderer",
         ["challenges/mus_vis_1_notes_runner/prefabs/scene_assets.prefab"] = "fx_music: ParticleSystem",
+        // The runner's obstacles, each with the collider the companion runs into.
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_cone.prefab"] = ": BoxCollider",
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_box.prefab"] = ": BoxCollider",
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_frame.prefab"] = ": BoxCollider",
         // The claw machine's world: its claw (animated, its collider and cable) and the box and creature templates, hidden (a
         // box painted on its drawn part, with its name; a creature drawn, falling, with its word).
         ["challenges/lin_kin_machine_words_1/prefabs/3dworld.prefab"] = ": Machine_3DWorld; m_claw: Animator BoxCollider LineRenderer; m_box: inactive Machine_Box; m_box/box: MeshRenderer; " +

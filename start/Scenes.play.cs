@@ -135,7 +135,12 @@ public static partial class Scenes
             }
             // The notes runner's playlist: one song, as its song files read (a speed line, then a note a line: the scale, by the
             // names the code gives the notes).
-            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner) runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner)
+            {
+                runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+                // Its "play again" button starts the game again (the inspector wires it).
+                runner.buttonPlayAgain.onClick.AddListener(runner.StartGame);
+            }
             if (challenge is Challenge_LIN_KIN_Machine_Words_1 machine)
             {
                 // The claw machine's world is the bundle's, which it makes itself.
@@ -187,17 +192,26 @@ public static partial class Scenes
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
             {
-                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab.
+                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab (it scales
+                // down when the answer is given).
                 ecosystem.plane.gameObject.AddComponent<MeshRenderer>();
                 ecosystem.animateCamera.gameObject.AddComponent<Talteto.GradientSkyCamera>();
                 UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
                 ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
+                ecosystem.optionButtonReference.AddComponent<AnimateScaleUpDown>();
+                // Its "next" button fades in when an animal has found its ecosystem.
+                ecosystem.buttonNext.gameObject.AddComponent<FadingUI>();
             }
             if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
             {
-                // Its three error voices; the xylophone's bars, one a note (each drawn, springing, with its checkmark, note
-                // name and letter) and the note's 3D word.
+                // Its three error voices and the sounds of a right and of a wrong bar (blank clips); the xylophone's bars, one a
+                // note (each drawn, springing, with its checkmark, note name and letter) and the note's 3D word.
                 xylophone.error_ = Enumerable.Range(0, 3).Select(i => Child(roots[0], "error" + i).AddComponent<AudioSource>()).ToArray();
+                xylophone.good.clip = new AudioClip { name = "card_success" };
+                // Its canvas is the scene's, hidden over a level's celebration.
+                UnityEngine.Object.DestroyImmediate(xylophone.canvasChallenge);
+                xylophone.canvasChallenge = roots[0];
+                xylophone.bad.clip = new AudioClip { name = "card_wrong" };
                 xylophone.keys = Enumerable.Range(0, 8).Select(i =>
                 {
                     var bar = Child(xylophone.xylo, "bar" + i);
@@ -230,24 +244,30 @@ public static partial class Scenes
             if (challenge is Challenge_MUS_VIS_Musical_Instruments_1 instruments)
             {
                 // The instruments' "next" button; its sound button is a fading procedural image that plays the sound; the
-                // answer button prefab.
+                // answer button prefab (it scales down when the answer is given).
                 instruments.buttonNext.gameObject.AddComponent<Button>();
                 UnityEngine.Object.DestroyImmediate(instruments.optionButtonReference);
                 instruments.optionButtonReference = Template("OptionButton", "SimpleButton");
+                instruments.optionButtonReference.AddComponent<AnimateScaleUpDown>();
                 instruments.audioButton.gameObject.AddComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>();
                 instruments.audioButton.gameObject.AddComponent<FadingUI>();
                 instruments.audioButton.gameObject.AddComponent<AudioSource>();
+                // The companion who plays the instruments is animated (its animator is the one the challenge triggers).
+                UnityEngine.Object.DestroyImmediate(instruments.companionAnimator.gameObject);
+                instruments.companionAnimator = instruments.companion.AddComponent<Animator>();
             }
             if (challenge is Challenge_NAT_KIN_Recycle_Ocean_1 ocean)
             {
-                // The ocean's clock and its hand are images.
+                // The ocean's clock and its hand are images; its play button starts the mini game (the inspector wires it).
+                ocean.playButton.AddComponent<Button>().onClick.AddListener(ocean.StartMiniGame);
                 ocean.timer.AddComponent<Image>();
                 ocean.timerIndicator.gameObject.AddComponent<Image>();
             }
             if (challenge is Challenge_NAT_KIN_1_Recycle recycle)
             {
                 // The recycling companion, who speaks (with no residue to fetch yet); the residues' highlight (drawn); the
-                // camera; the containers' row.
+                // camera; the containers' row, with the ground line a carried residue shrinks toward; the sounds of a right
+                // and of a wrong container (blank clips).
                 UnityEngine.Object.DestroyImmediate(recycle.comp.nt.gameObject);
                 recycle.comp.nt = null;
                 UnityEngine.Object.DestroyImmediate(recycle.companion);
@@ -255,7 +275,9 @@ public static partial class Scenes
                 Serialized(Add(recycle.companion, "CompanionSound"), 0);
                 recycle.recycle_hl.AddComponent<MeshRenderer>();
                 recycle.main.AddComponent<Camera>();
-                recycle.container_parent.AddComponent<NAT_KIN_1_Recycle.ContainerSet>();
+                Serialized(Add(recycle.container_parent, "NAT_KIN_1_Recycle.ContainerSet"), 0);
+                recycle.correct_sound.clip = new AudioClip { name = "card_success" };
+                recycle.incorrect_sound.clip = new AudioClip { name = "card_wrong" };
             }
             if (challenge is Challenge_INTER_LIN_1_Inclusion_Values inclusion)
             {
@@ -847,6 +869,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
             "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
         ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
+        // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
+        // on its first child.
+        ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
         ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource",
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
