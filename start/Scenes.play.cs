@@ -607,13 +607,10 @@ public static partial class Scenes
                     id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 1), under = Slots(Child(place, "Under"), 1) } };
             }
             // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving; its
-            // letters are drawn in black.
+            // letters are drawn in black; its right and wrong sounds (blank).
             if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
             {
                 build.lettersColor = Color.black;
-            // right and wrong sounds (blank).
-            if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
-            {
                 build.rightAudio.clip = new AudioClip { name = "card_success" };
                 build.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
@@ -843,8 +840,6 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource",
-        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; =dstSyllablePrefab/Hint: inactive; " +
-            "=dstSyllablePrefab/Checkmark: inactive; " +
         ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger AudioSource InteractiveElement; " +
             "=dstSyllablePrefab/Hint: inactive; =dstSyllablePrefab/Checkmark: inactive; " +
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
