@@ -119,19 +119,28 @@ public static partial class Scenes
                     : scene.Contains("Final") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.final : syllables.syllableLocation;
             }
             if (challenge is Challenge_C2 tracing) Tracing(tracing);
+            // The syllabic integration's drop zone, which its pieces know by name.
+            if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration) integration.dropZone.name = "DropDashed";
             // The nouns' shelf keeps its object template by name as it clears the copies.
             if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns) nouns.g01_shelfObject.name = "CLONE";
             // The adjectives' description field holds its texts first, under its border.
             if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives) adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
             if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
             {
-                // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first.
+                // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first;
+                // it reads its input as it is typed.
                 UnityEngine.Object.DestroyImmediate(crossword.crossWordEngine.eventsCallback);
                 crossword.crossWordEngine.eventsCallback = crossword.gameObject;
+                crossword.crossWordEngine.transform.Find("Input/Field").GetComponent<InputField>().onValueChanged.AddListener(_ => crossword.crossWordEngine.OnWordEnter());
             }
             // The notes runner's playlist: one song, as its song files read (a speed line, then a note a line: the scale, by the
             // names the code gives the notes).
-            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner) runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner)
+            {
+                runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+                // Its "play again" button starts the game again (the inspector wires it).
+                runner.buttonPlayAgain.onClick.AddListener(runner.StartGame);
+            }
             if (challenge is Challenge_LIN_KIN_Machine_Words_1 machine)
             {
                 // The claw machine's world is the bundle's, which it makes itself.
@@ -150,21 +159,59 @@ public static partial class Scenes
                 monster.monsterOfCookies = null;
                 monster.colorBubblesParticles = new ColorBubblesParticles[2];
             }
+            // A relation challenge's sounds of a wrong and of a right line (blank clips).
+            if (challenge is RelationActivityChallengeBase relation)
+            {
+                relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                relation.rightAudio.clip = new AudioClip { name = "card_success" };
+            }
+            // The capture challenges' sounds of a right and of a wrong shot (blank clips); their camera turns with the device.
+            if (challenge is LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1 capture)
+            {
+                capture.rightAudio.clip = new AudioClip { name = "card_success" };
+                capture.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                capture.cam.gameObject.AddComponent<CameraGyroscope>();
+            }
+            // The alphabet spiral's Play button starts a new ride.
+            if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+            // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
+            if (challenge is LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1 space)
+            {
+                space.rightAudio.clip = new AudioClip { name = "card_success" };
+                space.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+            }
+            // The FSC stories' sounds of a right and of a wrong answer (blank clips); its canvas takes no touch until its options
+            // have been read out.
+            if (challenge is Challenge_LIN_VIS_Stories_FSC_1)
+            {
+                challenge.canvasRaycaster.enabled = false;
+                challenge.sounds[2].clip = new AudioClip { name = "card_success" };
+                challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
+            }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
             {
-                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab.
+                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab (it scales
+                // down when the answer is given).
                 ecosystem.plane.gameObject.AddComponent<MeshRenderer>();
                 ecosystem.animateCamera.gameObject.AddComponent<Talteto.GradientSkyCamera>();
                 UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
                 ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
+                ecosystem.optionButtonReference.AddComponent<AnimateScaleUpDown>();
+                // Its "next" button fades in when an animal has found its ecosystem.
+                ecosystem.buttonNext.gameObject.AddComponent<FadingUI>();
             }
             if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
             {
-                // Its three error voices; the xylophone's bars, one a note (each drawn, springing, with its checkmark, note
-                // name and letter) and the note's 3D word.
+                // Its three error voices and the sounds of a right and of a wrong bar (blank clips); the xylophone's bars, one a
+                // note (each drawn, springing, with its checkmark, note name and letter) and the note's 3D word.
                 xylophone.error_ = Enumerable.Range(0, 3).Select(i => Child(roots[0], "error" + i).AddComponent<AudioSource>()).ToArray();
+                xylophone.good.clip = new AudioClip { name = "card_success" };
+                // Its canvas is the scene's, hidden over a level's celebration.
+                UnityEngine.Object.DestroyImmediate(xylophone.canvasChallenge);
+                xylophone.canvasChallenge = roots[0];
+                xylophone.bad.clip = new AudioClip { name = "card_wrong" };
                 xylophone.keys = Enumerable.Range(0, 8).Select(i =>
                 {
                     var bar = Child(xylophone.xylo, "bar" + i);
@@ -197,24 +244,30 @@ public static partial class Scenes
             if (challenge is Challenge_MUS_VIS_Musical_Instruments_1 instruments)
             {
                 // The instruments' "next" button; its sound button is a fading procedural image that plays the sound; the
-                // answer button prefab.
+                // answer button prefab (it scales down when the answer is given).
                 instruments.buttonNext.gameObject.AddComponent<Button>();
                 UnityEngine.Object.DestroyImmediate(instruments.optionButtonReference);
                 instruments.optionButtonReference = Template("OptionButton", "SimpleButton");
+                instruments.optionButtonReference.AddComponent<AnimateScaleUpDown>();
                 instruments.audioButton.gameObject.AddComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>();
                 instruments.audioButton.gameObject.AddComponent<FadingUI>();
                 instruments.audioButton.gameObject.AddComponent<AudioSource>();
+                // The companion who plays the instruments is animated (its animator is the one the challenge triggers).
+                UnityEngine.Object.DestroyImmediate(instruments.companionAnimator.gameObject);
+                instruments.companionAnimator = instruments.companion.AddComponent<Animator>();
             }
             if (challenge is Challenge_NAT_KIN_Recycle_Ocean_1 ocean)
             {
-                // The ocean's clock and its hand are images.
+                // The ocean's clock and its hand are images; its play button starts the mini game (the inspector wires it).
+                ocean.playButton.AddComponent<Button>().onClick.AddListener(ocean.StartMiniGame);
                 ocean.timer.AddComponent<Image>();
                 ocean.timerIndicator.gameObject.AddComponent<Image>();
             }
             if (challenge is Challenge_NAT_KIN_1_Recycle recycle)
             {
                 // The recycling companion, who speaks (with no residue to fetch yet); the residues' highlight (drawn); the
-                // camera; the containers' row.
+                // camera; the containers' row, with the ground line a carried residue shrinks toward; the sounds of a right
+                // and of a wrong container (blank clips).
                 UnityEngine.Object.DestroyImmediate(recycle.comp.nt.gameObject);
                 recycle.comp.nt = null;
                 UnityEngine.Object.DestroyImmediate(recycle.companion);
@@ -222,7 +275,9 @@ public static partial class Scenes
                 Serialized(Add(recycle.companion, "CompanionSound"), 0);
                 recycle.recycle_hl.AddComponent<MeshRenderer>();
                 recycle.main.AddComponent<Camera>();
-                recycle.container_parent.AddComponent<NAT_KIN_1_Recycle.ContainerSet>();
+                Serialized(Add(recycle.container_parent, "NAT_KIN_1_Recycle.ContainerSet"), 0);
+                recycle.correct_sound.clip = new AudioClip { name = "card_success" };
+                recycle.incorrect_sound.clip = new AudioClip { name = "card_wrong" };
             }
             if (challenge is Challenge_INTER_LIN_1_Inclusion_Values inclusion)
             {
@@ -253,6 +308,9 @@ public static partial class Scenes
                 sequence.prefabHole = Template("Hole", "Challenge_MAT_VIS_1_Hole");
                 sequence.prefabHole.AddComponent<BoxCollider2D>();
                 sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().pipe.gameObject.AddComponent<Image>();
+                // The hole's flash on a right tile is an image; the water's material scrolls along the pipes.
+                sequence.prefabHole.GetComponent<Challenge_MAT_VIS_1_Hole>().fxHoleCorrect.gameObject.AddComponent<Image>();
+                sequence.waterMaterialShader = new Material((Shader)null);
                 UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
                 sequence.optionPrefab = Template("Option");
                 var tile = Child(sequence.optionPrefab, "Tile");
@@ -284,19 +342,33 @@ public static partial class Scenes
                 ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
                 ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
             }
+            // The sets' hub plays on the scene's UI canvas, which the opening of a chosen card finds by name to hide it, under
+            // the scene's camera (ARCamera, by name), which holds the opening's white circle.
+            if (challenge is Challenge_MAT_VIS_Sets_Hub)
+            {
+                roots[0].name = "CanvasUI";
+                var camera = new GameObject("ARCamera", typeof(Camera));
+                camera.SetActive(false);
+                roots.Add(camera);
+            }
+            // The sum's answer row is the mark (tagged HIT) that the groups' lines lean to.
+            if (challenge is Challenge_MAT_VIS_1_Sum_Sets sum) sum.cardsContainer2.gameObject.tag = "HIT";
             // A drawing surface paints over its image's texture (blank art).
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
-            // Underline_Word's words are underlined by a slider whose fill and handle are images.
+            // Underline_Word's words are underlined by a slider whose fill and handle are images; the word reads its slider as
+            // it moves.
             if (challenge is Challenge_LIN_VIS_Underline_Word_1 underline)
                 foreach (var mark in underline.prefabText.GetComponentsInChildren<Slider>(true))
                 {
                     mark.fillRect = Child(mark.gameObject, "Fill").AddComponent<Image>().rectTransform;
                     mark.handleRect = Child(mark.gameObject, "Handle").AddComponent<Image>().rectTransform;
+                    mark.onValueChanged.AddListener(Listener<float>(underline.prefabText.GetComponent<UnderlineMark>(), nameof(SliderMoved)));
                 }
             if (challenge is Challenge_LIN_MAT_Count_Syllables count)
             {
-                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture).
+                // The number cards' grid; the letter prefab (a text) and the number card prefab (animated, with its text and picture,
+                // and its check mark, hidden until a right answer).
                 count.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
                 UnityEngine.Object.DestroyImmediate(count.letterPrefab);
                 count.letterPrefab = Template("Letter", "Count_Syllables_Letter");
@@ -304,6 +376,7 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(count.numberPrefab);
                 count.numberPrefab = Template("Number", "Count_Syllables_Number");
                 count.numberPrefab.AddComponent<Animator>();
+                Child(count.numberPrefab, "CardCheckmark").SetActive(false);
             }
             if (challenge is Challenge_LIN_MAT_Count_Syllables_Filling_1 filling)
             {
@@ -321,6 +394,9 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The initial letter's words: the scene names the activity its class plays.
+            if (challenge is Challenge_LIN_VIS_Association_Initial_Letter_Word_4 letterWords)
+                letterWords.slug = (Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug), scene.Substring("Challenge_".Length));
             // The dogs' size order lines its dogs up in a 3D layout group.
             if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
             // The stickers' scroll view: its viewport and the content that holds the stickers.
@@ -358,9 +434,15 @@ public static partial class Scenes
             // A text selector (the interrogative phrases', the nouns' and the personal pronouns') marks the TextMesh Pro text on its
             // own object.
             foreach (var selector in roots[0].GetComponentsInChildren<TMP_Selector>(true)) selector.textMesh = selector.gameObject.AddComponent<TMPro.TextMeshPro>();
-            // The plural words challenge plays its card sounds on its third sound source.
-            if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3)
+            if (challenge is Challenge_LIN_VIS_Apply_Plural_Words_3 plural)
+            {
+                // The plural words challenge plays its card sounds on its third sound source; a card's tap turns it over; the
+                // typed plural is checked as it is typed.
                 challenge.sounds = Enumerable.Range(0, 3).Select(i => roots[0].AddComponent<AudioSource>()).ToArray();
+                var pluralCard = plural.cardPrefab.GetComponent<APW_Card>();
+                pluralCard.GetComponent<Button>().onClick.AddListener(pluralCard.Show);
+                plural.uiInput.onValueChanged.AddListener(_ => plural.OnInput());
+            }
             // The sobresdrújulas challenge's three games, one a level.
             if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words)
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
@@ -369,18 +451,151 @@ public static partial class Scenes
             {
                 consonant.syllabeView.syllabePrefab.font = new Font { name = "Arial" };
                 Serialized(Add(consonant.syllabeView.syllabePrefab.gameObject, "Count_Syllables_Letter"), 0);
+                // Its second answer card, a card of its own beside the first (animated, with its sound).
+                consonant.card1 = (ChallengeCard2)Carry(Child(consonant.card0.transform.parent.gameObject, "card1"), "ChallengeCard2");
+                consonant.card1.gameObject.AddComponent<Animator>();
+                consonant.card1.gameObject.AddComponent<AudioSource>();
             }
-            // The synonyms challenge's two phrase pieces, each with its text.
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
+            {
+                // The synonyms challenge's two phrase pieces, each with its text: the base word's, and the synonym's, whose
+                // collider takes the dropped word (the piece is named after the answer); the words' template lies in the
+                // options' grid, among its copies.
                 synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
+                synonyms.phrasePieces[1].gameObject.AddComponent<BoxCollider2D>();
+                foreach (var text in new[] { synonyms.baseWord, synonyms.synonymWord }) UnityEngine.Object.DestroyImmediate(text.gameObject);
+                synonyms.baseWord = synonyms.phrasePieces[0].GetComponentInChildren<Text>(true);
+                synonyms.synonymWord = synonyms.phrasePieces[1].GetComponentInChildren<Text>(true);
+                synonyms.prefabWord.SetParent(synonyms.containerOptions, false);
+            }
+            // The diminutive words' dragged word shows its text.
+            if (challenge is Challenge_LIN_VIS_Identify_Diminutive_Words_1 diminutive)
+            {
+                var word = diminutive.prefabWord.GetComponentInChildren<IDW_Word>(true);
+                word.texts = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+            }
+            // The conjunctions' option meets no phrase until it is dragged onto one.
+            if (challenge is Challenge_LIN_VIS_Identify_Conjunctions conjunctions)
+            {
+                var option = conjunctions.prefabOption.GetComponent<LVIConjuntions_Option>();
+                UnityEngine.Object.DestroyImmediate(option.tr.gameObject);
+                option.tr = null;
+            }
+            // The interrogative phrases' mode button picks the kind of word to select.
+            if (challenge is Challenge_LIN_VIS_Interrog_Phrases_1 interrogative)
+                interrogative.buttons[0].AddComponent<Button>().onClick.AddListener(() => interrogative.SelectMode(0));
+            // The articles' dragged options tell the challenge when they are taken and let go.
+            if (challenge is Challenge_LIN_VIS_Article_Definite_Indefinite articles)
+            {
+                var drag = articles.prefabOptionLv2.GetComponent<UniversalDragNDrop>();
+                drag.onDown.AddListener(articles.OnOptionDown);
+                drag.onUp.AddListener(articles.OnOptionUp);
+            }
+            // The article dropped on the word's article box is judged there.
+            if (challenge is Challenge_LIN_VIS_Associate_Articles_1 associate) associate.uiArticleTop.GetComponent<UniversalTrigger>().onDrop.AddListener(associate.Evaluate);
+            if (challenge is Challenge_LIN_VIS_Complete_Word_1 completeWord)
+            {
+                // The word's phrase is the hit area its syllables are dropped on; a syllable shows its text.
+                completeWord.phrase.gameObject.tag = "HIT";
+                var syllable = completeWord.prefabDrag.GetComponentInChildren<UIDragIA2>(true);
+                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Completed_Words_Bl_1 completed)
+            {
+                // A syllable's slot is its own drop area (named after its syllable as it is set); the dragged syllable, with its
+                // text, meets it with its own collider.
+                OwnCollider(completed.dropPrefab.GetComponent<Order_Words_Slot>(), "boxCollider2");
+                var syllable = completed.optionPrefab.GetComponentInChildren<Completed_Words_Drag>(true);
+                OwnCollider(syllable, "boxCollider2");
+                syllable.texts = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Form_Words_Contain_1 formWords)
+            {
+                // A word's syllable slot is the hit area its syllables are dropped on; a dragged syllable shows its text.
+                formWords.prefabDrop.tag = "HIT";
+                var syllable = formWords.prefabDrag.GetComponentInChildren<UIDragSyllableFormWords>(true);
+                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Identify_Article_1 identifyArticle)
+            {
+                // The phrase is the hit area its articles are dropped on; a dragged article shows its text.
+                identifyArticle.phraseText.gameObject.tag = "HIT";
+                var articleDrag = identifyArticle.optionPrefab.GetComponentInChildren<UIDragIA1>(true);
+                articleDrag.textValue = new[] { Child(articleDrag.gameObject, "Text").AddComponent<Text>() };
+            }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
+            // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
+            if (challenge is Challenge_LIN_VIS_Select_Words_J_1 || challenge is Challenge_LIN_VIS_Select_Words_RR_1
+                || challenge is Challenge_LIN_VIS_Select_Image_Article_1 || challenge is Challenge_LIN_VIS_Read_Words_Fl_1)
+            {
+                ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
+                ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
+            }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             // The article's picture cards, two in each level's container (shown when its level comes).
             if (challenge is Challenge_LIN_VIS_Select_Image_Article_1 article)
                 article.containersPerLevel = Enumerable.Range(0, 3).Select(i => { var level = Child(roots[0], "Level" + i); Cards(level, 2); level.SetActive(i == 0); return level.transform; }).ToArray();
+            // The singular and plural words: each dragged word shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Words_Singular_Plural_1 numbers)
+                foreach (var word in new[] { numbers.prefabOption, numbers.prefabOption2 }.Select(o => o.GetComponentInChildren<WSP_Opt>(true)))
+                {
+                    word.uiText = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+                    Dragged(word);
+                }
+            // The CL words' syllables: each shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Read_Words_CL_1 cl)
+            {
+                var syllable = cl.prefabOptions.GetComponentInChildren<RWCL_Opt>(true);
+                syllable.uiText = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                Dragged(syllable);
+            }
+            // The gender words' pills are answered by a tap.
+            if (challenge is Challenge_LIN_VIS_Use_Gender_Words_1 gender)
+            {
+                var pill = gender.prefabPill.GetComponent<UGW_Pill>();
+                pill.GetComponent<Button>().onClick.AddListener(pill.OnPressCircle);
+            }
+            if (challenge is Challenge_LIN_VIS_Select_Demonstrative_Adjectives demonstrative)
+            {
+                // A picture card and a phrase pill answer with themselves when tapped; the typed adjective is checked as it is typed.
+                foreach (var answer in new[] { demonstrative.prefabCard, demonstrative.prefabTextPill })
+                    answer.GetComponent<Button>().onClick.AddListener(Listener(answer.transform, nameof(DemonstrativeTapped)));
+                demonstrative.uiInput.onValueChanged.AddListener(_ => demonstrative.CheckInputField());
+            }
+            // The common and proper nouns' colour key: a button a kind of noun (kind 0, common; 1, proper), each of its own colour,
+            // that picks the colour the selection marks.
+            if (challenge is Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 commonProper)
+                for (int i = 0; i < commonProper.buttons.Length; i++)
+                {
+                    int kind = i;
+                    commonProper.buttons[i].transform.Find("Color").GetComponent<Image>().color = i == 0 ? Color.blue : Color.red;
+                    commonProper.buttons[i].GetComponent<Button>().onClick.AddListener(() => commonProper.SelectMode(kind));
+                }
+            if (challenge is Challenge_LIN_VIS_Order_Words_Sentence_1 sentence)
+            {
+                // A slot (named after its word) and a word tile each take their trigger on their own collider; the tile shows its word and
+                // is dragged, its drag and drop heard by it.
+                var slot = sentence.phraseWordPrefab.GetComponent<Order_Words_Slot>();
+                slot.boxCollider2 = OwnCollider(slot, slot.boxCollider2);
+                var tile = sentence.phraseWordDragPrefab.GetComponentInChildren<Order_Words_Drag>(true);
+                tile.boxCollider2 = OwnCollider(tile, tile.boxCollider2);
+                tile.texts = new[] { Child(tile.gameObject, "Text").AddComponent<Text>() };
+                Dragged(tile, nameof(Picked), nameof(Dropped));
+            }
+            if (challenge is Challenge_LIN_VIS_Sort_Alpha sort)
+            {
+                // A word shows its name on its text (its first child), has met no drop box yet, and is dragged: picked, then validated
+                // where it is let go.
+                var word = sort.prefabOption.GetComponent<Sort_Alpha_Option>();
+                UnityEngine.Object.DestroyImmediate(word.text.gameObject);
+                word.text = sort.prefabOption.transform.GetChild(0).GetComponent<Text>();
+                UnityEngine.Object.DestroyImmediate(word.obj.gameObject);
+                word.obj = null;
+                Dragged(word, nameof(PickedWord), nameof(Validated));
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -391,11 +606,20 @@ public static partial class Scenes
                 position.places = new List<Challenge_LIN_VIS_Position_Objects_1.Place> { new Challenge_LIN_VIS_Position_Objects_1.Place {
                     id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 1), under = Slots(Child(place, "Under"), 1) } };
             }
-            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving.
+            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving; its
+            // letters are drawn in black; its right and wrong sounds (blank).
             if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
+            {
+                build.lettersColor = Color.black;
+                build.rightAudio.clip = new AudioClip { name = "card_success" };
+                build.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
                                                            (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
                     template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
+            }
+            // The phonemic synthesis' pictures take a drag.
+            if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_1 pictures)
+                pictures.imagePrefab.GetComponent<EventTrigger>().triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.Drag });
             // The phonemic synthesis cards' boxes and number buttons take a drag.
             if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1 synthesis)
                 foreach (var trigger in synthesis.squareContainer.GetComponentsInChildren<EventTrigger>(true).Concat(synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>(true)))
@@ -529,7 +753,7 @@ public static partial class Scenes
     // field holds; "field[N]": an array field of N objects; "inactive": a template that waits hidden).
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
-        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button",
+        ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button; wordsDrop/Words: BoxCollider2D; m_glgDropZone/Syl: BoxCollider2D",
         ["Challenge_LIN_VIS_Noun_Gender"] = "pill: Noun_Gender_Option; pill/Text: Text",
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
@@ -549,45 +773,48 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1"] = "rectOptionsFirstContainer: GridLayoutGroup; rectPiecesFirstContainer: GridLayoutGroup; rectOptionsSecondContainer: GridLayoutGroup; cgDropZone: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; dropZone: BoxCollider2D Image",
         ["Challenge_LIN_VIS_Manipulation_Sylabic_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Objects_Syllables_1"] = "rectOptionsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = "m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
-        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = "m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgOptions: CanvasGroup",
+        ["Challenge_LIN_VIS_Phonemic_Analysis_1"] = "m_gridLayoutGroupCards: CanvasGroup; m_gridLayoutGroupOptions: CanvasGroup; m_gridLayoutGroupDropZone: CanvasGroup; m_gridLayoutGroupDropZone/drop_area: BoxCollider2D; =cardPrefab: ChallengeCard Animator; =letterPrefab: BoxCollider2D SimpleCharCard; =letterPrefab/m_background: Shadow",
+        ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = "m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgDropZone/syllable: BoxCollider2D; m_glgDropZone/letter: BoxCollider2D; m_glgOptions: CanvasGroup",
         ["Challenge_LIN_VIS_Vowel_Sequence_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
-        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image; optionPrefab: Button LIN_VIS_Recognize_Synonym_Opt",
+        ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab: inactive Button LIN_VIS_Recognize_Synonym_Opt; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image",
         ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
         ["Challenge_LIN_VIS_Interrog_Phrases_1"] = "buttons[1]; buttons0: Image; buttons0/Color: Image",
+        ["Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1"] = "buttons[2]; buttons0: Image Button; buttons0/Color: Image; buttons1: Image Button; buttons1/Color: Image",
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
         ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; prefabPill: inactive UI.Image UI.Button UGW_Pill",
-        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Vocabulary_Professions_1"] = "prefabOption: inactive Image Button; prefabOption/^Options: HorizontalLayoutGroup; imageCard: Image",
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]; " +
             "prefabOption/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption/DragOpt/..: inactive; prefabOption2/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption2/DragOpt/..: inactive; " +
             "prefabBox: Image BoxCollider2D WSP_Box; prefabBox/uiText/..: inactive",
-        ["Challenge_LIN_VIS_Sort_Alpha"] = "prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
+        ["Challenge_LIN_VIS_Sort_Alpha"] = "sounds[2]; prefabDropBox: inactive; prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon/Image: Image; prefabDropBox: GridLayoutGroup BoxCollider2D; " +
+            "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
-        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
-        ["Challenge_LIN_VIS_Riddle_1"] = "companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource EventTrigger InteractiveElement; =imagePrefab/check_mark: inactive",
+        ["Challenge_LIN_VIS_Riddle_1"] = "sounds[2]; companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: inactive Image Button; prefabOption/Check: inactive Image",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
-        ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: Image; prefabTextPill/Text: Text",
+        ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: inactive Image Button; prefabTextPill: inactive Button; prefabTextPill/Text: Text",
         ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "prefab/Text: Text",
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup CanvasGroup; optionsContainer: GridLayoutGroup; sounds[2]" + string.Concat(new[] { "leg", "foot", "knee", "elbow", "wrist", "ankle", "thumb", "chest" }
             .Select(part => $"; bodyPartsUI/{part}: UI.Image BoxCollider2D LIN_VIS_Body_Parts_BodyPieceUI")),
-        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter",
+        ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter; " +
+            "canvas3DExperience[2]; buttonResponses[2]; buttonResponses0: Button; buttonResponses1: Button",
         ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
         ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
             "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
-        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text",
-        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
-        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
+        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D UniversalTrigger; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text; prefabArticle: UniversalDragNDrop",
+        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup; prefabDrag: inactive; prefabDrag/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA2",
+        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; optionPrefab: Initial_Letter_Word_4_Opt; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
             "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
             "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",
@@ -595,24 +822,26 @@ public static partial class Scenes
             "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
         ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
-            "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
-        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
-        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text",
+            "=prefabDrop: BoxCollider2D UIOptionSyllableFormWords; =prefabDrag/DRAG: BoxCollider2D UniversalDragNDrop UIDragSyllableFormWords",
+        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; =dropPrefab: Order_Words_Slot; =optionPrefab/DRAG: UniversalDragNDrop Completed_Words_Drag",
+        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
+            "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
             "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
-        ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text; prefabOption: BoxCollider2D LVIConjuntions_Option; uiTextMain: BoxCollider2D",
         ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
-        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; " +
-            "prefabR: inactive; prefabR/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
+            "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
-        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
-        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text",
-        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
-        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer LVAC_Box",
+        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
+        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
+        ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
+        ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
-        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource; card1: Animator AudioSource",
-        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; " +
+        ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource",
+        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger AudioSource InteractiveElement; " +
+            "=dstSyllablePrefab/Hint: inactive; =dstSyllablePrefab/Checkmark: inactive; " +
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
@@ -635,6 +864,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
             "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
         ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
+        // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
+        // on its first child.
+        ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
         ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource",
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
@@ -876,6 +1108,52 @@ public static partial class Scenes
         banner.imgBanner = banner.bannerMessage.gameObject.AddComponent<Image>();
     }
 
+    /// <summary>Gives a component's collider field the collider of its own object (the object the code names and a drop meets).</summary>
+    static void OwnCollider(Component c, string field)
+    {
+        if (Get(c, field) is Component held && held.gameObject != c.gameObject) UnityEngine.Object.DestroyImmediate(held.gameObject);
+        Set(c, field, c.GetComponent<BoxCollider2D>() ?? c.gameObject.AddComponent<BoxCollider2D>());
+    }
+
+    /// <summary>
+    /// A listener that the inspector wires to a component's method with no argument of its own: a delegate bound to the
+    /// component (so each copy of a prefab calls its own), through one of the static methods below.
+    /// </summary>
+    static UnityEngine.Events.UnityAction<T> Listener<T>(Component target, string method) =>
+        (UnityEngine.Events.UnityAction<T>)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<T>), target,
+            typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+
+    static UnityEngine.Events.UnityAction Listener(Component target, string method) =>
+        (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target,
+            typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+
+    static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
+    static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
+    static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
+    static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
+    static void PickedWord(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.OnPick();
+    static void Validated(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.Validate();
+    static void Picked(Component option, UniversalDragNDrop drag) => option.GetType().GetMethod("OnDrag", System.Type.EmptyTypes).Invoke(option, null);
+    static void Dropped(Component option, UniversalDragNDrop drag) => option.GetType().GetMethod("OnDrop", System.Type.EmptyTypes).Invoke(option, null);
+
+    /// <summary>A component's collider on the component's own object (where the code's trigger and name checks find it), not on a child of its own.</summary>
+    static BoxCollider2D OwnCollider(Component owner, BoxCollider2D held)
+    {
+        if (held != null && held.gameObject != owner.gameObject) UnityEngine.Object.DestroyImmediate(held.gameObject);
+        return owner.GetComponent<BoxCollider2D>() ?? owner.gameObject.AddComponent<BoxCollider2D>();
+    }
+
+    /// <summary>
+    /// An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own methods
+    /// (OnPress and OnRelease, unless named).
+    /// </summary>
+    static void Dragged(Component option, string pressed = nameof(Pressed), string released = nameof(Released))
+    {
+        var drag = option.GetComponent<UniversalDragNDrop>() ?? option.gameObject.AddComponent<UniversalDragNDrop>();
+        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, pressed));
+        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, released));
+    }
+
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
 
     /// <summary>Answer cards on the challenge's canvas, each animated, with its sound, its word (a text) and, as a scene gives it, its picture and check mark.</summary>
@@ -981,12 +1259,18 @@ public static partial class Scenes
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
             case "Prefabs/Challenges/NumberCard":
-                // A number card (animated, touched through its event trigger): its colour picture holding its number, a text.
+                // A number card (animated, from its idle state; touched through its event trigger): its colour picture holding its
+                // number, a text.
                 var numberCard = Template("NumberCard");
-                numberCard.AddComponent<Animator>();
+                numberCard.AddComponent<Animator>().Play("Card State.card_idle");
                 numberCard.AddComponent<EventTrigger>();
                 Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>();
                 return numberCard;
+            case "Prefabs/Challenges/C1/CardCheckmark":
+                // The check mark put over a right card: an image.
+                var checkmark = Template("CardCheckmark");
+                checkmark.AddComponent<Image>();
+                return checkmark;
             case "Prefabs/UI/PleIQCanvasHandHint":
                 // The hand-hint canvas: its hand, an image.
                 var hintCanvas = Template("PleIQCanvasHandHint");

@@ -1,0 +1,299 @@
+// The LIN word and grammar challenges (the catalogue's second group, from the ordered sentences on) played from their
+// catalogue cards to their end as a child plays them: one wrong answer first, then right ones. Where a touch reaches the
+// code through a trigger (which the stand-in does not raise), the test calls the handler with the collider it would meet.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayedGrammarTests
+{
+    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, Fields).GetValue(o);
+    static readonly PointerEventData Pointer = new PointerEventData(null);
+
+    /// <summary>
+    /// A child's touches: every few frames, `touch` is given whether this one is to be right (the first that takes place
+    /// is wrong); it says whether it touched anything.
+    /// </summary>
+    static Action Child(Func<bool, bool> touch, int frames = 20)
+    {
+        int frame = 0;
+        bool wrongDone = false;
+        return () =>
+        {
+            if (++frame % frames == 0 && touch(wrongDone)) wrongDone = true;
+        };
+    }
+
+    /// <summary>An option dragged by its UniversalDragNDrop onto a collider: pressed, over the collider (its trigger), released.</summary>
+    static void Drop(Component option, Collider2D on)
+    {
+        var drag = option.GetComponent<UniversalDragNDrop>();
+        drag.OnPointerDown(Pointer);
+        foreach (var c in option.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
+            c.GetType().GetMethod("OnTriggerEnter2D", Fields).Invoke(c, new object[] { on });
+        drag.OnPointerUp(Pointer);
+    }
+
+    // The underlined word (its slider slid full), the professions', synonyms' and riddles' option buttons, the pronouns and the
+    // common and proper nouns selected in their text, and the demonstratives' cards, pills and typed adjective.
+    [Fact]
+    public void TheUnderlinedAndTappedWordChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-grammar-tapped");
+        Play.ParentInMain();
+
+        Play.ToTheEnd("LIN_VIS_Underline_Word_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Underline_Word_1>();
+            var word = challenge.phraseContainer.GetComponentsInChildren<UnderlineMark>().FirstOrDefault(m => Get<bool>(m, "isCorrect") == right && m.mark.value == 0);
+            if (!challenge.phraseContainer.GetComponent<CanvasGroup>().interactable || word == null) return false;
+            word.mark.value = 1;
+            return true;
+        }));
+        Play.ToTheEnd("LIN_VIS_Vocabulary_Professions_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Vocabulary_Professions_1>();
+            var answer = Get<Challenge_LIN_VIS_Vocabulary_Professions_1.ProfessionMatch>(challenge, "current")?.correct;
+            var options = challenge.prefabOption.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+            var option = options.FirstOrDefault(t => (t.name == answer) == right);
+            if (!Get<CanvasGroup>(challenge, "canvasGroupMain").interactable || option == null) return false;
+            Assert.Equal(2, options.Length);
+            option.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }));
+        Play.ToTheEnd("LIN_VIS_Recognize_Synonym_1", Child(right =>
+        {
+            var options = Object.FindObjectsOfType<LIN_VIS_Recognize_Synonym_Opt>();
+            var option = options.FirstOrDefault(o => o.correct == right);
+            if (option == null) return false;
+            Assert.Equal(2, options.Length);
+            option.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40));
+        Play.ToTheEnd("LIN_VIS_identify_Personal_Pronouns_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_identify_Personal_Pronouns_1>();
+            var text = Get<object>(challenge, "currentText");
+            if (Get<bool>(challenge, "locked") || text == null) return false;
+            if (!right)
+            {
+                challenge.selector.onSelectionEnd(0, 0);
+                return true;
+            }
+            foreach (var found in (System.Collections.IEnumerable)Get<object>(text, "words"))
+            {
+                int index = Get<int>(found, "index");
+                if (challenge.selector.Marked(index)) continue;
+                challenge.selector.onSelectionEnd(index, index + Get<Challenge_LIN_VIS_identify_Personal_Pronouns_1.Word>(found, "word").text.Length - 1);
+                return true;
+            }
+            return false;
+        }));
+        Play.ToTheEnd("LIN_VIS_Recognize_Common_Proper_Nouns_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1>();
+            var paragraph = Get<Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1.Paragraph>(challenge, "currentPattern");
+            if (Get<bool>(challenge, "locked") || paragraph == null) return false;
+            foreach (var noun in paragraph.words)
+            {
+                int index = Get<int[]>(noun, "indexes")[0];
+                if (challenge.selector.Marked(index)) continue;
+                // The colour of its kind (or of the other kind), then the noun selected.
+                challenge.buttons[right ? noun.kind : 1 - noun.kind].GetComponent<Button>().onClick.Invoke();
+                challenge.selector.onSelectionEnd(index, index + noun.text.Length - 1);
+                return true;
+            }
+            return false;
+        }));
+        Play.ToTheEnd("LIN_VIS_Riddle_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Riddle_1>();
+            var options = challenge.prefabOption.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+            var option = options.FirstOrDefault(t => (t.name == challenge.current.getCorrect(t.name)) == right);
+            if (!challenge.GetComponent<CanvasGroup>().interactable || option == null) return false;
+            Assert.Equal(2, options.Length);
+            option.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40));
+        // The demonstratives' picture cards, then phrase pills, then the adjective typed (no attempt: its UNAME_AC is "").
+        Play.ToTheEnd("LIN_VIS_Select_Demonstrative_Adjectives", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Select_Demonstrative_Adjectives>();
+            var word = Get<Challenge_LIN_VIS_Select_Demonstrative_Adjectives.DemoAdjWord>(challenge, "current");
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || word == null) return false;
+            if (challenge.currentLevel == 2)
+            {
+                if (!challenge.uiInput.interactable) return false;
+                // The last round's answer erased, then the answer typed.
+                challenge.uiInput.text = "";
+                challenge.uiInput.text = right ? word.GetAdjective() : new string('x', word.GetAdjective().Length);
+                return true;
+            }
+            var template = challenge.currentLevel == 0 ? challenge.prefabCard : challenge.prefabTextPill;
+            var answer = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word.correctCurrent?.id) == right);
+            if (answer == null) return false;
+            answer.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40), posts: false);
+    }
+
+    // The singular and plural words dropped in their number's bucket and in their phrase, the CL syllables dropped in
+    // their word, the r and gender words dropped in their buckets, the sentence's words on their slots and the sorted words in
+    // their boxes.
+    [Fact]
+    public void TheDroppedWordChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-grammar-dropped");
+        Play.ParentInMain();
+
+        Play.ToTheEnd("LIN_VIS_Words_Singular_Plural_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Words_Singular_Plural_1>();
+            var words = Object.FindObjectsOfType<WSP_Opt>();
+            if (challenge.activityParts[0].activeSelf)
+            {
+                foreach (var word in words)
+                    foreach (var box in Object.FindObjectsOfType<WSP_Box>())
+                        if ((word.gramarNumber == box.id) == right)
+                        {
+                            Drop(word, box.GetComponent<BoxCollider2D>());
+                            return true;
+                        }
+                return false;
+            }
+            var answer = words.FirstOrDefault(w => (w.id == challenge.uiTextPhrase.name) == right);
+            if (answer == null) return false;
+            Drop(answer, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
+            return true;
+        }));
+        Play.ToTheEnd("LIN_VIS_Read_Words_CL_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Read_Words_CL_1>();
+            var answer = Get<Challenge_LIN_VIS_Read_Words_CL_1.Word>(challenge, "currentWord")?.correct;
+            var syllable = Object.FindObjectsOfType<RWCL_Opt>().FirstOrDefault(o => (Get<string>(o, "syllable") == answer) == right);
+            if (syllable == null) return false;
+            Assert.Equal(Get<string>(syllable, "syllable"), syllable.uiText[0].text);
+            Drop(syllable, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
+            return true;
+        }, 40));
+        Play.ToTheEnd("LIN_VIS_Recognize_Strong_Soft_R_2", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Recognize_Strong_Soft_R_2>();
+            var bucket = Object.FindObjectsOfType<SSR2_Bucket>().FirstOrDefault(b => b.value == challenge.currentType);
+            var word = Object.FindObjectsOfType<SSR2_Word>().FirstOrDefault(w => w.transform.localScale.x > 0.9f && (w.rType == challenge.currentType) == right);
+            if (bucket == null || word == null) return false;
+            Drop(word, bucket.GetComponent<BoxCollider2D>());
+            return true;
+        }, 40));
+        // The sentence's words dropped on their slots.
+        Play.ToTheEnd("LIN_VIS_Order_Words_Sentence_1", Child(right =>
+        {
+            foreach (var word in Object.FindObjectsOfType<Order_Words_Drag>())
+                foreach (var slot in Object.FindObjectsOfType<Order_Words_Slot>().Where(s => s.boxCollider2.enabled))
+                    if ((word.id == slot.name) == right)
+                    {
+                        Drop(word, slot.boxCollider2);
+                        return true;
+                    }
+            return false;
+        }, 40));
+        // The gender words dropped in their gender's bucket, then the pills tapped.
+        Play.ToTheEnd("LIN_VIS_Use_Gender_Words_1", Child(right =>
+        {
+            var pill = Object.FindObjectsOfType<UGW_Pill>().FirstOrDefault(p => p.isCorrect == right && p.GetComponent<Button>().enabled);
+            if (pill != null)
+            {
+                pill.GetComponent<Button>().onClick.Invoke();
+                return true;
+            }
+            foreach (var word in Object.FindObjectsOfType<UGW_Word>())
+                foreach (var bucket in Object.FindObjectsOfType<UGW_Bucket>())
+                    if ((Get<string>(word, "gender") == bucket.gender) == right)
+                    {
+                        Drop(word, bucket.GetComponent<BoxCollider2D>());
+                        return true;
+                    }
+            return false;
+        }, 40));
+        // The words sorted into their numbered boxes (no attempt: its UNAME_AC is ""; last, as a challenge that records no
+        // answer leaves the next one's exit throwing at Children.cs:287).
+        Play.ToTheEnd("LIN_VIS_Sort_Alpha", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Sort_Alpha>();
+            if (challenge.GetComponent<CanvasGroup>().alpha < 1) return false;
+            var boxes = challenge.prefabDropBox.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+            foreach (var word in Object.FindObjectsOfType<Sort_Alpha_Option>())
+                foreach (var box in boxes)
+                    if ((box.name == word.sortWord.id) == right)
+                    {
+                        Drop(word, box.GetComponent<BoxCollider2D>());
+                        return true;
+                    }
+            return false;
+        }, 40), posts: false);
+    }
+
+    /// <summary>A child's taps on the answer cards (twice on a card that asks for confirmation: chosen, then confirmed).</summary>
+    static Action Cards(bool confirmed) => Child(right =>
+    {
+        var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == right);
+        if (card == null) return false;
+        card.OnPointerDown(Pointer);
+        if (confirmed) card.OnPointerDown(Pointer);
+        return true;
+    }, 40);
+
+    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the element group's cards and the
+    // (Spanish) crossword in Spanish (a language the element group is listed in); a relation's lines drawn (the picture's handle pressed, the vowel's entered,
+    // the pointer released).
+    [Fact]
+    public void TheCardAndRelationChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-grammar-cards");
+        Play.ParentInMain();
+
+        foreach (var slug in new[] { "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1", "LIN_VIS_Select_Image_Article_1" })
+            Play.ToTheEnd(slug, Cards(true));
+        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
+        Play.ToTheEnd("LIN_VIS_Vowel_Initial_Relation_1", Child(right =>
+        {
+            var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
+            if (relation == null || (bool)evaluating.GetValue(relation) || Input.GetMouseButtonUp(0)) return false;
+            var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
+            var picture = handles.FirstOrDefault(h => h.isLeft);
+            var vowel = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == right);
+            if (vowel == null) return false;
+            picture.MouseDown();
+            vowel.MouseEnter();
+            Input.SetMouseButton(0, true);
+            Input.SetMouseButton(0, false);
+            return true;
+        }, 1));
+
+        Play.FreshDevice("played-grammar-cards-es");
+        Play.ParentInMain("ES");
+        Play.ToTheEnd("LIN_VIS_Select_Element_Group_1", Cards(false));
+        // The crossword's clue tapped, then its word typed a letter at a time (a wrong word first; no attempt: its UNAME_AC
+        // is "").
+        Play.ToTheEnd("LIN_VIS_Write_Nouns_4", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Write_Nouns_4>();
+            var crossword = challenge.crossWordEngine;
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            if (crossword.current == null || !crossword.current.go.activeSelf)
+            {
+                crossword.highLights.FirstOrDefault(h => h.go.activeSelf)?.go.GetComponent<Button>().onClick.Invoke();
+                return false;
+            }
+            string word = crossword.wordSelected.word, typed = crossword.uiInput.text;
+            crossword.uiInput.text = typed + (right ? word[typed.Length] : 'x');
+            return typed.Length + 1 == word.Length;
+        }, 5), posts: false);
+    }
+}

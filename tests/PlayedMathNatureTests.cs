@@ -1,0 +1,267 @@
+// The maths, nature, music, visual and interpersonal challenges of the catalogue, played from their cards as a child plays
+// them (a wrong answer first where there is one, then right ones) to their completed screen and back to Main.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayedMathNatureTests
+{
+    static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+    static void Set(object o, string field, object value) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
+    static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+
+    // The rings: a throw that misses, then throws at a tower still open (the companion's aim hits it: the engine's raycast);
+    // a ring arriving at its tower enters its trigger.
+    [Fact]
+    public void TheRingsPlayToTheirEnd()
+    {
+        Play.FreshDevice("rings");
+        Play.ParentInMain();
+        bool missed = false;
+        Play.ToTheEnd("MAT_VIS_1_Rings", () =>
+        {
+            var rings = Challenge_MAT_VIS_1_Rings.instance;
+            if (rings == null || rings.gameStatus != Challenge_MAT_VIS_1_Rings.GAME_STATUS.Playing || !(bool)Get(rings, "canTrow")) return;
+            var ring = Object.FindObjectOfType<RIN_Ring>();
+            if (ring.isFlying)
+            {
+                if ((bool)Get(ring, "niceTrow") && Get(ring, "targetTower") is Transform aimed && aimed.GetComponent<BoxCollider>().enabled &&
+                    (ring.transform.position - aimed.position).magnitude < 1.5f)
+                    Call(aimed.GetComponent<RIN_Tower>(), "OnTriggerEnter", ring.GetComponent<Collider>());
+                return;
+            }
+            var tower = rings.ringTowersList.FirstOrDefault(t => t.gameObject.activeInHierarchy && t.GetComponent<BoxCollider>().enabled);
+            if (missed && tower != null)
+            {
+                Set(ring, "niceTrow", true);
+                Set(ring, "targetPostion", tower.transform.position + new Vector3(0, 0.8f, 0));
+                Set(ring, "targetTower", tower.transform);
+            }
+            missed = true;
+            rings.PlayLaunchRing();
+            ring.Trow();
+        });
+    }
+
+    // The sets' sum (opened from its hub's first card, and from its own card) and subtraction: a number card whose number
+    // is in no group dropped first, then each group's number dropped on it (a card dragged over a group's number box enters
+    // its trigger), then the sum's.
+    [Fact]
+    public void TheSetsSumAndSubtractionPlayToTheirEnd()
+    {
+        Play.FreshDevice("sets");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "MAT_VIS_Sets_Hub_Sum", "MAT_VIS_1_Sum_Sets", "MAT_VIS_1_Subtraction_Sets" })
+        {
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                if (Object.FindObjectOfType<Challenge_MAT_VIS_Sets_Hub>() is Challenge_MAT_VIS_Sets_Hub hub)
+                    hub.GetComponentsInChildren<UIGridGenericCard>().FirstOrDefault(c => c.GetComponent<UnityEngine.UI.Button>().interactable)
+                        ?.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                Challenge sets = Object.FindObjectOfType<Challenge_MAT_VIS_1_Sum_Sets>();
+                sets = sets ?? Object.FindObjectOfType<Challenge_MAT_VIS_1_Subtraction_Sets>();
+                if (sets == null) return;
+                var groups = (sets is Challenge_MAT_VIS_1_Sum_Sets && (int)Get(sets, "currentPhase") == 2 ? new[] { "ssg3" }
+                    : sets is Challenge_MAT_VIS_1_Sum_Sets ? new[] { "ssg1", "ssg2" } : new[] { "ssg1" }).Select(g => (Sum_Sets_Group)Get(sets, g)).Where(g => g != null).ToArray();
+                var cards = Object.FindObjectsOfType<ChallengeNumberCardDrag>().Where(c => c.interactable).ToArray();
+                if (groups.Length == 0 || cards.Length == 0) return;
+                var card = wrong ? cards.FirstOrDefault(c => groups.Any(g => g.value == c.value)) : cards.FirstOrDefault(c => groups.All(g => g.value != c.value));
+                if (card == null) return;
+                var group = wrong ? groups.First(g => g.value == card.value) : groups[0];
+                wrong = true;
+                var drag = new UnityEngine.EventSystems.PointerEventData(null);
+                card.OnBeginDrag(drag);
+                card.OnDrag(drag);
+                Call(card, "OnTriggerEnter2D", group.m_boxCollider2D);
+                card.OnEndDrag(drag);
+            });
+        }
+    }
+
+    // The weights: each object's bubble taken (the engine's mouse hit) and dropped on the robot's balance (its collision),
+    // then the lighter object's card, then the heavier one's.
+    [Fact]
+    public void TheWeightsPlayToTheirEnd()
+    {
+        Play.FreshDevice("weights");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MAT_VIS_Comparing_Weights_1", () =>
+        {
+            var weights = Challenge_MAT_VIS_Comparing_Weights_1.instance;
+            if (weights == null) return;
+            var cards = Object.FindObjectsOfType<Comparing_Weights_Card>().Where(c => c.GetComponent<UnityEngine.UI.Button>().interactable).ToArray();
+            if (cards.Length == 2 && !weights.isCheckingCard)
+            {
+                var heavier = ((ScaleObjectPair)Get(weights, "currentPair")).GetHeavier();
+                cards.First(c => (c.obj.i18 == heavier.i18) == wrong).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                wrong = true;
+                return;
+            }
+            var bubble = Object.FindObjectOfType<Comparing_Weights_Bubble>();
+            if (!weights.enableInteraction || weights.scaling || bubble == null) return;
+            Call(bubble, "OnMouseDown");
+            var balance = new Collision();
+            typeof(Collision).GetProperty("collider").SetValue(balance, Object.FindObjectOfType<Comparing_Weights_Robot>().transform.Find("robot").GetComponent<Collider>());
+            Call(bubble, "OnCollisionEnter", balance);
+        });
+    }
+
+    // The sequence: a number tile that fills no gap dragged onto a gap, then each gap's number dragged onto it (a tile let
+    // go over a gap stays in its trigger); after each round's shower, "next" (a moment after it shows).
+    [Fact]
+    public void TheSequencePlaysToItsEnd()
+    {
+        Play.FreshDevice("sequence");
+        Play.ParentInMain();
+        bool wrong = false;
+        int shown = 0;
+        Play.ToTheEnd("MAT_VIS_1_Sequence", () =>
+        {
+            var sequence = Challenge_MAT_VIS_1_Sequence._instance;
+            if (sequence == null) return;
+            if (sequence.nextButton.gameObject.activeInHierarchy)
+            {
+                if (++shown % 30 == 0) sequence.nextButton.onClick.Invoke();
+                return;
+            }
+            if (sequence.blockInteraction) return;
+            var gaps = Object.FindObjectsOfType<Challenge_MAT_VIS_1_Hole>().Where(h => h.IsAHole() && !h.IsOpen() && h.GetComponent<BoxCollider2D>().enabled).ToArray();
+            var tiles = Object.FindObjectsOfType<Seq_Option>().Where(o => (bool)Get(o, "canDrag") && !(bool)Get(o, "done") && o.GetComponent<BoxCollider2D>().enabled).ToArray();
+            var tile = wrong ? tiles.FirstOrDefault(t => gaps.Any(g => g.GetNumber() == (int)Get(t, "number")))
+                : tiles.FirstOrDefault(t => gaps.All(g => g.GetNumber() != (int)Get(t, "number")));
+            if (tile == null || gaps.Length == 0) return;
+            var gap = wrong ? gaps.First(g => g.GetNumber() == (int)Get(tile, "number")) : gaps[0];
+            wrong = true;
+            var drag = new UnityEngine.EventSystems.PointerEventData(null);
+            tile.OnDrag(drag);
+            tile.OnEndDrag(drag);
+            Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
+        });
+    }
+
+    // The inclusion planet: a bad value's cloud dropped on the land first (the drop's raycast finds the land), then the good
+    // values' clouds, once each has come to its place.
+    [Fact]
+    public void TheInclusionValuesPlayToTheirEnd()
+    {
+        Play.FreshDevice("inclusion");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("INTER_LIN_1_Inclusion_Values", () =>
+        {
+            var inclusion = Object.FindObjectOfType<Challenge_INTER_LIN_1_Inclusion_Values>();
+            if (inclusion == null || !(Get(inclusion, "goodValuesOptions") is System.Collections.IList values)) return;
+            var good = values.Cast<object>().Select(v => (string)Get(v, "name")).ToList();
+            var cloud = Object.FindObjectsOfType<DragUI>().FirstOrDefault(d => d.forcedInitialPosition && d.actionDroppedOnTarget != null && good.Contains(d.id) == wrong);
+            if (cloud == null) return;
+            wrong = true;
+            var drag = new UnityEngine.EventSystems.PointerEventData(null);
+            cloud.OnBeginDrag(drag);
+            cloud.OnDrag(drag);
+            cloud.actionDroppedOnTarget(cloud);
+            cloud.ResetPosition();
+        });
+    }
+
+    // The xylophone: a bar that is not the note asked for (the engine's mouse hit on the bar), then the right bar each time.
+    [Fact]
+    public void TheXylophonePlaysToItsEnd()
+    {
+        Play.FreshDevice("xylophone");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MUS_LIN_1_Xylophone", () =>
+        {
+            var xylophone = Object.FindObjectOfType<Challenge_MUS_LIN_1_Xylophone>();
+            if (xylophone == null || !NoteKey.keyAvailable || !(Get(xylophone, "cnote") is string note)) return;
+            var bar = xylophone.keys.Select(k => k.key).FirstOrDefault(k => (k.note == note) == wrong);
+            if (bar == null) return;
+            wrong = true;
+            Call(bar, "OnMouseDown");
+        });
+    }
+
+    // The musical instruments: a wrong instrument's button, then the right one each round, once all the round's buttons are
+    // out.
+    [Fact]
+    public void TheMusicalInstrumentsPlayToTheirEnd()
+    {
+        Play.FreshDevice("instruments");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MUS_VIS_Musical_Instruments_1", () =>
+        {
+            var button = Object.FindObjectsOfType<SimpleButton>().FirstOrDefault(b => b.proceduralImage != null && b.proceduralImage.raycastTarget &&
+                Get(b, "siblings") != null && (b.onCorrectAnswer != null ? wrong : b.onWrongAnswer != null && !wrong));
+            if (button == null) return;
+            wrong = true;
+            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+        });
+    }
+
+    // The ecosystems: a wrong ecosystem's button, then the right one for each animal, and "next" once it shows.
+    [Fact]
+    public void TheEcosystemsPlayToTheirEnd()
+    {
+        Play.FreshDevice("ecosystems");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("NAT_VIS_1_Ecosystem", () =>
+        {
+            var ecosystem = Object.FindObjectOfType<Challenge_NAT_VIS_1_Ecosystem>();
+            if (ecosystem == null) return;
+            if (ecosystem.buttonNext.enabled && ecosystem.buttonNext.GetComponent<CanvasGroup>()?.alpha == 1)
+            {
+                ecosystem.buttonNext.onClick.Invoke();
+                return;
+            }
+            var button = Object.FindObjectsOfType<SimpleButton>().FirstOrDefault(b => b.proceduralImage != null && b.proceduralImage.raycastTarget &&
+                Get(b, "siblings") != null && (b.onCorrectAnswer != null ? wrong : b.onWrongAnswer != null && !wrong));
+            if (button == null) return;
+            wrong = true;
+            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+        });
+    }
+
+    // The notes runner: the companion runs into the first obstacle (its trigger), the child plays again, then steps into
+    // each note's lane (a tap on that side) and runs through it (its trigger) to the song's last note.
+    [Fact]
+    public void TheNotesRunnerPlaysToItsEnd()
+    {
+        Play.FreshDevice("notes-runner");
+        Play.ParentInMain();
+        bool wrong = false;
+        int notes = 0;
+        Play.ToTheEnd("MUS_VIS_1_Notes_Runner", () =>
+        {
+            var runner = Challenge_MUS_VIS_1_Notes_Runner.instance;
+            if (runner == null) return;
+            if (runner.gameStatus == Challenge_MUS_VIS_1_Notes_Runner.GAME_STATUS.lose && runner.buttonPlayAgain.gameObject.activeInHierarchy) runner.buttonPlayAgain.onClick.Invoke();
+            if (runner.gameStatus != Challenge_MUS_VIS_1_Notes_Runner.GAME_STATUS.playing || runner.companion == null) return;
+            var companion = runner.companion.GetComponent<RUN_Companion>();
+            var at = runner.companion.transform.position;
+            var ahead = Object.FindObjectsOfType<BoxCollider>().Where(c => c.gameObject.activeInHierarchy && c.transform.position.z > at.z - 0.5f &&
+                (c.CompareTag("Note") || c.CompareTag("LastNote") || c.name.StartsWith("music_"))).OrderBy(c => c.transform.position.z).ToArray();
+            var next = wrong ? ahead.FirstOrDefault(c => !c.name.StartsWith("music_")) : ahead.FirstOrDefault(c => c.name.StartsWith("music_"));
+            if (next == null) return;
+            int lane = (int)Get(companion, "lane"), to = Mathf.RoundToInt(next.transform.position.x / runner.sideStepSize);
+            Input.SetMouseButton(0, false);
+            if (lane != to)
+            {
+                Input.SetMousePosition(new Vector3(to < lane ? 1 : Screen.width - 1, 10, 0));
+                Input.SetMouseButton(0, true);
+            }
+            else if (Mathf.Abs(next.transform.position.z - at.z) < 0.6f && Mathf.Abs(next.transform.position.x - at.x) < 0.3f)
+            {
+                notes += wrong ? 1 : 0;
+                wrong = true;
+                Call(companion, "OnTriggerEnter", next);
+            }
+        });
+        Assert.Equal(7, notes);
+    }
+}
