@@ -674,7 +674,7 @@ public static partial class Scenes
             .Select(part => $"; bodyPartsUI/{part}: UI.Image BoxCollider2D LIN_VIS_Body_Parts_BodyPieceUI")),
         ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter; " +
             "canvas3DExperience[2]; buttonResponses[2]; buttonResponses0: Button; buttonResponses1: Button",
-        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup CanvasGroup; wordContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +

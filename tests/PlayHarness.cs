@@ -96,9 +96,10 @@ public static class Play
     /// <summary>
     /// Opens a catalogue challenge from its card and plays it as a child does: after each frame, `touch` makes the child's
     /// next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; its exit
-    /// button then goes back to Main. Fails on any exception on the way, and when it posts no attempt unless told.
+    /// button (or the child's way out that `exit` takes, where the challenge hides that button) then goes back to Main. Fails
+    /// on any exception on the way, and when it posts no attempt unless told.
     /// </summary>
-    public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60)
+    public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60, Action exit = null)
     {
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
@@ -112,7 +113,7 @@ public static class Play
         }
         exceptions.None();
         Assert.True(ChallengeController.instance.finishChallenge, slug + " did not finish");
-        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        (exit ?? ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke)();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         exceptions.None();
         if (posts) Assert.Contains("POST /challenge_attempts", Servers.Server.Requests.Skip(before).ToArray());

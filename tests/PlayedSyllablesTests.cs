@@ -14,7 +14,7 @@ public class PlayedSyllablesTests
         bool wrong = false;
         return () =>
         {
-            var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction).ToArray();
+            var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction && !c.IsDone()).ToArray();
             var card = wrong ? cards.FirstOrDefault(c => c.IsCorrect()) : cards.FirstOrDefault(c => !c.IsCorrect());
             wrong |= card != null;
             card?.OnPointerDown(null);
@@ -156,5 +156,27 @@ public class PlayedSyllablesTests
                 aimed = bubble;
             }, posts: slug != "LIN_VIS_Capture_Final_Syllable_2");
         }
+    }
+
+    // The initial consonant grid: the first open letter of the grid, then its rounds' cards (a wrong one first); the grid
+    // hides the exit button while it plays, so the child leaves from the completed screen.
+    [Fact]
+    public void TheInitialConsonantGridPlaysToItsEnd()
+    {
+        Play.FreshDevice("consonant-grid");
+        Play.ParentInMain();
+
+        var cards = WrongThenRightCards();
+        UIGridGenericCard letter = null;
+        Play.ToTheEnd("LIN_VIS_Grid_Initial_Consonantal_1", () =>
+        {
+            if (letter != null) { cards(); return; }
+            letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(g => g.GetComponent<UnityEngine.UI.Button>().interactable);
+            letter?.Select();
+        }, exit: () =>
+        {
+            Run.Until(() => Object.FindObjectOfType<ChallengeLevelCompleted>() != null);
+            Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
+        });
     }
 }
