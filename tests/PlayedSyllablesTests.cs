@@ -21,14 +21,15 @@ public class PlayedSyllablesTests
         };
     }
 
-    // The syllabic manipulation's and the phonemic integration's cards (the word left, the word heard).
+    // The syllabic manipulation's, the phonemic integration's and the vowel sequence's cards (the word left, the word heard, the word
+    // with the same vowels).
     [Fact]
     public void TheCardChallengesPlayToTheirEnd()
     {
         Play.FreshDevice("syllable-cards");
         Play.ParentInMain();
 
-        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1" })
+        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Vowel_Sequence_1" })
             Play.ToTheEnd(slug, WrongThenRightCards());
     }
 
