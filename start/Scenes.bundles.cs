@@ -199,10 +199,10 @@ public static partial class Scenes
         // The ocean recycling's sea with its animals and the companion's basket (its target, border and helper colliders).
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_recycle.prefab"] = ": UnderwaterAnimationsStudy.UnderwaterAnimals",
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_basket.prefab"] = "basket_target; basket_border: MeshRenderer; colliders/ColliderHelpers",
-        // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice and its
-        // drawn count).
+        // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice, its drawn
+        // count and the collider a residue dragged over it enters).
         ["challenges/nat_kin_1_recycle/prefabs/beach_environment.prefab"] = "beach_sand: BoxCollider",
-        ["challenges/nat_kin_1_recycle/prefabs/container.prefab"] = ": MeshRenderer AudioSource NAT_KIN_1_Recycle.Container; count_display: MeshRenderer",
+        ["challenges/nat_kin_1_recycle/prefabs/container.prefab"] = ": MeshRenderer AudioSource BoxCollider NAT_KIN_1_Recycle.Container; count_display: MeshRenderer",
         // The inclusion planet's value cloud, dragged, with its text; a citizen's faces, one for each emotion (a procedural
         // image with a star shape it may take).
         ["challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab"] = ": DragUI; Text: UI.Text",
@@ -297,6 +297,10 @@ public static partial class Scenes
         // The notes runner's road chunk (moving, its drawn road), and the scene's assets with the music particles.
         ["challenges/mus_vis_1_notes_runner/prefabs/music_road_chunk.prefab"] = ": RUN_Chunk; MusicalRoadChunk: MeshRenderer",
         ["challenges/mus_vis_1_notes_runner/prefabs/scene_assets.prefab"] = "fx_music: ParticleSystem",
+        // The runner's obstacles, each with the collider the companion runs into.
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_cone.prefab"] = ": BoxCollider",
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_box.prefab"] = ": BoxCollider",
+        ["challenges/mus_vis_1_notes_runner/prefabs/music_frame.prefab"] = ": BoxCollider",
         // The claw machine's world: its claw (animated, its collider and cable) and the box and creature templates, hidden (a
         // box painted on its drawn part, with its name; a creature drawn, falling, with its word).
         ["challenges/lin_kin_machine_words_1/prefabs/3dworld.prefab"] = ": Machine_3DWorld; m_claw: Animator BoxCollider LineRenderer; m_box: inactive Machine_Box; m_box/box: MeshRenderer; " +
@@ -322,15 +326,22 @@ public static partial class Scenes
         return syllable;
     }
 
-    /// <summary>The syllables-in-space planets, one for each word the challenge keys by planet id, each with its 3D syllable.</summary>
+    /// <summary>
+    /// The syllables-in-space planets, one for each word the challenge keys by planet id, each with its 3D syllable: around the
+    /// camera, an eighth of a turn apart and ten units away, each syllable on its planet's side that faces the camera.
+    /// </summary>
     static GameObject Planets()
     {
         var planets = Template("Planets");
-        foreach (var id in new[] { "earth", "mars", "mercury", "venus", "jupiter", "saturn", "neptune", "uranus" })
+        var ids = new[] { "earth", "mars", "mercury", "venus", "jupiter", "saturn", "neptune", "uranus" };
+        for (int i = 0; i < ids.Length; i++)
         {
-            var planet = Child(planets, id).AddComponent<LIN_VIS_Integration_Syllables_Space_1.Planet>();
-            planet.id = id;
+            var planet = Child(planets, ids[i]).AddComponent<LIN_VIS_Integration_Syllables_Space_1.Planet>();
+            planet.id = ids[i];
+            var away = Quaternion.Euler(0, i * 45f, 0) * Vector3.forward;
+            planet.transform.localPosition = away * 10f;
             planet.syllable = Child(planet.gameObject, "Syllable").AddComponent<LIN_VIS_Integration_Syllables_Space_1.Syllable3D>();
+            planet.syllable.transform.localPosition = -away * planet.radius * 0.75f;
         }
         return planets;
     }
@@ -451,6 +462,9 @@ public static partial class Scenes
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
         // The claw machine's creature shows its word on its text.
         if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature) creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
+        // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
+        // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).
+        if (prefab.GetComponent<Companion_Gus>() is Companion_Gus gus) gus.m_animator.Play("showing_object");
         // A capture challenge's word bubble is tinted through its own renderer.
         if (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>() is LIN_VIS_Capture_Final_Syllable_1.ObjectBubble bubble) bubble.render = prefab.GetComponent<Renderer>();
         // The alphabet spiral's obstacle is a solid box that ends the ride (the rider's trigger reads its tag).
@@ -459,6 +473,9 @@ public static partial class Scenes
             chunk.obstacle.gameObject.AddComponent<BoxCollider>();
             chunk.obstacle.gameObject.tag = "HIT";
         }
+        // The r and gender words are dragged, their press and release heard by the word.
+        if (prefab.GetComponent<SSR2_Word>() is SSR2_Word rWord) Dragged(rWord);
+        if (prefab.GetComponent<UGW_Word>() is UGW_Word genderWord) Dragged(genderWord, nameof(Picked), nameof(Dropped));
         return prefab;
     }
 }

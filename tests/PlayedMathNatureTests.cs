@@ -166,4 +166,102 @@ public class PlayedMathNatureTests
             cloud.ResetPosition();
         });
     }
+
+    // The xylophone: a bar that is not the note asked for (the engine's mouse hit on the bar), then the right bar each time.
+    [Fact]
+    public void TheXylophonePlaysToItsEnd()
+    {
+        Play.FreshDevice("xylophone");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MUS_LIN_1_Xylophone", () =>
+        {
+            var xylophone = Object.FindObjectOfType<Challenge_MUS_LIN_1_Xylophone>();
+            if (xylophone == null || !NoteKey.keyAvailable || !(Get(xylophone, "cnote") is string note)) return;
+            var bar = xylophone.keys.Select(k => k.key).FirstOrDefault(k => (k.note == note) == wrong);
+            if (bar == null) return;
+            wrong = true;
+            Call(bar, "OnMouseDown");
+        });
+    }
+
+    // The musical instruments: a wrong instrument's button, then the right one each round, once all the round's buttons are
+    // out.
+    [Fact]
+    public void TheMusicalInstrumentsPlayToTheirEnd()
+    {
+        Play.FreshDevice("instruments");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MUS_VIS_Musical_Instruments_1", () =>
+        {
+            var button = Object.FindObjectsOfType<SimpleButton>().FirstOrDefault(b => b.proceduralImage != null && b.proceduralImage.raycastTarget &&
+                Get(b, "siblings") != null && (b.onCorrectAnswer != null ? wrong : b.onWrongAnswer != null && !wrong));
+            if (button == null) return;
+            wrong = true;
+            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+        });
+    }
+
+    // The ecosystems: a wrong ecosystem's button, then the right one for each animal, and "next" once it shows.
+    [Fact]
+    public void TheEcosystemsPlayToTheirEnd()
+    {
+        Play.FreshDevice("ecosystems");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("NAT_VIS_1_Ecosystem", () =>
+        {
+            var ecosystem = Object.FindObjectOfType<Challenge_NAT_VIS_1_Ecosystem>();
+            if (ecosystem == null) return;
+            if (ecosystem.buttonNext.enabled && ecosystem.buttonNext.GetComponent<CanvasGroup>()?.alpha == 1)
+            {
+                ecosystem.buttonNext.onClick.Invoke();
+                return;
+            }
+            var button = Object.FindObjectsOfType<SimpleButton>().FirstOrDefault(b => b.proceduralImage != null && b.proceduralImage.raycastTarget &&
+                Get(b, "siblings") != null && (b.onCorrectAnswer != null ? wrong : b.onWrongAnswer != null && !wrong));
+            if (button == null) return;
+            wrong = true;
+            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+        });
+    }
+
+    // The notes runner: the companion runs into the first obstacle (its trigger), the child plays again, then steps into
+    // each note's lane (a tap on that side) and runs through it (its trigger) to the song's last note.
+    [Fact]
+    public void TheNotesRunnerPlaysToItsEnd()
+    {
+        Play.FreshDevice("notes-runner");
+        Play.ParentInMain();
+        bool wrong = false;
+        int notes = 0;
+        Play.ToTheEnd("MUS_VIS_1_Notes_Runner", () =>
+        {
+            var runner = Challenge_MUS_VIS_1_Notes_Runner.instance;
+            if (runner == null) return;
+            if (runner.gameStatus == Challenge_MUS_VIS_1_Notes_Runner.GAME_STATUS.lose && runner.buttonPlayAgain.gameObject.activeInHierarchy) runner.buttonPlayAgain.onClick.Invoke();
+            if (runner.gameStatus != Challenge_MUS_VIS_1_Notes_Runner.GAME_STATUS.playing || runner.companion == null) return;
+            var companion = runner.companion.GetComponent<RUN_Companion>();
+            var at = runner.companion.transform.position;
+            var ahead = Object.FindObjectsOfType<BoxCollider>().Where(c => c.gameObject.activeInHierarchy && c.transform.position.z > at.z - 0.5f &&
+                (c.CompareTag("Note") || c.CompareTag("LastNote") || c.name.StartsWith("music_"))).OrderBy(c => c.transform.position.z).ToArray();
+            var next = wrong ? ahead.FirstOrDefault(c => !c.name.StartsWith("music_")) : ahead.FirstOrDefault(c => c.name.StartsWith("music_"));
+            if (next == null) return;
+            int lane = (int)Get(companion, "lane"), to = Mathf.RoundToInt(next.transform.position.x / runner.sideStepSize);
+            Input.SetMouseButton(0, false);
+            if (lane != to)
+            {
+                Input.SetMousePosition(new Vector3(to < lane ? 1 : Screen.width - 1, 10, 0));
+                Input.SetMouseButton(0, true);
+            }
+            else if (Mathf.Abs(next.transform.position.z - at.z) < 0.6f && Mathf.Abs(next.transform.position.x - at.x) < 0.3f)
+            {
+                notes += wrong ? 1 : 0;
+                wrong = true;
+                Call(companion, "OnTriggerEnter", next);
+            }
+        });
+        Assert.Equal(7, notes);
+    }
 }
