@@ -174,10 +174,8 @@ public static partial class Scenes
             }
             // The alphabet spiral's Play button starts a new ride.
             if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
-<<<<<<< HEAD
             // The letter sequence cards' sound of a right letter placed (a blank clip).
             if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards) sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
-=======
             // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
             if (challenge is LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1 space)
             {
@@ -192,7 +190,6 @@ public static partial class Scenes
                 challenge.sounds[2].clip = new AudioClip { name = "card_success" };
                 challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
             }
->>>>>>> main
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
