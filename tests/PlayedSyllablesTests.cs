@@ -180,4 +180,20 @@ public class PlayedSyllablesTests
             Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
         });
     }
+
+    // The medial and final syllables (the initial syllable's class): the card whose word holds the syllable, a wrong card
+    // first. The medial one takes every word's second syllable, so it is listed (and played) in Spanish and Portuguese,
+    // whose words have one; English has one-syllable words among them (Challenge_LIN_VIS_Positions_Syllable_1.cs:720).
+    [Fact]
+    public void TheMedialAndFinalSyllablesPlayToTheirEnd()
+    {
+        Play.FreshDevice("final-syllable");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Final_Syllable_1", WrongThenRightCards());
+
+        Play.FreshDevice("medial-syllable");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Medial_Syllable_1").EnableForLanguage("EN"));
+        Play.ToTheEnd("LIN_VIS_Medial_Syllable_1", WrongThenRightCards());
+    }
 }
