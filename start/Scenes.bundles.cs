@@ -457,6 +457,9 @@ public static partial class Scenes
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
         // The claw machine's creature shows its word on its text.
         if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature) creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
+        // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
+        // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).
+        if (prefab.GetComponent<Companion_Gus>() is Companion_Gus gus) gus.m_animator.Play("showing_object");
         // A capture challenge's word bubble is tinted through its own renderer.
         if (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>() is LIN_VIS_Capture_Final_Syllable_1.ObjectBubble bubble) bubble.render = prefab.GetComponent<Renderer>();
         return prefab;
