@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -187,6 +188,141 @@ public class PlayedSoundsTests
             wrong = true;
             picked.SetValue(machine.world.m_claw, creature.gameObject);
             machine.LaunchClaw();
+        });
+    }
+
+    // The final consonant: once the word and both cards have been spoken, the other card first, then the card whose name ends
+    // with the word's last sound, round after round.
+    [Fact]
+    public void TheFinalConsonantPlaysToItsEnd()
+    {
+        Play.FreshDevice("final-consonant");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Final_Consonant_Sound_1", () =>
+        {
+            var consonant = Object.FindObjectOfType<Challenge_LIN_VIS_Final_Consonant_Sound_1>();
+            if (consonant == null || (bool)Field(consonant, "runningInstruction") || !consonant.card0.gameObject.activeInHierarchy) return;
+            var card = wrong ? consonant.card0 : consonant.card1;
+            wrong = true;
+            if (card.interaction) card.OnPointerDown(null);
+        });
+    }
+
+    // The build-words syllables: a syllable out of order dragged to the next slot first, then each syllable to its slot in
+    // turn (pressed, dragged over the slot, released).
+    [Fact]
+    public void TheBuildWordsPlaysToItsEnd()
+    {
+        Play.FreshDevice("build-words");
+        Play.ParentInMain();
+        bool wrong = false;
+        GameObject slot = null;
+        Play.ToTheEnd("LIN_VIS_Build_Words_Syllables_1", () =>
+        {
+            var build = Object.FindObjectOfType<Challenge_LIN_VIS_Build_Words_Syllables_1>();
+            if (build == null || Input.GetMouseButtonUp(0)) return;
+            var pointer = new PointerEventData(null);
+            if (slot != null)
+            {
+                slot.GetComponent<EventTrigger>().OnPointerEnter(pointer);
+                Input.SetMouseButton(0, false);
+                slot = null;
+                return;
+            }
+            if ((bool)Field(build, "draging") || (float)Field(build, "returning") > 0) return;
+            var slots = (System.Collections.Generic.List<Text>)Field(build, "downSyllables");
+            int next = (int)Field(build, "syllableIndex");
+            if (next >= slots.Count) return;
+            var syllable = ((System.Collections.Generic.List<Text>)Field(build, "upSyllables"))
+                .FirstOrDefault(t => t != null && t.color.a >= 0.1f && (t.text == slots[next].text) == wrong);
+            if (syllable == null) return;
+            wrong = true;
+            Input.SetMouseButton(0, true);
+            syllable.GetComponent<EventTrigger>().OnPointerDown(pointer);
+            slot = slots[next].gameObject;
+        });
+    }
+
+    // The phonemic synthesis cards: a box past the next sound first, then each sound's box in turn, then a wrong number and
+    // the number of sounds (each dragged over).
+    [Fact]
+    public void ThePhonemicSynthesisCardsPlayToTheirEnd()
+    {
+        Play.FreshDevice("phonemic-synthesis-cards");
+        Play.ParentInMain();
+        bool wrongBox = false, wrongNumber = false;
+        Play.ToTheEnd("LIN_VIS_Phonemic_Synthesis_Cards_1", () =>
+        {
+            var synthesis = Object.FindObjectOfType<Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1>();
+            if (synthesis == null || !(bool)Field(synthesis, "canPlay")) return;
+            int sounds = ((System.Array)Field(synthesis, "currentWordSounds")).Length;
+            EventTrigger touched;
+            if (!synthesis.numbersContainer.activeSelf)
+            {
+                touched = synthesis.squareContainer.GetChild((int)Field(synthesis, "nextSyllable") + (wrongBox ? 0 : 1)).GetComponent<EventTrigger>();
+                wrongBox = true;
+            }
+            else
+            {
+                touched = synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>()
+                    .First(n => (n.GetComponentInChildren<Text>().text == sounds.ToString()) == wrongNumber);
+                wrongNumber = true;
+            }
+            touched.OnDrag(new PointerEventData(null));
+        });
+    }
+
+    // The syllables in space: the camera turned to a planet that is not the target and a shot first, then each round the
+    // camera turned to the target planet and a shot (the gun's animation ends as the engine's event would say).
+    [Fact]
+    public void TheSyllablesInSpacePlayToTheirEnd()
+    {
+        Play.FreshDevice("syllables-space");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Integration_Syllables_Space_1", () =>
+        {
+            var space = Object.FindObjectOfType<LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1>();
+            var gun = Object.FindObjectOfType<LIN_VIS_Capture_Final_Syllable_1.Gun>();
+            if (space == null || gun == null) return;
+            gun.OnGunAnimationFinish();
+            if (!(bool)Field(space, "canShoot")) return;
+            string target = (string)Field(space, "targetPlanet");
+            var planet = Object.FindObjectsOfType<LIN_VIS_Integration_Syllables_Space_1.Planet>().FirstOrDefault(p => (p.id == target) == wrong);
+            if (planet == null) return;
+            wrong = true;
+            space.cam.transform.rotation = Quaternion.LookRotation(planet.transform.position - space.cam.transform.position);
+            gun.buttonLeft.onClick.Invoke();
+        });
+    }
+
+    // The phonemic synthesis: once Gus has shown the letter, the picture that does not start with it dragged to the target
+    // first, then each round's picture that does (pressed, dragged, released over the target).
+    [Fact]
+    public void ThePhonemicSynthesisPlaysToItsEnd()
+    {
+        Play.FreshDevice("phonemic-synthesis");
+        Play.ParentInMain();
+        bool wrong = false, dragging = false;
+        Play.ToTheEnd("LIN_VIS_Phonemic_Synthesis_1", () =>
+        {
+            var synthesis = Object.FindObjectOfType<Challenge_LIN_VIS_Phonemic_Synthesis_1>();
+            if (synthesis == null || Input.GetMouseButtonUp(0)) return;
+            if (dragging)
+            {
+                Input.SetMousePosition(synthesis.targetRT.position);
+                Input.SetMouseButton(0, false);
+                dragging = false;
+                return;
+            }
+            var pictures = (System.Collections.Generic.List<Image>)Field(synthesis, "createdImages");
+            if (!(bool)Field(synthesis, "canPlay") || Field(synthesis, "draggingImage") != null || pictures.Count < 3) return;
+            // The question's picture, then the right one, then the other.
+            var picture = pictures[wrong ? 1 : 2];
+            wrong = dragging = true;
+            Input.SetMouseButton(0, true);
+            picture.GetComponent<EventTrigger>().OnDrag(new PointerEventData(null));
         });
     }
 
