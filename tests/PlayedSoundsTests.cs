@@ -326,6 +326,35 @@ public class PlayedSoundsTests
         });
     }
 
+    // The syllabic integration, in Spanish (its syllable is the first letters of two Spanish names, the catalogue lists it in
+    // Spanish only): a wrong piece dragged to the drop zone, then the right one, then a wrong picture and the picture whose
+    // word starts with that syllable.
+    [Fact]
+    public void TheSyllabicIntegrationPlaysToItsEndInSpanish()
+    {
+        Play.FreshDevice("syllabic-integration");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Manipulation_Integration_Syllabic_1").EnableForLanguage("EN"));
+        bool wrongPiece = false, wrongCard = false;
+        Play.ToTheEnd("LIN_VIS_Manipulation_Integration_Syllabic_1", () =>
+        {
+            var integration = Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1.instance;
+            if (integration == null) return;
+            var piece = integration.GetComponentsInChildren<Manipulation_Integration_Syllabic_DragPiece>()
+                .FirstOrDefault(p => p.interactable && (bool)Field(p, "correctOption") == wrongPiece);
+            if (piece != null)
+            {
+                wrongPiece = true;
+                Drop(piece, integration.dropZone.GetComponent<Collider2D>());
+                return;
+            }
+            var card = integration.cardsInGameSecond.FirstOrDefault(c => c != null && c.interaction && c.IsCorrect() == wrongCard);
+            if (card == null) return;
+            wrongCard = true;
+            card.OnPointerDown(null);
+        });
+    }
+
     /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
     static void Drop(MonoBehaviour card, Collider2D box)
     {
