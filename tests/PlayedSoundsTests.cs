@@ -355,6 +355,45 @@ public class PlayedSoundsTests
         });
     }
 
+    // The vowels filling: a vowel that is not in the word first, then each gap's vowel, its circle rubbed full (pressed, the
+    // pointer moving over it, released).
+    [Fact]
+    public void TheVowelsFillingPlaysToItsEnd()
+    {
+        Play.FreshDevice("vowels-filling");
+        Play.ParentInMain();
+        bool wrong = false;
+        float angle = 0;
+        Medial_Final_Filling_Letter rubbed = null;
+        Play.ToTheEnd("LIN_VIS_Vocal_Medial_Final_Filling_1", () =>
+        {
+            var filling = Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1.instance;
+            if (filling == null || filling.blockInteraction) return;
+            var letters = (System.Collections.Generic.List<Medial_Final_Filling_Letter>)Field(filling, "charsInGame");
+            if (filling.paintMode && filling.currentCircleToPaint >= 0)
+            {
+                var gap = letters[filling.currentCircleToPaint];
+                if (rubbed != gap)
+                {
+                    Input.SetMousePosition(gap.transform.position);
+                    (rubbed = gap).OnPointerDown(null);
+                }
+                angle += 2;
+                Input.SetMousePosition(gap.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * (float)Field(gap, "holeRatio") / 2);
+                return;
+            }
+            rubbed?.OnPointerUp(null);
+            rubbed = null;
+            var next = letters.FirstOrDefault(l => l.vowel == ' ');
+            if (filling.paintMode || next == null) return;
+            string word = new string(letters.Select(l => char.ToLower(l.letter)).ToArray());
+            var vowel = filling.rectVowels.GetComponentsInChildren<Medial_Final_Filling_Vowel>()
+                .First(v => wrong ? char.ToLower(v.vowel) == char.ToLower(next.letter) : !word.Contains(char.ToLower(v.vowel)));
+            wrong = true;
+            vowel.GetComponent<Button>().onClick.Invoke();
+        });
+    }
+
     /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
     static void Drop(MonoBehaviour card, Collider2D box)
     {
