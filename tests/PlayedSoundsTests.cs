@@ -394,6 +394,27 @@ public class PlayedSoundsTests
         });
     }
 
+    // The card challenges that judge by Spanish words (the catalogue lists them in Spanish only), in Spanish: the same final
+    // syllable (the picture whose name ends like the word Gus says) and the initial consonant against the clock (the pictures
+    // whose names start with the letter); a wrong card first, then the right ones.
+    [Fact]
+    public void TheSpanishCardChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("spanish-cards");
+        Play.ParentInMain("ES");
+        foreach (var slug in new[] { "LIN_VIS_Same_Final_Syllable_1", "LIN_VIS_Initial_Consonant_Timer_1" })
+        {
+            Assert.False(Play.Activity(slug).EnableForLanguage("EN"), slug);
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == wrong);
+                wrong |= card != null;
+                card?.OnPointerDown(null);
+            });
+        }
+    }
+
     /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
     static void Drop(MonoBehaviour card, Collider2D box)
     {
