@@ -476,6 +476,10 @@ public static partial class Scenes
                 var articleDrag = identifyArticle.optionPrefab.GetComponentInChildren<UIDragIA1>(true);
                 articleDrag.textValue = new[] { Child(articleDrag.gameObject, "Text").AddComponent<Text>() };
             }
+            // The AHA phrase's typed word is checked as it is typed.
+            if (challenge is Challenge_LIN_VIS_Correct_Use_AHA aha) aha.uiInput.onValueChanged.AddListener(_ => aha.CheckInputField());
+            // The consonant grid's own back button goes back to its grid, and from the grid out of the challenge.
+            if (challenge is Challenge_LIN_VIS_Grid_Positions_Consonantal consonantGrid) consonantGrid.buttonBack.GetComponent<Button>().onClick.AddListener(consonantGrid.BackButton);
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The J and RR words' answer cards, each with its word.
@@ -698,7 +702,7 @@ public static partial class Scenes
             .Select(part => $"; bodyPartsUI/{part}: UI.Image BoxCollider2D LIN_VIS_Body_Parts_BodyPieceUI")),
         ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter; " +
             "canvas3DExperience[2]; buttonResponses[2]; buttonResponses0: Button; buttonResponses1: Button",
-        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup; wordContainer: GridLayoutGroup",
+        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup CanvasGroup; wordContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; buttonBack: Image Button",
         ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
@@ -717,7 +721,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; =dropPrefab: Order_Words_Slot; =optionPrefab/DRAG: UniversalDragNDrop Completed_Words_Drag",
         ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
             "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
-        ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
+        ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text; prefabAHA: BoxCollider2D AHAOpt; uiPhrase: BoxCollider2D; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
             "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
         ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text; prefabOption: BoxCollider2D LVIConjuntions_Option; uiTextMain: BoxCollider2D",

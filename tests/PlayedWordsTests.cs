@@ -315,4 +315,84 @@ public class PlayedWordsTests
     {
         foreach (var c in go.GetComponents<MonoBehaviour>().Where(c => c.GetType().GetMethod("OnTriggerEnter2D", Fields) != null)) Trigger(c, "OnTriggerEnter2D", with);
     }
+
+    // The AHA words dragged to their phrase, then typed (no attempt: UNAME_AC "", the code's own); the syllable-word
+    // relation's lines (the handle pressed, the other entered, the pointer released).
+    [Fact]
+    public void TheAhaAndSyllableWordRelationPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-aha");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Correct_Use_AHA", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Correct_Use_AHA>();
+            var current = Get<Challenge_LIN_VIS_Correct_Use_AHA.AHAWord>(challenge, "current");
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            if (challenge.currentLevel == 2)
+            {
+                if (challenge.uiInput.interactable) challenge.uiInput.text = right ? current.GetAHA() : "x";
+                return challenge.uiInput.interactable;
+            }
+            var option = challenge.prefabAHA.transform.parent.GetComponentsInChildren<AHAOpt>().FirstOrDefault(o => (o.name == challenge.uiPhrase.name) == right);
+            if (option == null) return false;
+            option.OnDown();
+            Enter(option.gameObject, challenge.uiPhrase.GetComponent<Collider2D>());
+            option.OnUp();
+            return true;
+        }, 30), posts: false);
+        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
+        ToTheEnd("LIN_VIS_Identify_Syllable_Word_1", Child(right =>
+        {
+            var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
+            var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
+            var picture = handles.FirstOrDefault(h => h.isLeft);
+            var syllable = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == right);
+            if ((bool)evaluating.GetValue(relation) || syllable == null) return false;
+            picture.MouseDown();
+            syllable.MouseEnter();
+            Input.SetMouseButton(0, true);
+            Input.SetMouseButton(0, false);
+            return true;
+        }, 5));
+    }
+
+    // The consonant grid: a letter of the grid, then the cards whose name holds its sound (a wrong one first). Its rounds
+    // hide the exit button; its own back button goes back to the grid and from there out. No attempt: the activity plays
+    // the medial sounds (its activitySlug is "", Challenge_LIN_VIS_Grid_Positions_Consonantal.cs:148), whose cards the
+    // achievement tables list under LIN_VIS_Grid_Medial_Consonantal_1 (AchievementCardInfo.2.cs:823), the code's own.
+    [Fact]
+    public void TheConsonantGridPlaysToItsEndAndLeavesByItsBackButton()
+    {
+        Play.FreshDevice("played-words-grid");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Grid_Positions_Consonantal"), true);
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Grid_Positions_Consonantal", 30);
+        var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Grid_Positions_Consonantal>();
+        var touch = Child(right =>
+        {
+            var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction).ToArray();
+            var letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(c => c.GetComponent<Button>().interactable);
+            if (cards.Length == 0 && letter != null && Get<CanvasGroup>(challenge, "m_canvasGroupGenericGrid").interactable) letter.Select();
+            var card = cards.FirstOrDefault(c => c.IsCorrect() == right);
+            card?.OnPointerDown(null);
+            return card != null;
+        }, 30);
+        var end = DateTime.Now.AddSeconds(60);
+        while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && DateTime.Now < end)
+        {
+            Host.Frame();
+            touch();
+        }
+        exceptions.None();
+        Assert.True(ChallengeController.instance.finishChallenge);
+        Assert.False(ChallengeController.instance.contButtonExitScene.gameObject.activeInHierarchy);
+        var back = challenge.buttonBack.GetComponent<Button>();
+        back.onClick.Invoke();
+        Host.Frame();
+        back.onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
+        exceptions.None();
+    }
 }
