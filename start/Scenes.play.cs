@@ -397,8 +397,12 @@ public static partial class Scenes
                 plural.uiInput.onValueChanged.AddListener(_ => plural.OnInput());
             }
             // The sobresdrújulas challenge's three games, one a level.
-            if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words)
+            if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words sobresdrujulas)
+            {
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
+                // Its typed word is checked as it is typed.
+                sobresdrujulas.uiInput.onValueChanged.AddListener(_ => sobresdrujulas.CheckWordInput());
+            }
             // The final consonant challenge's syllable: a letter, its text drawn with a font (the editor gives every text one).
             if (challenge is Challenge_LIN_VIS_Final_Consonant_Sound_1 consonant)
             {
@@ -480,6 +484,11 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Correct_Use_AHA aha) aha.uiInput.onValueChanged.AddListener(_ => aha.CheckInputField());
             // The consonant grid's own back button goes back to its grid, and from the grid out of the challenge.
             if (challenge is Challenge_LIN_VIS_Grid_Positions_Consonantal consonantGrid) consonantGrid.buttonBack.GetComponent<Button>().onClick.AddListener(consonantGrid.BackButton);
+            // The esdrújulas' and serious words' picture cards each tell the challenge that they were touched.
+            if (challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words esdrujulas)
+                esdrujulas.elementPrefab.GetComponent<Button>().onClick.AddListener(Listener(esdrujulas.elementPrefab.transform, nameof(EsdrujulaTouched)));
+            if (challenge is Challenge_LIN_VIS_Identify_Serious_Words serious)
+                serious.elementPrefab.GetComponent<Button>().onClick.AddListener(Listener(serious.elementPrefab.transform, nameof(SeriousTouched)));
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The J and RR words' answer cards, each with its word.
@@ -728,7 +737,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
             "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
-        ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
+        ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Check: inactive; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
@@ -740,7 +749,8 @@ public static partial class Scenes
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
-        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider",
+        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Label/Text: Text; prefabInputBlock: inactive ChunkWord_Inputfield",
         // The volumes' and visual patterns' answer groups of three, four and six buttons, fading in; the colour mixer's paint rain
         // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets and its three splashes.
         ["Challenge_VIS_KIN_Identify_Volumes_1"] = "threeButtonsValues: FadingUI; fourButtonsValues: FadingUI; sixButtonsValues: FadingUI" + AnswerButtons,
@@ -1014,7 +1024,14 @@ public static partial class Scenes
         (UnityEngine.Events.UnityAction<T>)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<T>), target,
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
+    /// <summary>A listener with no argument, bound to the component (so each copy of a prefab passes its own).</summary>
+    static UnityEngine.Events.UnityAction Listener(Component target, string method) =>
+        (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target,
+            typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
+    static void EsdrujulaTouched(Transform card) => Challenge_LIN_VIS_Identify_Esdrujulas_Words.instance.OnSelectElement(card);
+    static void SeriousTouched(Transform card) => Challenge_LIN_VIS_Identify_Serious_Words.instance.OnSelectElement(card);
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
     static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
 

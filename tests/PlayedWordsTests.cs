@@ -395,4 +395,35 @@ public class PlayedWordsTests
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
         exceptions.None();
     }
+
+    // The esdrújulas and serious words: their picture cards (a distractor first), then their typed words (a wrong one
+    // first; the field's end of editing calls the block's check). No attempt: their UNAME_AC is "" (the code's own).
+    [Fact]
+    public void TheEsdrujulasAndSeriousWordsPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-accents");
+        Play.ParentInMain();
+
+        foreach (var (slug, type) in new[] { ("LIN_VIS_Identify_Esdrujulas_Words", typeof(Challenge_LIN_VIS_Identify_Esdrujulas_Words)),
+                                             ("LIN_VIS_Identify_Serious_Words", typeof(Challenge_LIN_VIS_Identify_Serious_Words)) })
+            ToTheEnd(slug, Child(right =>
+            {
+                var challenge = Object.FindObjectOfType(type);
+                if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+                var block = Get<System.Collections.IList>(challenge, "inputsInGame").Cast<ChunkWord_Inputfield>()
+                    .FirstOrDefault(b => b != null && b.gameObject.activeInHierarchy && !b.uiCheckmark.activeSelf);
+                if (block != null)
+                {
+                    block.uiInput.text = right ? DataController.instance.GetTextNameCharacter(block.id) : "x";
+                    block.OnEndEdit();
+                    return true;
+                }
+                var words = Get<System.Collections.IList>(challenge, "elementsInGame").Cast<object>().ToArray();
+                bool Distractor(string id) => words.Any(w => (string)w.GetType().GetField("id").GetValue(w) == id && (bool)w.GetType().GetField("distractor").GetValue(w));
+                var card = Get<GameObject>(challenge, "elementPrefab").transform.parent.Cast<Transform>()
+                    .FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<Button>().interactable && Distractor(t.name) != right);
+                card?.GetComponent<Button>().onClick.Invoke();
+                return card != null;
+            }, 30), posts: false);
+    }
 }
