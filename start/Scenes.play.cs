@@ -127,13 +127,20 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives) adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
             if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
             {
-                // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first.
+                // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first;
+                // it reads its input as it is typed.
                 UnityEngine.Object.DestroyImmediate(crossword.crossWordEngine.eventsCallback);
                 crossword.crossWordEngine.eventsCallback = crossword.gameObject;
+                crossword.crossWordEngine.transform.Find("Input/Field").GetComponent<InputField>().onValueChanged.AddListener(_ => crossword.crossWordEngine.OnWordEnter());
             }
             // The notes runner's playlist: one song, as its song files read (a speed line, then a note a line: the scale, by the
             // names the code gives the notes).
-            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner) runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner)
+            {
+                runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+                // Its "play again" button starts the game again (the inspector wires it).
+                runner.buttonPlayAgain.onClick.AddListener(runner.StartGame);
+            }
             if (challenge is Challenge_LIN_KIN_Machine_Words_1 machine)
             {
                 // The claw machine's world is the bundle's, which it makes itself.
@@ -158,21 +165,53 @@ public static partial class Scenes
                 relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 relation.rightAudio.clip = new AudioClip { name = "card_success" };
             }
+            // The capture challenges' sounds of a right and of a wrong shot (blank clips); their camera turns with the device.
+            if (challenge is LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1 capture)
+            {
+                capture.rightAudio.clip = new AudioClip { name = "card_success" };
+                capture.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                capture.cam.gameObject.AddComponent<CameraGyroscope>();
+            }
+            // The alphabet spiral's Play button starts a new ride.
+            if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+            // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
+            if (challenge is LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1 space)
+            {
+                space.rightAudio.clip = new AudioClip { name = "card_success" };
+                space.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+            }
+            // The FSC stories' sounds of a right and of a wrong answer (blank clips); its canvas takes no touch until its options
+            // have been read out.
+            if (challenge is Challenge_LIN_VIS_Stories_FSC_1)
+            {
+                challenge.canvasRaycaster.enabled = false;
+                challenge.sounds[2].clip = new AudioClip { name = "card_success" };
+                challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
+            }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
             {
-                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab.
+                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab (it scales
+                // down when the answer is given).
                 ecosystem.plane.gameObject.AddComponent<MeshRenderer>();
                 ecosystem.animateCamera.gameObject.AddComponent<Talteto.GradientSkyCamera>();
                 UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
                 ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
+                ecosystem.optionButtonReference.AddComponent<AnimateScaleUpDown>();
+                // Its "next" button fades in when an animal has found its ecosystem.
+                ecosystem.buttonNext.gameObject.AddComponent<FadingUI>();
             }
             if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
             {
-                // Its three error voices; the xylophone's bars, one a note (each drawn, springing, with its checkmark, note
-                // name and letter) and the note's 3D word.
+                // Its three error voices and the sounds of a right and of a wrong bar (blank clips); the xylophone's bars, one a
+                // note (each drawn, springing, with its checkmark, note name and letter) and the note's 3D word.
                 xylophone.error_ = Enumerable.Range(0, 3).Select(i => Child(roots[0], "error" + i).AddComponent<AudioSource>()).ToArray();
+                xylophone.good.clip = new AudioClip { name = "card_success" };
+                // Its canvas is the scene's, hidden over a level's celebration.
+                UnityEngine.Object.DestroyImmediate(xylophone.canvasChallenge);
+                xylophone.canvasChallenge = roots[0];
+                xylophone.bad.clip = new AudioClip { name = "card_wrong" };
                 xylophone.keys = Enumerable.Range(0, 8).Select(i =>
                 {
                     var bar = Child(xylophone.xylo, "bar" + i);
@@ -205,24 +244,30 @@ public static partial class Scenes
             if (challenge is Challenge_MUS_VIS_Musical_Instruments_1 instruments)
             {
                 // The instruments' "next" button; its sound button is a fading procedural image that plays the sound; the
-                // answer button prefab.
+                // answer button prefab (it scales down when the answer is given).
                 instruments.buttonNext.gameObject.AddComponent<Button>();
                 UnityEngine.Object.DestroyImmediate(instruments.optionButtonReference);
                 instruments.optionButtonReference = Template("OptionButton", "SimpleButton");
+                instruments.optionButtonReference.AddComponent<AnimateScaleUpDown>();
                 instruments.audioButton.gameObject.AddComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>();
                 instruments.audioButton.gameObject.AddComponent<FadingUI>();
                 instruments.audioButton.gameObject.AddComponent<AudioSource>();
+                // The companion who plays the instruments is animated (its animator is the one the challenge triggers).
+                UnityEngine.Object.DestroyImmediate(instruments.companionAnimator.gameObject);
+                instruments.companionAnimator = instruments.companion.AddComponent<Animator>();
             }
             if (challenge is Challenge_NAT_KIN_Recycle_Ocean_1 ocean)
             {
-                // The ocean's clock and its hand are images.
+                // The ocean's clock and its hand are images; its play button starts the mini game (the inspector wires it).
+                ocean.playButton.AddComponent<Button>().onClick.AddListener(ocean.StartMiniGame);
                 ocean.timer.AddComponent<Image>();
                 ocean.timerIndicator.gameObject.AddComponent<Image>();
             }
             if (challenge is Challenge_NAT_KIN_1_Recycle recycle)
             {
                 // The recycling companion, who speaks (with no residue to fetch yet); the residues' highlight (drawn); the
-                // camera; the containers' row.
+                // camera; the containers' row, with the ground line a carried residue shrinks toward; the sounds of a right
+                // and of a wrong container (blank clips).
                 UnityEngine.Object.DestroyImmediate(recycle.comp.nt.gameObject);
                 recycle.comp.nt = null;
                 UnityEngine.Object.DestroyImmediate(recycle.companion);
@@ -230,7 +275,9 @@ public static partial class Scenes
                 Serialized(Add(recycle.companion, "CompanionSound"), 0);
                 recycle.recycle_hl.AddComponent<MeshRenderer>();
                 recycle.main.AddComponent<Camera>();
-                recycle.container_parent.AddComponent<NAT_KIN_1_Recycle.ContainerSet>();
+                Serialized(Add(recycle.container_parent, "NAT_KIN_1_Recycle.ContainerSet"), 0);
+                recycle.correct_sound.clip = new AudioClip { name = "card_success" };
+                recycle.incorrect_sound.clip = new AudioClip { name = "card_wrong" };
             }
             if (challenge is Challenge_INTER_LIN_1_Inclusion_Values inclusion)
             {
@@ -491,6 +538,13 @@ public static partial class Scenes
                 serious.elementPrefab.GetComponent<Button>().onClick.AddListener(Listener(serious.elementPrefab.transform, nameof(SeriousTouched)));
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
+            // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
+            if (challenge is Challenge_LIN_VIS_Select_Words_J_1 || challenge is Challenge_LIN_VIS_Select_Words_RR_1
+                || challenge is Challenge_LIN_VIS_Select_Image_Article_1 || challenge is Challenge_LIN_VIS_Read_Words_Fl_1)
+            {
+                ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
+                ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
+            }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
@@ -511,6 +565,50 @@ public static partial class Scenes
                 syllable.uiText = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
                 Dragged(syllable);
             }
+            // The gender words' pills are answered by a tap.
+            if (challenge is Challenge_LIN_VIS_Use_Gender_Words_1 gender)
+            {
+                var pill = gender.prefabPill.GetComponent<UGW_Pill>();
+                pill.GetComponent<Button>().onClick.AddListener(pill.OnPressCircle);
+            }
+            if (challenge is Challenge_LIN_VIS_Select_Demonstrative_Adjectives demonstrative)
+            {
+                // A picture card and a phrase pill answer with themselves when tapped; the typed adjective is checked as it is typed.
+                foreach (var answer in new[] { demonstrative.prefabCard, demonstrative.prefabTextPill })
+                    answer.GetComponent<Button>().onClick.AddListener(Listener(answer.transform, nameof(DemonstrativeTapped)));
+                demonstrative.uiInput.onValueChanged.AddListener(_ => demonstrative.CheckInputField());
+            }
+            // The common and proper nouns' colour key: a button a kind of noun (kind 0, common; 1, proper), each of its own colour,
+            // that picks the colour the selection marks.
+            if (challenge is Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 commonProper)
+                for (int i = 0; i < commonProper.buttons.Length; i++)
+                {
+                    int kind = i;
+                    commonProper.buttons[i].transform.Find("Color").GetComponent<Image>().color = i == 0 ? Color.blue : Color.red;
+                    commonProper.buttons[i].GetComponent<Button>().onClick.AddListener(() => commonProper.SelectMode(kind));
+                }
+            if (challenge is Challenge_LIN_VIS_Order_Words_Sentence_1 sentence)
+            {
+                // A slot (named after its word) and a word tile each take their trigger on their own collider; the tile shows its word and
+                // is dragged, its drag and drop heard by it.
+                var slot = sentence.phraseWordPrefab.GetComponent<Order_Words_Slot>();
+                slot.boxCollider2 = OwnCollider(slot, slot.boxCollider2);
+                var tile = sentence.phraseWordDragPrefab.GetComponentInChildren<Order_Words_Drag>(true);
+                tile.boxCollider2 = OwnCollider(tile, tile.boxCollider2);
+                tile.texts = new[] { Child(tile.gameObject, "Text").AddComponent<Text>() };
+                Dragged(tile, nameof(Picked), nameof(Dropped));
+            }
+            if (challenge is Challenge_LIN_VIS_Sort_Alpha sort)
+            {
+                // A word shows its name on its text (its first child), has met no drop box yet, and is dragged: picked, then validated
+                // where it is let go.
+                var word = sort.prefabOption.GetComponent<Sort_Alpha_Option>();
+                UnityEngine.Object.DestroyImmediate(word.text.gameObject);
+                word.text = sort.prefabOption.transform.GetChild(0).GetComponent<Text>();
+                UnityEngine.Object.DestroyImmediate(word.obj.gameObject);
+                word.obj = null;
+                Dragged(word, nameof(PickedWord), nameof(Validated));
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -521,11 +619,20 @@ public static partial class Scenes
                 position.places = new List<Challenge_LIN_VIS_Position_Objects_1.Place> { new Challenge_LIN_VIS_Position_Objects_1.Place {
                     id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 1), under = Slots(Child(place, "Under"), 1) } };
             }
-            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving.
+            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving; its
+            // letters are drawn in black; its right and wrong sounds (blank).
             if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
+            {
+                build.lettersColor = Color.black;
+                build.rightAudio.clip = new AudioClip { name = "card_success" };
+                build.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
                                                            (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
                     template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
+            }
+            // The phonemic synthesis' pictures take a drag.
+            if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_1 pictures)
+                pictures.imagePrefab.GetComponent<EventTrigger>().triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.Drag });
             // The phonemic synthesis cards' boxes and number buttons take a drag.
             if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1 synthesis)
                 foreach (var trigger in synthesis.squareContainer.GetComponentsInChildren<EventTrigger>(true).Concat(synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>(true)))
@@ -690,6 +797,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
         ["Challenge_LIN_VIS_Interrog_Phrases_1"] = "buttons[1]; buttons0: Image; buttons0/Color: Image",
+        ["Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1"] = "buttons[2]; buttons0: Image Button; buttons0/Color: Image; buttons1: Image Button; buttons1/Color: Image",
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Underline_Word_1"] = "phraseContainer: CanvasGroup HorizontalLayoutGroup; =prefabText: Text UnderlineMark",
         ["Challenge_LIN_VIS_Use_Gender_Words_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; prefabPill: inactive UI.Image UI.Button UGW_Pill",
@@ -697,14 +805,15 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Words_Singular_Plural_1"] = "prefabOption/^Options: GridLayoutGroup; prefabOption2/^Options2: HorizontalLayoutGroup; prefabBox/^Boxes: GridLayoutGroup; uiTextPhrase: BoxCollider2D; activityParts[3]; " +
             "prefabOption/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption/DragOpt/..: inactive; prefabOption2/DragOpt: Image BoxCollider2D WSP_Opt; prefabOption2/DragOpt/..: inactive; " +
             "prefabBox: Image BoxCollider2D WSP_Box; prefabBox/uiText/..: inactive",
-        ["Challenge_LIN_VIS_Sort_Alpha"] = "prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon; prefabDropBox: GridLayoutGroup BoxCollider2D; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
+        ["Challenge_LIN_VIS_Sort_Alpha"] = "sounds[2]; prefabDropBox: inactive; prefabDropBox/^DropBoxes: GridLayoutGroup; prefabDropBox/Text: Text; prefabDropBox/Icon/Image: Image; prefabDropBox: GridLayoutGroup BoxCollider2D; " +
+            "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
-        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
-        ["Challenge_LIN_VIS_Riddle_1"] = "companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: Image Button",
+        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource EventTrigger InteractiveElement; =imagePrefab/check_mark: inactive",
+        ["Challenge_LIN_VIS_Riddle_1"] = "sounds[2]; companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: inactive Image Button; prefabOption/Check: inactive Image",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
-        ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: Image; prefabTextPill/Text: Text",
+        ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: inactive Image Button; prefabTextPill: inactive Button; prefabTextPill/Text: Text",
         ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "prefab/Text: Text",
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup CanvasGroup; optionsContainer: GridLayoutGroup; sounds[2]" + string.Concat(new[] { "leg", "foot", "knee", "elbow", "wrist", "ankle", "thumb", "chest" }
@@ -744,7 +853,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource",
-        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; " +
+        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger AudioSource InteractiveElement; " +
+            "=dstSyllablePrefab/Hint: inactive; =dstSyllablePrefab/Checkmark: inactive; " +
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
@@ -768,6 +878,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
             "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
         ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
+        // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
+        // on its first child.
+        ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
         ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource",
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
@@ -1029,18 +1142,33 @@ public static partial class Scenes
         (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target,
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
+    static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
     static void EsdrujulaTouched(Transform card) => Challenge_LIN_VIS_Identify_Esdrujulas_Words.instance.OnSelectElement(card);
     static void SeriousTouched(Transform card) => Challenge_LIN_VIS_Identify_Serious_Words.instance.OnSelectElement(card);
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
     static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
+    static void PickedWord(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.OnPick();
+    static void Validated(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.Validate();
+    static void Picked(Component option, UniversalDragNDrop drag) => option.GetType().GetMethod("OnDrag", System.Type.EmptyTypes).Invoke(option, null);
+    static void Dropped(Component option, UniversalDragNDrop drag) => option.GetType().GetMethod("OnDrop", System.Type.EmptyTypes).Invoke(option, null);
 
-    /// <summary>An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own OnPress and OnRelease.</summary>
-    static void Dragged(Component option)
+    /// <summary>A component's collider on the component's own object (where the code's trigger and name checks find it), not on a child of its own.</summary>
+    static BoxCollider2D OwnCollider(Component owner, BoxCollider2D held)
+    {
+        if (held != null && held.gameObject != owner.gameObject) UnityEngine.Object.DestroyImmediate(held.gameObject);
+        return owner.GetComponent<BoxCollider2D>() ?? owner.gameObject.AddComponent<BoxCollider2D>();
+    }
+
+    /// <summary>
+    /// An option dragged by its UniversalDragNDrop, whose press and release the inspector sends to the option's own methods
+    /// (OnPress and OnRelease, unless named).
+    /// </summary>
+    static void Dragged(Component option, string pressed = nameof(Pressed), string released = nameof(Released))
     {
         var drag = option.GetComponent<UniversalDragNDrop>() ?? option.gameObject.AddComponent<UniversalDragNDrop>();
-        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, nameof(Pressed)));
-        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, nameof(Released)));
+        drag.onDown.AddListener(Listener<UniversalDragNDrop>(option, pressed));
+        drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, released));
     }
 
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
