@@ -536,6 +536,20 @@ public static partial class Scenes
                 esdrujulas.elementPrefab.GetComponent<Button>().onClick.AddListener(Listener(esdrujulas.elementPrefab.transform, nameof(EsdrujulaTouched)));
             if (challenge is Challenge_LIN_VIS_Identify_Serious_Words serious)
                 serious.elementPrefab.GetComponent<Button>().onClick.AddListener(Listener(serious.elementPrefab.transform, nameof(SeriousTouched)));
+            if (challenge is Challenge_LIN_VIS_Identify_Subject_Predicate subjects)
+            {
+                // A phrase's subject and predicate parts tell the challenge which one was touched; a phrase piece is dragged
+                // onto another; the Ready, Retry and End buttons show the joined phrases, deal them again and go on.
+                foreach (var part in new[] { "Phrase/Subject", "Phrase/Predicate" })
+                {
+                    var piece = subjects.prefabItemList.transform.Find(part);
+                    piece.GetComponent<Button>().onClick.AddListener(Listener(piece, nameof(SubjectOrPredicateTouched)));
+                }
+                Dragged(subjects.prefabItemDrag.GetComponent<ISP_Drag>(), nameof(Down), nameof(Up));
+                subjects.uiButtonReady.onClick.AddListener(subjects.ShowStats);
+                subjects.uiButtonRetry.onClick.AddListener(subjects.OnRetry);
+                subjects.uiButtonEnd.onClick.AddListener(subjects.OnContinue);
+            }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
@@ -841,7 +855,8 @@ public static partial class Scenes
             "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text; prefabAHA: BoxCollider2D AHAOpt; uiPhrase: BoxCollider2D; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
-            "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
+            "prefabItemList/Picture: Image; prefabItemList/Phrase/Subject: Image Button; prefabItemList/Phrase/Predicate: Image Button; prefabItemDrag: inactive; prefabItemDrag/Text: Text; " +
+            "prefabItemDrag: Image BoxCollider2D Rigidbody2D UniversalDragNDrop ISP_Drag; uiButtonReady: Image; uiButtonRetry: Image; uiButtonEnd: Image; levels[3]; stars[3]",
         ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text; prefabOption: BoxCollider2D LVIConjuntions_Option; uiTextMain: BoxCollider2D",
         ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
@@ -1146,6 +1161,9 @@ public static partial class Scenes
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
     static void EsdrujulaTouched(Transform card) => Challenge_LIN_VIS_Identify_Esdrujulas_Words.instance.OnSelectElement(card);
     static void SeriousTouched(Transform card) => Challenge_LIN_VIS_Identify_Serious_Words.instance.OnSelectElement(card);
+    static void SubjectOrPredicateTouched(Transform part) => Challenge_LIN_VIS_Identify_Subject_Predicate.instance.CheckSubject(part);
+    static void Down(Component option, UniversalDragNDrop drag) => option.SendMessage("OnDown");
+    static void Up(Component option, UniversalDragNDrop drag) => option.SendMessage("OnUp");
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
     static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
     static void PickedWord(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.OnPick();

@@ -426,4 +426,43 @@ public class PlayedWordsTests
                 return card != null;
             }, 30), posts: false);
     }
+
+    // The subject and predicate: a phrase's part touched (a predicate first), then phrase pieces dragged onto their other
+    // half (the collision the engine raises between them), Ready to see them joined and End to go on. No attempt: its
+    // UNAME_AC is "" (the code's own).
+    [Fact]
+    public void TheSubjectAndPredicatePlaysToItsEnd()
+    {
+        Play.FreshDevice("played-words-subject");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Identify_Subject_Predicate", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Subject_Predicate>();
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            if (challenge.levels[2].activeSelf) challenge.uiButtonEnd.onClick.Invoke();
+            else if (challenge.uiButtonReady.interactable) challenge.uiButtonReady.onClick.Invoke();
+            else if (challenge.currentLevel == 0)
+            {
+                var part = challenge.prefabItemList.transform.parent.GetComponentsInChildren<Button>()
+                    .FirstOrDefault(b => b.GetComponent<Image>().color != UIViewsController.instance.GetColorPleIQ("green") && b.name.EndsWith("|correct") == right);
+                part?.onClick.Invoke();
+                return part != null;
+            }
+            else
+            {
+                var pieces = challenge.prefabItemDrag.transform.parent.GetComponentsInChildren<ISP_Drag>().Where(d => !d.ignore).ToArray();
+                var subject = pieces.FirstOrDefault(d => d.name.StartsWith("s_"));
+                var predicate = pieces.FirstOrDefault(d => subject != null && d.name == "p_" + subject.name.Substring(2));
+                if (predicate == null) return false;
+                var drag = subject.GetComponent<UniversalDragNDrop>();
+                drag.OnPointerDown(Pointer);
+                var collision = new Collision2D();
+                typeof(Collision2D).GetProperty("collider").SetValue(collision, predicate.GetComponent<Collider2D>());
+                subject.SendMessage("OnCollisionEnter2D", collision);
+                drag.OnPointerUp(Pointer);
+            }
+            return false;
+        }, 30), posts: false);
+    }
 }
