@@ -550,6 +550,16 @@ public static partial class Scenes
                 subjects.uiButtonRetry.onClick.AddListener(subjects.OnRetry);
                 subjects.uiButtonEnd.onClick.AddListener(subjects.OnContinue);
             }
+            if (challenge is Challenge_LIN_VIS_Identify_Verb_Tenses_1 tenses)
+            {
+                // The verbs are dragged to the phrase's blank; the tense buttons each tell which tense they are.
+                Dragged(tenses.optionPrefab.GetComponent<IVT_Option>(), nameof(Picked), nameof(Released));
+                var tense = tenses.optionPrefabButton.GetComponent<IVT_Option>();
+                tense.GetComponent<Button>().onClick.AddListener(Listener(tense, nameof(TensePressed)));
+            }
+            // The verb time's verbs and phrase pieces are dragged onto their place.
+            if (challenge is Challenge_LIN_VIS_Identify_Verb_Time verbTime)
+                foreach (var option in new[] { verbTime.prefabOption, verbTime.prefabArrowDrag }) Dragged(option.GetComponent<IVTime_Option>(), nameof(Down), nameof(Up));
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
@@ -838,13 +848,14 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
-            "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
+            "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image Button IVT_Option",
         ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D UniversalTrigger; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text; prefabArticle: UniversalDragNDrop",
         ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup; prefabDrag: inactive; prefabDrag/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA2",
         ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; optionPrefab: Initial_Letter_Word_4_Opt; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
             "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
-            "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",
+            "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text; prefabArrowDrag: BoxCollider2D IVTime_Option; " +
+            "prefabArrowDrop: BoxCollider2D; prefabBox/Text: BoxCollider2D; prefabOption: BoxCollider2D IVTime_Option",
         ["Challenge_LIN_VIS_Complete_Word_CR_1"] = "phrasePrefab: inactive; optionPrefab: inactive; phrasePrefab/..: VerticalLayoutGroup; optionPrefab: VerticalLayoutGroup; optionPrefab/..: HorizontalLayoutGroup; " +
             "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
         ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
@@ -1162,6 +1173,7 @@ public static partial class Scenes
     static void EsdrujulaTouched(Transform card) => Challenge_LIN_VIS_Identify_Esdrujulas_Words.instance.OnSelectElement(card);
     static void SeriousTouched(Transform card) => Challenge_LIN_VIS_Identify_Serious_Words.instance.OnSelectElement(card);
     static void SubjectOrPredicateTouched(Transform part) => Challenge_LIN_VIS_Identify_Subject_Predicate.instance.CheckSubject(part);
+    static void TensePressed(IVT_Option tense) => tense.OnButtonPress();
     static void Down(Component option, UniversalDragNDrop drag) => option.SendMessage("OnDown");
     static void Up(Component option, UniversalDragNDrop drag) => option.SendMessage("OnUp");
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");

@@ -465,4 +465,58 @@ public class PlayedWordsTests
             return false;
         }, 30), posts: false);
     }
+
+    // The verb tenses: verbs dragged to the phrase's blank, then the tense buttons; the verb time: the verb dragged to its
+    // answer, the phrase pieces to their places and the phrase's time picked (no attempt: UNAME_AC "", the code's own).
+    [Fact]
+    public void TheVerbTensesAndVerbTimePlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-verbs");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Identify_Verb_Tenses_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Verb_Tenses_1>();
+            if (!Get<CanvasGroup>(challenge, "cgOptions").blocksRaycasts) return false;
+            var options = challenge.containerOptions.GetComponentsInChildren<IVT_Option>();
+            if (challenge.currentLevel == 3)
+            {
+                var tense = options.FirstOrDefault(o => (Get<string>(o, "id") == challenge.currentPhrase.ttime.ToString().ToLower()) == right);
+                tense?.GetComponent<Button>().onClick.Invoke();
+                return tense != null;
+            }
+            var blank = challenge.containerPhrase.GetComponentsInChildren<IVT_Word>().FirstOrDefault(w => !string.IsNullOrEmpty(w.id));
+            var verb = options.FirstOrDefault(o => (Get<string>(o, "id") == blank?.id) == right);
+            if (verb == null) return false;
+            Drag(verb.GetComponent<UniversalDragNDrop>(), () => { }, blank.GetComponent<Collider2D>(), () => { });
+            return true;
+        }, 30));
+        ToTheEnd("LIN_VIS_Identify_Verb_Time", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Verb_Time>();
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            if (challenge.currentLevel == 2)
+            {
+                // The phrase's time buttons.
+                var time = Get<Challenge_LIN_VIS_Identify_Verb_Time.VerbTime>(challenge, "currentVerbTime");
+                challenge.OnClickTime(right ? time.correct : new[] { "past", "present", "future" }.First(t => t != time.correct));
+                return true;
+            }
+            Transform place;
+            IVTime_Option piece;
+            if (challenge.currentLevel == 0)
+            {
+                place = challenge.prefabBox.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetChild(0)).LastOrDefault();
+                piece = challenge.prefabOption.transform.parent.GetComponentsInChildren<IVTime_Option>().FirstOrDefault(o => (o.name == place?.name) == right);
+            }
+            else
+            {
+                piece = challenge.prefabArrowDrag.transform.parent.GetComponentsInChildren<IVTime_Option>().FirstOrDefault();
+                place = challenge.prefabArrowDrop.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<Collider2D>().enabled && (t.name == piece?.name) == right);
+            }
+            if (piece == null || place == null) return false;
+            Drag(piece.GetComponent<UniversalDragNDrop>(), () => { }, place.GetComponent<Collider2D>(), () => { });
+            return true;
+        }, 30), posts: false);
+    }
 }
