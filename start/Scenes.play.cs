@@ -122,7 +122,16 @@ public static partial class Scenes
             // The syllabic integration's drop zone, which its pieces know by name.
             if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration) integration.dropZone.name = "DropDashed";
             // The nouns' shelf keeps its object template by name as it clears the copies.
-            if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns) nouns.g01_shelfObject.name = "CLONE";
+            if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns)
+            {
+                nouns.g01_shelfObject.name = "CLONE";
+                // Its objects and words are dragged; its singular, plural and confirm buttons answer.
+                Dragged(nouns.g01_shelfObject.GetComponent<NPS_Shelf_Object>(), nameof(Clicked), nameof(Checked));
+                Dragged(nouns.toDrag.GetComponent<NPS_Word_Drag>(), nameof(Clicked), nameof(Checked));
+                nouns.buttonSingular.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.ValidateIsSingular02);
+                nouns.buttonPlural.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.ValidateIsPlural02);
+                nouns.g03_btnConfirm.onClick.AddListener(nouns.Validate03);
+            }
             // The adjectives' description field holds its texts first, under its border.
             if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives) adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
             if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
@@ -560,6 +569,13 @@ public static partial class Scenes
             // The verb time's verbs and phrase pieces are dragged onto their place.
             if (challenge is Challenge_LIN_VIS_Identify_Verb_Time verbTime)
                 foreach (var option in new[] { verbTime.prefabOption, verbTime.prefabArrowDrag }) Dragged(option.GetComponent<IVTime_Option>(), nameof(Down), nameof(Up));
+            if (challenge is Challenge_LIN_VIS_Noun_Gender nounGender)
+            {
+                // The phrase, named after its answer, takes the pills dropped on it with its own collider; a pill is dragged.
+                UnityEngine.Object.DestroyImmediate(nounGender.boxColPhrase.gameObject);
+                nounGender.boxColPhrase = nounGender.phraseText.gameObject.AddComponent<BoxCollider2D>();
+                Dragged(nounGender.pill.GetComponent<Noun_Gender_Option>(), nameof(PillClicked), nameof(Checked));
+            }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
@@ -791,7 +807,7 @@ public static partial class Scenes
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
         ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button; wordsDrop/Words: BoxCollider2D; m_glgDropZone/Syl: BoxCollider2D",
-        ["Challenge_LIN_VIS_Noun_Gender"] = "pill: Noun_Gender_Option; pill/Text: Text",
+        ["Challenge_LIN_VIS_Noun_Gender"] = "pill: inactive; pill/Text: Text; pill: BoxCollider2D Noun_Gender_Option; cards[1]; cards0: Image",
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
         ["Challenge_LIN_VIS_Phonemic_Integration_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
@@ -896,7 +912,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Syllable_Word_1"] = "letterPrefab/CardBase: ProceduralImage.ProceduralImage",
         ["Challenge_LIN_VIS_Nouns_Plural_Singular"] = "g01_shelfObject: inactive BoxCollider2D NPS_Shelf_Object; g01_shelfObject/..: GridLayoutGroup; g03_shelfObject: inactive BoxCollider2D; " +
             "g03_shelfObject/Text: Text; g03_shelfObject/..: GridLayoutGroup; g03_dropObject: inactive BoxCollider2D; g03_dropObject/Text: Text; g01_dropZone/^DropZones: GridLayoutGroup; " +
-            "g01_dropZone/Drop: GridLayoutGroup BoxCollider2D; buttonValidate/^Validate: Button; buttonSingular/^Singular: Button; buttonPlural/^Plural: Button; toDrag: inactive NPS_Word_Drag",
+            "g01_dropZone/Drop: GridLayoutGroup BoxCollider2D; buttonValidate/^Validate: Button; buttonSingular/^Singular: Image Button; buttonPlural/^Plural: Image Button; toDrag: inactive NPS_Word_Drag; " +
+            "g01_droppedImageIcon: inactive",
         ["Challenge_LIN_VIS_Qualifying_Adjective_1"] = "stepsGameObjects[3]; s1_cardPrefab/Grid: GridLayoutGroup; s1_cardPrefab/Grid/Adjective/Text: Text; " +
             "s1_cardPrefab: inactive Image BoxCollider2D TaleCharacter_Card; s1_cardPrefab/qualifyOpt/Text: Text; s1_optPrefab: inactive BoxCollider2D TaleCharacter_Option; " +
             "s1_optPrefab/..: GridLayoutGroup; s2_box: GridLayoutGroup; s2_confirmButton: Image Button; s2_confirmButton/Text: Text; s3_confirmButton: Image Button; " +
@@ -1174,6 +1191,9 @@ public static partial class Scenes
     static void SeriousTouched(Transform card) => Challenge_LIN_VIS_Identify_Serious_Words.instance.OnSelectElement(card);
     static void SubjectOrPredicateTouched(Transform part) => Challenge_LIN_VIS_Identify_Subject_Predicate.instance.CheckSubject(part);
     static void TensePressed(IVT_Option tense) => tense.OnButtonPress();
+    static void Clicked(Component option, UniversalDragNDrop drag) => option.SendMessage("OnClick");
+    static void PillClicked(Component option, UniversalDragNDrop drag) => option.SendMessage("Click");
+    static void Checked(Component option, UniversalDragNDrop drag) => option.SendMessage("Validate");
     static void Down(Component option, UniversalDragNDrop drag) => option.SendMessage("OnDown");
     static void Up(Component option, UniversalDragNDrop drag) => option.SendMessage("OnUp");
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");

@@ -519,4 +519,61 @@ public class PlayedWordsTests
             return true;
         }, 30), posts: false);
     }
+
+    // The noun gender's pills dragged to the phrase; the nouns' objects dragged to the box and validated (a wrong object
+    // first; singular or plural picked on the second level), then the words dragged into the phrase's slots and confirmed.
+    // No attempt: their UNAME_AC is "" (the code's own).
+    [Fact]
+    public void TheNounGenderAndNumberPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-nouns");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Noun_Gender", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Noun_Gender>();
+            var pill = challenge.pill.transform.parent.GetComponentsInChildren<Noun_Gender_Option>().FirstOrDefault(p => (p.name == challenge.phraseText.name) == right);
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || pill == null) return false;
+            Drag(pill.GetComponent<UniversalDragNDrop>(), () => { }, challenge.phraseText.GetComponent<Collider2D>(), () => { });
+            return true;
+        }, 30), posts: false);
+        ToTheEnd("LIN_VIS_Nouns_Plural_Singular", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Nouns_Plural_Singular>();
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            string target = Get<string>(challenge, "pickedWord").Replace("_s", "");
+            int times = Get<int>(challenge, "wordRepeatedTimes");
+            var put = Get<System.Collections.Generic.List<string>>(challenge, "objectsPutted");
+            if (challenge.currentLevel < 2)
+            {
+                var item = challenge.g01_shelfObject.transform.parent.GetComponentsInChildren<NPS_Shelf_Object>().FirstOrDefault(o => (Get<string>(o, "id") == target) == right);
+                if (item != null && put.Count < (right ? times : 1))
+                {
+                    Drag(item.GetComponent<UniversalDragNDrop>(), () => { }, challenge.g01_dropZone.Find("Drop").GetComponent<Collider2D>(), () => { });
+                    return false;
+                }
+                if (put.Count == 0) return false;
+                // The validate button (on the second level after the singular or plural button).
+                if (challenge.currentLevel == 0) challenge.Validate01();
+                else
+                {
+                    (times > 1 ? challenge.buttonPlural : challenge.buttonSingular).transform.parent.GetComponent<Button>().onClick.Invoke();
+                    challenge.Validate02();
+                }
+                return true;
+            }
+            if (challenge.g03_btnConfirm.interactable)
+            {
+                challenge.g03_btnConfirm.onClick.Invoke();
+                return true;
+            }
+            var sequence = (string[])Get<object>(challenge, "currentPhrase").GetType().GetField("sequence").GetValue(Get<object>(challenge, "currentPhrase"));
+            var slots = challenge.g03_dropObject.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
+            var slot = slots.FirstOrDefault(t => string.IsNullOrEmpty(t.GetChild(0).GetComponent<Text>().text));
+            var word = challenge.toDrag.transform.parent.GetComponentsInChildren<NPS_Word_Drag>()
+                .FirstOrDefault(w => w.transform.localScale != Vector3.zero && slot != null && Get<string>(w, "id") == sequence[slots.IndexOf(slot)]);
+            if (word != null) Drag(word.GetComponent<UniversalDragNDrop>(), () => { }, slot.GetComponent<Collider2D>(), () => { });
+            return false;
+        }, 20), posts: false);
+    }
 }
