@@ -521,6 +521,7 @@ public static partial class Scenes
                 var syllable = completed.optionPrefab.GetComponentInChildren<Completed_Words_Drag>(true);
                 OwnCollider(syllable, "boxCollider2");
                 syllable.texts = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                Dragged(syllable, nameof(Picked), nameof(Dropped));
             }
             if (challenge is Challenge_LIN_VIS_Form_Words_Contain_1 formWords)
             {
@@ -575,6 +576,16 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(nounGender.boxColPhrase.gameObject);
                 nounGender.boxColPhrase = nounGender.phraseText.gameObject.AddComponent<BoxCollider2D>();
                 Dragged(nounGender.pill.GetComponent<Noun_Gender_Option>(), nameof(PillClicked), nameof(Checked));
+            }
+            if (challenge is Challenge_LIN_VIS_Order_Words_1 orderWords)
+            {
+                // A word's slot is its own drop area (named after its word as it is set); the dragged word, with its text,
+                // meets it with its own collider.
+                OwnCollider(orderWords.phraseWordPrefab.GetComponent<Order_Words_Slot>(), "boxCollider2");
+                var orderWord = orderWords.phraseWordDragPrefab.GetComponentInChildren<Order_Words_Drag_B>(true);
+                OwnCollider(orderWord, "boxCollider2");
+                orderWord.texts = new[] { Child(orderWord.gameObject, "Text").AddComponent<Text>() };
+                Dragged(orderWord, nameof(Picked), nameof(Dropped));
             }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);

@@ -576,4 +576,22 @@ public class PlayedWordsTests
             return false;
         }, 20), posts: false);
     }
+
+    // The words of a phrase dragged, in order, onto their slots (a wrong one first).
+    [Fact]
+    public void TheOrderedWordsPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-order");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Order_Words_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Order_Words_1>();
+            var slot = challenge.phraseContainer.GetComponentsInChildren<Order_Words_Slot>().FirstOrDefault(s => s.boxCollider2.enabled);
+            var word = challenge.optionContainer.GetComponentsInChildren<Order_Words_Drag_B>().FirstOrDefault(w => (w.id == slot?.name) == right);
+            if (word == null) return false;
+            Drag(word.GetComponent<UniversalDragNDrop>(), () => { }, slot.boxCollider2, () => { });
+            return true;
+        }, 30));
+    }
 }
