@@ -315,4 +315,283 @@ public class PlayedWordsTests
     {
         foreach (var c in go.GetComponents<MonoBehaviour>().Where(c => c.GetType().GetMethod("OnTriggerEnter2D", Fields) != null)) Trigger(c, "OnTriggerEnter2D", with);
     }
+
+    // The AHA words dragged to their phrase, then typed (no attempt: UNAME_AC "", the code's own); the syllable-word
+    // relation's lines (the handle pressed, the other entered, the pointer released).
+    [Fact]
+    public void TheAhaAndSyllableWordRelationPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-aha");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Correct_Use_AHA", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Correct_Use_AHA>();
+            var current = Get<Challenge_LIN_VIS_Correct_Use_AHA.AHAWord>(challenge, "current");
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            if (challenge.currentLevel == 2)
+            {
+                if (challenge.uiInput.interactable) challenge.uiInput.text = right ? current.GetAHA() : "x";
+                return challenge.uiInput.interactable;
+            }
+            var option = challenge.prefabAHA.transform.parent.GetComponentsInChildren<AHAOpt>().FirstOrDefault(o => (o.name == challenge.uiPhrase.name) == right);
+            if (option == null) return false;
+            option.OnDown();
+            Enter(option.gameObject, challenge.uiPhrase.GetComponent<Collider2D>());
+            option.OnUp();
+            return true;
+        }, 30), posts: false);
+        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
+        ToTheEnd("LIN_VIS_Identify_Syllable_Word_1", Child(right =>
+        {
+            var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
+            var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
+            var picture = handles.FirstOrDefault(h => h.isLeft);
+            var syllable = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == right);
+            if ((bool)evaluating.GetValue(relation) || syllable == null) return false;
+            picture.MouseDown();
+            syllable.MouseEnter();
+            Input.SetMouseButton(0, true);
+            Input.SetMouseButton(0, false);
+            return true;
+        }, 5));
+    }
+
+    // The consonant grid: a letter of the grid, then the cards whose name holds its sound (a wrong one first). Its rounds
+    // hide the exit button; its own back button goes back to the grid and from there out. No attempt: the activity plays
+    // the medial sounds (its activitySlug is "", Challenge_LIN_VIS_Grid_Positions_Consonantal.cs:148), whose cards the
+    // achievement tables list under LIN_VIS_Grid_Medial_Consonantal_1 (AchievementCardInfo.2.cs:823), the code's own.
+    [Fact]
+    public void TheConsonantGridPlaysToItsEndAndLeavesByItsBackButton()
+    {
+        Play.FreshDevice("played-words-grid");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Grid_Positions_Consonantal"), true);
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Grid_Positions_Consonantal", 30);
+        var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Grid_Positions_Consonantal>();
+        var touch = Child(right =>
+        {
+            var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction).ToArray();
+            var letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(c => c.GetComponent<Button>().interactable);
+            if (cards.Length == 0 && letter != null && Get<CanvasGroup>(challenge, "m_canvasGroupGenericGrid").interactable) letter.Select();
+            var card = cards.FirstOrDefault(c => c.IsCorrect() == right);
+            card?.OnPointerDown(null);
+            return card != null;
+        }, 30);
+        var end = DateTime.Now.AddSeconds(60);
+        while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && DateTime.Now < end)
+        {
+            Host.Frame();
+            touch();
+        }
+        exceptions.None();
+        Assert.True(ChallengeController.instance.finishChallenge);
+        Assert.False(ChallengeController.instance.contButtonExitScene.gameObject.activeInHierarchy);
+        var back = challenge.buttonBack.GetComponent<Button>();
+        back.onClick.Invoke();
+        Host.Frame();
+        back.onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
+        exceptions.None();
+    }
+
+    // The esdrújulas and serious words: their picture cards (a distractor first), then their typed words (a wrong one
+    // first; the field's end of editing calls the block's check). No attempt: their UNAME_AC is "" (the code's own).
+    [Fact]
+    public void TheEsdrujulasAndSeriousWordsPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-accents");
+        Play.ParentInMain();
+
+        foreach (var (slug, type) in new[] { ("LIN_VIS_Identify_Esdrujulas_Words", typeof(Challenge_LIN_VIS_Identify_Esdrujulas_Words)),
+                                             ("LIN_VIS_Identify_Serious_Words", typeof(Challenge_LIN_VIS_Identify_Serious_Words)) })
+            ToTheEnd(slug, Child(right =>
+            {
+                var challenge = Object.FindObjectOfType(type);
+                if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+                var block = Get<System.Collections.IList>(challenge, "inputsInGame").Cast<ChunkWord_Inputfield>()
+                    .FirstOrDefault(b => b != null && b.gameObject.activeInHierarchy && !b.uiCheckmark.activeSelf);
+                if (block != null)
+                {
+                    block.uiInput.text = right ? DataController.instance.GetTextNameCharacter(block.id) : "x";
+                    block.OnEndEdit();
+                    return true;
+                }
+                var words = Get<System.Collections.IList>(challenge, "elementsInGame").Cast<object>().ToArray();
+                bool Distractor(string id) => words.Any(w => (string)w.GetType().GetField("id").GetValue(w) == id && (bool)w.GetType().GetField("distractor").GetValue(w));
+                var card = Get<GameObject>(challenge, "elementPrefab").transform.parent.Cast<Transform>()
+                    .FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<Button>().interactable && Distractor(t.name) != right);
+                card?.GetComponent<Button>().onClick.Invoke();
+                return card != null;
+            }, 30), posts: false);
+    }
+
+    // The subject and predicate: a phrase's part touched (a predicate first), then phrase pieces dragged onto their other
+    // half (the collision the engine raises between them), Ready to see them joined and End to go on. No attempt: its
+    // UNAME_AC is "" (the code's own).
+    [Fact]
+    public void TheSubjectAndPredicatePlaysToItsEnd()
+    {
+        Play.FreshDevice("played-words-subject");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Identify_Subject_Predicate", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Subject_Predicate>();
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            if (challenge.levels[2].activeSelf) challenge.uiButtonEnd.onClick.Invoke();
+            else if (challenge.uiButtonReady.interactable) challenge.uiButtonReady.onClick.Invoke();
+            else if (challenge.currentLevel == 0)
+            {
+                var part = challenge.prefabItemList.transform.parent.GetComponentsInChildren<Button>()
+                    .FirstOrDefault(b => b.GetComponent<Image>().color != UIViewsController.instance.GetColorPleIQ("green") && b.name.EndsWith("|correct") == right);
+                part?.onClick.Invoke();
+                return part != null;
+            }
+            else
+            {
+                var pieces = challenge.prefabItemDrag.transform.parent.GetComponentsInChildren<ISP_Drag>().Where(d => !d.ignore).ToArray();
+                var subject = pieces.FirstOrDefault(d => d.name.StartsWith("s_"));
+                var predicate = pieces.FirstOrDefault(d => subject != null && d.name == "p_" + subject.name.Substring(2));
+                if (predicate == null) return false;
+                var drag = subject.GetComponent<UniversalDragNDrop>();
+                drag.OnPointerDown(Pointer);
+                var collision = new Collision2D();
+                typeof(Collision2D).GetProperty("collider").SetValue(collision, predicate.GetComponent<Collider2D>());
+                subject.SendMessage("OnCollisionEnter2D", collision);
+                drag.OnPointerUp(Pointer);
+            }
+            return false;
+        }, 30), posts: false);
+    }
+
+    // The verb tenses: verbs dragged to the phrase's blank, then the tense buttons; the verb time: the verb dragged to its
+    // answer, the phrase pieces to their places and the phrase's time picked (no attempt: UNAME_AC "", the code's own).
+    [Fact]
+    public void TheVerbTensesAndVerbTimePlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-verbs");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Identify_Verb_Tenses_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Verb_Tenses_1>();
+            if (!Get<CanvasGroup>(challenge, "cgOptions").blocksRaycasts) return false;
+            var options = challenge.containerOptions.GetComponentsInChildren<IVT_Option>();
+            if (challenge.currentLevel == 3)
+            {
+                var tense = options.FirstOrDefault(o => (Get<string>(o, "id") == challenge.currentPhrase.ttime.ToString().ToLower()) == right);
+                tense?.GetComponent<Button>().onClick.Invoke();
+                return tense != null;
+            }
+            var blank = challenge.containerPhrase.GetComponentsInChildren<IVT_Word>().FirstOrDefault(w => !string.IsNullOrEmpty(w.id));
+            var verb = options.FirstOrDefault(o => (Get<string>(o, "id") == blank?.id) == right);
+            if (verb == null) return false;
+            Drag(verb.GetComponent<UniversalDragNDrop>(), () => { }, blank.GetComponent<Collider2D>(), () => { });
+            return true;
+        }, 30));
+        ToTheEnd("LIN_VIS_Identify_Verb_Time", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Verb_Time>();
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            if (challenge.currentLevel == 2)
+            {
+                // The phrase's time buttons.
+                var time = Get<Challenge_LIN_VIS_Identify_Verb_Time.VerbTime>(challenge, "currentVerbTime");
+                challenge.OnClickTime(right ? time.correct : new[] { "past", "present", "future" }.First(t => t != time.correct));
+                return true;
+            }
+            Transform place;
+            IVTime_Option piece;
+            if (challenge.currentLevel == 0)
+            {
+                place = challenge.prefabBox.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.GetChild(0)).LastOrDefault();
+                piece = challenge.prefabOption.transform.parent.GetComponentsInChildren<IVTime_Option>().FirstOrDefault(o => (o.name == place?.name) == right);
+            }
+            else
+            {
+                piece = challenge.prefabArrowDrag.transform.parent.GetComponentsInChildren<IVTime_Option>().FirstOrDefault();
+                place = challenge.prefabArrowDrop.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<Collider2D>().enabled && (t.name == piece?.name) == right);
+            }
+            if (piece == null || place == null) return false;
+            Drag(piece.GetComponent<UniversalDragNDrop>(), () => { }, place.GetComponent<Collider2D>(), () => { });
+            return true;
+        }, 30), posts: false);
+    }
+
+    // The noun gender's pills dragged to the phrase; the nouns' objects dragged to the box and validated (a wrong object
+    // first; singular or plural picked on the second level), then the words dragged into the phrase's slots and confirmed.
+    // No attempt: their UNAME_AC is "" (the code's own).
+    [Fact]
+    public void TheNounGenderAndNumberPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-nouns");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Noun_Gender", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Noun_Gender>();
+            var pill = challenge.pill.transform.parent.GetComponentsInChildren<Noun_Gender_Option>().FirstOrDefault(p => (p.name == challenge.phraseText.name) == right);
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || pill == null) return false;
+            Drag(pill.GetComponent<UniversalDragNDrop>(), () => { }, challenge.phraseText.GetComponent<Collider2D>(), () => { });
+            return true;
+        }, 30), posts: false);
+        ToTheEnd("LIN_VIS_Nouns_Plural_Singular", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Nouns_Plural_Singular>();
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
+            string target = Get<string>(challenge, "pickedWord").Replace("_s", "");
+            int times = Get<int>(challenge, "wordRepeatedTimes");
+            var put = Get<System.Collections.Generic.List<string>>(challenge, "objectsPutted");
+            if (challenge.currentLevel < 2)
+            {
+                var item = challenge.g01_shelfObject.transform.parent.GetComponentsInChildren<NPS_Shelf_Object>().FirstOrDefault(o => (Get<string>(o, "id") == target) == right);
+                if (item != null && put.Count < (right ? times : 1))
+                {
+                    Drag(item.GetComponent<UniversalDragNDrop>(), () => { }, challenge.g01_dropZone.Find("Drop").GetComponent<Collider2D>(), () => { });
+                    return false;
+                }
+                if (put.Count == 0) return false;
+                // The validate button (on the second level after the singular or plural button).
+                if (challenge.currentLevel == 0) challenge.Validate01();
+                else
+                {
+                    (times > 1 ? challenge.buttonPlural : challenge.buttonSingular).transform.parent.GetComponent<Button>().onClick.Invoke();
+                    challenge.Validate02();
+                }
+                return true;
+            }
+            if (challenge.g03_btnConfirm.interactable)
+            {
+                challenge.g03_btnConfirm.onClick.Invoke();
+                return true;
+            }
+            var sequence = (string[])Get<object>(challenge, "currentPhrase").GetType().GetField("sequence").GetValue(Get<object>(challenge, "currentPhrase"));
+            var slots = challenge.g03_dropObject.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
+            var slot = slots.FirstOrDefault(t => string.IsNullOrEmpty(t.GetChild(0).GetComponent<Text>().text));
+            var word = challenge.toDrag.transform.parent.GetComponentsInChildren<NPS_Word_Drag>()
+                .FirstOrDefault(w => w.transform.localScale != Vector3.zero && slot != null && Get<string>(w, "id") == sequence[slots.IndexOf(slot)]);
+            if (word != null) Drag(word.GetComponent<UniversalDragNDrop>(), () => { }, slot.GetComponent<Collider2D>(), () => { });
+            return false;
+        }, 20), posts: false);
+    }
+
+    // The words of a phrase dragged, in order, onto their slots (a wrong one first).
+    [Fact]
+    public void TheOrderedWordsPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-words-order");
+        Play.ParentInMain();
+
+        ToTheEnd("LIN_VIS_Order_Words_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Order_Words_1>();
+            var slot = challenge.phraseContainer.GetComponentsInChildren<Order_Words_Slot>().FirstOrDefault(s => s.boxCollider2.enabled);
+            var word = challenge.optionContainer.GetComponentsInChildren<Order_Words_Drag_B>().FirstOrDefault(w => (w.id == slot?.name) == right);
+            if (word == null) return false;
+            Drag(word.GetComponent<UniversalDragNDrop>(), () => { }, slot.boxCollider2, () => { });
+            return true;
+        }, 30));
+    }
 }
