@@ -516,6 +516,18 @@ public static partial class Scenes
                 word.obj = null;
                 Dragged(word, nameof(PickedWord), nameof(Validated));
             }
+            if (challenge is Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun pronoun)
+            {
+                // A pronoun button answers with itself when tapped; a dragged pronoun is heard as it is picked up and validated where
+                // it is let go.
+                pronoun.prefab.GetComponent<Button>().onClick.AddListener(Listener(pronoun.prefab.transform, nameof(PronounTapped)));
+                var piece = pronoun.pieceDrag.GetComponent<UniversalDragNDrop>();
+                piece.onDown.AddListener(Listener<UniversalDragNDrop>(piece, nameof(PronounPicked)));
+                piece.onUp.AddListener(pronoun.ValidateDrag);
+            }
+            // An adjective's or product's button answers with itself when tapped.
+            if (challenge is Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly adjectivesUse)
+                adjectivesUse.prefab.GetComponent<Button>().onClick.AddListener(Listener(adjectivesUse.prefab.transform, nameof(AdjectiveTapped)));
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -709,10 +721,11 @@ public static partial class Scenes
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
         ["Challenge_LIN_VIS_Riddle_1"] = "sounds[2]; companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: inactive Image Button; prefabOption/Check: inactive Image",
-        ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
+        ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab: inactive Image Button; prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
         ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: inactive Image Button; prefabTextPill: inactive Button; prefabTextPill/Text: Text",
-        ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "prefab/Text: Text",
+        ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "levels[3]; prefab: inactive Image Button; prefab/Text: Text; pieceDrag: inactive Image BoxCollider2D UniversalDragNDrop; pieceDrag/Text: Text; " +
+            "pieceLeft: Image BoxCollider2D; pieceLeft/Text: Text; pieceRight/Text: Text; pieceLeft2: Image; pieceLeft2/Text: Text; pieceRight2/Text: Text",
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup CanvasGroup; optionsContainer: GridLayoutGroup; sounds[2]" + string.Concat(new[] { "leg", "foot", "knee", "elbow", "wrist", "ankle", "thumb", "chest" }
             .Select(part => $"; bodyPartsUI/{part}: UI.Image BoxCollider2D LIN_VIS_Body_Parts_BodyPieceUI")),
@@ -1028,6 +1041,9 @@ public static partial class Scenes
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
     static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
+    static void PronounTapped(Transform option) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.ValidateOption(option);
+    static void PronounPicked(UniversalDragNDrop piece, UniversalDragNDrop drag) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.PlaySound(piece.transform);
+    static void AdjectiveTapped(Transform option) => Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly.instance.OnButtonPress(option);
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
     static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");

@@ -41,7 +41,7 @@ public class PlayedGrammarTests
     }
 
     // The underlined word (its slider slid full), the professions', synonyms' and riddles' option buttons, the pronouns and the
-    // common and proper nouns selected in their text, and the demonstratives' cards, pills and typed adjective.
+    // common and proper nouns selected in their text.
     [Fact]
     public void TheUnderlinedAndTappedWordChallengesPlayToTheirEnd()
     {
@@ -121,31 +121,10 @@ public class PlayedGrammarTests
             option.GetComponent<Button>().onClick.Invoke();
             return true;
         }, 40));
-        // The demonstratives' picture cards, then phrase pills, then the adjective typed (no attempt: its UNAME_AC is "").
-        Play.ToTheEnd("LIN_VIS_Select_Demonstrative_Adjectives", Child(right =>
-        {
-            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Select_Demonstrative_Adjectives>();
-            var word = Get<Challenge_LIN_VIS_Select_Demonstrative_Adjectives.DemoAdjWord>(challenge, "current");
-            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || word == null) return false;
-            if (challenge.currentLevel == 2)
-            {
-                if (!challenge.uiInput.interactable) return false;
-                // The last round's answer erased, then the answer typed.
-                challenge.uiInput.text = "";
-                challenge.uiInput.text = right ? word.GetAdjective() : new string('x', word.GetAdjective().Length);
-                return true;
-            }
-            var template = challenge.currentLevel == 0 ? challenge.prefabCard : challenge.prefabTextPill;
-            var answer = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word.correctCurrent?.id) == right);
-            if (answer == null) return false;
-            answer.GetComponent<Button>().onClick.Invoke();
-            return true;
-        }, 40), posts: false);
     }
 
     // The singular and plural words dropped in their number's bucket and in their phrase, the CL syllables dropped in
-    // their word, the r and gender words dropped in their buckets, the sentence's words on their slots and the sorted words in
-    // their boxes.
+    // their word, the r and gender words dropped in their buckets, and the sentence's words on their slots.
     [Fact]
     public void TheDroppedWordChallengesPlayToTheirEnd()
     {
@@ -221,22 +200,6 @@ public class PlayedGrammarTests
                     }
             return false;
         }, 40));
-        // The words sorted into their numbered boxes (no attempt: its UNAME_AC is ""; last, as a challenge that records no
-        // answer leaves the next one's exit throwing at Children.cs:287).
-        Play.ToTheEnd("LIN_VIS_Sort_Alpha", Child(right =>
-        {
-            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Sort_Alpha>();
-            if (challenge.GetComponent<CanvasGroup>().alpha < 1) return false;
-            var boxes = challenge.prefabDropBox.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
-            foreach (var word in Object.FindObjectsOfType<Sort_Alpha_Option>())
-                foreach (var box in boxes)
-                    if ((box.name == word.sortWord.id) == right)
-                    {
-                        Drop(word, box.GetComponent<BoxCollider2D>());
-                        return true;
-                    }
-            return false;
-        }, 40), posts: false);
     }
 
     /// <summary>A child's taps on the answer cards (twice on a card that asks for confirmation: chosen, then confirmed).</summary>
@@ -249,8 +212,8 @@ public class PlayedGrammarTests
         return true;
     }, 40);
 
-    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the element group's cards and the
-    // (Spanish) crossword in Spanish (a language the element group is listed in); a relation's lines drawn (the picture's handle pressed, the vowel's entered,
+    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), and the element group's cards in
+    // Spanish (a language it is listed in); a relation's lines drawn (the picture's handle pressed, the vowel's entered,
     // the pointer released).
     [Fact]
     public void TheCardAndRelationChallengesPlayToTheirEnd()
@@ -279,8 +242,71 @@ public class PlayedGrammarTests
         Play.FreshDevice("played-grammar-cards-es");
         Play.ParentInMain("ES");
         Play.ToTheEnd("LIN_VIS_Select_Element_Group_1", Cards(false));
-        // The crossword's clue tapped, then its word typed a letter at a time (a wrong word first; no attempt: its UNAME_AC
-        // is "").
+    }
+
+    // The challenges that record no answer (their UNAME_AC is "", so they post no attempt), each on a device of its own: the
+    // catalogue's card path loads no intelligence data, and after a challenge that recorded none the next challenge's exit
+    // throws (Challenge.cs:402 clears it; ChallengeController.cs:1163 -> Children.cs:287). The demonstratives' picture cards,
+    // then phrase pills, then the adjective typed; the words sorted into their numbered boxes; the qualifying adjectives'
+    // buttons; the crossword's clue tapped, then its word typed a letter at a time (in Spanish, the crossword's language).
+    [Fact]
+    public void TheChallengesThatRecordNoAnswerPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-grammar-demonstratives");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Select_Demonstrative_Adjectives", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Select_Demonstrative_Adjectives>();
+            var word = Get<Challenge_LIN_VIS_Select_Demonstrative_Adjectives.DemoAdjWord>(challenge, "current");
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || word == null) return false;
+            if (challenge.currentLevel == 2)
+            {
+                if (!challenge.uiInput.interactable) return false;
+                // The last round's answer erased, then the answer typed.
+                challenge.uiInput.text = "";
+                challenge.uiInput.text = right ? word.GetAdjective() : new string('x', word.GetAdjective().Length);
+                return true;
+            }
+            var template = challenge.currentLevel == 0 ? challenge.prefabCard : challenge.prefabTextPill;
+            var answer = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word.correctCurrent?.id) == right);
+            if (answer == null) return false;
+            answer.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40), posts: false);
+
+        Play.FreshDevice("played-grammar-sort");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Sort_Alpha", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Sort_Alpha>();
+            if (challenge.GetComponent<CanvasGroup>().alpha < 1) return false;
+            var boxes = challenge.prefabDropBox.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+            foreach (var word in Object.FindObjectsOfType<Sort_Alpha_Option>())
+                foreach (var box in boxes)
+                    if ((box.name == word.sortWord.id) == right)
+                    {
+                        Drop(word, box.GetComponent<BoxCollider2D>());
+                        return true;
+                    }
+            return false;
+        }, 40), posts: false);
+
+        Play.FreshDevice("played-grammar-adjectives");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Use_Qualifying_Adjectives_Correctly", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly>();
+            var word = Get<Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly.QAdjWord>(challenge, "current");
+            if (!challenge.GetComponent<CanvasGroup>().interactable || word == null) return false;
+            var option = challenge.prefab.transform.parent.Cast<Transform>()
+                .FirstOrDefault(t => t.gameObject.activeSelf && word.options.Any(o => o.id == t.name && o.correct) == right);
+            if (option == null) return false;
+            option.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40), posts: false);
+
+        Play.FreshDevice("played-grammar-crossword");
+        Play.ParentInMain("ES");
         Play.ToTheEnd("LIN_VIS_Write_Nouns_4", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Write_Nouns_4>();
