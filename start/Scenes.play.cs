@@ -528,6 +528,20 @@ public static partial class Scenes
             // An adjective's or product's button answers with itself when tapped.
             if (challenge is Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly adjectivesUse)
                 adjectivesUse.prefab.GetComponent<Button>().onClick.AddListener(Listener(adjectivesUse.prefab.transform, nameof(AdjectiveTapped)));
+            // The GL words: each shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Read_Words_GL_1 gl)
+            {
+                var glWord = gl.prefabOption.GetComponentInChildren<LVRW_GL_Opt>(true);
+                glWord.uiTexts = new[] { Child(glWord.gameObject, "Text").AddComponent<Text>() };
+                Dragged(glWord);
+            }
+            if (challenge is Challenge_LIN_VIS_Read_Description_Word_1 description)
+            {
+                // A description (named after its word) takes the dropped card on its own collider; a card is dragged, its drag and
+                // drop heard by it.
+                foreach (var phrase in new[] { description.rdp1, description.rdp2 }) phrase.bc2D = OwnCollider(phrase, phrase.bc2D);
+                Dragged(description.card.GetComponent<Read_Description_Drag>(), nameof(Picked), nameof(Dropped));
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -682,14 +696,14 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
         ["Challenge_LIN_VIS_Phonemic_Integration_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Position_Objects_1"] = "placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]; dropBox: MeshRenderer BoxCollider",
-        ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card/^Cards: GridLayoutGroup; card: BoxCollider2D UniversalDragNDrop Read_Description_Drag",
+        ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card: inactive BoxCollider2D UniversalDragNDrop Read_Description_Drag; card/^Cards: GridLayoutGroup",
         ["Challenge_LIN_VIS_Read_Words_Fl_1"] = "image: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Select_Words_J_1"] = "image: AudioSource",
         ["Challenge_LIN_VIS_Select_Image_Article_1"] = "text: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Read_Words_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: LVRW_DR1_Block; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
+        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: inactive LVRW_DR1_Block; prefabBlock/..: VerticalLayoutGroup; prefabBlock/btnTrue: Image; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse: Image; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
         ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Read_Words_GL_1"] = "prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
+        ["Challenge_LIN_VIS_Read_Words_GL_1"] = "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
         ["Challenge_LIN_VIS_Recognize_Words_1"] = "cardsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1"] = "rectOptions: GridLayoutGroup; rectVowels: GridLayoutGroup; raw3D/^Experience: GridLayoutGroup; raw3D: Button",

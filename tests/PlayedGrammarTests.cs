@@ -40,8 +40,8 @@ public class PlayedGrammarTests
         drag.OnPointerUp(Pointer);
     }
 
-    // The underlined word (its slider slid full), the professions', synonyms' and riddles' option buttons, the pronouns and the
-    // common and proper nouns selected in their text.
+    // The underlined word (its slider slid full), the professions', synonyms' and riddles' option buttons, the DR phrases'
+    // true and false, and the pronouns and the common and proper nouns selected in their text.
     [Fact]
     public void TheUnderlinedAndTappedWordChallengesPlayToTheirEnd()
     {
@@ -111,6 +111,14 @@ public class PlayedGrammarTests
             }
             return false;
         }));
+        // The DR phrases' true and false buttons.
+        Play.ToTheEnd("LIN_VIS_Read_Words_DR_1", Child(right =>
+        {
+            var row = Object.FindObjectsOfType<LVRW_DR1_Block>().FirstOrDefault(b => b.btnTrue.interactable);
+            if (row == null) return false;
+            (Get<bool>(row, "correct") == right ? row.btnTrue : row.btnFalse).onClick.Invoke();
+            return true;
+        }, 40));
         Play.ToTheEnd("LIN_VIS_Riddle_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Riddle_1>();
@@ -124,7 +132,8 @@ public class PlayedGrammarTests
     }
 
     // The singular and plural words dropped in their number's bucket and in their phrase, the CL syllables dropped in
-    // their word, the r and gender words dropped in their buckets, and the sentence's words on their slots.
+    // their word, the r and gender words dropped in their buckets, the sentence's words on their slots, the GL words on their
+    // picture and the cards on their description.
     [Fact]
     public void TheDroppedWordChallengesPlayToTheirEnd()
     {
@@ -181,6 +190,24 @@ public class PlayedGrammarTests
                         return true;
                     }
             return false;
+        }, 40));
+        // The GL words dropped on the picture, and the cards dropped on their description.
+        Play.ToTheEnd("LIN_VIS_Read_Words_GL_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Read_Words_GL_1>();
+            var word = Object.FindObjectsOfType<LVRW_GL_Opt>().FirstOrDefault(o => (o.id == challenge.prefabDrop.name) == right);
+            if (word == null) return false;
+            Assert.NotEqual("", word.uiTexts[0].text);
+            Drop(word, challenge.prefabDrop.GetComponent<BoxCollider2D>());
+            return true;
+        }, 40));
+        Play.ToTheEnd("LIN_VIS_Read_Description_Word_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Read_Description_Word_1>();
+            var card = Object.FindObjectsOfType<Read_Description_Drag>().FirstOrDefault(o => (o.id == challenge.rdp2.id) == right);
+            if (!challenge.rdp2.bc2D.enabled || !challenge.gameZone.interactable || card == null) return false;
+            Drop(card, challenge.rdp2.bc2D);
+            return true;
         }, 40));
         // The gender words dropped in their gender's bucket, then the pills tapped.
         Play.ToTheEnd("LIN_VIS_Use_Gender_Words_1", Child(right =>
