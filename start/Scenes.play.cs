@@ -135,7 +135,12 @@ public static partial class Scenes
             }
             // The notes runner's playlist: one song, as its song files read (a speed line, then a note a line: the scale, by the
             // names the code gives the notes).
-            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner) runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+            if (challenge is Challenge_MUS_VIS_1_Notes_Runner runner)
+            {
+                runner.GetComponent<RUN_Notes>().playlist.Add(new TextAsset("14\nC\nD\nE\nF\nG\nA\nB"));
+                // Its "play again" button starts the game again (the inspector wires it).
+                runner.buttonPlayAgain.onClick.AddListener(runner.StartGame);
+            }
             if (challenge is Challenge_LIN_KIN_Machine_Words_1 machine)
             {
                 // The claw machine's world is the bundle's, which it makes itself.
@@ -160,21 +165,53 @@ public static partial class Scenes
                 relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 relation.rightAudio.clip = new AudioClip { name = "card_success" };
             }
+            // The capture challenges' sounds of a right and of a wrong shot (blank clips); their camera turns with the device.
+            if (challenge is LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1 capture)
+            {
+                capture.rightAudio.clip = new AudioClip { name = "card_success" };
+                capture.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                capture.cam.gameObject.AddComponent<CameraGyroscope>();
+            }
+            // The alphabet spiral's Play button starts a new ride.
+            if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+            // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
+            if (challenge is LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1 space)
+            {
+                space.rightAudio.clip = new AudioClip { name = "card_success" };
+                space.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+            }
+            // The FSC stories' sounds of a right and of a wrong answer (blank clips); its canvas takes no touch until its options
+            // have been read out.
+            if (challenge is Challenge_LIN_VIS_Stories_FSC_1)
+            {
+                challenge.canvasRaycaster.enabled = false;
+                challenge.sounds[2].clip = new AudioClip { name = "card_success" };
+                challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
+            }
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
             {
-                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab.
+                // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab (it scales
+                // down when the answer is given).
                 ecosystem.plane.gameObject.AddComponent<MeshRenderer>();
                 ecosystem.animateCamera.gameObject.AddComponent<Talteto.GradientSkyCamera>();
                 UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
                 ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
+                ecosystem.optionButtonReference.AddComponent<AnimateScaleUpDown>();
+                // Its "next" button fades in when an animal has found its ecosystem.
+                ecosystem.buttonNext.gameObject.AddComponent<FadingUI>();
             }
             if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
             {
-                // Its three error voices; the xylophone's bars, one a note (each drawn, springing, with its checkmark, note
-                // name and letter) and the note's 3D word.
+                // Its three error voices and the sounds of a right and of a wrong bar (blank clips); the xylophone's bars, one a
+                // note (each drawn, springing, with its checkmark, note name and letter) and the note's 3D word.
                 xylophone.error_ = Enumerable.Range(0, 3).Select(i => Child(roots[0], "error" + i).AddComponent<AudioSource>()).ToArray();
+                xylophone.good.clip = new AudioClip { name = "card_success" };
+                // Its canvas is the scene's, hidden over a level's celebration.
+                UnityEngine.Object.DestroyImmediate(xylophone.canvasChallenge);
+                xylophone.canvasChallenge = roots[0];
+                xylophone.bad.clip = new AudioClip { name = "card_wrong" };
                 xylophone.keys = Enumerable.Range(0, 8).Select(i =>
                 {
                     var bar = Child(xylophone.xylo, "bar" + i);
@@ -207,24 +244,30 @@ public static partial class Scenes
             if (challenge is Challenge_MUS_VIS_Musical_Instruments_1 instruments)
             {
                 // The instruments' "next" button; its sound button is a fading procedural image that plays the sound; the
-                // answer button prefab.
+                // answer button prefab (it scales down when the answer is given).
                 instruments.buttonNext.gameObject.AddComponent<Button>();
                 UnityEngine.Object.DestroyImmediate(instruments.optionButtonReference);
                 instruments.optionButtonReference = Template("OptionButton", "SimpleButton");
+                instruments.optionButtonReference.AddComponent<AnimateScaleUpDown>();
                 instruments.audioButton.gameObject.AddComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>();
                 instruments.audioButton.gameObject.AddComponent<FadingUI>();
                 instruments.audioButton.gameObject.AddComponent<AudioSource>();
+                // The companion who plays the instruments is animated (its animator is the one the challenge triggers).
+                UnityEngine.Object.DestroyImmediate(instruments.companionAnimator.gameObject);
+                instruments.companionAnimator = instruments.companion.AddComponent<Animator>();
             }
             if (challenge is Challenge_NAT_KIN_Recycle_Ocean_1 ocean)
             {
-                // The ocean's clock and its hand are images.
+                // The ocean's clock and its hand are images; its play button starts the mini game (the inspector wires it).
+                ocean.playButton.AddComponent<Button>().onClick.AddListener(ocean.StartMiniGame);
                 ocean.timer.AddComponent<Image>();
                 ocean.timerIndicator.gameObject.AddComponent<Image>();
             }
             if (challenge is Challenge_NAT_KIN_1_Recycle recycle)
             {
                 // The recycling companion, who speaks (with no residue to fetch yet); the residues' highlight (drawn); the
-                // camera; the containers' row.
+                // camera; the containers' row, with the ground line a carried residue shrinks toward; the sounds of a right
+                // and of a wrong container (blank clips).
                 UnityEngine.Object.DestroyImmediate(recycle.comp.nt.gameObject);
                 recycle.comp.nt = null;
                 UnityEngine.Object.DestroyImmediate(recycle.companion);
@@ -232,7 +275,9 @@ public static partial class Scenes
                 Serialized(Add(recycle.companion, "CompanionSound"), 0);
                 recycle.recycle_hl.AddComponent<MeshRenderer>();
                 recycle.main.AddComponent<Camera>();
-                recycle.container_parent.AddComponent<NAT_KIN_1_Recycle.ContainerSet>();
+                Serialized(Add(recycle.container_parent, "NAT_KIN_1_Recycle.ContainerSet"), 0);
+                recycle.correct_sound.clip = new AudioClip { name = "card_success" };
+                recycle.incorrect_sound.clip = new AudioClip { name = "card_wrong" };
             }
             if (challenge is Challenge_INTER_LIN_1_Inclusion_Values inclusion)
             {
@@ -349,6 +394,9 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The initial letter's words: the scene names the activity its class plays.
+            if (challenge is Challenge_LIN_VIS_Association_Initial_Letter_Word_4 letterWords)
+                letterWords.slug = (Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug), scene.Substring("Challenge_".Length));
             // The dogs' size order lines its dogs up in a 3D layout group.
             if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
             // The stickers' scroll view: its viewport and the content that holds the stickers.
@@ -442,6 +490,38 @@ public static partial class Scenes
                 var drag = articles.prefabOptionLv2.GetComponent<UniversalDragNDrop>();
                 drag.onDown.AddListener(articles.OnOptionDown);
                 drag.onUp.AddListener(articles.OnOptionUp);
+            }
+            // The article dropped on the word's article box is judged there.
+            if (challenge is Challenge_LIN_VIS_Associate_Articles_1 associate) associate.uiArticleTop.GetComponent<UniversalTrigger>().onDrop.AddListener(associate.Evaluate);
+            if (challenge is Challenge_LIN_VIS_Complete_Word_1 completeWord)
+            {
+                // The word's phrase is the hit area its syllables are dropped on; a syllable shows its text.
+                completeWord.phrase.gameObject.tag = "HIT";
+                var syllable = completeWord.prefabDrag.GetComponentInChildren<UIDragIA2>(true);
+                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Completed_Words_Bl_1 completed)
+            {
+                // A syllable's slot is its own drop area (named after its syllable as it is set); the dragged syllable, with its
+                // text, meets it with its own collider.
+                OwnCollider(completed.dropPrefab.GetComponent<Order_Words_Slot>(), "boxCollider2");
+                var syllable = completed.optionPrefab.GetComponentInChildren<Completed_Words_Drag>(true);
+                OwnCollider(syllable, "boxCollider2");
+                syllable.texts = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Form_Words_Contain_1 formWords)
+            {
+                // A word's syllable slot is the hit area its syllables are dropped on; a dragged syllable shows its text.
+                formWords.prefabDrop.tag = "HIT";
+                var syllable = formWords.prefabDrag.GetComponentInChildren<UIDragSyllableFormWords>(true);
+                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+            }
+            if (challenge is Challenge_LIN_VIS_Identify_Article_1 identifyArticle)
+            {
+                // The phrase is the hit area its articles are dropped on; a dragged article shows its text.
+                identifyArticle.phraseText.gameObject.tag = "HIT";
+                var articleDrag = identifyArticle.optionPrefab.GetComponentInChildren<UIDragIA1>(true);
+                articleDrag.textValue = new[] { Child(articleDrag.gameObject, "Text").AddComponent<Text>() };
             }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
@@ -552,11 +632,20 @@ public static partial class Scenes
                 position.places = new List<Challenge_LIN_VIS_Position_Objects_1.Place> { new Challenge_LIN_VIS_Position_Objects_1.Place {
                     id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 1), under = Slots(Child(place, "Under"), 1) } };
             }
-            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving.
+            // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving; its
+            // letters are drawn in black; its right and wrong sounds (blank).
             if (challenge is Challenge_LIN_VIS_Build_Words_Syllables_1 build)
+            {
+                build.lettersColor = Color.black;
+                build.rightAudio.clip = new AudioClip { name = "card_success" };
+                build.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
                                                            (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
                     template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
+            }
+            // The phonemic synthesis' pictures take a drag.
+            if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_1 pictures)
+                pictures.imagePrefab.GetComponent<EventTrigger>().triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.Drag });
             // The phonemic synthesis cards' boxes and number buttons take a drag.
             if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1 synthesis)
                 foreach (var trigger in synthesis.squareContainer.GetComponentsInChildren<EventTrigger>(true).Concat(synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>(true)))
@@ -733,7 +822,7 @@ public static partial class Scenes
             "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; prefabOption: BoxCollider2D; prefabOption/Text: Text; prefabOption: Image Sort_Alpha_Option",
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
-        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource",
+        ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource EventTrigger InteractiveElement; =imagePrefab/check_mark: inactive",
         ["Challenge_LIN_VIS_Riddle_1"] = "sounds[2]; companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: inactive Image Button; prefabOption/Check: inactive Image",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab: inactive Image Button; prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
@@ -750,9 +839,9 @@ public static partial class Scenes
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
             "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
-        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text",
-        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup",
-        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
+        ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D UniversalTrigger; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text; prefabArticle: UniversalDragNDrop",
+        ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup; prefabDrag: inactive; prefabDrag/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA2",
+        ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; optionPrefab: Initial_Letter_Word_4_Opt; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
             "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
             "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",
@@ -760,8 +849,8 @@ public static partial class Scenes
             "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
         ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
-            "prefabDrop: BoxCollider2D UIOptionSyllableFormWords; prefabDrag/Part0: UIDragSyllableFormWords",
-        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; dropPrefab: Order_Words_Slot; optionPrefab/Part0: Completed_Words_Drag",
+            "=prefabDrop: BoxCollider2D UIOptionSyllableFormWords; =prefabDrag/DRAG: BoxCollider2D UniversalDragNDrop UIDragSyllableFormWords",
+        ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; =dropPrefab: Order_Words_Slot; =optionPrefab/DRAG: UniversalDragNDrop Completed_Words_Drag",
         ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
             "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
@@ -772,13 +861,14 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
             "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
-        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop",
+        ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
         ["Challenge_LIN_VIS_Final_Consonant_Sound_1"] = "card0: Animator AudioSource",
-        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger; " +
+        ["Challenge_LIN_VIS_Build_Words_Syllables_1"] = "=srcSyllablePrefab: Text AudioSource EventTrigger; =dstSyllablePrefab: Text EventTrigger AudioSource InteractiveElement; " +
+            "=dstSyllablePrefab/Hint: inactive; =dstSyllablePrefab/Checkmark: inactive; " +
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
@@ -801,6 +891,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
             "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
         ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
+        // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
+        // on its first child.
+        ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
         ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource",
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
@@ -1040,6 +1133,13 @@ public static partial class Scenes
         // Its banner image is the banner's own.
         UnityEngine.Object.DestroyImmediate(banner.imgBanner.gameObject);
         banner.imgBanner = banner.bannerMessage.gameObject.AddComponent<Image>();
+    }
+
+    /// <summary>Gives a component's collider field the collider of its own object (the object the code names and a drop meets).</summary>
+    static void OwnCollider(Component c, string field)
+    {
+        if (Get(c, field) is Component held && held.gameObject != c.gameObject) UnityEngine.Object.DestroyImmediate(held.gameObject);
+        Set(c, field, c.GetComponent<BoxCollider2D>() ?? c.gameObject.AddComponent<BoxCollider2D>());
     }
 
     /// <summary>
