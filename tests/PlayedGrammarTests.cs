@@ -239,9 +239,9 @@ public class PlayedGrammarTests
         return true;
     }, 40);
 
-    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), and the element group's cards in
-    // Spanish (a language it is listed in); a relation's lines drawn (the picture's handle pressed, the vowel's entered,
-    // the pointer released).
+    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the Fl words' cards, and the
+    // element group's cards in Spanish (a language it is listed in); a relation's lines drawn (the picture's handle pressed,
+    // the vowel's entered, the pointer released).
     [Fact]
     public void TheCardAndRelationChallengesPlayToTheirEnd()
     {
@@ -250,6 +250,7 @@ public class PlayedGrammarTests
 
         foreach (var slug in new[] { "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1", "LIN_VIS_Select_Image_Article_1" })
             Play.ToTheEnd(slug, Cards(true));
+        Play.ToTheEnd("LIN_VIS_Read_Words_Fl_1", Cards(false));
         var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
         Play.ToTheEnd("LIN_VIS_Vowel_Initial_Relation_1", Child(right =>
         {
@@ -271,11 +272,12 @@ public class PlayedGrammarTests
         Play.ToTheEnd("LIN_VIS_Select_Element_Group_1", Cards(false));
     }
 
-    // The challenges that record no answer (their UNAME_AC is "", so they post no attempt), each on a device of its own: the
-    // catalogue's card path loads no intelligence data, and after a challenge that recorded none the next challenge's exit
-    // throws (Challenge.cs:402 clears it; ChallengeController.cs:1163 -> Children.cs:287). The demonstratives' picture cards,
-    // then phrase pills, then the adjective typed; the words sorted into their numbered boxes; the qualifying adjectives'
-    // buttons; the crossword's clue tapped, then its word typed a letter at a time (in Spanish, the crossword's language).
+    // The challenges that record no answer (their UNAME_AC is "", so they post no attempt), each on a device of its own: after
+    // a challenge that posts none, the app refreshes the child's progress from the server as Main opens, and a card opened in
+    // that same instant has its challenge's data replaced by the refresh (its exit then throws at Children.cs:287). The
+    // demonstratives' picture cards, then phrase pills, then the adjective typed; the words sorted into their numbered boxes;
+    // the qualifying adjectives' buttons; the personal pronouns tapped, dragged and typed; the crossword's clue tapped, then
+    // its word typed a letter at a time (in Spanish, the crossword's language).
     [Fact]
     public void TheChallengesThatRecordNoAnswerPlayToTheirEnd()
     {
@@ -329,6 +331,30 @@ public class PlayedGrammarTests
                 .FirstOrDefault(t => t.gameObject.activeSelf && word.options.Any(o => o.id == t.name && o.correct) == right);
             if (option == null) return false;
             option.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40), posts: false);
+
+        // The personal pronouns' buttons, then pronouns dragged onto the sentence, then the pronoun typed (the keyboard's Done,
+        // an end of edit the stand-in's input field does not raise, calls ValidateTextInput).
+        Play.FreshDevice("played-grammar-pronouns");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Replace_Subject_Personal_Pronoun", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun>();
+            var sentence = Get<Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.PPWord>(challenge, "current");
+            if (!challenge.GetComponent<CanvasGroup>().interactable || sentence == null) return false;
+            if (challenge.currentLevel < 2)
+            {
+                var template = challenge.currentLevel == 0 ? challenge.prefab : challenge.pieceDrag;
+                var pronoun = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == sentence.correct) == right);
+                if (pronoun == null) return false;
+                if (challenge.currentLevel == 0) pronoun.GetComponent<Button>().onClick.Invoke();
+                else Drop(pronoun, challenge.pieceLeft.GetComponent<BoxCollider2D>());
+                return true;
+            }
+            if (!challenge.uiInput.interactable) return false;
+            challenge.uiInput.text = right ? sentence.GetCorrect() : "x";
+            challenge.ValidateTextInput();
             return true;
         }, 40), posts: false);
 
