@@ -473,8 +473,9 @@ public static partial class Scenes
             chunk.obstacle.gameObject.AddComponent<BoxCollider>();
             chunk.obstacle.gameObject.tag = "HIT";
         }
-        // The r and gender words are dragged, their press and release heard by the word.
+        // The r, syllable-count and gender words are dragged, their press and release heard by the word.
         if (prefab.GetComponent<SSR2_Word>() is SSR2_Word rWord) Dragged(rWord);
+        if (prefab.GetComponent<LIN_KIN_Classify_Words_Syllables_Word>() is LIN_KIN_Classify_Words_Syllables_Word syllablesWord) Dragged(syllablesWord);
         if (prefab.GetComponent<UGW_Word>() is UGW_Word genderWord) Dragged(genderWord, nameof(Picked), nameof(Dropped));
         return prefab;
     }
