@@ -123,8 +123,14 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration) integration.dropZone.name = "DropDashed";
             // The nouns' shelf keeps its object template by name as it clears the copies.
             if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns) nouns.g01_shelfObject.name = "CLONE";
-            // The adjectives' description field holds its texts first, under its border.
-            if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives) adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
+            if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives)
+            {
+                // The description field holds its texts first, under its border; an adjective is dragged (its name heard as it is
+                // picked up, validated where it is let go); a character is chosen with a tap.
+                adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
+                Dragged(adjectives.s1_optPrefab.GetComponent<TaleCharacter_Option>(), nameof(AdjectivePicked), nameof(AdjectiveValidated));
+                adjectives.s2_characterPrefab.GetComponent<Button>().onClick.AddListener(Listener(adjectives.s2_characterPrefab.transform, nameof(CharacterTapped)));
+            }
             if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
             {
                 // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first;
@@ -887,7 +893,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Qualifying_Adjective_1"] = "stepsGameObjects[3]; s1_cardPrefab/Grid: GridLayoutGroup; s1_cardPrefab/Grid/Adjective/Text: Text; " +
             "s1_cardPrefab: inactive Image BoxCollider2D TaleCharacter_Card; s1_cardPrefab/qualifyOpt/Text: Text; s1_optPrefab: inactive BoxCollider2D TaleCharacter_Option; " +
             "s1_optPrefab/..: GridLayoutGroup; s2_box: GridLayoutGroup; s2_confirmButton: Image Button; s2_confirmButton/Text: Text; s3_confirmButton: Image Button; " +
-            "s3_confirmButton/Text: Text; s2_characterPrefab: inactive Image; s2_characterPrefab/..: GridLayoutGroup",
+            "s3_confirmButton/Text: Text; s2_characterPrefab: inactive Image Button; s2_characterPrefab/..: GridLayoutGroup",
         ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
             "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
         ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
@@ -1158,6 +1164,9 @@ public static partial class Scenes
     static void PronounTapped(Transform option) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.ValidateOption(option);
     static void PronounPicked(UniversalDragNDrop piece, UniversalDragNDrop drag) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.PlaySound(piece.transform);
     static void AdjectiveTapped(Transform option) => Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly.instance.OnButtonPress(option);
+    static void AdjectivePicked(TaleCharacter_Option adjective, UniversalDragNDrop drag) => adjective.PlayName();
+    static void AdjectiveValidated(TaleCharacter_Option adjective, UniversalDragNDrop drag) => adjective.Validate();
+    static void CharacterTapped(Transform character) => Challenge_LIN_VIS_Qualifying_Adjective_1.instance.Phase2_SetCharacterSelection(character);
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
     static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");

@@ -276,8 +276,9 @@ public class PlayedGrammarTests
     // a challenge that posts none, the app refreshes the child's progress from the server as Main opens, and a card opened in
     // that same instant has its challenge's data replaced by the refresh (its exit then throws at Children.cs:287). The
     // demonstratives' picture cards, then phrase pills, then the adjective typed; the words sorted into their numbered boxes;
-    // the qualifying adjectives' buttons; the personal pronouns tapped, dragged and typed; the crossword's clue tapped, then
-    // its word typed a letter at a time (in Spanish, the crossword's language).
+    // the qualifying adjectives' buttons; the personal pronouns tapped, dragged and typed; the tale's adjectives and
+    // descriptions; the crossword's clue tapped, then its word typed a letter at a time (in Spanish, the crossword's
+    // language).
     [Fact]
     public void TheChallengesThatRecordNoAnswerPlayToTheirEnd()
     {
@@ -355,6 +356,39 @@ public class PlayedGrammarTests
             if (!challenge.uiInput.interactable) return false;
             challenge.uiInput.text = right ? sentence.GetCorrect() : "x";
             challenge.ValidateTextInput();
+            return true;
+        }, 40), posts: false);
+
+        // The qualifying adjectives dragged onto their characters' cards; a character chosen and described (too few words
+        // first, which its button refuses), then a longer description; each confirmed and saved with two presses.
+        Play.FreshDevice("played-grammar-tale");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Qualifying_Adjective_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Qualifying_Adjective_1>();
+            if (challenge.currentLevel == 0)
+            {
+                foreach (var adjective in Object.FindObjectsOfType<TaleCharacter_Option>())
+                    foreach (var card in Object.FindObjectsOfType<TaleCharacter_Card>())
+                        if (Get<TaleCharacter>(card, "taleCharacter").adjectives.Contains(adjective.id) == right)
+                        {
+                            Drop(adjective, card.GetComponent<BoxCollider2D>());
+                            return true;
+                        }
+                return false;
+            }
+            var characters = challenge.s2_characterPrefab.transform.parent;
+            if (challenge.currentLevel == 1 && characters.gameObject.activeSelf)
+            {
+                characters.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf)?.GetComponent<Button>().onClick.Invoke();
+                return false;
+            }
+            var text = challenge.currentLevel == 1 ? challenge.s2_textInput : challenge.s3_textInput;
+            var confirm = (challenge.currentLevel == 1 ? challenge.s2_confirmButton : challenge.s3_confirmButton).GetComponent<Button>();
+            if (!text.gameObject.activeInHierarchy || !confirm.interactable) return false;
+            text.text = right ? "a b c d e f g" : "a b";
+            confirm.onClick.Invoke();
+            if (right) confirm.onClick.Invoke();
             return true;
         }, 40), posts: false);
 
