@@ -239,9 +239,9 @@ public class PlayedGrammarTests
         return true;
     }, 40);
 
-    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the Fl words' cards, and the
-    // element group's cards in Spanish (a language it is listed in); a relation's lines drawn (the picture's handle pressed,
-    // the vowel's entered, the pointer released).
+    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the Fl words' cards, and in
+    // Spanish the ñ words', the vowel words' and the element group's cards; a relation's lines drawn (the picture's handle
+    // pressed, the vowel's entered, the pointer released).
     [Fact]
     public void TheCardAndRelationChallengesPlayToTheirEnd()
     {
@@ -267,9 +267,15 @@ public class PlayedGrammarTests
             return true;
         }, 1));
 
+        // The challenges whose code judges a card by its Spanish name (a name holding "ñ"; a name starting with the vowel),
+        // listed in Spanish only, and the element group, in Spanish.
         Play.FreshDevice("played-grammar-cards-es");
         Play.ParentInMain("ES");
-        Play.ToTheEnd("LIN_VIS_Select_Element_Group_1", Cards(false));
+        foreach (var slug in new[] { "LIN_VIS_Read_Words_1", "LIN_VIS_Recognize_Words_1", "LIN_VIS_Select_Element_Group_1" })
+        {
+            Assert.False(Play.Activity(slug).EnableForLanguage("EN"));
+            Play.ToTheEnd(slug, Cards(false));
+        }
     }
 
     // The challenges that record no answer (their UNAME_AC is "", so they post no attempt), each on a device of its own: after
