@@ -40,8 +40,8 @@ public class PlayedGrammarTests
         drag.OnPointerUp(Pointer);
     }
 
-    // The underlined word (its slider slid full), the professions', synonyms' and riddles' option buttons, the pronouns and the
-    // common and proper nouns selected in their text, and the demonstratives' cards, pills and typed adjective.
+    // The underlined word (its slider slid full), the professions', synonyms' and riddles' option buttons, the DR phrases'
+    // true and false, and the pronouns and the common and proper nouns selected in their text.
     [Fact]
     public void TheUnderlinedAndTappedWordChallengesPlayToTheirEnd()
     {
@@ -111,6 +111,14 @@ public class PlayedGrammarTests
             }
             return false;
         }));
+        // The DR phrases' true and false buttons.
+        Play.ToTheEnd("LIN_VIS_Read_Words_DR_1", Child(right =>
+        {
+            var row = Object.FindObjectsOfType<LVRW_DR1_Block>().FirstOrDefault(b => b.btnTrue.interactable);
+            if (row == null) return false;
+            (Get<bool>(row, "correct") == right ? row.btnTrue : row.btnFalse).onClick.Invoke();
+            return true;
+        }, 40));
         Play.ToTheEnd("LIN_VIS_Riddle_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Riddle_1>();
@@ -121,31 +129,11 @@ public class PlayedGrammarTests
             option.GetComponent<Button>().onClick.Invoke();
             return true;
         }, 40));
-        // The demonstratives' picture cards, then phrase pills, then the adjective typed (no attempt: its UNAME_AC is "").
-        Play.ToTheEnd("LIN_VIS_Select_Demonstrative_Adjectives", Child(right =>
-        {
-            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Select_Demonstrative_Adjectives>();
-            var word = Get<Challenge_LIN_VIS_Select_Demonstrative_Adjectives.DemoAdjWord>(challenge, "current");
-            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || word == null) return false;
-            if (challenge.currentLevel == 2)
-            {
-                if (!challenge.uiInput.interactable) return false;
-                // The last round's answer erased, then the answer typed.
-                challenge.uiInput.text = "";
-                challenge.uiInput.text = right ? word.GetAdjective() : new string('x', word.GetAdjective().Length);
-                return true;
-            }
-            var template = challenge.currentLevel == 0 ? challenge.prefabCard : challenge.prefabTextPill;
-            var answer = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word.correctCurrent?.id) == right);
-            if (answer == null) return false;
-            answer.GetComponent<Button>().onClick.Invoke();
-            return true;
-        }, 40), posts: false);
     }
 
     // The singular and plural words dropped in their number's bucket and in their phrase, the CL syllables dropped in
-    // their word, the r and gender words dropped in their buckets, the sentence's words on their slots and the sorted words in
-    // their boxes.
+    // their word, the r and gender words dropped in their buckets, the sentence's words on their slots, the GL words on their
+    // picture and the cards on their description.
     [Fact]
     public void TheDroppedWordChallengesPlayToTheirEnd()
     {
@@ -203,6 +191,24 @@ public class PlayedGrammarTests
                     }
             return false;
         }, 40));
+        // The GL words dropped on the picture, and the cards dropped on their description.
+        Play.ToTheEnd("LIN_VIS_Read_Words_GL_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Read_Words_GL_1>();
+            var word = Object.FindObjectsOfType<LVRW_GL_Opt>().FirstOrDefault(o => (o.id == challenge.prefabDrop.name) == right);
+            if (word == null) return false;
+            Assert.NotEqual("", word.uiTexts[0].text);
+            Drop(word, challenge.prefabDrop.GetComponent<BoxCollider2D>());
+            return true;
+        }, 40));
+        Play.ToTheEnd("LIN_VIS_Read_Description_Word_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Read_Description_Word_1>();
+            var card = Object.FindObjectsOfType<Read_Description_Drag>().FirstOrDefault(o => (o.id == challenge.rdp2.id) == right);
+            if (!challenge.rdp2.bc2D.enabled || !challenge.gameZone.interactable || card == null) return false;
+            Drop(card, challenge.rdp2.bc2D);
+            return true;
+        }, 40));
         // The gender words dropped in their gender's bucket, then the pills tapped.
         Play.ToTheEnd("LIN_VIS_Use_Gender_Words_1", Child(right =>
         {
@@ -221,22 +227,6 @@ public class PlayedGrammarTests
                     }
             return false;
         }, 40));
-        // The words sorted into their numbered boxes (no attempt: its UNAME_AC is ""; last, as a challenge that records no
-        // answer leaves the next one's exit throwing at Children.cs:287).
-        Play.ToTheEnd("LIN_VIS_Sort_Alpha", Child(right =>
-        {
-            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Sort_Alpha>();
-            if (challenge.GetComponent<CanvasGroup>().alpha < 1) return false;
-            var boxes = challenge.prefabDropBox.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
-            foreach (var word in Object.FindObjectsOfType<Sort_Alpha_Option>())
-                foreach (var box in boxes)
-                    if ((box.name == word.sortWord.id) == right)
-                    {
-                        Drop(word, box.GetComponent<BoxCollider2D>());
-                        return true;
-                    }
-            return false;
-        }, 40), posts: false);
     }
 
     /// <summary>A child's taps on the answer cards (twice on a card that asks for confirmation: chosen, then confirmed).</summary>
@@ -249,9 +239,9 @@ public class PlayedGrammarTests
         return true;
     }, 40);
 
-    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the element group's cards and the
-    // (Spanish) crossword in Spanish (a language the element group is listed in); a relation's lines drawn (the picture's handle pressed, the vowel's entered,
-    // the pointer released).
+    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the Fl words' cards, and in
+    // Spanish the ñ words', the vowel words' and the element group's cards; a relation's lines drawn (the picture's handle
+    // pressed, the vowel's entered, the pointer released).
     [Fact]
     public void TheCardAndRelationChallengesPlayToTheirEnd()
     {
@@ -260,6 +250,7 @@ public class PlayedGrammarTests
 
         foreach (var slug in new[] { "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1", "LIN_VIS_Select_Image_Article_1" })
             Play.ToTheEnd(slug, Cards(true));
+        Play.ToTheEnd("LIN_VIS_Read_Words_Fl_1", Cards(false));
         var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
         Play.ToTheEnd("LIN_VIS_Vowel_Initial_Relation_1", Child(right =>
         {
@@ -276,11 +267,139 @@ public class PlayedGrammarTests
             return true;
         }, 1));
 
+        // The challenges whose code judges a card by its Spanish name (a name holding "ñ"; a name starting with the vowel),
+        // listed in Spanish only, and the element group, in Spanish.
         Play.FreshDevice("played-grammar-cards-es");
         Play.ParentInMain("ES");
-        Play.ToTheEnd("LIN_VIS_Select_Element_Group_1", Cards(false));
-        // The crossword's clue tapped, then its word typed a letter at a time (a wrong word first; no attempt: its UNAME_AC
-        // is "").
+        foreach (var slug in new[] { "LIN_VIS_Read_Words_1", "LIN_VIS_Recognize_Words_1", "LIN_VIS_Select_Element_Group_1" })
+        {
+            Assert.False(Play.Activity(slug).EnableForLanguage("EN"));
+            Play.ToTheEnd(slug, Cards(false));
+        }
+    }
+
+    // The challenges that record no answer (their UNAME_AC is "", so they post no attempt), each on a device of its own: after
+    // a challenge that posts none, the app refreshes the child's progress from the server as Main opens, and a card opened in
+    // that same instant has its challenge's data replaced by the refresh (its exit then throws at Children.cs:287). The
+    // demonstratives' picture cards, then phrase pills, then the adjective typed; the words sorted into their numbered boxes;
+    // the qualifying adjectives' buttons; the personal pronouns tapped, dragged and typed; the tale's adjectives and
+    // descriptions; the crossword's clue tapped, then its word typed a letter at a time (in Spanish, the crossword's
+    // language).
+    [Fact]
+    public void TheChallengesThatRecordNoAnswerPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-grammar-demonstratives");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Select_Demonstrative_Adjectives", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Select_Demonstrative_Adjectives>();
+            var word = Get<Challenge_LIN_VIS_Select_Demonstrative_Adjectives.DemoAdjWord>(challenge, "current");
+            if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || word == null) return false;
+            if (challenge.currentLevel == 2)
+            {
+                if (!challenge.uiInput.interactable) return false;
+                // The last round's answer erased, then the answer typed.
+                challenge.uiInput.text = "";
+                challenge.uiInput.text = right ? word.GetAdjective() : new string('x', word.GetAdjective().Length);
+                return true;
+            }
+            var template = challenge.currentLevel == 0 ? challenge.prefabCard : challenge.prefabTextPill;
+            var answer = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word.correctCurrent?.id) == right);
+            if (answer == null) return false;
+            answer.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40), posts: false);
+
+        Play.FreshDevice("played-grammar-sort");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Sort_Alpha", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Sort_Alpha>();
+            if (challenge.GetComponent<CanvasGroup>().alpha < 1) return false;
+            var boxes = challenge.prefabDropBox.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToArray();
+            foreach (var word in Object.FindObjectsOfType<Sort_Alpha_Option>())
+                foreach (var box in boxes)
+                    if ((box.name == word.sortWord.id) == right)
+                    {
+                        Drop(word, box.GetComponent<BoxCollider2D>());
+                        return true;
+                    }
+            return false;
+        }, 40), posts: false);
+
+        Play.FreshDevice("played-grammar-adjectives");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Use_Qualifying_Adjectives_Correctly", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly>();
+            var word = Get<Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly.QAdjWord>(challenge, "current");
+            if (!challenge.GetComponent<CanvasGroup>().interactable || word == null) return false;
+            var option = challenge.prefab.transform.parent.Cast<Transform>()
+                .FirstOrDefault(t => t.gameObject.activeSelf && word.options.Any(o => o.id == t.name && o.correct) == right);
+            if (option == null) return false;
+            option.GetComponent<Button>().onClick.Invoke();
+            return true;
+        }, 40), posts: false);
+
+        // The personal pronouns' buttons, then pronouns dragged onto the sentence, then the pronoun typed (the keyboard's Done,
+        // an end of edit the stand-in's input field does not raise, calls ValidateTextInput).
+        Play.FreshDevice("played-grammar-pronouns");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Replace_Subject_Personal_Pronoun", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun>();
+            var sentence = Get<Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.PPWord>(challenge, "current");
+            if (!challenge.GetComponent<CanvasGroup>().interactable || sentence == null) return false;
+            if (challenge.currentLevel < 2)
+            {
+                var template = challenge.currentLevel == 0 ? challenge.prefab : challenge.pieceDrag;
+                var pronoun = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == sentence.correct) == right);
+                if (pronoun == null) return false;
+                if (challenge.currentLevel == 0) pronoun.GetComponent<Button>().onClick.Invoke();
+                else Drop(pronoun, challenge.pieceLeft.GetComponent<BoxCollider2D>());
+                return true;
+            }
+            if (!challenge.uiInput.interactable) return false;
+            challenge.uiInput.text = right ? sentence.GetCorrect() : "x";
+            challenge.ValidateTextInput();
+            return true;
+        }, 40), posts: false);
+
+        // The qualifying adjectives dragged onto their characters' cards; a character chosen and described (too few words
+        // first, which its button refuses), then a longer description; each confirmed and saved with two presses.
+        Play.FreshDevice("played-grammar-tale");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Qualifying_Adjective_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Qualifying_Adjective_1>();
+            if (challenge.currentLevel == 0)
+            {
+                foreach (var adjective in Object.FindObjectsOfType<TaleCharacter_Option>())
+                    foreach (var card in Object.FindObjectsOfType<TaleCharacter_Card>())
+                        if (Get<TaleCharacter>(card, "taleCharacter").adjectives.Contains(adjective.id) == right)
+                        {
+                            Drop(adjective, card.GetComponent<BoxCollider2D>());
+                            return true;
+                        }
+                return false;
+            }
+            var characters = challenge.s2_characterPrefab.transform.parent;
+            if (challenge.currentLevel == 1 && characters.gameObject.activeSelf)
+            {
+                characters.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf)?.GetComponent<Button>().onClick.Invoke();
+                return false;
+            }
+            var text = challenge.currentLevel == 1 ? challenge.s2_textInput : challenge.s3_textInput;
+            var confirm = (challenge.currentLevel == 1 ? challenge.s2_confirmButton : challenge.s3_confirmButton).GetComponent<Button>();
+            if (!text.gameObject.activeInHierarchy || !confirm.interactable) return false;
+            text.text = right ? "a b c d e f g" : "a b";
+            confirm.onClick.Invoke();
+            if (right) confirm.onClick.Invoke();
+            return true;
+        }, 40), posts: false);
+
+        Play.FreshDevice("played-grammar-crossword");
+        Play.ParentInMain("ES");
         Play.ToTheEnd("LIN_VIS_Write_Nouns_4", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Write_Nouns_4>();
