@@ -264,4 +264,39 @@ public class PlayedMathNatureTests
         });
         Assert.Equal(7, notes);
     }
+
+    // The first Master Pieces, a free painting with no completed screen of its own: its masterpieces folder, a template of
+    // it, a stroke painted, the camera tool saving the picture; its exit goes back to Main and posts the attempt.
+    [Fact]
+    public void TheMasterPiecesPaintATemplateAndCloseToMain()
+    {
+        Play.FreshDevice("master-pieces");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        int before = Servers.Server.Requests.Count;
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("VIS_KIN_1_Master_Pieces"), true);
+        Run.Until(() => Object.FindObjectOfType<Challenge_VIS_KIN_1_Master_Pieces>() != null, 30);
+        var pieces = Object.FindObjectOfType<Challenge_VIS_KIN_1_Master_Pieces>();
+        Host.Run(2);
+        Object.FindObjectsOfType<UITemplateDrawOptionFolder>().First(f => f.idImage == "template_masterpieces_1").Touch();
+        Host.Run(2);
+        Object.FindObjectsOfType<UITemplateDrawOption>().First(o => o.type == TypeTemplateOption.SINGLE_DRAW).Touch();
+        Host.Run(2);
+        Input.SetMouseButton(0, true);
+        for (int i = 0; i < 30; i++)
+        {
+            Input.SetMousePosition(new Vector3(Screen.width / 2 + i * 5, Screen.height / 2, 0));
+            Host.Frame();
+        }
+        Input.SetMouseButton(0, false);
+        var tools = (GameObject)Get(pieces, "toolBar");
+        tools.GetComponent<ToolBar>().SetTool(tools.transform.Find("camera").GetComponent<ToolButton>());
+        Host.Run(60);
+        Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "PleIQ", "pleiq_draw.png")));
+
+        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
+        exceptions.None();
+        Assert.Contains("POST /challenge_attempts", Servers.Server.Requests.Skip(before).ToArray());
+    }
 }
