@@ -299,4 +299,62 @@ public class PlayedMathNatureTests
         exceptions.None();
         Assert.Contains("POST /challenge_attempts", Servers.Server.Requests.Skip(before).ToArray());
     }
+
+    // The animals' count: a number card that is not the animals' count, then the right one each round (a card is touched
+    // through its event trigger, once the canvas takes touches and the cards are set up).
+    [Fact]
+    public void TheAnimalsCountPlaysToItsEnd()
+    {
+        Play.FreshDevice("animals");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MAT_NAT_1_Animals", () =>
+        {
+            var animals = Object.FindObjectOfType<Challenge_MAT_NAT_1_Animals>();
+            if (animals == null || !((UnityEngine.UI.GraphicRaycaster)Get(animals, "canvasRaycaster")).enabled) return;
+            var cards = Object.FindObjectsOfType<Challenge_MAT_NAT_1_Animals_Card>();
+            if (cards.Length == 0 || cards.Any(c => c.sounds == null)) return;
+            var card = cards.FirstOrDefault(c => (c.name == Get(animals, "numberCorrect").ToString()) == wrong);
+            if (card == null) return;
+            wrong = true;
+            card.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        });
+    }
+
+    // The recycling island: a residue touched (the engine's mouse hit), which the companion fetches; it is dragged over a
+    // container of another kind (entering its trigger) and let go, then over its own kind's each time.
+    [Fact]
+    public void TheRecyclingIslandPlaysToItsEnd()
+    {
+        Play.FreshDevice("recycling");
+        Play.ParentInMain();
+        bool wrong = false;
+        NAT_KIN_1_Recycle.Trash2D held = null;
+        Collider over = null;
+        Play.ToTheEnd("NAT_KIN_1_Recycle", () =>
+        {
+            var recycle = Object.FindObjectOfType<Challenge_NAT_KIN_1_Recycle>();
+            if (recycle == null) return;
+            if (held != null)
+            {
+                Call(held, "OnMouseUp");
+                Call(held, "OnTriggerExit", over);
+                held = null;
+                return;
+            }
+            var residue = Object.FindObjectOfType<NAT_KIN_1_Recycle.Trash2D>();
+            if (residue != null)
+            {
+                var container = Object.FindObjectsOfType<NAT_KIN_1_Recycle.Container>().FirstOrDefault(c => (c.type == residue.type) == wrong);
+                if (container == null) return;
+                wrong = true;
+                Call(residue, "OnMouseDown");
+                Call(residue, "OnTriggerEnter", over = container.GetComponent<Collider>());
+                held = residue;
+                return;
+            }
+            var touched = Object.FindObjectOfType<NAT_KIN_1_Recycle.Trash>();
+            if (!recycle.comp.isBussy() && touched != null) Call(touched, "OnMouseDown");
+        });
+    }
 }
