@@ -357,4 +357,35 @@ public class PlayedMathNatureTests
             if (!recycle.comp.isBussy() && touched != null) Call(touched, "OnMouseDown");
         });
     }
+
+    // The cells: a cell taken (the engine's mouse hit) and dragged onto another (its trigger), first two whose sum passes the
+    // number asked for, as soon as there are such, then two whose sum does not, until the number is made.
+    [Fact]
+    public void TheCellsPlayToTheirEnd()
+    {
+        Play.FreshDevice("cells");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MAT_NAT_1_Cells", () =>
+        {
+            var game = Object.FindObjectOfType<Challenge_MAT_NAT_1_Cells>();
+            if (game == null || Get(game, "dragging") != null) return;
+            Input.SetMouseButton(0, false);
+            if ((bool)Get(game, "mixingCells")) return;
+            int Number(Cells.CollisionDetector cell) => int.Parse(cell.GetComponentInChildren<TextMesh>().text);
+            var cells = Object.FindObjectsOfType<Cells.CollisionDetector>().Where(c => !c.removed && c.GetComponent<Collider>().enabled &&
+                int.TryParse(c.GetComponentInChildren<TextMesh>()?.text, out _)).ToArray();
+            var pairs = cells.SelectMany(a => cells.Where(b => b != a).Select(b => (a, b))).ToArray();
+            var over = pairs.Where(p => Number(p.a) + Number(p.b) > game.targetValue).ToArray();
+            var (dragged, onto) = !wrong && over.Length > 0 ? over[0] : pairs.FirstOrDefault(p => Number(p.a) + Number(p.b) <= game.targetValue);
+            if (dragged == null) return;
+            wrong |= over.Length > 0;
+            var drag = dragged.GetComponent<Cells.DragObject>();
+            Call(drag, "OnMouseDown");
+            Input.SetMouseButton(0, true);
+            Input.SetMousePosition(Camera.main.WorldToScreenPoint(onto.transform.position));
+            Call(drag, "OnMouseDrag");
+            Call(dragged, "OnTriggerEnter", onto.GetComponent<Collider>());
+        });
+    }
 }
