@@ -388,4 +388,24 @@ public class PlayedMathNatureTests
             Call(dragged, "OnTriggerEnter", onto.GetComponent<Collider>());
         });
     }
+
+    // The balloons: a balloon of another colour or shape, then the balloons asked for (the engine's mouse hit on each),
+    // while the balloons take touches and no instruction is playing.
+    [Fact]
+    public void TheBalloonsPlayToTheirEnd()
+    {
+        Play.FreshDevice("balloons");
+        Play.ParentInMain();
+        bool wrong = false;
+        int frames = 0;
+        Play.ToTheEnd("MAT_VIS_1_Balloons", () =>
+        {
+            var game = Object.FindObjectOfType<Challenge_MAT_VIS_1_Balloons>();
+            if (game == null || game.DISABLE_TOUCH || Challenge_MAT_VIS_1_Balloons.playingInstrucction || ++frames % 10 != 0) return;
+            var balloon = Object.FindObjectsOfType<Balloon>().FirstOrDefault(b => Get(b, "challenge") != null && !(bool)Get(b, "touch") && (bool)Get(b, "correct") == wrong);
+            if (balloon == null) return;
+            wrong = true;
+            Call(balloon, "OnMouseDown");
+        });
+    }
 }
