@@ -1049,6 +1049,11 @@ public static partial class Scenes
     static void Tracing(Challenge_C2 tracing)
     {
         tracing.gameObject.name = "CanvasChallengeDoubleView";
+        // Its companion on the canvas (found by name), animated, wearing its accessories, who says the congratulations.
+        tracing.companion.name = "companion_in_canvas";
+        tracing.companion.AddComponent<Animator>();
+        tracing.companion.AddComponent<AudioSource>();
+        foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(tracing.companion, type), 0);
         var letter = Template("LetterCanvas").AddComponent<LetterCanvas>();
         var draw = Child(letter.gameObject, "DrawCanvas").AddComponent<Challenge_C2_Draw>();
         draw.letter_image = Child(letter.gameObject, "ImageLetter").AddComponent<RawImage>();
