@@ -394,6 +394,14 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The cursive letters' uppercase scene traces the capitals.
+            if (challenge is Challenge_KIN_LIN_Cursive_Letters_Lower cursive && scene.EndsWith("_Upper")) cursive.typeCursiveLetter = CURSIVE_LETTER.UPPER;
+            // The cursive letters' picker: its letter button (drawn with the letter's picture) waits hidden.
+            if (Get(challenge, "uIGridCursivesLetters") is UIGridCursivesLetters picker)
+            {
+                picker.letterButtonPrefab.image = picker.letterButtonPrefab.gameObject.AddComponent<Image>();
+                picker.letterButtonPrefab.gameObject.SetActive(false);
+            }
             // The initial letter's words: the scene names the activity its class plays.
             if (challenge is Challenge_LIN_VIS_Association_Initial_Letter_Word_4 letterWords)
                 letterWords.slug = (Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug), scene.Substring("Challenge_".Length));
@@ -864,6 +872,11 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
             "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
         ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
+        // The free tracing's helper circle at a stroke's end is animated.
+        // The cursive letters' camera, which a level's celebration takes as the challenge's 3D camera.
+        ["Challenge_KIN_LIN_Cursive_Letters_Lower"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
+        ["Challenge_KIN_LIN_Cursive_Letters_Pair"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
+        ["Challenge_KIN_VIS_Pattern_Trace_1"] = "dynamic/helperCircle: Animator",
         // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
         // on its first child.
         ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),

@@ -454,4 +454,77 @@ public class PlayedMathNatureTests
             Input.SetMousePosition(OnScreen(Vector2.Lerp(stroke[along / 5], stroke[along / 5 + 1], (along % 5 + 1) / 5f)));
         });
     }
+
+    // A free tracing's child: on the canvas's drawing state, a stroke is started on the stroke's first point and dragged far
+    // away first, then each stroke is followed to its end with the pointer held (the canvas reads the mouse).
+    sealed class FreeTracer
+    {
+        bool wrong;
+        int along;
+
+        static object Field(object o, string name)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) is FieldInfo f) return f.GetValue(o);
+            return null;
+        }
+
+        public void Touch()
+        {
+            var tracing = Object.FindObjectsOfType<DynamicFreeTracing>().FirstOrDefault(d => d.isActiveAndEnabled && Field(d, "stateMachine") != null);
+            var state = tracing == null ? null : Field(Field(tracing, "stateMachine"), "state");
+            bool drawing = state?.GetType().Name == "DrawingState" && (bool)Field(state, "drawing");
+            if (state?.GetType().Name != "DrawingState" || !drawing && Input.GetMouseButton(0))
+            {
+                Input.SetMouseButton(0, false);
+                return;
+            }
+            var stroke = ((Vector2[][])Field(tracing, "pattern"))[(int)Field(state, "strokeIndex")];
+            Call(tracing, "ComputeScreenRect");
+            var area = (Rect)Field(tracing, "screenRec");
+            float ax = (float)Field(tracing, "aspectRatioX"), ay = (float)Field(tracing, "aspectRatioY");
+            Vector3 OnScreen(Vector2 p) => new Vector3(p.x / ax * area.width + area.x, p.y / ay * area.height + area.y, 0);
+            if (!drawing)
+            {
+                Input.SetMousePosition(OnScreen(stroke[0]));
+                Input.SetMouseButton(0, true);
+                along = 0;
+            }
+            else if (!wrong)
+            {
+                Input.SetMousePosition(OnScreen(stroke[0]) + new Vector3(area.width / 2, area.height / 2, 0));
+                wrong = true;
+            }
+            else
+            {
+                int at = Mathf.Min(++along, (stroke.Length - 1) * 3);
+                Input.SetMousePosition(OnScreen(Vector2.Lerp(stroke[at / 3], stroke[Mathf.Min(at / 3 + 1, stroke.Length - 1)], at % 3 / 3f)));
+            }
+        }
+    }
+
+    // The cursive letters, capital and small, and the vowels' pairs: the first letter of the picker (the pairs' card grid)
+    // tapped, then its strokes traced, one wrong first.
+    [Fact]
+    public void TheCursiveLettersPlayToTheirEnd()
+    {
+        Play.FreshDevice("cursive");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "KIN_LIN_Cursive_Letters_Uppercase", "KIN_LIN_Cursive_Letters_Lowercase", "KIN_LIN_Cursive_Letters_Pair_Vocals" })
+        {
+            var tracer = new FreeTracer();
+            bool picked = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                var letter = Object.FindObjectOfType<UIGridCursivesLetters>()?.GetComponentsInChildren<UnityEngine.UI.Button>().FirstOrDefault(b => b.interactable) ??
+                    Object.FindObjectsOfType<UIGridGenericCard>().Select(c => c.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null && b.interactable && b.isActiveAndEnabled);
+                if (letter != null && !picked)
+                {
+                    picked = true;
+                    letter.onClick.Invoke();
+                }
+                tracer.Touch();
+            });
+        }
+    }
 }
