@@ -525,6 +525,8 @@ public static partial class Scenes
             }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
+            // The F words' colour (white), as a colour and as the hex its syllables' rich text takes.
+            if (challenge is Challenge_LIN_VIS_Read_Words_F_1 readF) { readF.colors = new Color32[] { Color.white }; readF.hexColors = new[] { "FFFFFF" }; }
             // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 || challenge is Challenge_LIN_VIS_Select_Words_RR_1
                 || challenge is Challenge_LIN_VIS_Select_Image_Article_1 || challenge is Challenge_LIN_VIS_Read_Words_Fl_1)
