@@ -14,21 +14,22 @@ public class PlayedSyllablesTests
         bool wrong = false;
         return () =>
         {
-            var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction).ToArray();
+            var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction && !c.IsDone()).ToArray();
             var card = wrong ? cards.FirstOrDefault(c => c.IsCorrect()) : cards.FirstOrDefault(c => !c.IsCorrect());
             wrong |= card != null;
             card?.OnPointerDown(null);
         };
     }
 
-    // The syllabic manipulation's and the phonemic integration's cards (the word left, the word heard).
+    // The syllabic manipulation's, the phonemic integration's and the vowel sequence's cards (the word left, the word heard, the word
+    // with the same vowels).
     [Fact]
     public void TheCardChallengesPlayToTheirEnd()
     {
         Play.FreshDevice("syllable-cards");
         Play.ParentInMain();
 
-        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1" })
+        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Vowel_Sequence_1" })
             Play.ToTheEnd(slug, WrongThenRightCards());
     }
 
@@ -156,5 +157,43 @@ public class PlayedSyllablesTests
                 aimed = bubble;
             }, posts: slug != "LIN_VIS_Capture_Final_Syllable_2");
         }
+    }
+
+    // The initial consonant grid: the first open letter of the grid, then its rounds' cards (a wrong one first); the grid
+    // hides the exit button while it plays, so the child leaves from the completed screen.
+    [Fact]
+    public void TheInitialConsonantGridPlaysToItsEnd()
+    {
+        Play.FreshDevice("consonant-grid");
+        Play.ParentInMain();
+
+        var cards = WrongThenRightCards();
+        UIGridGenericCard letter = null;
+        Play.ToTheEnd("LIN_VIS_Grid_Initial_Consonantal_1", () =>
+        {
+            if (letter != null) { cards(); return; }
+            letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(g => g.GetComponent<UnityEngine.UI.Button>().interactable);
+            letter?.Select();
+        }, exit: () =>
+        {
+            Run.Until(() => Object.FindObjectOfType<ChallengeLevelCompleted>() != null);
+            Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
+        });
+    }
+
+    // The medial and final syllables (the initial syllable's class): the card whose word holds the syllable, a wrong card
+    // first. The medial one takes every word's second syllable, so it is listed (and played) in Spanish and Portuguese,
+    // whose words have one; English has one-syllable words among them (Challenge_LIN_VIS_Positions_Syllable_1.cs:720).
+    [Fact]
+    public void TheMedialAndFinalSyllablesPlayToTheirEnd()
+    {
+        Play.FreshDevice("final-syllable");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_Final_Syllable_1", WrongThenRightCards());
+
+        Play.FreshDevice("medial-syllable");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Medial_Syllable_1").EnableForLanguage("EN"));
+        Play.ToTheEnd("LIN_VIS_Medial_Syllable_1", WrongThenRightCards());
     }
 }
