@@ -126,7 +126,7 @@ public class HubChallengeTests
         "LIN_MAT_Count_Syllables_2", "LIN_MAT_Count_Syllables_3", "LIN_MAT_Count_Syllables_Filling_1",
         "LIN_MAT_Count_Syllables_Filling_2", "LIN_MAT_Count_Syllables_Filling_3", "LIN_VIS_Identify_Hiatus_Words",
         "LIN_VIS_Identify_Serious_Words", "LIN_VIS_Associate_Articles_1", "LIN_VIS_Identify_Verb_Time",
-        "LIN_VIS_Complete_Word_1", "LIN_VIS_Association_Initial_Letter_Word_4", "LIN_VIS_Completed_Words_Bl_1",
+        "LIN_VIS_Complete_Word_1", "LIN_VIS_Association_Initial_Letter_Word_4",
         "LIN_VIS_Form_Words_Contain_1", "LIN_VIS_Identifies_Synonyms_1", "LIN_VIS_Complete_Word_CR_1",
         "LIN_VIS_Identify_Verb_Tenses_1", "LIN_VIS_Article_Definite_Indefinite", "LIN_VIS_Correct_Use_AHA",
         "LIN_VIS_Identify_Esdrujulas_Words", "LIN_VIS_Apply_Rules_NV_DV_BV_Venir", "LIN_VIS_Identify_Article_1",
@@ -177,6 +177,7 @@ public class HubChallengeTests
 
     // The element group challenge finds its right card by the word's name in the app's language, from the Spanish and
     // Portuguese words its code lists: the catalogue has it in those languages, and in Spanish each round has its card.
+    // The bl words' challenge hides the bl syllable at a place its code gives for the Spanish words: Spanish only.
     [Fact]
     public void ASpanishAndPortugueseChallengeRunsInSpanish()
     {
@@ -184,6 +185,8 @@ public class HubChallengeTests
         Play.ParentInMain("ES");
         Assert.False(Play.Activity("LIN_VIS_Select_Element_Group_1").EnableForLanguage("EN"));
         OpenAndRun("LIN_VIS_Select_Element_Group_1");
+        Assert.False(Play.Activity("LIN_VIS_Completed_Words_Bl_1").EnableForLanguage("EN"));
+        OpenAndRun("LIN_VIS_Completed_Words_Bl_1");
     }
 
     // Opens a catalogue challenge, runs its first 300 frames with no exception and goes back to Main.
