@@ -196,4 +196,55 @@ public class PlayedSyllablesTests
         Assert.False(Play.Activity("LIN_VIS_Medial_Syllable_1").EnableForLanguage("EN"));
         Play.ToTheEnd("LIN_VIS_Medial_Syllable_1", WrongThenRightCards());
     }
+
+    // The alphabet spiral: the rider runs into an obstacle (a wrong move), the Play button starts a new ride, and the rider
+    // picks the letters up one by one; the road grows as the rider enters its segments. Triggers as the engine raises them.
+    [Fact]
+    public void TheAlphabetSpiralPlaysToItsEnd()
+    {
+        Play.FreshDevice("alphabet-spiral");
+        Play.ParentInMain();
+
+        bool hit = false;
+        Play.ToTheEnd("LIN_VIS_1_Alphabet_Spiral", () =>
+        {
+            var spiral = Challenge_LIN_VIS_1_Alphabet_Spiral.instance;
+            if (spiral == null) return;
+            if (spiral.buttonPlay.activeInHierarchy) { spiral.buttonPlay.GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); return; }
+            if (spiral.gameStatus != Challenge_LIN_VIS_1_Alphabet_Spiral.GAME_STATUS.Playing) return;
+            var rider = Object.FindObjectOfType<SPI_Companion>();
+            var roads = Object.FindObjectsOfType<SPI_Chunk>();
+            var obstacle = roads.Select(r => r.obstacle).FirstOrDefault(o => o.gameObject.activeInHierarchy);
+            var letter = GameObject.Find("_letters").transform.Cast<Transform>().FirstOrDefault(l => l.gameObject.activeInHierarchy);
+            if (!hit && obstacle != null) { hit = true; rider.SendMessage("OnTriggerEnter", obstacle.GetComponent<Collider>()); }
+            else if (hit && letter != null) rider.SendMessage("OnTriggerEnter", letter.GetComponent<Collider>());
+            else rider.SendMessage("OnTriggerEnter", roads[0].GetComponent<Collider>());
+        });
+    }
+
+    // The vowel sequence cards (in Spanish, where the blanks are its words' vowels): a wrong letter dropped on the word, then
+    // each right letter dropped on its blank.
+    [Fact]
+    public void TheVowelSequenceCardsPlayToTheirEnd()
+    {
+        Play.FreshDevice("vowel-sequence-cards");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Vowel_Sequence_Cards_1").EnableForLanguage("EN"));
+
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Vowel_Sequence_Cards_1", () =>
+        {
+            var sequence = Object.FindObjectOfType<Challenge_LIN_VIS_Vowel_Sequence_Cards_1>();
+            if (sequence == null || !sequence.canMoveLetterPiece) return;
+            var pieces = Object.FindObjectsOfType<UILetterPiece>().Where(p => p.canDrag).ToArray();
+            var piece = pieces.FirstOrDefault(p => p.correctOption == wrong);
+            // A wrong letter goes onto a right letter's blank.
+            var blank = pieces.Where(p => p == piece || (!wrong && p.correctOption)).SelectMany(p => p.containersToFill).FirstOrDefault(c => c.GetComponent<UILetterPieceEmpty>() != null);
+            if (piece == null || blank == null) return;
+            wrong = true;
+            var drop = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = blank.position };
+            piece.OnDrag(drop);
+            piece.OnDrop(drop);
+        });
+    }
 }
