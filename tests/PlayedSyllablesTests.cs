@@ -21,15 +21,16 @@ public class PlayedSyllablesTests
         };
     }
 
-    // The syllabic manipulation's, the phonemic integration's and the vowel sequence's cards (the word left, the word heard, the word
-    // with the same vowels).
+    // The syllabic manipulation's, the phonemic integration's, the vowel sequence's and the objects' syllables' cards (the word
+    // left, the word heard, the word with the same vowels, the word a syllable and an object make).
     [Fact]
     public void TheCardChallengesPlayToTheirEnd()
     {
         Play.FreshDevice("syllable-cards");
         Play.ParentInMain();
 
-        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Vowel_Sequence_1" })
+        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Vowel_Sequence_1",
+                                     "LIN_VIS_Objects_Syllables_1" })
             Play.ToTheEnd(slug, WrongThenRightCards());
     }
 
