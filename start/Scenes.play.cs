@@ -190,6 +190,8 @@ public static partial class Scenes
                 challenge.sounds[2].clip = new AudioClip { name = "card_success" };
                 challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
             }
+            // The vowels' scratch card tells the challenge of its strokes; its second sound source plays the scratching.
+            if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) scratch.draw.callbackGameObject = scratch.gameObject;
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
@@ -882,6 +884,7 @@ public static partial class Scenes
         ["Challenge_VIS_KIN_Order_Size_Dogs_1"] = "arrowsTexts[2]",
         ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera",
         ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button",
+        ["Challenge_LIN_KIN_Vocal_Initial_1"] = "sounds[2]",
         ["Challenge_LIN_VIS_Memorice_Initial_Syllable_1"] = "gridLayout: AspectRatioFitter",
     };
 

@@ -248,4 +248,37 @@ public class PlayedSyllablesTests
             piece.OnDrop(drop);
         });
     }
+
+    // The vowels' scratch card: a short rub that uncovers too little, then each letter rubbed row by row (the pointer held
+    // down and moved over the card, clear of its edge) and let go.
+    [Fact]
+    public void TheVowelScratchCardPlaysToItsEnd()
+    {
+        Play.FreshDevice("vowel-scratch");
+        Play.ParentInMain();
+
+        int step = 0, strokes = 0;
+        Play.ToTheEnd("LIN_KIN_Vocal_Initial_1", () =>
+        {
+            var scratch = Object.FindObjectOfType<Challenge_LIN_KIN_Vocal_Initial_1>();
+            if (scratch == null || scratch.blockInteraction) return;
+            var card = scratch.draw.GetComponent<RectTransform>();
+            int brush = scratch.draw.brushSize, columns = (int)(card.sizeDelta.x / brush) - 1, rows = (int)(card.sizeDelta.y / brush) - 1;
+            if (scratch.draw.eventData == null)
+            {
+                step = 0;
+                scratch.draw.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = card.position });
+            }
+            else if (step == (strokes == 0 ? 5 : columns * rows))
+            {
+                strokes++;
+                scratch.draw.OnPointerUp(null);
+            }
+            else
+            {
+                scratch.draw.eventData.position = (Vector2)card.position - card.sizeDelta / 2 + new Vector2(step % columns + 0.5f, step / columns + 0.5f) * brush;
+                step++;
+            }
+        });
+    }
 }
