@@ -420,14 +420,25 @@ public static partial class Scenes
                 newWords.cardPrefab.AddComponent<Animator>();
                 newWords.canvasGroupFade = Enumerable.Range(0, 5).Select(i => Child(roots[0], "Fade" + i).AddComponent<CanvasGroup>()).ToArray();
             }
-            // The colouring challenges' two pictures side by side: each one's image, its place and its container.
+            // The colouring challenges' two pictures side by side: each one's image (which scales up while its word is read), its
+            // place and its container; the palette and the drawing bump when touched out of turn or filled.
             if (challenge is Challenge_LIN_VIS_Coloring_Syllables_1 || challenge is Challenge_LIN_VIS_Coloring_Consonantal_1 || challenge is Challenge_LIN_VIS_Coloring_Final_Syllable_1)
+            {
                 foreach (var (field, type) in new[] { ("images", typeof(RawImage)), ("split_rects", typeof(RectTransform)), ("containers", typeof(RectTransform)) })
                 {
                     var array = System.Array.CreateInstance(type, 2);
                     for (int i = 0; i < 2; i++) { var side = Child(roots[0], field + i); array.SetValue(side.GetComponent(type) ?? side.AddComponent(type), i); }
                     Set(challenge, field, array);
                 }
+                foreach (var image in (RawImage[])Get(challenge, "images")) image.gameObject.AddComponent<AnimatedScaleHL>();
+                foreach (var part in new[] { "colorPalette", "fillView" }) ((Component)Get(challenge, part)).gameObject.AddComponent<AnimatedScaleHL>();
+            }
+            // A word's syllables view: its syllable, a letter that animates, drawn with a font (the editor gives every text one).
+            foreach (var view in roots[0].GetComponentsInChildren<WordSyllabeView>(true))
+            {
+                if (view.syllabePrefab.font == null) view.syllabePrefab.font = new Font { name = "Arial" };
+                if (view.syllabePrefab.GetComponent<Count_Syllables_Letter>() == null) Serialized(Add(view.syllabePrefab.gameObject, "Count_Syllables_Letter"), 0);
+            }
             // A colour palette's swatch prefab (the drawing's and the colouring challenges'): its colour an image, its name a sound.
             foreach (var palette in roots[0].GetComponentsInChildren<Challenge_VIS_NAT_1.ColorPalette>(true))
             {

@@ -281,4 +281,54 @@ public class PlayedSyllablesTests
             }
         });
     }
+
+    // The colourings (syllables, consonants, final syllables): a picture touched before a colour, a wrong colour, the
+    // round's colour, the wrong picture (its word read out), the right one; then the child paints it, the pointer held down
+    // and moved over the drawing until it is filled. Each round once.
+    [Fact]
+    public void TheColouringsPlayToTheirEnd()
+    {
+        Play.FreshDevice("colourings");
+        Play.ParentInMain();
+        const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        object Field(object o, string name) => o.GetType().GetField(name, Fields).GetValue(o);
+
+        foreach (var slug in new[] { "LIN_VIS_Coloring_Syllables_1", "LIN_VIS_Coloring_Consonantal_1", "LIN_VIS_Coloring_Final_Syllable_1" })
+        {
+            bool pictureFirst = false, wrongColour = false, wrongPicture = false;
+            int colourRound = -1, pictureRound = -1, step = 0;
+            Play.ToTheEnd(slug, () =>
+            {
+                var colouring = Object.FindObjectsOfType<Challenge>().FirstOrDefault(c => c.GetType().Name == "Challenge_" + slug);
+                if (colouring == null) return;
+                var drawing = (Challenge_VIS_NAT_1.FillView)Field(colouring, "fillView");
+                int round = (int)Field(colouring, "current_step");
+                if (typeof(DDrawer).GetField("state", Fields).GetValue(drawing) != null)
+                {
+                    var area = SceneUtils.ComputeScreenRect(drawing.canvas_rt);
+                    Input.SetMousePosition(new Vector3(area.x + area.width * (step % 20 + 0.5f) / 20, area.y + area.height * (step / 20 % 20 + 0.5f) / 20));
+                    Input.SetMouseButton(0, step++ > 0);
+                    return;
+                }
+                step = 0;
+                Input.SetMouseButton(0, false);
+                var select = colouring.GetType().GetMethod("SelectImage");
+                if (!(bool)Field(colouring, "colorSelected"))
+                {
+                    if (!pictureFirst) { pictureFirst = true; select.Invoke(colouring, new object[] { 0 }); return; }
+                    if (colourRound == round) return;
+                    var colour = Object.FindObjectsOfType<Challenge_VIS_NAT_1.ColorButton>().FirstOrDefault(b => b.enabledB && b.correct == wrongColour);
+                    if (colour == null) return;
+                    if (wrongColour) colourRound = round;
+                    wrongColour = true;
+                    colour.OnClick();
+                    return;
+                }
+                if ((bool)Field(colouring, "selectingImage") || pictureRound == round) return;
+                if (wrongPicture) pictureRound = round;
+                select.Invoke(colouring, new object[] { (int)Field(colouring, wrongPicture ? "correctImage" : "wrongImage") });
+                wrongPicture = true;
+            });
+        }
+    }
 }
