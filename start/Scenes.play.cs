@@ -122,9 +122,24 @@ public static partial class Scenes
             // The syllabic integration's drop zone, which its pieces know by name.
             if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration) integration.dropZone.name = "DropDashed";
             // The nouns' shelf keeps its object template by name as it clears the copies.
-            if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns) nouns.g01_shelfObject.name = "CLONE";
-            // The adjectives' description field holds its texts first, under its border.
-            if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives) adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
+            if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns)
+            {
+                nouns.g01_shelfObject.name = "CLONE";
+                // Its objects and words are dragged; its singular, plural and confirm buttons answer.
+                Dragged(nouns.g01_shelfObject.GetComponent<NPS_Shelf_Object>(), nameof(Clicked), nameof(Checked));
+                Dragged(nouns.toDrag.GetComponent<NPS_Word_Drag>(), nameof(Clicked), nameof(Checked));
+                nouns.buttonSingular.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.ValidateIsSingular02);
+                nouns.buttonPlural.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.ValidateIsPlural02);
+                nouns.g03_btnConfirm.onClick.AddListener(nouns.Validate03);
+            }
+            if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives)
+            {
+                // The description field holds its texts first, under its border; an adjective is dragged (its name heard as it is
+                // picked up, validated where it is let go); a character is chosen with a tap.
+                adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
+                Dragged(adjectives.s1_optPrefab.GetComponent<TaleCharacter_Option>(), nameof(AdjectivePicked), nameof(AdjectiveValidated));
+                adjectives.s2_characterPrefab.GetComponent<Button>().onClick.AddListener(Listener(adjectives.s2_characterPrefab.transform, nameof(CharacterTapped)));
+            }
             if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
             {
                 // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first;
@@ -398,6 +413,14 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The cursive letters' uppercase scene traces the capitals.
+            if (challenge is Challenge_KIN_LIN_Cursive_Letters_Lower cursive && scene.EndsWith("_Upper")) cursive.typeCursiveLetter = CURSIVE_LETTER.UPPER;
+            // The cursive letters' picker: its letter button (drawn with the letter's picture) waits hidden.
+            if (Get(challenge, "uIGridCursivesLetters") is UIGridCursivesLetters picker)
+            {
+                picker.letterButtonPrefab.image = picker.letterButtonPrefab.gameObject.AddComponent<Image>();
+                picker.letterButtonPrefab.gameObject.SetActive(false);
+            }
             // The initial letter's words: the scene names the activity its class plays.
             if (challenge is Challenge_LIN_VIS_Association_Initial_Letter_Word_4 letterWords)
                 letterWords.slug = (Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug), scene.Substring("Challenge_".Length));
@@ -459,8 +482,12 @@ public static partial class Scenes
                 plural.uiInput.onValueChanged.AddListener(_ => plural.OnInput());
             }
             // The sobresdrújulas challenge's three games, one a level.
-            if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words)
+            if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words sobresdrujulas)
+            {
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
+                // Its typed word is checked as it is typed.
+                sobresdrujulas.uiInput.onValueChanged.AddListener(_ => sobresdrujulas.CheckWordInput());
+            }
             // The final consonant challenge's syllable: a letter, its text drawn with a font (the editor gives every text one).
             if (challenge is Challenge_LIN_VIS_Final_Consonant_Sound_1 consonant)
             {
@@ -523,6 +550,7 @@ public static partial class Scenes
                 var syllable = completed.optionPrefab.GetComponentInChildren<Completed_Words_Drag>(true);
                 OwnCollider(syllable, "boxCollider2");
                 syllable.texts = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                Dragged(syllable, nameof(Picked), nameof(Dropped));
             }
             if (challenge is Challenge_LIN_VIS_Form_Words_Contain_1 formWords)
             {
@@ -538,8 +566,60 @@ public static partial class Scenes
                 var articleDrag = identifyArticle.optionPrefab.GetComponentInChildren<UIDragIA1>(true);
                 articleDrag.textValue = new[] { Child(articleDrag.gameObject, "Text").AddComponent<Text>() };
             }
+            // The AHA phrase's typed word is checked as it is typed.
+            if (challenge is Challenge_LIN_VIS_Correct_Use_AHA aha) aha.uiInput.onValueChanged.AddListener(_ => aha.CheckInputField());
+            // The consonant grid's own back button goes back to its grid, and from the grid out of the challenge.
+            if (challenge is Challenge_LIN_VIS_Grid_Positions_Consonantal consonantGrid) consonantGrid.buttonBack.GetComponent<Button>().onClick.AddListener(consonantGrid.BackButton);
+            // The esdrújulas' and serious words' picture cards each tell the challenge that they were touched.
+            if (challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words esdrujulas)
+                esdrujulas.elementPrefab.GetComponent<Button>().onClick.AddListener(Listener(esdrujulas.elementPrefab.transform, nameof(EsdrujulaTouched)));
+            if (challenge is Challenge_LIN_VIS_Identify_Serious_Words serious)
+                serious.elementPrefab.GetComponent<Button>().onClick.AddListener(Listener(serious.elementPrefab.transform, nameof(SeriousTouched)));
+            if (challenge is Challenge_LIN_VIS_Identify_Subject_Predicate subjects)
+            {
+                // A phrase's subject and predicate parts tell the challenge which one was touched; a phrase piece is dragged
+                // onto another; the Ready, Retry and End buttons show the joined phrases, deal them again and go on.
+                foreach (var part in new[] { "Phrase/Subject", "Phrase/Predicate" })
+                {
+                    var piece = subjects.prefabItemList.transform.Find(part);
+                    piece.GetComponent<Button>().onClick.AddListener(Listener(piece, nameof(SubjectOrPredicateTouched)));
+                }
+                Dragged(subjects.prefabItemDrag.GetComponent<ISP_Drag>(), nameof(Down), nameof(Up));
+                subjects.uiButtonReady.onClick.AddListener(subjects.ShowStats);
+                subjects.uiButtonRetry.onClick.AddListener(subjects.OnRetry);
+                subjects.uiButtonEnd.onClick.AddListener(subjects.OnContinue);
+            }
+            if (challenge is Challenge_LIN_VIS_Identify_Verb_Tenses_1 tenses)
+            {
+                // The verbs are dragged to the phrase's blank; the tense buttons each tell which tense they are.
+                Dragged(tenses.optionPrefab.GetComponent<IVT_Option>(), nameof(Picked), nameof(Released));
+                var tense = tenses.optionPrefabButton.GetComponent<IVT_Option>();
+                tense.GetComponent<Button>().onClick.AddListener(Listener(tense, nameof(TensePressed)));
+            }
+            // The verb time's verbs and phrase pieces are dragged onto their place.
+            if (challenge is Challenge_LIN_VIS_Identify_Verb_Time verbTime)
+                foreach (var option in new[] { verbTime.prefabOption, verbTime.prefabArrowDrag }) Dragged(option.GetComponent<IVTime_Option>(), nameof(Down), nameof(Up));
+            if (challenge is Challenge_LIN_VIS_Noun_Gender nounGender)
+            {
+                // The phrase, named after its answer, takes the pills dropped on it with its own collider; a pill is dragged.
+                UnityEngine.Object.DestroyImmediate(nounGender.boxColPhrase.gameObject);
+                nounGender.boxColPhrase = nounGender.phraseText.gameObject.AddComponent<BoxCollider2D>();
+                Dragged(nounGender.pill.GetComponent<Noun_Gender_Option>(), nameof(PillClicked), nameof(Checked));
+            }
+            if (challenge is Challenge_LIN_VIS_Order_Words_1 orderWords)
+            {
+                // A word's slot is its own drop area (named after its word as it is set); the dragged word, with its text,
+                // meets it with its own collider.
+                OwnCollider(orderWords.phraseWordPrefab.GetComponent<Order_Words_Slot>(), "boxCollider2");
+                var orderWord = orderWords.phraseWordDragPrefab.GetComponentInChildren<Order_Words_Drag_B>(true);
+                OwnCollider(orderWord, "boxCollider2");
+                orderWord.texts = new[] { Child(orderWord.gameObject, "Text").AddComponent<Text>() };
+                Dragged(orderWord, nameof(Picked), nameof(Dropped));
+            }
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
+            // The F words' colour (white), as a colour and as the hex its syllables' rich text takes.
+            if (challenge is Challenge_LIN_VIS_Read_Words_F_1 readF) { readF.colors = new Color32[] { Color.white }; readF.hexColors = new[] { "FFFFFF" }; }
             // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 || challenge is Challenge_LIN_VIS_Select_Words_RR_1
                 || challenge is Challenge_LIN_VIS_Select_Image_Article_1 || challenge is Challenge_LIN_VIS_Read_Words_Fl_1)
@@ -610,6 +690,32 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(word.obj.gameObject);
                 word.obj = null;
                 Dragged(word, nameof(PickedWord), nameof(Validated));
+            }
+            if (challenge is Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun pronoun)
+            {
+                // A pronoun button answers with itself when tapped; a dragged pronoun is heard as it is picked up and validated where
+                // it is let go.
+                pronoun.prefab.GetComponent<Button>().onClick.AddListener(Listener(pronoun.prefab.transform, nameof(PronounTapped)));
+                var piece = pronoun.pieceDrag.GetComponent<UniversalDragNDrop>();
+                piece.onDown.AddListener(Listener<UniversalDragNDrop>(piece, nameof(PronounPicked)));
+                piece.onUp.AddListener(pronoun.ValidateDrag);
+            }
+            // An adjective's or product's button answers with itself when tapped.
+            if (challenge is Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly adjectivesUse)
+                adjectivesUse.prefab.GetComponent<Button>().onClick.AddListener(Listener(adjectivesUse.prefab.transform, nameof(AdjectiveTapped)));
+            // The GL words: each shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Read_Words_GL_1 gl)
+            {
+                var glWord = gl.prefabOption.GetComponentInChildren<LVRW_GL_Opt>(true);
+                glWord.uiTexts = new[] { Child(glWord.gameObject, "Text").AddComponent<Text>() };
+                Dragged(glWord);
+            }
+            if (challenge is Challenge_LIN_VIS_Read_Description_Word_1 description)
+            {
+                // A description (named after its word) takes the dropped card on its own collider; a card is dragged, its drag and
+                // drop heard by it.
+                foreach (var phrase in new[] { description.rdp1, description.rdp2 }) phrase.bc2D = OwnCollider(phrase, phrase.bc2D);
+                Dragged(description.card.GetComponent<Read_Description_Drag>(), nameof(Picked), nameof(Dropped));
             }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
@@ -769,19 +875,19 @@ public static partial class Scenes
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
         ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button; wordsDrop/Words: BoxCollider2D; m_glgDropZone/Syl: BoxCollider2D",
-        ["Challenge_LIN_VIS_Noun_Gender"] = "pill: Noun_Gender_Option; pill/Text: Text",
+        ["Challenge_LIN_VIS_Noun_Gender"] = "pill: inactive; pill/Text: Text; pill: BoxCollider2D Noun_Gender_Option; cards[1]; cards0: Image",
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
         ["Challenge_LIN_VIS_Phonemic_Integration_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Position_Objects_1"] = "placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]; dropBox: MeshRenderer BoxCollider",
-        ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card/^Cards: GridLayoutGroup; card: BoxCollider2D UniversalDragNDrop Read_Description_Drag",
+        ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card: inactive BoxCollider2D UniversalDragNDrop Read_Description_Drag; card/^Cards: GridLayoutGroup",
         ["Challenge_LIN_VIS_Read_Words_Fl_1"] = "image: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Select_Words_J_1"] = "image: AudioSource",
         ["Challenge_LIN_VIS_Select_Image_Article_1"] = "text: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Read_Words_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: LVRW_DR1_Block; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
+        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: inactive LVRW_DR1_Block; prefabBlock/..: VerticalLayoutGroup; prefabBlock/btnTrue: Image; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse: Image; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
         ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Read_Words_GL_1"] = "prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
+        ["Challenge_LIN_VIS_Read_Words_GL_1"] = "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
         ["Challenge_LIN_VIS_Recognize_Words_1"] = "cardsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1"] = "rectOptions: GridLayoutGroup; rectVowels: GridLayoutGroup; raw3D/^Experience: GridLayoutGroup; raw3D: Button",
@@ -813,26 +919,28 @@ public static partial class Scenes
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource EventTrigger InteractiveElement; =imagePrefab/check_mark: inactive",
         ["Challenge_LIN_VIS_Riddle_1"] = "sounds[2]; companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: inactive Image Button; prefabOption/Check: inactive Image",
-        ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
+        ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab: inactive Image Button; prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
         ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: inactive Image Button; prefabTextPill: inactive Button; prefabTextPill/Text: Text",
-        ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "prefab/Text: Text",
+        ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "levels[3]; prefab: inactive Image Button; prefab/Text: Text; pieceDrag: inactive Image BoxCollider2D UniversalDragNDrop; pieceDrag/Text: Text; " +
+            "pieceLeft: Image BoxCollider2D; pieceLeft/Text: Text; pieceRight/Text: Text; pieceLeft2: Image; pieceLeft2/Text: Text; pieceRight2/Text: Text",
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup CanvasGroup; optionsContainer: GridLayoutGroup; sounds[2]" + string.Concat(new[] { "leg", "foot", "knee", "elbow", "wrist", "ankle", "thumb", "chest" }
             .Select(part => $"; bodyPartsUI/{part}: UI.Image BoxCollider2D LIN_VIS_Body_Parts_BodyPieceUI")),
         ["Challenge_LIN_VIS_Form_New_Words_1"] = "rectOptionsContainer: GridLayoutGroup; rect3DContainer: GridLayoutGroup; =letterPrefab: Text Count_Syllables_Letter; " +
             "canvas3DExperience[2]; buttonResponses[2]; buttonResponses0: Button; buttonResponses1: Button",
-        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup CanvasGroup; wordContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        ["Challenge_LIN_VIS_Grid_Positions_Consonantal"] = "optionsContainer: GridLayoutGroup CanvasGroup; wordContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; buttonBack: Image Button",
         ["Challenge_LIN_VIS_Identify_Diminutive_Words_1"] = "containerOptions: GridLayoutGroup; containerCards: GridLayoutGroup; prefabCard: inactive Image BoxCollider2D IDW_Card; " +
             "prefabWord: inactive; prefabWord/Drag: BoxCollider2D IDW_Word",
         ["Challenge_LIN_VIS_Identify_Verb_Tenses_1"] = "containerOptions: HorizontalLayoutGroup CanvasGroup; containerPhrase: HorizontalLayoutGroup; " +
-            "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image IVT_Option",
+            "textPrefab: BoxCollider2D LayoutElement IVT_Word; optionPrefab: BoxCollider2D Image IVT_Option; optionPrefabButton: BoxCollider2D Image Button IVT_Option",
         ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D UniversalTrigger; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text; prefabArticle: UniversalDragNDrop",
         ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup; prefabDrag: inactive; prefabDrag/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA2",
         ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; optionPrefab: Initial_Letter_Word_4_Opt; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
             "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
-            "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text",
+            "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text; prefabArrowDrag: BoxCollider2D IVTime_Option; " +
+            "prefabArrowDrop: BoxCollider2D; prefabBox/Text: BoxCollider2D; prefabOption: BoxCollider2D IVTime_Option",
         ["Challenge_LIN_VIS_Complete_Word_CR_1"] = "phrasePrefab: inactive; optionPrefab: inactive; phrasePrefab/..: VerticalLayoutGroup; optionPrefab: VerticalLayoutGroup; optionPrefab/..: HorizontalLayoutGroup; " +
             "optionPrefab/Option/OptionDrag: BoxCollider2D CWCR_Opt; optionPrefab/Part1; phrasePrefab: BoxCollider2D CWCR_Phrase",
         ["Challenge_LIN_VIS_Identifies_Synonyms_1"] = "containerOptions: GridLayoutGroup; prefabWord: inactive BoxCollider2D ISyn_Option",
@@ -841,14 +949,15 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; =dropPrefab: Order_Words_Slot; =optionPrefab/DRAG: UniversalDragNDrop Completed_Words_Drag",
         ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
             "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
-        ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text",
+        ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text; prefabAHA: BoxCollider2D AHAOpt; uiPhrase: BoxCollider2D; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
-            "prefabItemList/Picture: Image; prefabItemDrag: inactive; prefabItemDrag/Text: Text",
+            "prefabItemList/Picture: Image; prefabItemList/Phrase/Subject: Image Button; prefabItemList/Phrase/Predicate: Image Button; prefabItemDrag: inactive; prefabItemDrag/Text: Text; " +
+            "prefabItemDrag: Image BoxCollider2D Rigidbody2D UniversalDragNDrop ISP_Drag; uiButtonReady: Image; uiButtonRetry: Image; uiButtonEnd: Image; levels[3]; stars[3]",
         ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text; prefabOption: BoxCollider2D LVIConjuntions_Option; uiTextMain: BoxCollider2D",
         ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
             "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
-        ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image; prefabInputBlock: inactive ChunkWord_Inputfield",
+        ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Check: inactive; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
@@ -861,7 +970,8 @@ public static partial class Scenes
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
-        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image; elementPrefab/Label/Text: Text",
+        ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider",
+        ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Label/Text: Text; prefabInputBlock: inactive ChunkWord_Inputfield",
         // The volumes' and visual patterns' answer groups of three, four and six buttons, fading in; the colour mixer's paint rain
         // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets and its three splashes.
         ["Challenge_VIS_KIN_Identify_Volumes_1"] = "threeButtonsValues: FadingUI; fourButtonsValues: FadingUI; sixButtonsValues: FadingUI" + AnswerButtons,
@@ -871,14 +981,20 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Syllable_Word_1"] = "letterPrefab/CardBase: ProceduralImage.ProceduralImage",
         ["Challenge_LIN_VIS_Nouns_Plural_Singular"] = "g01_shelfObject: inactive BoxCollider2D NPS_Shelf_Object; g01_shelfObject/..: GridLayoutGroup; g03_shelfObject: inactive BoxCollider2D; " +
             "g03_shelfObject/Text: Text; g03_shelfObject/..: GridLayoutGroup; g03_dropObject: inactive BoxCollider2D; g03_dropObject/Text: Text; g01_dropZone/^DropZones: GridLayoutGroup; " +
-            "g01_dropZone/Drop: GridLayoutGroup BoxCollider2D; buttonValidate/^Validate: Button; buttonSingular/^Singular: Button; buttonPlural/^Plural: Button; toDrag: inactive NPS_Word_Drag",
+            "g01_dropZone/Drop: GridLayoutGroup BoxCollider2D; buttonValidate/^Validate: Button; buttonSingular/^Singular: Image Button; buttonPlural/^Plural: Image Button; toDrag: inactive NPS_Word_Drag; " +
+            "g01_droppedImageIcon: inactive",
         ["Challenge_LIN_VIS_Qualifying_Adjective_1"] = "stepsGameObjects[3]; s1_cardPrefab/Grid: GridLayoutGroup; s1_cardPrefab/Grid/Adjective/Text: Text; " +
             "s1_cardPrefab: inactive Image BoxCollider2D TaleCharacter_Card; s1_cardPrefab/qualifyOpt/Text: Text; s1_optPrefab: inactive BoxCollider2D TaleCharacter_Option; " +
             "s1_optPrefab/..: GridLayoutGroup; s2_box: GridLayoutGroup; s2_confirmButton: Image Button; s2_confirmButton/Text: Text; s3_confirmButton: Image Button; " +
-            "s3_confirmButton/Text: Text; s2_characterPrefab: inactive Image; s2_characterPrefab/..: GridLayoutGroup",
+            "s3_confirmButton/Text: Text; s2_characterPrefab: inactive Image Button; s2_characterPrefab/..: GridLayoutGroup",
         ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
             "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
         ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
+        // The free tracing's helper circle at a stroke's end is animated.
+        // The cursive letters' camera, which a level's celebration takes as the challenge's 3D camera.
+        ["Challenge_KIN_LIN_Cursive_Letters_Lower"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
+        ["Challenge_KIN_LIN_Cursive_Letters_Pair"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
+        ["Challenge_KIN_VIS_Pattern_Trace_1"] = "dynamic/helperCircle: Animator",
         // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
         // on its first child.
         ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
@@ -1065,6 +1181,11 @@ public static partial class Scenes
     static void Tracing(Challenge_C2 tracing)
     {
         tracing.gameObject.name = "CanvasChallengeDoubleView";
+        // Its companion on the canvas (found by name), animated, wearing its accessories, who says the congratulations.
+        tracing.companion.name = "companion_in_canvas";
+        tracing.companion.AddComponent<Animator>();
+        tracing.companion.AddComponent<AudioSource>();
+        foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(tracing.companion, type), 0);
         var letter = Template("LetterCanvas").AddComponent<LetterCanvas>();
         var draw = Child(letter.gameObject, "DrawCanvas").AddComponent<Challenge_C2_Draw>();
         draw.letter_image = Child(letter.gameObject, "ImageLetter").AddComponent<RawImage>();
@@ -1139,12 +1260,28 @@ public static partial class Scenes
         (UnityEngine.Events.UnityAction<T>)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction<T>), target,
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
+    /// <summary>A listener with no argument, bound to the component (so each copy of a prefab passes its own).</summary>
     static UnityEngine.Events.UnityAction Listener(Component target, string method) =>
         (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target,
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
     static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
+    static void PronounTapped(Transform option) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.ValidateOption(option);
+    static void PronounPicked(UniversalDragNDrop piece, UniversalDragNDrop drag) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.PlaySound(piece.transform);
+    static void AdjectiveTapped(Transform option) => Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly.instance.OnButtonPress(option);
+    static void AdjectivePicked(TaleCharacter_Option adjective, UniversalDragNDrop drag) => adjective.PlayName();
+    static void AdjectiveValidated(TaleCharacter_Option adjective, UniversalDragNDrop drag) => adjective.Validate();
+    static void CharacterTapped(Transform character) => Challenge_LIN_VIS_Qualifying_Adjective_1.instance.Phase2_SetCharacterSelection(character);
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
+    static void EsdrujulaTouched(Transform card) => Challenge_LIN_VIS_Identify_Esdrujulas_Words.instance.OnSelectElement(card);
+    static void SeriousTouched(Transform card) => Challenge_LIN_VIS_Identify_Serious_Words.instance.OnSelectElement(card);
+    static void SubjectOrPredicateTouched(Transform part) => Challenge_LIN_VIS_Identify_Subject_Predicate.instance.CheckSubject(part);
+    static void TensePressed(IVT_Option tense) => tense.OnButtonPress();
+    static void Clicked(Component option, UniversalDragNDrop drag) => option.SendMessage("OnClick");
+    static void PillClicked(Component option, UniversalDragNDrop drag) => option.SendMessage("Click");
+    static void Checked(Component option, UniversalDragNDrop drag) => option.SendMessage("Validate");
+    static void Down(Component option, UniversalDragNDrop drag) => option.SendMessage("OnDown");
+    static void Up(Component option, UniversalDragNDrop drag) => option.SendMessage("OnUp");
     static void Pressed(Component option, UniversalDragNDrop drag) => option.SendMessage("OnPress");
     static void Released(Component option, UniversalDragNDrop drag) => option.SendMessage("OnRelease");
     static void PickedWord(Sort_Alpha_Option word, UniversalDragNDrop drag) => word.OnPick();
