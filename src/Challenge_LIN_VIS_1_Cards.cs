@@ -875,9 +875,11 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
                             if (!spritesAdded.Contains(name) && !name.Contains(correctOption.wordId))
                             {
                                 spritesAdded.Add(name);
-                                imagesToFillList.Remove(sp);
                                 if (!sp.name[0].Equals(letter))
                                 {
+                                    // Mended: the picture left the pool before this test, so a skipped one shifted the pool
+                                    // under range's indexes and a later range[j] fell past its end; it leaves it once taken.
+                                    imagesToFillList.Remove(sp);
                                     AddComponentsCard(card, cont, sp, GetCardOption(sp.name));
                                     // If no candidate qualifies, the cell gets no sprite or
                                     // handler and its container is never parented to the grid.

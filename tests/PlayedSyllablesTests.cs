@@ -331,4 +331,50 @@ public class PlayedSyllablesTests
             });
         }
     }
+
+    // The letter cards, from the catalogue in the cubes' mode (a word starting with the letter) and in TLN1's mode (a word
+    // ending with the vowel; the book's companion gives the instruction): a wrong card, then each round's right card.
+    [Fact]
+    public void TheLetterCardsPlayToTheirEndInTheCubesAndTheBooksModes()
+    {
+        Play.FreshDevice("letter-cards");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
+
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
+        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
+        Assert.False(DataController.instance.IsNormalMode());
+        // Main in the book's mode settles first: the child's progress that it asks the server for comes back.
+        var settled = System.DateTime.Now.AddSeconds(1);
+        Run.Until(() => System.DateTime.Now > settled);
+        Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
+    }
+
+    /// <summary>The letter cards' touch: a card whose word does not match the letter once, then the one whose word does.</summary>
+    static Action LetterCards()
+    {
+        bool wrong = false;
+        var shown = new System.Collections.Generic.HashSet<Challenge_C1_Card>();
+        return () =>
+        {
+            // A card takes a touch from the frame after it appears (once it has started).
+            var cards = Object.FindObjectsOfType<Challenge_C1_Card>().Where(c => !shown.Add(c)).ToArray();
+            var game = Object.FindObjectOfType<Challenge_LIN_VIS_1_Cards>();
+            if (game == null || !game.canvasRaycaster.enabled) return;
+            var letter = char.ToLower((char)typeof(Challenge_LIN_VIS_1_Cards).GetField("letter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game));
+            bool first = DataController.instance.IsNormalMode();
+            bool Matches(Challenge_C1_Card card)
+            {
+                card.SetId();
+                var word = DataController.instance.GetTextNameCharacter(card.wordId);
+                return word.Length > 0 && WelveLorInfo.ReviewLetterAcent(first ? word[0] : word[word.Length - 1]) == letter;
+            }
+            var touched = cards.FirstOrDefault(c => Matches(c) == wrong);
+            if (touched == null) return;
+            wrong = true;
+            touched.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+        };
+    }
 }
