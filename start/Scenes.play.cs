@@ -205,6 +205,8 @@ public static partial class Scenes
                 challenge.sounds[2].clip = new AudioClip { name = "card_success" };
                 challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
             }
+            // The vowels' scratch card tells the challenge of its strokes; its second sound source plays the scratching.
+            if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) scratch.draw.callbackGameObject = scratch.gameObject;
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
@@ -441,14 +443,25 @@ public static partial class Scenes
                 newWords.cardPrefab.AddComponent<Animator>();
                 newWords.canvasGroupFade = Enumerable.Range(0, 5).Select(i => Child(roots[0], "Fade" + i).AddComponent<CanvasGroup>()).ToArray();
             }
-            // The colouring challenges' two pictures side by side: each one's image, its place and its container.
+            // The colouring challenges' two pictures side by side: each one's image (which scales up while its word is read), its
+            // place and its container; the palette and the drawing bump when touched out of turn or filled.
             if (challenge is Challenge_LIN_VIS_Coloring_Syllables_1 || challenge is Challenge_LIN_VIS_Coloring_Consonantal_1 || challenge is Challenge_LIN_VIS_Coloring_Final_Syllable_1)
+            {
                 foreach (var (field, type) in new[] { ("images", typeof(RawImage)), ("split_rects", typeof(RectTransform)), ("containers", typeof(RectTransform)) })
                 {
                     var array = System.Array.CreateInstance(type, 2);
                     for (int i = 0; i < 2; i++) { var side = Child(roots[0], field + i); array.SetValue(side.GetComponent(type) ?? side.AddComponent(type), i); }
                     Set(challenge, field, array);
                 }
+                foreach (var image in (RawImage[])Get(challenge, "images")) image.gameObject.AddComponent<AnimatedScaleHL>();
+                foreach (var part in new[] { "colorPalette", "fillView" }) ((Component)Get(challenge, part)).gameObject.AddComponent<AnimatedScaleHL>();
+            }
+            // A word's syllables view: its syllable, a letter that animates, drawn with a font (the editor gives every text one).
+            foreach (var view in roots[0].GetComponentsInChildren<WordSyllabeView>(true))
+            {
+                if (view.syllabePrefab.font == null) view.syllabePrefab.font = new Font { name = "Arial" };
+                if (view.syllabePrefab.GetComponent<Count_Syllables_Letter>() == null) Serialized(Add(view.syllabePrefab.gameObject, "Count_Syllables_Letter"), 0);
+            }
             // A colour palette's swatch prefab (the drawing's and the colouring challenges'): its colour an image, its name a sound.
             foreach (var palette in roots[0].GetComponentsInChildren<Challenge_VIS_NAT_1.ColorPalette>(true))
             {
@@ -985,7 +998,7 @@ public static partial class Scenes
         // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
         // on its first child.
         ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
-        ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource",
+        ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource; companion: Animator AudioSource CompanionAccesoriesSwitcher Speak Companion_In_Canvas",
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
         ["Challenge_VIS_NAT_Feed_Pet_1"] = "sounds[2]; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
@@ -998,6 +1011,7 @@ public static partial class Scenes
         ["Challenge_VIS_KIN_Order_Size_Dogs_1"] = "arrowsTexts[2]",
         ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera",
         ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button",
+        ["Challenge_LIN_KIN_Vocal_Initial_1"] = "sounds[2]",
         ["Challenge_LIN_VIS_Memorice_Initial_Syllable_1"] = "gridLayout: AspectRatioFitter",
     };
 

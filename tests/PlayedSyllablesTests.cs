@@ -21,15 +21,16 @@ public class PlayedSyllablesTests
         };
     }
 
-    // The syllabic manipulation's, the phonemic integration's and the vowel sequence's cards (the word left, the word heard, the word
-    // with the same vowels).
+    // The syllabic manipulation's, the phonemic integration's, the vowel sequence's and the objects' syllables' cards (the word
+    // left, the word heard, the word with the same vowels, the word a syllable and an object make).
     [Fact]
     public void TheCardChallengesPlayToTheirEnd()
     {
         Play.FreshDevice("syllable-cards");
         Play.ParentInMain();
 
-        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Vowel_Sequence_1" })
+        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Vowel_Sequence_1",
+                                     "LIN_VIS_Objects_Syllables_1" })
             Play.ToTheEnd(slug, WrongThenRightCards());
     }
 
@@ -195,5 +196,185 @@ public class PlayedSyllablesTests
         Play.ParentInMain("ES");
         Assert.False(Play.Activity("LIN_VIS_Medial_Syllable_1").EnableForLanguage("EN"));
         Play.ToTheEnd("LIN_VIS_Medial_Syllable_1", WrongThenRightCards());
+    }
+
+    // The alphabet spiral: the rider runs into an obstacle (a wrong move), the Play button starts a new ride, and the rider
+    // picks the letters up one by one; the road grows as the rider enters its segments. Triggers as the engine raises them.
+    [Fact]
+    public void TheAlphabetSpiralPlaysToItsEnd()
+    {
+        Play.FreshDevice("alphabet-spiral");
+        Play.ParentInMain();
+
+        bool hit = false;
+        Play.ToTheEnd("LIN_VIS_1_Alphabet_Spiral", () =>
+        {
+            var spiral = Challenge_LIN_VIS_1_Alphabet_Spiral.instance;
+            if (spiral == null) return;
+            if (spiral.buttonPlay.activeInHierarchy) { spiral.buttonPlay.GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); return; }
+            if (spiral.gameStatus != Challenge_LIN_VIS_1_Alphabet_Spiral.GAME_STATUS.Playing) return;
+            var rider = Object.FindObjectOfType<SPI_Companion>();
+            var roads = Object.FindObjectsOfType<SPI_Chunk>();
+            var obstacle = roads.Select(r => r.obstacle).FirstOrDefault(o => o.gameObject.activeInHierarchy);
+            var letter = GameObject.Find("_letters").transform.Cast<Transform>().FirstOrDefault(l => l.gameObject.activeInHierarchy);
+            if (!hit && obstacle != null) { hit = true; rider.SendMessage("OnTriggerEnter", obstacle.GetComponent<Collider>()); }
+            else if (hit && letter != null) rider.SendMessage("OnTriggerEnter", letter.GetComponent<Collider>());
+            else rider.SendMessage("OnTriggerEnter", roads[0].GetComponent<Collider>());
+        });
+    }
+
+    // The vowel sequence cards (in Spanish, where the blanks are its words' vowels): a wrong letter dropped on the word, then
+    // each right letter dropped on its blank.
+    [Fact]
+    public void TheVowelSequenceCardsPlayToTheirEnd()
+    {
+        Play.FreshDevice("vowel-sequence-cards");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Vowel_Sequence_Cards_1").EnableForLanguage("EN"));
+
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Vowel_Sequence_Cards_1", () =>
+        {
+            var sequence = Object.FindObjectOfType<Challenge_LIN_VIS_Vowel_Sequence_Cards_1>();
+            if (sequence == null || !sequence.canMoveLetterPiece) return;
+            var pieces = Object.FindObjectsOfType<UILetterPiece>().Where(p => p.canDrag).ToArray();
+            var piece = pieces.FirstOrDefault(p => p.correctOption == wrong);
+            // A wrong letter goes onto a right letter's blank.
+            var blank = pieces.Where(p => p == piece || (!wrong && p.correctOption)).SelectMany(p => p.containersToFill).FirstOrDefault(c => c.GetComponent<UILetterPieceEmpty>() != null);
+            if (piece == null || blank == null) return;
+            wrong = true;
+            var drop = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = blank.position };
+            piece.OnDrag(drop);
+            piece.OnDrop(drop);
+        });
+    }
+
+    // The vowels' scratch card: a short rub that uncovers too little, then each letter rubbed row by row (the pointer held
+    // down and moved over the card, clear of its edge) and let go.
+    [Fact]
+    public void TheVowelScratchCardPlaysToItsEnd()
+    {
+        Play.FreshDevice("vowel-scratch");
+        Play.ParentInMain();
+
+        int step = 0, strokes = 0;
+        Play.ToTheEnd("LIN_KIN_Vocal_Initial_1", () =>
+        {
+            var scratch = Object.FindObjectOfType<Challenge_LIN_KIN_Vocal_Initial_1>();
+            if (scratch == null || scratch.blockInteraction) return;
+            var card = scratch.draw.GetComponent<RectTransform>();
+            int brush = scratch.draw.brushSize, columns = (int)(card.sizeDelta.x / brush) - 1, rows = (int)(card.sizeDelta.y / brush) - 1;
+            if (scratch.draw.eventData == null)
+            {
+                step = 0;
+                scratch.draw.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = card.position });
+            }
+            else if (step == (strokes == 0 ? 5 : columns * rows))
+            {
+                strokes++;
+                scratch.draw.OnPointerUp(null);
+            }
+            else
+            {
+                scratch.draw.eventData.position = (Vector2)card.position - card.sizeDelta / 2 + new Vector2(step % columns + 0.5f, step / columns + 0.5f) * brush;
+                step++;
+            }
+        });
+    }
+
+    // The colourings (syllables, consonants, final syllables): a picture touched before a colour, a wrong colour, the
+    // round's colour, the wrong picture (its word read out), the right one; then the child paints it, the pointer held down
+    // and moved over the drawing until it is filled. Each round once.
+    [Fact]
+    public void TheColouringsPlayToTheirEnd()
+    {
+        Play.FreshDevice("colourings");
+        Play.ParentInMain();
+        const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        object Field(object o, string name) => o.GetType().GetField(name, Fields).GetValue(o);
+
+        foreach (var slug in new[] { "LIN_VIS_Coloring_Syllables_1", "LIN_VIS_Coloring_Consonantal_1", "LIN_VIS_Coloring_Final_Syllable_1" })
+        {
+            bool pictureFirst = false, wrongColour = false, wrongPicture = false;
+            int colourRound = -1, pictureRound = -1, step = 0;
+            Play.ToTheEnd(slug, () =>
+            {
+                var colouring = Object.FindObjectsOfType<Challenge>().FirstOrDefault(c => c.GetType().Name == "Challenge_" + slug);
+                if (colouring == null) return;
+                var drawing = (Challenge_VIS_NAT_1.FillView)Field(colouring, "fillView");
+                int round = (int)Field(colouring, "current_step");
+                if (typeof(DDrawer).GetField("state", Fields).GetValue(drawing) != null)
+                {
+                    var area = SceneUtils.ComputeScreenRect(drawing.canvas_rt);
+                    Input.SetMousePosition(new Vector3(area.x + area.width * (step % 20 + 0.5f) / 20, area.y + area.height * (step / 20 % 20 + 0.5f) / 20));
+                    Input.SetMouseButton(0, step++ > 0);
+                    return;
+                }
+                step = 0;
+                Input.SetMouseButton(0, false);
+                var select = colouring.GetType().GetMethod("SelectImage");
+                if (!(bool)Field(colouring, "colorSelected"))
+                {
+                    if (!pictureFirst) { pictureFirst = true; select.Invoke(colouring, new object[] { 0 }); return; }
+                    if (colourRound == round) return;
+                    var colour = Object.FindObjectsOfType<Challenge_VIS_NAT_1.ColorButton>().FirstOrDefault(b => b.enabledB && b.correct == wrongColour);
+                    if (colour == null) return;
+                    if (wrongColour) colourRound = round;
+                    wrongColour = true;
+                    colour.OnClick();
+                    return;
+                }
+                if ((bool)Field(colouring, "selectingImage") || pictureRound == round) return;
+                if (wrongPicture) pictureRound = round;
+                select.Invoke(colouring, new object[] { (int)Field(colouring, wrongPicture ? "correctImage" : "wrongImage") });
+                wrongPicture = true;
+            });
+        }
+    }
+
+    // The letter cards, from the catalogue in the cubes' mode (a word starting with the letter) and in TLN1's mode (a word
+    // ending with the vowel; the book's companion gives the instruction): a wrong card, then each round's right card.
+    [Fact]
+    public void TheLetterCardsPlayToTheirEndInTheCubesAndTheBooksModes()
+    {
+        Play.FreshDevice("letter-cards");
+        Play.ParentInMain();
+        Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
+
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
+        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
+        Assert.False(DataController.instance.IsNormalMode());
+        // Main in the book's mode settles first: the child's progress that it asks the server for comes back.
+        var settled = System.DateTime.Now.AddSeconds(1);
+        Run.Until(() => System.DateTime.Now > settled);
+        Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
+    }
+
+    /// <summary>The letter cards' touch: a card whose word does not match the letter once, then the one whose word does.</summary>
+    static Action LetterCards()
+    {
+        bool wrong = false;
+        var shown = new System.Collections.Generic.HashSet<Challenge_C1_Card>();
+        return () =>
+        {
+            // A card takes a touch from the frame after it appears (once it has started).
+            var cards = Object.FindObjectsOfType<Challenge_C1_Card>().Where(c => !shown.Add(c)).ToArray();
+            var game = Object.FindObjectOfType<Challenge_LIN_VIS_1_Cards>();
+            if (game == null || !game.canvasRaycaster.enabled) return;
+            var letter = char.ToLower((char)typeof(Challenge_LIN_VIS_1_Cards).GetField("letter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game));
+            bool first = DataController.instance.IsNormalMode();
+            bool Matches(Challenge_C1_Card card)
+            {
+                card.SetId();
+                var word = DataController.instance.GetTextNameCharacter(card.wordId);
+                return word.Length > 0 && WelveLorInfo.ReviewLetterAcent(first ? word[0] : word[word.Length - 1]) == letter;
+            }
+            var touched = cards.FirstOrDefault(c => Matches(c) == wrong);
+            if (touched == null) return;
+            wrong = true;
+            touched.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+        };
     }
 }
