@@ -415,6 +415,34 @@ public class PlayedSoundsTests
         }
     }
 
+    // The words classified by their syllables, in Spanish (its words' syllables fit its buckets in Spanish only, where the
+    // catalogue lists it): a word dropped on the other bucket first, then each word on the bucket of its number of syllables
+    // (pressed, the bucket's trigger entered as the engine would, released).
+    [Fact]
+    public void TheSyllableClassificationPlaysToItsEndInSpanish()
+    {
+        Play.FreshDevice("syllable-classification");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_KIN_Classify_Words_Syllables_1").EnableForLanguage("EN"));
+        bool wrong = false;
+        Play.ToTheEnd("LIN_KIN_Classify_Words_Syllables_1", () =>
+        {
+            var classify = Challenge_LIN_KIN_Classify_Words_Syllables_1.instance;
+            if (classify == null) return;
+            var buckets = classify.containerDropZone.GetComponentsInChildren<LIN_KIN_Classify_Words_Syllables_Bucket>();
+            foreach (var word in classify.containerOptions.GetComponentsInChildren<LIN_KIN_Classify_Words_Syllables_Word>())
+            {
+                var bucket = buckets.FirstOrDefault(b => (b.value == word.count) == wrong);
+                if (bucket == null || word.transform.localScale.x < 1 || LeanTween.isTweening(word.gameObject)) continue;
+                wrong = true;
+                word.OnPress();
+                word.SendMessage("OnTriggerEnter2D", bucket.GetComponent<Collider2D>());
+                word.OnRelease();
+                return;
+            }
+        });
+    }
+
     /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
     static void Drop(MonoBehaviour card, Collider2D box)
     {
