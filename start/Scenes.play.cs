@@ -119,6 +119,14 @@ public static partial class Scenes
                     : scene.Contains("Final") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.final : syllables.syllableLocation;
             }
             if (challenge is Challenge_C2 tracing) Tracing(tracing);
+            if (challenge is Challenge_LIN_KIN_Discover_Words_Start_Letter_1 search)
+            {
+                // The word search's cards lie on a grid of their own, beside the letters' grid, fitting their ratio; the mark drawn
+                // over a word is a cell of the letters' ten-by-ten grid high.
+                search.cardGrid = (StaticGridLayout)Carry(Child(roots[0], "cardGrid"), "StaticGridLayout");
+                search.cardGrid.gameObject.AddComponent<AspectRatioFitter>();
+                search.markRT.sizeDelta = Vector2.one * search.layout.GetComponent<RectTransform>().rect.width / search.gridSize;
+            }
             // The syllabic integration's drop zone, which its pieces know by name.
             if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration) integration.dropZone.name = "DropDashed";
             // The nouns' shelf keeps its object template by name as it clears the copies.
@@ -888,7 +896,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab: inactive Button LIN_VIS_Recognize_Synonym_Opt; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image",
         ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
-        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "markRT: UI.ProceduralImage.ProceduralImage",
         ["Challenge_LIN_VIS_Interrog_Phrases_1"] = "buttons[1]; buttons0: Image; buttons0/Color: Image",
         ["Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1"] = "buttons[2]; buttons0: Image Button; buttons0/Color: Image; buttons1: Image Button; buttons1/Color: Image",
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",

@@ -443,6 +443,44 @@ public class PlayedSoundsTests
         });
     }
 
+    // The word search: a press and release on a single letter that is in no word first, then each hidden word stroked from its
+    // first letter to its last (the grid pressed, the pointer moved, released), through its two levels.
+    [Fact]
+    public void TheWordSearchPlaysToItsEnd()
+    {
+        Play.FreshDevice("word-search");
+        Play.ParentInMain();
+        bool wrong = false;
+        Vector3? end = null;
+        Play.ToTheEnd("LIN_KIN_Discover_Words_Start_Letter_1", () =>
+        {
+            var search = Object.FindObjectOfType<Challenge_LIN_KIN_Discover_Words_Start_Letter_1>();
+            if (search == null || Input.GetMouseButtonUp(0)) return;
+            if (end != null)
+            {
+                Input.SetMousePosition(end.Value);
+                end = null;
+                return;
+            }
+            if (Input.GetMouseButton(0))
+            {
+                Input.SetMouseButton(0, false);
+                return;
+            }
+            if ((bool)Field(search, "locked") || (bool)Field(search, "dragging")) return;
+            var words = ((System.Collections.IList)Field(search, "gwords")).Cast<object>().ToArray();
+            Component[] Cells(object word) => ((System.Array)Field(word, "cells")).Cast<Component>().ToArray();
+            var next = words.FirstOrDefault(w => !(bool)Field(w, "done"));
+            if (next == null) return;
+            var stroke = wrong ? Cells(next) : new[] { ((System.Array)Field(search, "cells")).Cast<Component>().First(c => !words.Any(w => Cells(w).Contains(c))) };
+            wrong = true;
+            Input.SetMousePosition(stroke[0].transform.position);
+            Input.SetMouseButton(0, true);
+            search.GridMouseDown();
+            end = stroke[stroke.Length - 1].transform.position;
+        });
+    }
+
     /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
     static void Drop(MonoBehaviour card, Collider2D box)
     {
