@@ -480,12 +480,14 @@ public static partial class Scenes
                 synonyms.baseWord = synonyms.phrasePieces[0].GetComponentInChildren<Text>(true);
                 synonyms.synonymWord = synonyms.phrasePieces[1].GetComponentInChildren<Text>(true);
                 synonyms.prefabWord.SetParent(synonyms.containerOptions, false);
+                Dragged(synonyms.prefabWord.GetComponent<ISyn_Option>());
             }
             // The diminutive words' dragged word shows its text.
             if (challenge is Challenge_LIN_VIS_Identify_Diminutive_Words_1 diminutive)
             {
                 var word = diminutive.prefabWord.GetComponentInChildren<IDW_Word>(true);
                 word.texts = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+                Dragged(word, nameof(Picked), nameof(Dropped));
             }
             // The conjunctions' option meets no phrase until it is dragged onto one.
             if (challenge is Challenge_LIN_VIS_Identify_Conjunctions conjunctions)
@@ -493,6 +495,7 @@ public static partial class Scenes
                 var option = conjunctions.prefabOption.GetComponent<LVIConjuntions_Option>();
                 UnityEngine.Object.DestroyImmediate(option.tr.gameObject);
                 option.tr = null;
+                Dragged(option, nameof(Clicked), nameof(Up));
             }
             // The interrogative phrases' mode button picks the kind of word to select.
             if (challenge is Challenge_LIN_VIS_Interrog_Phrases_1 interrogative)
@@ -512,6 +515,7 @@ public static partial class Scenes
                 completeWord.phrase.gameObject.tag = "HIT";
                 var syllable = completeWord.prefabDrag.GetComponentInChildren<UIDragIA2>(true);
                 syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                Dragged(syllable, nameof(Clicked), nameof(DropChecked));
             }
             if (challenge is Challenge_LIN_VIS_Completed_Words_Bl_1 completed)
             {
@@ -529,6 +533,7 @@ public static partial class Scenes
                 formWords.prefabDrop.tag = "HIT";
                 var syllable = formWords.prefabDrag.GetComponentInChildren<UIDragSyllableFormWords>(true);
                 syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                Dragged(syllable, nameof(Clicked), nameof(DropChecked));
             }
             if (challenge is Challenge_LIN_VIS_Identify_Article_1 identifyArticle)
             {
@@ -536,9 +541,14 @@ public static partial class Scenes
                 identifyArticle.phraseText.gameObject.tag = "HIT";
                 var articleDrag = identifyArticle.optionPrefab.GetComponentInChildren<UIDragIA1>(true);
                 articleDrag.textValue = new[] { Child(articleDrag.gameObject, "Text").AddComponent<Text>() };
+                Dragged(articleDrag, nameof(Clicked), nameof(DropChecked));
             }
-            // The AHA phrase's typed word is checked as it is typed.
-            if (challenge is Challenge_LIN_VIS_Correct_Use_AHA aha) aha.uiInput.onValueChanged.AddListener(_ => aha.CheckInputField());
+            if (challenge is Challenge_LIN_VIS_Correct_Use_AHA aha)
+            {
+                // The AHA options are dragged; the phrase's typed word is checked as it is typed.
+                Dragged(aha.prefabAHA.GetComponent<AHAOpt>(), nameof(Down), nameof(Up));
+                aha.uiInput.onValueChanged.AddListener(_ => aha.CheckInputField());
+            }
             // The consonant grid's own back button goes back to its grid, and from the grid out of the challenge.
             if (challenge is Challenge_LIN_VIS_Grid_Positions_Consonantal consonantGrid) consonantGrid.buttonBack.GetComponent<Button>().onClick.AddListener(consonantGrid.BackButton);
             // The esdrújulas' and serious words' picture cards each tell the challenge that they were touched.
@@ -587,6 +597,8 @@ public static partial class Scenes
                 orderWord.texts = new[] { Child(orderWord.gameObject, "Text").AddComponent<Text>() };
                 Dragged(orderWord, nameof(Picked), nameof(Dropped));
             }
+            // The completed phrases' options are dragged.
+            if (challenge is Challenge_LIN_VIS_Complete_Word_CR_1 phrases) Dragged(phrases.optionPrefab.GetComponentInChildren<CWCR_Opt>(true));
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The right and wrong answer's sounds of the J and RR words, the article's pictures and the Fl words (blank clips).
@@ -1204,6 +1216,7 @@ public static partial class Scenes
     static void TensePressed(IVT_Option tense) => tense.OnButtonPress();
     static void Clicked(Component option, UniversalDragNDrop drag) => option.SendMessage("OnClick");
     static void PillClicked(Component option, UniversalDragNDrop drag) => option.SendMessage("Click");
+    static void DropChecked(Component option, UniversalDragNDrop drag) => option.SendMessage("CheckDrop");
     static void Checked(Component option, UniversalDragNDrop drag) => option.SendMessage("Validate");
     static void Down(Component option, UniversalDragNDrop drag) => option.SendMessage("OnDown");
     static void Up(Component option, UniversalDragNDrop drag) => option.SendMessage("OnUp");

@@ -43,6 +43,20 @@ public class PlayedWordsTests
         };
     }
 
+    /// <summary>A drag from its press over a collider (the trigger the engine raises) to its release.</summary>
+    static void Drag(UniversalDragNDrop drag, Collider2D over)
+    {
+        drag.OnPointerDown(Pointer);
+        Enter(drag.gameObject, over);
+        drag.OnPointerUp(Pointer);
+    }
+
+    /// <summary>The engine's OnTriggerEnter2D to each of the object's components that takes it, with the collider it met.</summary>
+    static void Enter(GameObject go, Collider2D with)
+    {
+        foreach (var c in go.GetComponents<MonoBehaviour>().Where(c => c.GetType().GetMethod("OnTriggerEnter2D", Fields) != null)) Trigger(c, "OnTriggerEnter2D", with);
+    }
+
     // The cognates' boxes (two taps: hear, then choose), the dobble's stickers, the face parts (touched on the 3D boy) and
     // the body parts' and synonyms' and completed phrases' dragged words.
     [Fact]
@@ -95,9 +109,7 @@ public class PlayedWordsTests
             var option = Object.FindObjectsOfType<CWCR_Opt>().FirstOrDefault(o => phrases.Any(p => p.id == o.id));
             var phrase = phrases.FirstOrDefault(p => (p.id == option?.id) == right);
             if (phrase == null) return false;
-            option.OnPress();
-            Trigger(option, "OnTriggerEnter2D", phrase.GetComponent<Collider2D>());
-            option.OnRelease();
+            Drag(option.GetComponent<UniversalDragNDrop>(), phrase.GetComponent<Collider2D>());
             return true;
         }));
         ToTheEnd("LIN_VIS_Identifies_Synonyms_1", Child(right =>
@@ -105,9 +117,7 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identifies_Synonyms_1>();
             var option = Object.FindObjectsOfType<ISyn_Option>().FirstOrDefault(o => o.correct == right);
             if (!challenge.cgOptions.blocksRaycasts || option == null) return false;
-            option.OnPress();
-            Trigger(option, "OnTriggerEnter2D", challenge.synonymWord.transform.parent.GetComponent<Collider2D>());
-            option.OnRelease();
+            Drag(option.GetComponent<UniversalDragNDrop>(), challenge.synonymWord.transform.parent.GetComponent<Collider2D>());
             return true;
         }));
     }
@@ -126,9 +136,7 @@ public class PlayedWordsTests
             var word = Object.FindObjectsOfType<IDW_Word>().FirstOrDefault(w => w.wordDiminutive != null && w.wordDiminutive.isCorrect && cards.Any(c => c.wordDiminutive.id == w.wordDiminutive.id));
             var card = cards.FirstOrDefault(c => (c.wordDiminutive.id == word?.wordDiminutive.id) == right);
             if (card == null) return false;
-            word.OnDrag();
-            Trigger(word, "OnTriggerEnter2D", card.GetComponent<Collider2D>());
-            word.OnDrop();
+            Drag(word.GetComponent<UniversalDragNDrop>(), card.GetComponent<Collider2D>());
             return true;
         }));
         ToTheEnd("LIN_VIS_Identify_Hiatus_Words", Child(right =>
@@ -146,9 +154,7 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Conjunctions>();
             var option = Object.FindObjectsOfType<LVIConjuntions_Option>().FirstOrDefault(o => (o.name == challenge.uiTextMain.name) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || option == null) return false;
-            option.OnClick();
-            Trigger(option, "OnTriggerEnter2D", challenge.uiTextMain.GetComponent<Collider2D>());
-            option.OnUp();
+            Drag(option.GetComponent<UniversalDragNDrop>(), challenge.uiTextMain.GetComponent<Collider2D>());
             return true;
         }, 1), posts: false);
         ToTheEnd("LIN_VIS_Interrog_Phrases_1", Child(right =>
@@ -180,6 +186,7 @@ public class PlayedWordsTests
             {
                 // The child types the plural that the picture shows.
                 string plural = DataController.instance.GetTextNameCharacter((string)phrase.GetType().GetField("plural").GetValue(phrase)).ToLower();
+                challenge.uiInput.text = "";
                 challenge.uiInput.text = right ? plural : new string('x', plural.Length);
                 return true;
             }
@@ -214,9 +221,7 @@ public class PlayedWordsTests
             }
             var article = challenge.prefabOptionLv2.transform.parent.GetComponentsInChildren<UniversalDragNDrop>().FirstOrDefault(d => (d.name == current.correct) == right);
             if (article == null) return false;
-            article.OnPointerDown(Pointer);
-            Trigger(article, "OnTriggerEnter2D", challenge.uiPhraseText.GetComponent<Collider2D>());
-            article.OnPointerUp(Pointer);
+            Drag(article, challenge.uiPhraseText.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
     }
@@ -235,9 +240,7 @@ public class PlayedWordsTests
             var current = Get<Challenge_LIN_VIS_Associate_Articles_1.ArticleWord>(challenge, "current");
             var article = challenge.prefabArticle.transform.parent.GetComponentsInChildren<UniversalDragNDrop>().FirstOrDefault(d => (d.name == current?.correct) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").blocksRaycasts || article == null) return false;
-            article.OnPointerDown(Pointer);
-            Trigger(article, "OnTriggerEnter2D", challenge.uiArticleTop.GetComponent<Collider2D>());
-            article.OnPointerUp(Pointer);
+            Drag(article, challenge.uiArticleTop.GetComponent<Collider2D>());
             return true;
         }, 30));
         ToTheEnd("LIN_VIS_Association_Initial_Letter_Word_4", Child(right =>
@@ -275,7 +278,7 @@ public class PlayedWordsTests
             var syllable = Get<System.Collections.Generic.List<UIDragIA2>>(challenge, "ua")?.FirstOrDefault(d => d != null && d.gameObject.activeInHierarchy &&
                 d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.value) == right);
             if (syllable == null) return false;
-            Drag(syllable.GetComponent<UniversalDragNDrop>(), syllable.OnClick, challenge.phrase.GetComponent<Collider2D>(), syllable.CheckDrop);
+            Drag(syllable.GetComponent<UniversalDragNDrop>(), challenge.phrase.GetComponent<Collider2D>());
             return true;
         }, 30));
         ToTheEnd("LIN_VIS_Form_Words_Contain_1", Child(right =>
@@ -286,7 +289,7 @@ public class PlayedWordsTests
             // A word of one syllable has no wrong one to drag.
             var syllable = syllables.FirstOrDefault(d => (d.value == slot?.textValue.text) == (right || syllables.Length == 1));
             if (slot == null || syllable == null) return false;
-            Drag(syllable.GetComponent<UniversalDragNDrop>(), syllable.OnClick, slot.GetComponent<Collider2D>(), syllable.CheckDrop);
+            Drag(syllable.GetComponent<UniversalDragNDrop>(), slot.GetComponent<Collider2D>());
             return true;
         }, 30));
         ToTheEnd("LIN_VIS_Identify_Article_1", Child(right =>
@@ -295,25 +298,9 @@ public class PlayedWordsTests
             var blank = challenge.phraseText.GetComponent<UIPhraseTextDrop>();
             var article = challenge.optionsContainer.GetComponentsInChildren<UIDragIA1>().FirstOrDefault(d => d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.GetValue()) == right);
             if (article == null) return false;
-            Drag(article.GetComponent<UniversalDragNDrop>(), () => { }, challenge.phraseText.GetComponent<Collider2D>(), article.CheckDrop);
+            Drag(article.GetComponent<UniversalDragNDrop>(), challenge.phraseText.GetComponent<Collider2D>());
             return true;
         }, 30));
-    }
-
-    /// <summary>A drag from its press (with what its press calls) over a collider to its release (with what its release calls).</summary>
-    static void Drag(UniversalDragNDrop drag, Action pressed, Collider2D over, Action released)
-    {
-        drag.OnPointerDown(Pointer);
-        pressed();
-        Enter(drag.gameObject, over);
-        drag.OnPointerUp(Pointer);
-        released();
-    }
-
-    /// <summary>The engine's OnTriggerEnter2D to each of the object's components that takes it, with the collider it met.</summary>
-    static void Enter(GameObject go, Collider2D with)
-    {
-        foreach (var c in go.GetComponents<MonoBehaviour>().Where(c => c.GetType().GetMethod("OnTriggerEnter2D", Fields) != null)) Trigger(c, "OnTriggerEnter2D", with);
     }
 
     // The AHA words dragged to their phrase, then typed (no attempt: UNAME_AC "", the code's own); the syllable-word
@@ -331,14 +318,14 @@ public class PlayedWordsTests
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
             if (challenge.currentLevel == 2)
             {
+                // The child clears the field (which keeps the last word typed) and types.
+                if (challenge.uiInput.interactable) challenge.uiInput.text = "";
                 if (challenge.uiInput.interactable) challenge.uiInput.text = right ? current.GetAHA() : "x";
                 return challenge.uiInput.interactable;
             }
             var option = challenge.prefabAHA.transform.parent.GetComponentsInChildren<AHAOpt>().FirstOrDefault(o => (o.name == challenge.uiPhrase.name) == right);
             if (option == null) return false;
-            option.OnDown();
-            Enter(option.gameObject, challenge.uiPhrase.GetComponent<Collider2D>());
-            option.OnUp();
+            Drag(option.GetComponent<UniversalDragNDrop>(), challenge.uiPhrase.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
         var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
@@ -488,7 +475,7 @@ public class PlayedWordsTests
             var blank = challenge.containerPhrase.GetComponentsInChildren<IVT_Word>().FirstOrDefault(w => !string.IsNullOrEmpty(w.id));
             var verb = options.FirstOrDefault(o => (Get<string>(o, "id") == blank?.id) == right);
             if (verb == null) return false;
-            Drag(verb.GetComponent<UniversalDragNDrop>(), () => { }, blank.GetComponent<Collider2D>(), () => { });
+            Drag(verb.GetComponent<UniversalDragNDrop>(), blank.GetComponent<Collider2D>());
             return true;
         }, 30));
         ToTheEnd("LIN_VIS_Identify_Verb_Time", Child(right =>
@@ -515,7 +502,7 @@ public class PlayedWordsTests
                 place = challenge.prefabArrowDrop.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<Collider2D>().enabled && (t.name == piece?.name) == right);
             }
             if (piece == null || place == null) return false;
-            Drag(piece.GetComponent<UniversalDragNDrop>(), () => { }, place.GetComponent<Collider2D>(), () => { });
+            Drag(piece.GetComponent<UniversalDragNDrop>(), place.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
     }
@@ -534,7 +521,7 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Noun_Gender>();
             var pill = challenge.pill.transform.parent.GetComponentsInChildren<Noun_Gender_Option>().FirstOrDefault(p => (p.name == challenge.phraseText.name) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || pill == null) return false;
-            Drag(pill.GetComponent<UniversalDragNDrop>(), () => { }, challenge.phraseText.GetComponent<Collider2D>(), () => { });
+            Drag(pill.GetComponent<UniversalDragNDrop>(), challenge.phraseText.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
         ToTheEnd("LIN_VIS_Nouns_Plural_Singular", Child(right =>
@@ -549,7 +536,7 @@ public class PlayedWordsTests
                 var item = challenge.g01_shelfObject.transform.parent.GetComponentsInChildren<NPS_Shelf_Object>().FirstOrDefault(o => (Get<string>(o, "id") == target) == right);
                 if (item != null && put.Count < (right ? times : 1))
                 {
-                    Drag(item.GetComponent<UniversalDragNDrop>(), () => { }, challenge.g01_dropZone.Find("Drop").GetComponent<Collider2D>(), () => { });
+                    Drag(item.GetComponent<UniversalDragNDrop>(), challenge.g01_dropZone.Find("Drop").GetComponent<Collider2D>());
                     return false;
                 }
                 if (put.Count == 0) return false;
@@ -572,7 +559,7 @@ public class PlayedWordsTests
             var slot = slots.FirstOrDefault(t => string.IsNullOrEmpty(t.GetChild(0).GetComponent<Text>().text));
             var word = challenge.toDrag.transform.parent.GetComponentsInChildren<NPS_Word_Drag>()
                 .FirstOrDefault(w => w.transform.localScale != Vector3.zero && slot != null && Get<string>(w, "id") == sequence[slots.IndexOf(slot)]);
-            if (word != null) Drag(word.GetComponent<UniversalDragNDrop>(), () => { }, slot.GetComponent<Collider2D>(), () => { });
+            if (word != null) Drag(word.GetComponent<UniversalDragNDrop>(), slot.GetComponent<Collider2D>());
             return false;
         }, 20), posts: false);
     }
@@ -590,7 +577,7 @@ public class PlayedWordsTests
             var slot = challenge.phraseContainer.GetComponentsInChildren<Order_Words_Slot>().FirstOrDefault(s => s.boxCollider2.enabled);
             var word = challenge.optionContainer.GetComponentsInChildren<Order_Words_Drag_B>().FirstOrDefault(w => (w.id == slot?.name) == right);
             if (word == null) return false;
-            Drag(word.GetComponent<UniversalDragNDrop>(), () => { }, slot.boxCollider2, () => { });
+            Drag(word.GetComponent<UniversalDragNDrop>(), slot.boxCollider2);
             return true;
         }, 30));
     }
