@@ -456,8 +456,9 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Identify_Sobresdrujulas_Words sobresdrujulas)
             {
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
-                // Its typed word is checked as it is typed.
+                // Its typed word is checked as it is typed; a syllable's underline slider runs from 0 to 100.
                 sobresdrujulas.uiInput.onValueChanged.AddListener(_ => sobresdrujulas.CheckWordInput());
+                sobresdrujulas.textSylPrefab.GetComponent<LIN_VIS_ISDW_Slider>().uiSlider.maxValue = 100;
             }
             // The final consonant challenge's syllable: a letter, its text drawn with a font (the editor gives every text one).
             if (challenge is Challenge_LIN_VIS_Final_Consonant_Sound_1 consonant)

@@ -384,9 +384,10 @@ public class PlayedWordsTests
     }
 
     // The esdrújulas and serious words: their picture cards (a distractor first), then their typed words (a wrong one
-    // first; the field's end of editing calls the block's check). No attempt: their UNAME_AC is "" (the code's own).
+    // first; the field's end of editing calls the block's check); the sobresdrújulas: a spelling judged (a wrong verdict
+    // first), the accented syllable underlined, the word typed. No attempt: their UNAME_AC is "" (the code's own).
     [Fact]
-    public void TheEsdrujulasAndSeriousWordsPlayToTheirEnd()
+    public void TheEsdrujulasSeriousAndSobresdrujulasWordsPlayToTheirEnd()
     {
         Play.FreshDevice("played-words-accents");
         Play.ParentInMain();
@@ -412,6 +413,28 @@ public class PlayedWordsTests
                 card?.GetComponent<Button>().onClick.Invoke();
                 return card != null;
             }, 30), posts: false);
+        ToTheEnd("LIN_VIS_Identify_Sobresdrujulas_Words", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Sobresdrujulas_Words>();
+            var word = Get<Challenge_LIN_VIS_Identify_Sobresdrujulas_Words.SobreEsdrujulaWord>(challenge, "currentSobreEsdrujula");
+            if (challenge.currentLevel == 0 && word != null)
+            {
+                // Its "well written" and "badly written" buttons.
+                challenge.ValidateButtonPress(word.correct == right);
+                return true;
+            }
+            if (challenge.currentLevel == 1)
+            {
+                // The syllable with the accent mark, underlined by sliding its mark to the end and letting go.
+                var syllable = Get<System.Collections.Generic.List<LIN_VIS_ISDW_Slider>>(challenge, "idswInGame")?.FirstOrDefault(s => !StringUtils.IsAlpha(s.word));
+                if (syllable == null) return false;
+                syllable.uiSlider.value = 100;
+                syllable.OnUp();
+                return true;
+            }
+            if (challenge.uiInput.interactable) challenge.uiInput.text = word.GetWord();
+            return false;
+        }, 40), posts: false);
     }
 
     // The subject and predicate: a phrase's part touched (a predicate first), then phrase pieces dragged onto their other
