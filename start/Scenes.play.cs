@@ -132,8 +132,14 @@ public static partial class Scenes
                 nouns.buttonPlural.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.ValidateIsPlural02);
                 nouns.g03_btnConfirm.onClick.AddListener(nouns.Validate03);
             }
-            // The adjectives' description field holds its texts first, under its border.
-            if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives) adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
+            if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives)
+            {
+                // The description field holds its texts first, under its border; an adjective is dragged (its name heard as it is
+                // picked up, validated where it is let go); a character is chosen with a tap.
+                adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
+                Dragged(adjectives.s1_optPrefab.GetComponent<TaleCharacter_Option>(), nameof(AdjectivePicked), nameof(AdjectiveValidated));
+                adjectives.s2_characterPrefab.GetComponent<Button>().onClick.AddListener(Listener(adjectives.s2_characterPrefab.transform, nameof(CharacterTapped)));
+            }
             if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
             {
                 // The crossword tells the challenge of its answers; its letter cell and highlight templates and its input come first;
@@ -183,6 +189,8 @@ public static partial class Scenes
             }
             // The alphabet spiral's Play button starts a new ride.
             if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+            // The letter sequence cards' sound of a right letter placed (a blank clip).
+            if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards) sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
             // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
             if (challenge is LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1 space)
             {
@@ -403,6 +411,14 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The cursive letters' uppercase scene traces the capitals.
+            if (challenge is Challenge_KIN_LIN_Cursive_Letters_Lower cursive && scene.EndsWith("_Upper")) cursive.typeCursiveLetter = CURSIVE_LETTER.UPPER;
+            // The cursive letters' picker: its letter button (drawn with the letter's picture) waits hidden.
+            if (Get(challenge, "uIGridCursivesLetters") is UIGridCursivesLetters picker)
+            {
+                picker.letterButtonPrefab.image = picker.letterButtonPrefab.gameObject.AddComponent<Image>();
+                picker.letterButtonPrefab.gameObject.SetActive(false);
+            }
             // The initial letter's words: the scene names the activity its class plays.
             if (challenge is Challenge_LIN_VIS_Association_Initial_Letter_Word_4 letterWords)
                 letterWords.slug = (Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug), scene.Substring("Challenge_".Length));
@@ -673,6 +689,32 @@ public static partial class Scenes
                 word.obj = null;
                 Dragged(word, nameof(PickedWord), nameof(Validated));
             }
+            if (challenge is Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun pronoun)
+            {
+                // A pronoun button answers with itself when tapped; a dragged pronoun is heard as it is picked up and validated where
+                // it is let go.
+                pronoun.prefab.GetComponent<Button>().onClick.AddListener(Listener(pronoun.prefab.transform, nameof(PronounTapped)));
+                var piece = pronoun.pieceDrag.GetComponent<UniversalDragNDrop>();
+                piece.onDown.AddListener(Listener<UniversalDragNDrop>(piece, nameof(PronounPicked)));
+                piece.onUp.AddListener(pronoun.ValidateDrag);
+            }
+            // An adjective's or product's button answers with itself when tapped.
+            if (challenge is Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly adjectivesUse)
+                adjectivesUse.prefab.GetComponent<Button>().onClick.AddListener(Listener(adjectivesUse.prefab.transform, nameof(AdjectiveTapped)));
+            // The GL words: each shows its text and is dragged, its press and release heard by it.
+            if (challenge is Challenge_LIN_VIS_Read_Words_GL_1 gl)
+            {
+                var glWord = gl.prefabOption.GetComponentInChildren<LVRW_GL_Opt>(true);
+                glWord.uiTexts = new[] { Child(glWord.gameObject, "Text").AddComponent<Text>() };
+                Dragged(glWord);
+            }
+            if (challenge is Challenge_LIN_VIS_Read_Description_Word_1 description)
+            {
+                // A description (named after its word) takes the dropped card on its own collider; a card is dragged, its drag and
+                // drop heard by it.
+                foreach (var phrase in new[] { description.rdp1, description.rdp2 }) phrase.bc2D = OwnCollider(phrase, phrase.bc2D);
+                Dragged(description.card.GetComponent<Read_Description_Drag>(), nameof(Picked), nameof(Dropped));
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), one slot over it and one under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -836,14 +878,14 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
         ["Challenge_LIN_VIS_Phonemic_Integration_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Position_Objects_1"] = "placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]; dropBox: MeshRenderer BoxCollider",
-        ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card/^Cards: GridLayoutGroup; card: BoxCollider2D UniversalDragNDrop Read_Description_Drag",
+        ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card: inactive BoxCollider2D UniversalDragNDrop Read_Description_Drag; card/^Cards: GridLayoutGroup",
         ["Challenge_LIN_VIS_Read_Words_Fl_1"] = "image: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Select_Words_J_1"] = "image: AudioSource",
         ["Challenge_LIN_VIS_Select_Image_Article_1"] = "text: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Read_Words_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: LVRW_DR1_Block; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
+        ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: inactive LVRW_DR1_Block; prefabBlock/..: VerticalLayoutGroup; prefabBlock/btnTrue: Image; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse: Image; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
         ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
-        ["Challenge_LIN_VIS_Read_Words_GL_1"] = "prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
+        ["Challenge_LIN_VIS_Read_Words_GL_1"] = "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
         ["Challenge_LIN_VIS_Recognize_Words_1"] = "cardsContainer: GridLayoutGroup CanvasGroup; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Same_Final_Syllable_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rawGusContainer: CanvasGroup Button; =cardPrefab: ChallengeCard Animator",
         ["Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1"] = "rectOptions: GridLayoutGroup; rectVowels: GridLayoutGroup; raw3D/^Experience: GridLayoutGroup; raw3D: Button",
@@ -875,10 +917,11 @@ public static partial class Scenes
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource EventTrigger InteractiveElement; =imagePrefab/check_mark: inactive",
         ["Challenge_LIN_VIS_Riddle_1"] = "sounds[2]; companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: inactive Image Button; prefabOption/Check: inactive Image",
-        ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
+        ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab: inactive Image Button; prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",
         ["Challenge_LIN_VIS_Select_Demonstrative_Adjectives"] = "levels[3]; prefabCard: inactive Image Button; prefabTextPill: inactive Button; prefabTextPill/Text: Text",
-        ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "prefab/Text: Text",
+        ["Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun"] = "levels[3]; prefab: inactive Image Button; prefab/Text: Text; pieceDrag: inactive Image BoxCollider2D UniversalDragNDrop; pieceDrag/Text: Text; " +
+            "pieceLeft: Image BoxCollider2D; pieceLeft/Text: Text; pieceRight/Text: Text; pieceLeft2: Image; pieceLeft2/Text: Text; pieceRight2/Text: Text",
         ["Challenge_LIN_KIN_Classify_Words_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Body_Parts_1"] = "bodyPartsUI: GridLayoutGroup CanvasGroup; optionsContainer: GridLayoutGroup; sounds[2]" + string.Concat(new[] { "leg", "foot", "knee", "elbow", "wrist", "ankle", "thumb", "chest" }
             .Select(part => $"; bodyPartsUI/{part}: UI.Image BoxCollider2D LIN_VIS_Body_Parts_BodyPieceUI")),
@@ -941,10 +984,15 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Qualifying_Adjective_1"] = "stepsGameObjects[3]; s1_cardPrefab/Grid: GridLayoutGroup; s1_cardPrefab/Grid/Adjective/Text: Text; " +
             "s1_cardPrefab: inactive Image BoxCollider2D TaleCharacter_Card; s1_cardPrefab/qualifyOpt/Text: Text; s1_optPrefab: inactive BoxCollider2D TaleCharacter_Option; " +
             "s1_optPrefab/..: GridLayoutGroup; s2_box: GridLayoutGroup; s2_confirmButton: Image Button; s2_confirmButton/Text: Text; s3_confirmButton: Image Button; " +
-            "s3_confirmButton/Text: Text; s2_characterPrefab: inactive Image; s2_characterPrefab/..: GridLayoutGroup",
+            "s3_confirmButton/Text: Text; s2_characterPrefab: inactive Image Button; s2_characterPrefab/..: GridLayoutGroup",
         ["Challenge_LIN_VIS_Write_Nouns_4"] = "crossWordEngine/Cell: inactive; crossWordEngine/Cell/Text: Text; crossWordEngine/Highlight: inactive Image Button; " +
             "crossWordEngine/Input/Field: InputField; uiCountdown/^Countdown",
         ["Challenge_MUS_VIS_1_Notes_Runner"] = ": RUN_Notes RUN_Obstacles",
+        // The free tracing's helper circle at a stroke's end is animated.
+        // The cursive letters' camera, which a level's celebration takes as the challenge's 3D camera.
+        ["Challenge_KIN_LIN_Cursive_Letters_Lower"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
+        ["Challenge_KIN_LIN_Cursive_Letters_Pair"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
+        ["Challenge_KIN_VIS_Pattern_Trace_1"] = "dynamic/helperCircle: Animator",
         // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
         // on its first child.
         ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
@@ -1130,6 +1178,11 @@ public static partial class Scenes
     static void Tracing(Challenge_C2 tracing)
     {
         tracing.gameObject.name = "CanvasChallengeDoubleView";
+        // Its companion on the canvas (found by name), animated, wearing its accessories, who says the congratulations.
+        tracing.companion.name = "companion_in_canvas";
+        tracing.companion.AddComponent<Animator>();
+        tracing.companion.AddComponent<AudioSource>();
+        foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(tracing.companion, type), 0);
         var letter = Template("LetterCanvas").AddComponent<LetterCanvas>();
         var draw = Child(letter.gameObject, "DrawCanvas").AddComponent<Challenge_C2_Draw>();
         draw.letter_image = Child(letter.gameObject, "ImageLetter").AddComponent<RawImage>();
@@ -1210,6 +1263,12 @@ public static partial class Scenes
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
     static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
+    static void PronounTapped(Transform option) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.ValidateOption(option);
+    static void PronounPicked(UniversalDragNDrop piece, UniversalDragNDrop drag) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.PlaySound(piece.transform);
+    static void AdjectiveTapped(Transform option) => Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly.instance.OnButtonPress(option);
+    static void AdjectivePicked(TaleCharacter_Option adjective, UniversalDragNDrop drag) => adjective.PlayName();
+    static void AdjectiveValidated(TaleCharacter_Option adjective, UniversalDragNDrop drag) => adjective.Validate();
+    static void CharacterTapped(Transform character) => Challenge_LIN_VIS_Qualifying_Adjective_1.instance.Phase2_SetCharacterSelection(character);
     static void SliderMoved(UnderlineMark mark, float value) => mark.GetSliderValue();
     static void EsdrujulaTouched(Transform card) => Challenge_LIN_VIS_Identify_Esdrujulas_Words.instance.OnSelectElement(card);
     static void SeriousTouched(Transform card) => Challenge_LIN_VIS_Identify_Serious_Words.instance.OnSelectElement(card);
