@@ -126,7 +126,7 @@ public class HubChallengeTests
         "LIN_MAT_Count_Syllables_2", "LIN_MAT_Count_Syllables_3", "LIN_MAT_Count_Syllables_Filling_1",
         "LIN_MAT_Count_Syllables_Filling_2", "LIN_MAT_Count_Syllables_Filling_3", "LIN_VIS_Identify_Hiatus_Words",
         "LIN_VIS_Identify_Serious_Words", "LIN_VIS_Associate_Articles_1", "LIN_VIS_Identify_Verb_Time",
-        "LIN_VIS_Complete_Word_1", "LIN_VIS_Association_Initial_Letter_Word_4", "LIN_VIS_Completed_Words_Bl_1",
+        "LIN_VIS_Complete_Word_1", "LIN_VIS_Association_Initial_Letter_Word_4",
         "LIN_VIS_Form_Words_Contain_1", "LIN_VIS_Identifies_Synonyms_1", "LIN_VIS_Complete_Word_CR_1",
         "LIN_VIS_Identify_Verb_Tenses_1", "LIN_VIS_Article_Definite_Indefinite", "LIN_VIS_Correct_Use_AHA",
         "LIN_VIS_Identify_Esdrujulas_Words", "LIN_VIS_Apply_Rules_NV_DV_BV_Venir", "LIN_VIS_Identify_Article_1",

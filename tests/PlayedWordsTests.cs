@@ -604,4 +604,36 @@ public class PlayedWordsTests
             return true;
         }, 30));
     }
+
+    // The Bl words: the code plays them in Spanish, but reads their names and syllables in the app's language, and only the
+    // Spanish ones hold its bl syllables: the catalogue lists it in Spanish. There a syllable card dragged to the word's
+    // empty slot (a wrong one first) completes the word and its first level. Its second level stops at the wooden board,
+    // whose syllable "blón" is neither of the cards its code deals (blo, bla: Challenge_LIN_VIS_Completed_Words_Bl_1.cs:157).
+    [Fact]
+    public void TheBlWordsPlayTheirFirstLevelInSpanish()
+    {
+        Play.FreshDevice("played-words-bl");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Completed_Words_Bl_1").EnableForLanguage("EN"));
+        using var exceptions = new Exceptions();
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Completed_Words_Bl_1"), true);
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Completed_Words_Bl_1", 30);
+        var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Completed_Words_Bl_1>();
+        var touch = Child(right =>
+        {
+            var slot = challenge.dropContainer.GetComponentsInChildren<Order_Words_Slot>().FirstOrDefault(s => s.boxCollider2.enabled);
+            var syllable = challenge.optionsContainer.GetComponentsInChildren<Completed_Words_Drag>().FirstOrDefault(d => (d.id == slot?.name) == right);
+            if (syllable == null) return false;
+            Drag(syllable.GetComponent<UniversalDragNDrop>(), slot.boxCollider2);
+            return true;
+        }, 30);
+        var end = DateTime.Now.AddSeconds(30);
+        while (challenge.currentLevel == 0 && exceptions.All.Count == 0 && DateTime.Now < end)
+        {
+            Host.Frame();
+            touch();
+        }
+        exceptions.None();
+        Assert.Equal(1, challenge.currentLevel);
+    }
 }
