@@ -359,9 +359,14 @@ public static partial class Scenes
             }
             // The sum's answer row is the mark (tagged HIT) that the groups' lines lean to.
             if (challenge is Challenge_MAT_VIS_1_Sum_Sets sum) sum.cardsContainer2.gameObject.tag = "HIT";
-            // A drawing surface paints over its image's texture (blank art).
+            // A drawing surface paints over its image's texture (blank art), and tells of its strokes the challenge that takes them.
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
+            {
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
+                if (challenge.GetType().GetMethod("DrawOnPointerUp") == null) continue;
+                if (draw.callbackGameObject != null) UnityEngine.Object.DestroyImmediate(draw.callbackGameObject);
+                draw.callbackGameObject = challenge.gameObject;
+            }
             // Underline_Word's words are underlined by a slider whose fill and handle are images; the word reads its slider as
             // it moves.
             if (challenge is Challenge_LIN_VIS_Underline_Word_1 underline)

@@ -283,8 +283,8 @@ public class PlayedGrammarTests
     // that same instant has its challenge's data replaced by the refresh (its exit then throws at Children.cs:287). The
     // demonstratives' picture cards, then phrase pills, then the adjective typed; the words sorted into their numbered boxes;
     // the qualifying adjectives' buttons; the personal pronouns tapped, dragged and typed; the tale's adjectives and
-    // descriptions; the crossword's clue tapped, then its word typed a letter at a time (in Spanish, the crossword's
-    // language).
+    // descriptions; the vowels rubbed; the crossword's clue tapped, then its word typed a letter at a time (in Spanish, the
+    // crossword's language).
     [Fact]
     public void TheChallengesThatRecordNoAnswerPlayToTheirEnd()
     {
@@ -397,6 +397,30 @@ public class PlayedGrammarTests
             if (right) confirm.onClick.Invoke();
             return true;
         }, 40), posts: false);
+
+        // The vowel rubbed off its letter: a short rub first (too little to be judged), then a whole one; the pointer held
+        // down is moved over the drawing a brush's width at a time, a frame each (the class records no answer: it never
+        // calls SetOptionInCard).
+        Play.FreshDevice("played-grammar-vowels");
+        Play.ParentInMain();
+        int stroke = 0;
+        bool shortRubbed = false;
+        Play.ToTheEnd("LIN_VIS_Vocal_Initial_1", () =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Vocal_Initial_1>();
+            if (challenge == null || challenge.blockInteraction) return;
+            if (stroke == 0) challenge.draw.OnPointerDown(new PointerEventData(null));
+            if (stroke < (shortRubbed ? 100 : 3))
+            {
+                // Inside the 64-pixel drawing, clear of its edges.
+                challenge.draw.eventData.position = challenge.draw.transform.TransformPoint(new Vector3(6 + stroke % 10 * 5 - 32, 6 + stroke / 10 * 5 - 32, 0));
+                stroke++;
+                return;
+            }
+            challenge.draw.OnPointerUp(new PointerEventData(null));
+            shortRubbed = true;
+            stroke = 0;
+        }, posts: false);
 
         Play.FreshDevice("played-grammar-crossword");
         Play.ParentInMain("ES");
