@@ -634,14 +634,14 @@ public static partial class Scenes
                 Dragged(description.card.GetComponent<Read_Description_Drag>(), nameof(Picked), nameof(Dropped));
             }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
-            // child), one slot over it and one under it, each side's slots in that side's drop area.
+            // child), three slots over it and three under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
             {
                 var place = Child(roots[0], "shelf");
                 var look = Child(place, "LookAt");
                 foreach (var point in new[] { "Look", "Camera" }) Child(look, point);
                 position.places = new List<Challenge_LIN_VIS_Position_Objects_1.Place> { new Challenge_LIN_VIS_Position_Objects_1.Place {
-                    id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 1), under = Slots(Child(place, "Under"), 1) } };
+                    id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 3), under = Slots(Child(place, "Under"), 3) } };
             }
             // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving; its
             // letters are drawn in black; its right and wrong sounds (blank).

@@ -241,7 +241,7 @@ public class PlayedGrammarTests
 
     // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the Fl words' cards, and in
     // Spanish the ñ words', the vowel words' and the element group's cards; a relation's lines drawn (the picture's handle
-    // pressed, the vowel's entered, the pointer released).
+    // pressed, the vowel's entered, the pointer released); the room's objects put over or under the shelf.
     [Fact]
     public void TheCardAndRelationChallengesPlayToTheirEnd()
     {
@@ -266,6 +266,23 @@ public class PlayedGrammarTests
             Input.SetMouseButton(0, false);
             return true;
         }, 1));
+
+        // The room's objects: an object pressed (its mouse-down) and let go on the drop box once it shows, judged as the
+        // branch of its mouse-up does where its raycast meets the box (the stand-in's raycasts hit nothing).
+        bool placed = false;
+        Play.ToTheEnd("LIN_VIS_Position_Objects_1", Child(right =>
+        {
+            var room = Object.FindObjectOfType<Challenge_LIN_VIS_Position_Objects_1>();
+            bool shown = room != null && room.dropBox.GetComponent<MeshRenderer>().enabled;
+            placed &= shown;
+            var target = room == null ? null : Get<Challenge_LIN_VIS_Position_Objects_1.RoomObject>(room, "currentObject");
+            var item = Object.FindObjectsOfType<LIN_VIS_RoomObject>().FirstOrDefault(o => (o.name == target?.id) == right);
+            if (placed || !shown || target == null || item == null) return false;
+            item.SendMessage("OnMouseDown");
+            if (placed = room.CheckAnswer(item.name)) room.OnDropCorrect(item.name, item.transform, room.dropBox);
+            else room.OnDropWrong(item.name);
+            return true;
+        }, 10));
 
         // The challenges whose code judges a card by its Spanish name (a name holding "ñ"; a name starting with the vowel),
         // listed in Spanish only, and the element group, in Spanish.
