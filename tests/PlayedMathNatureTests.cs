@@ -264,4 +264,267 @@ public class PlayedMathNatureTests
         });
         Assert.Equal(7, notes);
     }
+
+    // The first Master Pieces, a free painting with no completed screen of its own: its masterpieces folder, a template of
+    // it, a stroke painted, the camera tool saving the picture; its exit goes back to Main and posts the attempt.
+    [Fact]
+    public void TheMasterPiecesPaintATemplateAndCloseToMain()
+    {
+        Play.FreshDevice("master-pieces");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        int before = Servers.Server.Requests.Count;
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("VIS_KIN_1_Master_Pieces"), true);
+        Run.Until(() => Object.FindObjectOfType<Challenge_VIS_KIN_1_Master_Pieces>() != null, 30);
+        var pieces = Object.FindObjectOfType<Challenge_VIS_KIN_1_Master_Pieces>();
+        Host.Run(2);
+        Object.FindObjectsOfType<UITemplateDrawOptionFolder>().First(f => f.idImage == "template_masterpieces_1").Touch();
+        Host.Run(2);
+        Object.FindObjectsOfType<UITemplateDrawOption>().First(o => o.type == TypeTemplateOption.SINGLE_DRAW).Touch();
+        Host.Run(2);
+        Input.SetMouseButton(0, true);
+        for (int i = 0; i < 30; i++)
+        {
+            Input.SetMousePosition(new Vector3(Screen.width / 2 + i * 5, Screen.height / 2, 0));
+            Host.Frame();
+        }
+        Input.SetMouseButton(0, false);
+        var tools = (GameObject)Get(pieces, "toolBar");
+        tools.GetComponent<ToolBar>().SetTool(tools.transform.Find("camera").GetComponent<ToolButton>());
+        Host.Run(60);
+        Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "PleIQ", "pleiq_draw.png")));
+
+        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
+        exceptions.None();
+        Assert.Contains("POST /challenge_attempts", Servers.Server.Requests.Skip(before).ToArray());
+    }
+
+    // The animals' count: a number card that is not the animals' count, then the right one each round (a card is touched
+    // through its event trigger, once the canvas takes touches and the cards are set up).
+    [Fact]
+    public void TheAnimalsCountPlaysToItsEnd()
+    {
+        Play.FreshDevice("animals");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MAT_NAT_1_Animals", () =>
+        {
+            var animals = Object.FindObjectOfType<Challenge_MAT_NAT_1_Animals>();
+            if (animals == null || !((UnityEngine.UI.GraphicRaycaster)Get(animals, "canvasRaycaster")).enabled) return;
+            var cards = Object.FindObjectsOfType<Challenge_MAT_NAT_1_Animals_Card>();
+            if (cards.Length == 0 || cards.Any(c => c.sounds == null)) return;
+            var card = cards.FirstOrDefault(c => (c.name == Get(animals, "numberCorrect").ToString()) == wrong);
+            if (card == null) return;
+            wrong = true;
+            card.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        });
+    }
+
+    // The recycling island: a residue touched (the engine's mouse hit), which the companion fetches; it is dragged over a
+    // container of another kind (entering its trigger) and let go, then over its own kind's each time.
+    [Fact]
+    public void TheRecyclingIslandPlaysToItsEnd()
+    {
+        Play.FreshDevice("recycling");
+        Play.ParentInMain();
+        bool wrong = false;
+        NAT_KIN_1_Recycle.Trash2D held = null;
+        Collider over = null;
+        Play.ToTheEnd("NAT_KIN_1_Recycle", () =>
+        {
+            var recycle = Object.FindObjectOfType<Challenge_NAT_KIN_1_Recycle>();
+            if (recycle == null) return;
+            if (held != null)
+            {
+                Call(held, "OnMouseUp");
+                Call(held, "OnTriggerExit", over);
+                held = null;
+                return;
+            }
+            var residue = Object.FindObjectOfType<NAT_KIN_1_Recycle.Trash2D>();
+            if (residue != null)
+            {
+                var container = Object.FindObjectsOfType<NAT_KIN_1_Recycle.Container>().FirstOrDefault(c => (c.type == residue.type) == wrong);
+                if (container == null) return;
+                wrong = true;
+                Call(residue, "OnMouseDown");
+                Call(residue, "OnTriggerEnter", over = container.GetComponent<Collider>());
+                held = residue;
+                return;
+            }
+            var touched = Object.FindObjectOfType<NAT_KIN_1_Recycle.Trash>();
+            if (!recycle.comp.isBussy() && touched != null) Call(touched, "OnMouseDown");
+        });
+    }
+
+    // The cells: a cell taken (the engine's mouse hit) and dragged onto another (its trigger), first two whose sum passes the
+    // number asked for, as soon as there are such, then two whose sum does not, until the number is made.
+    [Fact]
+    public void TheCellsPlayToTheirEnd()
+    {
+        Play.FreshDevice("cells");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("MAT_NAT_1_Cells", () =>
+        {
+            var game = Object.FindObjectOfType<Challenge_MAT_NAT_1_Cells>();
+            if (game == null || Get(game, "dragging") != null) return;
+            Input.SetMouseButton(0, false);
+            if ((bool)Get(game, "mixingCells")) return;
+            int Number(Cells.CollisionDetector cell) => int.Parse(cell.GetComponentInChildren<TextMesh>().text);
+            var cells = Object.FindObjectsOfType<Cells.CollisionDetector>().Where(c => !c.removed && c.GetComponent<Collider>().enabled &&
+                int.TryParse(c.GetComponentInChildren<TextMesh>()?.text, out _)).ToArray();
+            var pairs = cells.SelectMany(a => cells.Where(b => b != a).Select(b => (a, b))).ToArray();
+            var over = pairs.Where(p => Number(p.a) + Number(p.b) > game.targetValue).ToArray();
+            var (dragged, onto) = !wrong && over.Length > 0 ? over[0] : pairs.FirstOrDefault(p => Number(p.a) + Number(p.b) <= game.targetValue);
+            if (dragged == null) return;
+            wrong |= over.Length > 0;
+            var drag = dragged.GetComponent<Cells.DragObject>();
+            Call(drag, "OnMouseDown");
+            Input.SetMouseButton(0, true);
+            Input.SetMousePosition(Camera.main.WorldToScreenPoint(onto.transform.position));
+            Call(drag, "OnMouseDrag");
+            Call(dragged, "OnTriggerEnter", onto.GetComponent<Collider>());
+        });
+    }
+
+    // The balloons: a balloon of another colour or shape, then the balloons asked for (the engine's mouse hit on each),
+    // while the balloons take touches and no instruction is playing.
+    [Fact]
+    public void TheBalloonsPlayToTheirEnd()
+    {
+        Play.FreshDevice("balloons");
+        Play.ParentInMain();
+        bool wrong = false;
+        int frames = 0;
+        Play.ToTheEnd("MAT_VIS_1_Balloons", () =>
+        {
+            var game = Object.FindObjectOfType<Challenge_MAT_VIS_1_Balloons>();
+            if (game == null || game.DISABLE_TOUCH || Challenge_MAT_VIS_1_Balloons.playingInstrucction || ++frames % 10 != 0) return;
+            var balloon = Object.FindObjectsOfType<Balloon>().FirstOrDefault(b => Get(b, "challenge") != null && !(bool)Get(b, "touch") && (bool)Get(b, "correct") == wrong);
+            if (balloon == null) return;
+            wrong = true;
+            Call(balloon, "OnMouseDown");
+        });
+    }
+
+    // The uppercase letters traced (Challenge_C2): a stroke started on the guide and dragged away from the letter, then each
+    // letter's strokes followed point by point with the pointer held (its draw canvas reads the mouse), through the word level.
+    [Fact]
+    public void TheUppercaseLettersPlayToTheirEnd()
+    {
+        Play.FreshDevice("uppercase");
+        Play.ParentInMain();
+        bool wrong = false;
+        int step = -1;
+        Challenge_C2_Draw canvas = null;
+        Play.ToTheEnd("KIN_LIN_1_Uppercase", () =>
+        {
+            var ready = Object.FindObjectsOfType<Challenge_C2_Draw>().Where(d => (bool)Get(d, "started") && d.draw_enabled && !d.completedDraw &&
+                !(bool)Get(d, "playing_sample") && !(bool)Get(d, "play_all_sample") && (float)Get(d, "acc_time") <= 0 && Get(d, "points") != null).ToArray();
+            if (canvas != null && !ready.Contains(canvas)) canvas = null;
+            canvas ??= ready.FirstOrDefault();
+            if (canvas == null)
+            {
+                Input.SetMouseButton(0, false);
+                step = -1;
+                return;
+            }
+            var strokes = (Vector2[][])Get(canvas, "points");
+            var stroke = strokes[Mathf.Min((int)Get(canvas, "s_i"), strokes.Length - 1)];
+            var area = (Rect)Get(canvas, "screen_rec");
+            float ax = (float)Get(canvas, "ax"), ay = (float)Get(canvas, "ay");
+            Vector3 OnScreen(Vector2 p) => new Vector3(p.x / ax * area.width + area.x, p.y / ay * area.height + area.y, 0);
+            int along = step++ - 1;
+            if (along < 0) Input.SetMousePosition(OnScreen(stroke[0]));
+            Input.SetMouseButton(0, along >= 0 && along < (stroke.Length - 1) * 5);
+            if (along < 0 || along >= (stroke.Length - 1) * 5)
+            {
+                if (along >= 0) { canvas = null; step = -1; }
+                return;
+            }
+            if (!wrong)
+            {
+                Input.SetMousePosition(OnScreen(stroke[0]) + new Vector3(area.width / 2, area.height / 2, 0));
+                step = (stroke.Length - 1) * 5;
+                wrong = true;
+                return;
+            }
+            Input.SetMousePosition(OnScreen(Vector2.Lerp(stroke[along / 5], stroke[along / 5 + 1], (along % 5 + 1) / 5f)));
+        });
+    }
+
+    // A free tracing's child: on the canvas's drawing state, a stroke is started on the stroke's first point and dragged far
+    // away first, then each stroke is followed to its end with the pointer held (the canvas reads the mouse).
+    sealed class FreeTracer
+    {
+        bool wrong;
+        int along;
+
+        static object Field(object o, string name)
+        {
+            for (var t = o.GetType(); t != null; t = t.BaseType)
+                if (t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public) is FieldInfo f) return f.GetValue(o);
+            return null;
+        }
+
+        public void Touch()
+        {
+            var tracing = Object.FindObjectsOfType<DynamicFreeTracing>().FirstOrDefault(d => d.isActiveAndEnabled && Field(d, "stateMachine") != null);
+            var state = tracing == null ? null : Field(Field(tracing, "stateMachine"), "state");
+            bool drawing = state?.GetType().Name == "DrawingState" && (bool)Field(state, "drawing");
+            if (state?.GetType().Name != "DrawingState" || !drawing && Input.GetMouseButton(0))
+            {
+                Input.SetMouseButton(0, false);
+                return;
+            }
+            var stroke = ((Vector2[][])Field(tracing, "pattern"))[(int)Field(state, "strokeIndex")];
+            Call(tracing, "ComputeScreenRect");
+            var area = (Rect)Field(tracing, "screenRec");
+            float ax = (float)Field(tracing, "aspectRatioX"), ay = (float)Field(tracing, "aspectRatioY");
+            Vector3 OnScreen(Vector2 p) => new Vector3(p.x / ax * area.width + area.x, p.y / ay * area.height + area.y, 0);
+            if (!drawing)
+            {
+                Input.SetMousePosition(OnScreen(stroke[0]));
+                Input.SetMouseButton(0, true);
+                along = 0;
+            }
+            else if (!wrong)
+            {
+                Input.SetMousePosition(OnScreen(stroke[0]) + new Vector3(area.width / 2, area.height / 2, 0));
+                wrong = true;
+            }
+            else
+            {
+                int at = Mathf.Min(++along, (stroke.Length - 1) * 3);
+                Input.SetMousePosition(OnScreen(Vector2.Lerp(stroke[at / 3], stroke[Mathf.Min(at / 3 + 1, stroke.Length - 1)], at % 3 / 3f)));
+            }
+        }
+    }
+
+    // The cursive letters, capital and small, and the vowels' pairs: the first letter of the picker (the pairs' card grid)
+    // tapped, then its strokes traced, one wrong first.
+    [Fact]
+    public void TheCursiveLettersPlayToTheirEnd()
+    {
+        Play.FreshDevice("cursive");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "KIN_LIN_Cursive_Letters_Uppercase", "KIN_LIN_Cursive_Letters_Lowercase", "KIN_LIN_Cursive_Letters_Pair_Vocals" })
+        {
+            var tracer = new FreeTracer();
+            bool picked = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                var letter = Object.FindObjectOfType<UIGridCursivesLetters>()?.GetComponentsInChildren<UnityEngine.UI.Button>().FirstOrDefault(b => b.interactable) ??
+                    Object.FindObjectsOfType<UIGridGenericCard>().Select(c => c.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null && b.interactable && b.isActiveAndEnabled);
+                if (letter != null && !picked)
+                {
+                    picked = true;
+                    letter.onClick.Invoke();
+                }
+                tracer.Touch();
+            });
+        }
+    }
 }
