@@ -707,6 +707,22 @@ public static partial class Scenes
                 foreach (var phrase in new[] { description.rdp1, description.rdp2 }) phrase.bc2D = OwnCollider(phrase, phrase.bc2D);
                 Dragged(description.card.GetComponent<Read_Description_Drag>(), nameof(Picked), nameof(Dropped));
             }
+            if (challenge is Challenge_LIN_VIS_Recognize_Strong_Soft_R_1 rWords)
+            {
+                // The three words side by side, each coloured on its drawing (its image) with a pen a tenth of its size; the strong
+                // button's colour is red and the soft one's blue, as the instruction names them, each picked with a tap.
+                foreach (var canvas in rWords.textCanvas)
+                {
+                    canvas.transform.localPosition = new Vector3((System.Array.IndexOf(rWords.textCanvas, canvas) - 1) * 150, 0, 0);
+                    canvas.imageView = canvas.GetComponent<RawImage>();
+                    canvas.penThickness = 0.1f;
+                    canvas.penColor = Color.white;
+                }
+                rWords.buttonStrong.transform.Find("Color").GetComponent<Image>().color = Color.red;
+                rWords.buttonWeak.transform.Find("Color").GetComponent<Image>().color = Color.blue;
+                rWords.buttonStrong.GetComponent<Button>().onClick.AddListener(rWords.OnStrongSelect);
+                rWords.buttonWeak.GetComponent<Button>().onClick.AddListener(rWords.OnWeakSelect);
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child), three slots over it and three under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
@@ -888,7 +904,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = "m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgDropZone/syllable: BoxCollider2D; m_glgDropZone/letter: BoxCollider2D; m_glgOptions: CanvasGroup",
         ["Challenge_LIN_VIS_Vowel_Sequence_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
+        ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image Button; buttonStrong/Color: Image; buttonWeak: Image Button; buttonWeak/Color: Image; textCanvas[3]; textImages[3]; images[3]" +
+            string.Concat(Enumerable.Range(0, 3).Select(i => $"; textCanvas{i}: RawImage AspectRatioFitter; textCanvas{i}/Checkmark: inactive Image; textCanvas{i}/X: inactive Image; images{i}: AudioSource")),
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
         ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab: inactive Button LIN_VIS_Recognize_Synonym_Opt; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image",
         ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",

@@ -241,7 +241,8 @@ public class PlayedGrammarTests
 
     // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the Fl words' cards, and in
     // Spanish the ñ words', the vowel words' and the element group's cards; a relation's lines drawn (the picture's handle
-    // pressed, the vowel's entered, the pointer released); the room's objects put over or under the shelf.
+    // pressed, the vowel's entered, the pointer released); the r words coloured; the room's objects put over or under the
+    // shelf.
     [Fact]
     public void TheCardAndRelationChallengesPlayToTheirEnd()
     {
@@ -266,6 +267,35 @@ public class PlayedGrammarTests
             Input.SetMouseButton(0, false);
             return true;
         }, 1));
+
+        // The r words coloured: a word's colour picked (the wrong one first), then the pointer held down and moved over the
+        // word a little at a time, a frame each, and let go.
+        int stroke = -1, word = 0;
+        bool wrongColour = true;
+        Play.ToTheEnd("LIN_VIS_Recognize_Strong_Soft_R_1", () =>
+        {
+            var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Recognize_Strong_Soft_R_1>();
+            if (colouring == null || colouring.currentOptions == null || colouring.currentOptions.Count < 3) return;
+            if (stroke < 0)
+            {
+                word = Array.FindIndex(colouring.textCanvas, t => !t.transform.Find("Checkmark").gameObject.activeSelf && !t.transform.Find("X").gameObject.activeSelf);
+                if (word < 0) return;
+                bool strong = colouring.currentOptions[word].strong != wrongColour;
+                (strong ? colouring.buttonStrong : colouring.buttonWeak).GetComponent<Button>().onClick.Invoke();
+                wrongColour = false;
+                stroke = 0;
+                return;
+            }
+            var area = SceneUtils.ComputeScreenRect(colouring.textCanvas[word].GetComponent<RectTransform>());
+            if (stroke < 400)
+            {
+                Input.SetMousePosition(new Vector3(area.x + (stroke % 20 + 0.5f) / 20 * area.width, area.y + (stroke / 20 + 0.5f) / 20 * area.height, 0));
+                if (stroke++ == 0) Input.SetMouseButton(0, true);
+                return;
+            }
+            Input.SetMouseButton(0, false);
+            stroke = -1;
+        });
 
         // The room's objects: an object pressed (its mouse-down) and let go on the drop box once it shows, judged as the
         // branch of its mouse-up does where its raycast meets the box (the stand-in's raycasts hit nothing).
