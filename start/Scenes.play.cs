@@ -876,7 +876,8 @@ public static partial class Scenes
         // The cursive letters' camera, which a level's celebration takes as the challenge's 3D camera.
         ["Challenge_KIN_LIN_Cursive_Letters_Lower"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
         ["Challenge_KIN_LIN_Cursive_Letters_Pair"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
-        ["Challenge_KIN_VIS_Pattern_Trace_1"] = "dynamic/helperCircle: Animator",
+        // The pattern trace's dot that the trace copies along the stroke, holding its picture.
+        ["Challenge_KIN_VIS_Pattern_Trace_1"] = "dynamic/helperCircle: Animator; funnyDotPrefab/Dot: Image",
         // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
         // on its first child.
         ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),

@@ -527,4 +527,24 @@ public class PlayedMathNatureTests
             });
         }
     }
+
+    // The pattern trace: its first pattern card tapped, then the animal's road traced, one wrong stroke first.
+    [Fact]
+    public void ThePatternTracePlaysToItsEnd()
+    {
+        Play.FreshDevice("pattern-trace");
+        Play.ParentInMain();
+        var tracer = new FreeTracer();
+        bool picked = false;
+        Play.ToTheEnd("KIN_VIS_Pattern_Trace_1", () =>
+        {
+            var card = Object.FindObjectsOfType<UIGridGenericCard>().Select(c => c.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null && b.interactable && b.isActiveAndEnabled);
+            if (card != null && !picked)
+            {
+                picked = true;
+                card.onClick.Invoke();
+            }
+            tracer.Touch();
+        });
+    }
 }
