@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -188,6 +189,230 @@ public class PlayedSoundsTests
             picked.SetValue(machine.world.m_claw, creature.gameObject);
             machine.LaunchClaw();
         });
+    }
+
+    // The final consonant: once the word and both cards have been spoken, the other card first, then the card whose name ends
+    // with the word's last sound, round after round.
+    [Fact]
+    public void TheFinalConsonantPlaysToItsEnd()
+    {
+        Play.FreshDevice("final-consonant");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Final_Consonant_Sound_1", () =>
+        {
+            var consonant = Object.FindObjectOfType<Challenge_LIN_VIS_Final_Consonant_Sound_1>();
+            if (consonant == null || (bool)Field(consonant, "runningInstruction") || !consonant.card0.gameObject.activeInHierarchy) return;
+            var card = wrong ? consonant.card0 : consonant.card1;
+            wrong = true;
+            if (card.interaction) card.OnPointerDown(null);
+        });
+    }
+
+    // The build-words syllables: a syllable out of order dragged to the next slot first, then each syllable to its slot in
+    // turn (pressed, dragged over the slot, released).
+    [Fact]
+    public void TheBuildWordsPlaysToItsEnd()
+    {
+        Play.FreshDevice("build-words");
+        Play.ParentInMain();
+        bool wrong = false;
+        GameObject slot = null;
+        Play.ToTheEnd("LIN_VIS_Build_Words_Syllables_1", () =>
+        {
+            var build = Object.FindObjectOfType<Challenge_LIN_VIS_Build_Words_Syllables_1>();
+            if (build == null || Input.GetMouseButtonUp(0)) return;
+            var pointer = new PointerEventData(null);
+            if (slot != null)
+            {
+                slot.GetComponent<EventTrigger>().OnPointerEnter(pointer);
+                Input.SetMouseButton(0, false);
+                slot = null;
+                return;
+            }
+            if ((bool)Field(build, "draging") || (float)Field(build, "returning") > 0) return;
+            var slots = (System.Collections.Generic.List<Text>)Field(build, "downSyllables");
+            int next = (int)Field(build, "syllableIndex");
+            if (next >= slots.Count) return;
+            var syllable = ((System.Collections.Generic.List<Text>)Field(build, "upSyllables"))
+                .FirstOrDefault(t => t != null && t.color.a >= 0.1f && (t.text == slots[next].text) == wrong);
+            if (syllable == null) return;
+            wrong = true;
+            Input.SetMouseButton(0, true);
+            syllable.GetComponent<EventTrigger>().OnPointerDown(pointer);
+            slot = slots[next].gameObject;
+        });
+    }
+
+    // The phonemic synthesis cards: a box past the next sound first, then each sound's box in turn, then a wrong number and
+    // the number of sounds (each dragged over).
+    [Fact]
+    public void ThePhonemicSynthesisCardsPlayToTheirEnd()
+    {
+        Play.FreshDevice("phonemic-synthesis-cards");
+        Play.ParentInMain();
+        bool wrongBox = false, wrongNumber = false;
+        Play.ToTheEnd("LIN_VIS_Phonemic_Synthesis_Cards_1", () =>
+        {
+            var synthesis = Object.FindObjectOfType<Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1>();
+            if (synthesis == null || !(bool)Field(synthesis, "canPlay")) return;
+            int sounds = ((System.Array)Field(synthesis, "currentWordSounds")).Length;
+            EventTrigger touched;
+            if (!synthesis.numbersContainer.activeSelf)
+            {
+                touched = synthesis.squareContainer.GetChild((int)Field(synthesis, "nextSyllable") + (wrongBox ? 0 : 1)).GetComponent<EventTrigger>();
+                wrongBox = true;
+            }
+            else
+            {
+                touched = synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>()
+                    .First(n => (n.GetComponentInChildren<Text>().text == sounds.ToString()) == wrongNumber);
+                wrongNumber = true;
+            }
+            touched.OnDrag(new PointerEventData(null));
+        });
+    }
+
+    // The syllables in space: the camera turned to a planet that is not the target and a shot first, then each round the
+    // camera turned to the target planet and a shot (the gun's animation ends as the engine's event would say).
+    [Fact]
+    public void TheSyllablesInSpacePlayToTheirEnd()
+    {
+        Play.FreshDevice("syllables-space");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Integration_Syllables_Space_1", () =>
+        {
+            var space = Object.FindObjectOfType<LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1>();
+            var gun = Object.FindObjectOfType<LIN_VIS_Capture_Final_Syllable_1.Gun>();
+            if (space == null || gun == null) return;
+            gun.OnGunAnimationFinish();
+            if (!(bool)Field(space, "canShoot")) return;
+            string target = (string)Field(space, "targetPlanet");
+            var planet = Object.FindObjectsOfType<LIN_VIS_Integration_Syllables_Space_1.Planet>().FirstOrDefault(p => (p.id == target) == wrong);
+            if (planet == null) return;
+            wrong = true;
+            space.cam.transform.rotation = Quaternion.LookRotation(planet.transform.position - space.cam.transform.position);
+            gun.buttonLeft.onClick.Invoke();
+        });
+    }
+
+    // The phonemic synthesis: once Gus has shown the letter, the picture that does not start with it dragged to the target
+    // first, then each round's picture that does (pressed, dragged, released over the target).
+    [Fact]
+    public void ThePhonemicSynthesisPlaysToItsEnd()
+    {
+        Play.FreshDevice("phonemic-synthesis");
+        Play.ParentInMain();
+        bool wrong = false, dragging = false;
+        Play.ToTheEnd("LIN_VIS_Phonemic_Synthesis_1", () =>
+        {
+            var synthesis = Object.FindObjectOfType<Challenge_LIN_VIS_Phonemic_Synthesis_1>();
+            if (synthesis == null || Input.GetMouseButtonUp(0)) return;
+            if (dragging)
+            {
+                Input.SetMousePosition(synthesis.targetRT.position);
+                Input.SetMouseButton(0, false);
+                dragging = false;
+                return;
+            }
+            var pictures = (System.Collections.Generic.List<Image>)Field(synthesis, "createdImages");
+            if (!(bool)Field(synthesis, "canPlay") || Field(synthesis, "draggingImage") != null || pictures.Count < 3) return;
+            // The question's picture, then the right one, then the other.
+            var picture = pictures[wrong ? 1 : 2];
+            wrong = dragging = true;
+            Input.SetMouseButton(0, true);
+            picture.GetComponent<EventTrigger>().OnDrag(new PointerEventData(null));
+        });
+    }
+
+    // The syllabic integration, in Spanish (its syllable is the first letters of two Spanish names, the catalogue lists it in
+    // Spanish only): a wrong piece dragged to the drop zone, then the right one, then a wrong picture and the picture whose
+    // word starts with that syllable.
+    [Fact]
+    public void TheSyllabicIntegrationPlaysToItsEndInSpanish()
+    {
+        Play.FreshDevice("syllabic-integration");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Manipulation_Integration_Syllabic_1").EnableForLanguage("EN"));
+        bool wrongPiece = false, wrongCard = false;
+        Play.ToTheEnd("LIN_VIS_Manipulation_Integration_Syllabic_1", () =>
+        {
+            var integration = Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1.instance;
+            if (integration == null) return;
+            var piece = integration.GetComponentsInChildren<Manipulation_Integration_Syllabic_DragPiece>()
+                .FirstOrDefault(p => p.interactable && (bool)Field(p, "correctOption") == wrongPiece);
+            if (piece != null)
+            {
+                wrongPiece = true;
+                Drop(piece, integration.dropZone.GetComponent<Collider2D>());
+                return;
+            }
+            var card = integration.cardsInGameSecond.FirstOrDefault(c => c != null && c.interaction && c.IsCorrect() == wrongCard);
+            if (card == null) return;
+            wrongCard = true;
+            card.OnPointerDown(null);
+        });
+    }
+
+    // The vowels filling: a vowel that is not in the word first, then each gap's vowel, its circle rubbed full (pressed, the
+    // pointer moving over it, released).
+    [Fact]
+    public void TheVowelsFillingPlaysToItsEnd()
+    {
+        Play.FreshDevice("vowels-filling");
+        Play.ParentInMain();
+        bool wrong = false;
+        float angle = 0;
+        Medial_Final_Filling_Letter rubbed = null;
+        Play.ToTheEnd("LIN_VIS_Vocal_Medial_Final_Filling_1", () =>
+        {
+            var filling = Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1.instance;
+            if (filling == null || filling.blockInteraction) return;
+            var letters = (System.Collections.Generic.List<Medial_Final_Filling_Letter>)Field(filling, "charsInGame");
+            if (filling.paintMode && filling.currentCircleToPaint >= 0)
+            {
+                var gap = letters[filling.currentCircleToPaint];
+                if (rubbed != gap)
+                {
+                    Input.SetMousePosition(gap.transform.position);
+                    (rubbed = gap).OnPointerDown(null);
+                }
+                angle += 2;
+                Input.SetMousePosition(gap.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * (float)Field(gap, "holeRatio") / 2);
+                return;
+            }
+            rubbed?.OnPointerUp(null);
+            rubbed = null;
+            var next = letters.FirstOrDefault(l => l.vowel == ' ');
+            if (filling.paintMode || next == null) return;
+            string word = new string(letters.Select(l => char.ToLower(l.letter)).ToArray());
+            var vowel = filling.rectVowels.GetComponentsInChildren<Medial_Final_Filling_Vowel>()
+                .First(v => wrong ? char.ToLower(v.vowel) == char.ToLower(next.letter) : !word.Contains(char.ToLower(v.vowel)));
+            wrong = true;
+            vowel.GetComponent<Button>().onClick.Invoke();
+        });
+    }
+
+    // The card challenges that judge by Spanish words (the catalogue lists them in Spanish only), in Spanish: the same final
+    // syllable (the picture whose name ends like the word Gus says) and the initial consonant against the clock (the pictures
+    // whose names start with the letter); a wrong card first, then the right ones.
+    [Fact]
+    public void TheSpanishCardChallengesPlayToTheirEnd()
+    {
+        Play.FreshDevice("spanish-cards");
+        Play.ParentInMain("ES");
+        foreach (var slug in new[] { "LIN_VIS_Same_Final_Syllable_1", "LIN_VIS_Initial_Consonant_Timer_1" })
+        {
+            Assert.False(Play.Activity(slug).EnableForLanguage("EN"), slug);
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == wrong);
+                wrong |= card != null;
+                card?.OnPointerDown(null);
+            });
+        }
     }
 
     /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
