@@ -614,6 +614,19 @@ public static partial class Scenes
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
+            // The volumes' and visual patterns' sounds of a right and of a wrong answer (blank clips); their check mark, error mark
+            // and finish button fade each on its own, hidden until shown (the finish button after the last level).
+            if (challenge is Challenge_VIS_KIN_Identify_Volumes_1 || challenge is VIS_KIN_Identify_Patterns_1)
+            {
+                foreach (var mark in new[] { "checkmark", "errormark", "nextButtonFading" })
+                {
+                    var fading = Child(roots[0], mark).AddComponent<FadingUI>();
+                    Hidden(fading.gameObject.AddComponent<CanvasGroup>());
+                    challenge.GetType().GetField(mark).SetValue(challenge, fading);
+                }
+                ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
+                ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
+            }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();

@@ -39,4 +39,35 @@ public class PlayedPetsTests
             Call(dog, "OnMouseUp");
         });
     }
+
+    // The volumes and the visual patterns: a shape that is not the picture's, then the picture's shape, each round (a button
+    // takes a tap once its picture is shown); then the finish button that fades in.
+    [Fact]
+    public void TheVolumesAndPatternsPlayToTheirEnd()
+    {
+        Play.FreshDevice("volumes");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "VIS_KIN_Identify_Volumes_1", "VIS_KIN_Identify_Patterns_1" })
+        {
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                Challenge game = Object.FindObjectOfType<Challenge_VIS_KIN_Identify_Volumes_1>();
+                game = game ?? Object.FindObjectOfType<VIS_KIN_Identify_Patterns_1>();
+                if (game == null) return;
+                var finish = ((FadingUI)Get(game, "nextButtonFading")).GetComponent<CanvasGroup>();
+                if (finish != null && finish.interactable && finish.alpha == 1f)
+                {
+                    ((UnityEngine.UI.Button)Get(game, "nextButton")).onClick.Invoke();
+                    return;
+                }
+                var buttons = game.GetComponentsInChildren<ClickUI>().Where(b => b.actionOnClick != null && b.GetComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>().raycastTarget).ToArray();
+                var right = (ClickUI)Get(game, "correctButton");
+                if (buttons.Length == 0 || !buttons.Contains(right)) return;
+                var button = wrong ? right : buttons.First(b => b != right);
+                wrong = true;
+                ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+            });
+        }
+    }
 }
