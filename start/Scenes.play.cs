@@ -973,10 +973,12 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Label/Text: Text; prefabInputBlock: inactive ChunkWord_Inputfield",
         // The volumes' and visual patterns' answer groups of three, four and six buttons, fading in; the colour mixer's paint rain
-        // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets and its three splashes.
+        // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets, its three splashes and its
+        // pour's drop (a rounded image copied for each drop).
         ["Challenge_VIS_KIN_Identify_Volumes_1"] = "threeButtonsValues: FadingUI; fourButtonsValues: FadingUI; sixButtonsValues: FadingUI" + AnswerButtons,
         ["VIS_KIN_Identify_Patterns_1"] = "threeButtonsValues: FadingUI; fourButtonsValues: FadingUI; sixButtonsValues: FadingUI" + AnswerButtons,
-        ["Challenge_VIS_MAT_Color_Mixer"] = "psDropRain: ParticleSystemRenderer; uiTextColorName: Shadow; uiBucketContainer: GridLayoutGroup; uiBucketsCamera[6]; uiImageSplash[3]",
+        ["Challenge_VIS_MAT_Color_Mixer"] = "psDropRain: ParticleSystemRenderer; uiTextColorName: Shadow; uiBucketContainer: GridLayoutGroup; uiBucketsCamera[6]; uiImageSplash[3]; " +
+            "pourEffect: inactive UI.ProceduralImage.ProceduralImage",
         ["Challenge_LIN_KIN_Machine_Words_1"] = "sounds[3]",
         ["Challenge_LIN_VIS_Identify_Syllable_Word_1"] = "letterPrefab/CardBase: ProceduralImage.ProceduralImage",
         ["Challenge_LIN_VIS_Nouns_Plural_Singular"] = "g01_shelfObject: inactive BoxCollider2D NPS_Shelf_Object; g01_shelfObject/..: GridLayoutGroup; g03_shelfObject: inactive BoxCollider2D; " +

@@ -70,4 +70,30 @@ public class PlayedPetsTests
             });
         }
     }
+
+    // The colour mixer: a bucket whose colour is not in the mix dragged onto the empty bucket's first place (entering its
+    // trigger) and let go, then the two colours of the mix, one on each place; in each round's minigame, the shapes of the
+    // mixed colour tapped (the engine's mouse hit).
+    [Fact]
+    public void TheColourMixerPlaysToItsEnd()
+    {
+        Play.FreshDevice("colour-mixer");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("VIS_MAT_Color_Mixer_1", () =>
+        {
+            var mixer = Challenge_VIS_MAT_Color_Mixer.instance;
+            if (mixer == null || mixer.blockInteraction) return;
+            var color = (Colormix.ColorObject)Get(mixer, "currentColor");
+            foreach (var shape in Object.FindObjectsOfType<VIS_MAT_MovingObj>().Where(o => o.colorObject == color)) Call(shape, "OnMouseDown");
+            var mix = color?.GetMix().Select(c => c.ToString()).ToArray();
+            var buckets = Object.FindObjectsOfType<VIS_MAT_BucketDrag>().Where(b => b.GetComponent<BoxCollider2D>().enabled && b.colorObj != null).ToArray();
+            var bucket = buckets.FirstOrDefault(b => mix.Contains(b.colorObj.GetColorName(true)) == wrong);
+            if (mix == null || bucket == null) return;
+            wrong = true;
+            bucket.OnPointerDown(null);
+            bucket.OnTriggerEnter2D(mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB);
+            bucket.OnPointerUp(null);
+        });
+    }
 }
