@@ -653,6 +653,19 @@ public static partial class Scenes
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
+            // The volumes' and visual patterns' sounds of a right and of a wrong answer (blank clips); their check mark, error mark
+            // and finish button fade each on its own, hidden until shown (the finish button after the last level).
+            if (challenge is Challenge_VIS_KIN_Identify_Volumes_1 || challenge is VIS_KIN_Identify_Patterns_1)
+            {
+                foreach (var mark in new[] { "checkmark", "errormark", "nextButtonFading" })
+                {
+                    var fading = Child(roots[0], mark).AddComponent<FadingUI>();
+                    Hidden(fading.gameObject.AddComponent<CanvasGroup>());
+                    challenge.GetType().GetField(mark).SetValue(challenge, fading);
+                }
+                ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
+                ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
+            }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
@@ -1016,10 +1029,12 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Label/Text: Text; prefabInputBlock: inactive ChunkWord_Inputfield",
         // The volumes' and visual patterns' answer groups of three, four and six buttons, fading in; the colour mixer's paint rain
-        // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets and its three splashes.
+        // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets, its three splashes and its
+        // pour's drop (a rounded image copied for each drop).
         ["Challenge_VIS_KIN_Identify_Volumes_1"] = "threeButtonsValues: FadingUI; fourButtonsValues: FadingUI; sixButtonsValues: FadingUI" + AnswerButtons,
         ["VIS_KIN_Identify_Patterns_1"] = "threeButtonsValues: FadingUI; fourButtonsValues: FadingUI; sixButtonsValues: FadingUI" + AnswerButtons,
-        ["Challenge_VIS_MAT_Color_Mixer"] = "psDropRain: ParticleSystemRenderer; uiTextColorName: Shadow; uiBucketContainer: GridLayoutGroup; uiBucketsCamera[6]; uiImageSplash[3]",
+        ["Challenge_VIS_MAT_Color_Mixer"] = "psDropRain: ParticleSystemRenderer; uiTextColorName: Shadow; uiBucketContainer: GridLayoutGroup; uiBucketsCamera[6]; uiImageSplash[3]; " +
+            "pourEffect: inactive UI.ProceduralImage.ProceduralImage",
         ["Challenge_LIN_KIN_Machine_Words_1"] = "sounds[3]",
         ["Challenge_LIN_VIS_Identify_Syllable_Word_1"] = "letterPrefab/CardBase: ProceduralImage.ProceduralImage",
         ["Challenge_LIN_VIS_Nouns_Plural_Singular"] = "g01_shelfObject: inactive BoxCollider2D NPS_Shelf_Object; g01_shelfObject/..: GridLayoutGroup; g03_shelfObject: inactive BoxCollider2D; " +
