@@ -1,0 +1,99 @@
+// The pets', Calbenix art and visual, interpersonal and intrapersonal challenges of the catalogue, played from their cards
+// as a child plays them (a wrong answer first where there is one, then right ones) to their completed screen and back to Main.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayedPetsTests
+{
+    static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+    static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+
+    // The dogs by size: a dog picked up and let go where it was (the order still wrong), then each dog out of its place
+    // dragged onto the one whose place it takes (the engine's mouse hit on the dog, their bodies' collision) and let go.
+    [Fact]
+    public void TheDogsBySizePlayToTheirEnd()
+    {
+        Play.FreshDevice("dogs");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("VIS_KIN_Order_Size_Dogs_1", () =>
+        {
+            var game = Challenge_VIS_KIN_Order_Size_Dogs_1.instance;
+            if (game == null || game.blockInteraction) return;
+            var dogs = game.container3d.Cast<Transform>().Select(t => t.GetComponent<Challenge_VIS_KIN_Dog>()).ToList();
+            if (dogs.Count == 0 || dogs.Any(d => d == null || d.order < 0)) return;
+            int i = dogs.FindIndex(d => d.order != dogs.IndexOf(d));
+            if (i < 0) return;
+            var dog = dogs[i];
+            Call(dog, "OnMouseDown");
+            if (wrong)
+            {
+                var collision = new Collision();
+                typeof(Collision).GetProperty("collider").SetValue(collision, dogs.First(d => d.order == i).GetComponentInChildren<Collider>());
+                Call(dog, "OnCollisionEnter", collision);
+            }
+            wrong = true;
+            Call(dog, "OnMouseUp");
+        });
+    }
+
+    // The volumes and the visual patterns: a shape that is not the picture's, then the picture's shape, each round (a button
+    // takes a tap once its picture is shown); then the finish button that fades in.
+    [Fact]
+    public void TheVolumesAndPatternsPlayToTheirEnd()
+    {
+        Play.FreshDevice("volumes");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "VIS_KIN_Identify_Volumes_1", "VIS_KIN_Identify_Patterns_1" })
+        {
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                Challenge game = Object.FindObjectOfType<Challenge_VIS_KIN_Identify_Volumes_1>();
+                game = game ?? Object.FindObjectOfType<VIS_KIN_Identify_Patterns_1>();
+                if (game == null) return;
+                var finish = ((FadingUI)Get(game, "nextButtonFading")).GetComponent<CanvasGroup>();
+                if (finish != null && finish.interactable && finish.alpha == 1f)
+                {
+                    ((UnityEngine.UI.Button)Get(game, "nextButton")).onClick.Invoke();
+                    return;
+                }
+                var buttons = game.GetComponentsInChildren<ClickUI>().Where(b => b.actionOnClick != null && b.GetComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>().raycastTarget).ToArray();
+                var right = (ClickUI)Get(game, "correctButton");
+                if (buttons.Length == 0 || !buttons.Contains(right)) return;
+                var button = wrong ? right : buttons.First(b => b != right);
+                wrong = true;
+                ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+            });
+        }
+    }
+
+    // The colour mixer: a bucket whose colour is not in the mix dragged onto the empty bucket's first place (entering its
+    // trigger) and let go, then the two colours of the mix, one on each place; in each round's minigame, the shapes of the
+    // mixed colour tapped (the engine's mouse hit).
+    [Fact]
+    public void TheColourMixerPlaysToItsEnd()
+    {
+        Play.FreshDevice("colour-mixer");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("VIS_MAT_Color_Mixer_1", () =>
+        {
+            var mixer = Challenge_VIS_MAT_Color_Mixer.instance;
+            if (mixer == null || mixer.blockInteraction) return;
+            var color = (Colormix.ColorObject)Get(mixer, "currentColor");
+            foreach (var shape in Object.FindObjectsOfType<VIS_MAT_MovingObj>().Where(o => o.colorObject == color)) Call(shape, "OnMouseDown");
+            var mix = color?.GetMix().Select(c => c.ToString()).ToArray();
+            var buckets = Object.FindObjectsOfType<VIS_MAT_BucketDrag>().Where(b => b.GetComponent<BoxCollider2D>().enabled && b.colorObj != null).ToArray();
+            var bucket = buckets.FirstOrDefault(b => mix.Contains(b.colorObj.GetColorName(true)) == wrong);
+            if (mix == null || bucket == null) return;
+            wrong = true;
+            bucket.OnPointerDown(null);
+            bucket.OnTriggerEnter2D(mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB);
+            bucket.OnPointerUp(null);
+        });
+    }
+}
