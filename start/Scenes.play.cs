@@ -173,6 +173,9 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(monster.monsterOfCookies.gameObject);
                 monster.monsterOfCookies = null;
                 monster.colorBubblesParticles = new ColorBubblesParticles[2];
+                // The cookies' letters are drawn with a print font and, after the first cookie of a level, a calligraphy one.
+                monster.normalCookieFont = new Font { name = "Normal", material = new Material((Shader)null) };
+                monster.calligraphyCookieFont = new Font { name = "Calligraphy", material = new Material((Shader)null) };
             }
             // A relation challenge's sounds of a wrong and of a right line (blank clips).
             if (challenge is RelationActivityChallengeBase relation)
