@@ -421,7 +421,13 @@ public static partial class Scenes
             }
             // The initial letter's words: the scene names the activity its class plays.
             if (challenge is Challenge_LIN_VIS_Association_Initial_Letter_Word_4 letterWords)
+            {
                 letterWords.slug = (Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug), scene.Substring("Challenge_".Length));
+                // A letter's button gives the challenge its letter's text; a word is dragged to a category (its press says it).
+                var letterButton = letterWords.stageSelectionPrefab.GetComponentInChildren<Text>(true);
+                letterWords.stageSelectionPrefab.GetComponent<Button>().onClick.AddListener(Listener(letterButton, nameof(LetterPicked)));
+                Dragged(letterWords.optionPrefab.GetComponent<Initial_Letter_Word_4_Opt>(), nameof(LetterWordPressed), nameof(Checked));
+            }
             // The dogs' size order lines its dogs up in a 3D layout group.
             if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
             // The stickers' scroll view: its viewport and the content that holds the stickers.
@@ -523,6 +529,8 @@ public static partial class Scenes
                 var drag = articles.prefabOptionLv2.GetComponent<UniversalDragNDrop>();
                 drag.onDown.AddListener(articles.OnOptionDown);
                 drag.onUp.AddListener(articles.OnOptionUp);
+                // The first level's article buttons each give the challenge the button touched.
+                articles.prefabOptionLv1.GetComponent<Button>().onClick.AddListener(Listener(articles.prefabOptionLv1.transform, nameof(ArticleTouched)));
             }
             // The article dropped on the word's article box is judged there.
             if (challenge is Challenge_LIN_VIS_Associate_Articles_1 associate) associate.uiArticleTop.GetComponent<UniversalTrigger>().onDrop.AddListener(associate.Evaluate);
@@ -616,6 +624,9 @@ public static partial class Scenes
             }
             // The completed phrases' options are dragged.
             if (challenge is Challenge_LIN_VIS_Complete_Word_CR_1 phrases) Dragged(phrases.optionPrefab.GetComponentInChildren<CWCR_Opt>(true));
+            // The hiatus words' pills each give the challenge the pill touched.
+            if (challenge is Challenge_LIN_VIS_Identify_Hiatus_Words hiatus)
+                hiatus.prefabPill.GetComponent<Button>().onClick.AddListener(Listener(hiatus.prefabPill.transform, nameof(HiatusTouched)));
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The F words' colour (white), as a colour and as the hex its syllables' rich text takes.
@@ -937,7 +948,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D UniversalTrigger; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text; prefabArticle: UniversalDragNDrop",
         ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup; prefabDrag: inactive; prefabDrag/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA2",
         ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; optionPrefab: Initial_Letter_Word_4_Opt; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
-            "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
+            "stageSelectionPrefab: inactive Image Button; stageSelectionPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
             "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text; prefabArrowDrag: BoxCollider2D IVTime_Option; " +
             "prefabArrowDrop: BoxCollider2D; prefabBox/Text: BoxCollider2D; prefabOption: BoxCollider2D IVTime_Option",
@@ -947,7 +958,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
             "=prefabDrop: BoxCollider2D UIOptionSyllableFormWords; =prefabDrag/DRAG: BoxCollider2D UniversalDragNDrop UIDragSyllableFormWords",
         ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; =dropPrefab: Order_Words_Slot; =optionPrefab/DRAG: UniversalDragNDrop Completed_Words_Drag",
-        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
+        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive Image Button; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
             "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text; prefabAHA: BoxCollider2D AHAOpt; uiPhrase: BoxCollider2D; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
@@ -969,7 +980,7 @@ public static partial class Scenes
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
-        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
+        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive Image Button; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Label/Text: Text; prefabInputBlock: inactive ChunkWord_Inputfield",
         // The volumes' and visual patterns' answer groups of three, four and six buttons, fading in; the colour mixer's paint rain
@@ -1276,6 +1287,11 @@ public static partial class Scenes
     static void SeriousTouched(Transform card) => Challenge_LIN_VIS_Identify_Serious_Words.instance.OnSelectElement(card);
     static void SubjectOrPredicateTouched(Transform part) => Challenge_LIN_VIS_Identify_Subject_Predicate.instance.CheckSubject(part);
     static void TensePressed(IVT_Option tense) => tense.OnButtonPress();
+    static void ArticleTouched(Transform button) => Challenge_LIN_VIS_Article_Definite_Indefinite.instance.OnButtonsPress(button);
+    static void HiatusTouched(Transform pill) => Challenge_LIN_VIS_Identify_Hiatus_Words.instance.Validate(pill);
+    static void LetterPicked(Text letter) => Challenge_LIN_VIS_Association_Initial_Letter_Word_4.instance.OnClickButtonStageSelection(letter);
+    static void LetterWordPressed(Component word, UniversalDragNDrop drag) =>
+        Challenge_LIN_VIS_Association_Initial_Letter_Word_4.instance.OnClickOpt(word.transform.GetChild(0).GetComponent<Text>());
     static void Clicked(Component option, UniversalDragNDrop drag) => option.SendMessage("OnClick");
     static void PillClicked(Component option, UniversalDragNDrop drag) => option.SendMessage("Click");
     static void DropChecked(Component option, UniversalDragNDrop drag) => option.SendMessage("CheckDrop");

@@ -146,7 +146,7 @@ public class PlayedWordsTests
             var pill = challenge.prefabPill.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf &&
                 (bool)current.GetType().GetMethod("IsCorrect").Invoke(current, new object[] { t.name }) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || pill == null) return false;
-            challenge.Validate(pill);
+            pill.GetComponent<Button>().onClick.Invoke();
             return true;
         }, 1), posts: false);
         ToTheEnd("LIN_VIS_Identify_Conjunctions", Child(right =>
@@ -214,9 +214,8 @@ public class PlayedWordsTests
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
             if (challenge.currentLevel == 0)
             {
-                // The first level's article buttons (their listener gives the challenge the button touched).
                 var button = challenge.prefabOptionLv1.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == current.correct) == right);
-                if (button != null) challenge.OnButtonsPress(button);
+                button?.GetComponent<Button>().onClick.Invoke();
                 return button != null;
             }
             var article = challenge.prefabOptionLv2.transform.parent.GetComponentsInChildren<UniversalDragNDrop>().FirstOrDefault(d => (d.name == current.correct) == right);
@@ -248,16 +247,14 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Association_Initial_Letter_Word_4>();
             if (challenge.canvasGroupStageSelection.interactable)
             {
-                // A letter's button (its listener gives the challenge the letter's text).
                 var letter = challenge.stageSelectionPrefab.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf);
-                if (letter != null) challenge.OnClickButtonStageSelection(letter.GetChild(0).GetComponent<Text>());
+                letter?.GetComponent<Button>().onClick.Invoke();
                 return false;
             }
             var word = challenge.optionPrefab.transform.parent.GetComponentsInChildren<Initial_Letter_Word_4_Opt>().FirstOrDefault(o => o.name != "__");
             var category = challenge.categoryPrefab.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word?.name) == right);
             if (!challenge.canvasGroupGameplay.interactable || category == null) return false;
-            Trigger(word, "OnTriggerEnter2D", category.GetComponent<Collider2D>());
-            word.Validate();
+            Drag(word.GetComponent<UniversalDragNDrop>(), category.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
     }
