@@ -119,6 +119,14 @@ public static partial class Scenes
                     : scene.Contains("Final") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.final : syllables.syllableLocation;
             }
             if (challenge is Challenge_C2 tracing) Tracing(tracing);
+            if (challenge is Challenge_LIN_KIN_Discover_Words_Start_Letter_1 search)
+            {
+                // The word search's cards lie on a grid of their own, beside the letters' grid, fitting their ratio; the mark drawn
+                // over a word is a cell of the letters' ten-by-ten grid high.
+                search.cardGrid = (StaticGridLayout)Carry(Child(roots[0], "cardGrid"), "StaticGridLayout");
+                search.cardGrid.gameObject.AddComponent<AspectRatioFitter>();
+                search.markRT.sizeDelta = Vector2.one * search.layout.GetComponent<RectTransform>().rect.width / search.gridSize;
+            }
             // The syllabic integration's drop zone, which its pieces know by name.
             if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration) integration.dropZone.name = "DropDashed";
             // The nouns' shelf keeps its object template by name as it clears the copies.
@@ -205,6 +213,8 @@ public static partial class Scenes
                 challenge.sounds[2].clip = new AudioClip { name = "card_success" };
                 challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
             }
+            // The vowels' scratch card tells the challenge of its strokes; its second sound source plays the scratching.
+            if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) scratch.draw.callbackGameObject = scratch.gameObject;
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
@@ -370,9 +380,14 @@ public static partial class Scenes
             }
             // The sum's answer row is the mark (tagged HIT) that the groups' lines lean to.
             if (challenge is Challenge_MAT_VIS_1_Sum_Sets sum) sum.cardsContainer2.gameObject.tag = "HIT";
-            // A drawing surface paints over its image's texture (blank art).
+            // A drawing surface paints over its image's texture (blank art), and tells of its strokes the challenge that takes them.
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
+            {
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
+                if (challenge.GetType().GetMethod("DrawOnPointerUp") == null) continue;
+                if (draw.callbackGameObject != null) UnityEngine.Object.DestroyImmediate(draw.callbackGameObject);
+                draw.callbackGameObject = challenge.gameObject;
+            }
             // Underline_Word's words are underlined by a slider whose fill and handle are images; the word reads its slider as
             // it moves.
             if (challenge is Challenge_LIN_VIS_Underline_Word_1 underline)
@@ -447,14 +462,25 @@ public static partial class Scenes
                 newWords.cardPrefab.AddComponent<Animator>();
                 newWords.canvasGroupFade = Enumerable.Range(0, 5).Select(i => Child(roots[0], "Fade" + i).AddComponent<CanvasGroup>()).ToArray();
             }
-            // The colouring challenges' two pictures side by side: each one's image, its place and its container.
+            // The colouring challenges' two pictures side by side: each one's image (which scales up while its word is read), its
+            // place and its container; the palette and the drawing bump when touched out of turn or filled.
             if (challenge is Challenge_LIN_VIS_Coloring_Syllables_1 || challenge is Challenge_LIN_VIS_Coloring_Consonantal_1 || challenge is Challenge_LIN_VIS_Coloring_Final_Syllable_1)
+            {
                 foreach (var (field, type) in new[] { ("images", typeof(RawImage)), ("split_rects", typeof(RectTransform)), ("containers", typeof(RectTransform)) })
                 {
                     var array = System.Array.CreateInstance(type, 2);
                     for (int i = 0; i < 2; i++) { var side = Child(roots[0], field + i); array.SetValue(side.GetComponent(type) ?? side.AddComponent(type), i); }
                     Set(challenge, field, array);
                 }
+                foreach (var image in (RawImage[])Get(challenge, "images")) image.gameObject.AddComponent<AnimatedScaleHL>();
+                foreach (var part in new[] { "colorPalette", "fillView" }) ((Component)Get(challenge, part)).gameObject.AddComponent<AnimatedScaleHL>();
+            }
+            // A word's syllables view: its syllable, a letter that animates, drawn with a font (the editor gives every text one).
+            foreach (var view in roots[0].GetComponentsInChildren<WordSyllabeView>(true))
+            {
+                if (view.syllabePrefab.font == null) view.syllabePrefab.font = new Font { name = "Arial" };
+                if (view.syllabePrefab.GetComponent<Count_Syllables_Letter>() == null) Serialized(Add(view.syllabePrefab.gameObject, "Count_Syllables_Letter"), 0);
+            }
             // A colour palette's swatch prefab (the drawing's and the colouring challenges'): its colour an image, its name a sound.
             foreach (var palette in roots[0].GetComponentsInChildren<Challenge_VIS_NAT_1.ColorPalette>(true))
             {
@@ -638,6 +664,19 @@ public static partial class Scenes
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
+            // The volumes' and visual patterns' sounds of a right and of a wrong answer (blank clips); their check mark, error mark
+            // and finish button fade each on its own, hidden until shown (the finish button after the last level).
+            if (challenge is Challenge_VIS_KIN_Identify_Volumes_1 || challenge is VIS_KIN_Identify_Patterns_1)
+            {
+                foreach (var mark in new[] { "checkmark", "errormark", "nextButtonFading" })
+                {
+                    var fading = Child(roots[0], mark).AddComponent<FadingUI>();
+                    Hidden(fading.gameObject.AddComponent<CanvasGroup>());
+                    challenge.GetType().GetField(mark).SetValue(challenge, fading);
+                }
+                ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
+                ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
+            }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
@@ -728,15 +767,31 @@ public static partial class Scenes
                 foreach (var phrase in new[] { description.rdp1, description.rdp2 }) phrase.bc2D = OwnCollider(phrase, phrase.bc2D);
                 Dragged(description.card.GetComponent<Read_Description_Drag>(), nameof(Picked), nameof(Dropped));
             }
+            if (challenge is Challenge_LIN_VIS_Recognize_Strong_Soft_R_1 rWords)
+            {
+                // The three words side by side, each coloured on its drawing (its image) with a pen a tenth of its size; the strong
+                // button's colour is red and the soft one's blue, as the instruction names them, each picked with a tap.
+                foreach (var canvas in rWords.textCanvas)
+                {
+                    canvas.transform.localPosition = new Vector3((System.Array.IndexOf(rWords.textCanvas, canvas) - 1) * 150, 0, 0);
+                    canvas.imageView = canvas.GetComponent<RawImage>();
+                    canvas.penThickness = 0.1f;
+                    canvas.penColor = Color.white;
+                }
+                rWords.buttonStrong.transform.Find("Color").GetComponent<Image>().color = Color.red;
+                rWords.buttonWeak.transform.Find("Color").GetComponent<Image>().color = Color.blue;
+                rWords.buttonStrong.GetComponent<Button>().onClick.AddListener(rWords.OnStrongSelect);
+                rWords.buttonWeak.GetComponent<Button>().onClick.AddListener(rWords.OnWeakSelect);
+            }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
-            // child), one slot over it and one under it, each side's slots in that side's drop area.
+            // child), three slots over it and three under it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
             {
                 var place = Child(roots[0], "shelf");
                 var look = Child(place, "LookAt");
                 foreach (var point in new[] { "Look", "Camera" }) Child(look, point);
                 position.places = new List<Challenge_LIN_VIS_Position_Objects_1.Place> { new Challenge_LIN_VIS_Position_Objects_1.Place {
-                    id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 1), under = Slots(Child(place, "Under"), 1) } };
+                    id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 3), under = Slots(Child(place, "Under"), 3) } };
             }
             // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving; its
             // letters are drawn in black; its right and wrong sounds (blank).
@@ -909,12 +964,13 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Sound_Consonantal_Cards_1"] = "m_glgExperience: CanvasGroup; m_hlgBoxSyllables: CanvasGroup; m_hlgBoxSounds: CanvasGroup; m_glgDropZone: CanvasGroup; m_glgDropZone/syllable: BoxCollider2D; m_glgDropZone/letter: BoxCollider2D; m_glgOptions: CanvasGroup",
         ["Challenge_LIN_VIS_Vowel_Sequence_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; raw3DTop/^Top: GridLayoutGroup; raw3DBottom/^Bottom: GridLayoutGroup; =cardPrefab: ChallengeCard Animator; =letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_VIS_Initial_Consonant_Timer_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; clockLayout: CanvasGroup; =cardPrefab: ChallengeCard Animator",
-        ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image; buttonStrong/Color: Image; buttonWeak: Image; buttonWeak/Color: Image",
+        ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_1"] = "buttonStrong: Image Button; buttonStrong/Color: Image; buttonWeak: Image Button; buttonWeak/Color: Image; textCanvas[3]; textImages[3]; images[3]" +
+            string.Concat(Enumerable.Range(0, 3).Select(i => $"; textCanvas{i}: RawImage AspectRatioFitter; textCanvas{i}/Checkmark: inactive Image; textCanvas{i}/X: inactive Image; images{i}: AudioSource")),
         ["Challenge_LIN_VIS_Recognize_Strong_Soft_R_2"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup; sounds[2]",
         ["Challenge_LIN_VIS_Recognize_Synonym_1"] = "optionPrefab: inactive Button LIN_VIS_Recognize_Synonym_Opt; optionPrefab/^Options: HorizontalLayoutGroup; centerImage: Image",
         ["Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Stories_FSC_1"] = "sounds[4]",
-        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "cardGrid: AspectRatioFitter",
+        ["Challenge_LIN_KIN_Discover_Words_Start_Letter_1"] = "markRT: UI.ProceduralImage.ProceduralImage",
         ["Challenge_LIN_VIS_Interrog_Phrases_1"] = "buttons[1]; buttons0: Image; buttons0/Color: Image",
         ["Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1"] = "buttons[2]; buttons0: Image Button; buttons0/Color: Image; buttons1: Image Button; buttons1/Color: Image",
         ["Challenge_LIN_VIS_Select_Element_Group_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
@@ -984,10 +1040,12 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Label/Text: Text; prefabInputBlock: inactive ChunkWord_Inputfield",
         // The volumes' and visual patterns' answer groups of three, four and six buttons, fading in; the colour mixer's paint rain
-        // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets and its three splashes.
+        // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets, its three splashes and its
+        // pour's drop (a rounded image copied for each drop).
         ["Challenge_VIS_KIN_Identify_Volumes_1"] = "threeButtonsValues: FadingUI; fourButtonsValues: FadingUI; sixButtonsValues: FadingUI" + AnswerButtons,
         ["VIS_KIN_Identify_Patterns_1"] = "threeButtonsValues: FadingUI; fourButtonsValues: FadingUI; sixButtonsValues: FadingUI" + AnswerButtons,
-        ["Challenge_VIS_MAT_Color_Mixer"] = "psDropRain: ParticleSystemRenderer; uiTextColorName: Shadow; uiBucketContainer: GridLayoutGroup; uiBucketsCamera[6]; uiImageSplash[3]",
+        ["Challenge_VIS_MAT_Color_Mixer"] = "psDropRain: ParticleSystemRenderer; uiTextColorName: Shadow; uiBucketContainer: GridLayoutGroup; uiBucketsCamera[6]; uiImageSplash[3]; " +
+            "pourEffect: inactive UI.ProceduralImage.ProceduralImage",
         ["Challenge_LIN_KIN_Machine_Words_1"] = "sounds[3]",
         ["Challenge_LIN_VIS_Identify_Syllable_Word_1"] = "letterPrefab/CardBase: ProceduralImage.ProceduralImage",
         ["Challenge_LIN_VIS_Nouns_Plural_Singular"] = "g01_shelfObject: inactive BoxCollider2D NPS_Shelf_Object; g01_shelfObject/..: GridLayoutGroup; g03_shelfObject: inactive BoxCollider2D; " +
@@ -1005,11 +1063,12 @@ public static partial class Scenes
         // The cursive letters' camera, which a level's celebration takes as the challenge's 3D camera.
         ["Challenge_KIN_LIN_Cursive_Letters_Lower"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
         ["Challenge_KIN_LIN_Cursive_Letters_Pair"] = "dynamic/helperCircle: Animator; cameraChallenge: Camera",
-        ["Challenge_KIN_VIS_Pattern_Trace_1"] = "dynamic/helperCircle: Animator",
+        // The pattern trace's dot that the trace copies along the stroke, holding its picture.
+        ["Challenge_KIN_VIS_Pattern_Trace_1"] = "dynamic/helperCircle: Animator; funnyDotPrefab/Dot: Image",
         // The instruments' special rigs (the harp, xylophone, organ, piano and cello played on the platform), each animated
         // on its first child.
         ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
-        ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource",
+        ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource; companion: Animator AudioSource CompanionAccesoriesSwitcher Speak Companion_In_Canvas",
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
         ["Challenge_VIS_NAT_Feed_Pet_1"] = "sounds[2]; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
@@ -1022,6 +1081,7 @@ public static partial class Scenes
         ["Challenge_VIS_KIN_Order_Size_Dogs_1"] = "arrowsTexts[2]",
         ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera",
         ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button",
+        ["Challenge_LIN_KIN_Vocal_Initial_1"] = "sounds[2]",
         ["Challenge_LIN_VIS_Memorice_Initial_Syllable_1"] = "gridLayout: AspectRatioFitter",
     };
 

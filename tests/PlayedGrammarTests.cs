@@ -241,7 +241,8 @@ public class PlayedGrammarTests
 
     // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the Fl words' cards, and in
     // Spanish the ñ words', the vowel words' and the element group's cards; a relation's lines drawn (the picture's handle
-    // pressed, the vowel's entered, the pointer released).
+    // pressed, the vowel's entered, the pointer released); the r words coloured; the room's objects put over or under the
+    // shelf.
     [Fact]
     public void TheCardAndRelationChallengesPlayToTheirEnd()
     {
@@ -267,6 +268,52 @@ public class PlayedGrammarTests
             return true;
         }, 1));
 
+        // The r words coloured: a word's colour picked (the wrong one first), then the pointer held down and moved over the
+        // word a little at a time, a frame each, and let go.
+        int stroke = -1, word = 0;
+        bool wrongColour = true;
+        Play.ToTheEnd("LIN_VIS_Recognize_Strong_Soft_R_1", () =>
+        {
+            var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Recognize_Strong_Soft_R_1>();
+            if (colouring == null || colouring.currentOptions == null || colouring.currentOptions.Count < 3) return;
+            if (stroke < 0)
+            {
+                word = Array.FindIndex(colouring.textCanvas, t => !t.transform.Find("Checkmark").gameObject.activeSelf && !t.transform.Find("X").gameObject.activeSelf);
+                if (word < 0) return;
+                bool strong = colouring.currentOptions[word].strong != wrongColour;
+                (strong ? colouring.buttonStrong : colouring.buttonWeak).GetComponent<Button>().onClick.Invoke();
+                wrongColour = false;
+                stroke = 0;
+                return;
+            }
+            var area = SceneUtils.ComputeScreenRect(colouring.textCanvas[word].GetComponent<RectTransform>());
+            if (stroke < 400)
+            {
+                Input.SetMousePosition(new Vector3(area.x + (stroke % 20 + 0.5f) / 20 * area.width, area.y + (stroke / 20 + 0.5f) / 20 * area.height, 0));
+                if (stroke++ == 0) Input.SetMouseButton(0, true);
+                return;
+            }
+            Input.SetMouseButton(0, false);
+            stroke = -1;
+        });
+
+        // The room's objects: an object pressed (its mouse-down) and let go on the drop box once it shows, judged as the
+        // branch of its mouse-up does where its raycast meets the box (the stand-in's raycasts hit nothing).
+        bool placed = false;
+        Play.ToTheEnd("LIN_VIS_Position_Objects_1", Child(right =>
+        {
+            var room = Object.FindObjectOfType<Challenge_LIN_VIS_Position_Objects_1>();
+            bool shown = room != null && room.dropBox.GetComponent<MeshRenderer>().enabled;
+            placed &= shown;
+            var target = room == null ? null : Get<Challenge_LIN_VIS_Position_Objects_1.RoomObject>(room, "currentObject");
+            var item = Object.FindObjectsOfType<LIN_VIS_RoomObject>().FirstOrDefault(o => (o.name == target?.id) == right);
+            if (placed || !shown || target == null || item == null) return false;
+            item.SendMessage("OnMouseDown");
+            if (placed = room.CheckAnswer(item.name)) room.OnDropCorrect(item.name, item.transform, room.dropBox);
+            else room.OnDropWrong(item.name);
+            return true;
+        }, 10));
+
         // The challenges whose code judges a card by its Spanish name (a name holding "ñ"; a name starting with the vowel),
         // listed in Spanish only, and the element group, in Spanish.
         Play.FreshDevice("played-grammar-cards-es");
@@ -283,8 +330,8 @@ public class PlayedGrammarTests
     // that same instant has its challenge's data replaced by the refresh (its exit then throws at Children.cs:287). The
     // demonstratives' picture cards, then phrase pills, then the adjective typed; the words sorted into their numbered boxes;
     // the qualifying adjectives' buttons; the personal pronouns tapped, dragged and typed; the tale's adjectives and
-    // descriptions; the crossword's clue tapped, then its word typed a letter at a time (in Spanish, the crossword's
-    // language).
+    // descriptions; the vowels rubbed; the crossword's clue tapped, then its word typed a letter at a time (in Spanish, the
+    // crossword's language).
     [Fact]
     public void TheChallengesThatRecordNoAnswerPlayToTheirEnd()
     {
@@ -397,6 +444,30 @@ public class PlayedGrammarTests
             if (right) confirm.onClick.Invoke();
             return true;
         }, 40), posts: false);
+
+        // The vowel rubbed off its letter: a short rub first (too little to be judged), then a whole one; the pointer held
+        // down is moved over the drawing a brush's width at a time, a frame each (the class records no answer: it never
+        // calls SetOptionInCard).
+        Play.FreshDevice("played-grammar-vowels");
+        Play.ParentInMain();
+        int stroke = 0;
+        bool shortRubbed = false;
+        Play.ToTheEnd("LIN_VIS_Vocal_Initial_1", () =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Vocal_Initial_1>();
+            if (challenge == null || challenge.blockInteraction) return;
+            if (stroke == 0) challenge.draw.OnPointerDown(new PointerEventData(null));
+            if (stroke < (shortRubbed ? 100 : 3))
+            {
+                // Inside the 64-pixel drawing, clear of its edges.
+                challenge.draw.eventData.position = challenge.draw.transform.TransformPoint(new Vector3(6 + stroke % 10 * 5 - 32, 6 + stroke / 10 * 5 - 32, 0));
+                stroke++;
+                return;
+            }
+            challenge.draw.OnPointerUp(new PointerEventData(null));
+            shortRubbed = true;
+            stroke = 0;
+        }, posts: false);
 
         Play.FreshDevice("played-grammar-crossword");
         Play.ParentInMain("ES");
