@@ -240,7 +240,8 @@ public class PlayedGrammarTests
     }, 40);
 
     // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the Fl words' cards, and in
-    // Spanish the ñ words', the vowel words' and the element group's cards; a relation's lines drawn (the picture's handle
+    // Spanish the ñ words', the vowel words' and the element group's cards and the F and syllable-count words dropped in
+    // their buckets; a relation's lines drawn (the picture's handle
     // pressed, the vowel's entered, the pointer released); the r words coloured; the room's objects put over or under the
     // shelf.
     [Fact]
@@ -322,6 +323,25 @@ public class PlayedGrammarTests
         {
             Assert.False(Play.Activity(slug).EnableForLanguage("EN"));
             Play.ToTheEnd(slug, Cards(false));
+        }
+        // The F words and the words by their number of syllables, listed in Spanish only (their levels ask for words of two to
+        // four syllables that only the Spanish names have), each dropped in the bucket of its count.
+        foreach (var slug in new[] { "LIN_VIS_Read_Words_F_1", "LIN_VIS_Recognize_Words_Number_Syllables_1" })
+        {
+            Assert.False(Play.Activity(slug).EnableForLanguage("EN"));
+            Play.ToTheEnd(slug, Child(right =>
+            {
+                var byCount = Object.FindObjectOfType<Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1>();
+                int asked = byCount != null ? byCount.syllablesAmountTargetByLevel[byCount.currentLevel] : -1;
+                foreach (var word in Object.FindObjectsOfType<LIN_KIN_Classify_Words_Syllables_Word>().Where(w => w.transform.localScale.x > 0.9f))
+                    foreach (var bucket in Object.FindObjectsOfType<LIN_KIN_Classify_Words_Syllables_Bucket>())
+                        if ((word.count == bucket.value && (asked < 0 || bucket.value == asked)) == right)
+                        {
+                            Drop(word, bucket.GetComponent<BoxCollider2D>());
+                            return true;
+                        }
+                return false;
+            }, 40));
         }
     }
 
