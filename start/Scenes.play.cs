@@ -1005,8 +1005,8 @@ public static partial class Scenes
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
         ["Challenge_VIS_NAT_Feed_Pet_1"] = "sounds[2]; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
         ["Challenge_VIS_NAT_Pet_Take_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak CompanionEyes",
-        ["Challenge_INTER_VIS_Home_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
-        ["Challenge_INTER_NAT_Home_Shower_1"] = "m_cursor: Image; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
+        ["Challenge_INTER_VIS_Home_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak; optionCardPrefab: inactive Image Button DCCard",
+        ["Challenge_INTER_NAT_Home_Shower_1"] = "m_cursor: Image; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak; optionCardPrefab: inactive Image Button DCCard2",
         ["Challenge_VIS_NAT_Home_Adopt_1"] = "sounds[4]; cameraPet: CharacterController; joyRect/Knob; btnTryAgain/Text: Text; playerStartLocations/Part0; " +
             "weatherRain: ParticleSystemRenderer; mapIndicatorPlayer: MeshRenderer; mapIndicatorPetLocation: MeshRenderer" +
             string.Concat(Enumerable.Range(0, 6).Select(i => $"; petLocations/Part{i}")),
@@ -1412,6 +1412,20 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
+            case "Prefabs/UI/CanvasLevelBarRainbow":
+                // The rainbow level bar: a canvas whose bar copies its numbered button template (a rounded image with one
+                // rounded edge, a button, its number's text) into a grid row; its colours, SceneData/LevelBarRainbow.
+                var rainbow = Template("CanvasLevelBarRainbow", "LevelBarRainbow", "barButton");
+                rainbow.AddComponent<Canvas>();
+                var rainbowBar = rainbow.GetComponent<LevelBarRainbow>();
+                JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SceneData/LevelBarRainbow").text, rainbowBar);
+                if (rainbowBar.barButton != null) UnityEngine.Object.DestroyImmediate(rainbowBar.barButton);
+                rainbowBar.barButton = Child(Child(rainbow, "Bar").AddComponent<GridLayoutGroup>().gameObject, "ButtonLBColor");
+                rainbowBar.barButton.AddComponent<Button>().image = rainbowBar.barButton.AddComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>();
+                rainbowBar.barButton.AddComponent<OnlyOneEdgeModifier>();
+                Child(rainbowBar.barButton, "Number").AddComponent<Text>();
+                rainbowBar.barButton.SetActive(false);
+                return rainbow;
             case "Prefabs/Challenges/NumberCard":
                 // A number card (animated, from its idle state; touched through its event trigger): its colour picture holding its
                 // number, a text.

@@ -96,4 +96,46 @@ public class PlayedPetsTests
             bucket.OnPointerUp(null);
         });
     }
+
+    // The pet's home care (the dog's and the cat's) and its bath: past the introduction's continue, each round's option cards
+    // (a first tap reads a card out, a second answers it): a wrong one, then the right ones; the bath's sponge rubbed over the
+    // pet (the engine's mouse drag on it) until it is clean. The completed screen's exit, once it has come in.
+    [Fact]
+    public void ThePetsHomeCareAndBathPlayToTheirEnd()
+    {
+        Play.FreshDevice("home-care");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "INTER_VIS_Home_Care_1", "INTER_VIS_Home_Care_2", "INTER_NAT_Home_Shower_1" })
+        {
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                Challenge game = Challenge_INTER_VIS_Home_Care_1.instance;
+                game = game != null ? game : Challenge_INTER_NAT_Home_Shower_1.instance;
+                if (game == null) return;
+                if (((CanvasGroup)Get(game, "cgIntroductory")).interactable)
+                {
+                    ((RectTransform)Get(game, "buttonContinue")).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    return;
+                }
+                if (Object.FindObjectOfType<PetRealisticBath>() is PetRealisticBath bath && bath.active && bath.petDirtPercent > 0)
+                {
+                    Input.SetMousePosition(new Vector3(Time.frameCount % 2 * 50, 0, 0));
+                    Call(bath, "OnMouseDrag");
+                    return;
+                }
+                if ((bool)Get(game, "blockInteraction") || game.sounds[0].isPlaying) return;
+                var card = game.GetComponentsInChildren<DCCard>().Select(c => (c.gameObject, c.correct, c.checkmark, c.wrongmark))
+                    .Concat(game.GetComponentsInChildren<DCCard2>().Select(c => (c.gameObject, c.correct, c.checkmark, c.wrongmark)))
+                    .FirstOrDefault(c => !c.checkmark.activeSelf && !c.wrongmark.activeSelf && c.correct == wrong);
+                if (card.gameObject == null) return;
+                wrong = true;
+                card.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            }, exit: () =>
+            {
+                Host.Run(30);
+                Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
+            });
+        }
+    }
 }
