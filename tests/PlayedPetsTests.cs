@@ -138,4 +138,27 @@ public class PlayedPetsTests
             });
         }
     }
+
+    // The flock: its play button (once the scene is set up), then the leader flown into a bad face's cloud (entering its
+    // trigger), then into good ones, each stage until the flock's bar is full. It posts no attempt: its concepts' calls are
+    // empty (Challenge_INTER_KIN_Lead_Flock_1.cs:540-546), so it records no option.
+    [Fact]
+    public void TheFlockPlaysToItsEnd()
+    {
+        Play.FreshDevice("flock");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("INTER_KIN_Lead_Flock_1", () =>
+        {
+            var flock = Challenge_INTER_KIN_Lead_Flock_1.instance;
+            if (flock == null) return;
+            if (flock.playButton.activeInHierarchy && Get(flock, "challengeLevels") != null) flock.OnClickPlayButton();
+            if (flock.gameStatus != Challenge_INTER_KIN_Lead_Flock_1.GAME_STATUS.PLAYING) return;
+            var leader = flock.birdList.FirstOrDefault(b => b.isLeader && b.gameObject.activeInHierarchy);
+            var face = flock.faceList.FirstOrDefault(f => f.gameObject.activeInHierarchy && f.GetComponent<BoxCollider>().enabled && f.isBad != wrong);
+            if (leader == null || face == null) return;
+            wrong = true;
+            Call(leader, "OnTriggerEnter", face.GetComponent<BoxCollider>());
+        }, posts: false);
+    }
 }
