@@ -1069,7 +1069,8 @@ public static partial class Scenes
             string.Concat(Enumerable.Range(0, 6).Select(i => $"; petLocations/Part{i}")),
         ["Challenge_VIS_KIN_Order_Size_Dogs_1"] = "arrowsTexts[2]",
         ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera",
-        ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button",
+        ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button; " +
+            "stickerElement: inactive Image Outline CircleCollider2D Lean.Touch.LeanSelectable StickerElement",
         ["Challenge_LIN_KIN_Vocal_Initial_1"] = "sounds[2]",
         ["Challenge_LIN_VIS_Memorice_Initial_Syllable_1"] = "gridLayout: AspectRatioFitter",
     };

@@ -161,4 +161,42 @@ public class PlayedPetsTests
             Call(leader, "OnTriggerEnter", face.GetComponent<BoxCollider>());
         }, posts: false);
     }
+
+    // The stickers' stories (the places', the dogs' and the cats'), a free collage with no completed screen of its own: a
+    // template chosen, the stickers' panel opened and six stickers put on it, their animation played, the picture taken;
+    // back twice (to the templates, then out) goes to Main and posts the attempt.
+    [Fact]
+    public void TheStickersStoriesMakeACollageAndCloseToMain()
+    {
+        Play.FreshDevice("stickers");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "VIS_NAT_Stickers_Histories_1", "VIS_NAT_Stickers_Histories_2", "VIS_NAT_Stickers_Histories_3" })
+        {
+            using var exceptions = new Exceptions();
+            int before = Servers.Server.Requests.Count;
+            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Run.Until(() => Object.FindObjectOfType<Challenge_VIS_NAT_Stickers_Histories_1>() != null, 30);
+            var stickers = Object.FindObjectOfType<Challenge_VIS_NAT_Stickers_Histories_1>();
+            Host.Run(30);
+            Object.FindObjectsOfType<UITemplateDrawOption_Stickers>().First().Touch();
+            Host.Run(30);
+            stickers.ToggleStickers();
+            Host.Run(10);
+            foreach (var sticker in stickers.stickersScroll.content.GetComponentsInChildren<UnityEngine.UI.Button>().Take(6))
+            {
+                sticker.onClick.Invoke();
+                Host.Run(10);
+            }
+            Assert.Equal(6, stickers.drawer.GetComponentsInChildren<StickerElement>().Length);
+            stickers.AnimateStickers();
+            Host.Run(100);
+            stickers.TakePicture();
+            Host.Run(100);
+            stickers.GoBackSelector(true);
+            Host.Run(10);
+            stickers.GoBackSelector(true);
+            Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.Skip(before).Contains("POST /challenge_attempts"));
+            exceptions.None();
+        }
+    }
 }
