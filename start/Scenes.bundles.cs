@@ -439,6 +439,8 @@ public static partial class Scenes
             else if (key.StartsWith("env/")) parts = ": SoundsHandler";
             else if (key.StartsWith("challenges/mus_vis_1_notes_runner/yellow3d/")) parts = ": MeshRenderer";
             else if (key.StartsWith("Prefabs/Particle Effects/effect_")) parts = ": ParticleSystem";
+            // The emotion machine's toys: each a body that the robot's hand grabs (its detector reports the body's object).
+            else if (key.StartsWith("challenges/intra_vis_emotion_machine_1/emotions/")) parts = ": Rigidbody BoxCollider EmotionShape3D";
             else if (key.StartsWith("Prefabs/Emotions/") && !key.Contains("hair"))
                 parts = ": UI.ProceduralImage.ProceduralImage ProceduralImageResponsiveBorder FaceExpressionUICreator; starShapeContainer: UI.Image";
             else return null;
@@ -474,6 +476,13 @@ public static partial class Scenes
         {
             chunk.obstacle.gameObject.AddComponent<BoxCollider>();
             chunk.obstacle.gameObject.tag = "HIT";
+        }
+        // An emotion machine's toy is a dynamic object of the emotion its name ends with: happy ones positive, the others negative.
+        if (prefab.GetComponent<EmotionShape3D>() is EmotionShape3D toy)
+        {
+            toy.gameObject.tag = Tags.DynamicObject.ToString();
+            toy.expression = (FaceExpression)System.Enum.Parse(typeof(FaceExpression), prefab.name.Substring(prefab.name.LastIndexOf('_') + 1), true);
+            toy.emotionType = toy.expression == FaceExpression.HAPPY ? EmotionType.POSITIVE : EmotionType.NEGATIVE;
         }
         // The r, syllable-count and gender words are dragged, their press and release heard by the word.
         if (prefab.GetComponent<SSR2_Word>() is SSR2_Word rWord) Dragged(rWord);
