@@ -1066,7 +1066,7 @@ public static partial class Scenes
         ["Challenge_INTER_NAT_Home_Shower_1"] = "m_cursor: Image; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak; optionCardPrefab: inactive Image Button DCCard2",
         ["Challenge_VIS_NAT_Home_Adopt_1"] = "sounds[4]; cameraPet: CharacterController; joyRect/Knob; btnTryAgain/Text: Text; playerStartLocations/Part0; " +
             "weatherRain: ParticleSystemRenderer; mapIndicatorPlayer: MeshRenderer; mapIndicatorPetLocation: MeshRenderer" +
-            string.Concat(Enumerable.Range(0, 6).Select(i => $"; petLocations/Part{i}")),
+            string.Concat(Enumerable.Range(0, 6).Select(i => $"; petLocations/Part{i}")) + "; optionPrefab: inactive Image Button VIS_NAT_Home_Adopt_Answer",
         ["Challenge_VIS_KIN_Order_Size_Dogs_1"] = "arrowsTexts[2]",
         ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera",
         ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button; " +
