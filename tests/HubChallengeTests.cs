@@ -177,6 +177,7 @@ public class HubChallengeTests
 
     // The element group challenge finds its right card by the word's name in the app's language, from the Spanish and
     // Portuguese words its code lists: the catalogue has it in those languages, and in Spanish each round has its card.
+    // The bl words' challenge hides the bl syllable at a place its code gives for the Spanish words: Spanish only.
     [Fact]
     public void ASpanishAndPortugueseChallengeRunsInSpanish()
     {
@@ -184,6 +185,8 @@ public class HubChallengeTests
         Play.ParentInMain("ES");
         Assert.False(Play.Activity("LIN_VIS_Select_Element_Group_1").EnableForLanguage("EN"));
         OpenAndRun("LIN_VIS_Select_Element_Group_1");
+        Assert.False(Play.Activity("LIN_VIS_Completed_Words_Bl_1").EnableForLanguage("EN"));
+        OpenAndRun("LIN_VIS_Completed_Words_Bl_1");
     }
 
     // Opens a catalogue challenge, runs its first 300 frames with no exception and goes back to Main.
