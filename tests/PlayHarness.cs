@@ -116,6 +116,8 @@ public static class Play
         (exit ?? ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke)();
         // The attempt goes out as the challenge closes; the server stand-in answers it on another thread.
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && (!posts || Servers.Server.Requests.ToArray().Skip(before).Contains("POST /challenge_attempts")));
+        // Main's first frame reads the child's progress again (UIController.Start): the next card opens after it.
+        Host.Frame();
         exceptions.None();
     }
 
