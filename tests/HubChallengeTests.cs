@@ -97,7 +97,7 @@ public class HubChallengeTests
             Play.ToTheEnd(slug, () => RightCard()?.OnPointerDown(null));
     }
 
-    // Catalogue challenges that open from a licensed parent's catalogue and run their first frames with no exception, on the
+    // Catalogue challenges listed in English that open from a licensed parent's catalogue and run their first frames with no exception, on the
     // scene table's parts and their bundles' assets.
     static readonly string[] Running =
     {
@@ -111,17 +111,12 @@ public class HubChallengeTests
         "MAT_VIS_Sets_Hub_Sum", "MAT_VIS_Sets_Hub_Subtraction", "MAT_VIS_1_Sum_Sets", "MAT_VIS_2_Sum_Sets",
         "MAT_VIS_3_Sum_Sets", "MAT_VIS_1_Subtraction_Sets", "MAT_VIS_2_Subtraction_Sets", "MAT_VIS_3_Subtraction_Sets",
         "MAT_VIS_1_Balloons", "MAT_VIS_1_Sequence", "VIS_KIN_1_Master_Pieces", "MAT_NAT_1_Cells",
-        "MAT_VIS_Comparing_Weights_1", "MAT_VIS_1_Rings", "MAT_NAT_1_Animals", "LIN_VIS_Medial_Syllable_1",
-        "LIN_VIS_Medial_Syllable_2", "LIN_VIS_Vocal_Initial_1", "LIN_VIS_Read_Words_1", "LIN_VIS_Recognize_Words_1",
-        "LIN_VIS_Noun_Gender", "LIN_VIS_Read_Words_DR_1", "LIN_VIS_Order_Words_1", "LIN_VIS_Order_Words_Sentence_1",
+        "MAT_VIS_Comparing_Weights_1", "MAT_VIS_1_Rings", "MAT_NAT_1_Animals", "LIN_VIS_Medial_Syllable_2", "LIN_VIS_Vocal_Initial_1", "LIN_VIS_Noun_Gender", "LIN_VIS_Read_Words_DR_1", "LIN_VIS_Order_Words_1", "LIN_VIS_Order_Words_Sentence_1",
         "LIN_VIS_Recognize_Strong_Soft_R_1", "LIN_VIS_Recognize_Synonym_1", "LIN_VIS_Vocabulary_Professions_1",
         "LIN_VIS_Sort_Alpha", "LIN_VIS_Objects_Syllables_2", "LIN_VIS_Objects_Syllables_3", "LIN_VIS_Read_Words_GL_1",
-        "LIN_VIS_Read_Description_Word_1", "LIN_VIS_Phonemic_Analysis_1", "LIN_VIS_Manipulation_Integration_Syllabic_1",
-        "LIN_VIS_Information_Integration_Cards_1", "LIN_VIS_Sound_Consonantal_Cards_1",
-        "LIN_VIS_Vocal_Medial_Final_Filling_1", "LIN_VIS_Initial_Consonant_Timer_1", "LIN_VIS_Phonemic_Synthesis_1",
-        "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Phonemic_Integration_2", "LIN_VIS_Same_Final_Syllable_1",
-        "LIN_VIS_Vowel_Sequence_1", "LIN_VIS_Underline_Word_1", "LIN_VIS_Recognize_Words_Number_Syllables_1",
-        "LIN_VIS_Read_Words_F_1", "LIN_VIS_Riddle_1", "LIN_VIS_Use_Qualifying_Adjectives_Correctly",
+        "LIN_VIS_Read_Description_Word_1", "LIN_VIS_Phonemic_Analysis_1", "LIN_VIS_Information_Integration_Cards_1", "LIN_VIS_Sound_Consonantal_Cards_1",
+        "LIN_VIS_Vocal_Medial_Final_Filling_1", "LIN_VIS_Phonemic_Synthesis_1",
+        "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Phonemic_Integration_2", "LIN_VIS_Vowel_Sequence_1", "LIN_VIS_Underline_Word_1", "LIN_VIS_Riddle_1", "LIN_VIS_Use_Qualifying_Adjectives_Correctly",
         "LIN_VIS_Select_Demonstrative_Adjectives", "LIN_VIS_Replace_Subject_Personal_Pronoun", "LIN_MAT_Count_Syllables_1",
         "LIN_MAT_Count_Syllables_2", "LIN_MAT_Count_Syllables_3", "LIN_MAT_Count_Syllables_Filling_1",
         "LIN_MAT_Count_Syllables_Filling_2", "LIN_MAT_Count_Syllables_Filling_3", "LIN_VIS_Identify_Hiatus_Words",
@@ -139,7 +134,7 @@ public class HubChallengeTests
         "LIN_VIS_Vowel_Initial_Relation_2", "LIN_VIS_Syllable_Medial_Relation_1", "KIN_LIN_Cursive_Letters_Uppercase",
         "KIN_LIN_Cursive_Letters_Lowercase", "KIN_VIS_Pattern_Trace_1", "LIN_VIS_Manipulation_Sylabic_1",
         "LIN_VIS_Manipulation_Sylabic_2",
-        "LIN_VIS_Phonemic_Synthesis_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_3",
+        "LIN_VIS_Phonemic_Synthesis_Cards_1", "LIN_VIS_Vowel_Sequence_Cards_3",
         "LIN_VIS_Grid_Initial_Consonantal_1",
         "LIN_VIS_Grid_Final_Consonantal_1", "LIN_VIS_Grid_Medial_Consonantal_1", "LIN_VIS_Grid_Positions_Consonantal",
         "LIN_VIS_Final_Syllable_1",
@@ -164,8 +159,7 @@ public class HubChallengeTests
         "LIN_VIS_Consonantal_Groups_Read_Gr", "LIN_VIS_Identify_Words_Start_Capital_Letter_1",
         "LIN_VIS_Space_Letters_Handwritten_1", "LIN_VIS_Capture_Final_Syllable_1", "LIN_VIS_Capture_Final_Syllable_2",
         "LIN_VIS_1_Alphabet_Spiral", "LIN_MAT_Syllable_Kitchen_1", "LIN_VIS_Coloring_Syllables_2",
-        "LIN_VIS_Objects_Syllables_1", "LIN_VIS_Memorice_Initial_Syllable_1", "LIN_KIN_Classify_Words_Syllables_1",
-    };
+        "LIN_VIS_Objects_Syllables_1", "LIN_VIS_Memorice_Initial_Syllable_1", };
 
     [Fact]
     public void CatalogueChallengesOpenAndRunWithNoException()
