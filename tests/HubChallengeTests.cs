@@ -97,8 +97,8 @@ public class HubChallengeTests
             Play.ToTheEnd(slug, () => RightCard()?.OnPointerDown(null));
     }
 
-    // Catalogue challenges listed in English that open from a licensed parent's catalogue and run their first frames with no exception, on the
-    // scene table's parts and their bundles' assets.
+    // Catalogue challenges listed in English that open from a licensed parent's catalogue and run their first frames with no
+    // exception, on the scene table's parts and their bundles' assets.
     static readonly string[] Running =
     {
         "LIN_VIS_Vowel_Final_Relation_1", "KIN_LIN_Cursive_Letters_Pair_Vocals", "KIN_LIN_Cursive_Letters_Pair_Consonants",
