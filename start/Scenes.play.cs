@@ -216,8 +216,6 @@ public static partial class Scenes
                 challenge.sounds[2].clip = new AudioClip { name = "card_success" };
                 challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
             }
-            // The vowels' scratch card tells the challenge of its strokes; its second sound source plays the scratching.
-            if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) scratch.draw.callbackGameObject = scratch.gameObject;
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)

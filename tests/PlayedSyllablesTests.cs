@@ -329,6 +329,8 @@ public class PlayedSyllablesTests
                 select.Invoke(colouring, new object[] { (int)Field(colouring, wrongPicture ? "correctImage" : "wrongImage") });
                 wrongPicture = true;
             });
+            // The child lifts the finger from the last drawing.
+            Input.SetMouseButton(0, false);
         }
     }
 
