@@ -284,6 +284,8 @@ public static partial class Scenes
         ["challenges/vis_mat_color_mixer_2/bucket/bucket_paint.prefab"] = "Part0: MeshRenderer",
         ["challenges/vis_mat_color_mixer_2/gout/paint_gout.prefab"] = ": MeshRenderer",
         ["challenges/vis_mat_color_mixer_2/prefab/bucket.prefab"] = ": UI.RawImage BoxCollider2D VIS_MAT_BucketDrag",
+        // The pets' bath: its world's shower, a particle system that the challenge finds by name.
+        ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",
         ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",
         ["challenges/vis_mat_step_drawing_1/prefabs/uicalbenixitemgridstepdrawing.prefab"] = ": CanvasGroup CalbenixStepDrawingItem",
         // The kitchens' table, whose plate takes the plate of foods.
@@ -437,6 +439,8 @@ public static partial class Scenes
             else if (key.StartsWith("env/")) parts = ": SoundsHandler";
             else if (key.StartsWith("challenges/mus_vis_1_notes_runner/yellow3d/")) parts = ": MeshRenderer";
             else if (key.StartsWith("Prefabs/Particle Effects/effect_")) parts = ": ParticleSystem";
+            // The emotion machine's toys: each a body that the robot's hand grabs (its detector reports the body's object).
+            else if (key.StartsWith("challenges/intra_vis_emotion_machine_1/emotions/")) parts = ": Rigidbody BoxCollider EmotionShape3D";
             else if (key.StartsWith("Prefabs/Emotions/") && !key.Contains("hair"))
                 parts = ": UI.ProceduralImage.ProceduralImage ProceduralImageResponsiveBorder FaceExpressionUICreator; starShapeContainer: UI.Image";
             else return null;
@@ -472,6 +476,13 @@ public static partial class Scenes
         {
             chunk.obstacle.gameObject.AddComponent<BoxCollider>();
             chunk.obstacle.gameObject.tag = "HIT";
+        }
+        // An emotion machine's toy is a dynamic object of the emotion its name ends with: happy ones positive, the others negative.
+        if (prefab.GetComponent<EmotionShape3D>() is EmotionShape3D toy)
+        {
+            toy.gameObject.tag = Tags.DynamicObject.ToString();
+            toy.expression = (FaceExpression)System.Enum.Parse(typeof(FaceExpression), prefab.name.Substring(prefab.name.LastIndexOf('_') + 1), true);
+            toy.emotionType = toy.expression == FaceExpression.HAPPY ? EmotionType.POSITIVE : EmotionType.NEGATIVE;
         }
         // The r, syllable-count and gender words are dragged, their press and release heard by the word.
         if (prefab.GetComponent<SSR2_Word>() is SSR2_Word rWord) Dragged(rWord);

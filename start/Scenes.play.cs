@@ -437,7 +437,13 @@ public static partial class Scenes
             }
             // The initial letter's words: the scene names the activity its class plays.
             if (challenge is Challenge_LIN_VIS_Association_Initial_Letter_Word_4 letterWords)
+            {
                 letterWords.slug = (Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Association_Initial_Letter_Word_4.ActivitySlug), scene.Substring("Challenge_".Length));
+                // A letter's button gives the challenge its letter's text; a word is dragged to a category (its press says it).
+                var letterButton = letterWords.stageSelectionPrefab.GetComponentInChildren<Text>(true);
+                letterWords.stageSelectionPrefab.GetComponent<Button>().onClick.AddListener(Listener(letterButton, nameof(LetterPicked)));
+                Dragged(letterWords.optionPrefab.GetComponent<Initial_Letter_Word_4_Opt>(), nameof(LetterWordPressed), nameof(Checked));
+            }
             // The dogs' size order lines its dogs up in a 3D layout group.
             if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
             // The stickers' scroll view: its viewport and the content that holds the stickers.
@@ -550,6 +556,8 @@ public static partial class Scenes
                 var drag = articles.prefabOptionLv2.GetComponent<UniversalDragNDrop>();
                 drag.onDown.AddListener(articles.OnOptionDown);
                 drag.onUp.AddListener(articles.OnOptionUp);
+                // The first level's article buttons each give the challenge the button touched.
+                articles.prefabOptionLv1.GetComponent<Button>().onClick.AddListener(Listener(articles.prefabOptionLv1.transform, nameof(ArticleTouched)));
             }
             // The article dropped on the word's article box is judged there.
             if (challenge is Challenge_LIN_VIS_Associate_Articles_1 associate) associate.uiArticleTop.GetComponent<UniversalTrigger>().onDrop.AddListener(associate.Evaluate);
@@ -643,6 +651,9 @@ public static partial class Scenes
             }
             // The completed phrases' options are dragged.
             if (challenge is Challenge_LIN_VIS_Complete_Word_CR_1 phrases) Dragged(phrases.optionPrefab.GetComponentInChildren<CWCR_Opt>(true));
+            // The hiatus words' pills each give the challenge the pill touched.
+            if (challenge is Challenge_LIN_VIS_Identify_Hiatus_Words hiatus)
+                hiatus.prefabPill.GetComponent<Button>().onClick.AddListener(Listener(hiatus.prefabPill.transform, nameof(HiatusTouched)));
             // The Fl words' answer cards.
             if (challenge is Challenge_LIN_VIS_Read_Words_Fl_1 fl) fl.cards = Cards(roots[0], 2);
             // The F words' colour (white), as a colour and as the hex its syllables' rich text takes.
@@ -994,7 +1005,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Associate_Articles_1"] = "uiArticleTop: BoxCollider2D UniversalTrigger; prefabArticle: inactive BoxCollider2D; prefabArticle/Card/Text: Text; prefabArticle: UniversalDragNDrop",
         ["Challenge_LIN_VIS_Complete_Word_1"] = "phrase: BoxCollider2D UIOptionaIA3; bottom: CanvasGroup; prefabDrag: inactive; prefabDrag/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA2",
         ["Challenge_LIN_VIS_Association_Initial_Letter_Word_4"] = "optionPrefab: inactive BoxCollider2D Image; optionPrefab/Text: Text; optionPrefab: Initial_Letter_Word_4_Opt; categoryPrefab: inactive BoxCollider2D Image; categoryPrefab/Text: Text; " +
-            "stageSelectionPrefab: inactive; stageSelectionPrefab/Text: Text",
+            "stageSelectionPrefab: inactive Image Button; stageSelectionPrefab/Text: Text",
         ["Challenge_LIN_VIS_Identify_Verb_Time"] = "prefabArrowDrag: inactive Image; prefabArrowDrag/Text: Text; prefabArrowDrop: inactive Image; prefabArrowDrop/Text: Text; " +
             "prefabBox: inactive; prefabBox/Text: Text; prefabOption: inactive; prefabOption/Text: Text; prefabArrowDrag: BoxCollider2D IVTime_Option; " +
             "prefabArrowDrop: BoxCollider2D; prefabBox/Text: BoxCollider2D; prefabOption: BoxCollider2D IVTime_Option",
@@ -1004,7 +1015,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Form_Words_Contain_1"] = "topContainer: GridLayoutGroup; bottomContainer: GridLayoutGroup; cardContainer: GridLayoutGroup; " +
             "=prefabDrop: BoxCollider2D UIOptionSyllableFormWords; =prefabDrag/DRAG: BoxCollider2D UniversalDragNDrop UIDragSyllableFormWords",
         ["Challenge_LIN_VIS_Completed_Words_Bl_1"] = "dropContainer: GridLayoutGroup; optionsContainer: GridLayoutGroup; =dropPrefab: Order_Words_Slot; =optionPrefab/DRAG: UniversalDragNDrop Completed_Words_Drag",
-        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
+        ["Challenge_LIN_VIS_Article_Definite_Indefinite"] = "prefabOptionLv1: inactive Image Button; prefabOptionLv1/Text: Text; prefabOptionLv2: inactive; prefabOptionLv2/Text: Text; " +
             "prefabOptionLv2: BoxCollider2D UniversalDragNDrop; uiPhraseText: BoxCollider2D",
         ["Challenge_LIN_VIS_Correct_Use_AHA"] = "prefabAHA: inactive; prefabAHA/Text: Text; prefabAHA: BoxCollider2D AHAOpt; uiPhrase: BoxCollider2D; sounds[2]",
         ["Challenge_LIN_VIS_Identify_Subject_Predicate"] = "prefabItemList: inactive; prefabItemList/Phrase/Subject/Text: Text; prefabItemList/Phrase/Predicate/Text: Text; " +
@@ -1026,7 +1037,7 @@ public static partial class Scenes
             "modelContainer: InteractiveElement AudioSource; draggedSyllable: Text",
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
-        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive; prefabPill/Part0; prefabPill/Part1: Text",
+        ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive Image Button; prefabPill/Part0; prefabPill/Part1: Text",
         ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Label/Text: Text; prefabInputBlock: inactive ChunkWord_Inputfield",
         // The volumes' and visual patterns' answer groups of three, four and six buttons, fading in; the colour mixer's paint rain
@@ -1063,14 +1074,15 @@ public static partial class Scenes
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
         ["Challenge_VIS_NAT_Feed_Pet_1"] = "sounds[2]; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
         ["Challenge_VIS_NAT_Pet_Take_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak CompanionEyes",
-        ["Challenge_INTER_VIS_Home_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
-        ["Challenge_INTER_NAT_Home_Shower_1"] = "m_cursor: Image; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
+        ["Challenge_INTER_VIS_Home_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak; optionCardPrefab: inactive Image Button DCCard",
+        ["Challenge_INTER_NAT_Home_Shower_1"] = "m_cursor: Image; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak; optionCardPrefab: inactive Image Button DCCard2",
         ["Challenge_VIS_NAT_Home_Adopt_1"] = "sounds[4]; cameraPet: CharacterController; joyRect/Knob; btnTryAgain/Text: Text; playerStartLocations/Part0; " +
             "weatherRain: ParticleSystemRenderer; mapIndicatorPlayer: MeshRenderer; mapIndicatorPetLocation: MeshRenderer" +
-            string.Concat(Enumerable.Range(0, 6).Select(i => $"; petLocations/Part{i}")),
+            string.Concat(Enumerable.Range(0, 6).Select(i => $"; petLocations/Part{i}")) + "; optionPrefab: inactive Image Button VIS_NAT_Home_Adopt_Answer",
         ["Challenge_VIS_KIN_Order_Size_Dogs_1"] = "arrowsTexts[2]",
         ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera",
-        ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button",
+        ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button; " +
+            "stickerElement: inactive Image Outline CircleCollider2D Lean.Touch.LeanSelectable StickerElement",
         ["Challenge_LIN_KIN_Vocal_Initial_1"] = "sounds[2]",
         ["Challenge_LIN_VIS_Memorice_Initial_Syllable_1"] = "gridLayout: AspectRatioFitter",
     };
@@ -1337,6 +1349,11 @@ public static partial class Scenes
     static void SeriousTouched(Transform card) => Challenge_LIN_VIS_Identify_Serious_Words.instance.OnSelectElement(card);
     static void SubjectOrPredicateTouched(Transform part) => Challenge_LIN_VIS_Identify_Subject_Predicate.instance.CheckSubject(part);
     static void TensePressed(IVT_Option tense) => tense.OnButtonPress();
+    static void ArticleTouched(Transform button) => Challenge_LIN_VIS_Article_Definite_Indefinite.instance.OnButtonsPress(button);
+    static void HiatusTouched(Transform pill) => Challenge_LIN_VIS_Identify_Hiatus_Words.instance.Validate(pill);
+    static void LetterPicked(Text letter) => Challenge_LIN_VIS_Association_Initial_Letter_Word_4.instance.OnClickButtonStageSelection(letter);
+    static void LetterWordPressed(Component word, UniversalDragNDrop drag) =>
+        Challenge_LIN_VIS_Association_Initial_Letter_Word_4.instance.OnClickOpt(word.transform.GetChild(0).GetComponent<Text>());
     static void Clicked(Component option, UniversalDragNDrop drag) => option.SendMessage("OnClick");
     static void PillClicked(Component option, UniversalDragNDrop drag) => option.SendMessage("Click");
     static void DropChecked(Component option, UniversalDragNDrop drag) => option.SendMessage("CheckDrop");
@@ -1472,6 +1489,20 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 return canvas;
+            case "Prefabs/UI/CanvasLevelBarRainbow":
+                // The rainbow level bar: a canvas whose bar copies its numbered button template (a rounded image with one
+                // rounded edge, a button, its number's text) into a grid row; its colours, SceneData/LevelBarRainbow.
+                var rainbow = Template("CanvasLevelBarRainbow", "LevelBarRainbow", "barButton");
+                rainbow.AddComponent<Canvas>();
+                var rainbowBar = rainbow.GetComponent<LevelBarRainbow>();
+                JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SceneData/LevelBarRainbow").text, rainbowBar);
+                if (rainbowBar.barButton != null) UnityEngine.Object.DestroyImmediate(rainbowBar.barButton);
+                rainbowBar.barButton = Child(Child(rainbow, "Bar").AddComponent<GridLayoutGroup>().gameObject, "ButtonLBColor");
+                rainbowBar.barButton.AddComponent<Button>().image = rainbowBar.barButton.AddComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>();
+                rainbowBar.barButton.AddComponent<OnlyOneEdgeModifier>();
+                Child(rainbowBar.barButton, "Number").AddComponent<Text>();
+                rainbowBar.barButton.SetActive(false);
+                return rainbow;
             case "Prefabs/Challenges/NumberCard":
                 // A number card (animated, from its idle state; touched through its event trigger): its colour picture holding its
                 // number, a text.

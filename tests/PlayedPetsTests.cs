@@ -96,4 +96,107 @@ public class PlayedPetsTests
             bucket.OnPointerUp(null);
         });
     }
+
+    // The pet's home care (the dog's and the cat's) and its bath: past the introduction's continue, each round's option cards
+    // (a first tap reads a card out, a second answers it): a wrong one, then the right ones; the bath's sponge rubbed over the
+    // pet (the engine's mouse drag on it) until it is clean. The completed screen's exit, once it has come in.
+    [Fact]
+    public void ThePetsHomeCareAndBathPlayToTheirEnd()
+    {
+        Play.FreshDevice("home-care");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "INTER_VIS_Home_Care_1", "INTER_VIS_Home_Care_2", "INTER_NAT_Home_Shower_1" })
+        {
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                Challenge game = Challenge_INTER_VIS_Home_Care_1.instance;
+                game = game != null ? game : Challenge_INTER_NAT_Home_Shower_1.instance;
+                if (game == null) return;
+                if (((CanvasGroup)Get(game, "cgIntroductory")).interactable)
+                {
+                    ((RectTransform)Get(game, "buttonContinue")).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    return;
+                }
+                if (Object.FindObjectOfType<PetRealisticBath>() is PetRealisticBath bath && bath.active && bath.petDirtPercent > 0)
+                {
+                    Input.SetMousePosition(new Vector3(Time.frameCount % 2 * 50, 0, 0));
+                    Call(bath, "OnMouseDrag");
+                    return;
+                }
+                if ((bool)Get(game, "blockInteraction") || game.sounds[0].isPlaying) return;
+                var card = game.GetComponentsInChildren<DCCard>().Select(c => (c.gameObject, c.correct, c.checkmark, c.wrongmark))
+                    .Concat(game.GetComponentsInChildren<DCCard2>().Select(c => (c.gameObject, c.correct, c.checkmark, c.wrongmark)))
+                    .FirstOrDefault(c => !c.checkmark.activeSelf && !c.wrongmark.activeSelf && c.correct == wrong);
+                if (card.gameObject == null) return;
+                wrong = true;
+                card.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            }, exit: () =>
+            {
+                Host.Run(30);
+                Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
+            });
+        }
+    }
+
+    // The flock: its play button (once the scene is set up), then the leader flown into a bad face's cloud (entering its
+    // trigger), then into good ones, each stage until the flock's bar is full. It posts no attempt: its concepts' calls are
+    // empty (Challenge_INTER_KIN_Lead_Flock_1.cs:540-546), so it records no option.
+    [Fact]
+    public void TheFlockPlaysToItsEnd()
+    {
+        Play.FreshDevice("flock");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("INTER_KIN_Lead_Flock_1", () =>
+        {
+            var flock = Challenge_INTER_KIN_Lead_Flock_1.instance;
+            if (flock == null) return;
+            if (flock.playButton.activeInHierarchy && Get(flock, "challengeLevels") != null) flock.OnClickPlayButton();
+            if (flock.gameStatus != Challenge_INTER_KIN_Lead_Flock_1.GAME_STATUS.PLAYING) return;
+            var leader = flock.birdList.FirstOrDefault(b => b.isLeader && b.gameObject.activeInHierarchy);
+            var face = flock.faceList.FirstOrDefault(f => f.gameObject.activeInHierarchy && f.GetComponent<BoxCollider>().enabled && f.isBad != wrong);
+            if (leader == null || face == null) return;
+            wrong = true;
+            Call(leader, "OnTriggerEnter", face.GetComponent<BoxCollider>());
+        }, posts: false);
+    }
+
+    // The stickers' stories (the places', the dogs' and the cats'), a free collage with no completed screen of its own: a
+    // template chosen, the stickers' panel opened and six stickers put on it, their animation played, the picture taken;
+    // back twice (to the templates, then out) goes to Main and posts the attempt.
+    [Fact]
+    public void TheStickersStoriesMakeACollageAndCloseToMain()
+    {
+        Play.FreshDevice("stickers");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "VIS_NAT_Stickers_Histories_1", "VIS_NAT_Stickers_Histories_2", "VIS_NAT_Stickers_Histories_3" })
+        {
+            using var exceptions = new Exceptions();
+            int before = Servers.Server.Requests.Count;
+            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Run.Until(() => Object.FindObjectOfType<Challenge_VIS_NAT_Stickers_Histories_1>() != null, 30);
+            var stickers = Object.FindObjectOfType<Challenge_VIS_NAT_Stickers_Histories_1>();
+            Host.Run(30);
+            Object.FindObjectsOfType<UITemplateDrawOption_Stickers>().First().Touch();
+            Host.Run(30);
+            stickers.ToggleStickers();
+            Host.Run(10);
+            foreach (var sticker in stickers.stickersScroll.content.GetComponentsInChildren<UnityEngine.UI.Button>().Take(6))
+            {
+                sticker.onClick.Invoke();
+                Host.Run(10);
+            }
+            Assert.Equal(6, stickers.drawer.GetComponentsInChildren<StickerElement>().Length);
+            stickers.AnimateStickers();
+            Host.Run(100);
+            stickers.TakePicture();
+            Host.Run(100);
+            stickers.GoBackSelector(true);
+            Host.Run(10);
+            stickers.GoBackSelector(true);
+            Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.Skip(before).Contains("POST /challenge_attempts"));
+            exceptions.None();
+        }
+    }
 }
