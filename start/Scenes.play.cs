@@ -218,6 +218,8 @@ public static partial class Scenes
             }
             // The vowels' scratch card tells the challenge of its strokes; its second sound source plays the scratching.
             if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) scratch.draw.callbackGameObject = scratch.gameObject;
+            // The vowels' rubbing (the VIS one) tells the challenge of its strokes too.
+            if (challenge is Challenge_LIN_VIS_Vocal_Initial_1 rubbing) rubbing.draw.callbackGameObject = rubbing.gameObject;
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
@@ -383,14 +385,9 @@ public static partial class Scenes
             }
             // The sum's answer row is the mark (tagged HIT) that the groups' lines lean to.
             if (challenge is Challenge_MAT_VIS_1_Sum_Sets sum) sum.cardsContainer2.gameObject.tag = "HIT";
-            // A drawing surface paints over its image's texture (blank art), and tells of its strokes the challenge that takes them.
+            // A drawing surface paints over its image's texture (blank art).
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
-            {
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
-                if (challenge.GetType().GetMethod("DrawOnPointerUp") == null) continue;
-                if (draw.callbackGameObject != null) UnityEngine.Object.DestroyImmediate(draw.callbackGameObject);
-                draw.callbackGameObject = challenge.gameObject;
-            }
             // Underline_Word's words are underlined by a slider whose fill and handle are images; the word reads its slider as
             // it moves.
             if (challenge is Challenge_LIN_VIS_Underline_Word_1 underline)
