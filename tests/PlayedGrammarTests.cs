@@ -345,17 +345,15 @@ public class PlayedGrammarTests
         }
     }
 
-    // The challenges that record no answer (their UNAME_AC is "", so they post no attempt), each on a device of its own: after
-    // a challenge that posts none, the app refreshes the child's progress from the server as Main opens, and a card opened in
-    // that same instant has its challenge's data replaced by the refresh (its exit then throws at Children.cs:287). The
-    // demonstratives' picture cards, then phrase pills, then the adjective typed; the words sorted into their numbered boxes;
-    // the qualifying adjectives' buttons; the personal pronouns tapped, dragged and typed; the tale's adjectives and
-    // descriptions; the vowels rubbed; the crossword's clue tapped, then its word typed a letter at a time (in Spanish, the
-    // crossword's language).
+    // The challenges that record no answer (their UNAME_AC is "", so they post no attempt): the demonstratives' picture
+    // cards, then phrase pills, then the adjective typed; the words sorted into their numbered boxes; the qualifying
+    // adjectives' buttons; the personal pronouns tapped, dragged and typed; the tale's adjectives and descriptions; the
+    // vowels rubbed; and, in Spanish (the crossword's language), the crossword's clue tapped, then its word typed a letter
+    // at a time.
     [Fact]
     public void TheChallengesThatRecordNoAnswerPlayToTheirEnd()
     {
-        Play.FreshDevice("played-grammar-demonstratives");
+        Play.FreshDevice("played-grammar-no-answer");
         Play.ParentInMain();
         Play.ToTheEnd("LIN_VIS_Select_Demonstrative_Adjectives", Child(right =>
         {
@@ -377,8 +375,6 @@ public class PlayedGrammarTests
             return true;
         }, 40), posts: false);
 
-        Play.FreshDevice("played-grammar-sort");
-        Play.ParentInMain();
         Play.ToTheEnd("LIN_VIS_Sort_Alpha", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Sort_Alpha>();
@@ -394,8 +390,6 @@ public class PlayedGrammarTests
             return false;
         }, 40), posts: false);
 
-        Play.FreshDevice("played-grammar-adjectives");
-        Play.ParentInMain();
         Play.ToTheEnd("LIN_VIS_Use_Qualifying_Adjectives_Correctly", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly>();
@@ -410,8 +404,6 @@ public class PlayedGrammarTests
 
         // The personal pronouns' buttons, then pronouns dragged onto the sentence, then the pronoun typed (the keyboard's Done,
         // an end of edit the stand-in's input field does not raise, calls ValidateTextInput).
-        Play.FreshDevice("played-grammar-pronouns");
-        Play.ParentInMain();
         Play.ToTheEnd("LIN_VIS_Replace_Subject_Personal_Pronoun", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun>();
@@ -434,8 +426,6 @@ public class PlayedGrammarTests
 
         // The qualifying adjectives dragged onto their characters' cards; a character chosen and described (too few words
         // first, which its button refuses), then a longer description; each confirmed and saved with two presses.
-        Play.FreshDevice("played-grammar-tale");
-        Play.ParentInMain();
         Play.ToTheEnd("LIN_VIS_Qualifying_Adjective_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Qualifying_Adjective_1>();
@@ -468,8 +458,6 @@ public class PlayedGrammarTests
         // The vowel rubbed off its letter: a short rub first (too little to be judged), then a whole one; the pointer held
         // down is moved over the drawing a brush's width at a time, a frame each (the class records no answer: it never
         // calls SetOptionInCard).
-        Play.FreshDevice("played-grammar-vowels");
-        Play.ParentInMain();
         int stroke = 0;
         bool shortRubbed = false;
         Play.ToTheEnd("LIN_VIS_Vocal_Initial_1", () =>
