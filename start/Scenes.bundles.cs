@@ -284,6 +284,8 @@ public static partial class Scenes
         ["challenges/vis_mat_color_mixer_2/bucket/bucket_paint.prefab"] = "Part0: MeshRenderer",
         ["challenges/vis_mat_color_mixer_2/gout/paint_gout.prefab"] = ": MeshRenderer",
         ["challenges/vis_mat_color_mixer_2/prefab/bucket.prefab"] = ": UI.RawImage BoxCollider2D VIS_MAT_BucketDrag",
+        // The pets' vet: its room.
+        ["challenges/vis_nat_pet_take_care_1/world_3d_vet.prefab"] = "",
         // The pets' bath: its world's shower, a particle system that the challenge finds by name.
         ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",
         ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",
@@ -361,10 +363,14 @@ public static partial class Scenes
     {
         if (key.StartsWith("obj/realistic/"))
         {
-            // A pet's realistic model: the pet (with what it requires: its animator, voice, sounds and collider) and its body.
+            // A pet's realistic model: the pet (with what it requires: its animator, voice, sounds and collider), its body and its
+            // parts.
             var pet = Template(key.Substring("obj/realistic/".Length), "PetRealistic");
             Child(pet, "Body").AddComponent<SkinnedMeshRenderer>();
             pet.GetComponent<PetRealistic>().petType = key.Contains("dog") ? PetRealistic.PetType.dog : PetRealistic.PetType.cat;
+            // Its parts that the vet's challenge points at, each a place on the body.
+            pet.AddComponent<PetRealisticDragPoints>().petPoints = ((PetRealisticDragPoints.Point[])System.Enum.GetValues(typeof(PetRealisticDragPoints.Point)))
+                .Select(point => new PetRealisticPoint { point = point, pointTransform = Child(pet, point.ToString()).transform }).ToArray();
             return pet;
         }
         if (System.Text.RegularExpressions.Regex.IsMatch(key, "^challenges/mat_vis_\\d_(sum|subtraction)_sets/prefabs/(group2?|plus)\\.prefab$"))

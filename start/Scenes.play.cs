@@ -680,6 +680,9 @@ public static partial class Scenes
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
+            // The vet's part names are dragged: let go, each is judged where it lies.
+            if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)
+                vet.prefabDrag.GetComponent<UniversalDragNDrop>().onUp.AddListener(Listener<UniversalDragNDrop>(vet.prefabDrag.GetComponent<VIS_NAT_Pet_Take_Care_Drag>(), nameof(PetPartDropped)));
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
@@ -1075,7 +1078,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
         ["Challenge_VIS_NAT_Feed_Pet_1"] = "sounds[2]; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
-        ["Challenge_VIS_NAT_Pet_Take_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak CompanionEyes",
+        ["Challenge_VIS_NAT_Pet_Take_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak CompanionEyes; " +
+            "prefabDrop: inactive BoxCollider2D; prefabDrop/Text: Text; prefabDrop/Part1; prefabDrop/Part2; prefabDrag: inactive BoxCollider2D UniversalDragNDrop VIS_NAT_Pet_Take_Care_Drag; prefabDrag/Text: Text; cgIntroductory: Canvas",
         ["Challenge_INTER_VIS_Home_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak; optionCardPrefab: inactive Image Button DCCard",
         ["Challenge_INTER_NAT_Home_Shower_1"] = "m_cursor: Image; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak; optionCardPrefab: inactive Image Button DCCard2",
         ["Challenge_VIS_NAT_Home_Adopt_1"] = "sounds[4]; cameraPet: CharacterController; joyRect/Knob; btnTryAgain/Text: Text; playerStartLocations/Part0; " +
@@ -1339,6 +1343,7 @@ public static partial class Scenes
         (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target,
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
+    static void PetPartDropped(VIS_NAT_Pet_Take_Care_Drag part, UniversalDragNDrop drag) => part.OnDrop();
     static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
     static void PronounTapped(Transform option) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.ValidateOption(option);
     static void PronounPicked(UniversalDragNDrop piece, UniversalDragNDrop drag) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.PlaySound(piece.transform);

@@ -199,4 +199,38 @@ public class PlayedPetsTests
             exceptions.None();
         }
     }
+
+    // The vet (the dog's and the cat's): past the introduction's continue, each round a part's name dragged onto the pet's
+    // part it names (entering that box's trigger) and let go: first one that is not the part asked for, then the right one.
+    // The completed screen's exit, once it has come in.
+    [Fact]
+    public void ThePetsVetPlaysToItsEnd()
+    {
+        Play.FreshDevice("vet");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "VIS_NAT_Pet_Take_Care_1", "VIS_NAT_Pet_Take_Care_2" })
+        {
+            bool wrong = false;
+            Play.ToTheEnd(slug, () =>
+            {
+                var vet = Challenge_VIS_NAT_Pet_Take_Care_1.instance;
+                if (vet == null) return;
+                if (vet.cgIntroductory.interactable) vet.buttonContinue.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                if (!vet.cgActivity.interactable || vet.currentPoint == null) return;
+                string asked = vet.currentPoint.point.ToString();
+                var part = vet.glgDragOptions.GetComponentsInChildren<VIS_NAT_Pet_Take_Care_Drag>().FirstOrDefault(p => (p.name == asked) == wrong);
+                var box = vet.glgDropOptions.GetComponentsInChildren<BoxCollider2D>().FirstOrDefault(b => b.name == part?.name);
+                if (box == null) return;
+                wrong = true;
+                var drag = part.GetComponent<UniversalDragNDrop>();
+                drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+                Call(part, "OnTriggerEnter2D", box);
+                drag.OnPointerUp(null);
+            }, exit: () =>
+            {
+                Host.Run(30);
+                Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
+            });
+        }
+    }
 }
