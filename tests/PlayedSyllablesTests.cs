@@ -358,11 +358,14 @@ public class PlayedSyllablesTests
     static Action LetterCards()
     {
         bool wrong = false;
+        int frames = 0;
         var shown = new System.Collections.Generic.HashSet<Challenge_C1_Card>();
         return () =>
         {
-            // A card takes a touch from the frame after it appears (once it has started).
+            // A card takes a touch once it has started (from the frame after it appears); the child taps a card every
+            // twentieth frame, not while the previous grid is still going.
             var cards = Object.FindObjectsOfType<Challenge_C1_Card>().Where(c => !shown.Add(c)).ToArray();
+            if (++frames % 20 != 0) return;
             var game = Object.FindObjectOfType<Challenge_LIN_VIS_1_Cards>();
             if (game == null || !game.canvasRaycaster.enabled) return;
             var letter = char.ToLower((char)typeof(Challenge_LIN_VIS_1_Cards).GetField("letter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game));
