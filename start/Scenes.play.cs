@@ -216,6 +216,10 @@ public static partial class Scenes
                 challenge.sounds[2].clip = new AudioClip { name = "card_success" };
                 challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
             }
+            // The vowels' scratch card tells the challenge of its strokes; its second sound source plays the scratching.
+            if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) scratch.draw.callbackGameObject = scratch.gameObject;
+            // The vowels' rubbing (the VIS one) tells the challenge of its strokes too.
+            if (challenge is Challenge_LIN_VIS_Vocal_Initial_1 rubbing) rubbing.draw.callbackGameObject = rubbing.gameObject;
             // The energy challenge's badge template is a text.
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
@@ -381,14 +385,9 @@ public static partial class Scenes
             }
             // The sum's answer row is the mark (tagged HIT) that the groups' lines lean to.
             if (challenge is Challenge_MAT_VIS_1_Sum_Sets sum) sum.cardsContainer2.gameObject.tag = "HIT";
-            // A drawing surface paints over its image's texture (blank art), and tells of its strokes the challenge that takes them.
+            // A drawing surface paints over its image's texture (blank art).
             foreach (var draw in roots.SelectMany(r => r.GetComponentsInChildren<DrawInTexture>(true)))
-            {
                 draw.GetComponent<RawImage>().texture = new Texture2D(64, 64);
-                if (challenge.GetType().GetMethod("DrawOnPointerUp") == null) continue;
-                if (draw.callbackGameObject != null) UnityEngine.Object.DestroyImmediate(draw.callbackGameObject);
-                draw.callbackGameObject = challenge.gameObject;
-            }
             // Underline_Word's words are underlined by a slider whose fill and handle are images; the word reads its slider as
             // it moves.
             if (challenge is Challenge_LIN_VIS_Underline_Word_1 underline)
@@ -678,6 +677,9 @@ public static partial class Scenes
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
+            // The vet's part names are dragged: let go, each is judged where it lies.
+            if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)
+                vet.prefabDrag.GetComponent<UniversalDragNDrop>().onUp.AddListener(Listener<UniversalDragNDrop>(vet.prefabDrag.GetComponent<VIS_NAT_Pet_Take_Care_Drag>(), nameof(PetPartDropped)));
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
@@ -1073,7 +1075,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
         ["Challenge_VIS_NAT_Feed_Pet_1"] = "sounds[2]; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
-        ["Challenge_VIS_NAT_Pet_Take_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak CompanionEyes",
+        ["Challenge_VIS_NAT_Pet_Take_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak CompanionEyes; " +
+            "prefabDrop: inactive BoxCollider2D; prefabDrop/Text: Text; prefabDrop/Part1; prefabDrop/Part2; prefabDrag: inactive BoxCollider2D UniversalDragNDrop VIS_NAT_Pet_Take_Care_Drag; prefabDrag/Text: Text; cgIntroductory: Canvas",
         ["Challenge_INTER_VIS_Home_Care_1"] = "buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak; optionCardPrefab: inactive Image Button DCCard",
         ["Challenge_INTER_NAT_Home_Shower_1"] = "m_cursor: Image; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak; optionCardPrefab: inactive Image Button DCCard2",
         ["Challenge_VIS_NAT_Home_Adopt_1"] = "sounds[4]; cameraPet: CharacterController; joyRect/Knob; btnTryAgain/Text: Text; playerStartLocations/Part0; " +
@@ -1337,6 +1340,7 @@ public static partial class Scenes
         (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), target,
             typeof(Scenes).GetMethod(method, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
 
+    static void PetPartDropped(VIS_NAT_Pet_Take_Care_Drag part, UniversalDragNDrop drag) => part.OnDrop();
     static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
     static void PronounTapped(Transform option) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.ValidateOption(option);
     static void PronounPicked(UniversalDragNDrop piece, UniversalDragNDrop drag) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.PlaySound(piece.transform);
