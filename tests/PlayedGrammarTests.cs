@@ -297,6 +297,10 @@ public class PlayedGrammarTests
             Input.SetMouseButton(0, false);
             stroke = -1;
         });
+        // The pointer's presses and releases (the lines' and the colouring's) end with these challenges: the stand-in's input
+        // keeps the frames they fell on past a new device (Host.Reset restarts the frame count), where a later test's frames
+        // would meet them again.
+        Input.ResetInputAxes();
 
         // The room's objects: an object pressed (its mouse-down) and let go on the drop box once it shows, judged as the
         // branch of its mouse-up does where its raycast meets the box (the stand-in's raycasts hit nothing).
