@@ -86,7 +86,9 @@ public static partial class Scenes
         ["objects/bat"] = ": Animator SoundsHandler",
         ["objects/butterfly"] = ": Animator SoundsHandler",
         ["env/nest_environment"] = "Part0; Part1; Part2",
-        ["objects/fish"] = ": SoundsHandler; Part0: Animator; Part0/Part0: Animator",
+        ["objects/fish"] = ": SoundsHandler; Part0: Animator; Part0/Part0: Animator; " +
+            "fish_container_moves/animal_fish_animation/fish_joints/animal_fish_rig_wip_01_grp_scale_joint/animal_fish_rig_wip_01_jnt_COG_01/" +
+            string.Join("/", Enumerable.Range(1, 16).Select(i => "animal_fish_rig_wip_01_jnt_spine_0" + i)) + "/animal_fish_rig_wip_01_jnt_Head_01",
         ["objects/flute"] = ": SoundsHandler; Part0: Animator",
         ["objects/gorilla"] = ": SoundsHandler; Part0: Animator",
         ["objects/gramophone"] = ": SoundsHandler; Part0: Animator",
@@ -199,6 +201,16 @@ public static partial class Scenes
         // The ocean recycling's sea with its animals and the companion's basket (its target, border and helper colliders).
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_recycle.prefab"] = ": UnderwaterAnimationsStudy.UnderwaterAnimals",
         ["challenges/nat_kin_recycle_ocean_1/prefabs/underwater_basket.prefab"] = "basket_target; basket_border: MeshRenderer; colliders/ColliderHelpers",
+        // The sea's animals it puts waste on (the fish above): each animated on its model (the octopus's skin tinted at night),
+        // with the joints the waste hangs from.
+        ["objects/turtle"] = "turtle: Animator; turtle/JOINTS/COG_joint/CHEST_joint/R_FRONT_FIN_Joint2",
+        ["objects/octopus"] = "animal_octopus_animation: Animator; animal_octopus_animation/Part0: SkinnedMeshRenderer; " + string.Join("; ",
+            new[] { ("L_Tentacle_A", 2), ("R_Tentacle_A", 2), ("L_Tentacle_B", 8) }.Select(t => "animal_octopus_animation/octopus_joints/" +
+                "animal_octopus_rig_wip_01_grp_scale_joint/animal_octopus_rig_wip_01_jnt_COG_01/" +
+                string.Join("/", Enumerable.Range(1, t.Item2).Select(i => $"animal_octopus_rig_wip_01_jnt_{t.Item1}_0{i}")))),
+        ["objects/crab"] = "crab/animal_crab_animation: Animator; " + string.Join("; ", new[] { "L", "R" }.Select(side =>
+            "crab/animal_crab_animation/crab_joints/animal_crab_rig_wip_01_grp_scale_joints/animal_crab_rig_wip_01_jnt_cog_01/animal_crab_rig_wip_01_jnt_Body_01/" +
+            $"animal_crab_rig_wip_01_jnt_Head_01/animal_crab_rig_wip_01_jnt_{side}_Ypper_Arm_01/animal_crab_rig_wip_01_jnt_{side}_LowerArm_01")),
         // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice, its drawn
         // count and the collider a residue dragged over it enters).
         ["challenges/nat_kin_1_recycle/prefabs/beach_environment.prefab"] = "beach_sand: BoxCollider",
@@ -475,6 +487,12 @@ public static partial class Scenes
         // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
         // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).
         if (prefab.GetComponent<Companion_Gus>() is Companion_Gus gus) gus.m_animator.Play("showing_object");
+        // The ocean's waste is told of the basket by the challenge (a prefab holds no object of the scene).
+        if (prefab.GetComponent<DragWasteObject>() is DragWasteObject waste)
+        {
+            UnityEngine.Object.DestroyImmediate(waste.basket.gameObject);
+            waste.basket = null;
+        }
         // A capture challenge's word bubble is tinted through its own renderer.
         if (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>() is LIN_VIS_Capture_Final_Syllable_1.ObjectBubble bubble) bubble.render = prefab.GetComponent<Renderer>();
         // The alphabet spiral's obstacle is a solid box that ends the ride (the rider's trigger reads its tag).

@@ -294,6 +294,8 @@ public static partial class Scenes
                 ocean.playButton.AddComponent<Button>().onClick.AddListener(ocean.StartMiniGame);
                 ocean.timer.AddComponent<Image>();
                 ocean.timerIndicator.gameObject.AddComponent<Image>();
+                // The diver's oxygen lasts two minutes a basket (the inspector's timer; the repository names no length).
+                ocean.timerDuration = 120;
             }
             if (challenge is Challenge_NAT_KIN_1_Recycle recycle)
             {

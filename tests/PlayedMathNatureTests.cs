@@ -555,4 +555,31 @@ public class PlayedMathNatureTests
             tracer.Touch();
         });
     }
+
+    // The ocean: its play button, then each waste of the seabed and each one an animal brings up, taken (the engine's mouse
+    // hit) and drawn down to the basket on the camera, let go once it is in. Its oxygen's answers go to a card that is none
+    // of the challenge's (UAC_BELVANOR), so it posts no attempt.
+    [Fact]
+    public void TheOceanRecyclingPlaysToItsEnd()
+    {
+        Play.FreshDevice("ocean");
+        Play.ParentInMain();
+        DragWasteObject held = null;
+        Play.ToTheEnd("NAT_KIN_Recycle_Ocean_1", () =>
+        {
+            var ocean = Object.FindObjectOfType<Challenge_NAT_KIN_Recycle_Ocean_1>();
+            if (ocean == null) return;
+            if (ocean.playButton.activeInHierarchy) ocean.playButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            if (held != null)
+            {
+                if ((bool)Get(held, "onCollectedInvoked")) Call(held, "OnMouseUp");
+                else return;
+            }
+            held = Object.FindObjectsOfType<DragWasteObject>().FirstOrDefault(w => w.onCollected != null && (bool)Get(w, "canDrag") &&
+                (bool)Get(w, "initialized") && !(bool)Get(w, "onCollectedInvoked"));
+            if (held == null) return;
+            Input.SetMousePosition(Camera.main.WorldToScreenPoint(held.basket.position) - new Vector3(0, 20, 0));
+            Call(held, "OnMouseDown");
+        }, posts: false);
+    }
 }
