@@ -8,9 +8,6 @@ using Object = UnityEngine.Object;
 
 public class PlayedMathNatureTests
 {
-    // Each test starts with no mouse button held and no touch (the stand-in's input outlasts the test that set it).
-    public PlayedMathNatureTests() => Input.ResetInputAxes();
-
     static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
     static void Set(object o, string field, object value) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
     static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);

@@ -297,7 +297,7 @@ namespace UnityEngine
             go.m_SceneHandle = SceneManager.DontDestroyOnLoadHandle;
         }
 
-        /// <summary>Destroys every object (no messages), clears the loop and scene state and resets Time; for tests.</summary>
+        /// <summary>Destroys every object (no messages), clears the loop, scene and input state and resets Time; for tests.</summary>
         public static void Reset() => Reset("Start");
 
         public static void Reset(string firstSceneName)
@@ -318,6 +318,7 @@ namespace UnityEngine
             s_NextFrame.Clear();
             QuitRequested = false;
             Time.Reset();
+            Input.ResetInputAxes();
             SceneManager.Reset(firstSceneName);
         }
 
