@@ -211,6 +211,19 @@ public static partial class Scenes
         ["objects/crab"] = "crab/animal_crab_animation: Animator; " + string.Join("; ", new[] { "L", "R" }.Select(side =>
             "crab/animal_crab_animation/crab_joints/animal_crab_rig_wip_01_grp_scale_joints/animal_crab_rig_wip_01_jnt_cog_01/animal_crab_rig_wip_01_jnt_Body_01/" +
             $"animal_crab_rig_wip_01_jnt_Head_01/animal_crab_rig_wip_01_jnt_{side}_Ypper_Arm_01/animal_crab_rig_wip_01_jnt_{side}_LowerArm_01")),
+        // The energy challenge's power plants: the battery (its model), the cylinder that shows a plant's power (its sound, bar and
+        // cells), each landscape with the place its plant is built on (the coast also the wind's other place), and the plants,
+        // animated, with their sound and particles.
+        ["objects/battery"] = "Part0",
+        ["challenges/nat_vis_sources_energy_1/models/cylinder/cylinder.prefab"] = ": AudioSource BatterySourceEnergy; cells/Part0",
+        ["challenges/nat_vis_sources_energy_1/prefabs/meadow_and_hills.prefab"] = "power_place/Part0",
+        ["challenges/nat_vis_sources_energy_1/prefabs/desert.prefab"] = "power_place/Part0",
+        ["challenges/nat_vis_sources_energy_1/prefabs/cannon_and_river.prefab"] = "power_place/Part0",
+        ["challenges/nat_vis_sources_energy_1/prefabs/beach_coast.prefab"] = "power_place/Part0; power_place_alt/Part0",
+        ["objects/power_wind"] = ": Animator SoundsHandler ParticlesHandler",
+        ["objects/power_solar"] = ": Animator SoundsHandler ParticlesHandler",
+        ["objects/power_dam"] = ": Animator SoundsHandler ParticlesHandler",
+        ["objects/power_tilda"] = ": Animator SoundsHandler ParticlesHandler",
         // The recycling island's beach (its sand takes the residues) and a container (drawn, with its name's voice, its drawn
         // count and the collider a residue dragged over it enters).
         ["challenges/nat_kin_1_recycle/prefabs/beach_environment.prefab"] = "beach_sand: BoxCollider",
@@ -487,6 +500,8 @@ public static partial class Scenes
         // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
         // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).
         if (prefab.GetComponent<Companion_Gus>() is Companion_Gus gus) gus.m_animator.Play("showing_object");
+        // A power plant's sound is its first clip (blank).
+        if (key.StartsWith("objects/power_")) prefab.GetComponent<SoundsHandler>().sounds.Add(new AudioClip { name = prefab.name });
         // The ocean's waste is told of the basket by the challenge (a prefab holds no object of the scene).
         if (prefab.GetComponent<DragWasteObject>() is DragWasteObject waste)
         {

@@ -220,8 +220,39 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) scratch.draw.callbackGameObject = scratch.gameObject;
             // The vowels' rubbing (the VIS one) tells the challenge of its strokes too.
             if (challenge is Challenge_LIN_VIS_Vocal_Initial_1 rubbing) rubbing.draw.callbackGameObject = rubbing.gameObject;
-            // The energy challenge's badge template is a text.
-            if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy) Child(energy.Header, "Text").AddComponent<Text>();
+            if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy)
+            {
+                // The energy challenge's badge template is a text.
+                Child(energy.Header, "Text").AddComponent<Text>();
+                // Its relation lies in a part of the scene's canvas, which it hides when it is done; its second part, the power
+                // plants' (a canvas), waits hidden beside it.
+                var canvas = new GameObject("Canvas", typeof(RectTransform));
+                canvas.SetActive(false);
+                roots[roots.IndexOf(energy.gameObject)] = canvas;
+                energy.transform.SetParent(Child(canvas, "Part1").transform, false);
+                energy.gameObject.SetActive(true);
+                energy.nextPart.transform.SetParent(canvas.transform, false);
+                energy.nextPart.SetActive(false);
+                // That part is a challenge of its own, with its canvas, sound source, rounded cards' group and 3D camera.
+                var plants = (Challenge_NAT_VIS_Sources_Energy_p2_1)Add(energy.nextPart, "Challenge_NAT_VIS_Sources_Energy_p2_1");
+                plants.gameObject.AddComponent<Canvas>();
+                plants.sounds = new[] { plants.gameObject.AddComponent<AudioSource>() };
+                Serialized(Add(plants.gameObject, "ProceduralImageGroup"), 0);
+                Serialized(plants, 0);
+                plants.camera3D.AddComponent<Camera>();
+                // The resources' icons (shown through their group) and the plants' cards are templates in their rows; a plant is
+                // dragged (its press says its name, its release checks the drop) onto the drop target, which it knows by name.
+                plants.energyIcon.name = "EnergyIcon";
+                plants.energyIcon.transform.SetParent(plants.iconsButtonsContainer.transform, false);
+                plants.energyIcon.SetActive(false);
+                plants.plantIcon.name = "PlantIcon";
+                plants.plantIcon.transform.SetParent(plants.containerPlants, false);
+                plants.plantIcon.SetActive(false);
+                plants.dropTarget.name = "DropTarget";
+                Objects(plants, ChallengeObjects["Challenge_NAT_VIS_Sources_Energy_p2_1"]);
+                plants.canvasGroupList.Add(plants.iconsButtonsContainer.GetComponent<CanvasGroup>());
+                Dragged(plants.plantIcon.GetComponent<ButtonPlantIcon>(), nameof(Clicked), nameof(DropChecked));
+            }
             if (challenge is Challenge_NAT_VIS_1_Ecosystem ecosystem)
             {
                 // The ecosystems' ground is a drawn plane; the camera draws the sky's gradient; the answer button prefab (it scales
@@ -945,6 +976,8 @@ public static partial class Scenes
     // field holds; "field[N]": an array field of N objects; "inactive": a template that waits hidden).
     static readonly Dictionary<string, string> ChallengeObjects = new Dictionary<string, string>
     {
+        ["Challenge_NAT_VIS_Sources_Energy_p2_1"] = "iconsButtonsContainer: CanvasGroup; " + string.Concat(Enumerable.Range(0, 5).Select(i => $"energyIcon/Power/Part{i}: Image; ")) +
+            "energyIcon: Button ButtonEnergyIcon; plantIcon: CircleCollider2D Button ButtonPlantIcon; dropTarget: CircleCollider2D",
         ["Challenge_LIN_VIS_Information_Integration_Cards_1"] = "rectPhraseIcon: Image; uiCardWord/^CardWord: Button; uiCardSyl/^CardSyl: Button; wordsDrop/Words: BoxCollider2D; m_glgDropZone/Syl: BoxCollider2D",
         ["Challenge_LIN_VIS_Noun_Gender"] = "pill: inactive; pill/Text: Text; pill: BoxCollider2D Noun_Gender_Option; cards[1]; cards0: Image",
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",

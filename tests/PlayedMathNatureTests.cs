@@ -582,4 +582,46 @@ public class PlayedMathNatureTests
             Call(held, "OnMouseDown");
         }, posts: false);
     }
+
+    // The energy sources: the relation first (a line from the left handle to a wrong one, then each source's line to its
+    // plant), then the power plants: each landscape's wrong plant first, then its best one, dragged onto the drop target
+    // (the drag over it stays in its trigger) once the resources' icons show.
+    [Fact]
+    public void TheEnergySourcesPlayToTheirEnd()
+    {
+        Play.FreshDevice("energy");
+        Play.ParentInMain();
+        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", BindingFlags.NonPublic | BindingFlags.Instance);
+        bool wrongLine = false, wrongPlant = false;
+        Play.ToTheEnd("NAT_VIS_Sources_Energy_1", () =>
+        {
+            var plants = Challenge_NAT_VIS_Sources_Energy_p2_1.instance;
+            if (plants != null && plants.isActiveAndEnabled)
+            {
+                var icons = plants.canvasGroupList[0];
+                var plant = ((System.Collections.Generic.List<ButtonPlantIcon>)Get(plants, "bpiList")).FirstOrDefault(p => p.isActiveAndEnabled &&
+                    (p.m_energyPlant.type == EnergyPlant.energyType.ideal) == wrongPlant);
+                if (icons.alpha != 1 || !icons.interactable || plant == null) return;
+                wrongPlant = true;
+                var drag = plant.GetComponent<UniversalDragNDrop>();
+                var at = new UnityEngine.EventSystems.PointerEventData(null);
+                drag.OnPointerDown(at);
+                drag.OnDrag(at);
+                Call(plant, "OnTriggerStay2D", plants.dropTarget.GetComponent<Collider2D>());
+                drag.OnPointerUp(at);
+                return;
+            }
+            var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
+            if (relation == null || (bool)evaluating.GetValue(relation) || Input.GetMouseButtonUp(0)) return;
+            var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
+            var left = handles.FirstOrDefault(h => h.isLeft);
+            var right = handles.FirstOrDefault(h => left != null && !h.isLeft && (h.id == left.id) == wrongLine);
+            if (right == null) return;
+            wrongLine = true;
+            left.MouseDown();
+            right.MouseEnter();
+            Input.SetMouseButton(0, true);
+            Input.SetMouseButton(0, false);
+        });
+    }
 }
