@@ -185,6 +185,10 @@ public class PlayedMathNatureTests
         });
     }
 
+    // An answer button that takes a touch: a right one, or a wrong one.
+    static SimpleButton AnswerButton(bool right) => Object.FindObjectsOfType<SimpleButton>().FirstOrDefault(b => b.proceduralImage != null &&
+        b.proceduralImage.raycastTarget && Get(b, "siblings") != null && (b.onCorrectAnswer != null ? right : b.onWrongAnswer != null && !right));
+
     // The musical instruments: a wrong instrument's button, then the right one each round, once all the round's buttons are
     // out.
     [Fact]
@@ -195,8 +199,7 @@ public class PlayedMathNatureTests
         bool wrong = false;
         Play.ToTheEnd("MUS_VIS_Musical_Instruments_1", () =>
         {
-            var button = Object.FindObjectsOfType<SimpleButton>().FirstOrDefault(b => b.proceduralImage != null && b.proceduralImage.raycastTarget &&
-                Get(b, "siblings") != null && (b.onCorrectAnswer != null ? wrong : b.onWrongAnswer != null && !wrong));
+            var button = AnswerButton(right: wrong);
             if (button == null) return;
             wrong = true;
             ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
@@ -219,8 +222,7 @@ public class PlayedMathNatureTests
                 ecosystem.buttonNext.onClick.Invoke();
                 return;
             }
-            var button = Object.FindObjectsOfType<SimpleButton>().FirstOrDefault(b => b.proceduralImage != null && b.proceduralImage.raycastTarget &&
-                Get(b, "siblings") != null && (b.onCorrectAnswer != null ? wrong : b.onWrongAnswer != null && !wrong));
+            var button = AnswerButton(right: wrong);
             if (button == null) return;
             wrong = true;
             ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);

@@ -93,65 +93,6 @@ public class PlayedSoundsTests
         });
     }
 
-    // The syllable and word relations: a line drawn from the left handle to a wrong one, then each left handle's line to its
-    // match (the handle pressed, the other entered, the pointer released).
-    [Fact]
-    public void TheSyllableAndWordRelationsPlayToTheirEnd()
-    {
-        Play.FreshDevice("word-relations");
-        Play.ParentInMain();
-        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", BindingFlags.NonPublic | BindingFlags.Instance);
-
-        foreach (var slug in new[] { "LIN_VIS_Syllable_Medial_Relation_1", "LIN_KIN_Listening_Relation_Words_1", "LIN_KIN_Read_Relation_1",
-                                     "LIN_KIN_Read_Relation_Words_1", "LIN_KIN_Words_Rhyme_Relation_1" })
-        {
-            bool wrong = false;
-            Play.ToTheEnd(slug, () =>
-            {
-                var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
-                if (relation == null || (bool)evaluating.GetValue(relation) || Input.GetMouseButtonUp(0)) return;
-                var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
-                var left = handles.FirstOrDefault(h => h.isLeft);
-                var right = handles.FirstOrDefault(h => left != null && !h.isLeft && (h.id == left.id) == wrong);
-                if (right == null) return;
-                wrong = true;
-                left.MouseDown();
-                right.MouseEnter();
-                Input.SetMouseButton(0, true);
-                Input.SetMouseButton(0, false);
-            });
-        }
-    }
-
-    // The third syllable filling: a rub on another circle first, then each syllable's circle rubbed in turn.
-    [Fact]
-    public void TheThirdSyllableFillingPlaysToItsEnd()
-    {
-        Play.FreshDevice("syllable-filling-3");
-        Play.ParentInMain();
-        bool wrong = false;
-        float angle = 0;
-        Count_Syllable_Filling_Hole rubbed = null;
-        Play.ToTheEnd("LIN_MAT_Count_Syllables_Filling_3", () =>
-        {
-            var filling = Challenge_LIN_MAT_Count_Syllables_Filling_1.instance;
-            if (filling == null || filling.blockInteraction) { rubbed?.OnPointerUp(null); rubbed = null; return; }
-            var hole = Object.FindObjectsOfType<Count_Syllable_Filling_Hole>().FirstOrDefault(h => (h.circlePosition == filling.currentCircleToPaint) == wrong);
-            if (hole == null) return;
-            if (!wrong)
-            {
-                wrong = true;
-                hole.OnPointerDown(null);
-                Host.Frame();
-                hole.OnPointerUp(null);
-                return;
-            }
-            if (rubbed != hole) { rubbed?.OnPointerUp(null); (rubbed = hole).OnPointerDown(null); }
-            angle += 1;
-            Input.SetMousePosition(hole.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * 10);
-        });
-    }
-
     // The first FSC story's questions: once its options have been read out, a wrong option, then each question's right one.
     [Fact]
     public void TheFirstStoryQuestionsPlayToTheirEnd()

@@ -41,7 +41,8 @@ public class PlayedSyllablesTests
         Play.FreshDevice("syllable-filling");
         Play.ParentInMain();
 
-        foreach (var slug in new[] { "LIN_MAT_Count_Syllables_Filling_1", "LIN_MAT_Count_Syllables_Filling_2" })
+        foreach (var slug in new[] { "LIN_MAT_Count_Syllables_Filling_1", "LIN_MAT_Count_Syllables_Filling_2",
+                                     "LIN_MAT_Count_Syllables_Filling_3" })
         {
             bool wrong = false;
             float angle = 0;
@@ -86,16 +87,18 @@ public class PlayedSyllablesTests
         });
     }
 
-    // The vowel relations: a line drawn from a picture to a wrong vowel, then each picture's line to its vowel (the handle
-    // pressed, the other entered, the pointer released).
+    // The vowel, syllable and word relations: a line drawn from a picture to a wrong match, then each picture's line to its
+    // match (the handle pressed, the other entered, the pointer released).
     [Fact]
-    public void TheVowelRelationsPlayToTheirEnd()
+    public void TheRelationsPlayToTheirEnd()
     {
         Play.FreshDevice("vowel-relations");
         Play.ParentInMain();
         var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
-        foreach (var slug in new[] { "LIN_VIS_Vowel_Final_Relation_1", "LIN_VIS_Vowel_Initial_Relation_2" })
+        foreach (var slug in new[] { "LIN_VIS_Vowel_Final_Relation_1", "LIN_VIS_Vowel_Initial_Relation_2", "LIN_VIS_Syllable_Medial_Relation_1",
+                                     "LIN_KIN_Listening_Relation_Words_1", "LIN_KIN_Read_Relation_1", "LIN_KIN_Read_Relation_Words_1",
+                                     "LIN_KIN_Words_Rhyme_Relation_1" })
         {
             bool wrong = false;
             Play.ToTheEnd(slug, () =>
