@@ -500,6 +500,14 @@ public static partial class Scenes
         // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
         // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).
         if (prefab.GetComponent<Companion_Gus>() is Companion_Gus gus) gus.m_animator.Play("showing_object");
+        // The emotion machine's world: the drop spaces' tops, left (positive) and right (negative) of the arm's top and front
+        // (RoboticArmController.cs:30-31), and the limit of play over where the toys are thrown in (up to 20 high).
+        if (key == "challenges/intra_vis_emotion_machine_1/prefabs/world.prefab")
+        {
+            prefab.transform.Find("LEFT TOP POSITION").position = new Vector3(-3, 7, 7);
+            prefab.transform.Find("RIGHT TOP POSITION").position = new Vector3(3, 7, 7);
+            prefab.transform.Find("Limit").position = new Vector3(0, 20, 0);
+        }
         // A power plant's sound is its first clip (blank).
         if (key.StartsWith("objects/power_")) prefab.GetComponent<SoundsHandler>().sounds.Add(new AudioClip { name = prefab.name });
         // The ocean's waste is told of the basket by the challenge (a prefab holds no object of the scene).

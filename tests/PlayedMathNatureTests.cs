@@ -623,4 +623,36 @@ public class PlayedMathNatureTests
             Input.SetMouseButton(0, false);
         });
     }
+
+    // The emotion machine: its play button, then the arm's grab button while it waits; the arm going down meets a toy in its
+    // detector's trigger (the engine reports the toy's body): one of the other kind first, then one of the kind asked.
+    [Fact]
+    public void TheEmotionMachinePlaysToItsEnd()
+    {
+        Play.FreshDevice("emotionmachine");
+        Play.ParentInMain();
+        bool wrongToy = false;
+        Play.ToTheEnd("INTRA_VIS_Emotion_Machine_1", () =>
+        {
+            var machine = Object.FindObjectOfType<Challenge_INTRA_VIS_Emotion_Machine_1>();
+            if (machine == null) return;
+            if (machine.playButtonScreen.activeSelf)
+            {
+                if (machine.playButton.interactable) machine.playButton.onClick.Invoke();
+                return;
+            }
+            var robot = machine.robot;
+            if (!robot.enabled || robot.actionOnTrigger == null) return;
+            if ((bool)Get(robot, "moveToGetToy"))
+            {
+                var toys = (System.Collections.Generic.List<GameObject>)Get(machine, "allEmotions");
+                var toy = toys.FirstOrDefault(t => (t.GetComponent<EmotionShape3D>().emotionType == robot.emotionType) == wrongToy);
+                if (toy == null) return;
+                wrongToy = true;
+                robot.actionOnTrigger.actionOnTriggerEnter(toy);
+                return;
+            }
+            if (robot.actionButton.enabled && (bool)Get(machine, "gameRunning") && !machine.aEnv.isPlaying) robot.actionButton.onClick.Invoke();
+        }, seconds: 180);
+    }
 }
