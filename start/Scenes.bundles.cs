@@ -311,6 +311,8 @@ public static partial class Scenes
         ["challenges/vis_mat_color_mixer_2/prefab/bucket.prefab"] = ": UI.RawImage BoxCollider2D VIS_MAT_BucketDrag",
         // The pets' vet: its room.
         ["challenges/vis_nat_pet_take_care_1/world_3d_vet.prefab"] = "",
+        // The pets' feeding world: the food bag that pours, the scale that it fills, the ball, and what shows in its second phase.
+        ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World",
         // The pets' bath: its world's shower, a particle system that the challenge finds by name.
         ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",
         ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",
@@ -393,6 +395,8 @@ public static partial class Scenes
             var pet = Template(key.Substring("obj/realistic/".Length), "PetRealistic");
             Child(pet, "Body").AddComponent<SkinnedMeshRenderer>();
             pet.GetComponent<PetRealistic>().petType = key.Contains("dog") ? PetRealistic.PetType.dog : PetRealistic.PetType.cat;
+            // It follows nothing until the code gives it something to follow.
+            UnityEngine.Object.DestroyImmediate(pet.GetComponent<PetRealistic>().followObject.gameObject);
             // Its parts that the vet's challenge points at, each a place on the body.
             pet.AddComponent<PetRealisticDragPoints>().petPoints = ((PetRealisticDragPoints.Point[])System.Enum.GetValues(typeof(PetRealisticDragPoints.Point)))
                 .Select(point => new PetRealisticPoint { point = point, pointTransform = Child(pet, point.ToString()).transform }).ToArray();

@@ -710,6 +710,14 @@ public static partial class Scenes
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
+            // The pets' feeding: its pet and its feeding world are the code's to make (the scene leaves them unset).
+            if (challenge is Challenge_VIS_NAT_Feed_Pet_1 feed)
+            {
+                UnityEngine.Object.DestroyImmediate(feed.obj3dPet.gameObject);
+                UnityEngine.Object.DestroyImmediate(feed.m_feedPetWorld.gameObject);
+                feed.obj3dPet = null;
+                feed.m_feedPetWorld = null;
+            }
             // The vet's part names are dragged: let go, each is judged where it lies.
             if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)
                 vet.prefabDrag.GetComponent<UniversalDragNDrop>().onUp.AddListener(Listener<UniversalDragNDrop>(vet.prefabDrag.GetComponent<VIS_NAT_Pet_Take_Care_Drag>(), nameof(PetPartDropped)));

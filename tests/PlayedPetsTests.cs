@@ -233,4 +233,48 @@ public class PlayedPetsTests
             });
         }
     }
+
+    // The pet's feeding (the dog's and the cat's): past the introduction's continue, each round's foods (a first tap (the
+    // engine's mouse hit) names a food, a second answers it): a wrong one, then the right one; then the food bag dragged over
+    // the bowl until the scale shows the right amount, and lifted away. The completed screen's exit, once it has come in.
+    [Fact]
+    public void ThePetsFeedingPlaysToItsEnd()
+    {
+        Play.FreshDevice("feed-pet");
+        Play.ParentInMain();
+        foreach (var slug in new[] { "VIS_NAT_Feed_Pet_1", "VIS_NAT_Feed_Pet_2" })
+        {
+            bool wrong = false;
+            var answered = new System.Collections.Generic.HashSet<Feed_Pet_Food_Option>();
+            Play.ToTheEnd(slug, () =>
+            {
+                var feed = Challenge_VIS_NAT_Feed_Pet_1.instance;
+                if (feed == null) return;
+                if (feed.cgIntroductory.interactable)
+                {
+                    feed.buttonContinue.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    return;
+                }
+                var options = feed.containerFoods.GetComponentsInChildren<Feed_Pet_Food_Option>();
+                var option = options.FirstOrDefault(o => !answered.Contains(o) && (bool)Get(o, "good") == wrong);
+                if (option != null)
+                {
+                    wrong = true;
+                    Call(option, "OnMouseDown");
+                    Call(option, "OnMouseDown");
+                    if ((bool)Get(option, "good")) answered.UnionWith(options);
+                    else answered.Add(option);
+                    return;
+                }
+                // The bag poured over the bowl (where the child's drag puts it) until the amount is right, then lifted away.
+                var world = feed.m_feedPetWorld;
+                if (world == null || feed.blockInteraction || feed.obj3dPet.followObject != null || !world.food.gameObject.activeInHierarchy) return;
+                world.food.transform.position = world.scale.IsInCorrectFill() ? (Vector3)Get(world.food, "initialPosition") : new Vector3(0.1f, 0.2f, 0);
+            }, exit: () =>
+            {
+                Host.Run(30);
+                Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
+            });
+        }
+    }
 }
