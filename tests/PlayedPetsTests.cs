@@ -277,4 +277,51 @@ public class PlayedPetsTests
             });
         }
     }
+
+    // The lost pets' adoption: the child walks with the joystick (its handler gets the touch: turning until the pet is ahead,
+    // then forward) until a pet is near, taps it (the engine's mouse hit), and answers its question: an option worth no
+    // points, then one that is worth some (a first tap reads an option out, a second chooses it); six pets in all. It posts
+    // no attempt: it sets no UNAME_AC and records no option (Challenge_VIS_NAT_Home_Adopt_1.cs calls no SetOptionInCard).
+    [Fact]
+    public void TheLostPetsAdoptionPlaysToItsEnd()
+    {
+        Play.FreshDevice("adopt");
+        Play.ParentInMain();
+        bool wrong = false;
+        Play.ToTheEnd("VIS_NAT_Home_Adopt_1", () =>
+        {
+            var adopt = Challenge_VIS_NAT_Home_Adopt_1.instance;
+            if (adopt == null) return;
+            var joystick = adopt.cameraPet.joystick;
+            if (adopt.inQuestion)
+            {
+                var answers = adopt.GetComponentsInChildren<VIS_NAT_Home_Adopt_Answer>().Where(a => a.gameObject.activeInHierarchy && !a.checkMark.activeSelf).ToArray();
+                var answer = answers.FirstOrDefault(a => a.lostPetQuestion.points == 0 && !wrong) ?? answers.FirstOrDefault(a => a.lostPetQuestion.points > 0);
+                if (!adopt.cgQuestions.interactable || adopt.sounds[0].isPlaying || answer == null) return;
+                wrong = true;
+                answer.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                answer.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                return;
+            }
+            if (!adopt.cameraPet.canWalk) return;
+            var camera = adopt.camera3D.transform;
+            var pet = Object.FindObjectsOfType<VIS_NAT_Home_Adopt_Pet>().Where(p => !(bool)Get(p, "initiated"))
+                .OrderBy(p => Vector3.Distance(p.transform.position, camera.position)).FirstOrDefault();
+            if (pet == null) return;
+            if (Vector3.Distance(pet.transform.position, camera.position) < 5)
+            {
+                joystick.OnPointerUp(null);
+                pet.OnMouseDown();
+                return;
+            }
+            var to = pet.transform.position - camera.position;
+            float angle = ((Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg - camera.eulerAngles.y) % 360 + 540) % 360 - 180;
+            var offset = Mathf.Abs(angle) > 10 ? new Vector2(Mathf.Sign(angle), 0) : new Vector2(0, 1);
+            joystick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = (Vector2)joystick.transform.position + offset * joystick.maxMovRadius });
+        }, posts: false, seconds: 120, exit: () =>
+        {
+            Host.Run(30);
+            Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
+        });
+    }
 }
