@@ -1023,6 +1023,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1"] = "objectContainer: AudioSource" + string.Concat(Enumerable.Range(0, 5).Select(i => $"; squareContainer/Part{i}: Image EventTrigger; " +
             $"squareContainer/Part{i}/glow: Image; numbersContainer/Part{i}: AudioSource EventTrigger; numbersContainer/Part{i}/Text: Text; numbersContainer/Part{i}/checkmark")),
         ["Challenge_LIN_VIS_Phonemic_Synthesis_1"] = "=imagePrefab: Image AudioSource EventTrigger InteractiveElement; =imagePrefab/check_mark: inactive",
+        ["Challenge_LIN_VIS_Coloring_Syllables_2"] = "=colorItemPrefab: Image AudioSource InteractiveElement; =colorItemPrefab/Text: Text; fillView: AnimatedScaleHL",
         ["Challenge_LIN_VIS_Riddle_1"] = "sounds[2]; companion: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas; prefabOption: inactive Image Button; prefabOption/Check: inactive Image",
         ["Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly"] = "prefab: inactive Image Button; prefab/Image: Image; prefab/Text: Text; uiPlayer/Image: Image; uiPlayer/Text: Text",
         ["Challenge_LIN_VIS_Vowel_Sequence_Cards_1"] = "=prefabCardFilled: UILetterPiece; =prefabCardEmpty: UILetterPieceEmpty",

@@ -337,8 +337,59 @@ public class PlayedSyllablesTests
         }
     }
 
+    // The syllables' colouring with a grid: a picture of the grid, then each picture of its level (those with as many
+    // syllables): a wrong number's colour, the right one, the drawing painted. Its code never finishes the challenge: after
+    // the level it shows its grid again (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301), and the child leaves from there.
+    [Fact]
+    public void TheSyllablesColouringWithAGridPlaysItsPictures()
+    {
+        Play.FreshDevice("colouring-grid");
+        Play.ParentInMain();
+        const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        object Field(object o, string name) => o.GetType().GetField(name, Fields).GetValue(o);
+
+        using var exceptions = new Exceptions();
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Coloring_Syllables_2"), true);
+        Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>() is var c && c != null && (bool)Field(c, "onGrid"), 30);
+        var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>();
+        Object.FindObjectsOfType<UIGridGenericCard>().First(g => g.GetComponent<UnityEngine.UI.Button>().interactable).Select();
+
+        bool wrong = true;
+        int step = 0, pictures = 0;
+        var end = System.DateTime.Now.AddSeconds(60);
+        while (!(bool)Field(colouring, "onGrid") && exceptions.All.Count == 0 && System.DateTime.Now < end)
+        {
+            Host.Frame();
+            var drawing = colouring.fillView;
+            if (typeof(DDrawer).GetField("state", Fields | System.Reflection.BindingFlags.Public).GetValue(drawing) != null)
+            {
+                var area = SceneUtils.ComputeScreenRect(drawing.canvas_rt);
+                Input.SetMousePosition(new Vector3(area.x + area.width * (step % 20 + 0.5f) / 20, area.y + area.height * (step / 20 % 20 + 0.5f) / 20));
+                Input.SetMouseButton(0, step++ > 0);
+                continue;
+            }
+            if (step > 0) pictures++;
+            step = 0;
+            Input.SetMouseButton(0, false);
+            if (!colouring.colorItemContainer.gameObject.activeInHierarchy || (bool)Field(colouring, "evaluatingColor")) continue;
+            var colour = colouring.colorItemContainer.GetComponentsInChildren<InteractiveElement>()
+                .FirstOrDefault(e => (e.onClick == colouring.OnCorrectColorSelect) != wrong);
+            wrong = !wrong;
+            colour?.OnTouch();
+        }
+        exceptions.None();
+        Assert.True((bool)Field(colouring, "onGrid"), "the colouring did not go back to its grid");
+        Assert.Equal(((string[])Field(colouring, "levelObjects")).Length, pictures);
+
+        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
+        Host.Frame();
+        exceptions.None();
+    }
+
     // The letter cards, from the catalogue in the cubes' mode (a word starting with the letter) and in TLN1's mode (a word
-    // ending with the vowel; the book's companion gives the instruction): a wrong card, then each round's right card.
+    // ending with the vowel; the book's companion gives the instruction): a wrong card, then each round's right card; and in
+    // Spanish, whose every letter has a word.
     [Fact]
     public void TheLetterCardsPlayToTheirEndInTheCubesAndTheBooksModes()
     {
@@ -354,6 +405,12 @@ public class PlayedSyllablesTests
         // Main in the book's mode settles first: the child's progress that it asks the server for comes back.
         var settled = System.DateTime.Now.AddSeconds(1);
         Run.Until(() => System.DateTime.Now > settled);
+        Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
+
+        // In Spanish every letter has a word starting with it; in Portuguese the Y has none (yeti is "Iéti").
+        Play.FreshDevice("letter-cards-es");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_1_Cards").EnableForLanguage("PT"));
         Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
     }
 
