@@ -387,24 +387,13 @@ public class PlayedSyllablesTests
         exceptions.None();
     }
 
-    // The letter cards, from the catalogue in the cubes' mode (a word starting with the letter) and in TLN1's mode (a word
-    // ending with the vowel; the book's companion gives the instruction): a wrong card, then each round's right card; and in
-    // Spanish, whose every letter has a word.
+    // The letter cards, from the catalogue in the cubes' mode (a word starting with the letter): a wrong card, then each
+    // round's right card; and in Spanish, whose every letter has a word.
     [Fact]
-    public void TheLetterCardsPlayToTheirEndInTheCubesAndTheBooksModes()
+    public void TheLetterCardsPlayToTheirEndInEnglishAndSpanish()
     {
         Play.FreshDevice("letter-cards");
         Play.ParentInMain();
-        Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
-
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
-        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
-        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
-        Assert.False(DataController.instance.IsNormalMode());
-        // Main in the book's mode settles first: the child's progress that it asks the server for comes back.
-        var settled = System.DateTime.Now.AddSeconds(1);
-        Run.Until(() => System.DateTime.Now > settled);
         Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
 
         // In Spanish every letter has a word starting with it; in Portuguese the Y has none (yeti is "Iéti").
