@@ -43,30 +43,37 @@ public class PlayedSyllablesTests
 
         foreach (var slug in new[] { "LIN_MAT_Count_Syllables_Filling_1", "LIN_MAT_Count_Syllables_Filling_2",
                                      "LIN_MAT_Count_Syllables_Filling_3" })
+            Play.ToTheEnd(slug, SyllableFilling());
+    }
+
+    /// <summary>
+    /// The syllable filling's touch: a short rub on a circle other than the one to paint, then each syllable's circle rubbed
+    /// in turn, the pointer moving over it; `seen` is shown the challenge at each touch.
+    /// </summary>
+    internal static Action SyllableFilling(Action<Challenge_LIN_MAT_Count_Syllables_Filling_1> seen = null)
+    {
+        bool wrong = false;
+        float angle = 0;
+        Count_Syllable_Filling_Hole rubbed = null;
+        return () =>
         {
-            bool wrong = false;
-            float angle = 0;
-            Count_Syllable_Filling_Hole rubbed = null;
-            Play.ToTheEnd(slug, () =>
+            var filling = Challenge_LIN_MAT_Count_Syllables_Filling_1.instance;
+            if (filling == null || filling.blockInteraction) { rubbed?.OnPointerUp(null); rubbed = null; return; }
+            seen?.Invoke(filling);
+            var hole = Object.FindObjectsOfType<Count_Syllable_Filling_Hole>().FirstOrDefault(h => (h.circlePosition == filling.currentCircleToPaint) == wrong);
+            if (hole == null) return;
+            if (!wrong)
             {
-                var filling = Challenge_LIN_MAT_Count_Syllables_Filling_1.instance;
-                if (filling == null || filling.blockInteraction) { rubbed?.OnPointerUp(null); rubbed = null; return; }
-                var holes = Object.FindObjectsOfType<Count_Syllable_Filling_Hole>();
-                var hole = holes.FirstOrDefault(h => (h.circlePosition == filling.currentCircleToPaint) == wrong);
-                if (hole == null) return;
-                if (!wrong)
-                {
-                    wrong = true;
-                    hole.OnPointerDown(null);
-                    Host.Frame();
-                    hole.OnPointerUp(null);
-                    return;
-                }
-                if (rubbed != hole) { rubbed?.OnPointerUp(null); (rubbed = hole).OnPointerDown(null); }
-                angle += 1;
-                Input.SetMousePosition(hole.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * 10);
-            });
-        }
+                wrong = true;
+                hole.OnPointerDown(null);
+                Host.Frame();
+                hole.OnPointerUp(null);
+                return;
+            }
+            if (rubbed != hole) { rubbed?.OnPointerUp(null); (rubbed = hole).OnPointerDown(null); }
+            angle += 1;
+            Input.SetMousePosition(hole.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * 10);
+        };
     }
 
     // The syllable count: a wrong number card, then the number of syllables of each word.

@@ -19,29 +19,8 @@ public class SharedChallengeDataTests
         Play.ParentInMain();
         var wordField = typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1).GetField("currentWord", BindingFlags.NonPublic | BindingFlags.Instance);
         var circles = new Dictionary<string, int>();
-        bool wrong = false;
-        float angle = 0;
-        Count_Syllable_Filling_Hole rubbed = null;
-        Play.ToTheEnd("LIN_MAT_Count_Syllables_Filling_1", () =>
-        {
-            var filling = Challenge_LIN_MAT_Count_Syllables_Filling_1.instance;
-            if (filling == null || filling.blockInteraction) { rubbed?.OnPointerUp(null); rubbed = null; return; }
-            var word = (SylWord)wordField.GetValue(filling);
-            circles[word.id] = filling.currentCircleToPaint;
-            var hole = Object.FindObjectsOfType<Count_Syllable_Filling_Hole>().FirstOrDefault(h => (h.circlePosition == filling.currentCircleToPaint) == wrong);
-            if (hole == null) return;
-            if (!wrong)
-            {
-                wrong = true;
-                hole.OnPointerDown(null);
-                Host.Frame();
-                hole.OnPointerUp(null);
-                return;
-            }
-            if (rubbed != hole) { rubbed?.OnPointerUp(null); (rubbed = hole).OnPointerDown(null); }
-            angle += 1;
-            Input.SetMousePosition(hole.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * 10);
-        });
+        Play.ToTheEnd("LIN_MAT_Count_Syllables_Filling_1", PlayedSyllablesTests.SyllableFilling(filling =>
+            circles[((SylWord)wordField.GetValue(filling)).id] = filling.currentCircleToPaint));
 
         var syllables = new Dictionary<string, int>
         {
