@@ -468,7 +468,7 @@ public static partial class Scenes
             // an experience's environment, with the sounds of its ambience; the notes runner's 3D letters, drawn; the realistic pets'
             // effects (PetRealistic.PlayEffect loads "effect_" and the effect's name from Resources), each a particle system; the
             // citizens' faces.
-            if (key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) parts = "";
+            if (key.StartsWith("challenges/intra_vis_1_creation_emotions/prefabs/")) parts = ": UI.ProceduralImage.ProceduralImage FadingUI";
             else if (key.StartsWith("challenges/nat_kin_recycle_ocean_1/prefabs2/")) parts = ": Rigidbody BoxCollider DragWasteObject";
             else if (key.StartsWith("challenges/nat_kin_1_recycle/prefabs/recycling_")) parts = ": MeshRenderer";
             else if (key.StartsWith("env/")) parts = ": SoundsHandler";

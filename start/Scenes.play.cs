@@ -294,9 +294,16 @@ public static partial class Scenes
             }
             if (challenge is Challenge_INTRA_VIS_1_Creation_Emotions faces)
             {
-                // The funny faces' parts that fade are images; the cloud's text fades in; the three, four and six halves
-                // that a level's buttons drag, in groups that fade in.
-                faces.faceToCreateTop.gameObject.AddComponent<Image>();
+                // The funny faces' parts that fade each on their own: the face's top and bottom templates (images, known by
+                // their names), the cloud and its check mark, the parts' separator and the next button (hidden until shown);
+                // the cloud's text fades in; the three, four and six halves that a level's buttons drag, in groups that fade in.
+                foreach (var part in new[] { "faceToCreateTop", "faceToCreateBottom", "checkmark", "dialogueCloud", "facePartsSeparator", "nextButtonFading" })
+                {
+                    var fading = Child(roots[0], part).AddComponent<FadingUI>();
+                    if (part.StartsWith("faceToCreate") || part == "checkmark") fading.gameObject.AddComponent<Image>();
+                    if (part == "nextButtonFading") Hidden(fading.gameObject.AddComponent<CanvasGroup>());
+                    challenge.GetType().GetField(part).SetValue(challenge, fading);
+                }
                 faces.dialogueCloudText.gameObject.AddComponent<FadingUI>();
                 foreach (var (group, halves) in new[] { (faces.threeButtonsValues, 3), (faces.fourButtonsValues, 4), (faces.sixButtonsValues, 6) })
                 {
