@@ -2,12 +2,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using RalraRa;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Vuforia;
 using Xunit;
+using static Reach;
 
 public class ExtraJobTests
 {
@@ -62,19 +62,18 @@ public class ExtraJobTests
     {
         Extra.TrialInMain();
         var analytics = DataController.instance.ANA;
-        var seconds = typeof(WelveLorAnalytics).GetField("secondsEventActivity", BindingFlags.NonPublic | BindingFlags.Instance);
 
         // A card of the activities catalogue opens a challenge.
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Sort_Alpha"), true);
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
         Host.Run(30);
-        float opened = (float)seconds.GetValue(analytics);
+        float opened = Get<float>(analytics, "secondsEventActivity");
         Assert.True(opened >= 1f, "seconds counted: " + opened);
 
         // Leaving it unfinished stops the count.
         UnityEngine.Object.FindObjectOfType<Challenge>().CloseChallengeUncompleted();
         Host.Run(30);
-        float closed = (float)seconds.GetValue(analytics);
+        float closed = Get<float>(analytics, "secondsEventActivity");
         Assert.InRange(closed, opened, opened + 0.1f);
     }
 
@@ -209,7 +208,7 @@ public class ExtraJobTests
         Host.Run(5);
         var challenge = UnityEngine.Object.FindObjectOfType<T>();
         Assert.All(challenge.GetComponentsInChildren<MonoBehaviour>(true).Where(w => w.GetType().Name.StartsWith("UICalbenixWindows")),
-            w => Assert.Equal(0f, ((CanvasGroup)w.GetType().GetField("canvasGroup").GetValue(w)).alpha));
+            w => Assert.Equal(0f, Get<CanvasGroup>(w, "canvasGroup").alpha));
         return challenge;
     }
 

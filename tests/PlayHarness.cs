@@ -132,3 +132,70 @@ public static class Play
     public static TrackableBehaviour Marker(string trackable) =>
         UnityEngine.Object.FindObjectsOfType<TrackableBehaviour>().First(t => t.TrackableName == trackable);
 }
+
+
+/// <summary>
+/// What the play tests reach past the stand-in with: the code's fields and methods of any access (the engine's messages, a
+/// field the code keeps private), and the touches that come to the code through them.
+/// </summary>
+public static class Reach
+{
+    public const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    /// <summary>A pointer's event data as the tests' touches give it.</summary>
+    public static readonly UnityEngine.EventSystems.PointerEventData PointerEvent = new UnityEngine.EventSystems.PointerEventData(null);
+    static readonly FieldInfo Evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
+
+    /// <summary>The value of a field that the object's own type declares.</summary>
+    public static object Get(object o, string field) => o.GetType().GetField(field, Fields).GetValue(o);
+    public static T Get<T>(object o, string field) => (T)Get(o, field);
+    public static void Set(object o, string field, object value) => o.GetType().GetField(field, Fields).SetValue(o, value);
+    /// <summary>A method that the object's own type declares (an engine message, a private handler), called with args.</summary>
+    public static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, Fields).Invoke(o, args);
+
+    /// <summary>
+    /// A child's touches: every few frames, `touch` is given whether this one is to be right (the first that takes place
+    /// is wrong); it says whether it touched anything.
+    /// </summary>
+    public static Action Child(Func<bool, bool> touch, int frames = 20)
+    {
+        int frame = 0;
+        bool wrongDone = false;
+        return () =>
+        {
+            if (++frame % frames == 0 && touch(wrongDone)) wrongDone = true;
+        };
+    }
+
+    /// <summary>
+    /// An object dragged by its UniversalDragNDrop onto a collider: pressed, over the collider (the engine's OnTriggerEnter2D
+    /// to each of the object's components that takes it), released.
+    /// </summary>
+    public static void Drag(Component dragged, Collider2D over)
+    {
+        var drag = dragged as UniversalDragNDrop ?? dragged.GetComponent<UniversalDragNDrop>();
+        drag.OnPointerDown(PointerEvent);
+        foreach (var c in dragged.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
+            Call(c, "OnTriggerEnter2D", over);
+        drag.OnPointerUp(PointerEvent);
+    }
+
+    /// <summary>
+    /// A line of a relation challenge: the first open picture's handle pressed, a handle of the other side entered (the
+    /// picture's match when `right`, another when not), the pointer released. Says whether it drew one (none while the
+    /// challenge checks a line, nor in the frame the pointer was released).
+    /// </summary>
+    public static bool RelationLine(bool right)
+    {
+        var relation = UnityEngine.Object.FindObjectOfType<RelationActivityChallengeBase>();
+        if (relation == null || (bool)Evaluating.GetValue(relation) || Input.GetMouseButtonUp(0)) return false;
+        var handles = UnityEngine.Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
+        var picture = handles.FirstOrDefault(h => h.isLeft);
+        var match = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == right);
+        if (match == null) return false;
+        picture.MouseDown();
+        match.MouseEnter();
+        Input.SetMouseButton(0, true);
+        Input.SetMouseButton(0, false);
+        return true;
+    }
+}

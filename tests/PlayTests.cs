@@ -4,13 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Vuforia;
 using Xunit;
+using static Reach;
 
 public class PlayTests
 {
@@ -64,9 +64,8 @@ public class PlayTests
     {
         Run.Until(() => Object.FindObjectOfType<UIProgressBarSynchronization>() != null);
         var bar = Object.FindObjectOfType<UIProgressBarSynchronization>();
-        var target = typeof(UIProgressBarSynchronization).GetField("targetAmount", BindingFlags.NonPublic | BindingFlags.Instance);
         var shown = new List<float>();
-        Run.Until(() => { shown.Add((float)target.GetValue(bar)); return done(); });
+        Run.Until(() => { shown.Add(Get<float>(bar, "targetAmount")); return done(); });
         return shown;
     }
 

@@ -3,43 +3,15 @@
 // code through a trigger (which the stand-in does not raise), the test calls the handler with the collider it would meet.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Reach;
 
 public class PlayedGrammarTests
 {
-    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-    static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, Fields).GetValue(o);
-    static readonly PointerEventData Pointer = new PointerEventData(null);
-
-    /// <summary>
-    /// A child's touches: every few frames, `touch` is given whether this one is to be right (the first that takes place
-    /// is wrong); it says whether it touched anything.
-    /// </summary>
-    static Action Child(Func<bool, bool> touch, int frames = 20)
-    {
-        int frame = 0;
-        bool wrongDone = false;
-        return () =>
-        {
-            if (++frame % frames == 0 && touch(wrongDone)) wrongDone = true;
-        };
-    }
-
-    /// <summary>An option dragged by its UniversalDragNDrop onto a collider: pressed, over the collider (its trigger), released.</summary>
-    static void Drop(Component option, Collider2D on)
-    {
-        var drag = option.GetComponent<UniversalDragNDrop>();
-        drag.OnPointerDown(Pointer);
-        foreach (var c in option.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
-            c.GetType().GetMethod("OnTriggerEnter2D", Fields).Invoke(c, new object[] { on });
-        drag.OnPointerUp(Pointer);
-    }
-
     // The underlined word (its slider slid full), the professions', synonyms' and riddles' option buttons, the DR phrases'
     // true and false, and the pronouns and the common and proper nouns selected in their text.
     [Fact]
@@ -150,14 +122,14 @@ public class PlayedGrammarTests
                     foreach (var box in Object.FindObjectsOfType<WSP_Box>())
                         if ((word.gramarNumber == box.id) == right)
                         {
-                            Drop(word, box.GetComponent<BoxCollider2D>());
+                            Drag(word, box.GetComponent<BoxCollider2D>());
                             return true;
                         }
                 return false;
             }
             var answer = words.FirstOrDefault(w => (w.id == challenge.uiTextPhrase.name) == right);
             if (answer == null) return false;
-            Drop(answer, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
+            Drag(answer, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
             return true;
         }));
         Play.ToTheEnd("LIN_VIS_Read_Words_CL_1", Child(right =>
@@ -167,7 +139,7 @@ public class PlayedGrammarTests
             var syllable = Object.FindObjectsOfType<RWCL_Opt>().FirstOrDefault(o => (Get<string>(o, "syllable") == answer) == right);
             if (syllable == null) return false;
             Assert.Equal(Get<string>(syllable, "syllable"), syllable.uiText[0].text);
-            Drop(syllable, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
+            Drag(syllable, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
             return true;
         }, 40));
         Play.ToTheEnd("LIN_VIS_Recognize_Strong_Soft_R_2", Child(right =>
@@ -176,7 +148,7 @@ public class PlayedGrammarTests
             var bucket = Object.FindObjectsOfType<SSR2_Bucket>().FirstOrDefault(b => b.value == challenge.currentType);
             var word = Object.FindObjectsOfType<SSR2_Word>().FirstOrDefault(w => w.transform.localScale.x > 0.9f && (w.rType == challenge.currentType) == right);
             if (bucket == null || word == null) return false;
-            Drop(word, bucket.GetComponent<BoxCollider2D>());
+            Drag(word, bucket.GetComponent<BoxCollider2D>());
             return true;
         }, 40));
         // The sentence's words dropped on their slots.
@@ -186,7 +158,7 @@ public class PlayedGrammarTests
                 foreach (var slot in Object.FindObjectsOfType<Order_Words_Slot>().Where(s => s.boxCollider2.enabled))
                     if ((word.id == slot.name) == right)
                     {
-                        Drop(word, slot.boxCollider2);
+                        Drag(word, slot.boxCollider2);
                         return true;
                     }
             return false;
@@ -198,7 +170,7 @@ public class PlayedGrammarTests
             var word = Object.FindObjectsOfType<LVRW_GL_Opt>().FirstOrDefault(o => (o.id == challenge.prefabDrop.name) == right);
             if (word == null) return false;
             Assert.NotEqual("", word.uiTexts[0].text);
-            Drop(word, challenge.prefabDrop.GetComponent<BoxCollider2D>());
+            Drag(word, challenge.prefabDrop.GetComponent<BoxCollider2D>());
             return true;
         }, 40));
         Play.ToTheEnd("LIN_VIS_Read_Description_Word_1", Child(right =>
@@ -206,7 +178,7 @@ public class PlayedGrammarTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Read_Description_Word_1>();
             var card = Object.FindObjectsOfType<Read_Description_Drag>().FirstOrDefault(o => (o.id == challenge.rdp2.id) == right);
             if (!challenge.rdp2.bc2D.enabled || !challenge.gameZone.interactable || card == null) return false;
-            Drop(card, challenge.rdp2.bc2D);
+            Drag(card, challenge.rdp2.bc2D);
             return true;
         }, 40));
         // The gender words dropped in their gender's bucket, then the pills tapped.
@@ -222,7 +194,7 @@ public class PlayedGrammarTests
                 foreach (var bucket in Object.FindObjectsOfType<UGW_Bucket>())
                     if ((Get<string>(word, "gender") == bucket.gender) == right)
                     {
-                        Drop(word, bucket.GetComponent<BoxCollider2D>());
+                        Drag(word, bucket.GetComponent<BoxCollider2D>());
                         return true;
                     }
             return false;
@@ -234,8 +206,8 @@ public class PlayedGrammarTests
     {
         var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == right);
         if (card == null) return false;
-        card.OnPointerDown(Pointer);
-        if (confirmed) card.OnPointerDown(Pointer);
+        card.OnPointerDown(PointerEvent);
+        if (confirmed) card.OnPointerDown(PointerEvent);
         return true;
     }, 40);
 
@@ -253,21 +225,7 @@ public class PlayedGrammarTests
         foreach (var slug in new[] { "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1", "LIN_VIS_Select_Image_Article_1" })
             Play.ToTheEnd(slug, Cards(true));
         Play.ToTheEnd("LIN_VIS_Read_Words_Fl_1", Cards(false));
-        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
-        Play.ToTheEnd("LIN_VIS_Vowel_Initial_Relation_1", Child(right =>
-        {
-            var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
-            if (relation == null || (bool)evaluating.GetValue(relation) || Input.GetMouseButtonUp(0)) return false;
-            var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
-            var picture = handles.FirstOrDefault(h => h.isLeft);
-            var vowel = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == right);
-            if (vowel == null) return false;
-            picture.MouseDown();
-            vowel.MouseEnter();
-            Input.SetMouseButton(0, true);
-            Input.SetMouseButton(0, false);
-            return true;
-        }, 1));
+        Play.ToTheEnd("LIN_VIS_Vowel_Initial_Relation_1", Child(RelationLine, 1));
 
         // The r words coloured: a word's colour picked (the wrong one first), then the pointer held down and moved over the
         // word a little at a time, a frame each, and let go.
@@ -341,7 +299,7 @@ public class PlayedGrammarTests
                     foreach (var bucket in Object.FindObjectsOfType<LIN_KIN_Classify_Words_Syllables_Bucket>())
                         if ((word.count == bucket.value && (asked < 0 || bucket.value == asked)) == right)
                         {
-                            Drop(word, bucket.GetComponent<BoxCollider2D>());
+                            Drag(word, bucket.GetComponent<BoxCollider2D>());
                             return true;
                         }
                 return false;
@@ -388,7 +346,7 @@ public class PlayedGrammarTests
                 foreach (var box in boxes)
                     if ((box.name == word.sortWord.id) == right)
                     {
-                        Drop(word, box.GetComponent<BoxCollider2D>());
+                        Drag(word, box.GetComponent<BoxCollider2D>());
                         return true;
                     }
             return false;
@@ -419,7 +377,7 @@ public class PlayedGrammarTests
                 var pronoun = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == sentence.correct) == right);
                 if (pronoun == null) return false;
                 if (challenge.currentLevel == 0) pronoun.GetComponent<Button>().onClick.Invoke();
-                else Drop(pronoun, challenge.pieceLeft.GetComponent<BoxCollider2D>());
+                else Drag(pronoun, challenge.pieceLeft.GetComponent<BoxCollider2D>());
                 return true;
             }
             if (!challenge.uiInput.interactable) return false;
@@ -439,7 +397,7 @@ public class PlayedGrammarTests
                     foreach (var card in Object.FindObjectsOfType<TaleCharacter_Card>())
                         if (Get<TaleCharacter>(card, "taleCharacter").adjectives.Contains(adjective.id) == right)
                         {
-                            Drop(adjective, card.GetComponent<BoxCollider2D>());
+                            Drag(adjective, card.GetComponent<BoxCollider2D>());
                             return true;
                         }
                 return false;

@@ -5,13 +5,10 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Reach;
 
 public class PlayedMathNatureTests
 {
-    static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-    static void Set(object o, string field, object value) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
-    static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
-
     // The rings: a throw that misses, then throws at a tower still open (the companion's aim hits it: the engine's raycast);
     // a ring arriving at its tower enters its trigger.
     [Fact]
@@ -590,7 +587,6 @@ public class PlayedMathNatureTests
     {
         Play.FreshDevice("energy");
         Play.ParentInMain();
-        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", BindingFlags.NonPublic | BindingFlags.Instance);
         bool wrongLine = false, wrongPlant = false;
         Play.ToTheEnd("NAT_VIS_Sources_Energy_1", () =>
         {
@@ -610,17 +606,7 @@ public class PlayedMathNatureTests
                 drag.OnPointerUp(at);
                 return;
             }
-            var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
-            if (relation == null || (bool)evaluating.GetValue(relation) || Input.GetMouseButtonUp(0)) return;
-            var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
-            var left = handles.FirstOrDefault(h => h.isLeft);
-            var right = handles.FirstOrDefault(h => left != null && !h.isLeft && (h.id == left.id) == wrongLine);
-            if (right == null) return;
-            wrongLine = true;
-            left.MouseDown();
-            right.MouseEnter();
-            Input.SetMouseButton(0, true);
-            Input.SetMouseButton(0, false);
+            if (RelationLine(wrongLine)) wrongLine = true;
         });
     }
 

@@ -1,15 +1,19 @@
 // The pets', Calbenix art and visual, interpersonal and intrapersonal challenges of the catalogue, played from their cards
 // as a child plays them (a wrong answer first where there is one, then right ones) to their completed screen and back to Main.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Reach;
 
 public class PlayedPetsTests
 {
-    static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-    static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+    /// <summary>The child's way out where the challenge hides its exit button: the completed screen's exit, once it has shown.</summary>
+    static void LeaveCompleted()
+    {
+        Host.Run(30);
+        Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
+    }
 
     // The dogs by size: a dog picked up and let go where it was (the order still wrong), then each dog out of its place
     // dragged onto the one whose place it takes (the engine's mouse hit on the dog, their bodies' collision) and let go.
@@ -131,11 +135,7 @@ public class PlayedPetsTests
                 if (card.gameObject == null) return;
                 wrong = true;
                 card.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            }, exit: () =>
-            {
-                Host.Run(30);
-                Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
-            });
+            }, exit: LeaveCompleted);
         }
     }
 
@@ -226,11 +226,7 @@ public class PlayedPetsTests
                 drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
                 Call(part, "OnTriggerEnter2D", box);
                 drag.OnPointerUp(null);
-            }, exit: () =>
-            {
-                Host.Run(30);
-                Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
-            });
+            }, exit: LeaveCompleted);
         }
     }
 
@@ -270,11 +266,7 @@ public class PlayedPetsTests
                 var world = feed.m_feedPetWorld;
                 if (world == null || feed.blockInteraction || feed.obj3dPet.followObject != null || !world.food.gameObject.activeInHierarchy) return;
                 world.food.transform.position = world.scale.IsInCorrectFill() ? (Vector3)Get(world.food, "initialPosition") : new Vector3(0.1f, 0.2f, 0);
-            }, exit: () =>
-            {
-                Host.Run(30);
-                Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
-            });
+            }, exit: LeaveCompleted);
         }
     }
 
@@ -318,10 +310,6 @@ public class PlayedPetsTests
             float angle = ((Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg - camera.eulerAngles.y) % 360 + 540) % 360 - 180;
             var offset = Mathf.Abs(angle) > 10 ? new Vector2(Mathf.Sign(angle), 0) : new Vector2(0, 1);
             joystick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = (Vector2)joystick.transform.position + offset * joystick.maxMovRadius });
-        }, posts: false, seconds: 120, exit: () =>
-        {
-            Host.Run(30);
-            Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
-        });
+        }, posts: false, seconds: 120, exit: LeaveCompleted);
     }
 }

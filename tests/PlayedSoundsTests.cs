@@ -1,17 +1,15 @@
 // Group 1's sound, letter and word challenges (catalogue items 28-53) played from their catalogue cards to their end as a
 // child plays them: a wrong answer first where there is one, then right ones, through their levels, back to Main.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Reach;
 
 public class PlayedSoundsTests
 {
-    static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(o);
-
     // The read-and-select words: the word under the picture pressed among its options, a wrong one first.
     [Fact]
     public void TheReadAndSelectWordsPlayToTheirEnd()
@@ -22,9 +20,9 @@ public class PlayedSoundsTests
         Play.ToTheEnd("LIN_KIN_Read_Understand_Select_1", () =>
         {
             var select = Object.FindObjectOfType<Challenge_LIN_KIN_Read_Understand_Select_1>();
-            var current = select == null ? null : Field(select, "current");
+            var current = select == null ? null : Get(select, "current");
             if (current == null || !select.prefabOption.parent.GetComponent<CanvasGroup>().interactable) return;
-            string id = (string)Field(current, "id");
+            string id = (string)Get(current, "id");
             var option = select.prefabOption.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == id) == wrong);
             if (option == null) return;
             wrong = true;
@@ -45,7 +43,7 @@ public class PlayedSoundsTests
         {
             var analysis = Object.FindObjectOfType<Challenge_LIN_VIS_Phonemic_Analysis_1>();
             var letter = analysis?.m_gridLayoutGroupOptions.GetComponentsInChildren<SimpleCharCard>()
-                .FirstOrDefault(c => c.interactable && (bool)Field(c, "correctOption") == wrong);
+                .FirstOrDefault(c => c.interactable && (bool)Get(c, "correctOption") == wrong);
             if (letter == null) return;
             wrong = true;
             Drop(letter, analysis.m_gridLayoutGroupDropZone.transform.Find("drop_area").GetComponent<Collider2D>());
@@ -56,7 +54,7 @@ public class PlayedSoundsTests
         {
             var integration = Object.FindObjectOfType<Challenge_LIN_VIS_Information_Integration_Cards_1>();
             var number = integration?.m_glgOptions.GetComponentsInChildren<Information_Integration_Number>()
-                .FirstOrDefault(c => c.interactable && (bool)Field(c, "correctOption") == wrong);
+                .FirstOrDefault(c => c.interactable && (bool)Get(c, "correctOption") == wrong);
             if (number == null) return;
             wrong = true;
             Drop(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == integration.gameMode.ToString()));
@@ -86,7 +84,7 @@ public class PlayedSoundsTests
         {
             var words = Object.FindObjectOfType<Challenge_LIN_VIS_Form_New_Words_1>();
             if (words == null || !words.enableInteracion) return;
-            var answer = Field(Field(words, "currentPair"), "anwser");
+            var answer = Get(Get(words, "currentPair"), "anwser");
             var button = words.buttonResponses.First(b => (b.sylWord == answer) == wrong);
             wrong = true;
             button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
@@ -118,7 +116,6 @@ public class PlayedSoundsTests
     {
         Play.FreshDevice("claw-machine");
         Play.ParentInMain();
-        var picked = typeof(Machine_Claw).GetField("picked", BindingFlags.NonPublic | BindingFlags.Instance);
         bool wrong = false;
         Play.ToTheEnd("LIN_KIN_Machine_Words_1", () =>
         {
@@ -127,7 +124,7 @@ public class PlayedSoundsTests
             var creature = machine.world.charsContainer.GetComponentsInChildren<Machine_Char>().FirstOrDefault(c => (machine.GetBox(c.group) != null) == wrong);
             if (creature == null) return;
             wrong = true;
-            picked.SetValue(machine.world.m_claw, creature.gameObject);
+            Set(machine.world.m_claw, "picked", creature.gameObject);
             machine.LaunchClaw();
         });
     }
@@ -143,7 +140,7 @@ public class PlayedSoundsTests
         Play.ToTheEnd("LIN_VIS_Final_Consonant_Sound_1", () =>
         {
             var consonant = Object.FindObjectOfType<Challenge_LIN_VIS_Final_Consonant_Sound_1>();
-            if (consonant == null || (bool)Field(consonant, "runningInstruction") || !consonant.card0.gameObject.activeInHierarchy) return;
+            if (consonant == null || (bool)Get(consonant, "runningInstruction") || !consonant.card0.gameObject.activeInHierarchy) return;
             var card = wrong ? consonant.card0 : consonant.card1;
             wrong = true;
             if (card.interaction) card.OnPointerDown(null);
@@ -171,11 +168,11 @@ public class PlayedSoundsTests
                 slot = null;
                 return;
             }
-            if ((bool)Field(build, "draging") || (float)Field(build, "returning") > 0) return;
-            var slots = (System.Collections.Generic.List<Text>)Field(build, "downSyllables");
-            int next = (int)Field(build, "syllableIndex");
+            if ((bool)Get(build, "draging") || (float)Get(build, "returning") > 0) return;
+            var slots = (System.Collections.Generic.List<Text>)Get(build, "downSyllables");
+            int next = (int)Get(build, "syllableIndex");
             if (next >= slots.Count) return;
-            var syllable = ((System.Collections.Generic.List<Text>)Field(build, "upSyllables"))
+            var syllable = ((System.Collections.Generic.List<Text>)Get(build, "upSyllables"))
                 .FirstOrDefault(t => t != null && t.color.a >= 0.1f && (t.text == slots[next].text) == wrong);
             if (syllable == null) return;
             wrong = true;
@@ -196,12 +193,12 @@ public class PlayedSoundsTests
         Play.ToTheEnd("LIN_VIS_Phonemic_Synthesis_Cards_1", () =>
         {
             var synthesis = Object.FindObjectOfType<Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1>();
-            if (synthesis == null || !(bool)Field(synthesis, "canPlay")) return;
-            int sounds = ((System.Array)Field(synthesis, "currentWordSounds")).Length;
+            if (synthesis == null || !(bool)Get(synthesis, "canPlay")) return;
+            int sounds = ((System.Array)Get(synthesis, "currentWordSounds")).Length;
             EventTrigger touched;
             if (!synthesis.numbersContainer.activeSelf)
             {
-                touched = synthesis.squareContainer.GetChild((int)Field(synthesis, "nextSyllable") + (wrongBox ? 0 : 1)).GetComponent<EventTrigger>();
+                touched = synthesis.squareContainer.GetChild((int)Get(synthesis, "nextSyllable") + (wrongBox ? 0 : 1)).GetComponent<EventTrigger>();
                 wrongBox = true;
             }
             else
@@ -228,8 +225,8 @@ public class PlayedSoundsTests
             var gun = Object.FindObjectOfType<LIN_VIS_Capture_Final_Syllable_1.Gun>();
             if (space == null || gun == null) return;
             gun.OnGunAnimationFinish();
-            if (!(bool)Field(space, "canShoot")) return;
-            string target = (string)Field(space, "targetPlanet");
+            if (!(bool)Get(space, "canShoot")) return;
+            string target = (string)Get(space, "targetPlanet");
             var planet = Object.FindObjectsOfType<LIN_VIS_Integration_Syllables_Space_1.Planet>().FirstOrDefault(p => (p.id == target) == wrong);
             if (planet == null) return;
             wrong = true;
@@ -257,8 +254,8 @@ public class PlayedSoundsTests
                 dragging = false;
                 return;
             }
-            var pictures = (System.Collections.Generic.List<Image>)Field(synthesis, "createdImages");
-            if (!(bool)Field(synthesis, "canPlay") || Field(synthesis, "draggingImage") != null || pictures.Count < 3) return;
+            var pictures = (System.Collections.Generic.List<Image>)Get(synthesis, "createdImages");
+            if (!(bool)Get(synthesis, "canPlay") || Get(synthesis, "draggingImage") != null || pictures.Count < 3) return;
             // The question's picture, then the right one, then the other.
             var picture = pictures[wrong ? 1 : 2];
             wrong = dragging = true;
@@ -282,7 +279,7 @@ public class PlayedSoundsTests
             var integration = Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1.instance;
             if (integration == null) return;
             var piece = integration.GetComponentsInChildren<Manipulation_Integration_Syllabic_DragPiece>()
-                .FirstOrDefault(p => p.interactable && (bool)Field(p, "correctOption") == wrongPiece);
+                .FirstOrDefault(p => p.interactable && (bool)Get(p, "correctOption") == wrongPiece);
             if (piece != null)
             {
                 wrongPiece = true;
@@ -310,7 +307,7 @@ public class PlayedSoundsTests
         {
             var filling = Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1.instance;
             if (filling == null || filling.blockInteraction) return;
-            var letters = (System.Collections.Generic.List<Medial_Final_Filling_Letter>)Field(filling, "charsInGame");
+            var letters = (System.Collections.Generic.List<Medial_Final_Filling_Letter>)Get(filling, "charsInGame");
             if (filling.paintMode && filling.currentCircleToPaint >= 0)
             {
                 var gap = letters[filling.currentCircleToPaint];
@@ -320,7 +317,7 @@ public class PlayedSoundsTests
                     (rubbed = gap).OnPointerDown(null);
                 }
                 angle += 2;
-                Input.SetMousePosition(gap.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * (float)Field(gap, "holeRatio") / 2);
+                Input.SetMousePosition(gap.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * (float)Get(gap, "holeRatio") / 2);
                 return;
             }
             rubbed?.OnPointerUp(null);
@@ -408,12 +405,12 @@ public class PlayedSoundsTests
                 Input.SetMouseButton(0, false);
                 return;
             }
-            if ((bool)Field(search, "locked") || (bool)Field(search, "dragging")) return;
-            var words = ((System.Collections.IList)Field(search, "gwords")).Cast<object>().ToArray();
-            Component[] Cells(object word) => ((System.Array)Field(word, "cells")).Cast<Component>().ToArray();
-            var next = words.FirstOrDefault(w => !(bool)Field(w, "done"));
+            if ((bool)Get(search, "locked") || (bool)Get(search, "dragging")) return;
+            var words = ((System.Collections.IList)Get(search, "gwords")).Cast<object>().ToArray();
+            Component[] Cells(object word) => ((System.Array)Get(word, "cells")).Cast<Component>().ToArray();
+            var next = words.FirstOrDefault(w => !(bool)Get(w, "done"));
             if (next == null) return;
-            var stroke = wrong ? Cells(next) : new[] { ((System.Array)Field(search, "cells")).Cast<Component>().First(c => !words.Any(w => Cells(w).Contains(c))) };
+            var stroke = wrong ? Cells(next) : new[] { ((System.Array)Get(search, "cells")).Cast<Component>().First(c => !words.Any(w => Cells(w).Contains(c))) };
             wrong = true;
             Input.SetMousePosition(stroke[0].transform.position);
             Input.SetMouseButton(0, true);

@@ -5,6 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Reach;
 
 public class PlayedSyllablesTests
 {
@@ -82,13 +83,12 @@ public class PlayedSyllablesTests
     {
         Play.FreshDevice("syllable-count");
         Play.ParentInMain();
-        var right = typeof(Count_Syllables_Number).GetField("isCorrect", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
         bool wrong = false;
         Play.ToTheEnd("LIN_MAT_Count_Syllables_1", () =>
         {
             if (Challenge_LIN_MAT_Count_Syllables.instance?.blockInteraction != false) return;
-            var card = Object.FindObjectsOfType<Count_Syllables_Number>().FirstOrDefault(n => (bool)right.GetValue(n) == wrong);
+            var card = Object.FindObjectsOfType<Count_Syllables_Number>().FirstOrDefault(n => Get<bool>(n, "isCorrect") == wrong);
             wrong |= card != null;
             card?.OnPointerDown(null);
         });
@@ -101,28 +101,11 @@ public class PlayedSyllablesTests
     {
         Play.FreshDevice("vowel-relations");
         Play.ParentInMain();
-        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
         foreach (var slug in new[] { "LIN_VIS_Vowel_Final_Relation_1", "LIN_VIS_Vowel_Initial_Relation_2", "LIN_VIS_Syllable_Medial_Relation_1",
                                      "LIN_KIN_Listening_Relation_Words_1", "LIN_KIN_Read_Relation_1", "LIN_KIN_Read_Relation_Words_1",
                                      "LIN_KIN_Words_Rhyme_Relation_1" })
-        {
-            bool wrong = false;
-            Play.ToTheEnd(slug, () =>
-            {
-                var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
-                if (relation == null || (bool)evaluating.GetValue(relation) || Input.GetMouseButtonUp(0)) return;
-                var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
-                var picture = handles.FirstOrDefault(h => h.isLeft);
-                var vowel = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == wrong);
-                if (vowel == null) return;
-                wrong = true;
-                picture.MouseDown();
-                vowel.MouseEnter();
-                Input.SetMouseButton(0, true);
-                Input.SetMouseButton(0, false);
-            });
-        }
+            Play.ToTheEnd(slug, Child(RelationLine, 1));
     }
 
     // The capture challenges (one class and the scenes that share it): the child turns the device until a bubble is in the
@@ -300,8 +283,6 @@ public class PlayedSyllablesTests
     {
         Play.FreshDevice("colourings");
         Play.ParentInMain();
-        const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        object Field(object o, string name) => o.GetType().GetField(name, Fields).GetValue(o);
 
         foreach (var slug in new[] { "LIN_VIS_Coloring_Syllables_1", "LIN_VIS_Coloring_Consonantal_1", "LIN_VIS_Coloring_Final_Syllable_1" })
         {
@@ -311,8 +292,8 @@ public class PlayedSyllablesTests
             {
                 var colouring = Object.FindObjectsOfType<Challenge>().FirstOrDefault(c => c.GetType().Name == "Challenge_" + slug);
                 if (colouring == null) return;
-                var drawing = (Challenge_VIS_NAT_1.FillView)Field(colouring, "fillView");
-                int round = (int)Field(colouring, "current_step");
+                var drawing = (Challenge_VIS_NAT_1.FillView)Get(colouring, "fillView");
+                int round = (int)Get(colouring, "current_step");
                 if (typeof(DDrawer).GetField("state", Fields).GetValue(drawing) != null)
                 {
                     var area = SceneUtils.ComputeScreenRect(drawing.canvas_rt);
@@ -323,7 +304,7 @@ public class PlayedSyllablesTests
                 step = 0;
                 Input.SetMouseButton(0, false);
                 var select = colouring.GetType().GetMethod("SelectImage");
-                if (!(bool)Field(colouring, "colorSelected"))
+                if (!(bool)Get(colouring, "colorSelected"))
                 {
                     if (!pictureFirst) { pictureFirst = true; select.Invoke(colouring, new object[] { 0 }); return; }
                     if (colourRound == round) return;
@@ -334,9 +315,9 @@ public class PlayedSyllablesTests
                     colour.OnClick();
                     return;
                 }
-                if ((bool)Field(colouring, "selectingImage") || pictureRound == round) return;
+                if ((bool)Get(colouring, "selectingImage") || pictureRound == round) return;
                 if (wrongPicture) pictureRound = round;
-                select.Invoke(colouring, new object[] { (int)Field(colouring, wrongPicture ? "correctImage" : "wrongImage") });
+                select.Invoke(colouring, new object[] { (int)Get(colouring, wrongPicture ? "correctImage" : "wrongImage") });
                 wrongPicture = true;
             });
             // The child lifts the finger from the last drawing.
@@ -352,23 +333,21 @@ public class PlayedSyllablesTests
     {
         Play.FreshDevice("colouring-grid");
         Play.ParentInMain();
-        const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        object Field(object o, string name) => o.GetType().GetField(name, Fields).GetValue(o);
 
         using var exceptions = new Exceptions();
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Coloring_Syllables_2"), true);
-        Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>() is var c && c != null && (bool)Field(c, "onGrid"), 30);
+        Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>() is var c && c != null && (bool)Get(c, "onGrid"), 30);
         var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>();
         Object.FindObjectsOfType<UIGridGenericCard>().First(g => g.GetComponent<UnityEngine.UI.Button>().interactable).Select();
 
         bool wrong = true;
         int step = 0, pictures = 0;
         var end = System.DateTime.Now.AddSeconds(60);
-        while (!(bool)Field(colouring, "onGrid") && exceptions.All.Count == 0 && System.DateTime.Now < end)
+        while (!(bool)Get(colouring, "onGrid") && exceptions.All.Count == 0 && System.DateTime.Now < end)
         {
             Host.Frame();
             var drawing = colouring.fillView;
-            if (typeof(DDrawer).GetField("state", Fields | System.Reflection.BindingFlags.Public).GetValue(drawing) != null)
+            if (typeof(DDrawer).GetField("state", Fields).GetValue(drawing) != null)
             {
                 var area = SceneUtils.ComputeScreenRect(drawing.canvas_rt);
                 Input.SetMousePosition(new Vector3(area.x + area.width * (step % 20 + 0.5f) / 20, area.y + area.height * (step / 20 % 20 + 0.5f) / 20));
@@ -378,15 +357,15 @@ public class PlayedSyllablesTests
             if (step > 0) pictures++;
             step = 0;
             Input.SetMouseButton(0, false);
-            if (!colouring.colorItemContainer.gameObject.activeInHierarchy || (bool)Field(colouring, "evaluatingColor")) continue;
+            if (!colouring.colorItemContainer.gameObject.activeInHierarchy || (bool)Get(colouring, "evaluatingColor")) continue;
             var colour = colouring.colorItemContainer.GetComponentsInChildren<InteractiveElement>()
                 .FirstOrDefault(e => (e.onClick == colouring.OnCorrectColorSelect) != wrong);
             wrong = !wrong;
             colour?.OnTouch();
         }
         exceptions.None();
-        Assert.True((bool)Field(colouring, "onGrid"), "the colouring did not go back to its grid");
-        Assert.Equal(((string[])Field(colouring, "levelObjects")).Length, pictures);
+        Assert.True((bool)Get(colouring, "onGrid"), "the colouring did not go back to its grid");
+        Assert.Equal(((string[])Get(colouring, "levelObjects")).Length, pictures);
 
         ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
@@ -424,7 +403,7 @@ public class PlayedSyllablesTests
             if (++frames % 20 != 0) return;
             var game = Object.FindObjectOfType<Challenge_LIN_VIS_1_Cards>();
             if (game == null || !game.canvasRaycaster.enabled) return;
-            var letter = char.ToLower((char)typeof(Challenge_LIN_VIS_1_Cards).GetField("letter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game));
+            var letter = char.ToLower(Get<char>(game, "letter"));
             bool first = DataController.instance.IsNormalMode();
             bool Matches(Challenge_C1_Card card)
             {

@@ -3,22 +3,14 @@
 // stand-in does not raise), the test calls the handler with what the engine would give.
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Reach;
 
 public class PlayedWordsTests
 {
-    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-    static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, Fields).GetValue(o);
-    static void Set(object o, string field, object value) => o.GetType().GetField(field, Fields).SetValue(o, value);
-    /// <summary>The engine's trigger message (OnTriggerEnter2D ...) to a component, with the collider it met.</summary>
-    static void Trigger(Component c, string message, Collider2D with) => c.GetType().GetMethod(message, Fields).Invoke(c, new object[] { with });
-    static readonly PointerEventData Pointer = new PointerEventData(null);
-
     /// <summary>
     /// Plays a challenge to its end (Play.ToTheEnd), then lets Main start, as it does before a child can tap the next card: its
     /// start reads the child's progress into the challenges' intelligence data, which a challenge opened before it loses.
@@ -27,34 +19,6 @@ public class PlayedWordsTests
     {
         Play.ToTheEnd(slug, touch, posts);
         Host.Frame();
-    }
-
-    /// <summary>
-    /// A child's touches: every few frames, `touch` is given whether this one is to be right (the first that takes place
-    /// is wrong); it says whether it touched anything.
-    /// </summary>
-    static Action Child(Func<bool, bool> touch, int frames = 20)
-    {
-        int frame = 0;
-        bool wrongDone = false;
-        return () =>
-        {
-            if (++frame % frames == 0 && touch(wrongDone)) wrongDone = true;
-        };
-    }
-
-    /// <summary>A drag from its press over a collider (the trigger the engine raises) to its release.</summary>
-    static void Drag(UniversalDragNDrop drag, Collider2D over)
-    {
-        drag.OnPointerDown(Pointer);
-        Enter(drag.gameObject, over);
-        drag.OnPointerUp(Pointer);
-    }
-
-    /// <summary>The engine's OnTriggerEnter2D to each of the object's components that takes it, with the collider it met.</summary>
-    static void Enter(GameObject go, Collider2D with)
-    {
-        foreach (var c in go.GetComponents<MonoBehaviour>().Where(c => c.GetType().GetMethod("OnTriggerEnter2D", Fields) != null)) Trigger(c, "OnTriggerEnter2D", with);
     }
 
     // The cognates' boxes (two taps: hear, then choose), the dobble's stickers, the face parts (touched on the 3D boy) and
@@ -98,9 +62,9 @@ public class PlayedWordsTests
             var slot = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceUI>().FirstOrDefault(s => (s.name == word?.id) == right);
             if (slot == null) return false;
             var drag = word.GetComponent<UniversalDragNDrop>();
-            drag.OnPointerDown(Pointer);
+            drag.OnPointerDown(PointerEvent);
             Set(word, "hitTransform", slot.transform);
-            drag.OnPointerUp(Pointer);
+            drag.OnPointerUp(PointerEvent);
             return true;
         }));
         ToTheEnd("LIN_VIS_Complete_Word_CR_1", Child(right =>
@@ -109,7 +73,7 @@ public class PlayedWordsTests
             var option = Object.FindObjectsOfType<CWCR_Opt>().FirstOrDefault(o => phrases.Any(p => p.id == o.id));
             var phrase = phrases.FirstOrDefault(p => (p.id == option?.id) == right);
             if (phrase == null) return false;
-            Drag(option.GetComponent<UniversalDragNDrop>(), phrase.GetComponent<Collider2D>());
+            Drag(option, phrase.GetComponent<Collider2D>());
             return true;
         }));
         ToTheEnd("LIN_VIS_Identifies_Synonyms_1", Child(right =>
@@ -117,7 +81,7 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identifies_Synonyms_1>();
             var option = Object.FindObjectsOfType<ISyn_Option>().FirstOrDefault(o => o.correct == right);
             if (!challenge.cgOptions.blocksRaycasts || option == null) return false;
-            Drag(option.GetComponent<UniversalDragNDrop>(), challenge.synonymWord.transform.parent.GetComponent<Collider2D>());
+            Drag(option, challenge.synonymWord.transform.parent.GetComponent<Collider2D>());
             return true;
         }));
     }
@@ -136,7 +100,7 @@ public class PlayedWordsTests
             var word = Object.FindObjectsOfType<IDW_Word>().FirstOrDefault(w => w.wordDiminutive != null && w.wordDiminutive.isCorrect && cards.Any(c => c.wordDiminutive.id == w.wordDiminutive.id));
             var card = cards.FirstOrDefault(c => (c.wordDiminutive.id == word?.wordDiminutive.id) == right);
             if (card == null) return false;
-            Drag(word.GetComponent<UniversalDragNDrop>(), card.GetComponent<Collider2D>());
+            Drag(word, card.GetComponent<Collider2D>());
             return true;
         }));
         ToTheEnd("LIN_VIS_Identify_Hiatus_Words", Child(right =>
@@ -154,7 +118,7 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Conjunctions>();
             var option = Object.FindObjectsOfType<LVIConjuntions_Option>().FirstOrDefault(o => (o.name == challenge.uiTextMain.name) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || option == null) return false;
-            Drag(option.GetComponent<UniversalDragNDrop>(), challenge.uiTextMain.GetComponent<Collider2D>());
+            Drag(option, challenge.uiTextMain.GetComponent<Collider2D>());
             return true;
         }, 1), posts: false);
         ToTheEnd("LIN_VIS_Interrog_Phrases_1", Child(right =>
@@ -185,7 +149,7 @@ public class PlayedWordsTests
             if (challenge.uiInput.interactable && Get<object>(challenge, "current") is object phrase)
             {
                 // The child types the plural that the picture shows.
-                string plural = DataController.instance.GetTextNameCharacter((string)phrase.GetType().GetField("plural").GetValue(phrase)).ToLower();
+                string plural = DataController.instance.GetTextNameCharacter(Get<string>(phrase, "plural")).ToLower();
                 challenge.uiInput.text = "";
                 challenge.uiInput.text = right ? plural : new string('x', plural.Length);
                 return true;
@@ -202,9 +166,9 @@ public class PlayedWordsTests
             var word = challenge.prefabL.transform.parent.GetComponentsInChildren<LineDraw>().FirstOrDefault(w => w.enabled);
             var rule = challenge.prefabR.transform.parent.GetComponentsInChildren<LineDetect>().FirstOrDefault(d => (d.name == word?.name) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || rule == null) return false;
-            word.OnPointerDown(Pointer);
-            rule.OnPointerEnter(Pointer);
-            word.OnPointerUp(Pointer);
+            word.OnPointerDown(PointerEvent);
+            rule.OnPointerEnter(PointerEvent);
+            word.OnPointerUp(PointerEvent);
             return true;
         }, 30), posts: false);
         ToTheEnd("LIN_VIS_Article_Definite_Indefinite", Child(right =>
@@ -254,7 +218,7 @@ public class PlayedWordsTests
             var word = challenge.optionPrefab.transform.parent.GetComponentsInChildren<Initial_Letter_Word_4_Opt>().FirstOrDefault(o => o.name != "__");
             var category = challenge.categoryPrefab.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word?.name) == right);
             if (!challenge.canvasGroupGameplay.interactable || category == null) return false;
-            Drag(word.GetComponent<UniversalDragNDrop>(), category.GetComponent<Collider2D>());
+            Drag(word, category.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
     }
@@ -275,7 +239,7 @@ public class PlayedWordsTests
             var syllable = Get<System.Collections.Generic.List<UIDragIA2>>(challenge, "ua")?.FirstOrDefault(d => d != null && d.gameObject.activeInHierarchy &&
                 d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.value) == right);
             if (syllable == null) return false;
-            Drag(syllable.GetComponent<UniversalDragNDrop>(), challenge.phrase.GetComponent<Collider2D>());
+            Drag(syllable, challenge.phrase.GetComponent<Collider2D>());
             return true;
         }, 30));
         ToTheEnd("LIN_VIS_Form_Words_Contain_1", Child(right =>
@@ -286,7 +250,7 @@ public class PlayedWordsTests
             // A word of one syllable has no wrong one to drag.
             var syllable = syllables.FirstOrDefault(d => (d.value == slot?.textValue.text) == (right || syllables.Length == 1));
             if (slot == null || syllable == null) return false;
-            Drag(syllable.GetComponent<UniversalDragNDrop>(), slot.GetComponent<Collider2D>());
+            Drag(syllable, slot.GetComponent<Collider2D>());
             return true;
         }, 30));
         ToTheEnd("LIN_VIS_Identify_Article_1", Child(right =>
@@ -295,7 +259,7 @@ public class PlayedWordsTests
             var blank = challenge.phraseText.GetComponent<UIPhraseTextDrop>();
             var article = challenge.optionsContainer.GetComponentsInChildren<UIDragIA1>().FirstOrDefault(d => d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.GetValue()) == right);
             if (article == null) return false;
-            Drag(article.GetComponent<UniversalDragNDrop>(), challenge.phraseText.GetComponent<Collider2D>());
+            Drag(article, challenge.phraseText.GetComponent<Collider2D>());
             return true;
         }, 30));
     }
@@ -322,23 +286,10 @@ public class PlayedWordsTests
             }
             var option = challenge.prefabAHA.transform.parent.GetComponentsInChildren<AHAOpt>().FirstOrDefault(o => (o.name == challenge.uiPhrase.name) == right);
             if (option == null) return false;
-            Drag(option.GetComponent<UniversalDragNDrop>(), challenge.uiPhrase.GetComponent<Collider2D>());
+            Drag(option, challenge.uiPhrase.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
-        var evaluating = typeof(RelationActivityChallengeBase).GetField("evaluating", Fields);
-        ToTheEnd("LIN_VIS_Identify_Syllable_Word_1", Child(right =>
-        {
-            var relation = Object.FindObjectOfType<RelationActivityChallengeBase>();
-            var handles = Object.FindObjectsOfType<CircleHandle>().Where(h => !h.completed && h.onMouseDown != null).ToArray();
-            var picture = handles.FirstOrDefault(h => h.isLeft);
-            var syllable = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == right);
-            if ((bool)evaluating.GetValue(relation) || syllable == null) return false;
-            picture.MouseDown();
-            syllable.MouseEnter();
-            Input.SetMouseButton(0, true);
-            Input.SetMouseButton(0, false);
-            return true;
-        }, 5));
+        ToTheEnd("LIN_VIS_Identify_Syllable_Word_1", Child(RelationLine, 5));
     }
 
     // The consonant grid: a letter of the grid, then the cards whose name holds its sound (a wrong one first). Its rounds
@@ -404,7 +355,7 @@ public class PlayedWordsTests
                     return true;
                 }
                 var words = Get<System.Collections.IList>(challenge, "elementsInGame").Cast<object>().ToArray();
-                bool Distractor(string id) => words.Any(w => (string)w.GetType().GetField("id").GetValue(w) == id && (bool)w.GetType().GetField("distractor").GetValue(w));
+                bool Distractor(string id) => words.Any(w => Get<string>(w, "id") == id && Get<bool>(w, "distractor"));
                 var card = Get<GameObject>(challenge, "elementPrefab").transform.parent.Cast<Transform>()
                     .FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<Button>().interactable && Distractor(t.name) != right);
                 card?.GetComponent<Button>().onClick.Invoke();
@@ -463,11 +414,11 @@ public class PlayedWordsTests
                 var predicate = pieces.FirstOrDefault(d => subject != null && d.name == "p_" + subject.name.Substring(2));
                 if (predicate == null) return false;
                 var drag = subject.GetComponent<UniversalDragNDrop>();
-                drag.OnPointerDown(Pointer);
+                drag.OnPointerDown(PointerEvent);
                 var collision = new Collision2D();
                 typeof(Collision2D).GetProperty("collider").SetValue(collision, predicate.GetComponent<Collider2D>());
                 subject.SendMessage("OnCollisionEnter2D", collision);
-                drag.OnPointerUp(Pointer);
+                drag.OnPointerUp(PointerEvent);
             }
             return false;
         }, 30), posts: false);
@@ -495,7 +446,7 @@ public class PlayedWordsTests
             var blank = challenge.containerPhrase.GetComponentsInChildren<IVT_Word>().FirstOrDefault(w => !string.IsNullOrEmpty(w.id));
             var verb = options.FirstOrDefault(o => (Get<string>(o, "id") == blank?.id) == right);
             if (verb == null) return false;
-            Drag(verb.GetComponent<UniversalDragNDrop>(), blank.GetComponent<Collider2D>());
+            Drag(verb, blank.GetComponent<Collider2D>());
             return true;
         }, 30));
         ToTheEnd("LIN_VIS_Identify_Verb_Time", Child(right =>
@@ -522,7 +473,7 @@ public class PlayedWordsTests
                 place = challenge.prefabArrowDrop.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<Collider2D>().enabled && (t.name == piece?.name) == right);
             }
             if (piece == null || place == null) return false;
-            Drag(piece.GetComponent<UniversalDragNDrop>(), place.GetComponent<Collider2D>());
+            Drag(piece, place.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
     }
@@ -541,7 +492,7 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Noun_Gender>();
             var pill = challenge.pill.transform.parent.GetComponentsInChildren<Noun_Gender_Option>().FirstOrDefault(p => (p.name == challenge.phraseText.name) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || pill == null) return false;
-            Drag(pill.GetComponent<UniversalDragNDrop>(), challenge.phraseText.GetComponent<Collider2D>());
+            Drag(pill, challenge.phraseText.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
         ToTheEnd("LIN_VIS_Nouns_Plural_Singular", Child(right =>
@@ -556,7 +507,7 @@ public class PlayedWordsTests
                 var item = challenge.g01_shelfObject.transform.parent.GetComponentsInChildren<NPS_Shelf_Object>().FirstOrDefault(o => (Get<string>(o, "id") == target) == right);
                 if (item != null && put.Count < (right ? times : 1))
                 {
-                    Drag(item.GetComponent<UniversalDragNDrop>(), challenge.g01_dropZone.Find("Drop").GetComponent<Collider2D>());
+                    Drag(item, challenge.g01_dropZone.Find("Drop").GetComponent<Collider2D>());
                     return false;
                 }
                 if (put.Count == 0) return false;
@@ -574,12 +525,12 @@ public class PlayedWordsTests
                 challenge.g03_btnConfirm.onClick.Invoke();
                 return true;
             }
-            var sequence = (string[])Get<object>(challenge, "currentPhrase").GetType().GetField("sequence").GetValue(Get<object>(challenge, "currentPhrase"));
+            var sequence = Get<string[]>(Get(challenge, "currentPhrase"), "sequence");
             var slots = challenge.g03_dropObject.transform.parent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
             var slot = slots.FirstOrDefault(t => string.IsNullOrEmpty(t.GetChild(0).GetComponent<Text>().text));
             var word = challenge.toDrag.transform.parent.GetComponentsInChildren<NPS_Word_Drag>()
                 .FirstOrDefault(w => w.transform.localScale != Vector3.zero && slot != null && Get<string>(w, "id") == sequence[slots.IndexOf(slot)]);
-            if (word != null) Drag(word.GetComponent<UniversalDragNDrop>(), slot.GetComponent<Collider2D>());
+            if (word != null) Drag(word, slot.GetComponent<Collider2D>());
             return false;
         }, 20), posts: false);
     }
@@ -597,7 +548,7 @@ public class PlayedWordsTests
             var slot = challenge.phraseContainer.GetComponentsInChildren<Order_Words_Slot>().FirstOrDefault(s => s.boxCollider2.enabled);
             var word = challenge.optionContainer.GetComponentsInChildren<Order_Words_Drag_B>().FirstOrDefault(w => (w.id == slot?.name) == right);
             if (word == null) return false;
-            Drag(word.GetComponent<UniversalDragNDrop>(), slot.boxCollider2);
+            Drag(word, slot.boxCollider2);
             return true;
         }, 30));
     }
@@ -621,7 +572,7 @@ public class PlayedWordsTests
             var slot = challenge.dropContainer.GetComponentsInChildren<Order_Words_Slot>().FirstOrDefault(s => s.boxCollider2.enabled);
             var syllable = challenge.optionsContainer.GetComponentsInChildren<Completed_Words_Drag>().FirstOrDefault(d => (d.id == slot?.name) == right);
             if (syllable == null) return false;
-            Drag(syllable.GetComponent<UniversalDragNDrop>(), slot.boxCollider2);
+            Drag(syllable, slot.boxCollider2);
             return true;
         }, 30);
         var end = DateTime.Now.AddSeconds(30);

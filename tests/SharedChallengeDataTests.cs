@@ -2,11 +2,11 @@
 // bundles a challenge loads, in the app's language) and the syllables of the words that the syllable challenges use.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using LIN_VIS_Memorice_Initial_Syllable_1;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Reach;
 
 public class SharedChallengeDataTests
 {
@@ -17,10 +17,9 @@ public class SharedChallengeDataTests
     {
         Play.FreshDevice("shared-syllables");
         Play.ParentInMain();
-        var wordField = typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1).GetField("currentWord", BindingFlags.NonPublic | BindingFlags.Instance);
         var circles = new Dictionary<string, int>();
         Play.ToTheEnd("LIN_MAT_Count_Syllables_Filling_1", PlayedSyllablesTests.SyllableFilling(filling =>
-            circles[((SylWord)wordField.GetValue(filling)).id] = filling.currentCircleToPaint));
+            circles[Get<SylWord>(filling, "currentWord").id] = filling.currentCircleToPaint));
 
         var syllables = new Dictionary<string, int>
         {
