@@ -1,7 +1,6 @@
 // The funny faces (INTRA_VIS_1_Creation_Emotions), played from its card as a child plays it (a wrong half first, then the
 // named emotion's halves) to its completed screen and back to Main.
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI.ProceduralImage;
 using Xunit;
@@ -9,8 +8,6 @@ using Object = UnityEngine.Object;
 
 public class PlayedEmotionsTests
 {
-    static object Get(object o, string field) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-
     // Each round names an emotion: a half of another emotion dropped on the face (the first round), then the two halves that
     // go to the face's top and bottom (dropped on them, as the engine's raycast would find them), then the next button.
     [Fact]
