@@ -23,29 +23,8 @@ public class PlayedBookCardsTests
         var settled = System.DateTime.Now.AddSeconds(1);
         Run.Until(() => System.DateTime.Now > settled);
 
-        bool wrong = false;
-        int frames = 0;
-        var shown = new System.Collections.Generic.HashSet<Challenge_C1_Card>();
-        Play.ToTheEnd("LIN_VIS_1_Cards", () =>
-        {
-            // A card takes a touch once it has started (from the frame after it appears); the child taps a card every
-            // twentieth frame, while the grid takes touches.
-            var cards = Object.FindObjectsOfType<Challenge_C1_Card>().Where(c => !shown.Add(c)).ToArray();
-            if (++frames % 20 != 0) return;
-            var game = Object.FindObjectOfType<Challenge_LIN_VIS_1_Cards>();
-            if (game == null || !game.canvasRaycaster.enabled) return;
-            var vowel = char.ToLower((char)typeof(Challenge_LIN_VIS_1_Cards).GetField("letter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(game));
-            bool EndsWithVowel(Challenge_C1_Card card)
-            {
-                card.SetId();
-                var word = DataController.instance.GetTextNameCharacter(card.wordId);
-                return word.Length > 0 && WelveLorInfo.ReviewLetterAcent(word[word.Length - 1]) == vowel;
-            }
-            var touched = (wrong ? null : cards.FirstOrDefault(c => !EndsWithVowel(c))) ?? cards.FirstOrDefault(EndsWithVowel);
-            if (touched == null) return;
-            wrong |= !EndsWithVowel(touched);
-            touched.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
-        });
-        Assert.True(wrong, "no wrong card was touched");
+        var wrong = new System.Runtime.CompilerServices.StrongBox<bool>();
+        Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong));
+        Assert.True(wrong.Value, "no wrong card was touched");
     }
 }

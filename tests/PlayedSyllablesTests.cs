@@ -389,10 +389,13 @@ public class PlayedSyllablesTests
         Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
     }
 
-    /// <summary>The letter cards' touch: a card whose word does not match the letter once, then the one whose word does.</summary>
-    static Action LetterCards()
+    /// <summary>
+    /// The letter cards' touch: a card whose word does not match the letter once, in the first round whose grid holds one (a
+    /// grid may hold only right cards), and each round's card whose word does; `wrong` tells whether the wrong one was taken.
+    /// </summary>
+    public static Action LetterCards(System.Runtime.CompilerServices.StrongBox<bool> wrong = null)
     {
-        bool wrong = false;
+        wrong ??= new System.Runtime.CompilerServices.StrongBox<bool>();
         int frames = 0;
         var shown = new System.Collections.Generic.HashSet<Challenge_C1_Card>();
         return () =>
@@ -404,6 +407,7 @@ public class PlayedSyllablesTests
             var game = Object.FindObjectOfType<Challenge_LIN_VIS_1_Cards>();
             if (game == null || !game.canvasRaycaster.enabled) return;
             var letter = char.ToLower(Get<char>(game, "letter"));
+            // In a book's mode a vowel's round asks for the word that ends with it.
             bool first = DataController.instance.IsNormalMode();
             bool Matches(Challenge_C1_Card card)
             {
@@ -411,9 +415,9 @@ public class PlayedSyllablesTests
                 var word = DataController.instance.GetTextNameCharacter(card.wordId);
                 return word.Length > 0 && WelveLorInfo.ReviewLetterAcent(first ? word[0] : word[word.Length - 1]) == letter;
             }
-            var touched = cards.FirstOrDefault(c => Matches(c) == wrong);
+            var touched = (wrong.Value ? null : cards.FirstOrDefault(c => !Matches(c))) ?? cards.FirstOrDefault(Matches);
             if (touched == null) return;
-            wrong = true;
+            wrong.Value |= !Matches(touched);
             touched.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
         };
     }
