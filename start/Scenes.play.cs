@@ -200,6 +200,28 @@ public static partial class Scenes
             }
             // The alphabet spiral's Play button starts a new ride.
             if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+            if (challenge is Challenge_LIN_VIS_2_Space)
+            {
+                // The space letters' game is the scene's main camera, which turns with the device: a letter is picked where it
+                // aims. Its letters lie in a space of their own; the letter's name is heard from Sounds/NameLetterInSpace,
+                // where a touched letter finds it.
+                var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+                camera.SetActive(false);
+                roots.Add(camera);
+                camera.AddComponent<CameraGyroscope>();
+                var game = (SpaceLetters)Add(camera, "SpaceLetters");
+                game.cam = camera.GetComponent<Camera>();
+                game.camera3D = camera;
+                game.mySpace = new GameObject("Space");
+                game.mySpace.SetActive(false);
+                roots.Add(game.mySpace);
+                var sounds = new GameObject("Sounds");
+                sounds.SetActive(false);
+                roots.Add(sounds);
+                game.nameLetterInSpace = Child(sounds, "NameLetterInSpace").AddComponent<AudioSource>();
+                Serialized(game, 0);
+                Objects(game, ChallengeObjects["SpaceLetters"]);
+            }
             // The letter sequence cards' sound of a right letter placed (a blank clip).
             if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards) sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
             // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
@@ -1116,6 +1138,10 @@ public static partial class Scenes
         // on its first child.
         ["Challenge_MUS_VIS_Musical_Instruments_1"] = string.Join("; ", new[] { "harp", "xylophone", "organ", "piano", "cello" }.Select(rig => rig + "Animation/Part0: Animator")),
         ["Challenge_LIN_VIS_1_Cards"] = "imgLetterTop: AudioSource; companion: Animator AudioSource CompanionAccesoriesSwitcher Speak Companion_In_Canvas",
+        // The space letters' capsule over a taken letter and the link between two (drawn; they fade), the explosion, the letter
+        // card (an image) of the word's bar, the bar's background (animated) and the word's card shown when it is spelled.
+        ["SpaceLetters"] = "=letter_capsule: MeshRenderer; =explosion; =link: LetterLink; =link/head: MeshRenderer; =link/tail: MeshRenderer; " +
+            "=letter_card_prov: Image SpaceLetterCard; letters_backg: Animator; cardWinner/Card: RawImage",
         ["Challenge_LIN_VIS_1_Monster_Letters"] = "starModel: Image FadingUI; starModel/Image: Image; " +
             "=cardModel: MenuCardItem ScrollRectSnapItem CanvasGroup; lettersMenu: ScrollRect AudioSource UIInfiniteScrollSiblingsStarter Extensions.UI_InfiniteScroll; lettersMenu/Content: HorizontalLayoutGroup",
         ["Challenge_VIS_NAT_Feed_Pet_1"] = "sounds[2]; buttonPrefab: inactive Image Button; buttonPrefab/Icon: Image; buttonContinue: Button; companion: Speak",
@@ -1477,6 +1503,9 @@ public static partial class Scenes
         return prefab;
     }
 
+    // The 3D letters and balloons loaded so far, by path (a scene's; they go with it).
+    static readonly Dictionary<string, GameObject> Letters = new Dictionary<string, GameObject>();
+
     /// <summary>The prefabs that Resources holds at these paths and the code loads by path.</summary>
     static GameObject Prefab(string path)
     {
@@ -1583,10 +1612,12 @@ public static partial class Scenes
                 number.AddComponent<BoxCollider2D>();
                 return number;
             case var letter when letter.StartsWith("Prefabs/Letters Numbers/letter_") || letter.StartsWith("Prefabs/Challenges/C6/Balloon"):
-                // A 3D letter or balloon: a drawn model.
+                // A 3D letter or balloon: a drawn model, one asset a path however often it is loaded (the space letters load
+                // one for each of their 600 letters).
+                if (Letters.TryGetValue(letter, out var loaded) && loaded != null) return loaded;
                 var model = Template(letter.Substring(letter.LastIndexOf('/') + 1));
                 model.AddComponent<MeshRenderer>();
-                return model;
+                return Letters[letter] = model;
             case "Prefabs/CX/lin_vis_medial_consonant_exp_1":
                 // The kites' game (BundleParts): the UI controller it hides is the scene's, which it finds by name.
                 var kites = BundlePrefab(path);

@@ -1,0 +1,51 @@
+// The space letters (LIN_VIS_2_Space) played from its catalogue card to its end as a child plays it: the child turns the
+// device until the camera's aim rests on a letter of the word heard, a wrong letter first, then the word's letters in turn.
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayedSpaceTests
+{
+    static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+    // Listed in Spanish only (the catalogue's card): ten words over four levels. A letter is judged once the aim has rested on
+    // it for two seconds of game time, so the run takes one-second frames; the aim sits a hair beside the letter (right on
+    // it, the cosine rounds above 1, whose arc cosine at SpaceLetters.cs:490 is no angle).
+    [Fact]
+    public void TheSpaceLettersPlayToTheirEnd()
+    {
+        Play.FreshDevice("played-space");
+        Play.ParentInMain("ES");
+        float step = Host.FrameStep;
+        Host.FrameStep = 1f;
+        try
+        {
+            bool wrong = false;
+            Play.ToTheEnd("LIN_VIS_2_Space", () =>
+            {
+                var game = Object.FindObjectOfType<SpaceLetters>();
+                var word = game == null ? null : (string)Field(game, "wordInSpace");
+                int at = word == null ? 0 : (int)Field(game, "char_idx");
+                if (word == null || at >= word.Length) return;
+                wrong |= (bool)Field(game, "wo");
+                var letters = Object.FindObjectsOfType<SpaceLetter>().Where(l => !l.taken).ToArray();
+                var letter = letters.FirstOrDefault(l => (l.id == word[at]) == wrong);
+                if (letter == null) return;
+                // The device's attitude that turns the camera (CameraGyroscope) to look just beside the letter, away from its
+                // nearest neighbour.
+                var aim = letter.transform.position.normalized;
+                var near = letters.Where(l => l != letter).OrderByDescending(l => Vector3.Dot(aim, l.transform.position.normalized)).First().transform.position.normalized;
+                aim = (aim + (aim - near - Vector3.Dot(aim - near, aim) * aim).normalized * 0.002f).normalized;
+                var look = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.LookRotation(aim);
+                Input.gyro.attitude = new Quaternion(look.x, look.y, -look.z, -look.w);
+            });
+        }
+        finally
+        {
+            Host.FrameStep = step;
+            Input.gyro.attitude = Quaternion.identity;
+        }
+    }
+}
