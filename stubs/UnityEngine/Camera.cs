@@ -5,14 +5,18 @@ namespace UnityEngine
     {
         Matrix4x4? customProjection;
 
-        // The enabled camera tagged "MainCamera", else the first enabled camera in the scene.
+        static Camera tagged;
+
+        // The enabled camera tagged "MainCamera", else the first enabled camera in the scene; the tagged one is kept while it
+        // stays so, as Unity caches it.
         public static Camera main
         {
             get
             {
+                if (tagged != null && tagged.isActiveAndEnabled && tagged.CompareTag("MainCamera")) return tagged;
                 var cameras = FindObjectsOfType<Camera>();
                 foreach (var camera in cameras)
-                    if (camera.CompareTag("MainCamera")) return camera;
+                    if (camera.CompareTag("MainCamera")) return tagged = camera;
                 return cameras.Length > 0 ? cameras[0] : null;
             }
         }
