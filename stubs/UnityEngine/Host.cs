@@ -644,6 +644,9 @@ namespace UnityEngine
                 catch (Exception e) { Debug.LogException(e); Finish(c); return; }
                 if (c.m_Finished) return;
                 if (!moved) { c.m_Stack.Pop(); continue; }
+                // Coroutines due in the same frame go on in the order they yielded, as Unity's do: the one that yields
+                // goes to the end of the list.
+                if (!(top.Current is IEnumerator)) { s_Coroutines.Remove(c); s_Coroutines.Add(c); }
                 switch (top.Current)
                 {
                     case null:
