@@ -337,14 +337,14 @@ public static partial class Scenes
         ["challenges/lin_kin_machine_words_1/prefabs/3dworld.prefab"] = ": Machine_3DWorld; m_claw: Animator BoxCollider LineRenderer; m_box: inactive Machine_Box; m_box/box: MeshRenderer; " +
             "m_char: inactive Machine_Char MeshRenderer Rigidbody BoxCollider; m_char/Text: TextMesh",
         // The monster of letters (its voice, mouth, bubbles and crumbs, and the hint bubble on its spine joint) and its cookies (the
-        // letter's text in a holder).
+        // collider the touch and the drop's ray meet, and the letter's text in a holder).
         ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_monster_01.prefab"] = ": MonsterOfCookies AudioSource Animator BoxCollider2D; MouthInside; " +
             "Color Bubble Particles: AudioSource; Color Bubble Particles/Particle System 1: ColorBubblesParticles; Color Bubble Particles/Particle System 2: ColorBubblesParticles; " +
             "Crumb Particles: ColorBubblesParticles; Character_cookie_monster_rig_wip_03:grp_RIG_cookie_monster/Character_cookie_monster_rig_wip_03:grp_joint/" +
             "Character_cookie_monster_rig_wip_03:grp_scale_joint/Character_cookie_monster_rig_wip_03:jnt_COG_01/Character_cookie_monster_rig_wip_03:jnt_spine_01/HelpingBubble: ActionOnMouseEvents3D",
-        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie.prefab"] = ": Drag3DSimple RotateObject; Part0/Part0: TextMesh MeshRenderer",
-        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie_square.prefab"] = ": Drag3DSimple RotateObject; Part0/Part0: TextMesh MeshRenderer",
-        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie_star.prefab"] = ": Drag3DSimple RotateObject; Part0/Part0: TextMesh MeshRenderer",
+        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie.prefab"] = ": Drag3DSimple RotateObject BoxCollider2D; Part0/Part0: TextMesh MeshRenderer",
+        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie_square.prefab"] = ": Drag3DSimple RotateObject BoxCollider2D; Part0/Part0: TextMesh MeshRenderer",
+        ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_cookie_star.prefab"] = ": Drag3DSimple RotateObject BoxCollider2D; Part0/Part0: TextMesh MeshRenderer",
     };
 
     /// <summary>A syllable of the syllables-in-space word: a text that sounds when touched, over its blank's line.</summary>

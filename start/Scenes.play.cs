@@ -184,6 +184,11 @@ public static partial class Scenes
                 // The cookies' letters are drawn with a print font and, after the first cookie of a level, a calligraphy one.
                 monster.normalCookieFont = new Font { name = "Normal", material = new Material((Shader)null) };
                 monster.calligraphyCookieFont = new Font { name = "Calligraphy", material = new Material((Shader)null) };
+                // Its camera is orthographic (sized by its orthographic sizes): the cookies' space spans the width it sees.
+                monster.cam.orthographic = true;
+                // A letter card shows the three stars earned with its letter.
+                var letterCard = monster.cardModel.GetComponent<MenuCardItem>();
+                letterCard.stars = Enumerable.Range(0, 3).Select(i => Child(letterCard.gameObject, "Star" + i).AddComponent<Image>()).ToArray();
             }
             // A relation challenge's sounds of a wrong and of a right line (blank clips).
             if (challenge is RelationActivityChallengeBase relation)

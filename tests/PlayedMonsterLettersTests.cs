@@ -1,0 +1,87 @@
+// The monster of letters played from its catalogue card as a child plays it: a letter picked on its menu, then cookies
+// dragged to the monster. A cookie's drop is judged by what the engine's ray meets under it (Drag3DSimple.cs:102, which
+// the stand-in does not raise): the test gives the cookie what that ray gives, its own collider and the monster's.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PlayedMonsterLettersTests
+{
+    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+    static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, Fields).GetValue(o);
+
+    /// <summary>What the engine's ray gives for a collider it meets.</summary>
+    static RaycastHit2D Hit(Collider2D collider)
+    {
+        object hit = new RaycastHit2D();
+        typeof(RaycastHit2D).GetProperty("collider").SetValue(hit, collider);
+        return (RaycastHit2D)hit;
+    }
+
+    // The letter A's card, then a cookie of another letter dropped on the monster, then the right cookies through the three
+    // levels (capitals, small letters, both) of the four letters it plays. Its code never finishes the challenge: after the
+    // fourth letter it deals no more cookies (Challenge_LIN_VIS_1_Monster_Letters.cs:766) and nothing sets finishChallenge;
+    // the child leaves with the exit button, which posts the attempt.
+    [Fact]
+    public void TheMonsterOfLettersEatsTheCookiesOfFourLetters()
+    {
+        Play.FreshDevice("played-monster");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        int before = Servers.Server.Requests.Count;
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_1_Monster_Letters"), true);
+        Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_1_Monster_Letters>() != null, 30);
+        var monster = Object.FindObjectOfType<Challenge_LIN_VIS_1_Monster_Letters>();
+
+        bool picked = false, wrong = true;
+        int wait = 0, wrongDrops = 0;
+        var eaten = new HashSet<Drag3DSimple>();
+        var end = DateTime.Now.AddSeconds(60);
+        while (Get<int>(monster, "playedLetters") < 4 && exceptions.All.Count == 0 && DateTime.Now < end)
+        {
+            Host.Frame();
+            if (!picked)
+            {
+                if (!monster.canClickCard || Get<MenuCardItem[]>(monster, "letterOptions") == null) continue;
+                Object.FindObjectsOfType<ScrollRectSnapItem>().First(c => c.name == "A").OnPointerClick(null);
+                picked = true;
+                continue;
+            }
+            var cookies = Get<Drag3DSimple[]>(monster, "cookies")?.Where(c => c != null && !eaten.Contains(c)).ToArray();
+            if (--wait > 0 || cookies == null || cookies.Length == 0 || cookies.Any(c => c.t == null)) continue;
+            if (Get<bool>(monster, "monsterIsEating") || Get<bool>(monster, "lettersMenuShown")) continue;
+            char letter = Get<char>(monster, "letterSelected");
+            var cookie = cookies.FirstOrDefault(c => (c.id.ToUpper()[0] != letter) == wrong);
+            if (cookie == null) continue;
+            // The cookie taken, dragged over the monster and let go there.
+            cookie.SendMessage("OnMouseDown");
+            Input.SetMousePosition(monster.cam.WorldToScreenPoint(monster.monsterOfCookies.transform.position));
+            cookie.SendMessage("OnMouseDrag");
+            cookie.lastHits2D = new[] { Hit(cookie.GetComponent<Collider2D>()), Hit(monster.monsterOfCookies.GetComponent<Collider2D>()) };
+            cookie.actionOnMouseUp(cookie);
+            if (wrong) wrongDrops++;
+            else eaten.Add(cookie);
+            wrong = false;
+            wait = 30;
+        }
+        exceptions.None();
+        Assert.Equal(4, Get<int>(monster, "playedLetters"));
+        Assert.Equal(1, wrongDrops);
+        // Four letters of three levels, two cookies a level.
+        Assert.Equal(24, eaten.Count);
+
+        // No more cookies come, and the challenge is not finished.
+        Host.Run(600);
+        Assert.DoesNotContain(Get<Drag3DSimple[]>(monster, "cookies"), c => c != null);
+        Assert.False(ChallengeController.instance.finishChallenge);
+
+        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.ToArray().Skip(before).Contains("POST /challenge_attempts"));
+        Host.Frame();
+        exceptions.None();
+    }
+}
