@@ -1,19 +1,17 @@
 // The monster of letters played from its catalogue card as a child plays it: a letter picked on its menu, then cookies
-// dragged to the monster. A cookie's drop is judged by what the engine's ray meets under it (Drag3DSimple.cs:102, which
-// the stand-in does not raise): the test gives the cookie what that ray gives, its own collider and the monster's.
+// dragged to the monster. A cookie's drop is judged by what the engine's ray meets under it (Drag3DSimple.cs:102; the
+// stand-in's rays hit nothing): the test gives the cookie what that ray gives, its own collider and the monster's, and
+// calls the drop's handler as OnMouseUp does after its ray.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Reach;
 using Object = UnityEngine.Object;
 
 public class PlayedMonsterLettersTests
 {
-    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-    static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, Fields).GetValue(o);
-
     /// <summary>What the engine's ray gives for a collider it meets.</summary>
     static RaycastHit2D Hit(Collider2D collider)
     {
@@ -47,10 +45,11 @@ public class PlayedMonsterLettersTests
             if (!picked)
             {
                 if (!monster.canClickCard || Get<MenuCardItem[]>(monster, "letterOptions") == null) continue;
-                Object.FindObjectsOfType<ScrollRectSnapItem>().First(c => c.name == "A").OnPointerClick(null);
+                Object.FindObjectsOfType<ScrollRectSnapItem>().First(c => c.name == "A").OnPointerClick(PointerEvent);
                 picked = true;
                 continue;
             }
+            // A cookie takes drops once it has started (OnMouseUp ignores them until then), and not while the monster eats.
             var cookies = Get<Drag3DSimple[]>(monster, "cookies")?.Where(c => c != null && !eaten.Contains(c)).ToArray();
             if (--wait > 0 || cookies == null || cookies.Length == 0 || cookies.Any(c => c.t == null)) continue;
             if (Get<bool>(monster, "monsterIsEating") || Get<bool>(monster, "lettersMenuShown")) continue;
