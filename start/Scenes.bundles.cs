@@ -332,6 +332,17 @@ public static partial class Scenes
         ["challenges/mus_vis_1_notes_runner/prefabs/music_cone.prefab"] = ": BoxCollider",
         ["challenges/mus_vis_1_notes_runner/prefabs/music_box.prefab"] = ": BoxCollider",
         ["challenges/mus_vis_1_notes_runner/prefabs/music_frame.prefab"] = ": BoxCollider",
+        // The pets' runner's coin (its script, with the light it shows at night), power-ups and obstacles, each with the collider
+        // the player's trigger meets (their tags below).
+        ["challenges/kin_vis_runner_pets_1/prefabs/coin.prefab"] = ": BoxCollider KIN_VIS_Runner_Coin",
+        ["challenges/kin_vis_runner_pets_1/prefabs/powerup_dog.prefab"] = ": BoxCollider",
+        ["challenges/kin_vis_runner_pets_1/prefabs/powerup_cat.prefab"] = ": BoxCollider",
+        ["challenges/kin_vis_runner_pets_1/prefabs/obstacles/rock_1.prefab"] = ": BoxCollider",
+        ["challenges/kin_vis_runner_pets_1/prefabs/obstacles/bike.prefab"] = ": BoxCollider",
+        ["challenges/kin_vis_runner_pets_1/prefabs/obstacles/bin.prefab"] = ": BoxCollider",
+        ["challenges/kin_vis_runner_pets_1/prefabs/obstacles/fence.prefab"] = ": BoxCollider",
+        ["challenges/kin_vis_runner_pets_1/prefabs/obstacles/logs.prefab"] = ": BoxCollider",
+        ["challenges/kin_vis_runner_pets_1/prefabs/obstacles/fence-broken.prefab"] = ": BoxCollider",
         // The claw machine's world: its claw (animated, its collider and cable) and the box and creature templates, hidden (a
         // box painted on its drawn part, with its name; a creature drawn, falling, with its word).
         ["challenges/lin_kin_machine_words_1/prefabs/3dworld.prefab"] = ": Machine_3DWorld; m_claw: Animator BoxCollider LineRenderer; m_box: inactive Machine_Box; m_box/box: MeshRenderer; " +
@@ -456,6 +467,9 @@ public static partial class Scenes
             // place of its obstacles.
             var road = Template("road", "KIN_VIS_Runner_Road");
             Child(road.GetComponent<KIN_VIS_Runner_Road>().enviroments.gameObject, "Part0");
+            // Its ground, a segment's length (3) and the lanes' width, whose collider the player's ray down meets (its parent is
+            // the segment, KIN_VIS_Runner_Player.cs:220-223).
+            Child(road, "ground").AddComponent<BoxCollider>().size = new Vector3(3, 0.1f, 3);
             return road;
         }
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
@@ -528,6 +542,9 @@ public static partial class Scenes
             chunk.obstacle.gameObject.AddComponent<BoxCollider>();
             chunk.obstacle.gameObject.tag = "HIT";
         }
+        // The pets' runner's coin, obstacles and power-ups, as the player's trigger tells them (KIN_VIS_Runner_Player.cs:260).
+        if (key.StartsWith("challenges/kin_vis_runner_pets_1/prefabs/"))
+            prefab.tag = key.Contains("/obstacles/") ? "OBSTACLE" : key.Contains("/powerup_") ? Tags.DynamicObject.ToString() : "HIT";
         // An emotion machine's toy is a dynamic object of the emotion its name ends with: happy ones positive, the others negative.
         if (prefab.GetComponent<EmotionShape3D>() is EmotionShape3D toy)
         {

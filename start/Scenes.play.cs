@@ -164,6 +164,8 @@ public static partial class Scenes
                 // Its "play again" button starts the game again (the inspector wires it).
                 runner.buttonPlayAgain.onClick.AddListener(runner.StartGame);
             }
+            // The pets' runner's "play again" button, on the panel that shows after a crash, runs again (the inspector wires it).
+            if (challenge is Challenge_KIN_VIS_Runner_Pets_1 petsRunner) petsRunner.uiRectBtnPlayAgain.GetComponent<Button>().onClick.AddListener(petsRunner.PlayAgain);
             if (challenge is Challenge_LIN_KIN_Machine_Words_1 machine)
             {
                 // The claw machine's world is the bundle's, which it makes itself.
@@ -1165,7 +1167,7 @@ public static partial class Scenes
             "weatherRain: ParticleSystemRenderer; mapIndicatorPlayer: MeshRenderer; mapIndicatorPetLocation: MeshRenderer" +
             string.Concat(Enumerable.Range(0, 6).Select(i => $"; petLocations/Part{i}")) + "; optionPrefab: inactive Image Button VIS_NAT_Home_Adopt_Answer",
         ["Challenge_VIS_KIN_Order_Size_Dogs_1"] = "arrowsTexts[2]",
-        ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera",
+        ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera; uiRectBtnPlayAgain: Image Button",
         ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button; " +
             "stickerElement: inactive Image Outline CircleCollider2D Lean.Touch.LeanSelectable StickerElement",
         ["Challenge_LIN_KIN_Vocal_Initial_1"] = "sounds[2]",
