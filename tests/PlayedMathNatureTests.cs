@@ -413,50 +413,14 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The uppercase letters traced (Challenge_C2): a stroke started on the guide and dragged away from the letter, then each
-    // letter's strokes followed point by point with the pointer held (its draw canvas reads the mouse), through the word level.
+    // The uppercase letters traced (Challenge_C2), a stroke off the path first (PlayedTracingTests.Trace), through the word
+    // level.
     [Fact]
     public void TheUppercaseLettersPlayToTheirEnd()
     {
         Play.FreshDevice("uppercase");
         Play.ParentInMain();
-        bool wrong = false;
-        int step = -1;
-        Challenge_C2_Draw canvas = null;
-        Play.ToTheEnd("KIN_LIN_1_Uppercase", () =>
-        {
-            var ready = Object.FindObjectsOfType<Challenge_C2_Draw>().Where(d => (bool)Get(d, "started") && d.draw_enabled && !d.completedDraw &&
-                !(bool)Get(d, "playing_sample") && !(bool)Get(d, "play_all_sample") && (float)Get(d, "acc_time") <= 0 && Get(d, "points") != null).ToArray();
-            if (canvas != null && !ready.Contains(canvas)) canvas = null;
-            canvas ??= ready.FirstOrDefault();
-            if (canvas == null)
-            {
-                Input.SetMouseButton(0, false);
-                step = -1;
-                return;
-            }
-            var strokes = (Vector2[][])Get(canvas, "points");
-            var stroke = strokes[Mathf.Min((int)Get(canvas, "s_i"), strokes.Length - 1)];
-            var area = (Rect)Get(canvas, "screen_rec");
-            float ax = (float)Get(canvas, "ax"), ay = (float)Get(canvas, "ay");
-            Vector3 OnScreen(Vector2 p) => new Vector3(p.x / ax * area.width + area.x, p.y / ay * area.height + area.y, 0);
-            int along = step++ - 1;
-            if (along < 0) Input.SetMousePosition(OnScreen(stroke[0]));
-            Input.SetMouseButton(0, along >= 0 && along < (stroke.Length - 1) * 5);
-            if (along < 0 || along >= (stroke.Length - 1) * 5)
-            {
-                if (along >= 0) { canvas = null; step = -1; }
-                return;
-            }
-            if (!wrong)
-            {
-                Input.SetMousePosition(OnScreen(stroke[0]) + new Vector3(area.width / 2, area.height / 2, 0));
-                step = (stroke.Length - 1) * 5;
-                wrong = true;
-                return;
-            }
-            Input.SetMousePosition(OnScreen(Vector2.Lerp(stroke[along / 5], stroke[along / 5 + 1], (along % 5 + 1) / 5f)));
-        });
+        Play.ToTheEnd("KIN_LIN_1_Uppercase", PlayedTracingTests.Trace());
     }
 
     // A free tracing's child: on the canvas's drawing state, a stroke is started on the stroke's first point and dragged far
