@@ -16,7 +16,7 @@ public class PlayedTracingTests
     /// </summary>
     public static Action Trace(Func<bool> again = null)
     {
-        bool wrong = false;
+        bool wrong = false, missing = false;
         int step = -1;
         Challenge_C2_Draw canvas = null;
         return () =>
@@ -29,6 +29,7 @@ public class PlayedTracingTests
             {
                 Input.SetMouseButton(0, false);
                 step = -1;
+                missing = false;
                 return;
             }
             var strokes = (Vector2[][])Get(canvas, "points");
@@ -41,14 +42,16 @@ public class PlayedTracingTests
             Input.SetMouseButton(0, along >= 0 && along < (stroke.Length - 1) * 5);
             if (along < 0 || along >= (stroke.Length - 1) * 5)
             {
-                if (along >= 0) { canvas = null; step = -1; }
+                if (along >= 0) { canvas = null; step = -1; missing = false; }
                 return;
             }
-            if (along == 0 && (!wrong || again?.Invoke() == true))
+            // The pointer goes down on the guide; a missed stroke then goes away from the stroke's end and is let go.
+            if (along == 0 && (!wrong || again?.Invoke() == true)) wrong = missing = true;
+            if (missing)
             {
-                Input.SetMousePosition(OnScreen(stroke[0]) + new Vector3(area.width / 2, area.height / 2, 0));
-                step = (stroke.Length - 1) * 5;
-                wrong = true;
+                var away = stroke[0] + (stroke[0] - stroke[stroke.Length - 1]).normalized * 0.5f;
+                Input.SetMousePosition(OnScreen(Vector2.Lerp(stroke[0], away, along / 5f)));
+                if (along == 5) step = (stroke.Length - 1) * 5 + 1;
                 return;
             }
             Input.SetMousePosition(OnScreen(Vector2.Lerp(stroke[along / 5], stroke[along / 5 + 1], (along % 5 + 1) / 5f)));
