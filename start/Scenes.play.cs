@@ -328,10 +328,9 @@ public static partial class Scenes
                 // the cloud's text fades in; the three, four and six halves that a level's buttons drag, in groups that fade in.
                 foreach (var part in new[] { "faceToCreateTop", "faceToCreateBottom", "checkmark", "dialogueCloud", "facePartsSeparator", "nextButtonFading" })
                 {
-                    var fading = Child(roots[0], part).AddComponent<FadingUI>();
+                    var fading = OwnFading(challenge, roots[0], part);
                     if (part.StartsWith("faceToCreate") || part == "checkmark") fading.gameObject.AddComponent<Image>();
                     if (part == "nextButtonFading") Hidden(fading.gameObject.AddComponent<CanvasGroup>());
-                    challenge.GetType().GetField(part).SetValue(challenge, fading);
                 }
                 faces.dialogueCloudText.gameObject.AddComponent<FadingUI>();
                 foreach (var (group, halves) in new[] { (faces.threeButtonsValues, 3), (faces.fourButtonsValues, 4), (faces.sixButtonsValues, 6) })
@@ -738,11 +737,7 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_KIN_Identify_Volumes_1 || challenge is VIS_KIN_Identify_Patterns_1)
             {
                 foreach (var mark in new[] { "checkmark", "errormark", "nextButtonFading" })
-                {
-                    var fading = Child(roots[0], mark).AddComponent<FadingUI>();
-                    Hidden(fading.gameObject.AddComponent<CanvasGroup>());
-                    challenge.GetType().GetField(mark).SetValue(challenge, fading);
-                }
+                    Hidden(OwnFading(challenge, roots[0], mark).gameObject.AddComponent<CanvasGroup>());
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
@@ -1409,6 +1404,17 @@ public static partial class Scenes
     {
         if (Get(c, field) is Component held && held.gameObject != c.gameObject) UnityEngine.Object.DestroyImmediate(held.gameObject);
         Set(c, field, c.GetComponent<BoxCollider2D>() ?? c.gameObject.AddComponent<BoxCollider2D>());
+    }
+
+    /// <summary>
+    /// Gives a challenge's fading field a FadingUI on an object of its own under the root, named after the field (the table
+    /// makes one of each of the project's types in a scene, so the parts that fade each on their own would share one).
+    /// </summary>
+    static FadingUI OwnFading(Component challenge, GameObject root, string field)
+    {
+        var fading = Child(root, field).AddComponent<FadingUI>();
+        Set(challenge, field, fading);
+        return fading;
     }
 
     /// <summary>

@@ -113,12 +113,21 @@ public static class Play
         }
         exceptions.None();
         Assert.True(ChallengeController.instance.finishChallenge, slug + " did not finish");
+        Leave(before, posts, exit);
+        exceptions.None();
+    }
+
+    /// <summary>
+    /// Leaves the challenge by its exit button (or the child's way out that `exit` takes) for Main, with the attempt posted
+    /// (of the server's requests after the first `requestsBefore`) unless told; Main's first frame then passes.
+    /// </summary>
+    public static void Leave(int requestsBefore, bool posts = true, Action exit = null)
+    {
         (exit ?? ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke)();
         // The attempt goes out as the challenge closes; the server stand-in answers it on another thread.
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && (!posts || Servers.Server.Requests.ToArray().Skip(before).Contains("POST /challenge_attempts")));
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && (!posts || Servers.Server.Requests.ToArray().Skip(requestsBefore).Contains("POST /challenge_attempts")));
         // Main's first frame reads the child's progress again (UIController.Start): the next card opens after it.
         Host.Frame();
-        exceptions.None();
     }
 
     /// <summary>The activities of the catalogue's intelligences, in order.</summary>

@@ -78,9 +78,7 @@ public class PlayedMonsterLettersTests
         Assert.DoesNotContain(Get<Drag3DSimple[]>(monster, "cookies"), c => c != null);
         Assert.False(ChallengeController.instance.finishChallenge);
 
-        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.ToArray().Skip(before).Contains("POST /challenge_attempts"));
-        Host.Frame();
+        Play.Leave(before);
         exceptions.None();
     }
 }

@@ -82,9 +82,7 @@ public class PlayedRunnerTests
             Run.Until(() => game.gameStatus == Challenge_KIN_VIS_Runner_Pets_1.gamestatus.Playing, 20);
             Assert.False(ChallengeController.instance.finishChallenge);
 
-            ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.ToArray().Skip(before).Contains("POST /challenge_attempts"));
-            Host.Frame();
+            Play.Leave(before);
             exceptions.None();
         }
     }

@@ -367,9 +367,7 @@ public class PlayedSyllablesTests
         Assert.True((bool)Get(colouring, "onGrid"), "the colouring did not go back to its grid");
         Assert.Equal(((string[])Get(colouring, "levelObjects")).Length, pictures);
 
-        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
-        Host.Frame();
+        Play.Leave(0, posts: false);
         exceptions.None();
     }
 
