@@ -83,10 +83,8 @@ public class HubChallengeTests
         }
     }
 
-    static ChallengeCard RightCard() => Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect());
-
-    // The initial-syllable challenges (one class, the words of each activity) play to their end, each round's right card
-    // touched, and close back to Main.
+    // The initial-syllable challenges (one class, the words of each activity) play to their end, a wrong card touched first,
+    // then each round's right card, and close back to Main.
     [Fact]
     public void TheInitialSyllableChallengesPlayToTheirEnd()
     {
@@ -94,7 +92,7 @@ public class HubChallengeTests
         Play.ParentInMain();
 
         foreach (var slug in new[] { "LIN_VIS_Initial_Syllable_1", "LIN_VIS_Initial_Syllable_2" })
-            Play.ToTheEnd(slug, () => RightCard()?.OnPointerDown(null));
+            Play.ToTheEnd(slug, PlayedSyllablesTests.WrongThenRightCards());
     }
 
     // Catalogue challenges listed in English that open from a licensed parent's catalogue and run their first frames with no

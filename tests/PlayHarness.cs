@@ -95,9 +95,9 @@ public static class Play
 
     /// <summary>
     /// Opens a catalogue challenge from its card and plays it as a child does: after each frame, `touch` makes the child's
-    /// next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; its exit
-    /// button (or the child's way out that `exit` takes, where the challenge hides that button) then goes back to Main. Fails
-    /// on any exception on the way, and when it posts no attempt unless told.
+    /// next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; the completed
+    /// screen's exit button (or the child's way out that `exit` takes, where the challenge shows no completed screen) then
+    /// goes back to Main. Fails on any exception on the way, and when it posts no attempt unless told.
     /// </summary>
     public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60, Action exit = null)
     {
@@ -113,8 +113,32 @@ public static class Play
         }
         exceptions.None();
         Assert.True(ChallengeController.instance.finishChallenge, slug + " did not finish");
-        Leave(before, posts, exit);
+        // Unless told otherwise, the child leaves from the completed screen once its results have come in
+        // (ChallengeLevelCompleted.DisplayNewView).
+        for (end = DateTime.Now.AddSeconds(30); exit == null && !ChallengeController.instance.challengeFinished && exceptions.All.Count == 0 && DateTime.Now < end;) Host.Frame();
         exceptions.None();
+        Assert.True(exit != null || ChallengeController.instance.challengeFinished, slug + "'s completed screen did not come in");
+        Leave(before, posts, exit ?? LeaveCompleted);
+        exceptions.None();
+    }
+
+    /// <summary>
+    /// The completed screen's exit button; a new record holds its buttons back (ChallengeLevelCompleted.HaveNewRecord) until
+    /// the child has opened the chest that comes in and closed it again.
+    /// </summary>
+    static void LeaveCompleted()
+    {
+        var exit = UnityEngine.Object.FindObjectOfType<ChallengeLevelCompleted>().buttonExit.GetComponent<UnityEngine.UI.Button>();
+        Run.Until(() => Reach.Takes(exit) || UnityEngine.Object.FindObjectOfType<ChallengeLevelCompletedTreasure>() != null);
+        if (UnityEngine.Object.FindObjectOfType<ChallengeLevelCompletedTreasure>() is ChallengeLevelCompletedTreasure treasure)
+        {
+            for (int tap = 0; tap < 2; tap++)
+            {
+                Host.Run(30);
+                treasure.chest.GetComponent<UnityEngine.UI.Button>().Tap();
+            }
+        }
+        exit.Tap();
     }
 
     /// <summary>
@@ -123,7 +147,7 @@ public static class Play
     /// </summary>
     public static void Leave(int requestsBefore, bool posts = true, Action exit = null)
     {
-        (exit ?? ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke)();
+        (exit ?? ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap)();
         // The attempt goes out as the challenge closes; the server stand-in answers it on another thread.
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && (!posts || Servers.Server.Requests.ToArray().Skip(requestsBefore).Contains("POST /challenge_attempts")));
         // Main's first frame reads the child's progress again (UIController.Start): the next card opens after it.
@@ -161,6 +185,39 @@ public static class Reach
     /// <summary>A method that the object's own type declares (an engine message, a private handler), called with args.</summary>
     public static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, Fields).Invoke(o, args);
 
+    /// <summary>A button tapped by the child: only while it shows and takes the touch.</summary>
+    public static void Tap(this UnityEngine.UI.Button button)
+    {
+        Assert.True(Takes(button), button.name + " takes no touch now");
+        button.onClick.Invoke();
+    }
+
+    /// <summary>Text typed by the child into an input: only while it takes input.</summary>
+    public static void Type(this UnityEngine.UI.InputField input, string text)
+    {
+        Assert.True(Takes(input), input.name + " takes no typing now");
+        input.text = text;
+    }
+
+    /// <summary>
+    /// Whether a control takes a touch now, as Unity honours it: active and enabled, interactable, its canvases on, and
+    /// each canvas group above it (up to one that ignores its parents) lets the pointer through.
+    /// </summary>
+    public static bool Takes(UnityEngine.UI.Selectable control)
+    {
+        bool groups = true;
+        for (var t = control.transform; t != null; t = t.parent)
+        {
+            if (t.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled) return false;
+            if (groups && t.GetComponent<CanvasGroup>() is CanvasGroup group && group.enabled)
+            {
+                if (!group.blocksRaycasts) return false;
+                groups = !group.ignoreParentGroups;
+            }
+        }
+        return control.IsActive() && control.IsInteractable();
+    }
+
     /// <summary>
     /// A child's touches: every few frames, `touch` is given whether this one is to be right (the first that takes place
     /// is wrong); it says whether it touched anything.
@@ -186,6 +243,20 @@ public static class Reach
         foreach (var c in dragged.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
             Call(c, "OnTriggerEnter2D", over);
         drag.OnPointerUp(PointerEvent);
+    }
+
+    static readonly FieldInfo GunShooting = typeof(LIN_VIS_Capture_Final_Syllable_1.Gun).GetField("playingAnimation", Fields);
+    static float shotAt = -1;
+
+    /// <summary>
+    /// The engine's animation event at the end of the gun's shot (OnGunAnimationFinish): half a second after a shot began
+    /// (Gun.Shot), and at no other time.
+    /// </summary>
+    public static void GunShotEnds(LIN_VIS_Capture_Final_Syllable_1.Gun gun)
+    {
+        if (!(bool)GunShooting.GetValue(gun)) shotAt = -1;
+        else if (shotAt < 0) shotAt = Time.time;
+        else if (Time.time - shotAt >= 0.5f) gun.OnGunAnimationFinish();
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ public class PlayedBookCardsTests
     {
         Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
         Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
-        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
         Assert.False(DataController.instance.IsNormalMode());
         // Main in the book's mode settles first: the child's progress that it asks the server for comes back.

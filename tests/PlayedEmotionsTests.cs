@@ -23,7 +23,7 @@ public class PlayedEmotionsTests
             var next = game.nextButtonFading.GetComponent<CanvasGroup>();
             if (next.interactable && next.alpha == 1f)
             {
-                game.nextButton.onClick.Invoke();
+                game.nextButton.Tap();
                 return;
             }
             var targets = new[] { game.faceToCreateTop.name, game.faceToCreateBottom.name };

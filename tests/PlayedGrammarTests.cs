@@ -36,7 +36,7 @@ public class PlayedGrammarTests
             var option = options.FirstOrDefault(t => (t.name == answer) == right);
             if (!Get<CanvasGroup>(challenge, "canvasGroupMain").interactable || option == null) return false;
             Assert.Equal(2, options.Length);
-            option.GetComponent<Button>().onClick.Invoke();
+            option.GetComponent<Button>().Tap();
             return true;
         }));
         Play.ToTheEnd("LIN_VIS_Recognize_Synonym_1", Child(right =>
@@ -45,7 +45,7 @@ public class PlayedGrammarTests
             var option = options.FirstOrDefault(o => o.correct == right);
             if (option == null) return false;
             Assert.Equal(2, options.Length);
-            option.GetComponent<Button>().onClick.Invoke();
+            option.GetComponent<Button>().Tap();
             return true;
         }, 40));
         Play.ToTheEnd("LIN_VIS_identify_Personal_Pronouns_1", Child(right =>
@@ -77,7 +77,7 @@ public class PlayedGrammarTests
                 int index = Get<int[]>(noun, "indexes")[0];
                 if (challenge.selector.Marked(index)) continue;
                 // The colour of its kind (or of the other kind), then the noun selected.
-                challenge.buttons[right ? noun.kind : 1 - noun.kind].GetComponent<Button>().onClick.Invoke();
+                challenge.buttons[right ? noun.kind : 1 - noun.kind].GetComponent<Button>().Tap();
                 challenge.selector.onSelectionEnd(index, index + noun.text.Length - 1);
                 return true;
             }
@@ -88,7 +88,7 @@ public class PlayedGrammarTests
         {
             var row = Object.FindObjectsOfType<LVRW_DR1_Block>().FirstOrDefault(b => b.btnTrue.interactable);
             if (row == null) return false;
-            (Get<bool>(row, "correct") == right ? row.btnTrue : row.btnFalse).onClick.Invoke();
+            (Get<bool>(row, "correct") == right ? row.btnTrue : row.btnFalse).Tap();
             return true;
         }, 40));
         Play.ToTheEnd("LIN_VIS_Riddle_1", Child(right =>
@@ -98,7 +98,7 @@ public class PlayedGrammarTests
             var option = options.FirstOrDefault(t => (t.name == challenge.current.getCorrect(t.name)) == right);
             if (!challenge.GetComponent<CanvasGroup>().interactable || option == null) return false;
             Assert.Equal(2, options.Length);
-            option.GetComponent<Button>().onClick.Invoke();
+            option.GetComponent<Button>().Tap();
             return true;
         }, 40));
     }
@@ -187,7 +187,7 @@ public class PlayedGrammarTests
             var pill = Object.FindObjectsOfType<UGW_Pill>().FirstOrDefault(p => p.isCorrect == right && p.GetComponent<Button>().enabled);
             if (pill != null)
             {
-                pill.GetComponent<Button>().onClick.Invoke();
+                pill.GetComponent<Button>().Tap();
                 return true;
             }
             foreach (var word in Object.FindObjectsOfType<UGW_Word>())
@@ -240,7 +240,7 @@ public class PlayedGrammarTests
                 word = Array.FindIndex(colouring.textCanvas, t => !t.transform.Find("Checkmark").gameObject.activeSelf && !t.transform.Find("X").gameObject.activeSelf);
                 if (word < 0) return;
                 bool strong = colouring.currentOptions[word].strong != wrongColour;
-                (strong ? colouring.buttonStrong : colouring.buttonWeak).GetComponent<Button>().onClick.Invoke();
+                (strong ? colouring.buttonStrong : colouring.buttonWeak).GetComponent<Button>().Tap();
                 wrongColour = false;
                 stroke = 0;
                 return;
@@ -324,16 +324,16 @@ public class PlayedGrammarTests
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || word == null) return false;
             if (challenge.currentLevel == 2)
             {
-                if (!challenge.uiInput.interactable) return false;
+                if (!Takes(challenge.uiInput)) return false;
                 // The last round's answer erased, then the answer typed.
-                challenge.uiInput.text = "";
-                challenge.uiInput.text = right ? word.GetAdjective() : new string('x', word.GetAdjective().Length);
+                challenge.uiInput.Type("");
+                challenge.uiInput.Type(right ? word.GetAdjective() : new string('x', word.GetAdjective().Length));
                 return true;
             }
             var template = challenge.currentLevel == 0 ? challenge.prefabCard : challenge.prefabTextPill;
             var answer = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word.correctCurrent?.id) == right);
             if (answer == null) return false;
-            answer.GetComponent<Button>().onClick.Invoke();
+            answer.GetComponent<Button>().Tap();
             return true;
         }, 40), posts: false);
 
@@ -360,7 +360,7 @@ public class PlayedGrammarTests
             var option = challenge.prefab.transform.parent.Cast<Transform>()
                 .FirstOrDefault(t => t.gameObject.activeSelf && word.options.Any(o => o.id == t.name && o.correct) == right);
             if (option == null) return false;
-            option.GetComponent<Button>().onClick.Invoke();
+            option.GetComponent<Button>().Tap();
             return true;
         }, 40), posts: false);
 
@@ -376,12 +376,12 @@ public class PlayedGrammarTests
                 var template = challenge.currentLevel == 0 ? challenge.prefab : challenge.pieceDrag;
                 var pronoun = template.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == sentence.correct) == right);
                 if (pronoun == null) return false;
-                if (challenge.currentLevel == 0) pronoun.GetComponent<Button>().onClick.Invoke();
+                if (challenge.currentLevel == 0) pronoun.GetComponent<Button>().Tap();
                 else Drag(pronoun, challenge.pieceLeft.GetComponent<BoxCollider2D>());
                 return true;
             }
-            if (!challenge.uiInput.interactable) return false;
-            challenge.uiInput.text = right ? sentence.GetCorrect() : "x";
+            if (!Takes(challenge.uiInput)) return false;
+            challenge.uiInput.Type(right ? sentence.GetCorrect() : "x");
             challenge.ValidateTextInput();
             return true;
         }, 40), posts: false);
@@ -405,15 +405,15 @@ public class PlayedGrammarTests
             var characters = challenge.s2_characterPrefab.transform.parent;
             if (challenge.currentLevel == 1 && characters.gameObject.activeSelf)
             {
-                characters.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf)?.GetComponent<Button>().onClick.Invoke();
+                characters.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && Takes(t.GetComponent<Button>()))?.GetComponent<Button>().Tap();
                 return false;
             }
             var text = challenge.currentLevel == 1 ? challenge.s2_textInput : challenge.s3_textInput;
             var confirm = (challenge.currentLevel == 1 ? challenge.s2_confirmButton : challenge.s3_confirmButton).GetComponent<Button>();
-            if (!text.gameObject.activeInHierarchy || !confirm.interactable) return false;
-            text.text = right ? "a b c d e f g" : "a b";
-            confirm.onClick.Invoke();
-            if (right) confirm.onClick.Invoke();
+            if (!Takes(text) || !Takes(confirm)) return false;
+            text.Type(right ? "a b c d e f g" : "a b");
+            confirm.Tap();
+            if (right) confirm.Tap();
             return true;
         }, 40), posts: false);
 
@@ -448,11 +448,11 @@ public class PlayedGrammarTests
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
             if (crossword.current == null || !crossword.current.go.activeSelf)
             {
-                crossword.highLights.FirstOrDefault(h => h.go.activeSelf)?.go.GetComponent<Button>().onClick.Invoke();
+                crossword.highLights.FirstOrDefault(h => h.go.activeSelf)?.go.GetComponent<Button>().Tap();
                 return false;
             }
             string word = crossword.wordSelected.word, typed = crossword.uiInput.text;
-            crossword.uiInput.text = typed + (right ? word[typed.Length] : 'x');
+            crossword.uiInput.Type(typed + (right ? word[typed.Length] : 'x'));
             return typed.Length + 1 == word.Length;
         }, 5), posts: false);
     }

@@ -56,8 +56,8 @@ public class PlayedMathNatureTests
             Play.ToTheEnd(slug, () =>
             {
                 if (Object.FindObjectOfType<Challenge_MAT_VIS_Sets_Hub>() is Challenge_MAT_VIS_Sets_Hub hub)
-                    hub.GetComponentsInChildren<UIGridGenericCard>().FirstOrDefault(c => c.GetComponent<UnityEngine.UI.Button>().interactable)
-                        ?.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    hub.GetComponentsInChildren<UIGridGenericCard>().FirstOrDefault(c => Takes(c.GetComponent<UnityEngine.UI.Button>()))
+                        ?.GetComponent<UnityEngine.UI.Button>().Tap();
                 Challenge sets = Object.FindObjectOfType<Challenge_MAT_VIS_1_Sum_Sets>();
                 sets = sets ?? Object.FindObjectOfType<Challenge_MAT_VIS_1_Subtraction_Sets>();
                 if (sets == null) return;
@@ -94,7 +94,7 @@ public class PlayedMathNatureTests
             if (cards.Length == 2 && !weights.isCheckingCard)
             {
                 var heavier = ((ScaleObjectPair)Get(weights, "currentPair")).GetHeavier();
-                cards.First(c => (c.obj.i18 == heavier.i18) == wrong).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                cards.First(c => (c.obj.i18 == heavier.i18) == wrong).GetComponent<UnityEngine.UI.Button>().Tap();
                 wrong = true;
                 return;
             }
@@ -122,7 +122,7 @@ public class PlayedMathNatureTests
             if (sequence == null) return;
             if (sequence.nextButton.gameObject.activeInHierarchy)
             {
-                if (++shown % 30 == 0) sequence.nextButton.onClick.Invoke();
+                if (++shown % 30 == 0) sequence.nextButton.Tap();
                 return;
             }
             if (sequence.blockInteraction) return;
@@ -216,7 +216,7 @@ public class PlayedMathNatureTests
             if (ecosystem == null) return;
             if (ecosystem.buttonNext.enabled && ecosystem.buttonNext.GetComponent<CanvasGroup>()?.alpha == 1)
             {
-                ecosystem.buttonNext.onClick.Invoke();
+                ecosystem.buttonNext.Tap();
                 return;
             }
             var button = AnswerButton(right: wrong);
@@ -239,7 +239,7 @@ public class PlayedMathNatureTests
         {
             var runner = Challenge_MUS_VIS_1_Notes_Runner.instance;
             if (runner == null) return;
-            if (runner.gameStatus == Challenge_MUS_VIS_1_Notes_Runner.GAME_STATUS.lose && runner.buttonPlayAgain.gameObject.activeInHierarchy) runner.buttonPlayAgain.onClick.Invoke();
+            if (runner.gameStatus == Challenge_MUS_VIS_1_Notes_Runner.GAME_STATUS.lose && runner.buttonPlayAgain.gameObject.activeInHierarchy) runner.buttonPlayAgain.Tap();
             if (runner.gameStatus != Challenge_MUS_VIS_1_Notes_Runner.GAME_STATUS.playing || runner.companion == null) return;
             var companion = runner.companion.GetComponent<RUN_Companion>();
             var at = runner.companion.transform.position;
@@ -293,7 +293,7 @@ public class PlayedMathNatureTests
         Host.Run(60);
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "PleIQ", "pleiq_draw.png")));
 
-        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
         exceptions.None();
         Assert.Contains("POST /challenge_attempts", Servers.Server.Requests.Skip(before).ToArray());
@@ -472,7 +472,7 @@ public class PlayedMathNatureTests
     }
 
     // The cursive letters, capital and small, and the vowels' pairs: the first letter of the picker (the pairs' card grid)
-    // tapped, then its strokes traced, one wrong first.
+    // tapped, then its strokes traced, one wrong first. The pairs show no completed screen: the child leaves by the exit button.
     [Fact]
     public void TheCursiveLettersPlayToTheirEnd()
     {
@@ -489,10 +489,10 @@ public class PlayedMathNatureTests
                 if (letter != null && !picked)
                 {
                     picked = true;
-                    letter.onClick.Invoke();
+                    letter.Tap();
                 }
                 tracer.Touch();
-            });
+            }, exit: slug.EndsWith("_Pair_Vocals") ? ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap : null);
         }
     }
 
@@ -510,7 +510,7 @@ public class PlayedMathNatureTests
             if (card != null && !picked)
             {
                 picked = true;
-                card.onClick.Invoke();
+                card.Tap();
             }
             tracer.Touch();
         });
@@ -529,7 +529,7 @@ public class PlayedMathNatureTests
         {
             var ocean = Object.FindObjectOfType<Challenge_NAT_KIN_Recycle_Ocean_1>();
             if (ocean == null) return;
-            if (ocean.playButton.activeInHierarchy) ocean.playButton.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            if (ocean.playButton.activeInHierarchy) ocean.playButton.GetComponent<UnityEngine.UI.Button>().Tap();
             if (held != null)
             {
                 if ((bool)Get(held, "onCollectedInvoked")) Call(held, "OnMouseUp");
@@ -588,7 +588,7 @@ public class PlayedMathNatureTests
             if (machine == null) return;
             if (machine.playButtonScreen.activeSelf)
             {
-                if (machine.playButton.interactable) machine.playButton.onClick.Invoke();
+                if (machine.playButton.interactable) machine.playButton.Tap();
                 return;
             }
             var robot = machine.robot;
@@ -602,7 +602,7 @@ public class PlayedMathNatureTests
                 robot.actionOnTrigger.actionOnTriggerEnter(toy);
                 return;
             }
-            if (robot.actionButton.enabled && (bool)Get(machine, "gameRunning") && !machine.aEnv.isPlaying) robot.actionButton.onClick.Invoke();
+            if (robot.actionButton.enabled && (bool)Get(machine, "gameRunning") && !machine.aEnv.isPlaying) robot.actionButton.Tap();
         }, seconds: 180);
     }
 }

@@ -8,13 +8,6 @@ using static Reach;
 
 public class PlayedPetsTests
 {
-    /// <summary>The child's way out where the challenge hides its exit button: the completed screen's exit, once it has shown.</summary>
-    static void LeaveCompleted()
-    {
-        Host.Run(30);
-        Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
-    }
-
     // The dogs by size: a dog picked up and let go where it was (the order still wrong), then each dog out of its place
     // dragged onto the one whose place it takes (the engine's mouse hit on the dog, their bodies' collision) and let go.
     [Fact]
@@ -62,7 +55,7 @@ public class PlayedPetsTests
                 var finish = ((FadingUI)Get(game, "nextButtonFading")).GetComponent<CanvasGroup>();
                 if (finish != null && finish.interactable && finish.alpha == 1f)
                 {
-                    ((UnityEngine.UI.Button)Get(game, "nextButton")).onClick.Invoke();
+                    ((UnityEngine.UI.Button)Get(game, "nextButton")).Tap();
                     return;
                 }
                 var buttons = game.GetComponentsInChildren<ClickUI>().Where(b => b.actionOnClick != null && b.GetComponent<UnityEngine.UI.ProceduralImage.ProceduralImage>().raycastTarget).ToArray();
@@ -119,7 +112,7 @@ public class PlayedPetsTests
                 if (game == null) return;
                 if (((CanvasGroup)Get(game, "cgIntroductory")).interactable)
                 {
-                    ((RectTransform)Get(game, "buttonContinue")).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    ((RectTransform)Get(game, "buttonContinue")).GetComponent<UnityEngine.UI.Button>().Tap();
                     return;
                 }
                 if (Object.FindObjectOfType<PetRealisticBath>() is PetRealisticBath bath && bath.active && bath.petDirtPercent > 0)
@@ -131,11 +124,11 @@ public class PlayedPetsTests
                 if ((bool)Get(game, "blockInteraction") || game.sounds[0].isPlaying) return;
                 var card = game.GetComponentsInChildren<DCCard>().Select(c => (c.gameObject, c.correct, c.checkmark, c.wrongmark))
                     .Concat(game.GetComponentsInChildren<DCCard2>().Select(c => (c.gameObject, c.correct, c.checkmark, c.wrongmark)))
-                    .FirstOrDefault(c => !c.checkmark.activeSelf && !c.wrongmark.activeSelf && c.correct == wrong);
+                    .FirstOrDefault(c => !c.checkmark.activeSelf && !c.wrongmark.activeSelf && c.correct == wrong && Takes(c.gameObject.GetComponent<UnityEngine.UI.Button>()));
                 if (card.gameObject == null) return;
                 wrong = true;
-                card.gameObject.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-            }, exit: LeaveCompleted);
+                card.gameObject.GetComponent<UnityEngine.UI.Button>().Tap();
+            });
         }
     }
 
@@ -163,7 +156,7 @@ public class PlayedPetsTests
     }
 
     // The stickers' stories (the places', the dogs' and the cats'), a free collage with no completed screen of its own: a
-    // template chosen, the stickers' panel opened and six stickers put on it, their animation played, the picture taken;
+    // template chosen, the stickers' panel opened for each of six stickers put on it, their animation played, the picture taken;
     // back twice (to the templates, then out) goes to Main and posts the attempt.
     [Fact]
     public void TheStickersStoriesMakeACollageAndCloseToMain()
@@ -180,11 +173,12 @@ public class PlayedPetsTests
             Host.Run(30);
             Object.FindObjectsOfType<UITemplateDrawOption_Stickers>().First().Touch();
             Host.Run(30);
-            stickers.ToggleStickers();
-            Host.Run(10);
-            foreach (var sticker in stickers.stickersScroll.content.GetComponentsInChildren<UnityEngine.UI.Button>().Take(6))
+            // A sticker put on closes the stickers' panel: it is opened again for the next.
+            for (int i = 0; i < 6; i++)
             {
-                sticker.onClick.Invoke();
+                stickers.ToggleStickers();
+                Host.Run(10);
+                stickers.stickersScroll.content.GetComponentsInChildren<UnityEngine.UI.Button>()[i].Tap();
                 Host.Run(10);
             }
             Assert.Equal(6, stickers.drawer.GetComponentsInChildren<StickerElement>().Length);
@@ -215,7 +209,7 @@ public class PlayedPetsTests
             {
                 var vet = Challenge_VIS_NAT_Pet_Take_Care_1.instance;
                 if (vet == null) return;
-                if (vet.cgIntroductory.interactable) vet.buttonContinue.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                if (vet.cgIntroductory.interactable) vet.buttonContinue.GetComponent<UnityEngine.UI.Button>().Tap();
                 if (!vet.cgActivity.interactable || vet.currentPoint == null) return;
                 string asked = vet.currentPoint.point.ToString();
                 var part = vet.glgDragOptions.GetComponentsInChildren<VIS_NAT_Pet_Take_Care_Drag>().FirstOrDefault(p => (p.name == asked) == wrong);
@@ -226,7 +220,7 @@ public class PlayedPetsTests
                 drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
                 Call(part, "OnTriggerEnter2D", box);
                 drag.OnPointerUp(null);
-            }, exit: LeaveCompleted);
+            });
         }
     }
 
@@ -248,7 +242,7 @@ public class PlayedPetsTests
                 if (feed == null) return;
                 if (feed.cgIntroductory.interactable)
                 {
-                    feed.buttonContinue.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                    feed.buttonContinue.GetComponent<UnityEngine.UI.Button>().Tap();
                     return;
                 }
                 var options = feed.containerFoods.GetComponentsInChildren<Feed_Pet_Food_Option>();
@@ -266,7 +260,7 @@ public class PlayedPetsTests
                 var world = feed.m_feedPetWorld;
                 if (world == null || feed.blockInteraction || feed.obj3dPet.followObject != null || !world.food.gameObject.activeInHierarchy) return;
                 world.food.transform.position = world.scale.IsInCorrectFill() ? (Vector3)Get(world.food, "initialPosition") : new Vector3(0.1f, 0.2f, 0);
-            }, exit: LeaveCompleted);
+            });
         }
     }
 
@@ -291,8 +285,8 @@ public class PlayedPetsTests
                 var answer = answers.FirstOrDefault(a => a.lostPetQuestion.points == 0 && !wrong) ?? answers.FirstOrDefault(a => a.lostPetQuestion.points > 0);
                 if (!adopt.cgQuestions.interactable || adopt.sounds[0].isPlaying || answer == null) return;
                 wrong = true;
-                answer.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
-                answer.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                answer.GetComponent<UnityEngine.UI.Button>().Tap();
+                answer.GetComponent<UnityEngine.UI.Button>().Tap();
                 return;
             }
             if (!adopt.cameraPet.canWalk) return;
@@ -310,6 +304,6 @@ public class PlayedPetsTests
             float angle = ((Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg - camera.eulerAngles.y) % 360 + 540) % 360 - 180;
             var offset = Mathf.Abs(angle) > 10 ? new Vector2(Mathf.Sign(angle), 0) : new Vector2(0, 1);
             joystick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = (Vector2)joystick.transform.position + offset * joystick.maxMovRadius });
-        }, posts: false, seconds: 120, exit: LeaveCompleted);
+        }, posts: false, seconds: 120);
     }
 }

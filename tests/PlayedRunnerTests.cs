@@ -77,7 +77,7 @@ public class PlayedRunnerTests
 
             // The crash shakes the camera; then the "play again" panel comes in and takes a tap.
             Run.Until(() => game.m_canvasGroup.interactable && game.m_canvasGroup.alpha == 1f, 10);
-            game.uiRectBtnPlayAgain.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            game.uiRectBtnPlayAgain.GetComponent<UnityEngine.UI.Button>().Tap();
             Assert.Equal(0, Get<int>(game, "totalCoins"));
             Run.Until(() => game.gameStatus == Challenge_KIN_VIS_Runner_Pets_1.gamestatus.Playing, 20);
             Assert.False(ChallengeController.instance.finishChallenge);

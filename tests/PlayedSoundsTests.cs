@@ -87,7 +87,7 @@ public class PlayedSoundsTests
             var answer = Get(Get(words, "currentPair"), "anwser");
             var button = words.buttonResponses.First(b => (b.sylWord == answer) == wrong);
             wrong = true;
-            button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            button.GetComponent<UnityEngine.UI.Button>().Tap();
         });
     }
 
@@ -224,7 +224,7 @@ public class PlayedSoundsTests
             var space = Object.FindObjectOfType<LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1>();
             var gun = Object.FindObjectOfType<LIN_VIS_Capture_Final_Syllable_1.Gun>();
             if (space == null || gun == null) return;
-            gun.OnGunAnimationFinish();
+            GunShotEnds(gun);
             if (!(bool)Get(space, "canShoot")) return;
             string target = (string)Get(space, "targetPlanet");
             var planet = Object.FindObjectsOfType<LIN_VIS_Integration_Syllables_Space_1.Planet>().FirstOrDefault(p => (p.id == target) == wrong);
@@ -328,7 +328,7 @@ public class PlayedSoundsTests
             var vowel = filling.rectVowels.GetComponentsInChildren<Medial_Final_Filling_Vowel>()
                 .First(v => wrong ? char.ToLower(v.vowel) == char.ToLower(next.letter) : !word.Contains(char.ToLower(v.vowel)));
             wrong = true;
-            vowel.GetComponent<Button>().onClick.Invoke();
+            vowel.GetComponent<Button>().Tap();
         });
     }
 

@@ -10,7 +10,7 @@ using static Reach;
 public class PlayedSyllablesTests
 {
     /// <summary>A touch on the cards of a card challenge: a wrong card once, then the right card of each round.</summary>
-    static Action WrongThenRightCards()
+    internal static Action WrongThenRightCards()
     {
         bool wrong = false;
         return () =>
@@ -132,7 +132,7 @@ public class PlayedSyllablesTests
                 var capture = Object.FindObjectOfType<LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1>();
                 var gun = Object.FindObjectOfType<LIN_VIS_Capture_Final_Syllable_1.Gun>();
                 if (capture == null || gun == null) return;
-                gun.OnGunAnimationFinish();
+                GunShotEnds(gun);
                 // The gun's buttons stay pushed in (half height) until its shot is over.
                 up = up == 0 ? gun.buttonLeft.transform.localScale.y : up;
                 if (!(bool)canShoot.GetValue(capture) || gun.buttonLeft.transform.localScale.y < up) { aimed = null; return; }
@@ -168,10 +168,6 @@ public class PlayedSyllablesTests
             if (letter != null) { cards(); return; }
             letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(g => g.GetComponent<UnityEngine.UI.Button>().interactable);
             letter?.Select();
-        }, exit: () =>
-        {
-            Run.Until(() => Object.FindObjectOfType<ChallengeLevelCompleted>() != null);
-            Object.FindObjectOfType<ChallengeLevelCompleted>().ExitChallenge();
         });
     }
 
@@ -200,11 +196,12 @@ public class PlayedSyllablesTests
         Play.ParentInMain();
 
         bool hit = false;
+        var inside = new System.Collections.Generic.HashSet<SPI_Chunk>();
         Play.ToTheEnd("LIN_VIS_1_Alphabet_Spiral", () =>
         {
             var spiral = Challenge_LIN_VIS_1_Alphabet_Spiral.instance;
             if (spiral == null) return;
-            if (spiral.buttonPlay.activeInHierarchy) { spiral.buttonPlay.GetComponent<UnityEngine.UI.Button>().onClick.Invoke(); return; }
+            if (spiral.buttonPlay.activeInHierarchy) { spiral.buttonPlay.GetComponent<UnityEngine.UI.Button>().Tap(); return; }
             if (spiral.gameStatus != Challenge_LIN_VIS_1_Alphabet_Spiral.GAME_STATUS.Playing) return;
             var rider = Object.FindObjectOfType<SPI_Companion>();
             var roads = Object.FindObjectsOfType<SPI_Chunk>();
@@ -212,7 +209,10 @@ public class PlayedSyllablesTests
             var letter = GameObject.Find("_letters").transform.Cast<Transform>().FirstOrDefault(l => l.gameObject.activeInHierarchy);
             if (!hit && obstacle != null) { hit = true; rider.SendMessage("OnTriggerEnter", obstacle.GetComponent<Collider>()); }
             else if (hit && letter != null) rider.SendMessage("OnTriggerEnter", letter.GetComponent<Collider>());
-            else rider.SendMessage("OnTriggerEnter", roads[0].GetComponent<Collider>());
+            // A road segment's box as the rider enters it.
+            foreach (var road in roads)
+                if (!road.GetComponent<Collider>().bounds.Contains(rider.transform.position)) inside.Remove(road);
+                else if (inside.Add(road)) rider.SendMessage("OnTriggerEnter", road.GetComponent<Collider>());
         });
     }
 

@@ -43,7 +43,7 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Dobble_1>();
             var sticker = Get<System.Collections.Generic.List<Dobble_Image>>(challenge, "images").FirstOrDefault(i => (i.nameId == challenge.current?.nameId) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || sticker == null) return false;
-            sticker.GetComponent<Button>().onClick.Invoke();
+            sticker.GetComponent<Button>().Tap();
             return true;
         }, 1));
         ToTheEnd("LIN_VIS_Face_Parts_1", Child(right =>
@@ -110,7 +110,7 @@ public class PlayedWordsTests
             var pill = challenge.prefabPill.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf &&
                 (bool)current.GetType().GetMethod("IsCorrect").Invoke(current, new object[] { t.name }) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || pill == null) return false;
-            pill.GetComponent<Button>().onClick.Invoke();
+            pill.GetComponent<Button>().Tap();
             return true;
         }, 1), posts: false);
         ToTheEnd("LIN_VIS_Identify_Conjunctions", Child(right =>
@@ -127,7 +127,7 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Interrog_Phrases_1>();
             var phrase = Get<Challenge_LIN_VIS_Interrog_Phrases_1.Paragraph>(challenge, "currentPattern");
             if (Get<bool>(challenge, "locked") || phrase == null) return false;
-            challenge.buttons[0].GetComponent<Button>().onClick.Invoke();
+            challenge.buttons[0].GetComponent<Button>().Tap();
             int first = right ? phrase.text.IndexOf(phrase.words[0].text) : 0;
             challenge.selector.onSelectionEnd(first, right ? first + phrase.words[0].text.Length - 1 : 0);
             return true;
@@ -146,18 +146,20 @@ public class PlayedWordsTests
         ToTheEnd("LIN_VIS_Apply_Plural_Words_3", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Apply_Plural_Words_3>();
-            if (challenge.uiInput.interactable && Get<object>(challenge, "current") is object phrase)
+            if (Takes(challenge.uiInput) && Get<object>(challenge, "current") is object phrase)
             {
                 // The child types the plural that the picture shows.
                 string plural = DataController.instance.GetTextNameCharacter(Get<string>(phrase, "plural")).ToLower();
-                challenge.uiInput.text = "";
-                challenge.uiInput.text = right ? plural : new string('x', plural.Length);
+                challenge.uiInput.Type("");
+                challenge.uiInput.Type(right ? plural : new string('x', plural.Length));
                 return true;
             }
             var picked = Get<System.Collections.Generic.List<int>>(challenge, "pickedIds");
-            var cards = Get<System.Collections.Generic.List<APW_Card>>(challenge, "cardsInGame").Where(c => c != null && !c.completed && !Get<bool>(c, "open")).ToArray();
+            // A card takes a tap once it has grown in.
+            var cards = Get<System.Collections.Generic.List<APW_Card>>(challenge, "cardsInGame")
+                .Where(c => c != null && !c.completed && !Get<bool>(c, "open") && c.transform.localScale != Vector3.zero && Takes(c.GetComponent<Button>())).ToArray();
             var card = picked.Count == 0 ? cards.FirstOrDefault() : cards.FirstOrDefault(c => (c.id == picked[0]) == right);
-            card?.GetComponent<Button>().onClick.Invoke();
+            card?.GetComponent<Button>().Tap();
             return picked.Count == 1 && card != null;
         }, 30), posts: false);
         ToTheEnd("LIN_VIS_Apply_Rules_NV_DV_BV_Venir", Child(right =>
@@ -179,7 +181,7 @@ public class PlayedWordsTests
             if (challenge.currentLevel == 0)
             {
                 var button = challenge.prefabOptionLv1.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == current.correct) == right);
-                button?.GetComponent<Button>().onClick.Invoke();
+                button?.GetComponent<Button>().Tap();
                 return button != null;
             }
             var article = challenge.prefabOptionLv2.transform.parent.GetComponentsInChildren<UniversalDragNDrop>().FirstOrDefault(d => (d.name == current.correct) == right);
@@ -212,7 +214,7 @@ public class PlayedWordsTests
             if (challenge.canvasGroupStageSelection.interactable)
             {
                 var letter = challenge.stageSelectionPrefab.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf);
-                letter?.GetComponent<Button>().onClick.Invoke();
+                letter?.GetComponent<Button>().Tap();
                 return false;
             }
             var word = challenge.optionPrefab.transform.parent.GetComponentsInChildren<Initial_Letter_Word_4_Opt>().FirstOrDefault(o => o.name != "__");
@@ -253,13 +255,17 @@ public class PlayedWordsTests
             Drag(syllable, slot.GetComponent<Collider2D>());
             return true;
         }, 30));
+        // The right article once a word, then the child waits for the next word to show.
+        object answered = null;
         ToTheEnd("LIN_VIS_Identify_Article_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Article_1>();
             var blank = challenge.phraseText.GetComponent<UIPhraseTextDrop>();
+            var word = Get(challenge, "current");
             var article = challenge.optionsContainer.GetComponentsInChildren<UIDragIA1>().FirstOrDefault(d => d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.GetValue()) == right);
-            if (article == null) return false;
+            if (article == null || word == answered) return false;
             Drag(article, challenge.phraseText.GetComponent<Collider2D>());
+            if (right) answered = word;
             return true;
         }, 30));
     }
@@ -280,9 +286,10 @@ public class PlayedWordsTests
             if (challenge.currentLevel == 2)
             {
                 // The child clears the field (which keeps the last word typed) and types.
-                if (challenge.uiInput.interactable) challenge.uiInput.text = "";
-                if (challenge.uiInput.interactable) challenge.uiInput.text = right ? current.GetAHA() : "x";
-                return challenge.uiInput.interactable;
+                if (!Takes(challenge.uiInput)) return false;
+                challenge.uiInput.Type("");
+                challenge.uiInput.Type(right ? current.GetAHA() : "x");
+                return true;
             }
             var option = challenge.prefabAHA.transform.parent.GetComponentsInChildren<AHAOpt>().FirstOrDefault(o => (o.name == challenge.uiPhrase.name) == right);
             if (option == null) return false;
@@ -293,42 +300,23 @@ public class PlayedWordsTests
     }
 
     // The consonant grid: a letter of the grid, then the cards whose name holds its sound (a wrong one first). Its rounds
-    // hide the exit button; its own back button goes back to the grid and from there out. No attempt: the activity plays
-    // the medial sounds (its activitySlug is "", Challenge_LIN_VIS_Grid_Positions_Consonantal.cs:148), whose cards the
-    // achievement tables list under LIN_VIS_Grid_Medial_Consonantal_1 (AchievementCardInfo.2.cs:823), the code's own.
+    // hide the exit button; the child leaves from the completed screen. No attempt: the activity plays the medial sounds
+    // (its activitySlug is "", Challenge_LIN_VIS_Grid_Positions_Consonantal.cs:148), whose cards the achievement tables list
+    // under LIN_VIS_Grid_Medial_Consonantal_1 (AchievementCardInfo.2.cs:823), the code's own.
     [Fact]
-    public void TheConsonantGridPlaysToItsEndAndLeavesByItsBackButton()
+    public void TheConsonantGridPlaysToItsEnd()
     {
         Play.FreshDevice("played-words-grid");
         Play.ParentInMain();
-        using var exceptions = new Exceptions();
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Grid_Positions_Consonantal"), true);
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Grid_Positions_Consonantal", 30);
-        var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Grid_Positions_Consonantal>();
-        var touch = Child(right =>
+        ToTheEnd("LIN_VIS_Grid_Positions_Consonantal", Child(right =>
         {
             var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction).ToArray();
-            var letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(c => c.GetComponent<Button>().interactable);
-            if (cards.Length == 0 && letter != null && Get<CanvasGroup>(challenge, "m_canvasGroupGenericGrid").interactable) letter.Select();
+            var letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(c => Takes(c.GetComponent<Button>()));
+            if (cards.Length == 0 && letter != null) letter.Select();
             var card = cards.FirstOrDefault(c => c.IsCorrect() == right);
             card?.OnPointerDown(null);
             return card != null;
-        }, 30);
-        var end = DateTime.Now.AddSeconds(60);
-        while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && DateTime.Now < end)
-        {
-            Host.Frame();
-            touch();
-        }
-        exceptions.None();
-        Assert.True(ChallengeController.instance.finishChallenge);
-        Assert.False(ChallengeController.instance.contButtonExitScene.gameObject.activeInHierarchy);
-        var back = challenge.buttonBack.GetComponent<Button>();
-        back.onClick.Invoke();
-        Host.Frame();
-        back.onClick.Invoke();
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
-        exceptions.None();
+        }, 30), posts: false);
     }
 
     // The esdrújulas and serious words: their picture cards (a distractor first), then their typed words (a wrong one
@@ -350,7 +338,7 @@ public class PlayedWordsTests
                     .FirstOrDefault(b => b != null && b.gameObject.activeInHierarchy && !b.uiCheckmark.activeSelf);
                 if (block != null)
                 {
-                    block.uiInput.text = right ? DataController.instance.GetTextNameCharacter(block.id) : "x";
+                    block.uiInput.Type(right ? DataController.instance.GetTextNameCharacter(block.id) : "x");
                     block.OnEndEdit();
                     return true;
                 }
@@ -358,7 +346,7 @@ public class PlayedWordsTests
                 bool Distractor(string id) => words.Any(w => Get<string>(w, "id") == id && Get<bool>(w, "distractor"));
                 var card = Get<GameObject>(challenge, "elementPrefab").transform.parent.Cast<Transform>()
                     .FirstOrDefault(t => t.gameObject.activeSelf && t.GetComponent<Button>().interactable && Distractor(t.name) != right);
-                card?.GetComponent<Button>().onClick.Invoke();
+                card?.GetComponent<Button>().Tap();
                 return card != null;
             }, 30), posts: false);
         ToTheEnd("LIN_VIS_Identify_Sobresdrujulas_Words", Child(right =>
@@ -380,7 +368,7 @@ public class PlayedWordsTests
                 syllable.OnUp();
                 return true;
             }
-            if (challenge.uiInput.interactable) challenge.uiInput.text = word.GetWord();
+            if (Takes(challenge.uiInput)) challenge.uiInput.Type(word.GetWord());
             return false;
         }, 40), posts: false);
     }
@@ -398,15 +386,15 @@ public class PlayedWordsTests
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Subject_Predicate>();
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable) return false;
-            if (challenge.levels[2].activeSelf) challenge.uiButtonEnd.onClick.Invoke();
-            else if (challenge.uiButtonReady.interactable) challenge.uiButtonReady.onClick.Invoke();
-            else if (challenge.currentLevel == 0)
+            if (challenge.currentLevel == 0)
             {
                 var part = challenge.prefabItemList.transform.parent.GetComponentsInChildren<Button>()
                     .FirstOrDefault(b => b.GetComponent<Image>().color != UIViewsController.instance.GetColorPleIQ("green") && b.name.EndsWith("|correct") == right);
-                part?.onClick.Invoke();
+                part?.Tap();
                 return part != null;
             }
+            if (challenge.levels[2].activeSelf) { if (Takes(challenge.uiButtonEnd)) challenge.uiButtonEnd.Tap(); }
+            else if (Takes(challenge.uiButtonReady)) challenge.uiButtonReady.Tap();
             else
             {
                 var pieces = challenge.prefabItemDrag.transform.parent.GetComponentsInChildren<ISP_Drag>().Where(d => !d.ignore).ToArray();
@@ -440,7 +428,7 @@ public class PlayedWordsTests
             if (challenge.currentLevel == 3)
             {
                 var tense = options.FirstOrDefault(o => (Get<string>(o, "id") == challenge.currentPhrase.ttime.ToString().ToLower()) == right);
-                tense?.GetComponent<Button>().onClick.Invoke();
+                tense?.GetComponent<Button>().Tap();
                 return tense != null;
             }
             var blank = challenge.containerPhrase.GetComponentsInChildren<IVT_Word>().FirstOrDefault(w => !string.IsNullOrEmpty(w.id));
@@ -515,14 +503,14 @@ public class PlayedWordsTests
                 if (challenge.currentLevel == 0) challenge.Validate01();
                 else
                 {
-                    (times > 1 ? challenge.buttonPlural : challenge.buttonSingular).transform.parent.GetComponent<Button>().onClick.Invoke();
+                    (times > 1 ? challenge.buttonPlural : challenge.buttonSingular).transform.parent.GetComponent<Button>().Tap();
                     challenge.Validate02();
                 }
                 return true;
             }
             if (challenge.g03_btnConfirm.interactable)
             {
-                challenge.g03_btnConfirm.onClick.Invoke();
+                challenge.g03_btnConfirm.Tap();
                 return true;
             }
             var sequence = Get<string[]>(Get(challenge, "currentPhrase"), "sequence");
