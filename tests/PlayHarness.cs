@@ -115,7 +115,9 @@ public static class Play
         Assert.True(ChallengeController.instance.finishChallenge, slug + " did not finish");
         // Unless told otherwise, the child leaves from the completed screen once its results have come in
         // (ChallengeLevelCompleted.DisplayNewView).
-        for (end = DateTime.Now.AddSeconds(30); exit == null && !ChallengeController.instance.challengeFinished && exceptions.All.Count == 0 && DateTime.Now < end;) Host.Frame();
+        end = DateTime.Now.AddSeconds(30);
+        while (exit == null && !ChallengeController.instance.challengeFinished && exceptions.All.Count == 0 && DateTime.Now < end)
+            Host.Frame();
         exceptions.None();
         Assert.True(exit != null || ChallengeController.instance.challengeFinished, slug + "'s completed screen did not come in");
         Leave(before, posts, exit ?? LeaveCompleted);
