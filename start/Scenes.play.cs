@@ -1586,15 +1586,15 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 completed.buttonExit.AddComponent<Button>().onClick.AddListener(completed.ExitChallenge);
-                // A new record's chest window (a prefab of its own): the chest, tapped to open and again to close, its bonus
-                // text and its two sounds.
+                // A new record's treasure: a chest, with its two sounds and its animator, that the child taps open and taps
+                // again to close.
                 UnityEngine.Object.DestroyImmediate(completed.canvasTreasure);
                 completed.canvasTreasure = Template("CanvasChallengeLevelCompletedTreasure", "ChallengeLevelCompletedTreasure");
-                foreach (var type in new[] { typeof(Canvas), typeof(Animator), typeof(AudioSource), typeof(AudioSource) }) completed.canvasTreasure.AddComponent(type);
+                foreach (var part in new[] { typeof(Canvas), typeof(AudioSource), typeof(AudioSource), typeof(Animator) }) completed.canvasTreasure.AddComponent(part);
                 var treasure = completed.canvasTreasure.GetComponent<ChallengeLevelCompletedTreasure>();
                 treasure.textBonusTime.AddComponent<Text>();
                 treasure.textBonusTime.AddComponent<CanvasGroup>();
-                treasure.chest.AddComponent<Button>().onClick.AddListener(treasure.OpenChest);
+                completed.canvasTreasure.AddComponent<Button>().onClick.AddListener(treasure.OpenChest);
                 return canvas;
             case "Prefabs/UI/CanvasLevelBarRainbow":
                 // The rainbow level bar: a canvas whose bar copies its numbered button template (a rounded image with one

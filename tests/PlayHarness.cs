@@ -95,9 +95,9 @@ public static class Play
 
     /// <summary>
     /// Opens a catalogue challenge from its card and plays it as a child does: after each frame, `touch` makes the child's
-    /// next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; the completed
-    /// screen's exit button (or the child's way out that `exit` takes, where the challenge shows no completed screen) then
-    /// goes back to Main. Fails on any exception on the way, and when it posts no attempt unless told.
+    /// next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; its exit
+    /// button (or the child's way out that `exit` takes, where the challenge hides that button) then goes back to Main. Fails
+    /// on any exception on the way, and when it posts no attempt unless told.
     /// </summary>
     public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60, Action exit = null)
     {
@@ -113,7 +113,7 @@ public static class Play
         }
         exceptions.None();
         Assert.True(ChallengeController.instance.finishChallenge, slug + " did not finish");
-        // Unless told otherwise, the child leaves from the completed screen once its results have come in
+        // Unless told otherwise, the child leaves by the completed screen's exit button once its results have come in
         // (ChallengeLevelCompleted.DisplayNewView).
         end = DateTime.Now.AddSeconds(30);
         while (exit == null && !ChallengeController.instance.challengeFinished && exceptions.All.Count == 0 && DateTime.Now < end)
@@ -125,11 +125,12 @@ public static class Play
     }
 
     /// <summary>
-    /// The completed screen's exit button; a new record holds its buttons back (ChallengeLevelCompleted.HaveNewRecord) until
-    /// the child has opened the chest that comes in and closed it again.
+    /// The completed screen's exit button, once its results have come in; a new record holds its buttons back
+    /// (ChallengeLevelCompleted.HaveNewRecord) until the child has opened the chest that comes in and closed it again.
     /// </summary>
-    static void LeaveCompleted()
+    public static void LeaveCompleted()
     {
+        Run.Until(() => ChallengeController.instance.challengeFinished, 30);
         var exit = UnityEngine.Object.FindObjectOfType<ChallengeLevelCompleted>().buttonExit.GetComponent<UnityEngine.UI.Button>();
         Run.Until(() => Reach.Takes(exit) || UnityEngine.Object.FindObjectOfType<ChallengeLevelCompletedTreasure>() != null);
         if (UnityEngine.Object.FindObjectOfType<ChallengeLevelCompletedTreasure>() is ChallengeLevelCompletedTreasure treasure)
@@ -137,7 +138,7 @@ public static class Play
             for (int tap = 0; tap < 2; tap++)
             {
                 Host.Run(30);
-                treasure.chest.GetComponent<UnityEngine.UI.Button>().Tap();
+                treasure.GetComponent<UnityEngine.UI.Button>().Tap();
             }
         }
         exit.Tap();

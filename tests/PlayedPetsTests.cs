@@ -8,6 +8,9 @@ using static Reach;
 
 public class PlayedPetsTests
 {
+    /// <summary>The child's way out where the challenge hides its exit button: the completed screen's exit, once it has come in.</summary>
+    static void LeaveCompleted() => Play.LeaveCompleted();
+
     // The dogs by size: a dog picked up and let go where it was (the order still wrong), then each dog out of its place
     // dragged onto the one whose place it takes (the engine's mouse hit on the dog, their bodies' collision) and let go.
     [Fact]
@@ -128,7 +131,7 @@ public class PlayedPetsTests
                 if (card.gameObject == null) return;
                 wrong = true;
                 card.gameObject.GetComponent<UnityEngine.UI.Button>().Tap();
-            });
+            }, exit: LeaveCompleted);
         }
     }
 
@@ -220,7 +223,7 @@ public class PlayedPetsTests
                 drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
                 Call(part, "OnTriggerEnter2D", box);
                 drag.OnPointerUp(null);
-            });
+            }, exit: LeaveCompleted);
         }
     }
 
@@ -260,7 +263,7 @@ public class PlayedPetsTests
                 var world = feed.m_feedPetWorld;
                 if (world == null || feed.blockInteraction || feed.obj3dPet.followObject != null || !world.food.gameObject.activeInHierarchy) return;
                 world.food.transform.position = world.scale.IsInCorrectFill() ? (Vector3)Get(world.food, "initialPosition") : new Vector3(0.1f, 0.2f, 0);
-            });
+            }, exit: LeaveCompleted);
         }
     }
 
@@ -304,6 +307,6 @@ public class PlayedPetsTests
             float angle = ((Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg - camera.eulerAngles.y) % 360 + 540) % 360 - 180;
             var offset = Mathf.Abs(angle) > 10 ? new Vector2(Mathf.Sign(angle), 0) : new Vector2(0, 1);
             joystick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = (Vector2)joystick.transform.position + offset * joystick.maxMovRadius });
-        }, posts: false, seconds: 120);
+        }, posts: false, seconds: 120, exit: LeaveCompleted);
     }
 }
