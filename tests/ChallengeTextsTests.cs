@@ -40,7 +40,7 @@ public class ChallengeTextsTests
     }
 
     // The texts on screen: UI texts, TextMesh Pro texts and 3D texts.
-    static IEnumerable<string> Shown() =>
+    internal static IEnumerable<string> Shown() =>
         Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text)
             .Concat(Object.FindObjectsOfType<TMPro.TMP_Text>().Select(t => t.text))
             .Concat(Object.FindObjectsOfType<TextMesh>().Select(t => t.text))

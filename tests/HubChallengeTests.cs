@@ -116,7 +116,7 @@ public class HubChallengeTests
         "LIN_VIS_Sort_Alpha", "LIN_VIS_Objects_Syllables_2", "LIN_VIS_Objects_Syllables_3", "LIN_VIS_Read_Words_GL_1",
         "LIN_VIS_Read_Description_Word_1", "LIN_VIS_Phonemic_Analysis_1", "LIN_VIS_Information_Integration_Cards_1", "LIN_VIS_Sound_Consonantal_Cards_1",
         "LIN_VIS_Vocal_Medial_Final_Filling_1", "LIN_VIS_Phonemic_Synthesis_1",
-        "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Phonemic_Integration_2", "LIN_VIS_Vowel_Sequence_1", "LIN_VIS_Underline_Word_1", "LIN_VIS_Riddle_1", "LIN_VIS_Use_Qualifying_Adjectives_Correctly",
+        "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Phonemic_Integration_2", "LIN_VIS_Underline_Word_1", "LIN_VIS_Riddle_1", "LIN_VIS_Use_Qualifying_Adjectives_Correctly",
         "LIN_VIS_Select_Demonstrative_Adjectives", "LIN_VIS_Replace_Subject_Personal_Pronoun", "LIN_MAT_Count_Syllables_1",
         "LIN_MAT_Count_Syllables_2", "LIN_MAT_Count_Syllables_3", "LIN_MAT_Count_Syllables_Filling_1",
         "LIN_MAT_Count_Syllables_Filling_2", "LIN_MAT_Count_Syllables_Filling_3", "LIN_VIS_Identify_Hiatus_Words",

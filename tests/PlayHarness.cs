@@ -97,7 +97,8 @@ public static class Play
     /// Opens a catalogue challenge from its card and plays it as a child does: after each frame, `touch` makes the child's
     /// next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; its exit
     /// button (or the child's way out that `exit` takes, where the challenge hides that button) then goes back to Main. Fails
-    /// on any exception on the way, and when it posts no attempt unless told.
+    /// on any exception on the way, when a text on screen shows the mark of a text not found, and when it posts no attempt
+    /// unless told.
     /// </summary>
     public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60, Action exit = null)
     {
@@ -106,12 +107,15 @@ public static class Play
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(Activity(slug), true);
         Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation", 30);
         var end = DateTime.Now.AddSeconds(seconds);
+        var notFound = new SortedSet<string>();
         while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && DateTime.Now < end)
         {
             Host.Frame();
+            notFound.UnionWith(ChallengeTextsTests.Shown().Where(t => t.Contains("<NF")));
             touch();
         }
         exceptions.None();
+        Assert.True(notFound.Count == 0, slug + " shows:\n" + string.Join("\n", notFound));
         Assert.True(ChallengeController.instance.finishChallenge, slug + " did not finish");
         Leave(before, posts, exit);
         exceptions.None();

@@ -23,16 +23,21 @@ public class PlayedSyllablesTests
     }
 
     // The syllabic manipulation's, the phonemic integration's, the vowel sequence's and the objects' syllables' cards (the word
-    // left, the word heard, the word with the same vowels, the word a syllable and an object make).
+    // left, the word heard, the word with the same vowels, the word a syllable and an object make). The vowel sequence pairs
+    // its words by the vowels of their Spanish names (Challenge_LIN_VIS_Vowel_Sequence_1.cs:128-146): Spanish only.
     [Fact]
     public void TheCardChallengesPlayToTheirEnd()
     {
         Play.FreshDevice("syllable-cards");
         Play.ParentInMain();
 
-        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Vowel_Sequence_1",
-                                     "LIN_VIS_Objects_Syllables_1" })
+        foreach (var slug in new[] { "LIN_VIS_Manipulation_Sylabic_1", "LIN_VIS_Phonemic_Integration_1", "LIN_VIS_Objects_Syllables_1" })
             Play.ToTheEnd(slug, WrongThenRightCards());
+
+        Play.FreshDevice("vowel-sequence");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Vowel_Sequence_1").EnableForLanguage("EN"));
+        Play.ToTheEnd("LIN_VIS_Vowel_Sequence_1", WrongThenRightCards());
     }
 
     // The syllable filling: each syllable's circle rubbed in turn (a rub on another circle first), the pointer moving over it.
