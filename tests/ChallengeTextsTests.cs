@@ -39,10 +39,15 @@ public class ChallengeTextsTests
         }
     }
 
-    // The texts on screen: UI texts, TextMesh Pro texts and 3D texts.
+    // The texts on screen: UI texts, TextMesh Pro texts and 3D texts (one pass over the scenes, as Play.ToTheEnd reads them each
+    // frame).
     internal static IEnumerable<string> Shown() =>
-        Object.FindObjectsOfType<UnityEngine.UI.Text>().Select(t => t.text)
-            .Concat(Object.FindObjectsOfType<TMPro.TMP_Text>().Select(t => t.text))
-            .Concat(Object.FindObjectsOfType<TextMesh>().Select(t => t.text))
+        Object.FindObjectsOfType<Component>().Select(c => c switch
+            {
+                UnityEngine.UI.Text t => t.text,
+                TMPro.TMP_Text t => t.text,
+                TextMesh t => t.text,
+                _ => null
+            })
             .Where(t => !string.IsNullOrEmpty(t));
 }
