@@ -293,8 +293,7 @@ public class Challenge_LIN_VIS_Initial_Consonant_Timer_1: Challenge
         List<CanvasGroup> canvasGroupsFade = new List<CanvasGroup>();
 
 
-        // This index runs before the finish check. After the last level, currentLevel equals the
-        // array length, so the lookup is out of range.
+        if (ChallengeController.instance.finishChallenge) yield break;
         int timeRequired = challengeLevelsOptions[currentLevel].timeToPlay;
 
         if (!ChallengeController.instance.finishChallenge)

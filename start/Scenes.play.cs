@@ -1572,7 +1572,7 @@ public static partial class Scenes
                 return pet;
             case "Prefabs/Challenges/CanvasChallengeLevelCompleted":
                 // The level-completed canvas: its level ring with the activity's logo, the continue module, and its
-                // "play again" button.
+                // "play again" and exit buttons.
                 var canvas = Template("CanvasChallengeLevelCompleted", "ChallengeLevelCompleted", "continueChallenge", "coinsIndicator");
                 canvas.AddComponent<Canvas>();
                 var ring = Child(canvas, "RadialProgressBar");
@@ -1585,6 +1585,16 @@ public static partial class Scenes
                 // Its texts: the coins won, the time played and the best time.
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
+                completed.buttonExit.AddComponent<Button>().onClick.AddListener(completed.ExitChallenge);
+                // A new record's treasure: a chest, with its two sounds and its animator, that the child taps open and taps
+                // again to close.
+                UnityEngine.Object.DestroyImmediate(completed.canvasTreasure);
+                completed.canvasTreasure = Template("CanvasChallengeLevelCompletedTreasure", "ChallengeLevelCompletedTreasure");
+                foreach (var part in new[] { typeof(Canvas), typeof(AudioSource), typeof(AudioSource), typeof(Animator) }) completed.canvasTreasure.AddComponent(part);
+                var treasure = completed.canvasTreasure.GetComponent<ChallengeLevelCompletedTreasure>();
+                treasure.textBonusTime.AddComponent<Text>();
+                treasure.textBonusTime.AddComponent<CanvasGroup>();
+                completed.canvasTreasure.AddComponent<Button>().onClick.AddListener(treasure.OpenChest);
                 return canvas;
             case "Prefabs/UI/CanvasLevelBarRainbow":
                 // The rainbow level bar: a canvas whose bar copies its numbered button template (a rounded image with one

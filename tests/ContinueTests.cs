@@ -11,12 +11,14 @@ using Object = UnityEngine.Object;
 public class ContinueTests
 {
     // Dobble played to its completed screen without an exception.
-    static ChallengeLevelCompleted Completed()
+    // (the child waits `idle` frames before the first tap).
+    static ChallengeLevelCompleted Completed(int idle = 0)
     {
         ChallengeLevelCompleted completed = null;
         using var exceptions = new Exceptions();
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
+        Host.Run(idle);
         var game = Challenge_LIN_VIS_Dobble_1.instance;
         Run.Until(() =>
         {
@@ -43,6 +45,29 @@ public class ContinueTests
         Assert.Equal(new[] { "Loader", "Challenge_LIN_VIS_Dobble_1" }, Play.Loaded);
         Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
         Assert.False(ChallengeController.instance.finishChallenge);
+    }
+
+    // Played again faster (from Main, after a slow first play), the completed screen shows the new record's bar and
+    // ring, then the treasure, which the child taps open and closed, back to the screen and its buttons.
+    [Fact]
+    public void AFasterReplayShowsItsRecord()
+    {
+        Play.FreshDevice("record");
+        Play.ParentInMain();
+        Completed(idle: 900).buttonExit.GetComponent<Button>().onClick.Invoke();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main", 30);
+        Host.Frame();
+        using var exceptions = new Exceptions();
+        var completed = Completed();
+        Run.Until(() => completed.newRecordBar.activeSelf && completed.newRecordRing.activeSelf, 10);
+        Run.Until(() => Object.FindObjectOfType<ChallengeLevelCompletedTreasure>() != null, 10);
+        Host.Frame();
+        var chest = Object.FindObjectOfType<ChallengeLevelCompletedTreasure>().GetComponent<Button>();
+        chest.onClick.Invoke();
+        Host.Run(30);
+        chest.onClick.Invoke();
+        Run.Until(() => completed.GetComponent<Canvas>().enabled && completed.buttonExit.GetComponent<Button>().enabled, 10);
+        exceptions.None();
     }
 
     // The parents' menu continue switch (shown outside the workbooks' mode) holds for the workbooks: with it off, the completed

@@ -349,6 +349,11 @@ public class PlayedSoundsTests
                 var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == wrong);
                 wrong |= card != null;
                 card?.OnPointerDown(null);
+            }, exit: () =>
+            {
+                // The child leaves from the completed screen once it is in (after the level's celebration).
+                Host.Run(180);
+                ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             });
         }
     }
