@@ -58,8 +58,30 @@ public static partial class Scenes
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
             roots.Add(ChallengeParts(challenge));
+            if (challenge is Challenge_LIN_VIS_2_Space)
+            {
+                // The space letters' game is the scene's main camera, which turns with the device: a letter is picked where it
+                // aims. Its letters lie in a space of their own; the letter's name is heard from Sounds/NameLetterInSpace,
+                // where a touched letter finds it.
+                var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+                camera.SetActive(false);
+                roots.Add(camera);
+                camera.AddComponent<CameraGyroscope>();
+                var game = (SpaceLetters)Add(camera, "SpaceLetters");
+                game.cam = camera.GetComponent<Camera>();
+                game.camera3D = camera;
+                game.mySpace = new GameObject("Space");
+                game.mySpace.SetActive(false);
+                roots.Add(game.mySpace);
+                var sounds = new GameObject("Sounds");
+                sounds.SetActive(false);
+                roots.Add(sounds);
+                game.nameLetterInSpace = Child(sounds, "NameLetterInSpace").AddComponent<AudioSource>();
+                Serialized(game, 0);
+                Objects(game, ChallengeObjects["SpaceLetters"]);
+            }
             // An option grid's row and card prefabs: a card is a button drawn as an image (tinted when the grid colours its cards).
-            foreach (var grid in roots[0].GetComponentsInChildren<UIGridGeneric>(true))
+            foreach (var grid in roots.SelectMany(r => r.GetComponentsInChildren<UIGridGeneric>(true)))
             {
                 UnityEngine.Object.DestroyImmediate(grid.rowPrefab);
                 grid.rowPrefab = Template("Row");
@@ -207,28 +229,6 @@ public static partial class Scenes
             }
             // The alphabet spiral's Play button starts a new ride.
             if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
-            if (challenge is Challenge_LIN_VIS_2_Space)
-            {
-                // The space letters' game is the scene's main camera, which turns with the device: a letter is picked where it
-                // aims. Its letters lie in a space of their own; the letter's name is heard from Sounds/NameLetterInSpace,
-                // where a touched letter finds it.
-                var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
-                camera.SetActive(false);
-                roots.Add(camera);
-                camera.AddComponent<CameraGyroscope>();
-                var game = (SpaceLetters)Add(camera, "SpaceLetters");
-                game.cam = camera.GetComponent<Camera>();
-                game.camera3D = camera;
-                game.mySpace = new GameObject("Space");
-                game.mySpace.SetActive(false);
-                roots.Add(game.mySpace);
-                var sounds = new GameObject("Sounds");
-                sounds.SetActive(false);
-                roots.Add(sounds);
-                game.nameLetterInSpace = Child(sounds, "NameLetterInSpace").AddComponent<AudioSource>();
-                Serialized(game, 0);
-                Objects(game, ChallengeObjects["SpaceLetters"]);
-            }
             // The letter sequence cards' sound of a right letter placed (a blank clip).
             if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards) sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
             // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).

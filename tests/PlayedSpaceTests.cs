@@ -22,30 +22,75 @@ public class PlayedSpaceTests
         Host.FrameStep = 1f;
         try
         {
-            bool wrong = false;
-            Play.ToTheEnd("LIN_VIS_2_Space", () =>
-            {
-                var game = Object.FindObjectOfType<SpaceLetters>();
-                var word = game == null ? null : (string)Field(game, "wordInSpace");
-                int at = word == null ? 0 : (int)Field(game, "char_idx");
-                if (word == null || at >= word.Length) return;
-                wrong |= (bool)Field(game, "wo");
-                var letters = Object.FindObjectsOfType<SpaceLetter>().Where(l => !l.taken).ToArray();
-                var letter = letters.FirstOrDefault(l => (l.id == word[at]) == wrong);
-                if (letter == null) return;
-                // The device's attitude that turns the camera (CameraGyroscope) to look just beside the letter, away from its
-                // nearest neighbour.
-                var aim = letter.transform.position.normalized;
-                var near = letters.Where(l => l != letter).OrderByDescending(l => Vector3.Dot(aim, l.transform.position.normalized)).First().transform.position.normalized;
-                aim = (aim + (aim - near - Vector3.Dot(aim - near, aim) * aim).normalized * 0.002f).normalized;
-                var look = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.LookRotation(aim);
-                Input.gyro.attitude = new Quaternion(look.x, look.y, -look.z, -look.w);
-            });
+            Play.ToTheEnd("LIN_VIS_2_Space", Aim());
         }
         finally
         {
             Host.FrameStep = step;
             Input.gyro.attitude = Quaternion.identity;
         }
+    }
+
+    // In a book's mode (the Spanish trial's books tab, whose card opens TLN2's LettersSpace activity): the child picks the
+    // words of a letter in its grid, then aims at their letters; the trial posts no attempt.
+    [Fact]
+    public void TheSpaceLettersPlayTheirWordsModeInABooksMode()
+    {
+        Play.FreshDevice("space-books");
+        Play.TrialInMain("ES");
+        using var exceptions = new Exceptions();
+        int before = Servers.Server.Requests.Count;
+        var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
+        windows.ShowWindowsAccessActivities();
+        Host.Frame();
+        Play.Cards(windows.contentScrollBooks).First(c => c.info.slugActivity == "LIN_VIS_2_Space").GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_2_Space" && Object.FindObjectOfType<UIGridGenericCard>() != null, 30);
+        Assert.False(DataController.instance.IsNormalMode());
+        Object.FindObjectsOfType<UIGridGenericCard>().First(c => c.idAC == "Magic").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        float step = Host.FrameStep;
+        Host.FrameStep = 1f;
+        try
+        {
+            var aim = Aim();
+            var end = System.DateTime.Now.AddSeconds(60);
+            while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && System.DateTime.Now < end)
+            {
+                Host.Frame();
+                aim();
+            }
+        }
+        finally
+        {
+            Host.FrameStep = step;
+            Input.gyro.attitude = Quaternion.identity;
+        }
+        exceptions.None();
+        Assert.True(ChallengeController.instance.finishChallenge);
+        Play.Leave(before, posts: false);
+        exceptions.None();
+    }
+
+    // The child's aim: the device turned so that the camera looks just beside a letter of the word heard (a wrong letter first).
+    static System.Action Aim()
+    {
+        bool wrong = false;
+        return () =>
+        {
+            var game = Object.FindObjectOfType<SpaceLetters>();
+            var word = game == null ? null : (string)Field(game, "wordInSpace");
+            int at = word == null ? 0 : (int)Field(game, "char_idx");
+            if (word == null || at >= word.Length) return;
+            wrong |= (bool)Field(game, "wo");
+            var letters = Object.FindObjectsOfType<SpaceLetter>().Where(l => !l.taken).ToArray();
+            var letter = letters.FirstOrDefault(l => (l.id == word[at]) == wrong);
+            if (letter == null) return;
+            // The device's attitude that turns the camera (CameraGyroscope) to look just beside the letter, away from its
+            // nearest neighbour.
+            var aim = letter.transform.position.normalized;
+            var near = letters.Where(l => l != letter).OrderByDescending(l => Vector3.Dot(aim, l.transform.position.normalized)).First().transform.position.normalized;
+            aim = (aim + (aim - near - Vector3.Dot(aim - near, aim) * aim).normalized * 0.002f).normalized;
+            var look = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.LookRotation(aim);
+            Input.gyro.attitude = new Quaternion(look.x, look.y, -look.z, -look.w);
+        };
     }
 }
