@@ -494,6 +494,9 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The syllables' colouring's third scene: the class of the second with the third activity's inspector values.
+            if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 third && scene.EndsWith("_3"))
+                (third.challengeSlug, third.instructionSlug, third.acSlug) = ("LIN_VIS_Coloring_Syllables_3", "companion_coloring_syllables_3_intro", "UAC_SOSC3");
             // The cursive letters' uppercase scene traces the capitals.
             if (challenge is Challenge_KIN_LIN_Cursive_Letters_Lower cursive && scene.EndsWith("_Upper")) cursive.typeCursiveLetter = CURSIVE_LETTER.UPPER;
             // The cursive letters' picker: its letter button (drawn with the letter's picture) waits hidden.
@@ -1235,7 +1238,6 @@ public static partial class Scenes
     }
 
     // The challenge scenes that LoadChallengeScene names after a scene, not after the class the activity runs: scene -> class.
-    // (Challenge_LIN_VIS_Coloring_Syllables_3 has no class of its own in src; README.)
     static readonly Dictionary<string, string> ChallengeClasses = new Dictionary<string, string>
     {
         ["Challenge_INTER_LIN_1_Magic_Words_Level_1_A"] = "Challenge_INTER_LIN_1_Magic_Words",
@@ -1258,6 +1260,7 @@ public static partial class Scenes
         // Activities that reach their scene by their own slug (LoadChallengeScene's default), run by the class of their first.
         ["Challenge_KIN_VIS_Runner_Pets_2"] = "Challenge_KIN_VIS_Runner_Pets_1",
         ["Challenge_VIS_NAT_Feed_Pet_2"] = "Challenge_VIS_NAT_Feed_Pet_1",
+        ["Challenge_LIN_VIS_Coloring_Syllables_3"] = "Challenge_LIN_VIS_Coloring_Syllables_2",
         ["Challenge_VIS_NAT_Pet_Take_Care_2"] = "Challenge_VIS_NAT_Pet_Take_Care_1",
         ["Challenge_INTER_VIS_Home_Care_2"] = "Challenge_INTER_VIS_Home_Care_1",
         ["Challenge_VIS_NAT_Stickers_Histories_2"] = "Challenge_VIS_NAT_Stickers_Histories_1",

@@ -325,50 +325,56 @@ public class PlayedSyllablesTests
         }
     }
 
-    // The syllables' colouring with a grid: a picture of the grid, then each picture of its level (those with as many
-    // syllables): a wrong number's colour, the right one, the drawing painted. Its code never finishes the challenge: after
-    // the level it shows its grid again (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301), and the child leaves from there.
+    // The syllables' colouring with a grid, the second and the third (whose scene runs the second's class on its own
+    // activity): a picture of the grid, then each picture of its level (those with as many syllables): a wrong number's
+    // colour, the right one, the drawing painted; the answers go to the activity's own card. Its code never finishes the
+    // challenge: after the level it shows its grid again (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301), and the child
+    // leaves from there.
     [Fact]
     public void TheSyllablesColouringWithAGridPlaysItsPictures()
     {
         Play.FreshDevice("colouring-grid");
         Play.ParentInMain();
-
-        using var exceptions = new Exceptions();
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Coloring_Syllables_2"), true);
-        Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>() is var c && c != null && (bool)Get(c, "onGrid"), 30);
-        var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>();
-        Object.FindObjectsOfType<UIGridGenericCard>().First(g => g.GetComponent<UnityEngine.UI.Button>().interactable).Select();
-
-        bool wrong = true;
-        int step = 0, pictures = 0;
-        var end = System.DateTime.Now.AddSeconds(60);
-        while (!(bool)Get(colouring, "onGrid") && exceptions.All.Count == 0 && System.DateTime.Now < end)
+        foreach (var (slug, card) in new[] { ("LIN_VIS_Coloring_Syllables_2", "UAC_SOSC2"), ("LIN_VIS_Coloring_Syllables_3", "UAC_SOSC3") })
         {
-            Host.Frame();
-            var drawing = colouring.fillView;
-            if (typeof(DDrawer).GetField("state", Fields).GetValue(drawing) != null)
-            {
-                var area = SceneUtils.ComputeScreenRect(drawing.canvas_rt);
-                Input.SetMousePosition(new Vector3(area.x + area.width * (step % 20 + 0.5f) / 20, area.y + area.height * (step / 20 % 20 + 0.5f) / 20));
-                Input.SetMouseButton(0, step++ > 0);
-                continue;
-            }
-            if (step > 0) pictures++;
-            step = 0;
-            Input.SetMouseButton(0, false);
-            if (!colouring.colorItemContainer.gameObject.activeInHierarchy || (bool)Get(colouring, "evaluatingColor")) continue;
-            var colour = colouring.colorItemContainer.GetComponentsInChildren<InteractiveElement>()
-                .FirstOrDefault(e => (e.onClick == colouring.OnCorrectColorSelect) != wrong);
-            wrong = !wrong;
-            colour?.OnTouch();
-        }
-        exceptions.None();
-        Assert.True((bool)Get(colouring, "onGrid"), "the colouring did not go back to its grid");
-        Assert.Equal(((string[])Get(colouring, "levelObjects")).Length, pictures);
+            using var exceptions = new Exceptions();
+            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>() is var c && c != null && (bool)Get(c, "onGrid"), 30);
+            var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>();
+            Object.FindObjectsOfType<UIGridGenericCard>().First(g => g.GetComponent<UnityEngine.UI.Button>().interactable).Select();
 
-        Play.Leave(0, posts: false);
-        exceptions.None();
+            bool wrong = true;
+            int step = 0, pictures = 0;
+            var end = System.DateTime.Now.AddSeconds(60);
+            while (!(bool)Get(colouring, "onGrid") && exceptions.All.Count == 0 && System.DateTime.Now < end)
+            {
+                Host.Frame();
+                var drawing = colouring.fillView;
+                if (typeof(DDrawer).GetField("state", Fields).GetValue(drawing) != null)
+                {
+                    var area = SceneUtils.ComputeScreenRect(drawing.canvas_rt);
+                    Input.SetMousePosition(new Vector3(area.x + area.width * (step % 20 + 0.5f) / 20, area.y + area.height * (step / 20 % 20 + 0.5f) / 20));
+                    Input.SetMouseButton(0, step++ > 0);
+                    continue;
+                }
+                if (step > 0) pictures++;
+                step = 0;
+                Input.SetMouseButton(0, false);
+                if (!colouring.colorItemContainer.gameObject.activeInHierarchy || (bool)Get(colouring, "evaluatingColor")) continue;
+                var colour = colouring.colorItemContainer.GetComponentsInChildren<InteractiveElement>()
+                    .FirstOrDefault(e => (e.onClick == colouring.OnCorrectColorSelect) != wrong);
+                wrong = !wrong;
+                colour?.OnTouch();
+            }
+            exceptions.None();
+            Assert.True((bool)Get(colouring, "onGrid"), slug + " did not go back to its grid");
+            var objects = (string[])Get(colouring, "levelObjects");
+            Assert.Equal(objects.Length, pictures);
+            Assert.Equal(objects.OrderBy(o => o), ChallengeController.instance.GetUniqueAchievementCard(card).questionsCard.Select(q => q.questionPlayed).OrderBy(o => o));
+
+            Play.Leave(0, posts: false);
+            exceptions.None();
+        }
     }
 
     // The letter cards, from the catalogue in the cubes' mode (a word starting with the letter): a wrong card, then each
