@@ -312,7 +312,8 @@ public static partial class Scenes
         // The pets' vet: its room.
         ["challenges/vis_nat_pet_take_care_1/world_3d_vet.prefab"] = "",
         // The pets' feeding world: the food bag that pours, the scale that it fills, the ball, and what shows in its second phase.
-        ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World",
+        // The pets' feeding's world; its ball, which the child throws, is a body.
+        ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World; ball: Rigidbody",
         // The pets' bath: its world's shower, a particle system that the challenge finds by name.
         ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",
         ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",

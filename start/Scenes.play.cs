@@ -751,6 +751,10 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(feed.m_feedPetWorld.gameObject);
                 feed.obj3dPet = null;
                 feed.m_feedPetWorld = null;
+                // Its 3D camera is the scene's main camera, which the bag's and ball's drags go through; it stands back from the
+                // world (made at the origin) and a little above it, looking on: a place the repository does not name.
+                feed.camera3D.tag = "MainCamera";
+                feed.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
             }
             // The vet's part names are dragged: let go, each is judged where it lies.
             if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)

@@ -231,8 +231,10 @@ public class PlayedPetsTests
     }
 
     // The pet's feeding (the dog's and the cat's): past the introduction's continue, each round's foods (a first tap (the
-    // engine's mouse hit) names a food, a second answers it): a wrong one, then the right one; then the food bag dragged over
-    // the bowl until the scale shows the right amount, and lifted away. The completed screen's exit, once it has come in.
+    // engine's mouse hit) names a food, a second answers it): a wrong one, then the right one; then the ball thrown, and while
+    // the pet runs after it (the bag takes a drag only then, Feed_Pet_Food.cs:81-115), the bag dragged (the engine's mouse
+    // messages, through the main camera) over the bowl until the scale shows the right amount, and let go. The completed
+    // screen's exit, once it has come in.
     [Fact]
     public void ThePetsFeedingPlaysToItsEnd()
     {
@@ -242,6 +244,7 @@ public class PlayedPetsTests
         {
             bool wrong = false;
             var answered = new System.Collections.Generic.HashSet<Feed_Pet_Food_Option>();
+            Component dragging = null;
             Play.ToTheEnd(slug, () =>
             {
                 var feed = Challenge_VIS_NAT_Feed_Pet_1.instance;
@@ -262,10 +265,27 @@ public class PlayedPetsTests
                     else answered.Add(option);
                     return;
                 }
-                // The bag poured over the bowl (where the child's drag puts it) until the amount is right, then lifted away.
+                // The ball thrown (pressed, dragged away, let go), and while the pet runs after it, the bag dragged over the bowl
+                // until the amount is right, then let go.
                 var world = feed.m_feedPetWorld;
-                if (world == null || feed.blockInteraction || feed.obj3dPet.followObject != null || !world.food.gameObject.activeInHierarchy) return;
-                world.food.transform.position = world.scale.IsInCorrectFill() ? (Vector3)Get(world.food, "initialPosition") : new Vector3(0.1f, 0.2f, 0);
+                if (world == null || feed.blockInteraction || !world.food.gameObject.activeInHierarchy) return;
+                var thrown = feed.obj3dPet.followObject == world.ball.transform;
+                var dragged = thrown ? (Component)world.food : world.ball;
+                if (dragging == null && world.scale.IsInCorrectFill()) return;
+                if (dragging == null)
+                {
+                    Input.SetMousePosition(Camera.main.WorldToScreenPoint(dragged.transform.position));
+                    Call(dragged, "OnMouseDown");
+                    dragging = dragged;
+                    return;
+                }
+                Input.SetMousePosition(Camera.main.WorldToScreenPoint(thrown ? new Vector3(0.1f, 0.2f, 0) : dragged.transform.position + new Vector3(0, 0.5f, 1)));
+                Call(dragging, "OnMouseDrag");
+                if (dragging == world.ball || world.scale.IsInCorrectFill())
+                {
+                    Call(dragging, "OnMouseUp");
+                    dragging = null;
+                }
             }, exit: LeaveCompleted);
         }
     }
