@@ -77,19 +77,26 @@ public class PlayedPetsTests
 
     // The colour mixer: a bucket whose colour is not in the mix dragged onto the empty bucket's first place (entering its
     // trigger) and let go, then the two colours of the mix, one on each place; in each round's minigame, the shapes of the
-    // mixed colour tapped (the engine's mouse hit).
+    // mixed colour tapped as they come (the engine's mouse hit).
     [Fact]
     public void TheColourMixerPlaysToItsEnd()
     {
         Play.FreshDevice("colour-mixer");
         Play.ParentInMain();
         bool wrong = false;
+        int tapped = 0;
         Play.ToTheEnd("VIS_MAT_Color_Mixer_1", () =>
         {
             var mixer = Challenge_VIS_MAT_Color_Mixer.instance;
-            if (mixer == null || mixer.blockInteraction) return;
+            if (mixer == null) return;
             var color = (Colormix.ColorObject)Get(mixer, "currentColor");
-            foreach (var shape in Object.FindObjectsOfType<VIS_MAT_MovingObj>().Where(o => o.colorObject == color)) Call(shape, "OnMouseDown");
+            // (The minigame runs while the buckets take no drag; a tap meets a shape's collider.)
+            foreach (var shape in Object.FindObjectsOfType<VIS_MAT_MovingObj>().Where(o => o.colorObject == color && o.GetComponent<Collider>() != null))
+            {
+                Call(shape, "OnMouseDown");
+                tapped++;
+            }
+            if (mixer.blockInteraction) return;
             var mix = color?.GetMix().Select(c => c.ToString()).ToArray();
             var buckets = Object.FindObjectsOfType<VIS_MAT_BucketDrag>().Where(b => b.GetComponent<BoxCollider2D>().enabled && b.colorObj != null).ToArray();
             var bucket = buckets.FirstOrDefault(b => mix.Contains(b.colorObj.GetColorName(true)) == wrong);
@@ -99,6 +106,7 @@ public class PlayedPetsTests
             bucket.OnTriggerEnter2D(mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB);
             bucket.OnPointerUp(null);
         });
+        Assert.True(tapped >= 3, "shapes tapped: " + tapped);
     }
 
     // The pet's home care (the dog's and the cat's) and its bath: past the introduction's continue, each round's option cards
