@@ -744,6 +744,13 @@ public static partial class Scenes
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
+            // The step drawing's number cards' looks (blank art) and its sounds of a right and of a wrong number (blank clips).
+            if (challenge is Challenge_VIS_MAT_Step_Drawing_1 stepDrawing)
+            {
+                stepDrawing.numberCardVariations = Sprites(1).ToArray();
+                stepDrawing.rightAudio.clip = new AudioClip { name = "card_success" };
+                stepDrawing.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+            }
             // The pets' feeding: its pet and its feeding world are the code's to make (the scene leaves them unset).
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 feed)
             {
@@ -1035,6 +1042,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Select_Words_J_1"] = "image: AudioSource",
         ["Challenge_LIN_VIS_Select_Image_Article_1"] = "text: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Read_Words_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        // The step drawing's object's picture, its shape (its picture and name) and number card (a card with its number), laid out by the cards' grid.
+        ["Challenge_VIS_MAT_Step_Drawing_1"] = "imageViewImage: Image; =shapeViewPrefab/ImageObject: Image; =shapeViewPrefab/Name: Text; =numberCardPrefab: ChallengeCard Animator; " +
+            "=numberCardPrefab/Number: Text; numberCardsContainer: StaticGridLayout",
         ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: inactive LVRW_DR1_Block; prefabBlock/..: VerticalLayoutGroup; prefabBlock/btnTrue: Image; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse: Image; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
         ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Read_Words_GL_1"] = "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",

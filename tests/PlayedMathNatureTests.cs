@@ -605,4 +605,49 @@ public class PlayedMathNatureTests
             if (robot.actionButton.enabled && (bool)Get(machine, "gameRunning") && !machine.aEnv.isPlaying) robot.actionButton.onClick.Invoke();
         }, seconds: 180);
     }
+    // The step drawing: the object of its grid (SceneData/Challenge_VIS_MAT_Step_Drawing_1.json: a house, its steps in its
+    // bundle); no materials first, then yes; each step's stroke, shown, answered "not drawn" once, then "drawn"; each step's
+    // shape's sides: a wrong number, then the right one. After its last step it goes back to its grid (it never finishes,
+    // Challenge_VIS_MAT_Step_Drawing_1.cs:735-746); the child leaves from there.
+    [Fact]
+    public void TheStepDrawingGoesThroughItsObjectsSteps()
+    {
+        Play.FreshDevice("step-drawing");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        int before = Servers.Server.Requests.Count;
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("VIS_MAT_Step_Drawing_1"), true);
+        Run.Until(() => Object.FindObjectsOfType<CalbenixStepDrawingItem>().Any(i => i.OnSelect != null), 30);
+        var drawing = Object.FindObjectOfType<Challenge_VIS_MAT_Step_Drawing_1>();
+        Object.FindObjectsOfType<CalbenixStepDrawingItem>().Single(i => i.OnSelect != null).Touch();
+        bool noMaterials = false, notDrawn = false, wrongSides = false;
+        int steps = 0;
+        var end = System.DateTime.Now.AddSeconds(60);
+        while (!((int)Get(drawing, "lineIndex") == drawing.objects[0].steps.Length && !drawing.canvasView.activeSelf) && exceptions.All.Count == 0 && System.DateTime.Now < end)
+        {
+            Host.Frame();
+            if (Time.frameCount % 10 != 0 || Get(drawing, "qCR") != null) continue;
+            if (drawing.materialView.activeInHierarchy && !(bool)Get(drawing, "hasMaterials"))
+            {
+                if (noMaterials) drawing.OnMaterialsYes(); else drawing.OnMaterialsNo();
+                noMaterials = true;
+            }
+            else if (drawing.strokeQuestionContainer.activeInHierarchy)
+            {
+                if (notDrawn) { drawing.OnStrokeDrawn(); steps++; } else drawing.OnStrokeNotDrawn();
+                notDrawn = true;
+            }
+            else if (drawing.shapeQuestionView.activeInHierarchy &&
+                     drawing.numberCardsContainer.GetComponentsInChildren<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == wrongSides) is ChallengeCard card)
+            {
+                card.OnPointerDown(null);
+                wrongSides = true;
+            }
+        }
+        exceptions.None();
+        Assert.Equal(2, steps);
+        Assert.True(wrongSides && noMaterials, "no wrong answer");
+        Play.Leave(before);
+        exceptions.None();
+    }
 }
