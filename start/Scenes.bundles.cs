@@ -327,6 +327,14 @@ public static partial class Scenes
         // The pets' bath: its world's shower, a particle system that the challenge finds by name.
         ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",
         ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",
+        // The clay's grid row and model card, its models (the steps of their parts), a clay stick and its touch's sparkle.
+        ["challenges/kin_vis_modeling_clay_1/prefabs/rowselector.prefab"] = "",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/uicalbenixitemgridoptionmodeling.prefab"] = ": UICalbenixItemGridOptionModeling",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/claysticks/clay_apla1.prefab"] = ": MeshRenderer",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/particles/clayhighlight.prefab"] = ": ParticleSystem",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/experiences/ladybug.prefab"] = ": ClayExperienceSteps",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/experiences/snail.prefab"] = ": ClayExperienceSteps",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/experiences/bee.prefab"] = ": ClayExperienceSteps",
         ["challenges/vis_mat_step_drawing_1/prefabs/uicalbenixitemgridstepdrawing.prefab"] = ": CanvasGroup CalbenixStepDrawingItem",
         // The kitchens' table, whose plate takes the plate of foods.
         ["challenges/lin_kin_kitchen_words_diphthongs_1/prefabs/kitchen.prefab"] = "Table/plate",

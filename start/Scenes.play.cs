@@ -751,6 +751,9 @@ public static partial class Scenes
                 stepDrawing.rightAudio.clip = new AudioClip { name = "card_success" };
                 stepDrawing.wrongAudio.clip = new AudioClip { name = "card_wrong" };
             }
+            // The clay's buttons' sounds (blank clips): the start's and a step's.
+            if (challenge is Challenge_KIN_VIS_Modeling_Clay_1 clay)
+                clay.audioClips = new List<AudioClip> { new AudioClip { name = "button_start" }, new AudioClip { name = "button_step" } };
             // The pets' feeding: its pet and its feeding world are the code's to make (the scene leaves them unset).
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 feed)
             {
@@ -1042,6 +1045,8 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Select_Words_J_1"] = "image: AudioSource",
         ["Challenge_LIN_VIS_Select_Image_Article_1"] = "text: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Read_Words_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        // The clay's tutorial's start button (its icon) and its finish window's button (its text).
+        ["Challenge_KIN_VIS_Modeling_Clay_1"] = "viewTutorial/btnStart/Icon: Image; windowsFinish/rectButton/Text: Text",
         // The step drawing's object's picture, its shape (its picture and name) and number card (a card with its number), laid out by the cards' grid.
         ["Challenge_VIS_MAT_Step_Drawing_1"] = "imageViewImage: Image; =shapeViewPrefab/ImageObject: Image; =shapeViewPrefab/Name: Text; =numberCardPrefab: ChallengeCard Animator; " +
             "=numberCardPrefab/Number: Text; numberCardsContainer: StaticGridLayout",
