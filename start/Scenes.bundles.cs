@@ -327,6 +327,9 @@ public static partial class Scenes
         // The pets' bath: its world's shower, a particle system that the challenge finds by name.
         ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",
         ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",
+        // The Magic Words' companion's room, by day and by night: its skies, its bed's covers and its lamp, which turns off.
+        ["challenges/inter_lin_1_magic_words/companionroom/challenge_interpersonal_room_day.prefab"] = RoomParts,
+        ["challenges/inter_lin_1_magic_words/companionroom/challenge_interpersonal_room_night.prefab"] = RoomParts,
         // The clay's grid row and model card, its models (the steps of their parts), a clay stick and its touch's sparkle.
         ["challenges/kin_vis_modeling_clay_1/prefabs/rowselector.prefab"] = "",
         ["challenges/kin_vis_modeling_clay_1/prefabs/uicalbenixitemgridoptionmodeling.prefab"] = ": UICalbenixItemGridOptionModeling",
@@ -408,6 +411,8 @@ public static partial class Scenes
     }
 
     /// <summary>A prefab of an AR experience or a challenge that BundleParts describes (its asset path in a bundle, or its Resources path).</summary>
+    const string RoomParts = "BG_Day; BG_Night; bed_mattress_cover_normal; bed_mattress_cover_sleeping; Lamp: Turnoffable";
+
     static GameObject BundlePrefab(string path)
     {
         var prefab = BuildBundlePrefab(path.StartsWith("assets/assetbundle/") ? path.Substring("assets/assetbundle/".Length) : path);

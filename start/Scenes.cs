@@ -132,7 +132,14 @@ public static partial class Scenes
                 break;
             default:
                 // A challenge scene carries the challenge class of its name, where the project has one (or the class that runs it, Scenes.play.cs).
-                if (scene.StartsWith("Challenge_")) Add(Root("Challenge"), ChallengeClasses.TryGetValue(scene, out var run) ? run : scene);
+                if (scene.StartsWith("Challenge_"))
+                {
+                    var challenge = Root("Challenge");
+                    Add(challenge, ChallengeClasses.TryGetValue(scene, out var run) ? run : scene);
+                    // A level scene of the Magic Words also carries its level's script and the parts that run its levels (Scenes.play.cs).
+                    if (MagicWordsLevels.TryGetValue(scene, out var level))
+                        foreach (var part in level.parts.Split(' ')) Add(challenge, part);
+                }
                 else Console.WriteLine($"[scenes] no entry for scene '{scene}'");
                 break;
         }

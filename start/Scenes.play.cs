@@ -53,11 +53,29 @@ public static partial class Scenes
             roots.Add(camera);
             Serialized(Add(Child(Child(camera, "Character"), "Companion"), "Speak"), 0);
         }
+        if (scene == "Challenge_Level_Completed")
+        {
+            // The level-completed scene that a LevelManager shows between the levels of a challenge played over scenes: the
+            // level-completed canvas in its scene form, its celebration camera and the companion who congratulates.
+            var completed = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Challenges/CanvasChallengeLevelCompleted")).GetComponent<ChallengeLevelCompleted>();
+            completed.fromScene = true;
+            completed.companion3D.AddComponent<AudioSource>();
+            foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(completed.companion3D, type), 0);
+            var celebration = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Challenges/CameraChallengeLevelCompletedWin3D"));
+            celebration.name = "CameraChallengeLevelCompletedWin3D";
+            foreach (var root in new[] { completed.gameObject, celebration })
+            {
+                root.SetActive(false);
+                roots.Add(root);
+            }
+            return;
+        }
         if (scene.StartsWith("Challenge_") && scene != "Challenge_Explanation")
         {
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
             roots.Add(ChallengeParts(challenge));
+            if (MagicWordsLevels.TryGetValue(scene, out var magicLevel)) MagicWordsLevel(challenge, magicLevel);
             if (challenge is Challenge_LIN_VIS_2_Space)
             {
                 // The space letters' game is the scene's main camera, which turns with the device: a letter is picked where it
@@ -1256,11 +1274,92 @@ public static partial class Scenes
         }
     }
 
+    // The Magic Words' level scenes that a book's mode plays (it opens level 3, ChallengeController.cs:908-913; the cubes'
+    // level 1 has no script in src): each carries its level's script, a LevelManager (its level of the six, the scene that
+    // follows) and an ActionManager, and the option it records (OptionInfo, on the magic word's card: inspector values the
+    // repository does not name); the question levels carry their answers.
+    static readonly Dictionary<string, (string parts, int level, string next, string option, string card, string wrong)> MagicWordsLevels =
+        new Dictionary<string, (string, int, string, string, string, string)>
+    {
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_3_A"] = ("Level3a LevelManager ActionManager OptionInfo", 3, "Challenge_INTER_LIN_1_Magic_Words_Level_3_B", "Let's share", "UAC_CCCO", null),
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_3_B"] = ("Level3b LevelManager ActionManager EventsManager SetAnimatorParameter", 4, "Challenge_INTER_LIN_1_Magic_Words_Level_4_D", "Excuse me", "UAC_RCCE", "Sorry"),
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_4_D"] = ("Level4d LevelManager ActionManager", 5, "", "Good night", "UAC_ABNC", "Good morning"),
+    };
+
+    static void MagicWordsLevel(Challenge challenge, (string parts, int level, string next, string option, string card, string wrong) magic)
+    {
+        var root = challenge.gameObject;
+        var manager = root.GetComponent<LevelManager>();
+        (manager.level, manager.levels, manager.tasks, manager.nextLevelScene) = (magic.level, 6, 1, magic.next);
+        // The scene's 3D camera is its main camera, standing back from the level's world (at the origin).
+        challenge.camera3D.tag = "MainCamera";
+        challenge.camera3D.transform.position = new Vector3(0, 1, -4);
+        // Its characters are animated, and so are its animated cards; the companions' voices are blank clips by language.
+        foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c is SetAnimatorParameter || c is PleiqMiniCharacter || c is WelvelorCharacter))
+            if (c.GetComponent<Animator>() == null) c.gameObject.AddComponent<Animator>();
+        foreach (var voices in root.GetComponentsInChildren<AudioManager>(true))
+        {
+            voices.gameObject.AddComponent<AudioSource>();
+            voices.audioClips = Enumerable.Range(0, 6).Select(i => new AudioArrayI18N
+            {
+                languages = new[] { "EN", "ES", "PT" }.Select(l => new AudioClipI18N { lang_code = l, clip = new AudioClip { name = "companion_voice_" + i } }).ToArray(),
+                onAudioClipFinish = new UnityEngine.Events.UnityEvent()
+            }).ToArray();
+        }
+        // A path the characters follow: one point ahead of them.
+        foreach (var f in SerializedFields(root.GetComponents<CLevel>().Single().GetType()).Where(f => f.FieldType == typeof(GameObject[]) && f.Name.Contains("path")))
+            f.SetValue(root.GetComponent<CLevel>(), new[] { Child(root, f.Name + "0") });
+        if (root.GetComponent<Level3a>() is Level3a stack)
+        {
+            // The cubes to stack (each with the collider a touch meets), left of the stacking point, and the four places of the stack.
+            stack.cube_set = Enumerable.Range(0, 4).Select(i =>
+            {
+                var cube = new GameObject("cube" + i, typeof(BoxCollider));
+                cube.transform.SetParent(root.transform, false);
+                cube.transform.position = new Vector3(-1.5f + i * 0.3f, 0, 0);
+                return cube;
+            }).ToArray();
+            stack.target_sec = Enumerable.Range(0, 4).Select(i => Child(root, "target" + i)).ToArray();
+            stack.cube_root.transform.position = new Vector3(1, 0, 0);
+            stack.cube_offset = new Vector3(0, 0.3f, 0);
+            stack.players = 2;
+        }
+        var option = root.GetComponent<OptionInfo>() ?? root.AddComponent<OptionInfo>();
+        (option.nameOption, option.idAchievementCard, option.optionCorrect) = (magic.option, magic.card, true);
+        if (magic.wrong == null) return;
+        // A question level's answers: the magic word that the level asks for and another; each records its option, and the right
+        // one answers the level's question.
+        var level = root.GetComponent<CLevel>();
+        foreach (var (word, right) in new[] { (magic.option, true), (magic.wrong, false) })
+        {
+            var answer = Child(root, "Answer " + word);
+            answer.AddComponent<Image>();
+            Child(answer, "Text").AddComponent<Text>().text = word;
+            var info = answer.AddComponent<OptionInfo>();
+            (info.nameOption, info.idAchievementCard, info.optionCorrect) = (word, magic.card, right);
+            var button = answer.AddComponent<Button>();
+            button.onClick.AddListener(() => info.ProcessOption(info));
+            if (right) button.onClick.AddListener(() => level.SendMessage("QuestionAnswered"));
+        }
+        // The second level's scene goes on once its characters have gone: its action 1 counts the task and loads the next level.
+        if (root.GetComponent<EventsManager>() is EventsManager events)
+        {
+            var next = new UnityEngine.Events.UnityEvent();
+            next.AddListener(root.GetComponent<ActionManager>().AddTaskCompleted);
+            next.AddListener(manager.LoadNextLevel);
+            (events.events, events.eventByAction, events.timesToInvokeEventAtSameIndex) =
+                (new[] { new UnityEngine.Events.UnityEvent(), next }, new[] { new EventByAction { actionIndex = 1, eventIndex = 1 } }, new int[0]);
+        }
+        if (level is Level4d room) (room.night, room.obtName) = (true, "Lamp");
+    }
+
     // The challenge scenes that LoadChallengeScene names after a scene, not after the class the activity runs: scene -> class.
     static readonly Dictionary<string, string> ChallengeClasses = new Dictionary<string, string>
     {
         ["Challenge_INTER_LIN_1_Magic_Words_Level_1_A"] = "Challenge_INTER_LIN_1_Magic_Words",
         ["Challenge_INTER_LIN_1_Magic_Words_Level_3_A"] = "Challenge_INTER_LIN_1_Magic_Words",
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_3_B"] = "Challenge_INTER_LIN_1_Magic_Words",
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_4_D"] = "Challenge_INTER_LIN_1_Magic_Words",
         ["Challenge_INTRA_LIN_1_Emotions_Lv_01_room"] = "Challenge_INTRA_LIN_1_Emotions",
         ["Challenge_KIN_LIN_Cursive_Letters_Upper"] = "Challenge_KIN_LIN_Cursive_Letters_Lower",
         ["Challenge_LIN_MAT_Count_Syllables_1"] = "Challenge_LIN_MAT_Count_Syllables",

@@ -27,4 +27,77 @@ public class PlayedBookCardsTests
         Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong));
         Assert.True(wrong.Value, "no wrong card was touched");
     }
+    // The Magic Words in BN3's mode (page 5's MagicWords hub opens its level 3, the cubes' level 1 having no script in src):
+    // the cubes stacked in turns with the companion (a cube touched in the companion's turn first, then the child's cubes
+    // dragged onto the stack, the engine's mouse messages), then each question level's magic word (the other word first),
+    // level after level through the level-completed scene, to the last one's completed screen; its exit goes back to Main.
+    [Fact]
+    public void TheMagicWordsPlayTheirLevelsInTheBooksMode()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXE-", System.DateTime.Today.AddYears(1)));
+        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "BN3").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
+        var settled = System.DateTime.Now.AddSeconds(1);
+        Run.Until(() => System.DateTime.Now > settled);
+        using var exceptions = new Exceptions();
+        int before = Servers.Server.Requests.Count;
+        Play.Marker(PleIQARController.CX_BN3.trackables[5].nameTrackable).SetStatus(Vuforia.TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => Object.FindObjectsOfType<HubButtonInfo>().Any(b => b.infoActivity.slugActivity == "INTER_LIN_1_Magic_Words"));
+        Object.FindObjectsOfType<HubButtonInfo>().First(b => b.infoActivity.slugActivity == "INTER_LIN_1_Magic_Words").SendMessage("OnMouseDown", null);
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_INTER_LIN_1_Magic_Words_Level_3_A", 30);
+
+        var scenes = new System.Collections.Generic.List<string>();
+        var answered = new System.Collections.Generic.HashSet<OptionInfo>();
+        bool badMoment = false;
+        Level3aCube dragged = null;
+        var end = System.DateTime.Now.AddSeconds(120);
+        while (!(ChallengeController.instance.finishChallenge && Object.FindObjectOfType<ChallengeLevelCompleted>() is { fromScene: true }) && exceptions.All.Count == 0 && System.DateTime.Now < end)
+        {
+            Host.Frame();
+            string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+            if (!scenes.Contains(scene)) scenes.Add(scene);
+            if (Time.frameCount % 10 != 0) continue;
+            if (Object.FindObjectOfType<Level3a>() is Level3a stack)
+            {
+                var cubes = Object.FindObjectsOfType<Level3aCube>().Where(c => !c.posed).ToArray();
+                if (dragged != null)
+                {
+                    // The finger moves onto the stack's next place; the cube snaps there.
+                    Input.SetMousePosition(Camera.main.WorldToScreenPoint(stack.ctarget));
+                    if (dragged.posed) dragged = null;
+                    continue;
+                }
+                var cube = cubes.FirstOrDefault();
+                if (cube == null) continue;
+                Input.SetMousePosition(Camera.main.WorldToScreenPoint(cube.transform.position));
+                if (stack.turn != 0 && !badMoment)
+                {
+                    cube.SendMessage("OnMouseDown");
+                    cube.SendMessage("OnMouseUp");
+                    badMoment = true;
+                }
+                else if (stack.turn == 0 && stack.your_turn.gameObject.activeSelf && badMoment)
+                {
+                    cube.SendMessage("OnMouseDown");
+                    dragged = cube;
+                }
+                continue;
+            }
+            var answer = Object.FindObjectsOfType<OptionInfo>().Where(o => o.GetComponent<UnityEngine.UI.Button>() != null && !answered.Contains(o))
+                .OrderBy(o => o.optionCorrect).FirstOrDefault();
+            if (answer == null) continue;
+            answered.Add(answer);
+            answer.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        }
+        exceptions.None();
+        Assert.True(badMoment);
+        Assert.Equal(new[] { "Challenge_INTER_LIN_1_Magic_Words_Level_3_A", "Loader", "Challenge_Level_Completed", "Challenge_INTER_LIN_1_Magic_Words_Level_3_B",
+            "Challenge_INTER_LIN_1_Magic_Words_Level_4_D" }, scenes);
+        Assert.Equal(4, answered.Count);
+        var completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
+        Host.Run(60);
+        Play.Leave(before, exit: completed.buttonExit.GetComponent<UnityEngine.UI.Button>().onClick.Invoke);
+        exceptions.None();
+    }
 }
