@@ -305,6 +305,16 @@ public static partial class Scenes
         ["challenges/vis_mat_color_mixer_1/bucket/bucket_paint.prefab"] = "Part0: MeshRenderer",
         ["challenges/vis_mat_color_mixer_1/gout/paint_gout.prefab"] = ": MeshRenderer",
         ["challenges/vis_mat_color_mixer_1/prefab/bucket.prefab"] = ": UI.RawImage BoxCollider2D VIS_MAT_BucketDrag",
+        // The minigame's shapes: drawn in the colour each is given, with the collider a tap meets.
+        ["challenges/vis_mat_color_mixer_1/prefab/box.prefab"] = ": MeshRenderer BoxCollider",
+        ["challenges/vis_mat_color_mixer_1/prefab/cone.prefab"] = ": MeshRenderer BoxCollider",
+        ["challenges/vis_mat_color_mixer_1/prefab/cube.prefab"] = ": MeshRenderer BoxCollider",
+        ["challenges/vis_mat_color_mixer_1/prefab/cylinder.prefab"] = ": MeshRenderer BoxCollider",
+        ["challenges/vis_mat_color_mixer_1/prefab/donut.prefab"] = ": MeshRenderer BoxCollider",
+        ["challenges/vis_mat_color_mixer_1/prefab/mid_sphere.prefab"] = ": MeshRenderer BoxCollider",
+        ["challenges/vis_mat_color_mixer_1/prefab/pyramid_1.prefab"] = ": MeshRenderer BoxCollider",
+        ["challenges/vis_mat_color_mixer_1/prefab/pyramid_2.prefab"] = ": MeshRenderer BoxCollider",
+        ["challenges/vis_mat_color_mixer_1/prefab/sphere.prefab"] = ": MeshRenderer BoxCollider",
         ["challenges/vis_mat_color_mixer_2/bucket/bucket_transparent.prefab"] = ": EmptyBucket; paint/Part0: MeshRenderer",
         ["challenges/vis_mat_color_mixer_2/bucket/bucket_paint.prefab"] = "Part0: MeshRenderer",
         ["challenges/vis_mat_color_mixer_2/gout/paint_gout.prefab"] = ": MeshRenderer",
@@ -312,10 +322,22 @@ public static partial class Scenes
         // The pets' vet: its room.
         ["challenges/vis_nat_pet_take_care_1/world_3d_vet.prefab"] = "",
         // The pets' feeding world: the food bag that pours, the scale that it fills, the ball, and what shows in its second phase.
-        ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World",
+        // The pets' feeding's world; its ball, which the child throws, is a body.
+        ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World; ball: Rigidbody",
         // The pets' bath: its world's shower, a particle system that the challenge finds by name.
         ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",
         ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",
+        // The Magic Words' companion's room, by day and by night: its skies, its bed's covers and its lamp, which turns off.
+        ["challenges/inter_lin_1_magic_words/companionroom/challenge_interpersonal_room_day.prefab"] = RoomParts,
+        ["challenges/inter_lin_1_magic_words/companionroom/challenge_interpersonal_room_night.prefab"] = RoomParts,
+        // The clay's grid row and model card, its models (the steps of their parts), a clay stick and its touch's sparkle.
+        ["challenges/kin_vis_modeling_clay_1/prefabs/rowselector.prefab"] = "",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/uicalbenixitemgridoptionmodeling.prefab"] = ": UICalbenixItemGridOptionModeling",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/claysticks/clay_apla1.prefab"] = ": MeshRenderer",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/particles/clayhighlight.prefab"] = ": ParticleSystem",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/experiences/ladybug.prefab"] = ": ClayExperienceSteps",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/experiences/snail.prefab"] = ": ClayExperienceSteps",
+        ["challenges/kin_vis_modeling_clay_1/prefabs/experiences/bee.prefab"] = ": ClayExperienceSteps",
         ["challenges/vis_mat_step_drawing_1/prefabs/uicalbenixitemgridstepdrawing.prefab"] = ": CanvasGroup CalbenixStepDrawingItem",
         // The kitchens' table, whose plate takes the plate of foods.
         ["challenges/lin_kin_kitchen_words_diphthongs_1/prefabs/kitchen.prefab"] = "Table/plate",
@@ -389,6 +411,8 @@ public static partial class Scenes
     }
 
     /// <summary>A prefab of an AR experience or a challenge that BundleParts describes (its asset path in a bundle, or its Resources path).</summary>
+    const string RoomParts = "BG_Day; BG_Night; bed_mattress_cover_normal; bed_mattress_cover_sleeping; Lamp: Turnoffable";
+
     static GameObject BundlePrefab(string path)
     {
         var prefab = BuildBundlePrefab(path.StartsWith("assets/assetbundle/") ? path.Substring("assets/assetbundle/".Length) : path);

@@ -53,13 +53,53 @@ public static partial class Scenes
             roots.Add(camera);
             Serialized(Add(Child(Child(camera, "Character"), "Companion"), "Speak"), 0);
         }
+        if (scene == "Challenge_Level_Completed")
+        {
+            // The level-completed scene that a LevelManager shows between the levels of a challenge played over scenes: the
+            // level-completed canvas in its scene form, its celebration camera and the companion who congratulates.
+            var completed = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Challenges/CanvasChallengeLevelCompleted")).GetComponent<ChallengeLevelCompleted>();
+            completed.fromScene = true;
+            completed.companion3D.AddComponent<AudioSource>();
+            foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(completed.companion3D, type), 0);
+            var celebration = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Challenges/CameraChallengeLevelCompletedWin3D"));
+            celebration.name = "CameraChallengeLevelCompletedWin3D";
+            foreach (var root in new[] { completed.gameObject, celebration })
+            {
+                root.SetActive(false);
+                roots.Add(root);
+            }
+            return;
+        }
         if (scene.StartsWith("Challenge_") && scene != "Challenge_Explanation")
         {
             var challenge = roots[0].GetComponent<Challenge>();
             if (challenge == null) return;
             roots.Add(ChallengeParts(challenge));
+            if (MagicWordsLevels.TryGetValue(scene, out var magicLevel)) MagicWordsLevel(challenge, magicLevel);
+            if (challenge is Challenge_LIN_VIS_2_Space)
+            {
+                // The space letters' game is the scene's main camera, which turns with the device: a letter is picked where it
+                // aims. Its letters lie in a space of their own; the letter's name is heard from Sounds/NameLetterInSpace,
+                // where a touched letter finds it.
+                var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+                camera.SetActive(false);
+                roots.Add(camera);
+                camera.AddComponent<CameraGyroscope>();
+                var game = (SpaceLetters)Add(camera, "SpaceLetters");
+                game.cam = camera.GetComponent<Camera>();
+                game.camera3D = camera;
+                game.mySpace = new GameObject("Space");
+                game.mySpace.SetActive(false);
+                roots.Add(game.mySpace);
+                var sounds = new GameObject("Sounds");
+                sounds.SetActive(false);
+                roots.Add(sounds);
+                game.nameLetterInSpace = Child(sounds, "NameLetterInSpace").AddComponent<AudioSource>();
+                Serialized(game, 0);
+                Objects(game, ChallengeObjects["SpaceLetters"]);
+            }
             // An option grid's row and card prefabs: a card is a button drawn as an image (tinted when the grid colours its cards).
-            foreach (var grid in roots[0].GetComponentsInChildren<UIGridGeneric>(true))
+            foreach (var grid in roots.SelectMany(r => r.GetComponentsInChildren<UIGridGeneric>(true)))
             {
                 UnityEngine.Object.DestroyImmediate(grid.rowPrefab);
                 grid.rowPrefab = Template("Row");
@@ -207,28 +247,6 @@ public static partial class Scenes
             }
             // The alphabet spiral's Play button starts a new ride.
             if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
-            if (challenge is Challenge_LIN_VIS_2_Space)
-            {
-                // The space letters' game is the scene's main camera, which turns with the device: a letter is picked where it
-                // aims. Its letters lie in a space of their own; the letter's name is heard from Sounds/NameLetterInSpace,
-                // where a touched letter finds it.
-                var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
-                camera.SetActive(false);
-                roots.Add(camera);
-                camera.AddComponent<CameraGyroscope>();
-                var game = (SpaceLetters)Add(camera, "SpaceLetters");
-                game.cam = camera.GetComponent<Camera>();
-                game.camera3D = camera;
-                game.mySpace = new GameObject("Space");
-                game.mySpace.SetActive(false);
-                roots.Add(game.mySpace);
-                var sounds = new GameObject("Sounds");
-                sounds.SetActive(false);
-                roots.Add(sounds);
-                game.nameLetterInSpace = Child(sounds, "NameLetterInSpace").AddComponent<AudioSource>();
-                Serialized(game, 0);
-                Objects(game, ChallengeObjects["SpaceLetters"]);
-            }
             // The letter sequence cards' sound of a right letter placed (a blank clip).
             if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards) sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
             // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
@@ -494,6 +512,9 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            // The syllables' colouring's third scene: the class of the second with the third activity's inspector values.
+            if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 third && scene.EndsWith("_3"))
+                (third.challengeSlug, third.instructionSlug, third.acSlug) = ("LIN_VIS_Coloring_Syllables_3", "companion_coloring_syllables_3_intro", "UAC_SOSC3");
             // The cursive letters' uppercase scene traces the capitals.
             if (challenge is Challenge_KIN_LIN_Cursive_Letters_Lower cursive && scene.EndsWith("_Upper")) cursive.typeCursiveLetter = CURSIVE_LETTER.UPPER;
             // The cursive letters' picker: its letter button (drawn with the letter's picture) waits hidden.
@@ -741,6 +762,16 @@ public static partial class Scenes
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
+            // The step drawing's number cards' looks (blank art) and its sounds of a right and of a wrong number (blank clips).
+            if (challenge is Challenge_VIS_MAT_Step_Drawing_1 stepDrawing)
+            {
+                stepDrawing.numberCardVariations = Sprites(1).ToArray();
+                stepDrawing.rightAudio.clip = new AudioClip { name = "card_success" };
+                stepDrawing.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+            }
+            // The clay's buttons' sounds (blank clips): the start's and a step's.
+            if (challenge is Challenge_KIN_VIS_Modeling_Clay_1 clay)
+                clay.audioClips = new List<AudioClip> { new AudioClip { name = "button_start" }, new AudioClip { name = "button_step" } };
             // The pets' feeding: its pet and its feeding world are the code's to make (the scene leaves them unset).
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 feed)
             {
@@ -748,6 +779,10 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(feed.m_feedPetWorld.gameObject);
                 feed.obj3dPet = null;
                 feed.m_feedPetWorld = null;
+                // Its 3D camera is the scene's main camera, which the bag's and ball's drags go through; it stands back from the
+                // world (made at the origin) and a little above it, looking on: a place the repository does not name.
+                feed.camera3D.tag = "MainCamera";
+                feed.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
             }
             // The vet's part names are dragged: let go, each is judged where it lies.
             if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)
@@ -1028,6 +1063,11 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Select_Words_J_1"] = "image: AudioSource",
         ["Challenge_LIN_VIS_Select_Image_Article_1"] = "text: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Read_Words_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
+        // The clay's tutorial's start button (its icon) and its finish window's button (its text).
+        ["Challenge_KIN_VIS_Modeling_Clay_1"] = "viewTutorial/btnStart/Icon: Image; windowsFinish/rectButton/Text: Text",
+        // The step drawing's object's picture, its shape (its picture and name) and number card (a card with its number), laid out by the cards' grid.
+        ["Challenge_VIS_MAT_Step_Drawing_1"] = "imageViewImage: Image; =shapeViewPrefab/ImageObject: Image; =shapeViewPrefab/Name: Text; =numberCardPrefab: ChallengeCard Animator; " +
+            "=numberCardPrefab/Number: Text; numberCardsContainer: StaticGridLayout",
         ["Challenge_LIN_VIS_Read_Words_DR_1"] = ": VerticalLayoutGroup; prefabBlock: inactive LVRW_DR1_Block; prefabBlock/..: VerticalLayoutGroup; prefabBlock/btnTrue: Image; prefabBlock/btnTrue/Text: Text; prefabBlock/btnFalse: Image; prefabBlock/btnFalse/Text: Text; prefabBlock/top: HorizontalLayoutGroup; prefabBlock/uiTextPhrase: BoxCollider2D Button",
         ["Challenge_LIN_VIS_Read_Words_F_1"] = "containerOptions: GridLayoutGroup; containerDropZone: GridLayoutGroup",
         ["Challenge_LIN_VIS_Read_Words_GL_1"] = "prefabOption: inactive; prefabOption/^Options: GridLayoutGroup; uiImageCard/^Card: GridLayoutGroup; prefabDrop: BoxCollider2D; prefabOption/Opt: BoxCollider2D UniversalDragNDrop LVRW_GL_Opt",
@@ -1234,12 +1274,92 @@ public static partial class Scenes
         }
     }
 
+    // The Magic Words' level scenes that a book's mode plays (it opens level 3, ChallengeController.cs:908-913; the cubes'
+    // level 1 has no script in src): each carries its level's script, a LevelManager (its level of the six, the scene that
+    // follows) and an ActionManager, and the option it records (OptionInfo, on the magic word's card: inspector values the
+    // repository does not name); the question levels carry their answers.
+    static readonly Dictionary<string, (string parts, int level, string next, string option, string card, string wrong)> MagicWordsLevels =
+        new Dictionary<string, (string, int, string, string, string, string)>
+    {
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_3_A"] = ("Level3a LevelManager ActionManager OptionInfo", 3, "Challenge_INTER_LIN_1_Magic_Words_Level_3_B", "Let's share", "UAC_CCCO", null),
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_3_B"] = ("Level3b LevelManager ActionManager EventsManager SetAnimatorParameter", 4, "Challenge_INTER_LIN_1_Magic_Words_Level_4_D", "Excuse me", "UAC_RCCE", "Sorry"),
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_4_D"] = ("Level4d LevelManager ActionManager", 5, "", "Good night", "UAC_ABNC", "Good morning"),
+    };
+
+    static void MagicWordsLevel(Challenge challenge, (string parts, int level, string next, string option, string card, string wrong) magic)
+    {
+        var root = challenge.gameObject;
+        var manager = root.GetComponent<LevelManager>();
+        (manager.level, manager.levels, manager.tasks, manager.nextLevelScene) = (magic.level, 6, 1, magic.next);
+        // The scene's 3D camera is its main camera, standing back from the level's world (at the origin).
+        challenge.camera3D.tag = "MainCamera";
+        challenge.camera3D.transform.position = new Vector3(0, 1, -4);
+        // Its characters are animated, and so are its animated cards; the companions' voices are blank clips by language.
+        foreach (var c in root.GetComponentsInChildren<MonoBehaviour>(true).Where(c => c is SetAnimatorParameter || c is PleiqMiniCharacter || c is WelvelorCharacter))
+            if (c.GetComponent<Animator>() == null) c.gameObject.AddComponent<Animator>();
+        foreach (var voices in root.GetComponentsInChildren<AudioManager>(true))
+        {
+            voices.gameObject.AddComponent<AudioSource>();
+            voices.audioClips = Enumerable.Range(0, 6).Select(i => new AudioArrayI18N
+            {
+                languages = new[] { "EN", "ES", "PT" }.Select(l => new AudioClipI18N { lang_code = l, clip = new AudioClip { name = "companion_voice_" + i } }).ToArray(),
+                onAudioClipFinish = new UnityEngine.Events.UnityEvent()
+            }).ToArray();
+        }
+        // A path the characters follow: one point ahead of them.
+        foreach (var f in SerializedFields(root.GetComponents<CLevel>().Single().GetType()).Where(f => f.FieldType == typeof(GameObject[]) && f.Name.Contains("path")))
+            f.SetValue(root.GetComponent<CLevel>(), new[] { Child(root, f.Name + "0") });
+        if (root.GetComponent<Level3a>() is Level3a stack)
+        {
+            // The cubes to stack (each with the collider a touch meets), left of the stacking point, and the four places of the stack.
+            stack.cube_set = Enumerable.Range(0, 4).Select(i =>
+            {
+                var cube = new GameObject("cube" + i, typeof(BoxCollider));
+                cube.transform.SetParent(root.transform, false);
+                cube.transform.position = new Vector3(-1.5f + i * 0.3f, 0, 0);
+                return cube;
+            }).ToArray();
+            stack.target_sec = Enumerable.Range(0, 4).Select(i => Child(root, "target" + i)).ToArray();
+            stack.cube_root.transform.position = new Vector3(1, 0, 0);
+            stack.cube_offset = new Vector3(0, 0.3f, 0);
+            stack.players = 2;
+        }
+        var option = root.GetComponent<OptionInfo>() ?? root.AddComponent<OptionInfo>();
+        (option.nameOption, option.idAchievementCard, option.optionCorrect) = (magic.option, magic.card, true);
+        if (magic.wrong == null) return;
+        // A question level's answers: the magic word that the level asks for and another; each records its option, and the right
+        // one answers the level's question.
+        var level = root.GetComponent<CLevel>();
+        foreach (var (word, right) in new[] { (magic.option, true), (magic.wrong, false) })
+        {
+            var answer = Child(root, "Answer " + word);
+            answer.AddComponent<Image>();
+            Child(answer, "Text").AddComponent<Text>().text = word;
+            var info = answer.AddComponent<OptionInfo>();
+            (info.nameOption, info.idAchievementCard, info.optionCorrect) = (word, magic.card, right);
+            var button = answer.AddComponent<Button>();
+            button.onClick.AddListener(() => info.ProcessOption(info));
+            if (right) button.onClick.AddListener(() => level.SendMessage("QuestionAnswered"));
+        }
+        // The second level's scene goes on once its characters have gone: its action 1 counts the task and loads the next level.
+        if (root.GetComponent<EventsManager>() is EventsManager events)
+        {
+            var next = new UnityEngine.Events.UnityEvent();
+            next.AddListener(root.GetComponent<ActionManager>().AddTaskCompleted);
+            next.AddListener(manager.LoadNextLevel);
+            (events.events, events.eventByAction, events.timesToInvokeEventAtSameIndex) =
+                (new[] { new UnityEngine.Events.UnityEvent(), next }, new[] { new EventByAction { actionIndex = 1, eventIndex = 1 } }, new int[0]);
+        }
+        if (level is Level4d room) (room.night, room.obtName) = (true, "Lamp");
+    }
+
     // The challenge scenes that LoadChallengeScene names after a scene, not after the class the activity runs: scene -> class.
-    // (Challenge_LIN_VIS_Coloring_Syllables_3 has no class of its own in src; README.)
     static readonly Dictionary<string, string> ChallengeClasses = new Dictionary<string, string>
     {
         ["Challenge_INTER_LIN_1_Magic_Words_Level_1_A"] = "Challenge_INTER_LIN_1_Magic_Words",
         ["Challenge_INTER_LIN_1_Magic_Words_Level_3_A"] = "Challenge_INTER_LIN_1_Magic_Words",
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_3_B"] = "Challenge_INTER_LIN_1_Magic_Words",
+        ["Challenge_INTER_LIN_1_Magic_Words_Level_4_D"] = "Challenge_INTER_LIN_1_Magic_Words",
         ["Challenge_INTRA_LIN_1_Emotions_Lv_01_room"] = "Challenge_INTRA_LIN_1_Emotions",
         ["Challenge_KIN_LIN_Cursive_Letters_Upper"] = "Challenge_KIN_LIN_Cursive_Letters_Lower",
         ["Challenge_LIN_MAT_Count_Syllables_1"] = "Challenge_LIN_MAT_Count_Syllables",
@@ -1258,6 +1378,7 @@ public static partial class Scenes
         // Activities that reach their scene by their own slug (LoadChallengeScene's default), run by the class of their first.
         ["Challenge_KIN_VIS_Runner_Pets_2"] = "Challenge_KIN_VIS_Runner_Pets_1",
         ["Challenge_VIS_NAT_Feed_Pet_2"] = "Challenge_VIS_NAT_Feed_Pet_1",
+        ["Challenge_LIN_VIS_Coloring_Syllables_3"] = "Challenge_LIN_VIS_Coloring_Syllables_2",
         ["Challenge_VIS_NAT_Pet_Take_Care_2"] = "Challenge_VIS_NAT_Pet_Take_Care_1",
         ["Challenge_INTER_VIS_Home_Care_2"] = "Challenge_INTER_VIS_Home_Care_1",
         ["Challenge_VIS_NAT_Stickers_Histories_2"] = "Challenge_VIS_NAT_Stickers_Histories_1",

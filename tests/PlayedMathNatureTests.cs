@@ -605,4 +605,90 @@ public class PlayedMathNatureTests
             if (robot.actionButton.enabled && (bool)Get(machine, "gameRunning") && !machine.aEnv.isPlaying) robot.actionButton.Tap();
         }, seconds: 180);
     }
+    // The step drawing: the object of its grid (SceneData/Challenge_VIS_MAT_Step_Drawing_1.json: a house, its steps in its
+    // bundle); no materials first, then yes; each step's stroke, shown, answered "not drawn" once, then "drawn"; each step's
+    // shape's sides: a wrong number, then the right one. After its last step it goes back to its grid (it never finishes,
+    // Challenge_VIS_MAT_Step_Drawing_1.cs:735-746); the child leaves from there.
+    [Fact]
+    public void TheStepDrawingGoesThroughItsObjectsSteps()
+    {
+        Play.FreshDevice("step-drawing");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        int before = Servers.Server.Requests.Count;
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("VIS_MAT_Step_Drawing_1"), true);
+        Run.Until(() => Object.FindObjectsOfType<CalbenixStepDrawingItem>().Any(i => i.OnSelect != null), 30);
+        var drawing = Object.FindObjectOfType<Challenge_VIS_MAT_Step_Drawing_1>();
+        Object.FindObjectsOfType<CalbenixStepDrawingItem>().Single(i => i.OnSelect != null).Touch();
+        bool noMaterials = false, notDrawn = false, wrongSides = false;
+        int steps = 0;
+        var end = System.DateTime.Now.AddSeconds(60);
+        while (!((int)Get(drawing, "lineIndex") == drawing.objects[0].steps.Length && !drawing.canvasView.activeSelf) && exceptions.All.Count == 0 && System.DateTime.Now < end)
+        {
+            Host.Frame();
+            if (Time.frameCount % 10 != 0 || Get(drawing, "qCR") != null) continue;
+            if (drawing.materialView.activeInHierarchy && !(bool)Get(drawing, "hasMaterials"))
+            {
+                if (noMaterials) drawing.OnMaterialsYes(); else drawing.OnMaterialsNo();
+                noMaterials = true;
+            }
+            else if (drawing.strokeQuestionContainer.activeInHierarchy)
+            {
+                if (notDrawn) { drawing.OnStrokeDrawn(); steps++; } else drawing.OnStrokeNotDrawn();
+                notDrawn = true;
+            }
+            else if (drawing.shapeQuestionView.activeInHierarchy &&
+                     drawing.numberCardsContainer.GetComponentsInChildren<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == wrongSides) is ChallengeCard card)
+            {
+                card.OnPointerDown(null);
+                wrongSides = true;
+            }
+        }
+        exceptions.None();
+        Assert.Equal(2, steps);
+        Assert.True(wrongSides && noMaterials, "no wrong answer");
+        Play.Leave(before);
+        exceptions.None();
+    }
+    // The modelling clay, for a parent owning its first pack (APLA1): its grid's three models (the ladybug that its code
+    // names and two more, SceneData/Challenge_KIN_VIS_Modeling_Clay_1.json); the ladybug chosen, its tutorial seen, started,
+    // and each step gone through (its steps Resources/Clay/clay_ladybug, its pictures the bundle video/clay/ladybug) to the
+    // finish window, which is its end (it never finishes, README); its back button then goes to the grid and out to Main.
+    [Fact]
+    public void TheModellingClayGoesThroughAModelsSteps()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "APLA1", System.DateTime.Today.AddYears(1)));
+        using var exceptions = new Exceptions();
+        int before = Servers.Server.Requests.Count;
+        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("KIN_VIS_Modeling_Clay_1"), true);
+        Run.Until(() => Object.FindObjectOfType<Challenge_KIN_VIS_Modeling_Clay_1>() is { canTouch: true }, 30);
+        var clay = Object.FindObjectOfType<Challenge_KIN_VIS_Modeling_Clay_1>();
+        Assert.Equal(new[] { "bee", "ladybug", "snail" }, clay.gridOptions.Select(o => o.info.slugObject3D).OrderBy(m => m));
+        clay.gridOptions.Single(o => o.info.slugObject3D == "ladybug").Touch();
+        Run.Until(() => clay.windowsProcess.canvasGroup.alpha == 1);
+        clay.windowsProcess.TouchSeeTutorial();
+        var tutorial = clay.viewTutorial;
+        Run.Until(() => tutorial.btnStart.gameObject.activeInHierarchy);
+        Host.Run(30);
+        tutorial.btnStart.onClick.Invoke();
+        var video = tutorial.m_videoTutorialController;
+        int steps = 0;
+        Run.Until(() =>
+        {
+            if (clay.windowsFinish.canvasGroup.alpha == 1) return true;
+            if (video.ready && tutorial.screenTutorial.alpha == 1 && video.btnNext.interactable && video.btnNext.gameObject.activeInHierarchy)
+            {
+                video.btnNext.onClick.Invoke();
+                steps++;
+            }
+            return false;
+        }, 60);
+        exceptions.None();
+        Assert.Equal(3, steps);
+        clay.TouchButtonBack();
+        Host.Run(30);
+        clay.TouchButtonBack();
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
+        exceptions.None();
+    }
 }

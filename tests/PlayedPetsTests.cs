@@ -73,19 +73,26 @@ public class PlayedPetsTests
 
     // The colour mixer: a bucket whose colour is not in the mix dragged onto the empty bucket's first place (entering its
     // trigger) and let go, then the two colours of the mix, one on each place; in each round's minigame, the shapes of the
-    // mixed colour tapped (the engine's mouse hit).
+    // mixed colour tapped as they come (the engine's mouse hit).
     [Fact]
     public void TheColourMixerPlaysToItsEnd()
     {
         Play.FreshDevice("colour-mixer");
         Play.ParentInMain();
         bool wrong = false;
+        int tapped = 0;
         Play.ToTheEnd("VIS_MAT_Color_Mixer_1", () =>
         {
             var mixer = Challenge_VIS_MAT_Color_Mixer.instance;
-            if (mixer == null || mixer.blockInteraction) return;
+            if (mixer == null) return;
             var color = (Colormix.ColorObject)Get(mixer, "currentColor");
-            foreach (var shape in Object.FindObjectsOfType<VIS_MAT_MovingObj>().Where(o => o.colorObject == color)) Call(shape, "OnMouseDown");
+            // (The minigame runs while the buckets take no drag; a tap meets a shape's collider.)
+            foreach (var shape in Object.FindObjectsOfType<VIS_MAT_MovingObj>().Where(o => o.colorObject == color && o.GetComponent<Collider>() != null))
+            {
+                Call(shape, "OnMouseDown");
+                tapped++;
+            }
+            if (mixer.blockInteraction) return;
             var mix = color?.GetMix().Select(c => c.ToString()).ToArray();
             var buckets = Object.FindObjectsOfType<VIS_MAT_BucketDrag>().Where(b => b.GetComponent<BoxCollider2D>().enabled && b.colorObj != null).ToArray();
             var bucket = buckets.FirstOrDefault(b => mix.Contains(b.colorObj.GetColorName(true)) == wrong);
@@ -95,6 +102,7 @@ public class PlayedPetsTests
             bucket.OnTriggerEnter2D(mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB);
             bucket.OnPointerUp(null);
         });
+        Assert.True(tapped >= 3, "shapes tapped: " + tapped);
     }
 
     // The pet's home care (the dog's and the cat's) and its bath: past the introduction's continue, each round's option cards
@@ -228,8 +236,10 @@ public class PlayedPetsTests
     }
 
     // The pet's feeding (the dog's and the cat's): past the introduction's continue, each round's foods (a first tap (the
-    // engine's mouse hit) names a food, a second answers it): a wrong one, then the right one; then the food bag dragged over
-    // the bowl until the scale shows the right amount, and lifted away. The completed screen's exit, once it has come in.
+    // engine's mouse hit) names a food, a second answers it): a wrong one, then the right one; then the ball thrown, and while
+    // the pet runs after it (the bag takes a drag only then, Feed_Pet_Food.cs:81-115), the bag dragged (the engine's mouse
+    // messages, through the main camera) over the bowl until the scale shows the right amount, and let go. The completed
+    // screen's exit, once it has come in.
     [Fact]
     public void ThePetsFeedingPlaysToItsEnd()
     {
@@ -239,6 +249,7 @@ public class PlayedPetsTests
         {
             bool wrong = false;
             var answered = new System.Collections.Generic.HashSet<Feed_Pet_Food_Option>();
+            Component dragging = null;
             Play.ToTheEnd(slug, () =>
             {
                 var feed = Challenge_VIS_NAT_Feed_Pet_1.instance;
@@ -259,10 +270,27 @@ public class PlayedPetsTests
                     else answered.Add(option);
                     return;
                 }
-                // The bag poured over the bowl (where the child's drag puts it) until the amount is right, then lifted away.
+                // The ball thrown (pressed, dragged away, let go), and while the pet runs after it, the bag dragged over the bowl
+                // until the amount is right, then let go.
                 var world = feed.m_feedPetWorld;
-                if (world == null || feed.blockInteraction || feed.obj3dPet.followObject != null || !world.food.gameObject.activeInHierarchy) return;
-                world.food.transform.position = world.scale.IsInCorrectFill() ? (Vector3)Get(world.food, "initialPosition") : new Vector3(0.1f, 0.2f, 0);
+                if (world == null || feed.blockInteraction || !world.food.gameObject.activeInHierarchy) return;
+                var thrown = feed.obj3dPet.followObject == world.ball.transform;
+                var dragged = thrown ? (Component)world.food : world.ball;
+                if (dragging == null && world.scale.IsInCorrectFill()) return;
+                if (dragging == null)
+                {
+                    Input.SetMousePosition(Camera.main.WorldToScreenPoint(dragged.transform.position));
+                    Call(dragged, "OnMouseDown");
+                    dragging = dragged;
+                    return;
+                }
+                Input.SetMousePosition(Camera.main.WorldToScreenPoint(thrown ? new Vector3(0.1f, 0.2f, 0) : dragged.transform.position + new Vector3(0, 0.5f, 1)));
+                Call(dragging, "OnMouseDrag");
+                if (dragging == world.ball || world.scale.IsInCorrectFill())
+                {
+                    Call(dragging, "OnMouseUp");
+                    dragging = null;
+                }
             }, exit: LeaveCompleted);
         }
     }
