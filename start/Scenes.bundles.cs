@@ -513,8 +513,14 @@ public static partial class Scenes
         building.AddRange(saved);
         // The elephant's two looks (MatSwap), the second of which the TLN1 cover gives its first elephant.
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
-        // The claw machine's creature shows its word on its text.
-        if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature) creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
+        // The body parts' dragged word meets the body's slots, which lie on a layer of their own, with its ray.
+        if (prefab.GetComponent<LIN_VIS_Body_Parts_BodyPieceDrag>() is LIN_VIS_Body_Parts_BodyPieceDrag bodyWord) bodyWord.layerMask = 1 << LayerMask.NameToLayer("BodyPart");
+        // The claw machine's creature shows its word on its text; the claw's ray takes what is tagged HIT (Machine_Claw.cs:76).
+        if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature)
+        {
+            creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
+            creature.tag = "HIT";
+        }
         // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
         // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).
         if (prefab.GetComponent<Companion_Gus>() is Companion_Gus gus) gus.m_animator.Play("showing_object");

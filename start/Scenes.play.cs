@@ -205,6 +205,8 @@ public static partial class Scenes
                 capture.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 capture.cam.gameObject.AddComponent<CameraGyroscope>();
             }
+            // The body's slots lie on the layer that the dragged word's ray meets.
+            foreach (var slot in challenge.GetComponentsInChildren<LIN_VIS_Body_Parts_BodyPieceUI>(true)) slot.gameObject.layer = LayerMask.NameToLayer("BodyPart");
             // The alphabet spiral's Play button starts a new ride.
             if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
             if (challenge is Challenge_LIN_VIS_2_Space)
@@ -231,11 +233,12 @@ public static partial class Scenes
             }
             // The letter sequence cards' sound of a right letter placed (a blank clip).
             if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards) sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
-            // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips).
+            // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips); its camera turns with the device.
             if (challenge is LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1 space)
             {
                 space.rightAudio.clip = new AudioClip { name = "card_success" };
                 space.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                space.cam.gameObject.AddComponent<CameraGyroscope>();
             }
             // The FSC stories' sounds of a right and of a wrong answer (blank clips); its canvas takes no touch until its options
             // have been read out.

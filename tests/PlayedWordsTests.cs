@@ -57,14 +57,19 @@ public class PlayedWordsTests
         }));
         ToTheEnd("LIN_VIS_Body_Parts_1", Child(right =>
         {
-            // The dragged word's ray (Physics2D.Raycast) meets the body's slot it is released over.
+            // A word pressed and dragged over the body's slot (its ray meets the slot as it is dragged), let go at the next touch.
+            var dragged = Object.FindObjectsOfType<UniversalDragNDrop>().FirstOrDefault(d => d.dragging);
+            if (dragged != null)
+            {
+                dragged.OnPointerUp(PointerEvent);
+                return false;
+            }
             var word = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceDrag>().FirstOrDefault(p => p.GetComponent<UniversalDragNDrop>().enabled);
             var slot = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceUI>().FirstOrDefault(s => (s.name == word?.id) == right);
             if (slot == null) return false;
             var drag = word.GetComponent<UniversalDragNDrop>();
-            drag.OnPointerDown(PointerEvent);
-            Set(word, "hitTransform", slot.transform);
-            drag.OnPointerUp(PointerEvent);
+            drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = word.transform.position });
+            drag.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = slot.transform.position });
             return true;
         }));
         ToTheEnd("LIN_VIS_Complete_Word_CR_1", Child(right =>

@@ -62,6 +62,7 @@ namespace UnityEngine
         [SerializeField] int m_Mask;
 
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
+        public static implicit operator LayerMask(int mask) => new LayerMask { m_Mask = mask };
 
         public static int NameToLayer(string layerName)
         {

@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine physics (Ray, Plane, Rigidbody(2D), colliders, CharacterController, ConstantForce, Collision(2D), RaycastHit(2D), Physics, Physics2D): state holders; no simulation, raycasts hit nothing.
+// Stand-in for UnityEngine physics (Ray, Plane, Rigidbody(2D), colliders, CharacterController, ConstantForce, Collision(2D), RaycastHit(2D), Physics, Physics2D): state holders; no simulation; rays meet the enabled colliders' bounds.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -188,6 +190,7 @@ namespace UnityEngine
     public class CircleCollider2D : Collider2D
     {
         public float radius { get; set; } = 0.5f;
+        public override Bounds bounds => new Bounds(transform.TransformPoint(offset), Vector3.one * 2f * radius * SphereCollider.MaxScale(transform.lossyScale));
     }
 
     public class Collision
@@ -220,16 +223,36 @@ namespace UnityEngine
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
-    // Nothing is simulated: queries find no collider.
+    // Nothing is simulated; a ray meets the bounds of the enabled colliders of the active objects (a 3D ray not those it
+    // starts in, as Unity's), nearest first, within its distance and layer mask.
     public static class Physics
     {
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
+        public const int DefaultRaycastLayers = ~(1 << 2);
 
-        public static RaycastHit[] RaycastAll(Ray ray) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => new RaycastHit[0];
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) => new RaycastHit[0];
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            var hits = RaycastAll(ray, maxDistance, layerMask);
+            hitInfo = hits.Length > 0 ? hits[0] : default;
+            return hits.Length > 0;
+        }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
+
+        public static RaycastHit[] RaycastAll(Ray ray) => RaycastAll(ray, Mathf.Infinity);
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => RaycastAll(ray, maxDistance, DefaultRaycastLayers);
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) => RaycastAll(new Ray(origin, direction), maxDistance);
+
+        static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+        {
+            var hits = new List<RaycastHit>();
+            foreach (var go in Host.SceneObjects())
+            {
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                foreach (var collider in go.GetComponents<Collider>())
+                    if (!collider.bounds.Contains(ray.origin) && collider.Raycast(ray, out RaycastHit hit, maxDistance)) hits.Add(hit);
+            }
+            return hits.OrderBy(h => h.distance).ToArray();
+        }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) => new Collider[0];
 
@@ -242,8 +265,45 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => default;
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) => default;
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) => new RaycastHit2D[0];
+        public const int DefaultRaycastLayers = ~(1 << 2);
+
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) => Raycast(origin, direction, distance, DefaultRaycastLayers);
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
+        {
+            var hits = RaycastAll(origin, direction, distance, layerMask);
+            return hits.Length > 0 ? hits[0] : default;
+        }
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) => RaycastAll(origin, direction, Mathf.Infinity, DefaultRaycastLayers);
+
+        // A ray in the plane (a point where it has no direction) against each collider's bounds; one that starts in a collider
+        // meets it at its start.
+        static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
+        {
+            var hits = new List<(RaycastHit2D hit, float at)>();
+            direction = direction.normalized;
+            foreach (var go in Host.SceneObjects())
+            {
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                foreach (var collider in go.GetComponents<Collider2D>())
+                {
+                    if (!collider.enabled) continue;
+                    Bounds box = collider.bounds;
+                    float near = 0f, far = distance;
+                    for (int axis = 0; axis < 2 && near <= far; axis++)
+                    {
+                        if (Mathf.Approximately(direction[axis], 0f))
+                        {
+                            if (origin[axis] < box.min[axis] || origin[axis] > box.max[axis]) far = -1f;
+                            continue;
+                        }
+                        float t1 = (box.min[axis] - origin[axis]) / direction[axis], t2 = (box.max[axis] - origin[axis]) / direction[axis];
+                        near = Mathf.Max(near, Mathf.Min(t1, t2));
+                        far = Mathf.Min(far, Mathf.Max(t1, t2));
+                    }
+                    if (near <= far) hits.Add((new RaycastHit2D { collider = collider }, near));
+                }
+            }
+            return hits.OrderBy(h => h.at).Select(h => h.hit).ToArray();
+        }
     }
 }
