@@ -186,7 +186,9 @@ public static partial class Scenes
                 // The cookies' letters are drawn with a print font and, after the first cookie of a level, a calligraphy one.
                 monster.normalCookieFont = new Font { name = "Normal", material = new Material((Shader)null) };
                 monster.calligraphyCookieFont = new Font { name = "Calligraphy", material = new Material((Shader)null) };
-                // Its camera is orthographic (sized by its orthographic sizes): the cookies' space spans the width it sees.
+                // Its camera is the scene's main one (a cookie is dragged and dropped through it), orthographic (sized by its
+                // orthographic sizes): the cookies' space spans the width it sees.
+                monster.cam.tag = "MainCamera";
                 monster.cam.orthographic = true;
                 // A letter card shows the three stars earned with its letter.
                 var letterCard = monster.cardModel.GetComponent<MenuCardItem>();

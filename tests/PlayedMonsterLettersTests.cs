@@ -1,7 +1,5 @@
 // The monster of letters played from its catalogue card as a child plays it: a letter picked on its menu, then cookies
-// dragged to the monster. A cookie's drop is judged by what the engine's ray meets under it (Drag3DSimple.cs:102; the
-// stand-in's rays hit nothing): the test gives the cookie what that ray gives, its own collider and the monster's, and
-// calls the drop's handler as OnMouseUp does after its ray.
+// dragged to the monster and let go there (the drop is judged by what the code's ray meets under it, Drag3DSimple.cs:102).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,18 +10,11 @@ using Object = UnityEngine.Object;
 
 public class PlayedMonsterLettersTests
 {
-    /// <summary>What the engine's ray gives for a collider it meets.</summary>
-    static RaycastHit2D Hit(Collider2D collider)
-    {
-        object hit = new RaycastHit2D();
-        typeof(RaycastHit2D).GetProperty("collider").SetValue(hit, collider);
-        return (RaycastHit2D)hit;
-    }
-
     // The letter A's card, then a cookie of another letter dropped on the monster, then the right cookies through the three
     // levels (capitals, small letters, both) of the four letters it plays. Its code never finishes the challenge: after the
     // fourth letter it deals no more cookies (Challenge_LIN_VIS_1_Monster_Letters.cs:766) and nothing sets finishChallenge;
-    // the child leaves with the exit button, which posts the attempt.
+    // the child leaves with the exit button, which posts the attempt. After a letter the menu scrolls to the card it last
+    // took and plays it; then it takes the card on its right (ScrollRectSnap.SelectNextItem), so A is played twice.
     [Fact]
     public void TheMonsterOfLettersEatsTheCookiesOfFourLetters()
     {
@@ -38,6 +29,7 @@ public class PlayedMonsterLettersTests
         bool picked = false, wrong = true;
         int wait = 0, wrongDrops = 0;
         var eaten = new HashSet<Drag3DSimple>();
+        var played = new List<char>();
         var end = DateTime.Now.AddSeconds(60);
         while (Get<int>(monster, "playedLetters") < 4 && exceptions.All.Count == 0 && DateTime.Now < end)
         {
@@ -60,10 +52,13 @@ public class PlayedMonsterLettersTests
             cookie.SendMessage("OnMouseDown");
             Input.SetMousePosition(monster.cam.WorldToScreenPoint(monster.monsterOfCookies.transform.position));
             cookie.SendMessage("OnMouseDrag");
-            cookie.lastHits2D = new[] { Hit(cookie.GetComponent<Collider2D>()), Hit(monster.monsterOfCookies.GetComponent<Collider2D>()) };
-            cookie.actionOnMouseUp(cookie);
+            cookie.SendMessage("OnMouseUp");
             if (wrong) wrongDrops++;
-            else eaten.Add(cookie);
+            else
+            {
+                eaten.Add(cookie);
+                played.Add(letter);
+            }
             wrong = false;
             wait = 30;
         }
@@ -72,6 +67,9 @@ public class PlayedMonsterLettersTests
         Assert.Equal(1, wrongDrops);
         // Four letters of three levels, two cookies a level.
         Assert.Equal(24, eaten.Count);
+        // A twice, then the cards on its right in the menu's order.
+        var menu = Get<MenuCardItem[]>(monster, "letterOptions").Select(c => c.itemId[0]).ToList();
+        Assert.Equal(new[] { 0, 0, 1, 2 }.Select(i => menu[(menu.IndexOf('A') + i) % menu.Count]), played.Where((_, i) => i % 6 == 0));
 
         // No more cookies come, and the challenge is not finished.
         Host.Run(600);
