@@ -233,6 +233,17 @@ public static partial class Scenes
                 Serialized(game, 0);
                 Objects(game, ChallengeObjects["SpaceLetters"]);
             }
+            // The kitchens' 3D camera turns with the device; the companion, who takes the plated food, stands behind it (where
+            // the repository does not say) with the collider that the camera's forward ray meets on the kitchen's layer mask.
+            if (challenge is Challenge_LIN_MAT_Syllable_Kitchen_1 || challenge is Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1)
+            {
+                challenge.camera3D.AddComponent<CameraGyroscope>();
+                challenge.companion.transform.position = challenge.camera3D.transform.position + new Vector3(0, 0, -3);
+                challenge.companion.AddComponent<BoxCollider>();
+                challenge.companion.layer = LayerMask.NameToLayer("Companion");
+                if (challenge is Challenge_LIN_MAT_Syllable_Kitchen_1 syllableKitchen) syllableKitchen.layerMask = 1 << challenge.companion.layer;
+                if (challenge is Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1 diphthongsKitchen) diphthongsKitchen.layerMask = 1 << challenge.companion.layer;
+            }
             // The letter sequence cards' sound of a right letter placed (a blank clip).
             if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards) sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
             // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips); its camera turns with the device.
@@ -864,12 +875,16 @@ public static partial class Scenes
                 rWords.buttonWeak.GetComponent<Button>().onClick.AddListener(rWords.OnWeakSelect);
             }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
-            // child), three slots over it and three under it, each side's slots in that side's drop area.
+            // child, before the shelf and over it, where the repository does not say), three slots over it and three under
+            // it, each side's slots in that side's drop area.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
             {
                 var place = Child(roots[0], "shelf");
                 var look = Child(place, "LookAt");
                 foreach (var point in new[] { "Look", "Camera" }) Child(look, point);
+                look.transform.GetChild(1).localPosition = new Vector3(0, 2, -4);
+                // Its 3D camera is the scene's main one, through which an object is dragged and dropped.
+                challenge.camera3D.tag = "MainCamera";
                 position.places = new List<Challenge_LIN_VIS_Position_Objects_1.Place> { new Challenge_LIN_VIS_Position_Objects_1.Place {
                     id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 3), under = Slots(Child(place, "Under"), 3) } };
             }

@@ -260,8 +260,8 @@ public class PlayedGrammarTests
         // would meet them again.
         Input.ResetInputAxes();
 
-        // The room's objects: an object pressed (its mouse-down) and let go on the drop box once it shows, judged as the
-        // branch of its mouse-up does where its raycast meets the box (the stand-in's raycasts hit nothing).
+        // The room's objects: an object pressed, dragged over the drop box once it shows and let go there (its mouse-up's ray
+        // meets the box).
         bool placed = false;
         Play.ToTheEnd("LIN_VIS_Position_Objects_1", Child(right =>
         {
@@ -272,8 +272,10 @@ public class PlayedGrammarTests
             var item = Object.FindObjectsOfType<LIN_VIS_RoomObject>().FirstOrDefault(o => (o.name == target?.id) == right);
             if (placed || !shown || target == null || item == null) return false;
             item.SendMessage("OnMouseDown");
-            if (placed = room.CheckAnswer(item.name)) room.OnDropCorrect(item.name, item.transform, room.dropBox);
-            else room.OnDropWrong(item.name);
+            Input.SetMousePosition(Camera.main.WorldToScreenPoint(room.dropBox.position));
+            item.SendMessage("OnMouseDrag");
+            item.SendMessage("OnMouseUp");
+            placed = right;
             return true;
         }, 10));
 

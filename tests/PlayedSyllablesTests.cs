@@ -419,4 +419,40 @@ public class PlayedSyllablesTests
             touched.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
         };
     }
+
+    // The syllable kitchen, in Spanish (a level takes two foods of the asked syllable count, which only the Spanish names
+    // always give): a food whose name has other syllables than asked tapped (heard) and tapped again (chosen) first, then
+    // the right foods; while a food waits on the plate (the arrow shows), the child turns the device to the companion behind
+    // it, whom the camera's forward ray meets, and the food goes to the bowl.
+    [Fact]
+    public void TheSyllableKitchenPlaysToItsEnd()
+    {
+        Play.FreshDevice("syllable-kitchen");
+        Play.ParentInMain("ES");
+        try
+        {
+            Play.ToTheEnd("LIN_MAT_Syllable_Kitchen_1", Child(right =>
+            {
+                var kitchen = Challenge_LIN_MAT_Syllable_Kitchen_1.instance;
+                if (kitchen == null) return false;
+                Input.gyro.attitude = kitchen.arrow.gameObject.activeInHierarchy ? Facing(kitchen.companion.transform.position - kitchen.camera3D.transform.position) : Quaternion.identity;
+                var food = Object.FindObjectsOfType<KitchenFoodDrag>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
+                if (kitchen.blockInteraction || food == null) return false;
+                food.SendMessage("OnMouseDown");
+                food.SendMessage("OnMouseDown");
+                return true;
+            }, 10));
+        }
+        finally
+        {
+            Input.gyro.attitude = Quaternion.identity;
+        }
+    }
+
+    /// <summary>The device's attitude that turns a camera with CameraGyroscope to look that way.</summary>
+    public static Quaternion Facing(Vector3 direction)
+    {
+        var look = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.LookRotation(direction);
+        return new Quaternion(look.x, look.y, -look.z, -look.w);
+    }
 }

@@ -589,4 +589,33 @@ public class PlayedWordsTests
         exceptions.None();
         Assert.Equal(1, challenge.currentLevel);
     }
+
+    // The diphthongs kitchen: a food whose word holds no diphthong tapped (heard) and tapped again (chosen) first, then the
+    // right foods; while a food waits on the plate (the arrow shows), the child turns the device to the companion behind
+    // it, whom the camera's forward ray meets, and the food goes to the bowl.
+    [Fact]
+    public void TheDiphthongsKitchenPlaysToItsEnd()
+    {
+        Play.FreshDevice("diphthongs-kitchen");
+        Play.ParentInMain();
+        try
+        {
+            Play.ToTheEnd("LIN_KIN_Kitchen_Words_Diphthongs_1", Child(right =>
+            {
+                var kitchen = Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1.instance;
+                if (kitchen == null) return false;
+                Input.gyro.attitude = kitchen.arrow.gameObject.activeInHierarchy
+                    ? PlayedSyllablesTests.Facing(kitchen.companion.transform.position - kitchen.camera3D.transform.position) : Quaternion.identity;
+                var food = Object.FindObjectsOfType<KitchenFoodDrag2>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
+                if (kitchen.blockInteraction || food == null) return false;
+                food.SendMessage("OnMouseDown");
+                food.SendMessage("OnMouseDown");
+                return true;
+            }, 10));
+        }
+        finally
+        {
+            Input.gyro.attitude = Quaternion.identity;
+        }
+    }
 }
