@@ -431,9 +431,13 @@ public static partial class Scenes
         var tower = System.Text.RegularExpressions.Regex.Match(key, "^challenges/mat_vis_1_rings/prefabs/towers/ring_tower_(\\d+)\\.prefab$");
         if (tower.Success)
         {
-            // A ring tower: as many drawn segments as its number, its drawn number and the collider its rings fit on.
+            // A ring tower: as many drawn segments as its number, its drawn number and the collider its rings fit on, which
+            // stands as high as the companion's aim (the ray the rings' challenge casts on the towers' layer).
             var built = Template("ring_tower_" + tower.Groups[1].Value);
-                built.AddComponent<BoxCollider>();
+            var box = built.AddComponent<BoxCollider>();
+            box.center = new Vector3(0, 3, 0);
+            box.size = new Vector3(1, 6, 1);
+            built.layer = LayerMask.NameToLayer("Tower");
             Parts(Child(built, "tower_segments"), int.Parse(tower.Groups[1].Value));
             Child(built, "number").AddComponent<MeshRenderer>();
             built.AddComponent<RIN_Tower>();
@@ -532,6 +536,11 @@ public static partial class Scenes
             prefab.transform.Find("RIGHT TOP POSITION").position = new Vector3(3, 7, 7);
             prefab.transform.Find("Limit").position = new Vector3(0, 20, 0);
         }
+        // The rings' zones: their places for the towers stand 4 ahead of the companion, 5 degrees apart from its left to its
+        // right (positions the repository does not name), so that it aims at each as it sways.
+        if (key == "challenges/mat_vis_1_rings/prefabs/enviroment.prefab")
+            for (int place = 0; place < 9; place++)
+                prefab.transform.Find($"Zones/Zone{place / 3}/Part{place % 3}").position = Quaternion.Euler(0, 5 * place - 20, 0) * new Vector3(0, 0, 4);
         // A power plant's sound is its first clip (blank).
         if (key.StartsWith("objects/power_")) prefab.GetComponent<SoundsHandler>().sounds.Add(new AudioClip { name = prefab.name });
         // The ocean's waste is told of the basket by the challenge (a prefab holds no object of the scene).

@@ -207,6 +207,8 @@ public static partial class Scenes
                 capture.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 capture.cam.gameObject.AddComponent<CameraGyroscope>();
             }
+            // The rings' companion aims at the towers' layer.
+            if (challenge is Challenge_MAT_VIS_1_Rings ringsChallenge) ringsChallenge.towerLayer = 1 << LayerMask.NameToLayer("Tower");
             // The body's slots lie on the layer that the dragged word's ray meets.
             foreach (var slot in challenge.GetComponentsInChildren<LIN_VIS_Body_Parts_BodyPieceUI>(true)) slot.gameObject.layer = LayerMask.NameToLayer("BodyPart");
             // The alphabet spiral's Play button starts a new ride.

@@ -9,8 +9,8 @@ using static Reach;
 
 public class PlayedMathNatureTests
 {
-    // The rings: a throw that misses, then throws at a tower still open (the companion's aim hits it: the engine's raycast);
-    // a ring arriving at its tower enters its trigger.
+    // The rings: a throw that misses, then throws at a tower still open (the companion's ray meets it as it sways); a ring
+    // arriving at its tower enters its trigger.
     [Fact]
     public void TheRingsPlayToTheirEnd()
     {
@@ -29,13 +29,15 @@ public class PlayedMathNatureTests
                     Call(aimed.GetComponent<RIN_Tower>(), "OnTriggerEnter", ring.GetComponent<Collider>());
                 return;
             }
-            var tower = rings.ringTowersList.FirstOrDefault(t => t.gameObject.activeInHierarchy && t.GetComponent<BoxCollider>().enabled);
-            if (missed && tower != null)
+            // The companion sways; the child throws when its arrow points beside every tower first, then at a tower still open.
+            var aim = rings.arrowIndicator.forward;
+            float Off(RIN_Tower t)
             {
-                Set(ring, "niceTrow", true);
-                Set(ring, "targetPostion", tower.transform.position + new Vector3(0, 0.8f, 0));
-                Set(ring, "targetTower", tower.transform);
+                var to = t.transform.position - rings.arrowIndicator.position;
+                return Mathf.Abs(Mathf.Atan2(aim.x, aim.z) - Mathf.Atan2(to.x, to.z)) * Mathf.Rad2Deg;
             }
+            var towers = rings.ringTowersList.Where(t => t.gameObject.activeInHierarchy).ToList();
+            if (missed ? !towers.Any(t => t.GetComponent<BoxCollider>().enabled && Off(t) < 1f) : towers.Any(t => Off(t) < 10f)) return;
             missed = true;
             rings.PlayLaunchRing();
             ring.Trow();
