@@ -230,9 +230,7 @@ public class PlayedSoundsTests
             var planet = Object.FindObjectsOfType<LIN_VIS_Integration_Syllables_Space_1.Planet>().FirstOrDefault(p => (p.id == target) == wrong);
             if (planet == null) return;
             wrong = true;
-            // The device's attitude that turns the camera (CameraGyroscope) to the planet.
-            var look = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.LookRotation(planet.transform.position - space.cam.transform.position);
-            Input.gyro.attitude = new Quaternion(look.x, look.y, -look.z, -look.w);
+            Input.gyro.attitude = PlayedSyllablesTests.Facing(planet.transform.position - space.cam.transform.position);
             gun.buttonLeft.onClick.Invoke();
         });
     }
