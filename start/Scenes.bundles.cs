@@ -455,9 +455,13 @@ public static partial class Scenes
         var tower = System.Text.RegularExpressions.Regex.Match(key, "^challenges/mat_vis_1_rings/prefabs/towers/ring_tower_(\\d+)\\.prefab$");
         if (tower.Success)
         {
-            // A ring tower: as many drawn segments as its number, its drawn number and the collider its rings fit on.
+            // A ring tower: as many drawn segments as its number, its drawn number and the collider its rings fit on, which
+            // stands as high as the companion's aim (the ray the rings' challenge casts on the towers' layer).
             var built = Template("ring_tower_" + tower.Groups[1].Value);
-                built.AddComponent<BoxCollider>();
+            var box = built.AddComponent<BoxCollider>();
+            box.center = new Vector3(0, 3, 0);
+            box.size = new Vector3(1, 6, 1);
+            built.layer = LayerMask.NameToLayer("Tower");
             Parts(Child(built, "tower_segments"), int.Parse(tower.Groups[1].Value));
             Child(built, "number").AddComponent<MeshRenderer>();
             built.AddComponent<RIN_Tower>();
@@ -537,8 +541,14 @@ public static partial class Scenes
         building.AddRange(saved);
         // The elephant's two looks (MatSwap), the second of which the TLN1 cover gives its first elephant.
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
-        // The claw machine's creature shows its word on its text.
-        if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature) creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
+        // The body parts' dragged word meets the body's slots, which lie on a layer of their own, with its ray.
+        if (prefab.GetComponent<LIN_VIS_Body_Parts_BodyPieceDrag>() is LIN_VIS_Body_Parts_BodyPieceDrag bodyWord) bodyWord.layerMask = 1 << LayerMask.NameToLayer("BodyPart");
+        // The claw machine's creature shows its word on its text; the claw's ray takes what is tagged HIT (Machine_Claw.cs:76).
+        if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature)
+        {
+            creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
+            creature.tag = "HIT";
+        }
         // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
         // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).
         if (prefab.GetComponent<Companion_Gus>() is Companion_Gus gus) gus.m_animator.Play("showing_object");
@@ -550,6 +560,11 @@ public static partial class Scenes
             prefab.transform.Find("RIGHT TOP POSITION").position = new Vector3(3, 7, 7);
             prefab.transform.Find("Limit").position = new Vector3(0, 20, 0);
         }
+        // The rings' zones: their places for the towers stand 4 ahead of the companion, 5 degrees apart from its left to its
+        // right (positions the repository does not name), so that it aims at each as it sways.
+        if (key == "challenges/mat_vis_1_rings/prefabs/enviroment.prefab")
+            for (int place = 0; place < 9; place++)
+                prefab.transform.Find($"Zones/Zone{place / 3}/Part{place % 3}").position = Quaternion.Euler(0, 5 * place - 20, 0) * new Vector3(0, 0, 4);
         // A power plant's sound is its first clip (blank).
         if (key.StartsWith("objects/power_")) prefab.GetComponent<SoundsHandler>().sounds.Add(new AudioClip { name = prefab.name });
         // The ocean's waste is told of the basket by the challenge (a prefab holds no object of the scene).

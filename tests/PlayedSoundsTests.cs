@@ -230,7 +230,7 @@ public class PlayedSoundsTests
             var planet = Object.FindObjectsOfType<LIN_VIS_Integration_Syllables_Space_1.Planet>().FirstOrDefault(p => (p.id == target) == wrong);
             if (planet == null) return;
             wrong = true;
-            space.cam.transform.rotation = Quaternion.LookRotation(planet.transform.position - space.cam.transform.position);
+            Input.gyro.attitude = PlayedSyllablesTests.Facing(planet.transform.position - space.cam.transform.position);
             gun.buttonLeft.onClick.Invoke();
         });
     }

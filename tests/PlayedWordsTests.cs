@@ -57,14 +57,19 @@ public class PlayedWordsTests
         }));
         ToTheEnd("LIN_VIS_Body_Parts_1", Child(right =>
         {
-            // The dragged word's ray (Physics2D.Raycast) meets the body's slot it is released over.
+            // A word pressed and dragged over the body's slot (its ray meets the slot as it is dragged), let go at the next touch.
+            var dragged = Object.FindObjectsOfType<UniversalDragNDrop>().FirstOrDefault(d => d.dragging);
+            if (dragged != null)
+            {
+                dragged.OnPointerUp(PointerEvent);
+                return false;
+            }
             var word = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceDrag>().FirstOrDefault(p => p.GetComponent<UniversalDragNDrop>().enabled);
             var slot = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceUI>().FirstOrDefault(s => (s.name == word?.id) == right);
             if (slot == null) return false;
             var drag = word.GetComponent<UniversalDragNDrop>();
-            drag.OnPointerDown(PointerEvent);
-            Set(word, "hitTransform", slot.transform);
-            drag.OnPointerUp(PointerEvent);
+            drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = word.transform.position });
+            drag.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = slot.transform.position });
             return true;
         }));
         ToTheEnd("LIN_VIS_Complete_Word_CR_1", Child(right =>
@@ -571,5 +576,34 @@ public class PlayedWordsTests
         }
         exceptions.None();
         Assert.Equal(1, challenge.currentLevel);
+    }
+
+    // The diphthongs kitchen: a food whose word holds no diphthong tapped (heard) and tapped again (chosen) first, then the
+    // right foods; while a food waits on the plate (the arrow shows), the child turns the device to the companion behind
+    // it, whom the camera's forward ray meets, and the food goes to the bowl.
+    [Fact]
+    public void TheDiphthongsKitchenPlaysToItsEnd()
+    {
+        Play.FreshDevice("diphthongs-kitchen");
+        Play.ParentInMain();
+        try
+        {
+            Play.ToTheEnd("LIN_KIN_Kitchen_Words_Diphthongs_1", Child(right =>
+            {
+                var kitchen = Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1.instance;
+                if (kitchen == null) return false;
+                Input.gyro.attitude = kitchen.arrow.gameObject.activeInHierarchy
+                    ? PlayedSyllablesTests.Facing(kitchen.companion.transform.position - kitchen.camera3D.transform.position) : Quaternion.identity;
+                var food = Object.FindObjectsOfType<KitchenFoodDrag2>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
+                if (kitchen.blockInteraction || food == null) return false;
+                food.SendMessage("OnMouseDown");
+                food.SendMessage("OnMouseDown");
+                return true;
+            }, 10));
+        }
+        finally
+        {
+            Input.gyro.attitude = Quaternion.identity;
+        }
     }
 }
