@@ -199,6 +199,28 @@ public static class Reach
         button.onClick.Invoke();
     }
 
+    /// <summary>
+    /// The child's finger on the screen at a point: pressed in one frame, moved to `to` over `frames` frames when given (the
+    /// drag), released in the next; the engine sends the mouse messages to what the pointer's ray meets.
+    /// </summary>
+    public static void Press(Vector3 at, Vector3? to = null, int frames = 5)
+    {
+        Input.SetMousePosition(at);
+        Input.SetMouseButton(0, true);
+        Host.Frame();
+        for (int frame = 1; to != null && frame <= frames; frame++)
+        {
+            Input.SetMousePosition(Vector3.Lerp(at, to.Value, (float)frame / frames));
+            Host.Frame();
+        }
+        Input.SetMouseButton(0, false);
+        Host.Frame();
+    }
+
+    /// <summary>The finger on where a camera shows a world point (and dragged to where it shows `to`).</summary>
+    public static void Press(Camera camera, Vector3 at, Vector3? to = null, int frames = 5) =>
+        Press(camera.WorldToScreenPoint(at), to == null ? (Vector3?)null : camera.WorldToScreenPoint(to.Value), frames);
+
     /// <summary>Text typed by the child into an input: only while it takes input.</summary>
     public static void Type(this UnityEngine.UI.InputField input, string text)
     {

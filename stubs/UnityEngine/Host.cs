@@ -59,6 +59,7 @@ namespace UnityEngine
                 }
             Each("FixedUpdate");
             Resume(fixedPhase: true);
+            SendMouseEvents();
             Each("Update");
             RunInvokes();
             Resume(fixedPhase: false);

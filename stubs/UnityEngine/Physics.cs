@@ -275,6 +275,28 @@ namespace UnityEngine
         }
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) => RaycastAll(origin, direction, Mathf.Infinity, DefaultRaycastLayers);
 
+        // A 3D ray against the 2D colliders, each met where the ray crosses its plane; the nearest first.
+        public static RaycastHit2D GetRayIntersection(Ray ray, float distance, int layerMask)
+        {
+            RaycastHit2D nearest = default;
+            float nearestAt = distance;
+            foreach (var go in Host.SceneObjects())
+            {
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                foreach (var collider in go.GetComponents<Collider2D>())
+                {
+                    Bounds box = collider.bounds;
+                    if (!collider.enabled || Mathf.Approximately(ray.direction.z, 0f)) continue;
+                    float at = (box.center.z - ray.origin.z) / ray.direction.z;
+                    Vector3 point = ray.GetPoint(at);
+                    if (at < 0 || at > nearestAt || point.x < box.min.x || point.x > box.max.x || point.y < box.min.y || point.y > box.max.y) continue;
+                    nearest = new RaycastHit2D { collider = collider };
+                    nearestAt = at;
+                }
+            }
+            return nearest;
+        }
+
         // A ray in the plane (a point where it has no direction) against each collider's bounds; one that starts in a collider
         // meets it at its start.
         static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
