@@ -591,6 +591,8 @@ public static partial class Scenes
             toy.expression = (FaceExpression)System.Enum.Parse(typeof(FaceExpression), prefab.name.Substring(prefab.name.LastIndexOf('_') + 1), true);
             toy.emotionType = toy.expression == FaceExpression.HAPPY ? EmotionType.POSITIVE : EmotionType.NEGATIVE;
         }
+        // The inclusion cloud lands on the planet's land, which the drop's raycast finds by its name.
+        if (key == "challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab") prefab.GetComponent<DragUI>().gameObjectName = "planetLand";
         // The r, syllable-count and gender words are dragged, their press and release heard by the word.
         if (prefab.GetComponent<SSR2_Word>() is SSR2_Word rWord) Dragged(rWord);
         if (prefab.GetComponent<LIN_KIN_Classify_Words_Syllables_Word>() is LIN_KIN_Classify_Words_Syllables_Word syllablesWord) Dragged(syllablesWord);

@@ -366,13 +366,16 @@ public static partial class Scenes
                 {
                     var fading = OwnFading(challenge, roots[0], part);
                     if (part.StartsWith("faceToCreate") || part == "checkmark") fading.gameObject.AddComponent<Image>();
+                    // The face's top over its bottom, where the halves are dropped.
+                    if (part.StartsWith("faceToCreate")) fading.transform.localPosition = new Vector3(0, part.EndsWith("Top") ? 50 : -50, 0);
                     if (part == "nextButtonFading") Hidden(fading.gameObject.AddComponent<CanvasGroup>());
                 }
                 faces.dialogueCloudText.gameObject.AddComponent<FadingUI>();
                 foreach (var (group, halves) in new[] { (faces.threeButtonsValues, 3), (faces.fourButtonsValues, 4), (faces.sixButtonsValues, 6) })
                 {
                     group.AddComponent<FadingUI>();
-                    for (int i = 0; i < halves; i++) Child(group, "Button" + i).AddComponent<DragUI>();
+                    // The halves in a row below the face.
+                    for (int i = 0; i < halves; i++) Child(group, "Button" + i).AddComponent<DragUI>().transform.localPosition = new Vector3(150 * i - 75 * (halves - 1), -300, 0);
                 }
             }
             if (challenge is Challenge_MUS_VIS_Musical_Instruments_1 instruments)
@@ -417,12 +420,23 @@ public static partial class Scenes
             }
             if (challenge is Challenge_INTER_LIN_1_Inclusion_Values inclusion)
             {
-                // The citizen model wears the faces it is given, in their wrapper; the value clouds' slots in each layout.
+                // The citizen model wears the faces it is given, in their wrapper; the value clouds' slots in each layout, in a
+                // row below the land, drawn over the planet and its citizens; the land is the image the clouds are dropped on,
+                // found by the canvas's raycaster.
                 inclusion.citizenModel.AddComponent<FaceExpressionUIController>().emotionsWrapper = Child(inclusion.citizenModel, "Emotions").transform;
                 inclusion.twoButtons = Slots(inclusion.twoButtonsContainer, 2);
                 inclusion.threeButtonsV1 = Slots(inclusion.threeButtonsContainerV1, 3);
                 inclusion.threeButtonsV2 = Slots(inclusion.threeButtonsContainerV2, 3);
                 inclusion.fourButtons = Slots(inclusion.fourButtonsContainer, 4);
+                foreach (var slots in new[] { inclusion.twoButtons, inclusion.threeButtonsV1, inclusion.threeButtonsV2, inclusion.fourButtons })
+                {
+                    slots[0].parent.SetAsLastSibling();
+                    for (int i = 0; i < slots.Length; i++) slots[i].localPosition = new Vector3(250 * i - 125 * (slots.Length - 1), -300, 0);
+                }
+                UnityEngine.Object.DestroyImmediate(inclusion.planetLandImage.gameObject);
+                inclusion.planetLandImage = inclusion.planetLand.gameObject.AddComponent<Image>();
+                UnityEngine.Object.DestroyImmediate(inclusion.graphicRaycaster.gameObject);
+                inclusion.graphicRaycaster = roots[0].GetComponent<GraphicRaycaster>();
             }
             if (challenge is Challenge_MAT_VIS_1_Balloons balloons)
             {

@@ -252,6 +252,23 @@ public static class Reach
         drag.OnPointerUp(PointerEvent);
     }
 
+    /// <summary>
+    /// A UI piece dragged by the pointer: pressed where it shows (the topmost that the pointer's raycast meets there), moved
+    /// onto the target and released over it; its DragUI judges the drop by the raycast where the pointer is.
+    /// </summary>
+    public static void DropOn(DragUI dragged, Transform target)
+    {
+        var camera = dragged.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
+        var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = RectTransformUtility.WorldToScreenPoint(camera, dragged.transform.position) };
+        var hits = new List<UnityEngine.EventSystems.RaycastResult>();
+        UnityEngine.EventSystems.EventSystem.current.RaycastAll(pointer, hits);
+        Assert.True(hits.Count > 0 && hits[0].gameObject.GetComponentInParent<DragUI>() == dragged, dragged.name + " is not under the pointer");
+        dragged.OnBeginDrag(pointer);
+        pointer.position = RectTransformUtility.WorldToScreenPoint(camera, target.position);
+        dragged.OnDrag(pointer);
+        dragged.OnEndDrag(pointer);
+    }
+
     static readonly FieldInfo GunShooting = typeof(LIN_VIS_Capture_Final_Syllable_1.Gun).GetField("playingAnimation", Fields);
     static float shotAt = -1;
 

@@ -9,7 +9,7 @@ using Object = UnityEngine.Object;
 public class PlayedEmotionsTests
 {
     // Each round names an emotion: a half of another emotion dropped on the face (the first round), then the two halves that
-    // go to the face's top and bottom (dropped on them, as the engine's raycast would find them), then the next button.
+    // go to the face's top and bottom (dragged onto them by the pointer), then the next button.
     [Fact]
     public void TheFunnyFacesPlayToTheirEnd()
     {
@@ -27,6 +27,7 @@ public class PlayedEmotionsTests
                 return;
             }
             var targets = new[] { game.faceToCreateTop.name, game.faceToCreateBottom.name };
+            Transform Target(DragUI half) => half.gameObjectName == targets[1] ? game.faceToCreateBottom.transform : game.faceToCreateTop.transform;
             var halves = new[] { game.threeButtonsValues, game.fourButtonsValues, game.sixButtonsValues }
                 .Where(g => g.activeInHierarchy && g.GetComponent<CanvasGroup>()?.alpha == 1f)
                 .SelectMany(g => g.GetComponentsInChildren<DragUI>())
@@ -37,10 +38,10 @@ public class PlayedEmotionsTests
             {
                 wrong = true;
                 var other = halves.First(d => !targets.Contains(d.gameObjectName));
-                other.actionDroppedOnWrongTarget(other);
+                Reach.DropOn(other, game.faceToCreateTop.transform);
                 return;
             }
-            right.actionDroppedOnTarget(right);
+            Reach.DropOn(right, Target(right));
         });
     }
 }

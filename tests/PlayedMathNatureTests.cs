@@ -142,7 +142,7 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The inclusion planet: a bad value's cloud dropped on the land first (the drop's raycast finds the land), then the good
+    // The inclusion planet: a bad value's cloud dragged onto the land first (the drop's raycast finds the land), then the good
     // values' clouds, once each has come to its place.
     [Fact]
     public void TheInclusionValuesPlayToTheirEnd()
@@ -158,11 +158,7 @@ public class PlayedMathNatureTests
             var cloud = Object.FindObjectsOfType<DragUI>().FirstOrDefault(d => d.forcedInitialPosition && d.actionDroppedOnTarget != null && good.Contains(d.id) == wrong);
             if (cloud == null) return;
             wrong = true;
-            var drag = new UnityEngine.EventSystems.PointerEventData(null);
-            cloud.OnBeginDrag(drag);
-            cloud.OnDrag(drag);
-            cloud.actionDroppedOnTarget(cloud);
-            cloud.ResetPosition();
+            DropOn(cloud, inclusion.planetLand);
         });
     }
 

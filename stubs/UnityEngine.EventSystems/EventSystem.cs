@@ -1,5 +1,6 @@
-// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the current selection; the stand-in's raycasts hit nothing.
+// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the current selection and the raycasts of the enabled raycasters.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
@@ -25,7 +26,7 @@ namespace UnityEngine.EventSystems
             ExecuteEvents.Execute(m_CurrentSelected, pointer, ExecuteEvents.selectHandler);
         }
 
-        // No pointer is ever over a UI object in the stand-in: nothing is drawn to hit.
+        // The stand-in's pointer is over no UI object here: the code's checks let every touch through.
         public bool IsPointerOverGameObject()
         {
             return false;
@@ -39,6 +40,11 @@ namespace UnityEngine.EventSystems
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
+            // Overlay canvases over the others, then the higher sorting order, then the canvas drawn later; each one's topmost first.
+            foreach (BaseRaycaster raycaster in FindObjectsOfType<BaseRaycaster>().Reverse()
+                         .OrderBy(r => r.GetComponent<Canvas>() is Canvas c && c.renderMode == RenderMode.ScreenSpaceOverlay ? 0 : 1)
+                         .ThenByDescending(r => r.GetComponent<Canvas>() is Canvas c ? c.sortingOrder : 0))
+                raycaster.Raycast(eventData, raycastResults);
         }
 
         private void OnEnable()
