@@ -731,7 +731,8 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Identify_Subject_Predicate subjects)
             {
                 // A phrase's subject and predicate parts tell the challenge which one was touched; a phrase piece is dragged
-                // onto another; the Ready, Retry and End buttons show the joined phrases, deal them again and go on.
+                // onto another; the Ready, Retry and End buttons show the joined phrases, deal them again and go on (Ready in the
+                // drag level, Retry and End in the stats panel, which show them).
                 foreach (var part in new[] { "Phrase/Subject", "Phrase/Predicate" })
                 {
                     var piece = subjects.prefabItemList.transform.Find(part);
@@ -741,6 +742,8 @@ public static partial class Scenes
                 subjects.uiButtonReady.onClick.AddListener(subjects.ShowStats);
                 subjects.uiButtonRetry.onClick.AddListener(subjects.OnRetry);
                 subjects.uiButtonEnd.onClick.AddListener(subjects.OnContinue);
+                subjects.uiButtonReady.transform.SetParent(subjects.levels[1].transform, false);
+                foreach (var button in new[] { subjects.uiButtonRetry, subjects.uiButtonEnd }) button.transform.SetParent(subjects.levels[2].transform, false);
             }
             if (challenge is Challenge_LIN_VIS_Identify_Verb_Tenses_1 tenses)
             {

@@ -398,7 +398,7 @@ public class PlayedWordsTests
                 part?.Tap();
                 return part != null;
             }
-            if (challenge.levels[2].activeSelf) { if (Takes(challenge.uiButtonEnd)) challenge.uiButtonEnd.Tap(); }
+            if (Takes(challenge.uiButtonEnd)) challenge.uiButtonEnd.Tap();
             else if (Takes(challenge.uiButtonReady)) challenge.uiButtonReady.Tap();
             else
             {
