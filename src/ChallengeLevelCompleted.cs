@@ -518,10 +518,10 @@ public class ChallengeLevelCompleted : Challenge
 				
 		if (haveNewRecord)
 		{
-			// Shows the sum, e.g. 10 won + 5 bonus gives "10 + 5 = 15".
-			int coinsAdd = CoinsController.instance.coinsWon + CoinsController.instance.coinsBonusTime;
+			// Shows the sum, e.g. 10 won + 5 bonus gives "10 + 5 = 15" (coinsWon already holds the bonus, SetBonusCoinsChallenge).
+			int coinsAdd = CoinsController.instance.coinsWon;
 			
-			textCube.GetComponent<Text>().text = CoinsController.instance.coinsWon + " + " + CoinsController.instance.coinsBonusTime + " = " + coinsAdd;
+			textCube.GetComponent<Text>().text = (coinsAdd - CoinsController.instance.coinsBonusTime) + " + " + CoinsController.instance.coinsBonusTime + " = " + coinsAdd;
 				
 			// Starts the continue clock that was held back while the record was pending.
 			if (needWaitToContinueChallenge) 

@@ -1746,6 +1746,9 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 completed.buttonExit.AddComponent<Button>().onClick.AddListener(completed.ExitChallenge);
+                // The new record's bar and ring wait hidden until a record shows them.
+                completed.newRecordBar.SetActive(false);
+                completed.newRecordRing.SetActive(false);
                 // A new record's treasure: a chest, with its two sounds and its animator, that the child taps open and taps
                 // again to close.
                 UnityEngine.Object.DestroyImmediate(completed.canvasTreasure);

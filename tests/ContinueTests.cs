@@ -23,7 +23,7 @@ public class ContinueTests
         Run.Until(() =>
         {
             completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
-            if (completed == null && game.current != null && game.GetComponent<CanvasGroup>().interactable) game.current.GetComponent<Button>().onClick.Invoke();
+            if (completed == null && game.current != null && Reach.Takes(game.current.GetComponent<Button>())) game.current.GetComponent<Button>().Tap();
             return completed != null && ChallengeController.instance.challengeFinished;
         }, 60);
         Host.Run(60);
@@ -39,7 +39,7 @@ public class ContinueTests
         var completed = Completed();
         Play.Loaded.Clear();
 
-        completed.buttonReset.GetComponent<Button>().onClick.Invoke();
+        completed.buttonReset.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Dobble_1" && Play.Loaded.Count == 2, 30);
 
         Assert.Equal(new[] { "Loader", "Challenge_LIN_VIS_Dobble_1" }, Play.Loaded);
@@ -47,26 +47,36 @@ public class ContinueTests
         Assert.False(ChallengeController.instance.finishChallenge);
     }
 
-    // Played again faster (from Main, after a slow first play), the completed screen shows the new record's bar and
-    // ring, then the treasure, which the child taps open and closed, back to the screen and its buttons.
+    // Played again faster (from Main, after a slow first play, whose screen shows no record), the completed screen shows
+    // the new record's bar and ring, then the treasure, which the child taps open (its bonus shown) and closed, back to the
+    // screen, whose sum is the coins won, the bonus and their total (the child's coins gained), and its exit to Main.
     [Fact]
     public void AFasterReplayShowsItsRecord()
     {
         Play.FreshDevice("record");
         Play.ParentInMain();
-        Completed(idle: 900).buttonExit.GetComponent<Button>().onClick.Invoke();
+        var first = Completed(idle: 900);
+        Assert.False(first.newRecordBar.activeSelf || first.newRecordRing.activeSelf);
+        first.buttonExit.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main", 30);
         Host.Frame();
         using var exceptions = new Exceptions();
+        int coins = ChildrensController.instance.childPlaying.coins;
         var completed = Completed();
         Run.Until(() => completed.newRecordBar.activeSelf && completed.newRecordRing.activeSelf, 10);
         Run.Until(() => Object.FindObjectOfType<ChallengeLevelCompletedTreasure>() != null, 10);
         Host.Frame();
-        var chest = Object.FindObjectOfType<ChallengeLevelCompletedTreasure>().GetComponent<Button>();
-        chest.onClick.Invoke();
-        Host.Run(30);
-        chest.onClick.Invoke();
-        Run.Until(() => completed.GetComponent<Canvas>().enabled && completed.buttonExit.GetComponent<Button>().enabled, 10);
+        var treasure = Object.FindObjectOfType<ChallengeLevelCompletedTreasure>();
+        treasure.GetComponent<Button>().Tap();
+        Host.Run(60);
+        int bonus = int.Parse(treasure.textBonusTime.GetComponent<Text>().text.TrimStart('+'));
+        treasure.GetComponent<Button>().Tap();
+        var exit = completed.buttonExit.GetComponent<Button>();
+        Run.Until(() => Reach.Takes(exit), 10);
+        int gained = ChildrensController.instance.childPlaying.coins - coins;
+        Assert.Equal($"{gained - bonus} + {bonus} = {gained}", completed.textCube.GetComponent<Text>().text);
+        exit.Tap();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main", 30);
         exceptions.None();
     }
 
