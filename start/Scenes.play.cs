@@ -366,13 +366,16 @@ public static partial class Scenes
                 {
                     var fading = OwnFading(challenge, roots[0], part);
                     if (part.StartsWith("faceToCreate") || part == "checkmark") fading.gameObject.AddComponent<Image>();
+                    // The face's top over its bottom, where the halves are dropped.
+                    if (part.StartsWith("faceToCreate")) fading.transform.localPosition = new Vector3(0, part.EndsWith("Top") ? 50 : -50, 0);
                     if (part == "nextButtonFading") Hidden(fading.gameObject.AddComponent<CanvasGroup>());
                 }
                 faces.dialogueCloudText.gameObject.AddComponent<FadingUI>();
                 foreach (var (group, halves) in new[] { (faces.threeButtonsValues, 3), (faces.fourButtonsValues, 4), (faces.sixButtonsValues, 6) })
                 {
                     group.AddComponent<FadingUI>();
-                    for (int i = 0; i < halves; i++) Child(group, "Button" + i).AddComponent<DragUI>();
+                    // The halves in a row below the face.
+                    for (int i = 0; i < halves; i++) Child(group, "Button" + i).AddComponent<DragUI>().transform.localPosition = new Vector3(150 * i - 75 * (halves - 1), -300, 0);
                 }
             }
             if (challenge is Challenge_MUS_VIS_Musical_Instruments_1 instruments)
@@ -417,12 +420,23 @@ public static partial class Scenes
             }
             if (challenge is Challenge_INTER_LIN_1_Inclusion_Values inclusion)
             {
-                // The citizen model wears the faces it is given, in their wrapper; the value clouds' slots in each layout.
+                // The citizen model wears the faces it is given, in their wrapper; the value clouds' slots in each layout, in a
+                // row below the land, drawn over the planet and its citizens; the land is the image the clouds are dropped on,
+                // found by the canvas's raycaster.
                 inclusion.citizenModel.AddComponent<FaceExpressionUIController>().emotionsWrapper = Child(inclusion.citizenModel, "Emotions").transform;
                 inclusion.twoButtons = Slots(inclusion.twoButtonsContainer, 2);
                 inclusion.threeButtonsV1 = Slots(inclusion.threeButtonsContainerV1, 3);
                 inclusion.threeButtonsV2 = Slots(inclusion.threeButtonsContainerV2, 3);
                 inclusion.fourButtons = Slots(inclusion.fourButtonsContainer, 4);
+                foreach (var slots in new[] { inclusion.twoButtons, inclusion.threeButtonsV1, inclusion.threeButtonsV2, inclusion.fourButtons })
+                {
+                    slots[0].parent.SetAsLastSibling();
+                    for (int i = 0; i < slots.Length; i++) slots[i].localPosition = new Vector3(250 * i - 125 * (slots.Length - 1), -300, 0);
+                }
+                UnityEngine.Object.DestroyImmediate(inclusion.planetLandImage.gameObject);
+                inclusion.planetLandImage = inclusion.planetLand.gameObject.AddComponent<Image>();
+                UnityEngine.Object.DestroyImmediate(inclusion.graphicRaycaster.gameObject);
+                inclusion.graphicRaycaster = roots[0].GetComponent<GraphicRaycaster>();
             }
             if (challenge is Challenge_MAT_VIS_1_Balloons balloons)
             {
@@ -717,7 +731,8 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Identify_Subject_Predicate subjects)
             {
                 // A phrase's subject and predicate parts tell the challenge which one was touched; a phrase piece is dragged
-                // onto another; the Ready, Retry and End buttons show the joined phrases, deal them again and go on.
+                // onto another; the Ready, Retry and End buttons show the joined phrases, deal them again and go on (Ready in the
+                // drag level, Retry and End in the stats panel, which show them).
                 foreach (var part in new[] { "Phrase/Subject", "Phrase/Predicate" })
                 {
                     var piece = subjects.prefabItemList.transform.Find(part);
@@ -727,6 +742,8 @@ public static partial class Scenes
                 subjects.uiButtonReady.onClick.AddListener(subjects.ShowStats);
                 subjects.uiButtonRetry.onClick.AddListener(subjects.OnRetry);
                 subjects.uiButtonEnd.onClick.AddListener(subjects.OnContinue);
+                subjects.uiButtonReady.transform.SetParent(subjects.levels[1].transform, false);
+                foreach (var button in new[] { subjects.uiButtonRetry, subjects.uiButtonEnd }) button.transform.SetParent(subjects.levels[2].transform, false);
             }
             if (challenge is Challenge_LIN_VIS_Identify_Verb_Tenses_1 tenses)
             {
@@ -1729,6 +1746,9 @@ public static partial class Scenes
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);
                 completed.buttonExit.AddComponent<Button>().onClick.AddListener(completed.ExitChallenge);
+                // The new record's bar and ring wait hidden until a record shows them.
+                completed.newRecordBar.SetActive(false);
+                completed.newRecordRing.SetActive(false);
                 // A new record's treasure: a chest, with its two sounds and its animator, that the child taps open and taps
                 // again to close.
                 UnityEngine.Object.DestroyImmediate(completed.canvasTreasure);
