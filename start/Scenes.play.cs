@@ -787,9 +787,13 @@ public static partial class Scenes
                 stepDrawing.rightAudio.clip = new AudioClip { name = "card_success" };
                 stepDrawing.wrongAudio.clip = new AudioClip { name = "card_wrong" };
             }
-            // The clay's buttons' sounds (blank clips): the start's and a step's.
+            // The clay's buttons' sounds (blank clips): the start's and a step's; its finish window's button, which opens the
+            // model's AR view (UICalbenixWindowsFinish.OnArButtonPress), has the scene's label: AR.
             if (challenge is Challenge_KIN_VIS_Modeling_Clay_1 clay)
+            {
                 clay.audioClips = new List<AudioClip> { new AudioClip { name = "button_start" }, new AudioClip { name = "button_step" } };
+                clay.windowsFinish.rectButton.GetComponentInChildren<Text>(true).text = "AR";
+            }
             // The pets' feeding: its pet and its feeding world are the code's to make (the scene leaves them unset).
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 feed)
             {

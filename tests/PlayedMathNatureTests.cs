@@ -655,7 +655,8 @@ public class PlayedMathNatureTests
     // The modelling clay, for a parent owning its first pack (APLA1): its grid's three models (the ladybug that its code
     // names and two more, SceneData/Challenge_KIN_VIS_Modeling_Clay_1.json); the ladybug chosen, its tutorial seen, started,
     // and each step gone through (its steps Resources/Clay/clay_ladybug, its pictures the bundle video/clay/ladybug) to the
-    // finish window, which is its end (it never finishes, README); its back button then goes to the grid and out to Main.
+    // finish window, which is its end (it never finishes, README) and whose button shows its label; its back button then
+    // goes to the grid, where the snail goes the same way (Resources/Clay/clay_snail, video/clay/snail), and out to Main.
     [Fact]
     public void TheModellingClayGoesThroughAModelsSteps()
     {
@@ -666,29 +667,34 @@ public class PlayedMathNatureTests
         Run.Until(() => Object.FindObjectOfType<Challenge_KIN_VIS_Modeling_Clay_1>() is { canTouch: true }, 30);
         var clay = Object.FindObjectOfType<Challenge_KIN_VIS_Modeling_Clay_1>();
         Assert.Equal(new[] { "bee", "ladybug", "snail" }, clay.gridOptions.Select(o => o.info.slugObject3D).OrderBy(m => m));
-        clay.gridOptions.Single(o => o.info.slugObject3D == "ladybug").Touch();
-        Run.Until(() => clay.windowsProcess.canvasGroup.alpha == 1);
-        clay.windowsProcess.TouchSeeTutorial();
-        var tutorial = clay.viewTutorial;
-        Run.Until(() => tutorial.btnStart.gameObject.activeInHierarchy);
-        Host.Run(30);
-        tutorial.btnStart.onClick.Invoke();
-        var video = tutorial.m_videoTutorialController;
-        int steps = 0;
-        Run.Until(() =>
+        foreach (var model in new[] { "ladybug", "snail" })
         {
-            if (clay.windowsFinish.canvasGroup.alpha == 1) return true;
-            if (video.ready && tutorial.screenTutorial.alpha == 1 && video.btnNext.interactable && video.btnNext.gameObject.activeInHierarchy)
+            Run.Until(() => clay.canTouch);
+            clay.gridOptions.Single(o => o.info.slugObject3D == model).Touch();
+            Run.Until(() => clay.windowsProcess.canvasGroup.alpha == 1);
+            clay.windowsProcess.TouchSeeTutorial();
+            var tutorial = clay.viewTutorial;
+            Run.Until(() => tutorial.btnStart.gameObject.activeInHierarchy);
+            Host.Run(30);
+            tutorial.btnStart.onClick.Invoke();
+            var video = tutorial.m_videoTutorialController;
+            int steps = 0;
+            Run.Until(() =>
             {
-                video.btnNext.onClick.Invoke();
-                steps++;
-            }
-            return false;
-        }, 60);
-        exceptions.None();
-        Assert.Equal(3, steps);
-        clay.TouchButtonBack();
-        Host.Run(30);
+                if (clay.windowsFinish.canvasGroup.alpha == 1) return true;
+                if (video.ready && tutorial.screenTutorial.alpha == 1 && video.btnNext.interactable && video.btnNext.gameObject.activeInHierarchy)
+                {
+                    video.btnNext.onClick.Invoke();
+                    steps++;
+                }
+                return false;
+            }, 60);
+            exceptions.None();
+            Assert.Equal(3, steps);
+            Assert.NotEqual("", clay.windowsFinish.rectButton.GetComponentInChildren<UnityEngine.UI.Text>().text);
+            clay.TouchButtonBack();
+            Host.Run(30);
+        }
         clay.TouchButtonBack();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
         exceptions.None();

@@ -58,11 +58,11 @@ namespace UnityEngine
                 return so;
             }
             // Asked for no type, a sound file, or a path in a Sounds folder, is an audio clip (the project keeps its clips
-            // there); any other a prefab.
+            // there); any other a prefab that the start builds, else nothing is at the path (null, as Unity gives).
             if (systemTypeInstance == typeof(Object) && (files.Any(f => Path.GetExtension(f) == ".wav")
                 || path.Replace('\\', '/').Split('/').Any(f => f.Equals("Sounds", StringComparison.OrdinalIgnoreCase))))
                 return Placeholder(typeof(AudioClip), name);
-            return Host.BuiltPrefab(path, systemTypeInstance) ?? Placeholder(systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance, name);
+            return Host.BuiltPrefab(path, systemTypeInstance) ?? (systemTypeInstance == typeof(Object) ? null : Placeholder(systemTypeInstance, name));
         }
 
         // Art, sound and prefabs are blank placeholders named after the path.
