@@ -112,6 +112,12 @@ public static partial class Scenes
         ["Prefabs/CX/Blackboards/blackboard_sound_5"] = ": LIN_VIS_Blackboard_Sound_1; bbContainer/^Board",
         ["Prefabs/CX/lin_vis_medial_consonant_exp_1"] = "Part0: LIN_VIS_Medial_Consonant_Exp_1 SyllableController; Part0/companionObj: CompanionEyes",
         ["Prefabs/Experiences/Mirror/Mirror"] = "Part0",
+        // Prefabs that experiences load from Resources with no type (Resources gives only a prefab that is there): the clouds
+        // and the sun of the TLN1, TLN2 and BN3 covers, the pig's and cow's aquarium, the fair stand's new wall.
+        ["Prefabs/CX/Elements/cover_tln1_clouds"] = "",
+        ["Prefabs/CX/Elements/context_sun"] = "",
+        ["Prefabs/Cube 2/water_cube_hippopotamus"] = "",
+        ["_new_wall_fil/new_plane"] = "",
         // The QUADAVIK cover's and the fair stand's characters and props, and the handwriting books' guides.
         ["objects/star"] = "star_container: Animator; star_container/Particles_Rainbow; star_container/Particle_System_Star; star_container/star_eyes; Part1; " +
             ": SoundsHandler CompanionEyes",
@@ -423,6 +429,10 @@ public static partial class Scenes
 
     static GameObject BuildBundlePrefab(string key)
     {
+        // Resources' AssetBundle/Objects folder holds the objects' bundles' prefabs (the experiences load them with no type):
+        // each as its bundle gives it.
+        if (key.StartsWith("AssetBundle/Objects/"))
+            return BuildBundlePrefab("objects/" + key.Substring("AssetBundle/Objects/".Length)) ?? Template(key.Substring("AssetBundle/Objects/".Length));
         if (key.StartsWith("obj/realistic/"))
         {
             // A pet's realistic model: the pet (with what it requires: its animator, voice, sounds and collider), its body and its

@@ -122,7 +122,7 @@ public class HubChallengeTests
         "LIN_VIS_Complete_Word_1", "LIN_VIS_Association_Initial_Letter_Word_4",
         "LIN_VIS_Form_Words_Contain_1", "LIN_VIS_Identifies_Synonyms_1", "LIN_VIS_Complete_Word_CR_1",
         "LIN_VIS_Identify_Verb_Tenses_1", "LIN_VIS_Article_Definite_Indefinite", "LIN_VIS_Correct_Use_AHA",
-        "LIN_VIS_Identify_Esdrujulas_Words", "LIN_VIS_Apply_Rules_NV_DV_BV_Venir", "LIN_VIS_Identify_Article_1",
+        "LIN_VIS_Identify_Esdrujulas_Words", "LIN_VIS_Apply_Rules_NV_DV_BV_Venir",
         "LIN_VIS_Identify_Diminutive_Words_1", "LIN_KIN_Read_Understand_Select_1", "LIN_VIS_Apply_Plural_Words_3",
         "LIN_VIS_Identify_Sobresdrujulas_Words", "LIN_VIS_Apply_Cognates_1", "LIN_VIS_Final_Consonant_Sound_1",
         "LIN_VIS_Build_Words_Syllables_1", "LIN_VIS_Consonant_Sequence_Cards_1", "LIN_VIS_Consonant_Sequence_Cards_2",

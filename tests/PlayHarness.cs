@@ -94,24 +94,24 @@ public static class Play
         .SelectMany(h => h.activities)).First(a => a.slugActivity == slug);
 
     /// <summary>
-    /// Opens a catalogue challenge from its card and plays it as a child does: after each frame, `touch` makes the child's
-    /// next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; its exit
+    /// Opens a catalogue challenge from its card (OpenCard) and plays it as a child does: after each frame, `touch` makes the
+    /// child's next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; its exit
     /// button (or the child's way out that `exit` takes, where the challenge hides that button) then goes back to Main. Fails
-    /// on any exception on the way, when a text on screen shows the mark of a text not found, and when it posts no attempt
-    /// unless told.
+    /// on any exception on the way, when a text on screen, while it plays or on its completed screen, shows the mark of a text
+    /// not found (in any case), and when it posts no attempt unless told.
     /// </summary>
     public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60, Action exit = null)
     {
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Activity(slug), true);
+        OpenCard(slug);
         Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation", 30);
         var end = DateTime.Now.AddSeconds(seconds);
         var notFound = new SortedSet<string>();
         while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && DateTime.Now < end)
         {
             Host.Frame();
-            notFound.UnionWith(ChallengeTextsTests.Shown().Where(t => t.Contains("<NF")));
+            notFound.UnionWith(NotFound());
             touch();
         }
         exceptions.None();
@@ -121,30 +121,67 @@ public static class Play
         // (ChallengeLevelCompleted.DisplayNewView).
         end = DateTime.Now.AddSeconds(30);
         while (exit == null && !ChallengeController.instance.challengeFinished && exceptions.All.Count == 0 && DateTime.Now < end)
+        {
             Host.Frame();
+            notFound.UnionWith(NotFound());
+        }
         exceptions.None();
         Assert.True(exit != null || ChallengeController.instance.challengeFinished, slug + "'s completed screen did not come in");
+        notFound.UnionWith(NotFound());
+        Assert.True(notFound.Count == 0, slug + "'s completed screen shows:\n" + string.Join("\n", notFound));
         Leave(before, posts, exit ?? LeaveCompleted);
         exceptions.None();
     }
 
+    /// <summary>The texts on screen that show the mark of a text not found (DataController's "&lt;NF [key]&gt;", in any case).</summary>
+    static IEnumerable<string> NotFound() => ChallengeTextsTests.Shown().Where(t => t.Contains("<NF", StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>
+    /// The child opens Main's activity catalogue and taps the activity's card in its tab of activities. An activity that the
+    /// catalogue of the app's mode holds no card for (a Calbenix product's, outside Calbenix mode, which the play tests do not
+    /// enter; any, in a book's mode, whose catalogue shows the book's experiences) is opened as its hub's button opens it
+    /// (HubAccessActivities.OpenActivity).
+    /// </summary>
+    public static void OpenCard(string slug)
+    {
+        if (!Catalogue().Any(a => a.slugActivity == slug) || DataController.ARDisplay == ARDISPLAY.BOOKS)
+        {
+            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Activity(slug), true);
+            return;
+        }
+        var windows = UnityEngine.Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
+        windows.ShowWindowsAccessActivities();
+        windows.ShowContentActivities();
+        Host.Frame();
+        var card = Cards(windows.contentScrollActivities).Single(c => c.info.slugActivity == slug).GetComponentInChildren<UnityEngine.UI.Button>();
+        Run.Until(() => Reach.Takes(card));
+        card.Tap();
+    }
+
     /// <summary>
     /// The completed screen's exit button, once its results have come in; a new record holds its buttons back
-    /// (ChallengeLevelCompleted.HaveNewRecord) until the child has opened the chest that comes in and closed it again.
+    /// (ChallengeLevelCompleted.HaveNewRecord) until the child has opened the chest that comes in (its own state says it
+    /// opened) and closed it again (its canvas gone, the results' canvas back).
     /// </summary>
     public static void LeaveCompleted()
     {
         Run.Until(() => ChallengeController.instance.challengeFinished, 30);
-        var exit = UnityEngine.Object.FindObjectOfType<ChallengeLevelCompleted>().buttonExit.GetComponent<UnityEngine.UI.Button>();
+        var completed = UnityEngine.Object.FindObjectOfType<ChallengeLevelCompleted>();
+        var exit = completed.buttonExit.GetComponent<UnityEngine.UI.Button>();
         Run.Until(() => Reach.Takes(exit) || UnityEngine.Object.FindObjectOfType<ChallengeLevelCompletedTreasure>() != null);
         if (UnityEngine.Object.FindObjectOfType<ChallengeLevelCompletedTreasure>() is ChallengeLevelCompletedTreasure treasure)
         {
-            for (int tap = 0; tap < 2; tap++)
-            {
-                Host.Run(30);
-                treasure.GetComponent<UnityEngine.UI.Button>().Tap();
-            }
+            // The chest comes in, then takes the child's taps.
+            var chest = treasure.GetComponent<UnityEngine.UI.Button>();
+            Host.Run(30);
+            Run.Until(() => Reach.Takes(chest));
+            chest.Tap();
+            Assert.True(Reach.Get<bool>(treasure, "openChest"), "the chest did not open");
+            Host.Run(30);
+            chest.Tap();
+            Run.Until(() => treasure == null && completed.GetComponent<Canvas>().enabled);
         }
+        Run.Until(() => Reach.Takes(exit));
         exit.Tap();
     }
 

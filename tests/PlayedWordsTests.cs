@@ -231,13 +231,14 @@ public class PlayedWordsTests
     }
 
     // The syllables dragged to complete a word: its phrase (Complete_Word_1) or its slots (Form_Words_Contain_1, a word's
-    // 3D object from the challenge's bundle when it is complete); the article dragged to complete a phrase. A drag's
-    // release reaches its handler through the drag's trigger with the tagged hit area.
+    // 3D object from the challenge's bundle when it is complete); the article dragged to complete a phrase (its Spanish
+    // articles and genders, listed in Spanish only: the test plays in Spanish). A drag's release reaches its handler through
+    // the drag's trigger with the tagged hit area.
     [Fact]
     public void TheCompletedWordsPlayToTheirEnd()
     {
         Play.FreshDevice("played-words-complete");
-        Play.ParentInMain();
+        Play.ParentInMain("ES");
 
         ToTheEnd("LIN_VIS_Complete_Word_1", Child(right =>
         {
