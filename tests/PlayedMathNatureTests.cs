@@ -676,7 +676,7 @@ public class PlayedMathNatureTests
             var tutorial = clay.viewTutorial;
             Run.Until(() => tutorial.btnStart.gameObject.activeInHierarchy);
             Host.Run(30);
-            tutorial.btnStart.onClick.Invoke();
+            tutorial.btnStart.Tap();
             var video = tutorial.m_videoTutorialController;
             int steps = 0;
             Run.Until(() =>
@@ -684,7 +684,7 @@ public class PlayedMathNatureTests
                 if (clay.windowsFinish.canvasGroup.alpha == 1) return true;
                 if (video.ready && tutorial.screenTutorial.alpha == 1 && video.btnNext.interactable && video.btnNext.gameObject.activeInHierarchy)
                 {
-                    video.btnNext.onClick.Invoke();
+                    video.btnNext.Tap();
                     steps++;
                 }
                 return false;
