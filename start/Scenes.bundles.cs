@@ -62,6 +62,9 @@ public static partial class Scenes
         // or on its model (Part0; the ghost's body inside its mover). Their environments carry their ambience's sounds (the
         // rule below).
         ["objects/airplane"] = ": Animator SoundsHandler",
+        ["objects/ball"] = "",
+        ["objects/clock"] = "",
+        ["objects/lamp"] = "",
         ["objects/dragon"] = "Part0: Animator; : SoundsHandler",
         ["objects/frog"] = ": Animator SoundsHandler",
         ["objects/ghost"] = "Part0: Animator; Part0/Part0: Animator; : SoundsHandler",
@@ -565,6 +568,13 @@ public static partial class Scenes
         if (key == "challenges/mat_vis_1_rings/prefabs/enviroment.prefab")
             for (int place = 0; place < 9; place++)
                 prefab.transform.Find($"Zones/Zone{place / 3}/Part{place % 3}").position = Quaternion.Euler(0, 5 * place - 20, 0) * new Vector3(0, 0, 4);
+        // The room's objects are drawn models, each a unit box standing on its base (the room scales them and LIN_VIS_RoomObject
+        // puts its touch box around the drawing).
+        if (new[] { "airplane", "ball", "clock", "elephant", "unicorn", "lamp" }.Any(model => key == "objects/" + model))
+        {
+            prefab.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { new Vector3(-0.5f, 0, -0.5f), new Vector3(0.5f, 1, 0.5f) } };
+            prefab.AddComponent<MeshRenderer>();
+        }
         // A power plant's sound is its first clip (blank).
         if (key.StartsWith("objects/power_")) prefab.GetComponent<SoundsHandler>().sounds.Add(new AudioClip { name = prefab.name });
         // The ocean's waste is told of the basket by the challenge (a prefab holds no object of the scene).

@@ -930,17 +930,21 @@ public static partial class Scenes
             }
             // The room's place to order (the shelf, which the code names): what the camera looks at (its target the second
             // child, before the shelf and over it, where the repository does not say), three slots over it and three under
-            // it, each side's slots in that side's drop area.
+            // it, each side's slots in that side's drop area, a unit apart along the shelf (its drop box's long side,
+            // Challenge_LIN_VIS_Position_Objects_1.cs:331), the upper area a unit and a half above the lower.
             if (challenge is Challenge_LIN_VIS_Position_Objects_1 position)
             {
                 var place = Child(roots[0], "shelf");
                 var look = Child(place, "LookAt");
                 foreach (var point in new[] { "Look", "Camera" }) Child(look, point);
-                look.transform.GetChild(1).localPosition = new Vector3(0, 2, -4);
+                look.transform.localPosition = new Vector3(0, 0.75f, 0);
+                look.transform.GetChild(1).localPosition = new Vector3(-4, 2, 0);
                 // Its 3D camera is the scene's main one, through which an object is dragged and dropped.
                 challenge.camera3D.tag = "MainCamera";
                 position.places = new List<Challenge_LIN_VIS_Position_Objects_1.Place> { new Challenge_LIN_VIS_Position_Objects_1.Place {
                     id = "shelf", lookAtLocation = look.transform, over = Slots(Child(place, "Over"), 3), under = Slots(Child(place, "Under"), 3) } };
+                position.places[0].over[0].parent.localPosition = new Vector3(0, 1.5f, 0);
+                foreach (var slot in position.places[0].over.Concat(position.places[0].under)) slot.localPosition = new Vector3(0, 0, slot.GetSiblingIndex() - 1);
             }
             // The build-words challenge's syllables take a touch; its slots notice a dragged syllable entering and leaving; its
             // letters are drawn in black; its right and wrong sounds (blank).
@@ -1207,7 +1211,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Syllable_Word_1"] = "letterPrefab/CardBase: ProceduralImage.ProceduralImage",
         ["Challenge_LIN_VIS_Nouns_Plural_Singular"] = "g01_shelfObject: inactive BoxCollider2D NPS_Shelf_Object; g01_shelfObject/..: GridLayoutGroup; g03_shelfObject: inactive BoxCollider2D; " +
             "g03_shelfObject/Text: Text; g03_shelfObject/..: GridLayoutGroup; g03_dropObject: inactive BoxCollider2D; g03_dropObject/Text: Text; g01_dropZone/^DropZones: GridLayoutGroup; " +
-            "g01_dropZone/Drop: GridLayoutGroup BoxCollider2D; buttonValidate/^Validate: Button; buttonSingular/^Singular: Image Button; buttonPlural/^Plural: Image Button; toDrag: inactive NPS_Word_Drag; " +
+            "g01_dropZone/Drop: GridLayoutGroup BoxCollider2D; buttonValidate/^Validate: Button; buttonSingular/^Singular: Image Button; buttonPlural/^Plural: Image Button; toDrag: inactive BoxCollider2D NPS_Word_Drag; " +
             "g01_droppedImageIcon: inactive",
         ["Challenge_LIN_VIS_Qualifying_Adjective_1"] = "stepsGameObjects[3]; s1_cardPrefab/Grid: GridLayoutGroup; s1_cardPrefab/Grid/Adjective/Text: Text; " +
             "s1_cardPrefab: inactive Image BoxCollider2D TaleCharacter_Card; s1_cardPrefab/qualifyOpt/Text: Text; s1_optPrefab: inactive BoxCollider2D TaleCharacter_Option; " +

@@ -262,16 +262,24 @@ public static class Reach
     }
 
     /// <summary>
-    /// An object dragged by its UniversalDragNDrop onto a collider: pressed, over the collider (the engine's OnTriggerEnter2D
-    /// to each of the object's components that takes it), released.
+    /// An object dragged by its UniversalDragNDrop onto a collider: pressed where it is, moved by the pointer to the
+    /// collider's centre (the code reads the pointer's position as the object's), where the engine's OnTriggerEnter2D comes to
+    /// each of the object's components that takes it only if its own collider then overlaps the collider and both are on;
+    /// released.
     /// </summary>
     public static void Drag(Component dragged, Collider2D over)
     {
         var drag = dragged as UniversalDragNDrop ?? dragged.GetComponent<UniversalDragNDrop>();
-        drag.OnPointerDown(PointerEvent);
-        foreach (var c in dragged.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
-            Call(c, "OnTriggerEnter2D", over);
-        drag.OnPointerUp(PointerEvent);
+        var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = drag.transform.position };
+        drag.OnPointerDown(pointer);
+        pointer.position = over.bounds.center;
+        drag.OnDrag(pointer);
+        var moved = drag.GetComponent<Collider2D>();
+        Bounds a = moved == null ? default : moved.bounds, b = over.bounds;
+        if (moved != null && moved.isActiveAndEnabled && over.isActiveAndEnabled && a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y)
+            foreach (var c in dragged.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
+                Call(c, "OnTriggerEnter2D", over);
+        drag.OnPointerUp(pointer);
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 // The LIN word and grammar challenges (the catalogue's second group, from the ordered sentences on) played from their
 // catalogue cards to their end as a child plays them: one wrong answer first, then right ones. Where a touch reaches the
-// code through a trigger (which the stand-in does not raise), the test calls the handler with the collider it would meet.
+// code through a trigger (which the stand-in does not raise), the dragged object is moved onto its target and the handler
+// called with the target's collider only where the two colliders meet (Reach.Drag).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -260,8 +261,8 @@ public class PlayedGrammarTests
         // would meet them again.
         Input.ResetInputAxes();
 
-        // The room's objects: an object pressed, dragged over the drop box once it shows and let go there (its mouse-up's ray
-        // meets the box).
+        // The room's objects: an object pressed where the camera shows it, dragged to where it shows the drop box once it shows
+        // and let go there (its mouse-up's ray meets the box).
         bool placed = false;
         Play.ToTheEnd("LIN_VIS_Position_Objects_1", Child(right =>
         {
@@ -271,10 +272,7 @@ public class PlayedGrammarTests
             var target = room == null ? null : Get<Challenge_LIN_VIS_Position_Objects_1.RoomObject>(room, "currentObject");
             var item = Object.FindObjectsOfType<LIN_VIS_RoomObject>().FirstOrDefault(o => (o.name == target?.id) == right);
             if (placed || !shown || target == null || item == null) return false;
-            item.SendMessage("OnMouseDown");
-            Input.SetMousePosition(Camera.main.WorldToScreenPoint(room.dropBox.position));
-            item.SendMessage("OnMouseDrag");
-            item.SendMessage("OnMouseUp");
+            Press(Camera.main, item.GetComponent<BoxCollider>().bounds.center, room.dropBox.position);
             placed = right;
             return true;
         }, 10));
