@@ -221,6 +221,18 @@ public static class Reach
     public static void Press(Camera camera, Vector3 at, Vector3? to = null, int frames = 5) =>
         Press(camera.WorldToScreenPoint(at), to == null ? (Vector3?)null : camera.WorldToScreenPoint(to.Value), frames);
 
+    /// <summary>A slider slid by the child's finger to `to`, a step a frame: only while it takes input.</summary>
+    public static void Slide(this UnityEngine.UI.Slider slider, float to, int steps = 5)
+    {
+        float from = slider.value;
+        for (int step = 1; step <= steps; step++)
+        {
+            Assert.True(Takes(slider), slider.name + " takes no slide now");
+            slider.value = step == steps ? to : Mathf.Lerp(from, to, (float)step / steps);
+            Host.Frame();
+        }
+    }
+
     /// <summary>Text typed by the child into an input: only while it takes input.</summary>
     public static void Type(this UnityEngine.UI.InputField input, string text)
     {

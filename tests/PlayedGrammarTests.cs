@@ -26,7 +26,7 @@ public class PlayedGrammarTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Underline_Word_1>();
             var word = challenge.phraseContainer.GetComponentsInChildren<UnderlineMark>().FirstOrDefault(m => Get<bool>(m, "isCorrect") == right && m.mark.value == 0);
             if (!challenge.phraseContainer.GetComponent<CanvasGroup>().interactable || word == null) return false;
-            word.mark.value = 1;
+            word.mark.Slide(1);
             return true;
         }));
         Play.ToTheEnd("LIN_VIS_Vocabulary_Professions_1", Child(right =>
