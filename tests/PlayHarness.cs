@@ -258,6 +258,18 @@ public static class Reach
     public static void Press(Camera camera, Vector3 at, Vector3? to = null, int frames = 5) =>
         Press(camera.WorldToScreenPoint(at), to == null ? (Vector3?)null : camera.WorldToScreenPoint(to.Value), frames);
 
+    /// <summary>A slider slid by the child's finger to `to`, a step a frame: only while it takes input.</summary>
+    public static void Slide(this UnityEngine.UI.Slider slider, float to, int steps = 5)
+    {
+        float from = slider.value;
+        for (int step = 1; step <= steps; step++)
+        {
+            Assert.True(Takes(slider), slider.name + " takes no slide now");
+            slider.value = step == steps ? to : Mathf.Lerp(from, to, (float)step / steps);
+            Host.Frame();
+        }
+    }
+
     /// <summary>Text typed by the child into an input: only while it takes input.</summary>
     public static void Type(this UnityEngine.UI.InputField input, string text)
     {
@@ -299,16 +311,24 @@ public static class Reach
     }
 
     /// <summary>
-    /// An object dragged by its UniversalDragNDrop onto a collider: pressed, over the collider (the engine's OnTriggerEnter2D
-    /// to each of the object's components that takes it), released.
+    /// An object dragged by its UniversalDragNDrop onto a collider: pressed where it is, moved by the pointer to the
+    /// collider's centre (the code reads the pointer's position as the object's), where the engine's OnTriggerEnter2D comes to
+    /// each of the object's components that takes it only if its own collider then overlaps the collider and both are on;
+    /// released.
     /// </summary>
     public static void Drag(Component dragged, Collider2D over)
     {
         var drag = dragged as UniversalDragNDrop ?? dragged.GetComponent<UniversalDragNDrop>();
-        drag.OnPointerDown(PointerEvent);
-        foreach (var c in dragged.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
-            Call(c, "OnTriggerEnter2D", over);
-        drag.OnPointerUp(PointerEvent);
+        var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = drag.transform.position };
+        drag.OnPointerDown(pointer);
+        pointer.position = over.bounds.center;
+        drag.OnDrag(pointer);
+        var moved = drag.GetComponent<Collider2D>();
+        Bounds a = moved == null ? default : moved.bounds, b = over.bounds;
+        if (moved != null && moved.isActiveAndEnabled && over.isActiveAndEnabled && a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y)
+            foreach (var c in dragged.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
+                Call(c, "OnTriggerEnter2D", over);
+        drag.OnPointerUp(pointer);
     }
 
     /// <summary>
