@@ -68,11 +68,14 @@ public class CameraLicenceTests
     static void OpenBook(string book)
     {
         UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
-        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == book).GetComponent<Button>().onClick.Invoke();
+        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == book).GetComponent<Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.cxMode.ToString() == book &&
                         DataController.ARDisplay == ARDISPLAY.BOOKS);
         UnityEngine.Host.Run(30);
     }
+
+    /// <summary>Main's camera, held over the cube or page (a hub's button is pressed where it shows).</summary>
+    public static UnityEngine.Camera ARCamera => UnityEngine.GameObject.Find("ARCamera").GetComponent<UnityEngine.Camera>();
 
     /// <summary>The coin counter's 20th tap turns on the handwriting books' mockups and reloads Main; CAL30 and CAL40 then open here.</summary>
     static void HandwritingMockups()
@@ -119,7 +122,7 @@ public class CameraLicenceTests
         Assert.Equal(new[] { "KIN_LIN_1_Uppercase", "KIN_LIN_2_Lowercase", "KIN_VIS_Pattern_Trace_1" },
             buttons.Select(b => b.infoActivity.slugActivity).OrderBy(s => s));
 
-        buttons.Single(b => b.infoActivity.slugActivity == "KIN_LIN_1_Uppercase").SendMessage("OnMouseDown", null);
+        Reach.Press(ARCamera, buttons.Single(b => b.infoActivity.slugActivity == "KIN_LIN_1_Uppercase").transform.position);
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_Explanation");
         Assert.Equal("KIN_LIN_1_Uppercase", ChallengeController.instance.challengePlayed);
     }
@@ -130,7 +133,7 @@ public class CameraLicenceTests
         // Page 14's hub ("Cards") opens the letter cards in TLN1's mode, which run a while.
         var buttons = Tln1PageHub(14);
         using var exceptions = new Exceptions();
-        buttons.Single(b => b.infoActivity.slugActivity == "LIN_VIS_1_Cards").SendMessage("OnMouseDown", null);
+        Reach.Press(ARCamera, buttons.Single(b => b.infoActivity.slugActivity == "LIN_VIS_1_Cards").transform.position);
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards");
         UnityEngine.Host.Run(300);
         exceptions.None();

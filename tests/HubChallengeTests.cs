@@ -22,7 +22,7 @@ public class HubChallengeTests
         Run.Until(() => Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
         var button = Object.FindObjectsOfType<HubButtonInfo>().Single();
         Assert.Equal(TYPE_ACTIVITY.NOT_CONTENT, button.infoActivity.typeActivity);
-        button.SendMessage("OnMouseDown", null);
+        Reach.Press(CameraLicenceTests.ARCamera, button.transform.position);
         var invitation = UIViewsController.instance.uIWindowsInvitation;
         Run.Until(() => invitation.canvasGroup.alpha == 1f);
 

@@ -111,8 +111,8 @@ public class PlayTests
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
         var game = Challenge_LIN_VIS_Dobble_1.instance;
         Run.Until(() => game.GetComponent<CanvasGroup>().interactable);
-        game.current.GetComponent<Button>().onClick.Invoke();
-        ChallengeController.instance.contButtonExitScene.GetComponent<Button>().onClick.Invoke();
+        game.current.GetComponent<Button>().Tap();
+        ChallengeController.instance.contButtonExitScene.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.Contains("POST /challenge_attempts"));
 
         Assert.Equal(new[] { "Loader", "Challenge_Explanation", "Loader", "Challenge_LIN_VIS_Dobble_1", "Loader", "Main" }, Play.Loaded);
@@ -136,7 +136,7 @@ public class PlayTests
         Window.ShowWindowsAccessActivities();
 
         Assert.False(Card("LIN_VIS_Face_Parts_1").locked);
-        Card("LIN_VIS_Dobble_1").GetComponentInChildren<Button>().onClick.Invoke();
+        Card("LIN_VIS_Dobble_1").GetComponentInChildren<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
         Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
         exceptions.None();
@@ -160,12 +160,12 @@ public class PlayTests
             var locked = Play.Catalogue().First(a => !a.inTrial && a.EnableForCurrentLanguage());
             var open = Play.Catalogue().First(a => a.inTrial && a.EnableForCurrentLanguage());
 
-            Card(locked.slugActivity).GetComponentInChildren<Button>().onClick.Invoke();
+            Card(locked.slugActivity).GetComponentInChildren<Button>().Tap();
             Host.Run(3);
             Assert.Equal("Main", SceneManager.GetActiveScene().name);
             Assert.Equal(1f, windows.canvasGroupMoreInfo.alpha);
 
-            Card(open.slugActivity).GetComponentInChildren<Button>().onClick.Invoke();
+            Card(open.slugActivity).GetComponentInChildren<Button>().Tap();
             Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
             Assert.Equal(open.slugActivity, ChallengeController.instance.challengePlayed);
             // Its challenge opens after the explanation and runs clean.
@@ -185,7 +185,7 @@ public class PlayTests
         Play.Loaded.Clear();
 
         Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
-        Book("CIMX").GetComponent<Button>().onClick.Invoke();
+        Book("CIMX").GetComponent<Button>().Tap();
         Run.Until(() => Play.Loaded.Count == 2 && SceneManager.GetActiveScene().name == "Main");
 
         Assert.Equal("CIMX", PlayerPrefs.GetString("MODE_CX"));
@@ -210,7 +210,7 @@ public class PlayTests
         // A tab for each product, the chosen one first.
         Assert.Equal(new[] { INFO_PREVIEW.CX, INFO_PREVIEW.WELVELOR }, Object.FindObjectsOfType<UIGridShelfPreviewTab>()
             .OrderBy(t => t.GetComponent<RectTransform>().anchoredPosition.x).Select(t => t.infoItem.info));
-        Book("CIMX").GetComponent<Button>().onClick.Invoke();
+        Book("CIMX").GetComponent<Button>().Tap();
         Run.Until(() => DataController.ARDisplay == ARDISPLAY.BOOKS);
         Assert.Equal("CIMX", PlayerPrefs.GetString("MODE_CX"));
 
@@ -238,12 +238,12 @@ public class PlayTests
         Assert.True(windows.contentScrollBooks.gameObject.activeInHierarchy);
         Assert.False(windows.contentScrollActivities.gameObject.activeInHierarchy);
         var locked = cards.First(c => !c.info.inTrial);
-        locked.GetComponentInChildren<Button>().onClick.Invoke();
+        locked.GetComponentInChildren<Button>().Tap();
         Assert.Equal(1f, windows.canvasGroupMoreInfo.alpha);
         Assert.EndsWith("\"" + DataController.instance.GetTextUI("ui_cx_" + locked.info.books[0].ToString().ToLower()) + "\"", windows.textTitleMoreInfo.text);
         // The books row set Spanish, in which the trial's space letters (a book's activity too) open.
         Assert.Equal("ES", WelveLorInfo.instance.LANGUAGE_APP);
-        cards.Single(c => c.info.slugActivity == "LIN_VIS_2_Space").GetComponentInChildren<Button>().onClick.Invoke();
+        cards.Single(c => c.info.slugActivity == "LIN_VIS_2_Space").GetComponentInChildren<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
         Assert.Equal("LIN_VIS_2_Space", ChallengeController.instance.challengePlayed);
         exceptions.None();
@@ -258,7 +258,7 @@ public class PlayTests
 
         ui.DisplayShelfProductsCX();
         Assert.Equal(STATUS_LICENSE.NEVER_USED, Book("TLN1").status);
-        Book("TLN1").GetComponent<Button>().onClick.Invoke();
+        Book("TLN1").GetComponent<Button>().Tap();
         Host.Run(30);
 
         Assert.Equal(1f, ui.gridShelf.uIWindowsCodeActivation.canvasGroup.alpha);
@@ -279,7 +279,7 @@ public class PlayTests
         Assert.Equal(WelveLorInfo.instance.accessInfo.hubsPleIQ.Single(h => h.slugIntelligence == "LIN").activities.Select(a => a.slugActivity)
             .Where(s => s != "LIN_VIS_2_Space").OrderBy(s => s), buttons.Select(b => b.infoActivity.slugActivity).OrderBy(s => s));
 
-        buttons.Single(b => b.infoActivity.slugActivity == "LIN_VIS_Dobble_1").SendMessage("OnMouseDown", null);
+        Press(CameraLicenceTests.ARCamera, buttons.Single(b => b.infoActivity.slugActivity == "LIN_VIS_Dobble_1").transform.position);
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
         Assert.Equal("LIN_VIS_Dobble_1", ChallengeController.instance.challengePlayed);
     }
@@ -338,20 +338,20 @@ public class PlayTests
 
         // "Begin" ends the title chapter with its question (the picture question the story adds); a wrong picture is
         // cleared to try again; its right pictures and "next" turn to the next page.
-        story.ui.buttonBegin.GetComponent<Button>().onClick.Invoke();
+        story.ui.buttonBegin.GetComponent<Button>().Tap();
         var question = story.uiQuestionMultiImage;
         Run.Until(() => question.gameObject.activeSelf && question.optionsContainer.childCount == 4);
-        question.optionsContainer.GetComponentsInChildren<UIOptionMultipleSelectionImage>().First(o => !o.isCorrect).GetComponent<Button>().onClick.Invoke();
-        question.buttonNext.GetComponent<Button>().onClick.Invoke();
+        question.optionsContainer.GetComponentsInChildren<UIOptionMultipleSelectionImage>().First(o => !o.isCorrect).GetComponent<Button>().Tap();
+        question.buttonNext.GetComponent<Button>().Tap();
         Host.Run(300);
         foreach (var option in question.optionsContainer.GetComponentsInChildren<UIOptionMultipleSelectionImage>().Where(o => o.isCorrect))
-            option.GetComponent<Button>().onClick.Invoke();
-        question.buttonNext.GetComponent<Button>().onClick.Invoke();
+            option.GetComponent<Button>().Tap();
+        question.buttonNext.GetComponent<Button>().Tap();
         Run.Until(() => story.pageView.activeSelf);
         Assert.Equal("Extinction Dinosaurs.", story.pageText.text);
 
         // The exit button closes the story back to Main.
-        ChallengeController.instance.contButtonExitScene.GetComponent<Button>().onClick.Invoke();
+        ChallengeController.instance.contButtonExitScene.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         Assert.Empty(exceptions.All.Select(e => e.GetType().Name + " " + e.StackTrace));
     }
@@ -369,7 +369,7 @@ public class PlayTests
         windows.ShowContentResources();
         var cards = Object.FindObjectsOfType<UIAccessResourceElement>();
         Assert.Equal(2, cards.Length);
-        cards.Single(c => c.textTitle.text == "Number cards").GetComponent<Button>().onClick.Invoke();
+        cards.Single(c => c.textTitle.text == "Number cards").GetComponent<Button>().Tap();
 
         Assert.Contains("Letter templates", File.ReadAllText(kept));
         Assert.Equal("https://resources-dev.example/Assets/Resources/numbers_en.pdf", Host.OpenedURLs.Last());

@@ -44,7 +44,7 @@ public class PlayedBookCardsTests
         int before = Servers.Server.Requests.Count;
         Play.Marker(PleIQARController.CX_BN3.trackables[5].nameTrackable).SetStatus(Vuforia.TrackableBehaviour.Status.TRACKED);
         Run.Until(() => Object.FindObjectsOfType<HubButtonInfo>().Any(b => b.infoActivity.slugActivity == "INTER_LIN_1_Magic_Words"));
-        Object.FindObjectsOfType<HubButtonInfo>().First(b => b.infoActivity.slugActivity == "INTER_LIN_1_Magic_Words").SendMessage("OnMouseDown", null);
+        Reach.Press(CameraLicenceTests.ARCamera, Object.FindObjectsOfType<HubButtonInfo>().First(b => b.infoActivity.slugActivity == "INTER_LIN_1_Magic_Words").transform.position);
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_INTER_LIN_1_Magic_Words_Level_3_A", 30);
 
         var scenes = new System.Collections.Generic.List<string>();
