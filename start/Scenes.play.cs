@@ -1354,6 +1354,7 @@ public static partial class Scenes
             stack.cube_set = Enumerable.Range(0, 4).Select(i =>
             {
                 var cube = new GameObject("cube" + i, typeof(BoxCollider));
+                cube.GetComponent<BoxCollider>().size = Vector3.one * 0.25f;
                 cube.transform.SetParent(root.transform, false);
                 cube.transform.position = new Vector3(-1.5f + i * 0.3f, 0, 0);
                 return cube;

@@ -36,7 +36,7 @@ public class PlayedBookCardsTests
     {
         Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXE-", System.DateTime.Today.AddYears(1)));
         Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
-        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "BN3").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "BN3").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
         var settled = System.DateTime.Now.AddSeconds(1);
         Run.Until(() => System.DateTime.Now > settled);
@@ -50,7 +50,6 @@ public class PlayedBookCardsTests
         var scenes = new System.Collections.Generic.List<string>();
         var answered = new System.Collections.Generic.HashSet<OptionInfo>();
         bool badMoment = false;
-        Level3aCube dragged = null;
         var end = System.DateTime.Now.AddSeconds(120);
         while (!(ChallengeController.instance.finishChallenge && Object.FindObjectOfType<ChallengeLevelCompleted>() is { fromScene: true }) && exceptions.All.Count == 0 && System.DateTime.Now < end)
         {
@@ -60,35 +59,23 @@ public class PlayedBookCardsTests
             if (Time.frameCount % 10 != 0) continue;
             if (Object.FindObjectOfType<Level3a>() is Level3a stack)
             {
-                var cubes = Object.FindObjectsOfType<Level3aCube>().Where(c => !c.posed).ToArray();
-                if (dragged != null)
-                {
-                    // The finger moves onto the stack's next place; the cube snaps there.
-                    Input.SetMousePosition(Camera.main.WorldToScreenPoint(stack.ctarget));
-                    if (dragged.posed) dragged = null;
-                    continue;
-                }
-                var cube = cubes.FirstOrDefault();
+                var cube = Object.FindObjectsOfType<Level3aCube>().FirstOrDefault(c => !c.posed);
                 if (cube == null) continue;
-                Input.SetMousePosition(Camera.main.WorldToScreenPoint(cube.transform.position));
                 if (stack.turn != 0 && !badMoment)
                 {
-                    cube.SendMessage("OnMouseDown");
-                    cube.SendMessage("OnMouseUp");
-                    badMoment = true;
+                    Reach.Press(Camera.main, cube.transform.position);
+                    badMoment = stack.cubeTouchBadMoment;
                 }
+                // The child's cube dragged by the finger onto the stack's next place, where it snaps.
                 else if (stack.turn == 0 && stack.your_turn.gameObject.activeSelf && badMoment)
-                {
-                    cube.SendMessage("OnMouseDown");
-                    dragged = cube;
-                }
+                    Reach.Press(Camera.main, cube.transform.position, stack.ctarget);
                 continue;
             }
             var answer = Object.FindObjectsOfType<OptionInfo>().Where(o => o.GetComponent<UnityEngine.UI.Button>() != null && !answered.Contains(o))
                 .OrderBy(o => o.optionCorrect).FirstOrDefault();
             if (answer == null) continue;
             answered.Add(answer);
-            answer.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            answer.GetComponent<UnityEngine.UI.Button>().Tap();
         }
         exceptions.None();
         Assert.True(badMoment);
@@ -97,7 +84,7 @@ public class PlayedBookCardsTests
         Assert.Equal(4, answered.Count);
         var completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
         Host.Run(60);
-        Play.Leave(before, exit: completed.buttonExit.GetComponent<UnityEngine.UI.Button>().onClick.Invoke);
+        Play.Leave(before, exit: completed.buttonExit.GetComponent<UnityEngine.UI.Button>().Tap);
         exceptions.None();
     }
 }
