@@ -324,7 +324,7 @@ public class AccountTests
         Play.ParentInMain();
         var ui = Object.FindObjectOfType<UIController>();
         ui.DisplayShelfProductsCX();
-        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<Button>().onClick.Invoke();
+        Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<Button>().Tap();
         Host.Run(30);
         var window = ui.gridShelf.uIWindowsCodeActivation;
         int sent = Sent("PUT /parents/activate");
@@ -380,7 +380,7 @@ public class AccountTests
 
         // Delete the other one, confirming in the warning window.
         UIMenuWindows.profilesField.Single(f => f.code == ParentDevice.ChildId).EliminateChildren();
-        menu.windowRemoveConfirmation.transform.Find("Button_RemoveChildrenProfile").GetComponent<Button>().onClick.Invoke();
+        menu.windowRemoveConfirmation.transform.Find("Button_RemoveChildrenProfile").GetComponent<Button>().Tap();
         Run.Until(() => Children().Count == 1);
         Run.Until(() => !SavedUser().Contains(ParentDevice.ChildId));
         Assert.Equal(new[] { sofia }, DataController.instance.parent.childrens.Select(c => c.id));
@@ -402,11 +402,10 @@ public class AccountTests
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
         Assert.Equal("", PlayerPrefs.GetString("USER_TYPE"));
 
-        // An account the server gives as expired (never licensed) is refused the same way.
-        message.text = "";
+        // An account the server gives as expired (never licensed) is refused the same way, once its user has come in.
         Type(screen.inputFieldLoginEmail, never, screen.ReviewEmailSelected);
         screen.ReviewUsersToLogin();
-        Run.Until(() => message.text == DataController.instance.GetTextUI("msg_expires_license"));
+        Run.Until(() => DataController.instance.user.email == never && message.text == DataController.instance.GetTextUI("msg_expires_license"));
         Wait(0.3);
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));

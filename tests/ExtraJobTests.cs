@@ -11,17 +11,11 @@ using static Reach;
 
 public class ExtraJobTests
 {
-    // A book cover as the shelf makes it (UIGridShelf.PutItemInRow).
-    static UIGridCoverCX Cover(UIGridShelf shelf, string slug)
+    // The shelf's books as the child opens it; the cover of that book, tapped.
+    static void TapShelfBook(string slug)
     {
-        var cover = Extra.Made<UIGridCoverCX>(slug);
-        cover.option = DataController.instance.GetCXMode(slug);
-        cover.slugItem = slug;
-        cover.shelfGrid = shelf;
-        cover.info = new ItemShelfInfo { slug = slug, type = ItemShelfInfo.TYPE_ITEM.CX };
-        cover.onTouch = s => { };
-        cover.RefreshStatus();
-        return cover;
+        UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == slug).GetComponent<UnityEngine.UI.Button>().Tap();
     }
 
     [Fact]
@@ -30,11 +24,9 @@ public class ExtraJobTests
         Extra.TrialInMain();
         var shelf = UnityEngine.Object.FindObjectOfType<UIController>().gridShelf;
         var install = shelf.uIWindowsCaligrafiaApp;
-        install.TouchButtonBack();
-        UIGridShelf.touched = false;
 
         // Off Android the handwriting app can't be looked up, so the tap asks to install it; the book is not opened here.
-        Cover(shelf, "CAL30").TouchCover();
+        TapShelfBook("CAL30");
         Host.Run(30);
 
         Assert.Equal(1f, install.canvasGroup.alpha);
@@ -45,9 +37,10 @@ public class ExtraJobTests
     public void TrialMoreInfoOpensTheBookPdf()
     {
         Extra.TrialInMain();
+        // The child picks the book on the shelf, which reopens Main in its mode.
+        TapShelfBook("CICAL");
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
         var window = UnityEngine.Object.FindObjectOfType<UIWindowsTrialMoreInfo>();
-        UIGridShelf.currentTypeItem = UIGridShelf.TYPE_ITEM.CX;
-        UIGridShelf.currentItemSelected = "CICAL";
         int opened = Host.OpenedURLs.Count;
 
         window.ShowWindowsTrialMoreInfo();
@@ -125,7 +118,7 @@ public class ExtraJobTests
     {
         var ui = UnityEngine.Object.FindObjectOfType<UIController>();
         ui.DisplayShelfProductsCalbenix();
-        ui.gridShelf.itemsCalbenix.Single(c => c.slugItem == product).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        ui.gridShelf.itemsCalbenix.Single(c => c.slugItem == product).GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UnityEngine.Object.FindObjectOfType<UIController>() != ui);
         Host.Frame();
         var catalogue = UnityEngine.Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
@@ -203,7 +196,7 @@ public class ExtraJobTests
     // no window over it.
     static T CalbenixChallenge<T>(string slug, string product = "ACOL1") where T : Challenge
     {
-        CalbenixCatalogue(product).Single(c => c.info.slugActivity == slug).GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+        CalbenixCatalogue(product).Single(c => c.info.slugActivity == slug).GetComponentInChildren<UnityEngine.UI.Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_" + slug);
         Host.Run(5);
         var challenge = UnityEngine.Object.FindObjectOfType<T>();
