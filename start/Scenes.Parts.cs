@@ -51,6 +51,9 @@ public static partial class Scenes
             Fill(Add(Child(Prefab(views, "prefabWindowsUpgradeSpace"), "ContainerUpgradeVersion"), "UIWindowsUpgradeVersion"));
             // The bundle problem window waits hidden too.
             Hidden(views.contWindowsMessageAssetBundle);
+            // The role and country windows' dropdowns tell their window of the pick.
+            views.uIWindowsRoleSelector.dropdown.onValueChanged.AddListener(views.uIWindowsRoleSelector.DropdownChangeIndex);
+            views.uIWindowsCountrySelector.dropdown.onValueChanged.AddListener(views.uIWindowsCountrySelector.DropdownChangeIndex);
         }
         if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
         {

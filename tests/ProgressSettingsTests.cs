@@ -290,8 +290,8 @@ public class ProgressSettingsTests
         ParentDevice.Open();
         var role = UIViewsController.instance.uIWindowsRoleSelector;
         Assert.Equal(1, role.canvasGroup.alpha);
+        Assert.True(Reach.Takes(role.dropdown));
         role.dropdown.value = role.listHandler.IndexOf(DataController.instance.GetTextUI("ui_onboarding_teacher"));
-        role.ReviewRoleSelection();
         role.TouchButtonContinue();
         Run.Until(() => role.canvasGroup.alpha == 0);
         Assert.Equal("teacher_app", (string)ParentDevice.Account["app_role"]);
@@ -299,8 +299,8 @@ public class ProgressSettingsTests
         ParentDevice.OpenMenu();
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.COUNTRY).TouchButton();
         var country = UIViewsController.instance.uIWindowsCountrySelector;
+        Assert.True(Reach.Takes(country.dropdown));
         country.dropdown.value = country.listHandler.IndexOf("Chile");
-        country.DropdownChangeIndex(country.dropdown.value);
         var loaded = new List<string>();
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
         country.TouchButtonContinue();
@@ -376,10 +376,10 @@ public class ProgressSettingsTests
 
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.FAQ).TouchButton();
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).TouchButton();
-        rate.facesRate.faces[4].onClick.Invoke();
+        rate.facesRate.faces[4].Tap();
         rate.TouchInContinue();
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).TouchButton();
-        rate.facesRate.faces[1].onClick.Invoke();
+        rate.facesRate.faces[1].Tap();
         rate.TouchInContinue();
 
         Assert.Equal(new[] { "https://learnapp.example/en/faq/", "market://details?id=" + Application.identifier, "https://feedback.example/form-en" },
