@@ -98,9 +98,9 @@ public static partial class Scenes
             case "Main":
                 var arCamera = Root("ARCamera");
                 arCamera.AddComponent<Camera>();
-                // The device held over the cube or page: the markers (at the origin) below it, a little ahead.
-                arCamera.transform.position = new Vector3(0, 10, -3);
-                arCamera.transform.rotation = Quaternion.LookRotation(-arCamera.transform.position);
+                // The device held over the cube or page, the markers (at the origin) below it.
+                arCamera.transform.position = new Vector3(0, 20, 0);
+                arCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
                 var vuforia = arCamera.AddComponent<VuforiaBehaviour>();
                 // WelveLorInfo takes ARCamera's first child as the space background and its second, "Lights", as the lights.
                 Child(arCamera, "SpaceBackground");

@@ -1701,10 +1701,11 @@ public static partial class Scenes
                 generation.prefabHubBase = Parts(Template("HubBase"), 4);
                 Parts(generation.prefabHubBase.transform.GetChild(3).gameObject, 3);
                 generation.hubButton = Parts(Template("HubButton"), 4);
-                // A button lies flat on the ring, three units out from the hub's middle on its hint's side (the code turns
-                // each about the middle); its first row, which carries the button's info, takes the touch: a thin tile, small
-                // enough that a ring of 2 degrees a button (the trial's linguistic hub holds 139) keeps each apart.
-                foreach (Transform part in generation.hubButton.transform) part.localPosition = new Vector3(0, 0, -3);
+                // A button lies flat on the ring, four units out from the hub's middle, past its hint (the code turns each
+                // about the middle, clear of the character that stands there); its first row, which carries the button's info,
+                // takes the touch: a thin tile, small enough that a ring of 2 degrees a button (the trial's linguistic hub
+                // holds 139) keeps each apart.
+                foreach (Transform part in generation.hubButton.transform) part.localPosition = new Vector3(0, 0, -4);
                 generation.hubButton.transform.GetChild(0).gameObject.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.02f, 0.1f);
                 // A button scales up and back as it is tapped (the blocked hub's button plays it).
                 var tap = generation.hubButton.AddComponent<AnimateScaleUpDown>();

@@ -55,7 +55,7 @@ public class CameraLicenceTests
     }
 
     /// <summary>A code of every book among the parent's active codes (the test's own call, as accepted codes would list them).</summary>
-    static void OwnEveryBook(string email)
+    internal static void OwnEveryBook(string email)
     {
         foreach (char c in "ABCDEFHIJKLMNOPQRSTUV") Servers.Server.GrantBookCode(email, "CX" + c + "-", System.DateTime.Today.AddYears(1));
     }
@@ -65,7 +65,7 @@ public class CameraLicenceTests
         .SelectMany(f => ((WelveLorBookCX)f.GetValue(null)).trackables.Values).ToList();
 
     /// <summary>Chooses the book on the shelf, which reopens Main in its mode.</summary>
-    static void OpenBook(string book)
+    internal static void OpenBook(string book)
     {
         UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
         UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == book).GetComponent<Button>().Tap();
