@@ -1362,6 +1362,7 @@ public static partial class Scenes
             stack.cube_set = Enumerable.Range(0, 4).Select(i =>
             {
                 var cube = new GameObject("cube" + i, typeof(BoxCollider));
+                cube.GetComponent<BoxCollider>().size = Vector3.one * 0.25f;
                 cube.transform.SetParent(root.transform, false);
                 cube.transform.position = new Vector3(-1.5f + i * 0.3f, 0, 0);
                 return cube;
@@ -1708,6 +1709,12 @@ public static partial class Scenes
                 generation.prefabHubBase = Parts(Template("HubBase"), 4);
                 Parts(generation.prefabHubBase.transform.GetChild(3).gameObject, 3);
                 generation.hubButton = Parts(Template("HubButton"), 4);
+                // A button lies flat on the ring, four units out from the hub's middle, past its hint (the code turns each
+                // about the middle, clear of the character that stands there); its first row, which carries the button's info,
+                // takes the touch: a thin tile, small enough that a ring of 2 degrees a button (the trial's linguistic hub
+                // holds 139) keeps each apart.
+                foreach (Transform part in generation.hubButton.transform) part.localPosition = new Vector3(0, 0, -4);
+                generation.hubButton.transform.GetChild(0).gameObject.AddComponent<BoxCollider>().size = new Vector3(0.1f, 0.02f, 0.1f);
                 // A button scales up and back as it is tapped (the blocked hub's button plays it).
                 var tap = generation.hubButton.AddComponent<AnimateScaleUpDown>();
                 tap.scaleSizeTarget = 1.1f;
