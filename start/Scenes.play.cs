@@ -44,6 +44,9 @@ public static partial class Scenes
             // The invitation window checks its name field as it changes.
             var invitation = views.uIWindowsInvitation;
             invitation.inputName.onValueChanged.AddListener(_ => invitation.ReviewName(invitation.inputName.gameObject));
+            // Its start and send buttons.
+            (invitation.rectButton.GetComponent<Button>() ?? invitation.rectButton.gameObject.AddComponent<Button>()).onClick.AddListener(invitation.TouchStartButton);
+            (invitation.rectButtonSent.GetComponent<Button>() ?? invitation.rectButtonSent.gameObject.AddComponent<Button>()).onClick.AddListener(invitation.TouchSentButton);
         }
         if (scene == "Challenge_Explanation")
         {

@@ -30,10 +30,11 @@ public class HubChallengeTests
         var invitation = UIViewsController.instance.uIWindowsInvitation;
         Run.Until(() => invitation.canvasGroup.alpha == 1f);
 
-        invitation.TouchStartButton();
-        invitation.inputName.text = "Ana";
-        invitation.inputEmail1.text = invitation.inputEmail2.text = "ana@mail.example";
-        invitation.TouchSentButton();
+        invitation.rectButton.GetComponent<Button>().Tap();
+        invitation.inputName.Type("Ana");
+        invitation.inputEmail1.Type("ana@mail.example");
+        invitation.inputEmail2.Type("ana@mail.example");
+        invitation.rectButtonSent.GetComponent<Button>().Tap();
         Run.Until(() => PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV) == 1);
 
         Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.ToArray());
