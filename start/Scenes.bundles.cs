@@ -323,7 +323,7 @@ public static partial class Scenes
         ["challenges/vis_nat_pet_take_care_1/world_3d_vet.prefab"] = "",
         // The pets' feeding world: the food bag that pours, the scale that it fills, the ball, and what shows in its second phase.
         // The pets' feeding's world; its ball, which the child throws, is a body.
-        ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World; ball: Rigidbody",
+        ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World; ball: Rigidbody SphereCollider; food: BoxCollider",
         // The pets' bath: its world's shower, a particle system that the challenge finds by name.
         ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",
         ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",
@@ -590,6 +590,15 @@ public static partial class Scenes
             toy.gameObject.tag = Tags.DynamicObject.ToString();
             toy.expression = (FaceExpression)System.Enum.Parse(typeof(FaceExpression), prefab.name.Substring(prefab.name.LastIndexOf('_') + 1), true);
             toy.emotionType = toy.expression == FaceExpression.HAPPY ? EmotionType.POSITIVE : EmotionType.NEGATIVE;
+        }
+        // The pets' feeding's ball left of the pet and its bag right of it (out of the bowl's pouring place, Feed_Pet_Food.cs:43),
+        // each the size of a food (Feed_Pet_Food_Option.cs:16): places the repository does not name.
+        if (prefab.GetComponent<Feed_Pet_World>() is Feed_Pet_World feedWorld)
+        {
+            feedWorld.ball.transform.localPosition = new Vector3(-0.4f, 0.05f, 0);
+            feedWorld.ball.GetComponent<SphereCollider>().radius = 0.05f;
+            feedWorld.food.transform.localPosition = new Vector3(0.4f, 0.05f, 0);
+            feedWorld.food.GetComponent<BoxCollider>().size = Vector3.one * 0.1f;
         }
         // The inclusion cloud lands on the planet's land, which the drop's raycast finds by its name.
         if (key == "challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab") prefab.GetComponent<DragUI>().gameObjectName = "planetLand";

@@ -818,6 +818,9 @@ public static partial class Scenes
                 // world (made at the origin) and a little above it, looking on: a place the repository does not name.
                 feed.camera3D.tag = "MainCamera";
                 feed.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
+                // Its foods are lined up as the dogs' container lines its dogs, each a food's box (Feed_Pet_Food_Option.cs:16) apart.
+                var foods = feed.containerFoods.gameObject.AddComponent<LayoutGroup3D>();
+                (foods.ElementDimensions, foods.Spacing) = (Vector3.one * 0.1f, 0.1f);
             }
             // The vet's part names are dragged: let go, each is judged where it lies.
             if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)

@@ -235,11 +235,11 @@ public class PlayedPetsTests
         }
     }
 
-    // The pet's feeding (the dog's and the cat's): past the introduction's continue, each round's foods (a first tap (the
-    // engine's mouse hit) names a food, a second answers it): a wrong one, then the right one; then the ball thrown, and while
-    // the pet runs after it (the bag takes a drag only then, Feed_Pet_Food.cs:81-115), the bag dragged (the engine's mouse
-    // messages, through the main camera) over the bowl until the scale shows the right amount, and let go. The completed
-    // screen's exit, once it has come in.
+    // The pet's feeding (the dog's and the cat's): past the introduction's continue, each round's foods (a first tap names a
+    // food, a second answers it, both where the 3D camera shows it): a wrong one, then the right one; then the ball thrown
+    // (pressed, dragged away and let go), and while the pet runs after it (the bag takes a drag only then,
+    // Feed_Pet_Food.cs:81-115), the bag pressed and held over the bowl until the scale shows the right amount, and let go. The
+    // completed screen's exit, once it has come in.
     [Fact]
     public void ThePetsFeedingPlaysToItsEnd()
     {
@@ -249,7 +249,6 @@ public class PlayedPetsTests
         {
             bool wrong = false;
             var answered = new System.Collections.Generic.HashSet<Feed_Pet_Food_Option>();
-            Component dragging = null;
             Play.ToTheEnd(slug, () =>
             {
                 var feed = Challenge_VIS_NAT_Feed_Pet_1.instance;
@@ -259,38 +258,35 @@ public class PlayedPetsTests
                     feed.buttonContinue.GetComponent<UnityEngine.UI.Button>().Tap();
                     return;
                 }
+                var camera = Camera.main;
                 var options = feed.containerFoods.GetComponentsInChildren<Feed_Pet_Food_Option>();
                 var option = options.FirstOrDefault(o => !answered.Contains(o) && (bool)Get(o, "good") == wrong);
+                // (The foods show once their container has lined them up.)
+                if (option != null && options.Select(o => o.transform.position).Distinct().Count() < options.Length) return;
                 if (option != null)
                 {
                     wrong = true;
-                    Call(option, "OnMouseDown");
-                    Call(option, "OnMouseDown");
+                    Press(camera, option.transform.position);
+                    Press(camera, option.transform.position);
                     if ((bool)Get(option, "good")) answered.UnionWith(options);
                     else answered.Add(option);
                     return;
                 }
-                // The ball thrown (pressed, dragged away, let go), and while the pet runs after it, the bag dragged over the bowl
-                // until the amount is right, then let go.
                 var world = feed.m_feedPetWorld;
                 if (world == null || feed.blockInteraction || !world.food.gameObject.activeInHierarchy) return;
-                var thrown = feed.obj3dPet.followObject == world.ball.transform;
-                var dragged = thrown ? (Component)world.food : world.ball;
-                if (dragging == null && world.scale.IsInCorrectFill()) return;
-                if (dragging == null)
+                if (feed.obj3dPet.followObject != world.ball.transform)
                 {
-                    Input.SetMousePosition(Camera.main.WorldToScreenPoint(dragged.transform.position));
-                    Call(dragged, "OnMouseDown");
-                    dragging = dragged;
+                    Press(camera, world.ball.transform.position, world.ball.transform.position + new Vector3(0, 0.5f, 1));
                     return;
                 }
-                Input.SetMousePosition(Camera.main.WorldToScreenPoint(thrown ? new Vector3(0.1f, 0.2f, 0) : dragged.transform.position + new Vector3(0, 0.5f, 1)));
-                Call(dragging, "OnMouseDrag");
-                if (dragging == world.ball || world.scale.IsInCorrectFill())
+                if (!Input.GetMouseButton(0) && !world.scale.IsInCorrectFill())
                 {
-                    Call(dragging, "OnMouseUp");
-                    dragging = null;
+                    Input.SetMousePosition(camera.WorldToScreenPoint(world.food.transform.position));
+                    Input.SetMouseButton(0, true);
+                    return;
                 }
+                Input.SetMousePosition(camera.WorldToScreenPoint(new Vector3(0.1f, 0.2f, 0)));
+                if (world.scale.IsInCorrectFill()) Input.SetMouseButton(0, false);
             }, exit: LeaveCompleted);
         }
     }
