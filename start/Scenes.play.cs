@@ -822,6 +822,10 @@ public static partial class Scenes
                 var foods = feed.containerFoods.gameObject.AddComponent<LayoutGroup3D>();
                 (foods.ElementDimensions, foods.Spacing) = (Vector3.one * 0.1f, 0.1f);
             }
+            // The colour mixer's minigame shapes move about the origin, within a canvas's width and height over 100
+            // (VIS_MAT_MovingObj.cs:34-35): its 3D camera stands back (where the repository does not say) so a full-screen
+            // canvas's area shows whole.
+            if (challenge is Challenge_VIS_MAT_Color_Mixer) challenge.camera3D.transform.position = new Vector3(0, 0, -20);
             // The vet's part names are dragged: let go, each is judged where it lies.
             if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)
                 vet.prefabDrag.GetComponent<UniversalDragNDrop>().onUp.AddListener(Listener<UniversalDragNDrop>(vet.prefabDrag.GetComponent<VIS_NAT_Pet_Take_Care_Drag>(), nameof(PetPartDropped)));

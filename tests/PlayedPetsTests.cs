@@ -86,11 +86,11 @@ public class PlayedPetsTests
             var mixer = Challenge_VIS_MAT_Color_Mixer.instance;
             if (mixer == null) return;
             var color = (Colormix.ColorObject)Get(mixer, "currentColor");
-            // (The minigame runs while the buckets take no drag; a tap meets a shape's collider.)
-            foreach (var shape in Object.FindObjectsOfType<VIS_MAT_MovingObj>().Where(o => o.colorObject == color && o.GetComponent<Collider>() != null))
+            // (The minigame runs while the buckets take no drag; a tap where the 3D camera shows a shape meets the first collider there.)
+            if (Object.FindObjectsOfType<VIS_MAT_MovingObj>().FirstOrDefault(o => o.colorObject == color) is VIS_MAT_MovingObj shape)
             {
-                Call(shape, "OnMouseDown");
-                tapped++;
+                Press(mixer.camera3D.GetComponent<Camera>(), shape.transform.position);
+                if (!shape.gameObject.activeSelf) tapped++;
             }
             if (mixer.blockInteraction) return;
             var mix = color?.GetMix().Select(c => c.ToString()).ToArray();
