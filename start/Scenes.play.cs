@@ -566,6 +566,9 @@ public static partial class Scenes
             }
             // The dogs' size order lines its dogs up in a 3D layout group.
             if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
+            // Its 3D camera is the scene's main camera, 10 before the dogs, as a dragged dog's depth takes it (Challenge_VIS_KIN_Dog.cs:66-68).
+            if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1)
+                (challenge.camera3D.tag, challenge.camera3D.transform.position) = ("MainCamera", new Vector3(0, 0, -10));
             // The stickers' scroll view: its viewport and the content that holds the stickers.
             if (challenge is Challenge_VIS_NAT_Stickers_Histories_1 stickers)
             {

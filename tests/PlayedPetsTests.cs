@@ -11,33 +11,68 @@ public class PlayedPetsTests
     /// <summary>The child's way out where the challenge hides its exit button: the completed screen's exit, once it has come in.</summary>
     static void LeaveCompleted() => Play.LeaveCompleted();
 
-    // The dogs by size: a dog picked up and let go where it was (the order still wrong), then each dog out of its place
-    // dragged onto the one whose place it takes (the engine's mouse hit on the dog, their bodies' collision) and let go.
+    // The dogs by size: a dog pressed where the camera shows it and let go where it was (the order still wrong), then each dog
+    // out of its place pressed and dragged to the place it takes, the engine's collision raised as its body meets another's
+    // (each swaps with it), and let go there.
     [Fact]
     public void TheDogsBySizePlayToTheirEnd()
     {
         Play.FreshDevice("dogs");
         Play.ParentInMain();
         bool wrong = false;
+        Challenge_VIS_KIN_Dog held = null;
+        var place = Vector3.zero;
+        var met = new System.Collections.Generic.HashSet<Collider>();
         Play.ToTheEnd("VIS_KIN_Order_Size_Dogs_1", () =>
         {
             var game = Challenge_VIS_KIN_Order_Size_Dogs_1.instance;
             if (game == null || game.blockInteraction) return;
             var dogs = game.container3d.Cast<Transform>().Select(t => t.GetComponent<Challenge_VIS_KIN_Dog>()).ToList();
             if (dogs.Count == 0 || dogs.Any(d => d == null || d.order < 0)) return;
+            var camera = Camera.main;
+            if (held != null)
+            {
+                var body = held.GetComponent<Collider>();
+                foreach (var other in dogs.Where(d => d != held).Select(d => d.GetComponent<Collider>()))
+                    if (!Meets(body, other)) met.Remove(other);
+                    else if (met.Add(other)) { Collide(held, other); Collide(other, body); }
+                if (Vector3.Distance(held.transform.position, place) < 0.01f)
+                {
+                    Input.SetMouseButton(0, false);
+                    held = null;
+                }
+                else Input.SetMousePosition(camera.WorldToScreenPoint(Vector3.MoveTowards(held.transform.position, place, 0.2f)));
+                return;
+            }
             int i = dogs.FindIndex(d => d.order != dogs.IndexOf(d));
             if (i < 0) return;
-            var dog = dogs[i];
-            Call(dog, "OnMouseDown");
-            if (wrong)
+            if (!wrong)
             {
-                var collision = new Collision();
-                typeof(Collision).GetProperty("collider").SetValue(collision, dogs.First(d => d.order == i).GetComponentInChildren<Collider>());
-                Call(dog, "OnCollisionEnter", collision);
+                wrong = true;
+                Press(camera, dogs[i].transform.position);
+                return;
             }
-            wrong = true;
-            Call(dog, "OnMouseUp");
+            (held, place) = (dogs[i], dogs.First(d => d.order == i).transform.position);
+            met.Clear();
+            Input.SetMousePosition(camera.WorldToScreenPoint(held.transform.position));
+            Input.SetMouseButton(0, true);
         });
+    }
+
+    /// <summary>Whether two colliders, both on, overlap (on x and y only for 2D ones).</summary>
+    static bool Meets(Component a, Component b)
+    {
+        bool on(Component c) => c.gameObject.activeInHierarchy && (c is Collider c3 ? c3.enabled : ((Behaviour)c).enabled);
+        Bounds A = a is Collider a3 ? a3.bounds : ((Collider2D)a).bounds, B = b is Collider b3 ? b3.bounds : ((Collider2D)b).bounds;
+        return on(a) && on(b) && Enumerable.Range(0, a is Collider ? 3 : 2).All(k => A.min[k] + 1e-3f < B.max[k] && B.min[k] + 1e-3f < A.max[k]);
+    }
+
+    /// <summary>The engine's collision message to a body from the collider it meets.</summary>
+    static void Collide(Component body, Collider other)
+    {
+        var collision = new Collision();
+        typeof(Collision).GetProperty("collider").SetValue(collision, other);
+        body.gameObject.SendMessage("OnCollisionEnter", collision, SendMessageOptions.DontRequireReceiver);
     }
 
     // The volumes and the visual patterns: a shape that is not the picture's, then the picture's shape, each round (a button
