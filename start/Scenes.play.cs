@@ -829,6 +829,8 @@ public static partial class Scenes
             // (VIS_MAT_MovingObj.cs:34-35): its 3D camera stands back (where the repository does not say) so a full-screen
             // canvas's area shows whole.
             if (challenge is Challenge_VIS_MAT_Color_Mixer) challenge.camera3D.transform.position = new Vector3(0, 0, -20);
+            // The bath's 3D camera stands back from its pet (in its container at the origin) as the feeding's does.
+            if (challenge is Challenge_INTER_NAT_Home_Shower_1) challenge.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
             // The vet's part names are dragged: let go, each is judged where it lies.
             if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)
                 vet.prefabDrag.GetComponent<UniversalDragNDrop>().onUp.AddListener(Listener<UniversalDragNDrop>(vet.prefabDrag.GetComponent<VIS_NAT_Pet_Take_Care_Drag>(), nameof(PetPartDropped)));

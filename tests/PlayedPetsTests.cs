@@ -108,7 +108,7 @@ public class PlayedPetsTests
 
     // The colour mixer: a bucket whose colour is not in the mix dragged onto the empty bucket's first place (entering its
     // trigger) and let go, then the two colours of the mix, one on each place; in each round's minigame, the shapes of the
-    // mixed colour tapped as they come (the engine's mouse hit).
+    // mixed colour tapped as they come, where the 3D camera shows them.
     [Fact]
     public void TheColourMixerPlaysToItsEnd()
     {
@@ -141,8 +141,8 @@ public class PlayedPetsTests
     }
 
     // The pet's home care (the dog's and the cat's) and its bath: past the introduction's continue, each round's option cards
-    // (a first tap reads a card out, a second answers it): a wrong one, then the right ones; the bath's sponge rubbed over the
-    // pet (the engine's mouse drag on it) until it is clean. The completed screen's exit, once it has come in.
+    // (a first tap reads a card out, a second answers it): a wrong one, then the right ones; the pet in its bath pressed where the
+    // 3D camera shows it and rubbed (the pointer dragged over it) until it is clean. The completed screen's exit, once it has come in.
     [Fact]
     public void ThePetsHomeCareAndBathPlayToTheirEnd()
     {
@@ -163,8 +163,7 @@ public class PlayedPetsTests
                 }
                 if (Object.FindObjectOfType<PetRealisticBath>() is PetRealisticBath bath && bath.active && bath.petDirtPercent > 0)
                 {
-                    Input.SetMousePosition(new Vector3(Time.frameCount % 2 * 50, 0, 0));
-                    Call(bath, "OnMouseDrag");
+                    Press(game.camera3D.GetComponent<Camera>(), bath.transform.position, bath.transform.position + new Vector3(0.2f, 0, 0), 10);
                     return;
                 }
                 if ((bool)Get(game, "blockInteraction") || game.sounds[0].isPlaying) return;
