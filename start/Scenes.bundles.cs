@@ -183,8 +183,8 @@ public static partial class Scenes
         // The memory game's card (turned over between its two faces) and the syllable it shows.
         ["challenges/lin_vis_memorice_initial_syllable_1/prefabs/rcard.prefab"] = ": LIN_VIS_Memorice_Initial_Syllable_1.RotatingCard",
         ["challenges/lin_vis_memorice_initial_syllable_1/prefabs/syllableprefab.prefab"] = ": LIN_VIS_Memorice_Initial_Syllable_1.Syllable",
-        // The flock challenge's bird, its islands and clouds (drawn), and a value's cloud face.
-        ["challenges/inter_kin_lead_flock_1/prefabs/albatross.prefab"] = ": Animator ALB_bird",
+        // The flock challenge's bird (the collider a touch and a face meet), its islands and clouds (drawn), and a value's cloud face.
+        ["challenges/inter_kin_lead_flock_1/prefabs/albatross.prefab"] = ": Animator ALB_bird BoxCollider",
         ["challenges/inter_kin_lead_flock_1/prefabs/island1.prefab"] = ": MeshRenderer",
         ["challenges/inter_kin_lead_flock_1/prefabs/island2.prefab"] = ": MeshRenderer",
         ["challenges/inter_kin_lead_flock_1/prefabs/cloud.prefab"] = ": MeshRenderer",

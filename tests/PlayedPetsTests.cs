@@ -177,26 +177,50 @@ public class PlayedPetsTests
         }
     }
 
-    // The flock: its play button (once the scene is set up), then the leader flown into a bad face's cloud (entering its
-    // trigger), then into good ones, each stage until the flock's bar is full. It posts no attempt: its concepts' calls are
-    // empty (Challenge_INTER_KIN_Lead_Flock_1.cs:540-546), so it records no option.
+    // The flock: its play button (once the scene is set up), then the leader pressed where the touch camera shows it and
+    // steered (held, the pointer before it) into a bad face's cloud's way, then into good ones', each stage until the flock's
+    // bar is full; the engine's trigger as a bird's collider meets a face's. It posts no attempt: its concepts' calls are empty
+    // (Challenge_INTER_KIN_Lead_Flock_1.cs:540-546), so it records no option.
     [Fact]
     public void TheFlockPlaysToItsEnd()
     {
         Play.FreshDevice("flock");
         Play.ParentInMain();
         bool wrong = false;
+        var met = new System.Collections.Generic.HashSet<(Collider, Collider)>();
         Play.ToTheEnd("INTER_KIN_Lead_Flock_1", () =>
         {
             var flock = Challenge_INTER_KIN_Lead_Flock_1.instance;
             if (flock == null) return;
             if (flock.playButton.activeInHierarchy && Get(flock, "challengeLevels") != null) flock.OnClickPlayButton();
-            if (flock.gameStatus != Challenge_INTER_KIN_Lead_Flock_1.GAME_STATUS.PLAYING) return;
             var leader = flock.birdList.FirstOrDefault(b => b.isLeader && b.gameObject.activeInHierarchy);
-            var face = flock.faceList.FirstOrDefault(f => f.gameObject.activeInHierarchy && f.GetComponent<BoxCollider>().enabled && f.isBad != wrong);
-            if (leader == null || face == null) return;
-            wrong = true;
-            Call(leader, "OnTriggerEnter", face.GetComponent<BoxCollider>());
+            if (flock.gameStatus != Challenge_INTER_KIN_Lead_Flock_1.GAME_STATUS.PLAYING || leader == null)
+            {
+                Input.SetMouseButton(0, false);
+                return;
+            }
+            foreach (var bird in flock.birdList)
+                foreach (var face in flock.faceList)
+                {
+                    var pair = (bird.GetComponent<Collider>(), (Collider)face.GetComponent<BoxCollider>());
+                    if (!Meets(pair.Item1, pair.Item2)) met.Remove(pair);
+                    else if (met.Add(pair))
+                    {
+                        bird.gameObject.SendMessage("OnTriggerEnter", pair.Item2);
+                        wrong |= face.isBad;
+                    }
+                }
+            if (!Input.GetMouseButton(0))
+            {
+                // (The leader takes a touch once it has flown in, ALB_bird.cs:58.)
+                if (!(bool)Get(leader, "isReady")) return;
+                Input.SetMousePosition(flock.camTouch.WorldToScreenPoint(leader.transform.position));
+                Input.SetMouseButton(0, true);
+                return;
+            }
+            var next = flock.faceList.Where(f => f.gameObject.activeInHierarchy && f.GetComponent<BoxCollider>().enabled && f.isBad != wrong && f.transform.position.z > 0)
+                .OrderBy(f => f.transform.position.z).FirstOrDefault();
+            Input.SetMousePosition(flock.camTouch.WorldToScreenPoint(new Vector3(next != null ? next.transform.position.x : 0, 0, -flock.zAdjust)));
         }, posts: false);
     }
 
