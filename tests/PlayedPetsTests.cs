@@ -263,8 +263,9 @@ public class PlayedPetsTests
         }
     }
 
-    // The vet (the dog's and the cat's): past the introduction's continue, each round a part's name dragged onto the pet's
-    // part it names (entering that box's trigger) and let go: first one that is not the part asked for, then the right one.
+    // The vet (the dog's and the cat's): past the introduction's continue, each round a part's name pressed, dragged by the
+    // pointer onto the pet's part it names (the engine's trigger once its collider meets that box's) and let go: first one
+    // that is not the part asked for, then the right one.
     // The completed screen's exit, once it has come in.
     [Fact]
     public void ThePetsVetPlaysToItsEnd()
@@ -286,9 +287,12 @@ public class PlayedPetsTests
                 if (box == null) return;
                 wrong = true;
                 var drag = part.GetComponent<UniversalDragNDrop>();
-                drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
-                Call(part, "OnTriggerEnter2D", box);
-                drag.OnPointerUp(null);
+                var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = part.transform.position };
+                drag.OnPointerDown(pointer);
+                pointer.position = box.transform.position;
+                drag.OnDrag(pointer);
+                if (Meets(part.GetComponent<Collider2D>(), box)) part.gameObject.SendMessage("OnTriggerEnter2D", box);
+                drag.OnPointerUp(pointer);
             }, exit: LeaveCompleted);
         }
     }
