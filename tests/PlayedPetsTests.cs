@@ -106,8 +106,8 @@ public class PlayedPetsTests
         }
     }
 
-    // The colour mixer: a bucket whose colour is not in the mix dragged onto the empty bucket's first place (entering its
-    // trigger) and let go, then the two colours of the mix, one on each place; in each round's minigame, the shapes of the
+    // The colour mixer: a bucket whose colour is not in the mix pressed, dragged by the pointer onto the empty bucket's first
+    // place (the engine's trigger once their colliders meet) and let go, then the two colours of the mix, one on each place; in each round's minigame, the shapes of the
     // mixed colour tapped as they come, where the 3D camera shows them.
     [Fact]
     public void TheColourMixerPlaysToItsEnd()
@@ -133,9 +133,12 @@ public class PlayedPetsTests
             var bucket = buckets.FirstOrDefault(b => mix.Contains(b.colorObj.GetColorName(true)) == wrong);
             if (mix == null || bucket == null) return;
             wrong = true;
-            bucket.OnPointerDown(null);
-            bucket.OnTriggerEnter2D(mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB);
-            bucket.OnPointerUp(null);
+            var zone = mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB;
+            bucket.OnPointerDown(PointerEvent);
+            Input.SetMousePosition(zone.transform.position);
+            Host.Frame();
+            if (Meets(bucket.GetComponent<BoxCollider2D>(), zone)) bucket.gameObject.SendMessage("OnTriggerEnter2D", zone);
+            bucket.OnPointerUp(PointerEvent);
         });
         Assert.True(tapped >= 3, "shapes tapped: " + tapped);
     }
