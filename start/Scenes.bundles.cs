@@ -322,7 +322,7 @@ public static partial class Scenes
         // The pets' vet: its room.
         ["challenges/vis_nat_pet_take_care_1/world_3d_vet.prefab"] = "",
         // The pets' feeding world: the food bag that pours, the scale that it fills, the ball, and what shows in its second phase.
-        // The pets' feeding's world; its ball, which the child throws, is a body.
+        // The pets' feeding's world; its ball, which the child throws, is a body; the ball and the bag carry the colliders a touch meets.
         ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World; ball: Rigidbody SphereCollider; food: BoxCollider",
         // The pets' bath: its world's shower, a particle system that the challenge finds by name.
         ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",

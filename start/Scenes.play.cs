@@ -357,7 +357,7 @@ public static partial class Scenes
                 roots[0].AddComponent<ALB_Enviro>();
                 flock.goodColors = flock.badColors = new Color32[] { Color.white };
                 // Its touch camera (orthographic: the code sizes it, :399) looks straight down on the flock from above all its
-                // heights (up to 60, :421), as a touch's point on it steers the leader (ALB_bird.cs:85): a place the repository
+                // heights (up to 60, :434), as a touch's point on it steers the leader (ALB_bird.cs:85): a place the repository
                 // does not name.
                 flock.camTouch.orthographic = true;
                 (flock.camTouch.transform.position, flock.camTouch.transform.rotation) = (new Vector3(0, 100, 0), Quaternion.Euler(90, 0, 0));
