@@ -359,6 +359,11 @@ public static partial class Scenes
                 // The flock challenge's world of islands and clouds, beside it; its faces' colours (blank: white).
                 roots[0].AddComponent<ALB_Enviro>();
                 flock.goodColors = flock.badColors = new Color32[] { Color.white };
+                // Its touch camera (orthographic: the code sizes it, :399) looks straight down on the flock from above all its
+                // heights (up to 60, :434), as a touch's point on it steers the leader (ALB_bird.cs:85): a place the repository
+                // does not name.
+                flock.camTouch.orthographic = true;
+                (flock.camTouch.transform.position, flock.camTouch.transform.rotation) = (new Vector3(0, 100, 0), Quaternion.Euler(90, 0, 0));
             }
             if (challenge is Challenge_INTRA_VIS_1_Creation_Emotions faces)
             {
@@ -569,6 +574,9 @@ public static partial class Scenes
             }
             // The dogs' size order lines its dogs up in a 3D layout group.
             if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
+            // Its 3D camera is the scene's main camera, 10 before the dogs, as a dragged dog's depth takes it (Challenge_VIS_KIN_Dog.cs:66-68).
+            if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1)
+                (challenge.camera3D.tag, challenge.camera3D.transform.position) = ("MainCamera", new Vector3(0, 0, -10));
             // The stickers' scroll view: its viewport and the content that holds the stickers.
             if (challenge is Challenge_VIS_NAT_Stickers_Histories_1 stickers)
             {
@@ -825,7 +833,16 @@ public static partial class Scenes
                 // world (made at the origin) and a little above it, looking on: a place the repository does not name.
                 feed.camera3D.tag = "MainCamera";
                 feed.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
+                // Its foods are lined up as the dogs' container lines its dogs, each a food's box (Feed_Pet_Food_Option.cs:16) apart.
+                var foods = feed.containerFoods.gameObject.AddComponent<LayoutGroup3D>();
+                (foods.ElementDimensions, foods.Spacing) = (Vector3.one * 0.1f, 0.1f);
             }
+            // The colour mixer's minigame shapes move about the origin, within a canvas's width and height over 100
+            // (VIS_MAT_MovingObj.cs:34-35): its 3D camera stands back (where the repository does not say) so a full-screen
+            // canvas's area shows whole.
+            if (challenge is Challenge_VIS_MAT_Color_Mixer) challenge.camera3D.transform.position = new Vector3(0, 0, -20);
+            // The bath's 3D camera stands back from its pet (in its container at the origin) as the feeding's does.
+            if (challenge is Challenge_INTER_NAT_Home_Shower_1) challenge.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
             // The vet's part names are dragged: let go, each is judged where it lies.
             if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)
                 vet.prefabDrag.GetComponent<UniversalDragNDrop>().onUp.AddListener(Listener<UniversalDragNDrop>(vet.prefabDrag.GetComponent<VIS_NAT_Pet_Take_Care_Drag>(), nameof(PetPartDropped)));

@@ -11,33 +11,68 @@ public class PlayedPetsTests
     /// <summary>The child's way out where the challenge hides its exit button: the completed screen's exit, once it has come in.</summary>
     static void LeaveCompleted() => Play.LeaveCompleted();
 
-    // The dogs by size: a dog picked up and let go where it was (the order still wrong), then each dog out of its place
-    // dragged onto the one whose place it takes (the engine's mouse hit on the dog, their bodies' collision) and let go.
+    // The dogs by size: a dog pressed where the camera shows it and let go where it was (the order still wrong), then each dog
+    // out of its place pressed and dragged to the place it takes, the engine's collision raised as its body meets another's
+    // (each swaps with it), and let go there.
     [Fact]
     public void TheDogsBySizePlayToTheirEnd()
     {
         Play.FreshDevice("dogs");
         Play.ParentInMain();
         bool wrong = false;
+        Challenge_VIS_KIN_Dog held = null;
+        var place = Vector3.zero;
+        var met = new System.Collections.Generic.HashSet<Collider>();
         Play.ToTheEnd("VIS_KIN_Order_Size_Dogs_1", () =>
         {
             var game = Challenge_VIS_KIN_Order_Size_Dogs_1.instance;
             if (game == null || game.blockInteraction) return;
             var dogs = game.container3d.Cast<Transform>().Select(t => t.GetComponent<Challenge_VIS_KIN_Dog>()).ToList();
             if (dogs.Count == 0 || dogs.Any(d => d == null || d.order < 0)) return;
+            var camera = Camera.main;
+            if (held != null)
+            {
+                var body = held.GetComponent<Collider>();
+                foreach (var other in dogs.Where(d => d != held).Select(d => d.GetComponent<Collider>()))
+                    if (!Meets(body, other)) met.Remove(other);
+                    else if (met.Add(other)) { Collide(held, other); Collide(other, body); }
+                if (Vector3.Distance(held.transform.position, place) < 0.01f)
+                {
+                    Input.SetMouseButton(0, false);
+                    held = null;
+                }
+                else Input.SetMousePosition(camera.WorldToScreenPoint(Vector3.MoveTowards(held.transform.position, place, 0.2f)));
+                return;
+            }
             int i = dogs.FindIndex(d => d.order != dogs.IndexOf(d));
             if (i < 0) return;
-            var dog = dogs[i];
-            Call(dog, "OnMouseDown");
-            if (wrong)
+            if (!wrong)
             {
-                var collision = new Collision();
-                typeof(Collision).GetProperty("collider").SetValue(collision, dogs.First(d => d.order == i).GetComponentInChildren<Collider>());
-                Call(dog, "OnCollisionEnter", collision);
+                wrong = true;
+                Press(camera, dogs[i].transform.position);
+                return;
             }
-            wrong = true;
-            Call(dog, "OnMouseUp");
+            (held, place) = (dogs[i], dogs.First(d => d.order == i).transform.position);
+            met.Clear();
+            Input.SetMousePosition(camera.WorldToScreenPoint(held.transform.position));
+            Input.SetMouseButton(0, true);
         });
+    }
+
+    /// <summary>Whether two colliders, both on, overlap (on x and y only for 2D ones).</summary>
+    static bool Meets(Component a, Component b)
+    {
+        bool on(Component c) => c.gameObject.activeInHierarchy && (c is Collider c3 ? c3.enabled : ((Behaviour)c).enabled);
+        Bounds A = a is Collider a3 ? a3.bounds : ((Collider2D)a).bounds, B = b is Collider b3 ? b3.bounds : ((Collider2D)b).bounds;
+        return on(a) && on(b) && Enumerable.Range(0, a is Collider ? 3 : 2).All(k => A.min[k] + 1e-3f < B.max[k] && B.min[k] + 1e-3f < A.max[k]);
+    }
+
+    /// <summary>The engine's collision message to a body from the collider it meets.</summary>
+    static void Collide(Component body, Collider other)
+    {
+        var collision = new Collision();
+        typeof(Collision).GetProperty("collider").SetValue(collision, other);
+        body.gameObject.SendMessage("OnCollisionEnter", collision, SendMessageOptions.DontRequireReceiver);
     }
 
     // The volumes and the visual patterns: a shape that is not the picture's, then the picture's shape, each round (a button
@@ -71,9 +106,9 @@ public class PlayedPetsTests
         }
     }
 
-    // The colour mixer: a bucket whose colour is not in the mix dragged onto the empty bucket's first place (entering its
-    // trigger) and let go, then the two colours of the mix, one on each place; in each round's minigame, the shapes of the
-    // mixed colour tapped as they come (the engine's mouse hit).
+    // The colour mixer: a bucket whose colour is not in the mix pressed, dragged by the pointer onto the empty bucket's first
+    // place (the engine's trigger once their colliders meet) and let go, then the two colours of the mix, one on each place; in each round's minigame, the shapes of the
+    // mixed colour tapped as they come, where the 3D camera shows them.
     [Fact]
     public void TheColourMixerPlaysToItsEnd()
     {
@@ -86,11 +121,11 @@ public class PlayedPetsTests
             var mixer = Challenge_VIS_MAT_Color_Mixer.instance;
             if (mixer == null) return;
             var color = (Colormix.ColorObject)Get(mixer, "currentColor");
-            // (The minigame runs while the buckets take no drag; a tap meets a shape's collider.)
-            foreach (var shape in Object.FindObjectsOfType<VIS_MAT_MovingObj>().Where(o => o.colorObject == color && o.GetComponent<Collider>() != null))
+            // (The minigame runs while the buckets take no drag; a tap where the 3D camera shows a shape meets the first collider there.)
+            if (Object.FindObjectsOfType<VIS_MAT_MovingObj>().FirstOrDefault(o => o.colorObject == color) is VIS_MAT_MovingObj shape)
             {
-                Call(shape, "OnMouseDown");
-                tapped++;
+                Press(mixer.camera3D.GetComponent<Camera>(), shape.transform.position);
+                if (!shape.gameObject.activeSelf) tapped++;
             }
             if (mixer.blockInteraction) return;
             var mix = color?.GetMix().Select(c => c.ToString()).ToArray();
@@ -98,16 +133,19 @@ public class PlayedPetsTests
             var bucket = buckets.FirstOrDefault(b => mix.Contains(b.colorObj.GetColorName(true)) == wrong);
             if (mix == null || bucket == null) return;
             wrong = true;
-            bucket.OnPointerDown(null);
-            bucket.OnTriggerEnter2D(mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB);
-            bucket.OnPointerUp(null);
+            var zone = mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB;
+            bucket.OnPointerDown(PointerEvent);
+            Input.SetMousePosition(zone.transform.position);
+            Host.Frame();
+            if (Meets(bucket.GetComponent<BoxCollider2D>(), zone)) bucket.gameObject.SendMessage("OnTriggerEnter2D", zone);
+            bucket.OnPointerUp(PointerEvent);
         });
         Assert.True(tapped >= 3, "shapes tapped: " + tapped);
     }
 
     // The pet's home care (the dog's and the cat's) and its bath: past the introduction's continue, each round's option cards
-    // (a first tap reads a card out, a second answers it): a wrong one, then the right ones; the bath's sponge rubbed over the
-    // pet (the engine's mouse drag on it) until it is clean. The completed screen's exit, once it has come in.
+    // (a first tap reads a card out, a second answers it): a wrong one, then the right ones; the pet in its bath pressed where the
+    // 3D camera shows it and rubbed (the pointer dragged over it) until it is clean. The completed screen's exit, once it has come in.
     [Fact]
     public void ThePetsHomeCareAndBathPlayToTheirEnd()
     {
@@ -128,8 +166,7 @@ public class PlayedPetsTests
                 }
                 if (Object.FindObjectOfType<PetRealisticBath>() is PetRealisticBath bath && bath.active && bath.petDirtPercent > 0)
                 {
-                    Input.SetMousePosition(new Vector3(Time.frameCount % 2 * 50, 0, 0));
-                    Call(bath, "OnMouseDrag");
+                    Press(game.camera3D.GetComponent<Camera>(), bath.transform.position, bath.transform.position + new Vector3(0.2f, 0, 0), 10);
                     return;
                 }
                 if ((bool)Get(game, "blockInteraction") || game.sounds[0].isPlaying) return;
@@ -143,26 +180,50 @@ public class PlayedPetsTests
         }
     }
 
-    // The flock: its play button (once the scene is set up), then the leader flown into a bad face's cloud (entering its
-    // trigger), then into good ones, each stage until the flock's bar is full. It posts no attempt: its concepts' calls are
-    // empty (Challenge_INTER_KIN_Lead_Flock_1.cs:540-546), so it records no option.
+    // The flock: its play button (once the scene is set up), then the leader pressed where the touch camera shows it and
+    // steered (held, the pointer before it) into a bad face's cloud's way, then into good ones', each stage until the flock's
+    // bar is full; the engine's trigger as a bird's collider meets a face's. It posts no attempt: its concepts' calls are empty
+    // (Challenge_INTER_KIN_Lead_Flock_1.cs:540-546), so it records no option.
     [Fact]
     public void TheFlockPlaysToItsEnd()
     {
         Play.FreshDevice("flock");
         Play.ParentInMain();
         bool wrong = false;
+        var met = new System.Collections.Generic.HashSet<(Collider, Collider)>();
         Play.ToTheEnd("INTER_KIN_Lead_Flock_1", () =>
         {
             var flock = Challenge_INTER_KIN_Lead_Flock_1.instance;
             if (flock == null) return;
             if (flock.playButton.activeInHierarchy && Get(flock, "challengeLevels") != null) flock.OnClickPlayButton();
-            if (flock.gameStatus != Challenge_INTER_KIN_Lead_Flock_1.GAME_STATUS.PLAYING) return;
             var leader = flock.birdList.FirstOrDefault(b => b.isLeader && b.gameObject.activeInHierarchy);
-            var face = flock.faceList.FirstOrDefault(f => f.gameObject.activeInHierarchy && f.GetComponent<BoxCollider>().enabled && f.isBad != wrong);
-            if (leader == null || face == null) return;
-            wrong = true;
-            Call(leader, "OnTriggerEnter", face.GetComponent<BoxCollider>());
+            if (flock.gameStatus != Challenge_INTER_KIN_Lead_Flock_1.GAME_STATUS.PLAYING || leader == null)
+            {
+                Input.SetMouseButton(0, false);
+                return;
+            }
+            foreach (var bird in flock.birdList)
+                foreach (var face in flock.faceList)
+                {
+                    var pair = (bird.GetComponent<Collider>(), (Collider)face.GetComponent<BoxCollider>());
+                    if (!Meets(pair.Item1, pair.Item2)) met.Remove(pair);
+                    else if (met.Add(pair))
+                    {
+                        bird.gameObject.SendMessage("OnTriggerEnter", pair.Item2);
+                        wrong |= face.isBad;
+                    }
+                }
+            if (!Input.GetMouseButton(0))
+            {
+                // (The leader takes a touch once it has flown in, ALB_bird.cs:58.)
+                if (!(bool)Get(leader, "isReady")) return;
+                Input.SetMousePosition(flock.camTouch.WorldToScreenPoint(leader.transform.position));
+                Input.SetMouseButton(0, true);
+                return;
+            }
+            var next = flock.faceList.Where(f => f.gameObject.activeInHierarchy && f.GetComponent<BoxCollider>().enabled && f.isBad != wrong && f.transform.position.z > 0)
+                .OrderBy(f => f.transform.position.z).FirstOrDefault();
+            Input.SetMousePosition(flock.camTouch.WorldToScreenPoint(new Vector3(next != null ? next.transform.position.x : 0, 0, -flock.zAdjust)));
         }, posts: false);
     }
 
@@ -205,8 +266,9 @@ public class PlayedPetsTests
         }
     }
 
-    // The vet (the dog's and the cat's): past the introduction's continue, each round a part's name dragged onto the pet's
-    // part it names (entering that box's trigger) and let go: first one that is not the part asked for, then the right one.
+    // The vet (the dog's and the cat's): past the introduction's continue, each round a part's name pressed, dragged by the
+    // pointer onto the pet's part it names (the engine's trigger once its collider meets that box's) and let go: first one
+    // that is not the part asked for, then the right one.
     // The completed screen's exit, once it has come in.
     [Fact]
     public void ThePetsVetPlaysToItsEnd()
@@ -228,18 +290,21 @@ public class PlayedPetsTests
                 if (box == null) return;
                 wrong = true;
                 var drag = part.GetComponent<UniversalDragNDrop>();
-                drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
-                Call(part, "OnTriggerEnter2D", box);
-                drag.OnPointerUp(null);
+                var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = part.transform.position };
+                drag.OnPointerDown(pointer);
+                pointer.position = box.transform.position;
+                drag.OnDrag(pointer);
+                if (Meets(part.GetComponent<Collider2D>(), box)) part.gameObject.SendMessage("OnTriggerEnter2D", box);
+                drag.OnPointerUp(pointer);
             }, exit: LeaveCompleted);
         }
     }
 
-    // The pet's feeding (the dog's and the cat's): past the introduction's continue, each round's foods (a first tap (the
-    // engine's mouse hit) names a food, a second answers it): a wrong one, then the right one; then the ball thrown, and while
-    // the pet runs after it (the bag takes a drag only then, Feed_Pet_Food.cs:81-115), the bag dragged (the engine's mouse
-    // messages, through the main camera) over the bowl until the scale shows the right amount, and let go. The completed
-    // screen's exit, once it has come in.
+    // The pet's feeding (the dog's and the cat's): past the introduction's continue, each round's foods (a first tap names a
+    // food, a second answers it, both where the 3D camera shows it): a wrong one, then the right one; then the ball thrown
+    // (pressed, dragged away and let go), and while the pet runs after it (the bag takes a drag only then,
+    // Feed_Pet_Food.cs:81-115), the bag pressed and held over the bowl until the scale shows the right amount, and let go. The
+    // completed screen's exit, once it has come in.
     [Fact]
     public void ThePetsFeedingPlaysToItsEnd()
     {
@@ -249,7 +314,6 @@ public class PlayedPetsTests
         {
             bool wrong = false;
             var answered = new System.Collections.Generic.HashSet<Feed_Pet_Food_Option>();
-            Component dragging = null;
             Play.ToTheEnd(slug, () =>
             {
                 var feed = Challenge_VIS_NAT_Feed_Pet_1.instance;
@@ -259,38 +323,35 @@ public class PlayedPetsTests
                     feed.buttonContinue.GetComponent<UnityEngine.UI.Button>().Tap();
                     return;
                 }
+                var camera = Camera.main;
                 var options = feed.containerFoods.GetComponentsInChildren<Feed_Pet_Food_Option>();
                 var option = options.FirstOrDefault(o => !answered.Contains(o) && (bool)Get(o, "good") == wrong);
+                // (The foods show once their container has lined them up.)
+                if (option != null && options.Select(o => o.transform.position).Distinct().Count() < options.Length) return;
                 if (option != null)
                 {
                     wrong = true;
-                    Call(option, "OnMouseDown");
-                    Call(option, "OnMouseDown");
+                    Press(camera, option.transform.position);
+                    Press(camera, option.transform.position);
                     if ((bool)Get(option, "good")) answered.UnionWith(options);
                     else answered.Add(option);
                     return;
                 }
-                // The ball thrown (pressed, dragged away, let go), and while the pet runs after it, the bag dragged over the bowl
-                // until the amount is right, then let go.
                 var world = feed.m_feedPetWorld;
                 if (world == null || feed.blockInteraction || !world.food.gameObject.activeInHierarchy) return;
-                var thrown = feed.obj3dPet.followObject == world.ball.transform;
-                var dragged = thrown ? (Component)world.food : world.ball;
-                if (dragging == null && world.scale.IsInCorrectFill()) return;
-                if (dragging == null)
+                if (feed.obj3dPet.followObject != world.ball.transform)
                 {
-                    Input.SetMousePosition(Camera.main.WorldToScreenPoint(dragged.transform.position));
-                    Call(dragged, "OnMouseDown");
-                    dragging = dragged;
+                    Press(camera, world.ball.transform.position, world.ball.transform.position + new Vector3(0, 0.5f, 1));
                     return;
                 }
-                Input.SetMousePosition(Camera.main.WorldToScreenPoint(thrown ? new Vector3(0.1f, 0.2f, 0) : dragged.transform.position + new Vector3(0, 0.5f, 1)));
-                Call(dragging, "OnMouseDrag");
-                if (dragging == world.ball || world.scale.IsInCorrectFill())
+                if (!Input.GetMouseButton(0) && !world.scale.IsInCorrectFill())
                 {
-                    Call(dragging, "OnMouseUp");
-                    dragging = null;
+                    Input.SetMousePosition(camera.WorldToScreenPoint(world.food.transform.position));
+                    Input.SetMouseButton(0, true);
+                    return;
                 }
+                Input.SetMousePosition(camera.WorldToScreenPoint(new Vector3(0.1f, 0.2f, 0)));
+                if (world.scale.IsInCorrectFill()) Input.SetMouseButton(0, false);
             }, exit: LeaveCompleted);
         }
     }
