@@ -611,10 +611,11 @@ public static partial class Scenes
             toy.expression = (FaceExpression)System.Enum.Parse(typeof(FaceExpression), prefab.name.Substring(prefab.name.LastIndexOf('_') + 1), true);
             toy.emotionType = toy.expression == FaceExpression.HAPPY ? EmotionType.POSITIVE : EmotionType.NEGATIVE;
         }
-        // The pets' feeding's ball left of the pet and its bag right of it (out of the bowl's pouring place, Feed_Pet_Food.cs:43),
+        // The pets' feeding's ball (named as Feed_Pet_Ball.cs:33 knows it) left of the pet and its bag right of it (out of the bowl's pouring place, Feed_Pet_Food.cs:43),
         // each the size of a food (Feed_Pet_Food_Option.cs:16): places the repository does not name.
         if (prefab.GetComponent<Feed_Pet_World>() is Feed_Pet_World feedWorld)
         {
+            feedWorld.ball.name = "Ball";
             feedWorld.ball.transform.localPosition = new Vector3(-0.4f, 0.05f, 0);
             feedWorld.ball.GetComponent<SphereCollider>().radius = 0.05f;
             feedWorld.food.transform.localPosition = new Vector3(0.4f, 0.05f, 0);
