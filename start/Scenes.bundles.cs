@@ -455,10 +455,11 @@ public static partial class Scenes
         var tower = System.Text.RegularExpressions.Regex.Match(key, "^challenges/mat_vis_1_rings/prefabs/towers/ring_tower_(\\d+)\\.prefab$");
         if (tower.Success)
         {
-            // A ring tower: as many drawn segments as its number, its drawn number and the collider its rings fit on, which
+            // A ring tower: as many drawn segments as its number, its drawn number and the trigger its rings fit on, which
             // stands as high as the companion's aim (the ray the rings' challenge casts on the towers' layer).
             var built = Template("ring_tower_" + tower.Groups[1].Value);
             var box = built.AddComponent<BoxCollider>();
+            box.isTrigger = true;
             box.center = new Vector3(0, 3, 0);
             box.size = new Vector3(1, 6, 1);
             built.layer = LayerMask.NameToLayer("Tower");
@@ -469,11 +470,12 @@ public static partial class Scenes
         }
         if (key == "challenges/mat_vis_1_rings/prefabs/ring_trow.prefab")
         {
-            // The thrown ring, drawn, with the collider a tower's trigger meets (it finds its challenge itself; the bundle is
-            // loaded before the challenge is).
+            // The thrown ring, drawn, with the collider and the (kinematic) body a tower's trigger meets (it finds its challenge
+            // itself; the bundle is loaded before the challenge is).
             var ring = Template("ring_trow");
                 ring.AddComponent<MeshRenderer>();
             ring.AddComponent<SphereCollider>();
+            ring.AddComponent<Rigidbody>().isKinematic = true;
             ring.AddComponent<RIN_Ring>();
             return ring;
         }

@@ -9,40 +9,46 @@ using static Reach;
 
 public class PlayedMathNatureTests
 {
-    // The rings: a throw that misses, then throws at a tower still open (the companion's ray meets it as it sways); a ring
-    // arriving at its tower enters its trigger.
+    // The rings: a tap on the world that throws the ring beside every tower, then taps when the companion's arrow points at a
+    // tower still open; a ring that comes to meet a tower's trigger enters it.
     [Fact]
     public void TheRingsPlayToTheirEnd()
     {
         Play.FreshDevice("rings");
         Play.ParentInMain();
-        bool missed = false;
+        bool missed = false, entered = false;
         Play.ToTheEnd("MAT_VIS_1_Rings", () =>
         {
             var rings = Challenge_MAT_VIS_1_Rings.instance;
-            if (rings == null || rings.gameStatus != Challenge_MAT_VIS_1_Rings.GAME_STATUS.Playing || !(bool)Get(rings, "canTrow")) return;
+            if (rings == null || rings.gameStatus != Challenge_MAT_VIS_1_Rings.GAME_STATUS.Playing) return;
             var ring = Object.FindObjectOfType<RIN_Ring>();
+            var towers = rings.ringTowersList.Where(t => t.gameObject.activeInHierarchy).ToList();
             if (ring.isFlying)
             {
-                if ((bool)Get(ring, "niceTrow") && Get(ring, "targetTower") is Transform aimed && aimed.GetComponent<BoxCollider>().enabled &&
-                    (ring.transform.position - aimed.position).magnitude < 1.5f)
-                    Call(aimed.GetComponent<RIN_Tower>(), "OnTriggerEnter", ring.GetComponent<Collider>());
+                var met = towers.FirstOrDefault(t => Meet(ring.GetComponent<Collider>(), t.GetComponent<BoxCollider>()));
+                if (met != null && !entered) Call(met, "OnTriggerEnter", ring.GetComponent<Collider>());
+                entered |= met != null;
                 return;
             }
-            // The companion sways; the child throws when its arrow points beside every tower first, then at a tower still open.
+            entered = false;
+            // The companion sways; the child taps when its arrow points beside every tower first, then at a tower still open.
             var aim = rings.arrowIndicator.forward;
             float Off(RIN_Tower t)
             {
                 var to = t.transform.position - rings.arrowIndicator.position;
                 return Mathf.Abs(Mathf.Atan2(aim.x, aim.z) - Mathf.Atan2(to.x, to.z)) * Mathf.Rad2Deg;
             }
-            var towers = rings.ringTowersList.Where(t => t.gameObject.activeInHierarchy).ToList();
             if (missed ? !towers.Any(t => t.GetComponent<BoxCollider>().enabled && Off(t) < 1f) : towers.Any(t => Off(t) < 10f)) return;
-            missed = true;
-            rings.PlayLaunchRing();
-            ring.Trow();
+            Press(new Vector3(Screen.width / 2, Screen.height / 2, 0));
+            missed |= ring.isFlying;
         });
     }
+
+    // Whether two colliders, both on, meet (as the engine finds a trigger or a collision).
+    static bool Meet(Collider a, Collider b) => a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy &&
+        Enumerable.Range(0, 3).All(i => a.bounds.min[i] <= b.bounds.max[i] && b.bounds.min[i] <= a.bounds.max[i]);
+    static bool Meet(Collider2D a, Collider2D b) => a.isActiveAndEnabled && b.isActiveAndEnabled &&
+        Enumerable.Range(0, 2).All(i => a.bounds.min[i] <= b.bounds.max[i] && b.bounds.min[i] <= a.bounds.max[i]);
 
     // The sets' sum (opened from its hub's first card, and from its own card) and subtraction: a number card whose number
     // is in no group dropped first, then each group's number dropped on it (a card dragged over a group's number box enters
@@ -668,7 +674,7 @@ public class PlayedMathNatureTests
         var tutorial = clay.viewTutorial;
         Run.Until(() => tutorial.btnStart.gameObject.activeInHierarchy);
         Host.Run(30);
-        tutorial.btnStart.onClick.Invoke();
+        tutorial.btnStart.Tap();
         var video = tutorial.m_videoTutorialController;
         int steps = 0;
         Run.Until(() =>
@@ -676,7 +682,7 @@ public class PlayedMathNatureTests
             if (clay.windowsFinish.canvasGroup.alpha == 1) return true;
             if (video.ready && tutorial.screenTutorial.alpha == 1 && video.btnNext.interactable && video.btnNext.gameObject.activeInHierarchy)
             {
-                video.btnNext.onClick.Invoke();
+                video.btnNext.Tap();
                 steps++;
             }
             return false;
