@@ -20,8 +20,11 @@ public static partial class Scenes
             foreach (var part in new[] { "view2", "cameraCompanionWindows", "lightsCompanionWindows" }) (Get(window, part) as GameObject)?.SetActive(false);
         // The play-time tracker reports every minute.
         if (Held("TimeTracker") is Component tracker) Set(tracker, "reportInterval", 60f);
-        // Each language selector has a row of flags for the main language and one for the second, one flag per app language.
+        // Each language selector has a row of flags for the main language and one for the second, one flag per app language;
+        // its companion stands where its overlay canvas shows it, in the screen's middle (out of the 3D cameras' sight).
         foreach (var flags in building.Where(c => c.GetType().Name == "UIContainerFlagsLanguage").ToArray())
+        {
+            if (Get(flags, "companionLogin") is Component companion) companion.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
             foreach (var row in new[] { "primaryOptions", "secondaryOptions" })
                 if (Get(flags, row) is System.Collections.IList options && options.Count == 0)
                     foreach (var language in new[] { "ES", "EN", "PT" })
@@ -33,6 +36,7 @@ public static partial class Scenes
                         Fill(flag);
                         options.Add(flag);
                     }
+        }
         // The rating window's five faces.
         foreach (var rate in building.Where(c => c.GetType().Name == "UIFacesRate").ToArray())
             if (Get(rate, "faces") is Button[] faces && faces.Length == 0)

@@ -333,7 +333,9 @@ public static partial class Scenes
             if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
             {
                 // Its three error voices and the sounds of a right and of a wrong bar (blank clips); the xylophone's bars, one a
-                // note (each drawn, springing, with its checkmark, note name and letter) and the note's 3D word.
+                // note (each drawn, springing, with its checkmark, note name and letter, its collider in a row ahead of the 3D
+                // camera) and the note's 3D word.
+                xylophone.xylo.transform.position = xylophone.camera3D.transform.position + new Vector3(0, 0, 10);
                 xylophone.error_ = Enumerable.Range(0, 3).Select(i => Child(roots[0], "error" + i).AddComponent<AudioSource>()).ToArray();
                 xylophone.good.clip = new AudioClip { name = "card_success" };
                 // Its canvas is the scene's, hidden over a level's celebration.
@@ -343,6 +345,8 @@ public static partial class Scenes
                 xylophone.keys = Enumerable.Range(0, 8).Select(i =>
                 {
                     var bar = Child(xylophone.xylo, "bar" + i);
+                    bar.transform.localPosition = new Vector3(1.2f * (i - 3.5f), 0, 0);
+                    bar.AddComponent<BoxCollider>();
                     bar.AddComponent<MeshRenderer>();
                     bar.AddComponent<PBDSpring>();
                     foreach (var part in new[] { "Checkmark", "N", "L" }) Child(bar, part).AddComponent<TextMesh>();

@@ -168,7 +168,7 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The xylophone: a bar that is not the note asked for (the engine's mouse hit on the bar), then the right bar each time.
+    // The xylophone: a bar that is not the note asked for pressed, then the right bar each time.
     [Fact]
     public void TheXylophonePlaysToItsEnd()
     {
@@ -182,7 +182,7 @@ public class PlayedMathNatureTests
             var bar = xylophone.keys.Select(k => k.key).FirstOrDefault(k => (k.note == note) == wrong);
             if (bar == null) return;
             wrong = true;
-            Call(bar, "OnMouseDown");
+            Press(xylophone.camera3D.GetComponent<Camera>(), bar.transform.position);
         });
     }
 
@@ -397,7 +397,7 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The balloons: a balloon of another colour or shape, then the balloons asked for (the engine's mouse hit on each),
+    // The balloons: a balloon of another colour or shape, then the balloons asked for (each pressed),
     // while the balloons take touches and no instruction is playing.
     [Fact]
     public void TheBalloonsPlayToTheirEnd()
@@ -413,7 +413,7 @@ public class PlayedMathNatureTests
             var balloon = Object.FindObjectsOfType<Balloon>().FirstOrDefault(b => Get(b, "challenge") != null && !(bool)Get(b, "touch") && (bool)Get(b, "correct") == wrong);
             if (balloon == null) return;
             wrong = true;
-            Call(balloon, "OnMouseDown");
+            Press(game.camera3D.GetComponent<Camera>(), balloon.transform.position);
         });
     }
 

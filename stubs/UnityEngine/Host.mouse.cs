@@ -18,7 +18,8 @@ namespace UnityEngine
                 var pixels = new Rect(camera.rect.x * Screen.width, camera.rect.y * Screen.height, camera.rect.width * Screen.width, camera.rect.height * Screen.height);
                 if (!pixels.Contains(pointer)) continue;
                 Ray ray = camera.ScreenPointToRay(pointer);
-                float distance = camera.farClipPlane - camera.nearClipPlane;
+                // As far as the far plane along the ray.
+                float distance = Mathf.Approximately(ray.direction.z, 0f) ? Mathf.Infinity : Mathf.Abs((camera.farClipPlane - camera.nearClipPlane) / ray.direction.z);
                 int mask = camera.cullingMask & camera.eventMask & Physics.DefaultRaycastLayers;
                 if (under[0] == null && Physics.Raycast(ray, out RaycastHit hit, distance, mask))
                     under[0] = hit.collider.attachedRigidbody != null ? hit.collider.attachedRigidbody.gameObject : hit.collider.gameObject;

@@ -82,7 +82,21 @@ namespace UnityEngine
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
-        // The ray against this collider's bounding box (slab test).
+        // The world box around a local box of this object (turned, scaled).
+        protected Bounds WorldBox(Vector3 center, Vector3 size)
+        {
+            Vector3 extents = Vector3.zero;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                var half = Vector3.zero;
+                half[axis] = size[axis] / 2f;
+                var world = transform.TransformVector(half);
+                extents += new Vector3(Mathf.Abs(world.x), Mathf.Abs(world.y), Mathf.Abs(world.z));
+            }
+            return new Bounds(transform.TransformPoint(center), extents * 2f);
+        }
+
+        // The ray against this collider's bounding box (slab test); as Unity's, it meets no collider it starts inside.
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default;
@@ -105,8 +119,9 @@ namespace UnityEngine
                 if (t2 < far) far = t2;
                 if (near > far) return false;
             }
+            if (axisHit < 0) return false;
             var normal = Vector3.zero;
-            if (axisHit >= 0) normal[axisHit] = ray.direction[axisHit] > 0 ? -1f : 1f;
+            normal[axisHit] = ray.direction[axisHit] > 0 ? -1f : 1f;
             hitInfo = new RaycastHit { point = ray.GetPoint(near), normal = normal, distance = near, collider = this };
             return true;
         }
@@ -116,7 +131,7 @@ namespace UnityEngine
     {
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
+        public override Bounds bounds => WorldBox(center, size);
     }
 
     public class SphereCollider : Collider
@@ -133,6 +148,15 @@ namespace UnityEngine
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public int direction { get; set; } = 1;
+        public override Bounds bounds
+        {
+            get
+            {
+                Vector3 size = Vector3.one * 2f * radius;
+                size[direction] = Mathf.Max(height, 2f * radius);
+                return WorldBox(center, size);
+            }
+        }
     }
 
     public class MeshCollider : Collider
