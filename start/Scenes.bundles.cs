@@ -247,10 +247,11 @@ public static partial class Scenes
         ["challenges/vis_nat_stickers_histories_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_nat_stickers_histories_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The weights' balance robot (animated, with the collider, named robot, that a bubble dropped on it meets), its cards
-        // (buttons) and the bubbles that are dragged onto the balance.
+        // (buttons) and the bubbles that are dragged onto the balance (each a body: the balance's collision and a press on the
+        // object it holds reach the bubble).
         ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot; robot: BoxCollider",
         ["challenges/mat_vis_comparing_weights_1/prefabs/ui/cardweight.prefab"] = ": UI.Button Comparing_Weights_Card",
-        ["challenges/mat_vis_comparing_weights_1/prefabs/bubbledrag.prefab"] = ": SphereCollider Comparing_Weights_Bubble",
+        ["challenges/mat_vis_comparing_weights_1/prefabs/bubbledrag.prefab"] = ": SphereCollider Rigidbody Comparing_Weights_Bubble",
         // The rings' environment (its particles and three zones of three places for the towers), its arrow and the fitted ring
         // (drawn).
         ["challenges/mat_vis_1_rings/prefabs/enviroment.prefab"] = "Particle_RING: ParticleSystem; Particle_TOWER: ParticleSystem; " +

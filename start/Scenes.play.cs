@@ -453,6 +453,13 @@ public static partial class Scenes
                 balloons.companion.AddComponent<Animator>();
                 foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(balloons.companion, type), 0);
             }
+            if (challenge is Challenge_MAT_VIS_Comparing_Weights_1 weights)
+            {
+                // The balance and the two bubbles over it, ahead of the main camera that their drags go through.
+                weights.scaleContainer.position = new Vector3(0, -1, 10);
+                weights.bubbleContainerLeft.position = new Vector3(-3, 1.5f, 10);
+                weights.bubbleContainerRight.position = new Vector3(3, 1.5f, 10);
+            }
             if (challenge is Challenge_MAT_VIS_1_Sequence sequence)
             {
                 // The bar's grid lays out the number tiles; the hole prefab (its pipe an image, touched through its collider)
@@ -476,8 +483,11 @@ public static partial class Scenes
             }
             if (challenge is Challenge_MAT_NAT_1_Cells cells)
             {
-                // Its camera plays the background stream; the cells' container watches them, with its own sound source.
-                cells.cameraObj.AddComponent<Camera>();
+                // Its camera, the scene's main one, looks at the cells' plane from before it (orthographic: the cells spread over its
+                // view) and plays the background stream; the cells' container watches them, with its own sound source.
+                cells.cameraObj.AddComponent<Camera>().orthographic = true;
+                cells.cameraObj.tag = "MainCamera";
+                cells.cameraObj.transform.position = new Vector3(0, 0, -10);
                 cells.cameraObj.AddComponent<AudioSource>();
                 cells.CellsContainer.AddComponent<AudioSource>();
                 Serialized(Add(cells.CellsContainer, "Cells.CellsWatcher"), 0);

@@ -77,16 +77,19 @@ public class PlayedMathNatureTests
                 if (card == null) return;
                 var group = wrong ? groups.First(g => g.value == card.value) : groups[0];
                 wrong = true;
-                var drag = new UnityEngine.EventSystems.PointerEventData(null);
+                // The card dragged from where it shows to the group's number box: the engine's trigger as their colliders meet.
+                var camera = card.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
+                var drag = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, card.transform.position) };
                 card.OnBeginDrag(drag);
+                drag.position = RectTransformUtility.WorldToScreenPoint(camera, group.m_boxCollider2D.transform.position);
                 card.OnDrag(drag);
-                Call(card, "OnTriggerEnter2D", group.m_boxCollider2D);
+                if (Meet(card.GetComponent<Collider2D>(), group.m_boxCollider2D)) Call(card, "OnTriggerEnter2D", group.m_boxCollider2D);
                 card.OnEndDrag(drag);
             });
         }
     }
 
-    // The weights: each object's bubble taken (the engine's mouse hit) and dropped on the robot's balance (its collision),
+    // The weights: each object's bubble pressed and drawn onto the robot's balance (their collision as they meet),
     // then the lighter object's card, then the heavier one's.
     [Fact]
     public void TheWeightsPlayToTheirEnd()
@@ -108,10 +111,24 @@ public class PlayedMathNatureTests
             }
             var bubble = Object.FindObjectOfType<Comparing_Weights_Bubble>();
             if (!weights.enableInteraction || weights.scaling || bubble == null) return;
-            Call(bubble, "OnMouseDown");
-            var balance = new Collision();
-            typeof(Collision).GetProperty("collider").SetValue(balance, Object.FindObjectOfType<Comparing_Weights_Robot>().transform.Find("robot").GetComponent<Collider>());
-            Call(bubble, "OnCollisionEnter", balance);
+            // The bubble pressed and drawn over the balance; the engine reports their collision where they meet.
+            var robot = Object.FindObjectOfType<Comparing_Weights_Robot>().transform.Find("robot").GetComponent<Collider>();
+            Vector3 from = Camera.main.WorldToScreenPoint(bubble.transform.position), to = Camera.main.WorldToScreenPoint(robot.transform.position);
+            Input.SetMousePosition(from);
+            Input.SetMouseButton(0, true);
+            for (int frame = 1; frame <= 10 && !Meet(bubble.GetComponent<Collider>(), robot); frame++)
+            {
+                Host.Frame();
+                Input.SetMousePosition(Vector3.Lerp(from, to, frame / 10f));
+            }
+            Host.Frame();
+            if (bubble != null && Meet(bubble.GetComponent<Collider>(), robot))
+            {
+                var balance = new Collision();
+                typeof(Collision).GetProperty("collider").SetValue(balance, robot);
+                Call(bubble, "OnCollisionEnter", balance);
+            }
+            Input.SetMouseButton(0, false);
         });
     }
 
@@ -141,10 +158,12 @@ public class PlayedMathNatureTests
             if (tile == null || gaps.Length == 0) return;
             var gap = wrong ? gaps.First(g => g.GetNumber() == (int)Get(tile, "number")) : gaps[0];
             wrong = true;
-            var drag = new UnityEngine.EventSystems.PointerEventData(null);
+            // The tile dragged to the gap and let go: it stays in the gap's trigger where their colliders meet.
+            var camera = tile.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
+            var drag = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, gap.transform.position) };
             tile.OnDrag(drag);
             tile.OnEndDrag(drag);
-            Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
+            if (Meet(tile.GetComponent<BoxCollider2D>(), gap.GetComponent<BoxCollider2D>())) Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
         });
     }
 
@@ -366,7 +385,7 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The cells: a cell taken (the engine's mouse hit) and dragged onto another (its trigger), first two whose sum passes the
+    // The cells: a cell pressed and dragged onto another (its trigger as they meet), first two whose sum passes the
     // number asked for, as soon as there are such, then two whose sum does not, until the number is made.
     [Fact]
     public void TheCellsPlayToTheirEnd()
@@ -388,12 +407,14 @@ public class PlayedMathNatureTests
             var (dragged, onto) = !wrong && over.Length > 0 ? over[0] : pairs.FirstOrDefault(p => Number(p.a) + Number(p.b) <= game.targetValue);
             if (dragged == null) return;
             wrong |= over.Length > 0;
-            var drag = dragged.GetComponent<Cells.DragObject>();
-            Call(drag, "OnMouseDown");
+            // Pressed where it shows and drawn onto the other; the engine's trigger where their colliders meet, else let go.
+            Input.SetMousePosition(Camera.main.WorldToScreenPoint(dragged.transform.position));
             Input.SetMouseButton(0, true);
+            Host.Frame();
             Input.SetMousePosition(Camera.main.WorldToScreenPoint(onto.transform.position));
-            Call(drag, "OnMouseDrag");
-            Call(dragged, "OnTriggerEnter", onto.GetComponent<Collider>());
+            Host.Frame();
+            if (Meet(dragged.GetComponent<Collider>(), onto.GetComponent<Collider>())) Call(dragged, "OnTriggerEnter", onto.GetComponent<Collider>());
+            else Input.SetMouseButton(0, false);
         });
     }
 
@@ -566,11 +587,14 @@ public class PlayedMathNatureTests
                     (p.m_energyPlant.type == EnergyPlant.energyType.ideal) == wrongPlant);
                 if (icons.alpha != 1 || !icons.interactable || plant == null) return;
                 wrongPlant = true;
+                // The plant dragged from where it shows onto the drop target: it stays in its trigger where their colliders meet.
                 var drag = plant.GetComponent<UniversalDragNDrop>();
-                var at = new UnityEngine.EventSystems.PointerEventData(null);
+                var camera = plant.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
+                var at = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, plant.transform.position) };
                 drag.OnPointerDown(at);
+                at.position = RectTransformUtility.WorldToScreenPoint(camera, plants.dropTarget.position);
                 drag.OnDrag(at);
-                Call(plant, "OnTriggerStay2D", plants.dropTarget.GetComponent<Collider2D>());
+                if (Meet(plant.GetComponent<Collider2D>(), plants.dropTarget.GetComponent<Collider2D>())) Call(plant, "OnTriggerStay2D", plants.dropTarget.GetComponent<Collider2D>());
                 drag.OnPointerUp(at);
                 return;
             }
