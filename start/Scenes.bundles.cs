@@ -256,10 +256,11 @@ public static partial class Scenes
         ["challenges/vis_nat_stickers_histories_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_nat_stickers_histories_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The weights' balance robot (animated, with the collider, named robot, that a bubble dropped on it meets), its cards
-        // (buttons) and the bubbles that are dragged onto the balance.
+        // (buttons) and the bubbles that are dragged onto the balance (each a body: the balance's collision and a press on the
+        // object it holds reach the bubble).
         ["challenges/mat_vis_comparing_weights_1/prefabs/balancerobot.prefab"] = ": Animator Comparing_Weights_Robot; robot: BoxCollider",
         ["challenges/mat_vis_comparing_weights_1/prefabs/ui/cardweight.prefab"] = ": UI.Button Comparing_Weights_Card",
-        ["challenges/mat_vis_comparing_weights_1/prefabs/bubbledrag.prefab"] = ": SphereCollider Comparing_Weights_Bubble",
+        ["challenges/mat_vis_comparing_weights_1/prefabs/bubbledrag.prefab"] = ": SphereCollider Rigidbody Comparing_Weights_Bubble",
         // The rings' environment (its particles and three zones of three places for the towers), its arrow and the fitted ring
         // (drawn).
         ["challenges/mat_vis_1_rings/prefabs/enviroment.prefab"] = "Particle_RING: ParticleSystem; Particle_TOWER: ParticleSystem; " +
@@ -468,10 +469,11 @@ public static partial class Scenes
         var tower = System.Text.RegularExpressions.Regex.Match(key, "^challenges/mat_vis_1_rings/prefabs/towers/ring_tower_(\\d+)\\.prefab$");
         if (tower.Success)
         {
-            // A ring tower: as many drawn segments as its number, its drawn number and the collider its rings fit on, which
+            // A ring tower: as many drawn segments as its number, its drawn number and the trigger its rings fit on, which
             // stands as high as the companion's aim (the ray the rings' challenge casts on the towers' layer).
             var built = Template("ring_tower_" + tower.Groups[1].Value);
             var box = built.AddComponent<BoxCollider>();
+            box.isTrigger = true;
             box.center = new Vector3(0, 3, 0);
             box.size = new Vector3(1, 6, 1);
             built.layer = LayerMask.NameToLayer("Tower");
@@ -482,11 +484,12 @@ public static partial class Scenes
         }
         if (key == "challenges/mat_vis_1_rings/prefabs/ring_trow.prefab")
         {
-            // The thrown ring, drawn, with the collider a tower's trigger meets (it finds its challenge itself; the bundle is
-            // loaded before the challenge is).
+            // The thrown ring, drawn, with the collider and the (kinematic) body a tower's trigger meets (it finds its challenge
+            // itself; the bundle is loaded before the challenge is).
             var ring = Template("ring_trow");
                 ring.AddComponent<MeshRenderer>();
             ring.AddComponent<SphereCollider>();
+            ring.AddComponent<Rigidbody>().isKinematic = true;
             ring.AddComponent<RIN_Ring>();
             return ring;
         }

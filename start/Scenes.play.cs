@@ -336,7 +336,9 @@ public static partial class Scenes
             if (challenge is Challenge_MUS_LIN_1_Xylophone xylophone)
             {
                 // Its three error voices and the sounds of a right and of a wrong bar (blank clips); the xylophone's bars, one a
-                // note (each drawn, springing, with its checkmark, note name and letter) and the note's 3D word.
+                // note (each drawn, springing, with its checkmark, note name and letter, its collider in a row ahead of the 3D
+                // camera) and the note's 3D word.
+                xylophone.xylo.transform.position = xylophone.camera3D.transform.position + new Vector3(0, 0, 10);
                 xylophone.error_ = Enumerable.Range(0, 3).Select(i => Child(roots[0], "error" + i).AddComponent<AudioSource>()).ToArray();
                 xylophone.good.clip = new AudioClip { name = "card_success" };
                 // Its canvas is the scene's, hidden over a level's celebration.
@@ -346,6 +348,8 @@ public static partial class Scenes
                 xylophone.keys = Enumerable.Range(0, 8).Select(i =>
                 {
                     var bar = Child(xylophone.xylo, "bar" + i);
+                    bar.transform.localPosition = new Vector3(1.2f * (i - 3.5f), 0, 0);
+                    bar.AddComponent<BoxCollider>();
                     bar.AddComponent<MeshRenderer>();
                     bar.AddComponent<PBDSpring>();
                     foreach (var part in new[] { "Checkmark", "N", "L" }) Child(bar, part).AddComponent<TextMesh>();
@@ -457,6 +461,13 @@ public static partial class Scenes
                 balloons.companion.AddComponent<Animator>();
                 foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(balloons.companion, type), 0);
             }
+            if (challenge is Challenge_MAT_VIS_Comparing_Weights_1 weights)
+            {
+                // The balance and the two bubbles over it, ahead of the main camera that their drags go through.
+                weights.scaleContainer.position = new Vector3(0, -1, 10);
+                weights.bubbleContainerLeft.position = new Vector3(-3, 1.5f, 10);
+                weights.bubbleContainerRight.position = new Vector3(3, 1.5f, 10);
+            }
             if (challenge is Challenge_MAT_VIS_1_Sequence sequence)
             {
                 // The bar's grid lays out the number tiles; the hole prefab (its pipe an image, touched through its collider)
@@ -480,8 +491,11 @@ public static partial class Scenes
             }
             if (challenge is Challenge_MAT_NAT_1_Cells cells)
             {
-                // Its camera plays the background stream; the cells' container watches them, with its own sound source.
-                cells.cameraObj.AddComponent<Camera>();
+                // Its camera, the scene's main one, looks at the cells' plane from before it (orthographic: the cells spread over its
+                // view) and plays the background stream; the cells' container watches them, with its own sound source.
+                cells.cameraObj.AddComponent<Camera>().orthographic = true;
+                cells.cameraObj.tag = "MainCamera";
+                cells.cameraObj.transform.position = new Vector3(0, 0, -10);
                 cells.cameraObj.AddComponent<AudioSource>();
                 cells.CellsContainer.AddComponent<AudioSource>();
                 Serialized(Add(cells.CellsContainer, "Cells.CellsWatcher"), 0);

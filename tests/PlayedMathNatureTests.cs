@@ -9,40 +9,46 @@ using static Reach;
 
 public class PlayedMathNatureTests
 {
-    // The rings: a throw that misses, then throws at a tower still open (the companion's ray meets it as it sways); a ring
-    // arriving at its tower enters its trigger.
+    // The rings: a tap on the world that throws the ring beside every tower, then taps when the companion's arrow points at a
+    // tower still open; a ring that comes to meet a tower's trigger enters it.
     [Fact]
     public void TheRingsPlayToTheirEnd()
     {
         Play.FreshDevice("rings");
         Play.ParentInMain();
-        bool missed = false;
+        bool missed = false, entered = false;
         Play.ToTheEnd("MAT_VIS_1_Rings", () =>
         {
             var rings = Challenge_MAT_VIS_1_Rings.instance;
-            if (rings == null || rings.gameStatus != Challenge_MAT_VIS_1_Rings.GAME_STATUS.Playing || !(bool)Get(rings, "canTrow")) return;
+            if (rings == null || rings.gameStatus != Challenge_MAT_VIS_1_Rings.GAME_STATUS.Playing) return;
             var ring = Object.FindObjectOfType<RIN_Ring>();
+            var towers = rings.ringTowersList.Where(t => t.gameObject.activeInHierarchy).ToList();
             if (ring.isFlying)
             {
-                if ((bool)Get(ring, "niceTrow") && Get(ring, "targetTower") is Transform aimed && aimed.GetComponent<BoxCollider>().enabled &&
-                    (ring.transform.position - aimed.position).magnitude < 1.5f)
-                    Call(aimed.GetComponent<RIN_Tower>(), "OnTriggerEnter", ring.GetComponent<Collider>());
+                var met = towers.FirstOrDefault(t => Meet(ring.GetComponent<Collider>(), t.GetComponent<BoxCollider>()));
+                if (met != null && !entered) Call(met, "OnTriggerEnter", ring.GetComponent<Collider>());
+                entered |= met != null;
                 return;
             }
-            // The companion sways; the child throws when its arrow points beside every tower first, then at a tower still open.
+            entered = false;
+            // The companion sways; the child taps when its arrow points beside every tower first, then at a tower still open.
             var aim = rings.arrowIndicator.forward;
             float Off(RIN_Tower t)
             {
                 var to = t.transform.position - rings.arrowIndicator.position;
                 return Mathf.Abs(Mathf.Atan2(aim.x, aim.z) - Mathf.Atan2(to.x, to.z)) * Mathf.Rad2Deg;
             }
-            var towers = rings.ringTowersList.Where(t => t.gameObject.activeInHierarchy).ToList();
             if (missed ? !towers.Any(t => t.GetComponent<BoxCollider>().enabled && Off(t) < 1f) : towers.Any(t => Off(t) < 10f)) return;
-            missed = true;
-            rings.PlayLaunchRing();
-            ring.Trow();
+            Press(new Vector3(Screen.width / 2, Screen.height / 2, 0));
+            missed |= ring.isFlying;
         });
     }
+
+    // Whether two colliders, both on, meet (as the engine finds a trigger or a collision).
+    static bool Meet(Collider a, Collider b) => a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy &&
+        Enumerable.Range(0, 3).All(i => a.bounds.min[i] <= b.bounds.max[i] && b.bounds.min[i] <= a.bounds.max[i]);
+    static bool Meet(Collider2D a, Collider2D b) => a.isActiveAndEnabled && b.isActiveAndEnabled &&
+        Enumerable.Range(0, 2).All(i => a.bounds.min[i] <= b.bounds.max[i] && b.bounds.min[i] <= a.bounds.max[i]);
 
     // The sets' sum (opened from its hub's first card, and from its own card) and subtraction: a number card whose number
     // is in no group dropped first, then each group's number dropped on it (a card dragged over a group's number box enters
@@ -71,16 +77,19 @@ public class PlayedMathNatureTests
                 if (card == null) return;
                 var group = wrong ? groups.First(g => g.value == card.value) : groups[0];
                 wrong = true;
-                var drag = new UnityEngine.EventSystems.PointerEventData(null);
+                // The card dragged from where it shows to the group's number box: the engine's trigger as their colliders meet.
+                var camera = card.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
+                var drag = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, card.transform.position) };
                 card.OnBeginDrag(drag);
+                drag.position = RectTransformUtility.WorldToScreenPoint(camera, group.m_boxCollider2D.transform.position);
                 card.OnDrag(drag);
-                Call(card, "OnTriggerEnter2D", group.m_boxCollider2D);
+                if (Meet(card.GetComponent<Collider2D>(), group.m_boxCollider2D)) Call(card, "OnTriggerEnter2D", group.m_boxCollider2D);
                 card.OnEndDrag(drag);
             });
         }
     }
 
-    // The weights: each object's bubble taken (the engine's mouse hit) and dropped on the robot's balance (its collision),
+    // The weights: each object's bubble pressed and drawn onto the robot's balance (their collision as they meet),
     // then the lighter object's card, then the heavier one's.
     [Fact]
     public void TheWeightsPlayToTheirEnd()
@@ -102,10 +111,24 @@ public class PlayedMathNatureTests
             }
             var bubble = Object.FindObjectOfType<Comparing_Weights_Bubble>();
             if (!weights.enableInteraction || weights.scaling || bubble == null) return;
-            Call(bubble, "OnMouseDown");
-            var balance = new Collision();
-            typeof(Collision).GetProperty("collider").SetValue(balance, Object.FindObjectOfType<Comparing_Weights_Robot>().transform.Find("robot").GetComponent<Collider>());
-            Call(bubble, "OnCollisionEnter", balance);
+            // The bubble pressed and drawn over the balance; the engine reports their collision where they meet.
+            var robot = Object.FindObjectOfType<Comparing_Weights_Robot>().transform.Find("robot").GetComponent<Collider>();
+            Vector3 from = Camera.main.WorldToScreenPoint(bubble.transform.position), to = Camera.main.WorldToScreenPoint(robot.transform.position);
+            Input.SetMousePosition(from);
+            Input.SetMouseButton(0, true);
+            for (int frame = 1; frame <= 10 && !Meet(bubble.GetComponent<Collider>(), robot); frame++)
+            {
+                Host.Frame();
+                Input.SetMousePosition(Vector3.Lerp(from, to, frame / 10f));
+            }
+            Host.Frame();
+            if (bubble != null && Meet(bubble.GetComponent<Collider>(), robot))
+            {
+                var balance = new Collision();
+                typeof(Collision).GetProperty("collider").SetValue(balance, robot);
+                Call(bubble, "OnCollisionEnter", balance);
+            }
+            Input.SetMouseButton(0, false);
         });
     }
 
@@ -135,10 +158,12 @@ public class PlayedMathNatureTests
             if (tile == null || gaps.Length == 0) return;
             var gap = wrong ? gaps.First(g => g.GetNumber() == (int)Get(tile, "number")) : gaps[0];
             wrong = true;
-            var drag = new UnityEngine.EventSystems.PointerEventData(null);
+            // The tile dragged to the gap and let go: it stays in the gap's trigger where their colliders meet.
+            var camera = tile.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
+            var drag = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, gap.transform.position) };
             tile.OnDrag(drag);
             tile.OnEndDrag(drag);
-            Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
+            if (Meet(tile.GetComponent<BoxCollider2D>(), gap.GetComponent<BoxCollider2D>())) Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
         });
     }
 
@@ -162,7 +187,7 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The xylophone: a bar that is not the note asked for (the engine's mouse hit on the bar), then the right bar each time.
+    // The xylophone: a bar that is not the note asked for pressed, then the right bar each time.
     [Fact]
     public void TheXylophonePlaysToItsEnd()
     {
@@ -176,7 +201,7 @@ public class PlayedMathNatureTests
             var bar = xylophone.keys.Select(k => k.key).FirstOrDefault(k => (k.note == note) == wrong);
             if (bar == null) return;
             wrong = true;
-            Call(bar, "OnMouseDown");
+            Press(xylophone.camera3D.GetComponent<Camera>(), bar.transform.position);
         });
     }
 
@@ -360,7 +385,7 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The cells: a cell taken (the engine's mouse hit) and dragged onto another (its trigger), first two whose sum passes the
+    // The cells: a cell pressed and dragged onto another (its trigger as they meet), first two whose sum passes the
     // number asked for, as soon as there are such, then two whose sum does not, until the number is made.
     [Fact]
     public void TheCellsPlayToTheirEnd()
@@ -382,16 +407,18 @@ public class PlayedMathNatureTests
             var (dragged, onto) = !wrong && over.Length > 0 ? over[0] : pairs.FirstOrDefault(p => Number(p.a) + Number(p.b) <= game.targetValue);
             if (dragged == null) return;
             wrong |= over.Length > 0;
-            var drag = dragged.GetComponent<Cells.DragObject>();
-            Call(drag, "OnMouseDown");
+            // Pressed where it shows and drawn onto the other; the engine's trigger where their colliders meet, else let go.
+            Input.SetMousePosition(Camera.main.WorldToScreenPoint(dragged.transform.position));
             Input.SetMouseButton(0, true);
+            Host.Frame();
             Input.SetMousePosition(Camera.main.WorldToScreenPoint(onto.transform.position));
-            Call(drag, "OnMouseDrag");
-            Call(dragged, "OnTriggerEnter", onto.GetComponent<Collider>());
+            Host.Frame();
+            if (Meet(dragged.GetComponent<Collider>(), onto.GetComponent<Collider>())) Call(dragged, "OnTriggerEnter", onto.GetComponent<Collider>());
+            else Input.SetMouseButton(0, false);
         });
     }
 
-    // The balloons: a balloon of another colour or shape, then the balloons asked for (the engine's mouse hit on each),
+    // The balloons: a balloon of another colour or shape, then the balloons asked for (each pressed),
     // while the balloons take touches and no instruction is playing.
     [Fact]
     public void TheBalloonsPlayToTheirEnd()
@@ -407,7 +434,7 @@ public class PlayedMathNatureTests
             var balloon = Object.FindObjectsOfType<Balloon>().FirstOrDefault(b => Get(b, "challenge") != null && !(bool)Get(b, "touch") && (bool)Get(b, "correct") == wrong);
             if (balloon == null) return;
             wrong = true;
-            Call(balloon, "OnMouseDown");
+            Press(game.camera3D.GetComponent<Camera>(), balloon.transform.position);
         });
     }
 
@@ -560,11 +587,14 @@ public class PlayedMathNatureTests
                     (p.m_energyPlant.type == EnergyPlant.energyType.ideal) == wrongPlant);
                 if (icons.alpha != 1 || !icons.interactable || plant == null) return;
                 wrongPlant = true;
+                // The plant dragged from where it shows onto the drop target: it stays in its trigger where their colliders meet.
                 var drag = plant.GetComponent<UniversalDragNDrop>();
-                var at = new UnityEngine.EventSystems.PointerEventData(null);
+                var camera = plant.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
+                var at = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, plant.transform.position) };
                 drag.OnPointerDown(at);
+                at.position = RectTransformUtility.WorldToScreenPoint(camera, plants.dropTarget.position);
                 drag.OnDrag(at);
-                Call(plant, "OnTriggerStay2D", plants.dropTarget.GetComponent<Collider2D>());
+                if (Meet(plant.GetComponent<Collider2D>(), plants.dropTarget.GetComponent<Collider2D>())) Call(plant, "OnTriggerStay2D", plants.dropTarget.GetComponent<Collider2D>());
                 drag.OnPointerUp(at);
                 return;
             }
