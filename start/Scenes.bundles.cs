@@ -158,7 +158,7 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The syllables-in-space gun (Planets and Syllable2D below build its planets and syllable text).
-        ["challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun; buttonLeft: BoxCollider; buttonRight: BoxCollider",
         ["challenges/lin_vis_found_words_qui_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
         // The capture challenges' gun, and their word bubble (drawn; the pictures and letters it shows, its text; the qui-que words'
         // bubble too).
@@ -543,6 +543,14 @@ public static partial class Scenes
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
         // The body parts' dragged word meets the body's slots, which lie on a layer of their own, with its ray.
         if (prefab.GetComponent<LIN_VIS_Body_Parts_BodyPieceDrag>() is LIN_VIS_Body_Parts_BodyPieceDrag bodyWord) bodyWord.layerMask = 1 << LayerMask.NameToLayer("BodyPart");
+        // The syllables-in-space gun's two buttons, each touched on its collider, at its lower left and right (it stands 0.017
+        // ahead of the camera), where the camera shows them.
+        if (key == "challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab")
+            foreach (var (button, x) in new[] { (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>().buttonLeft, -0.006f), (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>().buttonRight, 0.006f) })
+            {
+                button.transform.localPosition = new Vector3(x, -0.005f, 0);
+                button.GetComponent<BoxCollider>().size = Vector3.one * 0.003f;
+            }
         // The claw machine's creature shows its word on its text; the claw's ray takes what is tagged HIT (Machine_Claw.cs:76).
         if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature)
         {

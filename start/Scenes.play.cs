@@ -32,6 +32,8 @@ public static partial class Scenes
             var challenges = roots.Select(r => r.GetComponent<ChallengeController>()).First(c => c != null);
             var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
             Serialized(exit, 0);
+            // It draws nothing of its own: its companion camera field names none.
+            UnityEngine.Object.DestroyImmediate(exit.camComp.gameObject);
             challenges.contButtonExitScene.gameObject.AddComponent<Button>().onClick.AddListener(exit.CloseChallengeUncompleted);
             // The level bar's marks are animated images that fade in and out; a mark's animation starts when its level is won.
             foreach (var point in new[] { challenges.leverBar.pointMiddleObj, challenges.leverBar.pointEnd })
@@ -211,6 +213,30 @@ public static partial class Scenes
                 // The claw machine's world is the bundle's, which it makes itself.
                 UnityEngine.Object.DestroyImmediate(machine.world.gameObject);
                 machine.world = null;
+                // Its joystick along the bottom of the screen: the arrows' panel on the left, the launch panel on the right; an
+                // arrow held moves the claw its way and let go stops it (MoveClaw(0)); the launch button drops the claw.
+                var bar = machine.joyControlsContainer;
+                (bar.anchorMin, bar.anchorMax, bar.pivot, bar.sizeDelta) = (Vector2.zero, Vector2.right, new Vector2(0.5f, 0), Vector2.zero);
+                machine.joyControls = new[] { ("Arrows", 0f), ("Launch", 0.5f) }.Select(panel =>
+                {
+                    var rect = Child(bar.gameObject, panel.Item1).GetComponent<RectTransform>();
+                    (rect.anchorMin, rect.anchorMax, rect.sizeDelta) = (new Vector2(panel.Item2, 0), new Vector2(panel.Item2 + 0.5f, 1), Vector2.zero);
+                    return rect;
+                }).ToArray();
+                machine.joyButtons = new[] { ("Left", 0, 0.25f, -1), ("Right", 0, 0.75f, 1), ("Launch", 1, 0.5f, 0) }.Select(button =>
+                {
+                    var rect = Child(machine.joyControls[button.Item2].gameObject, button.Item1).GetComponent<RectTransform>();
+                    rect.anchorMin = rect.anchorMax = new Vector2(button.Item3, 0.5f);
+                    rect.gameObject.AddComponent<Image>();
+                    if (button.Item2 == 1) rect.gameObject.AddComponent<Button>().onClick.AddListener(machine.LaunchClaw);
+                    else foreach (var (type, dir) in new[] { (EventTriggerType.PointerDown, button.Item4), (EventTriggerType.PointerUp, 0) })
+                    {
+                        var entry = new EventTrigger.Entry { eventID = type };
+                        entry.callback.AddListener(_ => machine.MoveClaw(dir));
+                        (rect.GetComponent<EventTrigger>() ?? rect.gameObject.AddComponent<EventTrigger>()).triggers.Add(entry);
+                    }
+                    return rect;
+                }).ToArray();
             }
             if (challenge is Challenge_LIN_VIS_1_Monster_Letters monster)
             {
@@ -254,11 +280,12 @@ public static partial class Scenes
             // The alphabet spiral's Play button starts a new ride.
             if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
             // The kitchens' 3D camera turns with the device; the companion, who takes the plated food, stands behind it (where
-            // the repository does not say) with the collider that the camera's forward ray meets on the kitchen's layer mask.
+            // the repository does not say), beyond the foods' ring (3.2 around it), with the collider that the camera's forward
+            // ray meets on the kitchen's layer mask.
             if (challenge is Challenge_LIN_MAT_Syllable_Kitchen_1 || challenge is Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1)
             {
                 challenge.camera3D.AddComponent<CameraGyroscope>();
-                challenge.companion.transform.position = challenge.camera3D.transform.position + new Vector3(0, 0, -3);
+                challenge.companion.transform.position = challenge.camera3D.transform.position + new Vector3(0, 0, -5);
                 challenge.companion.AddComponent<BoxCollider>();
                 challenge.companion.layer = LayerMask.NameToLayer("Companion");
                 if (challenge is Challenge_LIN_MAT_Syllable_Kitchen_1 syllableKitchen) syllableKitchen.layerMask = 1 << challenge.companion.layer;
@@ -272,6 +299,8 @@ public static partial class Scenes
                 space.rightAudio.clip = new AudioClip { name = "card_success" };
                 space.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 space.cam.gameObject.AddComponent<CameraGyroscope>();
+                // It shows the gun just ahead of it.
+                space.cam.nearClipPlane = 0.01f;
             }
             // The FSC stories' sounds of a right and of a wrong answer (blank clips); its canvas takes no touch until its options
             // have been read out.
@@ -1078,6 +1107,9 @@ public static partial class Scenes
         root.AddComponent<CanvasGroup>();
         challenge.sounds = new[] { root.AddComponent<AudioSource>() };
         if (challenge.camera3D != null && challenge.camera3D.GetComponent<Camera>() == null) challenge.camera3D.AddComponent<Camera>();
+        // The companion camera field names the 3D camera (Challenge.ActiveCameraLightsSecundary), not a camera of its own.
+        if (challenge.camComp != null) UnityEngine.Object.DestroyImmediate(challenge.camComp.gameObject);
+        challenge.camComp = challenge.camera3D != null ? challenge.camera3D.GetComponent<Camera>() : null;
         var preprocessed = new GameObject("ObjectsPreprocessed");
         Child(preprocessed, "Companion").SetActive(false);
         return preprocessed;

@@ -30,7 +30,7 @@ public class PlayedSoundsTests
         });
     }
 
-    // The challenges whose cards are dragged onto a box (each box's trigger raised as the engine would), a wrong card first:
+    // The challenges whose cards are dragged onto a box (its trigger entered where their colliders meet), a wrong card first:
     // the phonemic analysis' extra letter to the bin; the information integration's number of words to the red box, then of
     // syllables to the blue one; the consonantal sounds' number of syllables and of letters to their boxes.
     [Fact]
@@ -46,7 +46,7 @@ public class PlayedSoundsTests
                 .FirstOrDefault(c => c.interactable && (bool)Get(c, "correctOption") == wrong);
             if (letter == null) return;
             wrong = true;
-            Drop(letter, analysis.m_gridLayoutGroupDropZone.transform.Find("drop_area").GetComponent<Collider2D>());
+            DragOnto(letter, analysis.m_gridLayoutGroupDropZone.transform.Find("drop_area").GetComponent<Collider2D>());
         });
 
         wrong = false;
@@ -57,7 +57,7 @@ public class PlayedSoundsTests
                 .FirstOrDefault(c => c.interactable && (bool)Get(c, "correctOption") == wrong);
             if (number == null) return;
             wrong = true;
-            Drop(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == integration.gameMode.ToString()));
+            DragOnto(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == integration.gameMode.ToString()));
         });
 
         wrong = false;
@@ -68,7 +68,7 @@ public class PlayedSoundsTests
                 .FirstOrDefault(c => c.interactable && (c.type != "") == wrong);
             if (number == null) return;
             wrong = true;
-            Drop(number, sounds.m_glgDropZone.transform.Find(number.type == "" ? "letter" : number.type).GetComponent<Collider2D>());
+            DragOnto(number, sounds.m_glgDropZone.transform.Find(number.type == "" ? "letter" : number.type).GetComponent<Collider2D>());
         });
     }
 
@@ -109,24 +109,47 @@ public class PlayedSoundsTests
         });
     }
 
-    // The claw machine: the claw launched at a creature whose group has no box first, then at each creature of the level's
-    // groups (what the claw's downward ray would hit is given to it, as the engine's physics would).
+    // The claw machine: the claw moved by the joystick (an arrow held until the claw stands over the creature, then let go) and
+    // dropped by the launch button, at a creature whose group has no box first, then at each creature of the level's groups
+    // (the creatures stand in stacks that the engine never sorts out, so the claw is given the one it stands over: README).
     [Fact]
     public void TheClawMachinePlaysToItsEnd()
     {
         Play.FreshDevice("claw-machine");
         Play.ParentInMain();
         bool wrong = false;
+        EventTrigger held = null;
         Play.ToTheEnd("LIN_KIN_Machine_Words_1", () =>
         {
             var machine = Challenge_LIN_KIN_Machine_Words_1.instance;
             if (machine?.world == null || machine.world.m_claw.clawStatus != Machine_Claw.ClawStatus.Moving) return;
             var creature = machine.world.charsContainer.GetComponentsInChildren<Machine_Char>().FirstOrDefault(c => (machine.GetBox(c.group) != null) == wrong);
             if (creature == null) return;
-            wrong = true;
-            Set(machine.world.m_claw, "picked", creature.gameObject);
-            machine.LaunchClaw();
+            float away = creature.transform.position.x - machine.world.m_claw.transform.position.x;
+            var arrow = machine.joyButtons[away < 0 ? 0 : 1].GetComponent<EventTrigger>();
+            if (held != null && (held != arrow || Mathf.Abs(away) < 0.03f))
+            {
+                held.OnPointerUp(Finger(held));
+                held = null;
+            }
+            else if (held == null && Mathf.Abs(away) >= 0.03f) (held = arrow).OnPointerDown(Finger(arrow));
+            else if (held == null)
+            {
+                wrong = true;
+                Set(machine.world.m_claw, "picked", creature.gameObject);
+                machine.joyButtons[2].GetComponent<Button>().Tap();
+            }
         });
+    }
+
+    /// <summary>The finger on a control where it shows: the pointer's raycast meets it first there.</summary>
+    static PointerEventData Finger(Component control)
+    {
+        var pointer = new PointerEventData(EventSystem.current) { position = control.transform.position };
+        var hits = new System.Collections.Generic.List<RaycastResult>();
+        EventSystem.current.RaycastAll(pointer, hits);
+        Assert.True(hits.Count > 0 && hits[0].gameObject == control.gameObject, control.name + " is not under the pointer");
+        return pointer;
     }
 
     // The final consonant: once the word and both cards have been spoken, the other card first, then the card whose name ends
@@ -211,8 +234,9 @@ public class PlayedSoundsTests
         });
     }
 
-    // The syllables in space: the camera turned to a planet that is not the target and a shot first, then each round the
-    // camera turned to the target planet and a shot (the gun's animation ends as the engine's event would say).
+    // The syllables in space: the camera turned to a planet that is not the target and a shot (the gun's button pressed where the
+    // camera shows it) first, then each round the camera turned to the target planet and a shot (the gun's animation ends as
+    // the engine's event would say).
     [Fact]
     public void TheSyllablesInSpacePlayToTheirEnd()
     {
@@ -231,7 +255,7 @@ public class PlayedSoundsTests
             if (planet == null) return;
             wrong = true;
             Input.gyro.attitude = PlayedSyllablesTests.Facing(planet.transform.position - space.cam.transform.position);
-            gun.buttonLeft.onClick.Invoke();
+            Press(space.cam, gun.buttonLeft.transform.position);
         });
     }
 
@@ -283,7 +307,7 @@ public class PlayedSoundsTests
             if (piece != null)
             {
                 wrongPiece = true;
-                Drop(piece, integration.dropZone.GetComponent<Collider2D>());
+                DragOnto(piece, integration.dropZone.GetComponent<Collider2D>());
                 return;
             }
             var card = integration.cardsInGameSecond.FirstOrDefault(c => c != null && c.interaction && c.IsCorrect() == wrongCard);
@@ -349,18 +373,13 @@ public class PlayedSoundsTests
                 var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == wrong);
                 wrong |= card != null;
                 card?.OnPointerDown(null);
-            }, exit: () =>
-            {
-                // The child leaves from the completed screen once it is in (after the level's celebration).
-                Host.Run(180);
-                ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             });
         }
     }
 
     // The words classified by their syllables, in Spanish (its words' syllables fit its buckets in Spanish only, where the
     // catalogue lists it): a word dropped on the other bucket first, then each word on the bucket of its number of syllables
-    // (pressed, the bucket's trigger entered as the engine would, released).
+    // (pressed, dragged onto the bucket, whose trigger it enters where their colliders meet, released).
     [Fact]
     public void TheSyllableClassificationPlaysToItsEndInSpanish()
     {
@@ -378,9 +397,7 @@ public class PlayedSoundsTests
                 var bucket = buckets.FirstOrDefault(b => (b.value == word.count) == wrong);
                 if (bucket == null || word.transform.localScale.x < 1 || LeanTween.isTweening(word.gameObject)) continue;
                 wrong = true;
-                word.OnPress();
-                word.SendMessage("OnTriggerEnter2D", bucket.GetComponent<Collider2D>());
-                word.OnRelease();
+                DragOnto(word, bucket.GetComponent<Collider2D>());
                 return;
             }
         });
@@ -424,14 +441,38 @@ public class PlayedSoundsTests
         });
     }
 
-    /// <summary>A card pressed and dragged onto a box: the box's trigger entered, then the drag ended.</summary>
-    static void Drop(MonoBehaviour card, Collider2D box)
+    /// <summary>
+    /// A UI piece pressed by the finger where it is, dragged in steps onto the target and let go: its own pointer handlers
+    /// take the pointer; the engine's contact (`message`: a trigger or a collision) goes to both only where their colliders
+    /// meet, both on.
+    /// </summary>
+    internal static void DragOnto(Component piece, Collider2D target, string message = "OnTriggerEnter2D")
     {
-        var drag = new PointerEventData(null);
-        ((IPointerDownHandler)card).OnPointerDown(drag);
-        ((IBeginDragHandler)card).OnBeginDrag(drag);
-        ((IDragHandler)card).OnDrag(drag);
-        card.SendMessage("OnTriggerEnter2D", box);
-        ((IEndDragHandler)card).OnEndDrag(drag);
+        var pointer = new PointerEventData(EventSystem.current) { position = piece.transform.position };
+        var handlers = piece.GetComponents<MonoBehaviour>();
+        void Each<T>(System.Action<T> handle) { foreach (var handler in handlers.OfType<T>()) handle(handler); }
+        Each<IPointerDownHandler>(h => h.OnPointerDown(pointer));
+        Each<IBeginDragHandler>(h => h.OnBeginDrag(pointer));
+        Vector2 from = pointer.position, to = target.transform.position;
+        for (int step = 1; step <= 5; step++)
+        {
+            pointer.position = Vector2.Lerp(from, to, step / 5f);
+            Each<IDragHandler>(h => h.OnDrag(pointer));
+        }
+        var own = piece.GetComponent<Collider2D>();
+        Bounds a = own.bounds, b = target.bounds;
+        if (own.isActiveAndEnabled && target.isActiveAndEnabled && a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y)
+            foreach (var (one, other) in new[] { (own, target), (target, own) })
+                one.gameObject.SendMessage(message, message.Contains("Collision") ? Contact(other) : (object)other, SendMessageOptions.DontRequireReceiver);
+        Each<IEndDragHandler>(h => h.OnEndDrag(pointer));
+        Each<IPointerUpHandler>(h => h.OnPointerUp(pointer));
+    }
+
+    /// <summary>The engine's account of a 2D collision with that collider.</summary>
+    static Collision2D Contact(Collider2D with)
+    {
+        var collision = new Collision2D();
+        typeof(Collision2D).GetProperty("collider").SetValue(collision, with);
+        return collision;
     }
 }

@@ -43,10 +43,10 @@ public class PlayedSpaceTests
         var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
         windows.ShowWindowsAccessActivities();
         Host.Frame();
-        Play.Cards(windows.contentScrollBooks).First(c => c.info.slugActivity == "LIN_VIS_2_Space").GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
+        Play.Cards(windows.contentScrollBooks).First(c => c.info.slugActivity == "LIN_VIS_2_Space").GetComponentInChildren<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_2_Space" && Object.FindObjectOfType<UIGridGenericCard>() != null, 30);
         Assert.False(DataController.instance.IsNormalMode());
-        Object.FindObjectsOfType<UIGridGenericCard>().First(c => c.idAC == "Magic").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Object.FindObjectsOfType<UIGridGenericCard>().First(c => c.idAC == "Magic").GetComponent<UnityEngine.UI.Button>().Tap();
         float step = Host.FrameStep;
         Host.FrameStep = 1f;
         try

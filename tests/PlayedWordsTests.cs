@@ -366,10 +366,10 @@ public class PlayedWordsTests
             }
             if (challenge.currentLevel == 1)
             {
-                // The syllable with the accent mark, underlined by sliding its mark to the end and letting go.
+                // The syllable with the accent mark, underlined by sliding its mark to the end, step by step, and letting go.
                 var syllable = Get<System.Collections.Generic.List<LIN_VIS_ISDW_Slider>>(challenge, "idswInGame")?.FirstOrDefault(s => !StringUtils.IsAlpha(s.word));
-                if (syllable == null) return false;
-                syllable.uiSlider.value = 100;
+                if (syllable == null || !Takes(syllable.uiSlider)) return false;
+                for (float value = syllable.uiSlider.value; value < 100; Host.Frame()) syllable.uiSlider.value = value = Mathf.Min(value + 20, 100);
                 syllable.OnUp();
                 return true;
             }
@@ -379,7 +379,7 @@ public class PlayedWordsTests
     }
 
     // The subject and predicate: a phrase's part touched (a predicate first), then phrase pieces dragged onto their other
-    // half (the collision the engine raises between them), Ready to see them joined and End to go on. No attempt: its
+    // half (the collision the engine raises where they meet), Ready to see them joined and End to go on. No attempt: its
     // UNAME_AC is "" (the code's own).
     [Fact]
     public void TheSubjectAndPredicatePlaysToItsEnd()
@@ -406,12 +406,7 @@ public class PlayedWordsTests
                 var subject = pieces.FirstOrDefault(d => d.name.StartsWith("s_"));
                 var predicate = pieces.FirstOrDefault(d => subject != null && d.name == "p_" + subject.name.Substring(2));
                 if (predicate == null) return false;
-                var drag = subject.GetComponent<UniversalDragNDrop>();
-                drag.OnPointerDown(PointerEvent);
-                var collision = new Collision2D();
-                typeof(Collision2D).GetProperty("collider").SetValue(collision, predicate.GetComponent<Collider2D>());
-                subject.SendMessage("OnCollisionEnter2D", collision);
-                drag.OnPointerUp(PointerEvent);
+                PlayedSoundsTests.DragOnto(subject, predicate.GetComponent<Collider2D>(), "OnCollisionEnter2D");
             }
             return false;
         }, 30), posts: false);
@@ -578,9 +573,9 @@ public class PlayedWordsTests
         Assert.Equal(1, challenge.currentLevel);
     }
 
-    // The diphthongs kitchen: a food whose word holds no diphthong tapped (heard) and tapped again (chosen) first, then the
-    // right foods; while a food waits on the plate (the arrow shows), the child turns the device to the companion behind
-    // it, whom the camera's forward ray meets, and the food goes to the bowl.
+    // The diphthongs kitchen: the device turned to a food whose word holds no diphthong, the food tapped where the camera shows
+    // it (heard) and tapped again (chosen) first, then the right foods; while a food waits on the plate (the arrow shows), the
+    // child turns the device to the companion behind it, whom the camera's forward ray meets, and the food goes to the bowl.
     [Fact]
     public void TheDiphthongsKitchenPlaysToItsEnd()
     {
@@ -592,12 +587,15 @@ public class PlayedWordsTests
             {
                 var kitchen = Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1.instance;
                 if (kitchen == null) return false;
-                Input.gyro.attitude = kitchen.arrow.gameObject.activeInHierarchy
-                    ? PlayedSyllablesTests.Facing(kitchen.companion.transform.position - kitchen.camera3D.transform.position) : Quaternion.identity;
                 var food = Object.FindObjectsOfType<KitchenFoodDrag2>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
-                if (kitchen.blockInteraction || food == null) return false;
-                food.SendMessage("OnMouseDown");
-                food.SendMessage("OnMouseDown");
+                Input.gyro.attitude = PlayedSyllablesTests.Facing((kitchen.arrow.gameObject.activeInHierarchy || food == null ? kitchen.companion : food.gameObject).transform.position
+                    - kitchen.camera3D.transform.position);
+                if (kitchen.blockInteraction || food == null || kitchen.arrow.gameObject.activeInHierarchy) return false;
+                // The device turned to the food, then the food tapped where the camera shows it, twice.
+                Host.Frame();
+                var camera = kitchen.camera3D.GetComponent<Camera>();
+                Press(camera, food.transform.position);
+                Press(camera, food.transform.position);
                 return true;
             }, 10));
         }
