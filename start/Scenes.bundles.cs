@@ -545,8 +545,8 @@ public static partial class Scenes
         if (prefab.GetComponent<LIN_VIS_Body_Parts_BodyPieceDrag>() is LIN_VIS_Body_Parts_BodyPieceDrag bodyWord) bodyWord.layerMask = 1 << LayerMask.NameToLayer("BodyPart");
         // The syllables-in-space gun's two buttons, each touched on its collider, at its lower left and right (it stands 0.017
         // ahead of the camera), where the camera shows them.
-        if (key == "challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab")
-            foreach (var (button, x) in new[] { (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>().buttonLeft, -0.006f), (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>().buttonRight, 0.006f) })
+        if (key == "challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab" && prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>() is var gun)
+            foreach (var (button, x) in new[] { (gun.buttonLeft, -0.006f), (gun.buttonRight, 0.006f) })
             {
                 button.transform.localPosition = new Vector3(x, -0.005f, 0);
                 button.GetComponent<BoxCollider>().size = Vector3.one * 0.003f;
