@@ -492,7 +492,8 @@ public static partial class Scenes
             }
             if (challenge is Challenge_MAT_VIS_Comparing_Weights_1 weights)
             {
-                // The balance and the two bubbles over it, ahead of the main camera that their drags go through.
+                // The balance and the two bubbles over it, ahead of the 3D camera, the scene's main one, that their drags go through.
+                weights.camera3D.tag = "MainCamera";
                 weights.scaleContainer.position = new Vector3(0, -1, 10);
                 weights.bubbleContainerLeft.position = new Vector3(-3, 1.5f, 10);
                 weights.bubbleContainerRight.position = new Vector3(3, 1.5f, 10);

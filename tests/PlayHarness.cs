@@ -324,12 +324,19 @@ public static class Reach
         pointer.position = over.bounds.center;
         drag.OnDrag(pointer);
         var moved = drag.GetComponent<Collider2D>();
-        Bounds a = moved == null ? default : moved.bounds, b = over.bounds;
-        if (moved != null && moved.isActiveAndEnabled && over.isActiveAndEnabled && a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y)
+        if (moved != null && Meet(moved, over))
             foreach (var c in dragged.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
                 Call(c, "OnTriggerEnter2D", over);
         drag.OnPointerUp(pointer);
     }
+
+    /// <summary>
+    /// Whether two colliders, both on, overlap (in 3D, or in the plane), as the engine's contacts need; touching counts, unless
+    /// `within` (below 0) asks them to go that far into each other.
+    /// </summary>
+    public static bool Meet(Collider a, Collider b, float within = 0) => a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy && Overlap(a.bounds, b.bounds, 3, within);
+    public static bool Meet(Collider2D a, Collider2D b) => a.isActiveAndEnabled && b.isActiveAndEnabled && Overlap(a.bounds, b.bounds, 2, 0);
+    static bool Overlap(Bounds a, Bounds b, int axes, float within) => Enumerable.Range(0, axes).All(i => a.min[i] <= b.max[i] + within && b.min[i] <= a.max[i] + within);
 
     /// <summary>
     /// A UI piece dragged by the pointer: pressed where it shows (the topmost that the pointer's raycast meets there), moved

@@ -45,11 +45,6 @@ public class PlayedMathNatureTests
     }
 
     // Whether two colliders, both on, meet (as the engine finds a trigger or a collision).
-    static bool Meet(Collider a, Collider b) => a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy &&
-        Enumerable.Range(0, 3).All(i => a.bounds.min[i] <= b.bounds.max[i] && b.bounds.min[i] <= a.bounds.max[i]);
-    static bool Meet(Collider2D a, Collider2D b) => a.isActiveAndEnabled && b.isActiveAndEnabled &&
-        Enumerable.Range(0, 2).All(i => a.bounds.min[i] <= b.bounds.max[i] && b.bounds.min[i] <= a.bounds.max[i]);
-
     // The sets' sum (opened from its hub's first card, and from its own card) and subtraction: a number card whose number
     // is in no group dropped first, then each group's number dropped on it (a card dragged over a group's number box enters
     // its trigger), then the sum's.

@@ -34,7 +34,7 @@ public class PlayedPetsTests
             {
                 var body = held.GetComponent<Collider>();
                 foreach (var other in dogs.Where(d => d != held).Select(d => d.GetComponent<Collider>()))
-                    if (!Meets(body, other)) met.Remove(other);
+                    if (!Meet(body, other, -1e-3f)) met.Remove(other);
                     else if (met.Add(other)) { Collide(held, other); Collide(other, body); }
                 if (Vector3.Distance(held.transform.position, place) < 0.01f)
                 {
@@ -57,14 +57,6 @@ public class PlayedPetsTests
             Input.SetMousePosition(camera.WorldToScreenPoint(held.transform.position));
             Input.SetMouseButton(0, true);
         });
-    }
-
-    /// <summary>Whether two colliders, both on, overlap (on x and y only for 2D ones).</summary>
-    static bool Meets(Component a, Component b)
-    {
-        bool on(Component c) => c.gameObject.activeInHierarchy && (c is Collider c3 ? c3.enabled : ((Behaviour)c).enabled);
-        Bounds A = a is Collider a3 ? a3.bounds : ((Collider2D)a).bounds, B = b is Collider b3 ? b3.bounds : ((Collider2D)b).bounds;
-        return on(a) && on(b) && Enumerable.Range(0, a is Collider ? 3 : 2).All(k => A.min[k] + 1e-3f < B.max[k] && B.min[k] + 1e-3f < A.max[k]);
     }
 
     /// <summary>The engine's collision message to a body from the collider it meets.</summary>
@@ -137,7 +129,7 @@ public class PlayedPetsTests
             bucket.OnPointerDown(PointerEvent);
             Input.SetMousePosition(zone.transform.position);
             Host.Frame();
-            if (Meets(bucket.GetComponent<BoxCollider2D>(), zone)) bucket.gameObject.SendMessage("OnTriggerEnter2D", zone);
+            if (Meet(bucket.GetComponent<BoxCollider2D>(), zone)) bucket.gameObject.SendMessage("OnTriggerEnter2D", zone);
             bucket.OnPointerUp(PointerEvent);
         });
         Assert.True(tapped >= 3, "shapes tapped: " + tapped);
@@ -206,7 +198,7 @@ public class PlayedPetsTests
                 foreach (var face in flock.faceList)
                 {
                     var pair = (bird.GetComponent<Collider>(), (Collider)face.GetComponent<BoxCollider>());
-                    if (!Meets(pair.Item1, pair.Item2)) met.Remove(pair);
+                    if (!Meet(pair.Item1, pair.Item2)) met.Remove(pair);
                     else if (met.Add(pair))
                     {
                         bird.gameObject.SendMessage("OnTriggerEnter", pair.Item2);
@@ -294,7 +286,7 @@ public class PlayedPetsTests
                 drag.OnPointerDown(pointer);
                 pointer.position = box.transform.position;
                 drag.OnDrag(pointer);
-                if (Meets(part.GetComponent<Collider2D>(), box)) part.gameObject.SendMessage("OnTriggerEnter2D", box);
+                if (Meet(part.GetComponent<Collider2D>(), box)) part.gameObject.SendMessage("OnTriggerEnter2D", box);
                 drag.OnPointerUp(pointer);
             }, exit: LeaveCompleted);
         }

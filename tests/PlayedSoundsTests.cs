@@ -460,8 +460,7 @@ public class PlayedSoundsTests
             Each<IDragHandler>(h => h.OnDrag(pointer));
         }
         var own = piece.GetComponent<Collider2D>();
-        Bounds a = own.bounds, b = target.bounds;
-        if (own.isActiveAndEnabled && target.isActiveAndEnabled && a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y)
+        if (Meet(own, target))
             foreach (var (one, other) in new[] { (own, target), (target, own) })
                 one.gameObject.SendMessage(message, message.Contains("Collision") ? Contact(other) : (object)other, SendMessageOptions.DontRequireReceiver);
         Each<IEndDragHandler>(h => h.OnEndDrag(pointer));

@@ -370,7 +370,7 @@ public class PlayedWordsTests
                 // The syllable with the accent mark, underlined by sliding its mark to the end, step by step, and letting go.
                 var syllable = Get<System.Collections.Generic.List<LIN_VIS_ISDW_Slider>>(challenge, "idswInGame")?.FirstOrDefault(s => !StringUtils.IsAlpha(s.word));
                 if (syllable == null || !Takes(syllable.uiSlider)) return false;
-                for (float value = syllable.uiSlider.value; value < 100; Host.Frame()) syllable.uiSlider.value = value = Mathf.Min(value + 20, 100);
+                syllable.uiSlider.Slide(100);
                 syllable.OnUp();
                 return true;
             }
