@@ -320,6 +320,7 @@ namespace UnityEngine
             QuitRequested = false;
             Time.Reset();
             Input.ResetInputAxes();
+            s_MousePressed[0] = s_MousePressed[1] = null;
             SceneManager.Reset(firstSceneName);
         }
 
