@@ -58,7 +58,14 @@ public static partial class Scenes
             // The role and country windows' dropdowns tell their window of the pick.
             views.uIWindowsRoleSelector.dropdown.onValueChanged.AddListener(views.uIWindowsRoleSelector.DropdownChangeIndex);
             views.uIWindowsCountrySelector.dropdown.onValueChanged.AddListener(views.uIWindowsCountrySelector.DropdownChangeIndex);
+            // The language window's button, in its canvas group, saves the languages picked.
+            var languages = views.uIWindowsLanguageSelector;
+            languages.button.SetParent(languages.canvasGroup.transform, false);
+            languages.button.gameObject.AddComponent<Button>().onClick.AddListener(views.TouchSaveLanguage);
         }
+        // The sign-up's child name and age fields keep the child's profile as they change.
+        if (Held("OnboardingLoginSignUp") is OnboardingLoginSignUp login)
+            foreach (var field in new[] { login.inputFieldStudentName, login.inputFieldStudentAge }) field.onValueChanged.AddListener(_ => login.SaveDataChildren());
         if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
         {
             // Five pages, each from the page prefab, with a point per page below them.
@@ -167,6 +174,57 @@ public static partial class Scenes
         Rows(account, "moreInfoItems", ("ITEM_NORMAL", "TUTORIAL"), ("ITEM_NORMAL", "FAQ"), ("ITEM_NORMAL", "RATE_APP"), ("ITEM_NORMAL", "VERSION"),
              ("ITEM_NORMAL", "ELIMINATE"), ("ITEM_NORMAL", "LOGOUT"));
     }
+
+    /// <summary>
+    /// The buttons whose onClick the inspector wires to a screen's touch method: (the screen's type, where its button is, the
+    /// method). The button is on the object a field names ("container/field": in that container), else on a child of that
+    /// name, or on the screen's own object (""); a window's button sits in its canvas group.
+    /// </summary>
+    static readonly (string type, string at, string method)[] Taps =
+    {
+        ("OnboardingLoginSignUp", "contButtonsInitial/rectButtonIWantUseResource", "TouchButtonIWantUseMyResouce"),
+        ("OnboardingLoginSignUp", "contButtonsInitial/rectButtonFreeResource", "TouchButtonFreeResouce"),
+        ("OnboardingLoginSignUp", "contButtonsIWantUseReource/rectButtonCreateAccount", "TouchCreateAccount"),
+        ("OnboardingLoginSignUp", "contButtonsIWantUseReource/rectButtonLoginAccount", "TouchButtonLoginAccount"),
+        ("OnboardingLoginSignUp", "buttonContinue", "TouchButtonContinue"),
+        ("OnboardingLoginSignUp", "buttonBack", "TouchButtonBack"),
+        ("OnboardingLoginSignUp", "contConfirmationEmail/rectButtonConfirmationEmail", "TouchResendEmailConfirmation"),
+        ("OnboardingLoginSignUp", "contConfirmationEmail/rectButtonContinueEmail", "TouchContinueEmailConfirmation"),
+        ("OnboardingLoginSignUp", "contInputFieldsLogin/contTextForgetPassword", "TouchRecoverPassword"),
+        ("UIRoleOption", "", "TouchRole"),
+        ("UIItemAccountNormal", "", "TouchButton"),
+        ("UIItemAccountExtended", "", "TouchButton"),
+        ("UIItemAccountExtendedDouble", "ButtonLeft", "TouchButtonLeft"),
+        ("UIItemAccountExtendedDouble", "ButtonRight", "TouchButtonRight"),
+        ("UIWindowsTimerToPlay", "ButtonSave", "TouchButtonSave"),
+        ("UIWindowsMaintenance", "button", "TouchButton"),
+        ("UIWindowsRoleSelector", "button", "TouchButtonContinue"),
+        ("UIWindowsCountrySelector", "button", "TouchButtonContinue"),
+        ("UIWindowsNotifications", "buttonSubscribe", "TouchSubscribe"),
+        ("UIWindowsNotifications", "buttonUnsubscribe", "TouchUnsubscribe"),
+        ("UIWindowsRate", "ButtonContinue", "TouchInContinue"),
+        ("UIWindowsCodeActivation", "button", "TouchButtonActive"),
+        ("UIWindowsCodeActivation", "buttonObtain", "TouchButtonObtain"),
+        ("UIWindowsCodeActivation", "buttonObtainV0", "TouchButtonObtainCodeRenovation"),
+        ("UIWindowsCodeActivationCalbenix", "button", "TouchButtonActive"),
+    };
+
+    static void Wire()
+    {
+        foreach (var c in building.ToArray())
+            foreach (var (_, at, method) in Taps.Where(t => t.type == c.GetType().Name))
+            {
+                var path = at.Split('/');
+                var window = (Get(c, "canvasGroup") as CanvasGroup)?.gameObject ?? c.gameObject;
+                var go = path[^1] == "" ? c.gameObject : ObjectOf(c, path[^1]) ?? Child(window, path[^1]);
+                var container = path.Length > 1 ? ObjectOf(c, path[0]) : window;
+                if (go.transform.parent == c.transform) go.transform.SetParent(container.transform, false);
+                (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddListener(
+                    (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), c, method));
+            }
+    }
+
+    static GameObject ObjectOf(Component c, string field) => Get(c, field) switch { GameObject go => go, Component part => part.gameObject, _ => null };
 
     /// <summary>A text object (named text...) carries its Text; an input field has the Placeholder and Text children Unity gives it, and a Border.</summary>
     static void UnityParts(GameObject go)

@@ -151,6 +151,7 @@ public static partial class Scenes
         foreach (var c in building.ToArray()) Serialized(c, 0);
         Play(scene, roots);
         Parts(scene, roots);
+        Wire();
         foreach (var root in roots) root.SetActive(true);
         building.Clear();
     }

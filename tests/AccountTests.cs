@@ -53,8 +53,8 @@ public class AccountTests
     /// <summary>The login view: "I want to use my resource", "log in", then the e-mail and password.</summary>
     static void LogIn(OnboardingLoginSignUp screen, string email, string password)
     {
-        screen.TouchButtonIWantUseMyResouce();
-        screen.TouchButtonLoginAccount();
+        screen.rectButtonIWantUseResource.GetComponent<Button>().Tap();
+        screen.rectButtonLoginAccount.GetComponent<Button>().Tap();
         Host.Run(2);
         Type(screen.inputFieldLoginEmail, email, screen.ReviewEmailSelected);
         Type(screen.inputFieldLoginPassword, password, screen.ReviewPassword);
@@ -84,7 +84,7 @@ public class AccountTests
         Assert.Equal(new[] { "Intro", "Loader", "Login" }, Loaded);
         Assert.True(screen.contButtonsInitial.activeSelf);
         Assert.Equal(DataController.instance.GetTextUI("login_log_0"), screen.textTitle.text);
-        screen.TouchButtonIWantUseMyResouce();
+        screen.rectButtonIWantUseResource.GetComponent<Button>().Tap();
         Assert.False(screen.contButtonsInitial.activeSelf);
         Assert.True(screen.contButtonsIWantUseReource.activeSelf);
     }
@@ -101,10 +101,11 @@ public class AccountTests
         {
             var screen = OpenLogin(language);
             var shown = Shown().ToList();
-            screen.TouchButtonIWantUseMyResouce();
+            screen.rectButtonIWantUseResource.GetComponent<Button>().Tap();
             Host.Frame();
             shown.AddRange(Shown());
-            screen.TouchButtonFreeResouce();
+            screen.buttonBack.GetComponent<Button>().Tap();
+            screen.rectButtonFreeResource.GetComponent<Button>().Tap();
             Run.Until(() => SceneManager.GetActiveScene().name == "Main");
             Host.Run(30);
             shown.AddRange(Shown());
@@ -119,7 +120,7 @@ public class AccountTests
     {
         var screen = OpenLogin();
 
-        screen.TouchButtonFreeResouce();
+        screen.rectButtonFreeResource.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         Host.Run(30);
 
@@ -162,8 +163,8 @@ public class AccountTests
     {
         var screen = OpenLogin();
         string email = "new-" + Guid.NewGuid().ToString("N") + "@mail.example";
-        screen.TouchButtonIWantUseMyResouce();
-        screen.TouchCreateAccount();
+        screen.rectButtonIWantUseResource.GetComponent<Button>().Tap();
+        screen.rectButtonCreateAccount.GetComponent<Button>().Tap();
         Host.Run(2);
 
         // Step 1: name, e-mail twice, password.
@@ -171,20 +172,19 @@ public class AccountTests
         Type(screen.inputFielSignUpEmail, email, screen.ReviewEmailSelected);
         Type(screen.inputFielSignUpEmailConfirmation, email, screen.ReviewEmailSelected);
         Type(screen.inputFielSignUpPassword, Password, screen.ReviewPassword);
-        screen.TouchButtonContinue();
+        screen.buttonContinue.GetComponent<Button>().Tap();
         Run.Until(() => !screen.contInputFieldsSignUp.activeSelf);
         // Step 2: the role; going on without one stays on this step.
-        screen.TouchButtonContinue();
+        screen.buttonContinue.GetComponent<Button>().Tap();
         Host.Run(60);
         Assert.True(screen.contRoleOptions.activeSelf);
-        screen.roles[0].TouchRole();
-        screen.TouchButtonContinue();
+        screen.roles[0].GetComponent<Button>().Tap();
+        screen.buttonContinue.GetComponent<Button>().Tap();
         Run.Until(() => !screen.contRoleOptions.activeSelf);
         // Step 3: the child.
-        screen.inputFieldStudentName.text = "Tomas";
-        screen.inputFieldStudentAge.text = "5";
-        screen.SaveDataChildren();
-        screen.TouchButtonContinue();
+        screen.inputFieldStudentName.Type("Tomas");
+        screen.inputFieldStudentAge.Type("5");
+        screen.buttonContinue.GetComponent<Button>().Tap();
         Run.Until(() => !screen.contProfileStudent.activeSelf);
         // Step 4: a product code, which the server refuses.
         var code = screen.uICodeActivation;
@@ -193,7 +193,7 @@ public class AccountTests
             part.inputField.text = text;
             part.ChangeValueInputField();
         }
-        screen.TouchButtonContinue();
+        screen.buttonContinue.GetComponent<Button>().Tap();
         Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_error_code_invalid"));
 
         Assert.True(screen.contCodeActivation.activeSelf);
@@ -218,15 +218,15 @@ public class AccountTests
         Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
         for (int tap = 1; tap <= 2; tap++)
         {
-            screen.TouchResendEmailConfirmation();
+            screen.rectButtonConfirmationEmail.GetComponent<Button>().Tap();
             Run.Until(() => Sent("POST /users/resend_confirmation_email") == resent + tap);
         }
         Wait(0.5);
-        screen.TouchResendEmailConfirmation();
+        screen.rectButtonConfirmationEmail.GetComponent<Button>().Tap();
         Wait(0.5);
         Assert.Equal(resent + 2, Sent("POST /users/resend_confirmation_email"));
 
-        screen.TouchContinueEmailConfirmation();
+        screen.rectButtonContinueEmail.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
     }
 
@@ -237,7 +237,10 @@ public class AccountTests
         string email = Account();
         var views = UIViewsController.instance;
         int resets = Sent("POST /users/reset_password");
-        screen.TouchRecoverPassword();
+        screen.rectButtonIWantUseResource.GetComponent<Button>().Tap();
+        screen.rectButtonLoginAccount.GetComponent<Button>().Tap();
+        Host.Run(2);
+        screen.contTextForgetPassword.GetComponent<Button>().Tap();
 
         Type(views.inputEmailRecovery, "nobody-" + Guid.NewGuid().ToString("N") + "@mail.example", views.ReviewEmailRecoverSelected);
         views.RecoveryPassword();
@@ -280,7 +283,7 @@ public class AccountTests
         Extra.ParentInMain();
         ParentDevice.OpenMenu();
 
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.LOGOUT).TouchButton();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.LOGOUT).GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
 
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
@@ -296,7 +299,7 @@ public class AccountTests
         // The session ends on the server (e.g. the account logged out on another device).
         Run.Call("DELETE", "users/logout", token: ParentDevice.Token);
 
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).TouchButton();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
 
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
@@ -308,11 +311,12 @@ public class AccountTests
     public void DeleteAccountOpensItsWebPage()
     {
         Extra.ParentInMain();
-        // The menu never lists the delete row (UIMenuAccountSection.BuildSection hides it); the row of that function, touched.
-        var row = new GameObject("ItemEliminate").AddComponent<UIItemAccountNormal>();
+        // The menu never lists the delete row (UIMenuAccountSection.BuildSection hides it); a row of the menu's prefab with that
+        // function, tapped.
+        var row = Object.Instantiate(Object.FindObjectOfType<UIMenuWindows>().uIMenuAccountSection.objItemNormal).GetComponent<UIItemAccountNormal>();
         row.typeItem = TYPE_FUCTION_ACCOUT.ELIMINATE;
         int opened = Host.OpenedURLs.Count;
-        row.TouchButton();
+        row.GetComponent<Button>().Tap();
 
         Assert.Equal(new[] { "https://app.learnapp.example/delete?lang=en" }, Host.OpenedURLs.Skip(opened));
     }
@@ -335,7 +339,7 @@ public class AccountTests
             part.inputField.text = text;
             part.ChangeValueInputField();
         }
-        window.TouchButtonActive();
+        window.button.GetComponent<Button>().Tap();
         Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_error_code_invalid"));
         Assert.Equal(sent + 1, Sent("PUT /parents/activate"));
         Assert.False(window.loader.activeSelf);
@@ -343,8 +347,8 @@ public class AccountTests
 
         // Buy the book, or renew its code.
         int opened = Host.OpenedURLs.Count;
-        window.TouchButtonObtain();
-        window.TouchButtonObtainCodeRenovation();
+        window.buttonObtain.GetComponent<Button>().Tap();
+        window.buttonObtainV0.GetComponent<Button>().Tap();
         Assert.Equal(new[] { WelveLorInfo.instance.GetURLProduct("TLN1"), "https://store.example/products/codigo-de-renovacion-licencia-trazos-y-letras-1" },
                      Host.OpenedURLs.Skip(opened));
     }
