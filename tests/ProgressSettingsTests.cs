@@ -193,11 +193,11 @@ public class ProgressSettingsTests
         ParentDevice.Saved("screen-time");
         ParentDevice.Open();
         ParentDevice.OpenMenu();
-        UnityEngine.Object.FindObjectsOfType<UIItemAccountExtendedDouble>().First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).TouchButtonLeft();
+        UnityEngine.Object.FindObjectsOfType<UIItemAccountExtendedDouble>().First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).transform.Find("ButtonLeft").GetComponent<UnityEngine.UI.Button>().Tap();
         var setTime = UIViewsController.instance.uIWindowsTimerToPlay;
         setTime.inputFieldTime.text = "11";
         setTime.ReviewTime(setTime.inputFieldTime.gameObject);
-        setTime.TouchButtonSave();
+        setTime.canvasGroup.transform.Find("ButtonSave").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(11 * 60, PlayerPrefs.GetInt("SCREEN_TIME_LIMIT"));
 
         UnityEngine.Object.FindObjectOfType<UIMenuBar>().CloseMenu();
@@ -242,7 +242,7 @@ public class ProgressSettingsTests
             Assert.Single(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
 
             Servers.Server.InMaintenance = false;
-            UIViewsController.instance.uIWindowsMaintenance.TouchButton();
+            UIViewsController.instance.uIWindowsMaintenance.button.GetComponent<UnityEngine.UI.Button>().Tap();
             Run.Until(() => SceneManager.GetActiveScene().name == "Main");
             Assert.Empty(JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file)).challengesPlayedLogs);
             var scores = Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token);
@@ -260,7 +260,7 @@ public class ProgressSettingsTests
         ParentDevice.Open();
         Assert.Equal("Your country", DataController.instance.GetTextUI("ui_your_country"));
         ParentDevice.OpenMenu();
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.LANGUAGE).TouchButton();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.LANGUAGE).GetComponent<UnityEngine.UI.Button>().Tap();
         var flags = UIViewsController.instance.uIWindowsLanguageSelector.containerFlagsLanguage;
         Assert.Equal((DataController.LANGUAGE.EN, DataController.LANGUAGE.ES), (flags.primarySelected, flags.secondarySelected));
         flags.primaryOptions.Single(f => f.optionLang == DataController.LANGUAGE.PT).OnPointerClick(null);
@@ -268,7 +268,7 @@ public class ProgressSettingsTests
         var loaded = new List<string>();
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
 
-        UIViewsController.instance.TouchSaveLanguage();
+        UIViewsController.instance.uIWindowsLanguageSelector.button.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => loaded.LastOrDefault() == "Main" && ParentDevice.UI != null);
         var preferences = ParentDevice.Account["preferences"];
         Assert.Equal(("pt", "en"), ((string)preferences["locale"], (string)preferences["locale2"]));
@@ -292,18 +292,18 @@ public class ProgressSettingsTests
         Assert.Equal(1, role.canvasGroup.alpha);
         Assert.True(Reach.Takes(role.dropdown));
         role.dropdown.value = role.listHandler.IndexOf(DataController.instance.GetTextUI("ui_onboarding_teacher"));
-        role.TouchButtonContinue();
+        role.button.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => role.canvasGroup.alpha == 0);
         Assert.Equal("teacher_app", (string)ParentDevice.Account["app_role"]);
 
         ParentDevice.OpenMenu();
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.COUNTRY).TouchButton();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.COUNTRY).GetComponent<UnityEngine.UI.Button>().Tap();
         var country = UIViewsController.instance.uIWindowsCountrySelector;
         Assert.True(Reach.Takes(country.dropdown));
         country.dropdown.value = country.listHandler.IndexOf("Chile");
         var loaded = new List<string>();
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
-        country.TouchButtonContinue();
+        country.button.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => loaded.LastOrDefault() == "Main");
         Assert.Equal(new[] { "Synchronization", "Loader", "Main" }, loaded);
         Assert.Equal("CL", PlayerPrefs.GetString("COUNTRY"));
@@ -328,14 +328,14 @@ public class ProgressSettingsTests
             ParentDevice.Open();
             var window = UIViewsController.instance.uIWindowsNotifications;
             Assert.Equal(1, window.canvasGroup.alpha);
-            window.TouchSubscribe();
+            window.buttonSubscribe.GetComponent<UnityEngine.UI.Button>().Tap();
             Assert.Contains(FCM.TOPIC, Firebase.Messaging.FirebaseMessaging.Topics);
             Assert.Equal((0f, 1), (window.canvasGroup.alpha, PlayerPrefs.GetInt("NOTIFICATION_FIRST_TIME")));
 
             ParentDevice.OpenMenu();
-            ParentDevice.Row(TYPE_FUCTION_ACCOUT.NOTIFICATIONS).TouchButton();
+            ParentDevice.Row(TYPE_FUCTION_ACCOUT.NOTIFICATIONS).GetComponent<UnityEngine.UI.Button>().Tap();
             Assert.True(window.buttonUnsubscribe.gameObject.activeSelf);
-            window.TouchUnsubscribe();
+            window.buttonUnsubscribe.GetComponent<UnityEngine.UI.Button>().Tap();
             Run.Until(() => window.canvasGroup.alpha == 0);
             Assert.DoesNotContain(FCM.TOPIC, Firebase.Messaging.FirebaseMessaging.Topics);
         }
@@ -374,13 +374,13 @@ public class ProgressSettingsTests
         int opened = Host.OpenedURLs.Count;
         var rate = ParentDevice.UI.menuWindows.menuRatingSection.windowsRate;
 
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.FAQ).TouchButton();
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).TouchButton();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.FAQ).GetComponent<UnityEngine.UI.Button>().Tap();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).GetComponent<UnityEngine.UI.Button>().Tap();
         rate.facesRate.faces[4].Tap();
-        rate.TouchInContinue();
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).TouchButton();
+        rate.transform.Find("ButtonContinue").GetComponent<UnityEngine.UI.Button>().Tap();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.RATE_APP).GetComponent<UnityEngine.UI.Button>().Tap();
         rate.facesRate.faces[1].Tap();
-        rate.TouchInContinue();
+        rate.transform.Find("ButtonContinue").GetComponent<UnityEngine.UI.Button>().Tap();
 
         Assert.Equal(new[] { "https://learnapp.example/en/faq/", "market://details?id=" + Application.identifier, "https://feedback.example/form-en" },
                      Host.OpenedURLs.Skip(opened));
@@ -398,7 +398,7 @@ public class ProgressSettingsTests
         var loaded = new List<string>();
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
 
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.TUTORIAL).TouchButton();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.TUTORIAL).GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.Object.FindObjectsOfType<UITutorialSlider>().Length == 5);
         var tutorial = UnityEngine.Object.FindObjectOfType<UITutorial>();
         Assert.All(tutorial.sliders, page => Assert.DoesNotContain("<NF", page.textTitle.text + page.textInfo.text));
@@ -442,18 +442,17 @@ public class ProgressSettingsTests
         ParentDevice.Open();
         UIViewsController.instance.ShowWindowsInvitation();
         var invitation = UIViewsController.instance.uIWindowsInvitation;
-        invitation.TouchStartButton();
-        invitation.inputName.text = "Ana Diaz";
-        invitation.ReviewName(invitation.inputName.gameObject);
-        invitation.inputEmail1.text = ParentDevice.Email;
-        invitation.inputEmail2.text = "other@mail.example";
+        invitation.rectButton.GetComponent<UnityEngine.UI.Button>().Tap();
+        invitation.inputName.Type("Ana Diaz");
+        invitation.inputEmail1.Type(ParentDevice.Email);
+        invitation.inputEmail2.Type("other@mail.example");
         int before = Servers.Server.Requests.Count;
-        invitation.TouchSentButton();
+        invitation.rectButtonSent.GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Run(60);
         Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
 
-        invitation.inputEmail2.text = ParentDevice.Email;
-        invitation.TouchSentButton();
+        invitation.inputEmail2.Type(ParentDevice.Email);
+        invitation.rectButtonSent.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => invitation.contDone.activeSelf);
         Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
         Assert.Equal(1, PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV));
@@ -511,8 +510,8 @@ public class ProgressSettingsTests
 
         ParentDevice.OpenMenu();
         var rows = UnityEngine.Object.FindObjectsOfType<UIItemAccountExtendedDouble>();
-        rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).TouchButtonRight();
-        rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.CONTINUE_ACTIVITY).TouchButtonRight();
+        rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).transform.Find("ButtonRight").GetComponent<UnityEngine.UI.Button>().Tap();
+        rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.CONTINUE_ACTIVITY).transform.Find("ButtonRight").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal((2, 2), (PlayerPrefs.GetInt("BREAK_TIME_ACTIVED"), PlayerPrefs.GetInt("CONTINUE_ACTIVITY_ACTIVED")));
         UnityEngine.Object.FindObjectOfType<UIMenuBar>().CloseMenu();
         string used = "SCREEN_TIME" + ParentDevice.ChildId;
@@ -564,7 +563,7 @@ public class ProgressSettingsTests
         Assert.Equal(0, (int)ParentDevice.Child["coins"]);
 
         ParentDevice.OpenMenu();
-        ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).TouchButton();
+        ParentDevice.Row(TYPE_FUCTION_ACCOUT.SYNCHRO).GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => (int)ParentDevice.Child["coins"] == coins);
         Run.Until(() => JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Count == 0);
     }
@@ -639,7 +638,7 @@ public class ProgressSettingsTests
         Assert.DoesNotContain(TYPE_FUCTION_ACCOUT.ELIMINATE, shown);
         using (var exceptions = new Exceptions())
         {
-            ParentDevice.Row(TYPE_FUCTION_ACCOUT.CONTENT).TouchButton();
+            ParentDevice.Row(TYPE_FUCTION_ACCOUT.CONTENT).GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Frame();
             exceptions.None();
         }
@@ -650,7 +649,7 @@ public class ProgressSettingsTests
         Host.Frame();
         Assert.True(ui.vuforiaBehaviour.enabled && ui.lightsCamera.activeSelf);
 
-        account.itemModeCalbenix.TouchButton();
+        account.itemModeCalbenix.GetComponent<UnityEngine.UI.Button>().Tap();
         var window = account.windowsCalbenix;
         Assert.True(window.gameObject.activeInHierarchy);
         var code = window.uICodeActivation;
@@ -659,7 +658,7 @@ public class ProgressSettingsTests
             part.inputField.text = text;
             part.ChangeValueInputField();
         }
-        window.TouchButtonActive();
+        window.button.GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(DataController.instance.GetTextUI("ui_calbenix_not_code"), UIViewsController.instance.textbarMsg.text);
         Assert.False(account.modeCalbenixEnabled);
     }
