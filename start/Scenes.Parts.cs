@@ -100,9 +100,11 @@ public static partial class Scenes
         tabs.tabObj = Template("TabShelfPreview", "UIGridShelfPreviewTab");
         Fill(tabs);
         ((UIController)ui).gridPreview.rowGridShelfPreview = Template("RowShelfPreview", "UIGridShelfPreviewRow", "imgDownloadPro", "imgDownloadLogo");
+        Wire(((UIController)ui).gridPreview.rowGridShelfPreview.GetComponents<MonoBehaviour>());
         shelf.cardCalbenix = Template("CardCalbenix", "UIGridCoverCalbenix", "imgDownload");
         shelf.cardCalbenix.AddComponent<Button>().onClick.AddListener(shelf.cardCalbenix.GetComponent<UIGridCoverCalbenix>().Touch);
         ((UIController)ui).gridCalbenixPetSelection.cardCalbenixPetsSelection = Template("CardCalbenixPet", "UIGridCoverCalbenixPetSelection", "imgDownload");
+        Wire(((UIController)ui).gridCalbenixPetSelection.cardCalbenixPetsSelection.GetComponents<MonoBehaviour>());
         // The parents' menu.
         var menu = Held("UIMenuWindows");
         if (menu == null) return;
@@ -207,21 +209,44 @@ public static partial class Scenes
         ("UIWindowsCodeActivation", "buttonObtain", "TouchButtonObtain"),
         ("UIWindowsCodeActivation", "buttonObtainV0", "TouchButtonObtainCodeRenovation"),
         ("UIWindowsCodeActivationCalbenix", "button", "TouchButtonActive"),
+        ("UIWindowsPermission", "rectButton", "TouchButton"),
+        ("UIWindowsTrialMoreInfo", "ButtonAction", "TouchButtonAction"),
+        ("UICoinsIndicator", "coinCounter", "Touch"),
+        ("UISwichModeAR", "buttonIcon", "TouchButton"),
+        ("UIVisualReminder", "questionHaveResource/ButtonNo", "TouchNoOption"),
+        ("UIController", "buttoShelfPetSelection", "TouchButtonPetsSelection"),
+        ("UIGridShelfPetsSelection", "ButtonSeeInAR", "TouchSeeInAR"),
+        ("UICalbenixWindowsProcess3DColoring", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
+        ("UICalbenixWindowsProcess3DColoring", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
+        ("UICalbenixWindowsProcessMasterPieces", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
+        ("UICalbenixWindowsProcessMasterPieces", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
+        ("UICalbenixWindowsProcessModeling", "ButtonSeeTutorial", "TouchSeeTutorial"),
+        ("Challenge_KIN_VIS_Modeling_Clay_1", "ButtonBack", "TouchButtonBack"),
+        ("UICalbenixItemGrid3DColoring", "", "Touch"),
+        ("UICalbenixItemGridOptionModeling", "", "Touch"),
+        ("UITemplateDrawOption", "", "Touch"),
+        ("UITemplateDrawOption_Calbenix", "", "Touch"),
+        ("CalbenixStepDrawingItem", "", "Touch"),
+        ("UIStorieOptionFSC", "", "Touch"),
+        ("UIGridShelfPreviewRow", "", "Touch"),
+        ("UIGridCoverCalbenixPetSelection", "", "TouchPetCover"),
     };
 
-    static void Wire()
+    static void Wire() => Wire(building.ToArray());
+
+    static void Wire(IEnumerable<Component> components)
     {
-        foreach (var c in building.ToArray())
-            foreach (var (_, at, method) in Taps.Where(t => t.type == c.GetType().Name))
-            {
-                var path = at.Split('/');
-                var window = (Get(c, "canvasGroup") as CanvasGroup)?.gameObject ?? c.gameObject;
-                var go = path[^1] == "" ? c.gameObject : ObjectOf(c, path[^1]) ?? Child(window, path[^1]);
-                var container = path.Length > 1 ? ObjectOf(c, path[0]) : window;
-                if (go.transform.parent == c.transform) go.transform.SetParent(container.transform, false);
-                (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddListener(
-                    (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), c, method));
-            }
+        foreach (var c in components)
+            for (var type = c.GetType(); type.Assembly == Project; type = type.BaseType)
+                foreach (var (_, at, method) in Taps.Where(t => t.type == type.Name))
+                {
+                    var path = at.Split('/');
+                    var container = path.Length > 1 ? ObjectOf(c, path[0]) : (Get(c, "canvasGroup") as CanvasGroup)?.gameObject ?? c.gameObject;
+                    var go = path[^1] == "" ? c.gameObject : ObjectOf(c, path[^1]) ?? Child(container, path[^1]);
+                    if (go.transform.parent == c.transform) go.transform.SetParent(container.transform, false);
+                    (go.GetComponent<Button>() ?? go.AddComponent<Button>()).onClick.AddListener(
+                        (UnityEngine.Events.UnityAction)System.Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), c, method));
+                }
     }
 
     static GameObject ObjectOf(Component c, string field) => Get(c, field) switch { GameObject go => go, Component part => part.gameObject, _ => null };

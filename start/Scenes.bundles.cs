@@ -428,6 +428,8 @@ public static partial class Scenes
         var prefab = BuildBundlePrefab(path.StartsWith("assets/assetbundle/") ? path.Substring("assets/assetbundle/".Length) : path);
         // An asset of a bundle belongs to no scene: it outlasts the scene that loaded its bundle (a challenge's, the Loader).
         if (prefab != null) UnityEngine.Object.DontDestroyOnLoad(prefab.transform.parent.gameObject);
+        // Its buttons, wired as the prefab's inspector wires them.
+        if (prefab != null) Wire(prefab.GetComponentsInChildren<MonoBehaviour>(true));
         return prefab;
     }
 

@@ -20,7 +20,7 @@ public class CameraLicenceTests
         Assert.Equal(1f, window.canvasGroup.alpha);
         Assert.False(DataController.instance.haveCameraPermission);
 
-        window.TouchButton();
+        window.rectButton.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => DataController.vuforiaHasInitialized && DataController.instance.haveCameraPermission);
     }
 
@@ -81,7 +81,7 @@ public class CameraLicenceTests
     static void HandwritingMockups()
     {
         var coins = UnityEngine.Object.FindObjectOfType<UICoinsIndicator>();
-        for (int i = 0; i < 20; i++) coins.Touch();
+        for (int i = 0; i < 20; i++) coins.coinCounter.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.Object.FindObjectOfType<UICoinsIndicator>() is { } reloaded && reloaded != coins);
     }
 

@@ -89,7 +89,7 @@ public class ContinueTests
         static void Switch()
         {
             ParentDevice.OpenMenu();
-            Object.FindObjectsOfType<UIItemAccountExtendedDouble>().First(r => r.typeItem == TYPE_FUCTION_ACCOUT.CONTINUE_ACTIVITY).TouchButtonRight();
+            Object.FindObjectsOfType<UIItemAccountExtendedDouble>().First(r => r.typeItem == TYPE_FUCTION_ACCOUT.CONTINUE_ACTIVITY).transform.Find("ButtonRight").GetComponent<UnityEngine.UI.Button>().Tap();
             Object.FindObjectOfType<UIMenuBar>().CloseMenu();
         }
         static bool Shown() => Completed().rectContinueChallenge.gameObject.activeSelf;
@@ -112,10 +112,10 @@ public class ContinueTests
 
         // Switched on in the cubes' mode, back in the workbook's.
         Restart();
-        ParentDevice.UI.swichModeAR.TouchButton();
+        ParentDevice.UI.swichModeAR.buttonIcon.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => DataController.ARDisplay == ARDISPLAY.CUBES);
         Switch();
-        InTheWorkbook(ParentDevice.UI.swichModeAR.TouchButton);
+        InTheWorkbook(ParentDevice.UI.swichModeAR.buttonIcon.GetComponent<Button>().Tap);
         Assert.True(Shown());
     }
 }

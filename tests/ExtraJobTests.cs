@@ -44,7 +44,7 @@ public class ExtraJobTests
         int opened = Host.OpenedURLs.Count;
 
         window.ShowWindowsTrialMoreInfo();
-        window.TouchButtonAction();
+        window.canvasGroup.transform.Find("ButtonAction").GetComponent<UnityEngine.UI.Button>().Tap();
 
         Assert.Equal(DataController.instance.GetTextUI("ui_trial_case_books_cx_title"), window.textTitle.text);
         Assert.Equal(new[] { "https://downloads.example/downloads/interactive_book_cal.pdf" }, Host.OpenedURLs.Skip(opened));
@@ -105,9 +105,9 @@ public class ExtraJobTests
     // The pets grid's card of the first dog (an ADIV1 pet), with the card prefab the scene holds.
     static UIGridCoverCalbenixPetSelection PetCard(UIController ui)
     {
-        ui.TouchButtonPetsSelection();
+        ui.buttoShelfPetSelection.GetComponent<UnityEngine.UI.Button>().Tap();
         var card = UnityEngine.Object.FindObjectsOfType<UIGridCoverCalbenixPetSelection>().Single(c => c.petInfo == WelveLorInfo.instance.petsInfo.petsDogs[0]);
-        card.TouchPetCover();
+        card.GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Run(30);
         return card;
     }
@@ -160,7 +160,7 @@ public class ExtraJobTests
         // The grid shows the chosen pet's realistic model, a live pet.
         Run.Until(() => ui.gridCalbenixPetSelection.contPetDog.GetComponentInChildren<PetRealistic>() != null);
 
-        ui.gridCalbenixPetSelection.TouchSeeInAR();
+        ui.gridCalbenixPetSelection.transform.Find("ButtonSeeInAR").GetComponent<UnityEngine.UI.Button>().Tap();
         var marker = PetsCover();
         marker.SetStatus(TrackableBehaviour.Status.TRACKED);
         Host.Run(5);
@@ -181,7 +181,7 @@ public class ExtraJobTests
         var card = PetCard(ui);
         Assert.False(card.actived);
 
-        ui.gridCalbenixPetSelection.TouchSeeInAR();
+        ui.gridCalbenixPetSelection.transform.Find("ButtonSeeInAR").GetComponent<UnityEngine.UI.Button>().Tap();
         var marker = PetsCover();
         marker.SetStatus(TrackableBehaviour.Status.TRACKED);
         Host.Run(5);
@@ -221,14 +221,14 @@ public class ExtraJobTests
         Assert.Equal(new[] { "Flor", "Planeta", "Arcoíris" }, template.mainScript.gridOptions.Select(t => t.textObject.text));
         Assert.False(template.padlock.activeSelf);
 
-        template.Touch();
+        template.GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(1f, process.canvasGroup.alpha);
-        process.TouchButtonSendEmail();
+        process.view1.transform.Find("ButtonSendEmail").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => process.view2.activeSelf);
         Assert.Contains("POST /calbenix/template3d", Servers.Server.Requests.ToArray());
 
         int opened = Host.OpenedURLs.Count;
-        process.TouchButtonOpenLink();
+        process.view2.transform.Find("ButtonOpenLink").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));
         exceptions.None();
     }
@@ -247,19 +247,19 @@ public class ExtraJobTests
         Assert.Equal(new[] { "Animales", "Granja" }, pieces.gridOptions.Where(f => f.enableProduct).Select(f => f.textBarName.text));
         Assert.DoesNotContain("<NF", shown());
 
-        pieces.gridOptions[0].Touch();
+        pieces.gridOptions[0].GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => process.canvasGroup.alpha == 1f);
-        process.TouchButtonSendEmail();
+        process.view1.transform.Find("ButtonSendEmail").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => process.view2.activeSelf);
         Assert.Contains("POST /calbenix/template2d", Servers.Server.Requests.ToArray());
 
         int opened = Host.OpenedURLs.Count;
-        process.TouchButtonOpenLink();
+        process.view2.transform.Find("ButtonOpenLink").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(new[] { "https://downloads.example/Assets/PDF/CALBENIX/welvelor_calbenix_2d_animals.pdf" }, Host.OpenedURLs.Skip(opened));
 
         // The folder's templates; the first one chosen is painted on.
         process.OpenCategory();
-        pieces.contentFolder.GetComponentsInChildren<UITemplateDrawOption_Calbenix>().First(t => t.type == TypeTemplateOption.SINGLE_DRAW).Touch();
+        pieces.contentFolder.GetComponentsInChildren<UITemplateDrawOption_Calbenix>().First(t => t.type == TypeTemplateOption.SINGLE_DRAW).GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Run(2);
         Assert.Equal("template_calbenix_chilean_animals_1", pieces.rawImageTemplate.texture.name);
         Assert.Equal("¡Vamos a pintar!", companion.text);
@@ -274,11 +274,11 @@ public class ExtraJobTests
         using var exceptions = new Exceptions();
         var template = FlowerTemplate();
         var process = template.mainScript.windowsProcess;
-        template.Touch();
+        template.GetComponent<UnityEngine.UI.Button>().Tap();
         // The session ends on the server (the account logged out elsewhere).
         Run.Call("DELETE", "users/logout", null, DataController.instance.parent.jwt);
 
-        process.TouchButtonSendEmail();
+        process.view1.transform.Find("ButtonSendEmail").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => DataController.instance.api.sessionExpired);
         Host.Run(5);
 
@@ -293,7 +293,7 @@ public class ExtraJobTests
         using var exceptions = new Exceptions();
         var template = FlowerTemplate("AMAR1");
 
-        template.Touch();
+        template.GetComponent<UnityEngine.UI.Button>().Tap();
 
         Assert.Equal(1f, template.mainScript.windowsActivation.canvasGroup.alpha);
         Assert.Equal(0f, template.mainScript.windowsProcess.canvasGroup.alpha);

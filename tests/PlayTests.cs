@@ -205,7 +205,7 @@ public class PlayTests
         Play.TrialInMain();
         Host.Run(5);
 
-        Object.FindObjectsOfType<UIGridShelfPreviewRow>().Single(r => r.infoItem.info == INFO_PREVIEW.CX).Touch();
+        Object.FindObjectsOfType<UIGridShelfPreviewRow>().Single(r => r.infoItem.info == INFO_PREVIEW.CX).GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => Object.FindObjectOfType<UIController>().gridShelf.coversCX.Any(c => c.slugItem == "CIMX"));
         // A tab for each product, the chosen one first.
         Assert.Equal(new[] { INFO_PREVIEW.CX, INFO_PREVIEW.WELVELOR }, Object.FindObjectsOfType<UIGridShelfPreviewTab>()
@@ -223,7 +223,7 @@ public class PlayTests
         // "No": the catalogue opens on its books tab, a card for each of the books' activities (locked but the trial's own) and no
         // card of the cubes' activities in view; a card tells in which book its activity is found.
         using var exceptions = new Exceptions();
-        Object.FindObjectOfType<PleIQRemindersTracking>().scriptVisualReminder.TouchNoOption();
+        question.transform.Find("ButtonNo").GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Frame();
         var windows = Window;
         var cards = Play.Cards(windows.contentScrollBooks);

@@ -295,9 +295,9 @@ public class PlayedMathNatureTests
         Run.Until(() => Object.FindObjectOfType<Challenge_VIS_KIN_1_Master_Pieces>() != null, 30);
         var pieces = Object.FindObjectOfType<Challenge_VIS_KIN_1_Master_Pieces>();
         Host.Run(2);
-        Object.FindObjectsOfType<UITemplateDrawOptionFolder>().First(f => f.idImage == "template_masterpieces_1").Touch();
+        Object.FindObjectsOfType<UITemplateDrawOptionFolder>().First(f => f.idImage == "template_masterpieces_1").GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Run(2);
-        Object.FindObjectsOfType<UITemplateDrawOption>().First(o => o.type == TypeTemplateOption.SINGLE_DRAW).Touch();
+        Object.FindObjectsOfType<UITemplateDrawOption>().First(o => o.type == TypeTemplateOption.SINGLE_DRAW).GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Run(2);
         Input.SetMouseButton(0, true);
         for (int i = 0; i < 30; i++)
@@ -642,7 +642,7 @@ public class PlayedMathNatureTests
         WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("VIS_MAT_Step_Drawing_1"), true);
         Run.Until(() => Object.FindObjectsOfType<CalbenixStepDrawingItem>().Any(i => i.OnSelect != null), 30);
         var drawing = Object.FindObjectOfType<Challenge_VIS_MAT_Step_Drawing_1>();
-        Object.FindObjectsOfType<CalbenixStepDrawingItem>().Single(i => i.OnSelect != null).Touch();
+        Object.FindObjectsOfType<CalbenixStepDrawingItem>().Single(i => i.OnSelect != null).GetComponent<UnityEngine.UI.Button>().Tap();
         bool noMaterials = false, notDrawn = false, wrongSides = false;
         int steps = 0;
         var end = System.DateTime.Now.AddSeconds(60);
@@ -691,9 +691,9 @@ public class PlayedMathNatureTests
         foreach (var model in new[] { "ladybug", "snail" })
         {
             Run.Until(() => clay.canTouch);
-            clay.gridOptions.Single(o => o.info.slugObject3D == model).Touch();
+            clay.gridOptions.Single(o => o.info.slugObject3D == model).GetComponent<UnityEngine.UI.Button>().Tap();
             Run.Until(() => clay.windowsProcess.canvasGroup.alpha == 1);
-            clay.windowsProcess.TouchSeeTutorial();
+            clay.windowsProcess.canvasGroup.transform.Find("ButtonSeeTutorial").GetComponent<UnityEngine.UI.Button>().Tap();
             var tutorial = clay.viewTutorial;
             Run.Until(() => tutorial.btnStart.gameObject.activeInHierarchy);
             Host.Run(30);
@@ -713,10 +713,10 @@ public class PlayedMathNatureTests
             exceptions.None();
             Assert.Equal(3, steps);
             Assert.NotEqual("", clay.windowsFinish.rectButton.GetComponentInChildren<UnityEngine.UI.Text>().text);
-            clay.TouchButtonBack();
+            clay.transform.Find("ButtonBack").GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(30);
         }
-        clay.TouchButtonBack();
+        clay.transform.Find("ButtonBack").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
         exceptions.None();
     }

@@ -235,7 +235,7 @@ public class PlayedPetsTests
             Run.Until(() => Object.FindObjectOfType<Challenge_VIS_NAT_Stickers_Histories_1>() != null, 30);
             var stickers = Object.FindObjectOfType<Challenge_VIS_NAT_Stickers_Histories_1>();
             Host.Run(30);
-            Object.FindObjectsOfType<UITemplateDrawOption_Stickers>().First().Touch();
+            Object.FindObjectsOfType<UITemplateDrawOption_Stickers>().First().GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(30);
             // A sticker put on closes the stickers' panel: it is opened again for the next.
             for (int i = 0; i < 6; i++)

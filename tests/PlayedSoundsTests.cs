@@ -105,7 +105,7 @@ public class PlayedSoundsTests
             var option = Object.FindObjectsOfType<UIStorieOptionFSC>().FirstOrDefault(o => o.info.correct == wrong);
             if (option == null) return;
             wrong = true;
-            option.Touch();
+            option.GetComponent<UnityEngine.UI.Button>().Tap();
         });
     }
 
