@@ -290,6 +290,9 @@ public static partial class Scenes
             Set(part, "inputPosition", Enum.ToObject(Project.GetType("INPUT_CODE_POS"), i));
             Set(part, "uICodeActivation", code);
             Set(code, "part" + (i + 1), part);
+            // Each part checks itself as it changes.
+            var change = (UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), part, "ChangeValueInputField");
+            field.onValueChanged.AddListener(_ => change());
             Serialized(part, depth + 1);
         }
     }

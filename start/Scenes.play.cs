@@ -46,6 +46,9 @@ public static partial class Scenes
             // The invitation window checks its name field as it changes.
             var invitation = views.uIWindowsInvitation;
             invitation.inputName.onValueChanged.AddListener(_ => invitation.ReviewName(invitation.inputName.gameObject));
+            // So does the play-time window its time field.
+            var timer = views.uIWindowsTimerToPlay;
+            timer.inputFieldTime.onValueChanged.AddListener(_ => timer.ReviewTime(timer.inputFieldTime.gameObject));
             // Its start and send buttons.
             (invitation.rectButton.GetComponent<Button>() ?? invitation.rectButton.gameObject.AddComponent<Button>()).onClick.AddListener(invitation.TouchStartButton);
             (invitation.rectButtonSent.GetComponent<Button>() ?? invitation.rectButtonSent.gameObject.AddComponent<Button>()).onClick.AddListener(invitation.TouchSentButton);

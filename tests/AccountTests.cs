@@ -189,10 +189,7 @@ public class AccountTests
         // Step 4: a product code, which the server refuses.
         var code = screen.uICodeActivation;
         foreach (var (part, text) in new[] { (code.part1, "CXA"), (code.part2, "123"), (code.part3, "456") })
-        {
-            part.inputField.text = text;
-            part.ChangeValueInputField();
-        }
+            part.inputField.Type(text);
         screen.buttonContinue.GetComponent<Button>().Tap();
         Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_error_code_invalid"));
 
@@ -335,10 +332,7 @@ public class AccountTests
 
         var code = window.uICodeActivation;
         foreach (var (part, text) in new[] { (code.part1, "TLN"), (code.part2, "123"), (code.part3, "456") })
-        {
-            part.inputField.text = text;
-            part.ChangeValueInputField();
-        }
+            part.inputField.Type(text);
         window.button.GetComponent<Button>().Tap();
         Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_error_code_invalid"));
         Assert.Equal(sent + 1, Sent("PUT /parents/activate"));

@@ -195,8 +195,7 @@ public class ProgressSettingsTests
         ParentDevice.OpenMenu();
         UnityEngine.Object.FindObjectsOfType<UIItemAccountExtendedDouble>().First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).transform.Find("ButtonLeft").GetComponent<UnityEngine.UI.Button>().Tap();
         var setTime = UIViewsController.instance.uIWindowsTimerToPlay;
-        setTime.inputFieldTime.text = "11";
-        setTime.ReviewTime(setTime.inputFieldTime.gameObject);
+        setTime.inputFieldTime.Type("11");
         setTime.canvasGroup.transform.Find("ButtonSave").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(11 * 60, PlayerPrefs.GetInt("SCREEN_TIME_LIMIT"));
 
@@ -654,10 +653,7 @@ public class ProgressSettingsTests
         Assert.True(window.gameObject.activeInHierarchy);
         var code = window.uICodeActivation;
         foreach (var (part, text) in new[] { (code.part1, "CXA"), (code.part2, "123"), (code.part3, "456") })
-        {
-            part.inputField.text = text;
-            part.ChangeValueInputField();
-        }
+            part.inputField.Type(text);
         window.button.GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(DataController.instance.GetTextUI("ui_calbenix_not_code"), UIViewsController.instance.textbarMsg.text);
         Assert.False(account.modeCalbenixEnabled);
