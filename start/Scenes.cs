@@ -151,6 +151,7 @@ public static partial class Scenes
         foreach (var c in building.ToArray()) Serialized(c, 0);
         Play(scene, roots);
         Parts(scene, roots);
+        Wire();
         foreach (var root in roots) root.SetActive(true);
         building.Clear();
     }
@@ -289,6 +290,9 @@ public static partial class Scenes
             Set(part, "inputPosition", Enum.ToObject(Project.GetType("INPUT_CODE_POS"), i));
             Set(part, "uICodeActivation", code);
             Set(code, "part" + (i + 1), part);
+            // Each part checks itself as it changes.
+            var change = (UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), part, "ChangeValueInputField");
+            field.onValueChanged.AddListener(_ => change());
             Serialized(part, depth + 1);
         }
     }
