@@ -193,6 +193,7 @@ public static partial class Scenes
         ("OnboardingLoginSignUp", "contConfirmationEmail/rectButtonConfirmationEmail", "TouchResendEmailConfirmation"),
         ("OnboardingLoginSignUp", "contConfirmationEmail/rectButtonContinueEmail", "TouchContinueEmailConfirmation"),
         ("OnboardingLoginSignUp", "contInputFieldsLogin/contTextForgetPassword", "TouchRecoverPassword"),
+        ("OnboardingLoginSignUp", "buttonLogin", "ReviewUsersToLogin"),
         ("UIRoleOption", "", "TouchRole"),
         ("UIItemAccountNormal", "", "TouchButton"),
         ("UIItemAccountExtended", "", "TouchButton"),

@@ -58,7 +58,7 @@ public class AccountTests
         Host.Run(2);
         Type(screen.inputFieldLoginEmail, email, screen.ReviewEmailSelected);
         Type(screen.inputFieldLoginPassword, password, screen.ReviewPassword);
-        screen.ReviewUsersToLogin();
+        screen.buttonLogin.GetComponent<Button>().Tap();
     }
 
     /// <summary>Runs frames for a while (replies come on other threads), for what should not happen.</summary>
@@ -147,7 +147,7 @@ public class AccountTests
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
 
         Type(screen.inputFieldLoginPassword, Password, screen.ReviewPassword);
-        screen.ReviewUsersToLogin();
+        screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
 
         Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
@@ -402,7 +402,7 @@ public class AccountTests
 
         // An account the server gives as expired (never licensed) is refused the same way, once its user has come in.
         Type(screen.inputFieldLoginEmail, never, screen.ReviewEmailSelected);
-        screen.ReviewUsersToLogin();
+        screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => DataController.instance.user.email == never && message.text == DataController.instance.GetTextUI("msg_expires_license"));
         Wait(0.3);
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
@@ -444,7 +444,7 @@ public class AccountTests
 
         // Its unique account takes the levels, courses and students, then Main.
         Type(screen.inputFieldLoginEmail, unique, screen.ReviewEmailSelected);
-        screen.ReviewUsersToLogin();
+        screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         Assert.Equal("SCHOOL", PlayerPrefs.GetString("USER_TYPE"));
         Assert.Equal(1, PlayerPrefs.GetInt("LOGED_USER"));
