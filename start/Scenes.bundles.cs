@@ -168,15 +168,15 @@ public static partial class Scenes
         ["challenges/vis_kin_master_pieces_calbenix_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The syllables-in-space gun (Planets and Syllable2D below build its planets and syllable text).
         ["challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun; buttonLeft: BoxCollider; buttonRight: BoxCollider",
-        ["challenges/lin_vis_found_words_qui_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_found_words_qui_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun; buttonLeft: BoxCollider; buttonRight: BoxCollider",
         // The capture challenges' gun, and their word bubble (drawn; the pictures and letters it shows, its text; the qui-que words'
         // bubble too).
-        ["challenges/lin_vis_capture_final_syllable_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
-        ["challenges/lin_vis_capture_final_syllable_2/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
-        ["challenges/lin_vis_consonantal_groups_find_fr_fl/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
-        ["challenges/lin_vis_consonantal_groups_read_gr/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
-        ["challenges/lin_vis_identify_words_start_capital_letter_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
-        ["challenges/lin_vis_space_letters_handwritten_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun",
+        ["challenges/lin_vis_capture_final_syllable_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun; buttonLeft: BoxCollider; buttonRight: BoxCollider",
+        ["challenges/lin_vis_capture_final_syllable_2/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun; buttonLeft: BoxCollider; buttonRight: BoxCollider",
+        ["challenges/lin_vis_consonantal_groups_find_fr_fl/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun; buttonLeft: BoxCollider; buttonRight: BoxCollider",
+        ["challenges/lin_vis_consonantal_groups_read_gr/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun; buttonLeft: BoxCollider; buttonRight: BoxCollider",
+        ["challenges/lin_vis_identify_words_start_capital_letter_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun; buttonLeft: BoxCollider; buttonRight: BoxCollider",
+        ["challenges/lin_vis_space_letters_handwritten_1/prefabs/guncontainer.prefab"] = ": LIN_VIS_Capture_Final_Syllable_1.Gun; buttonLeft: BoxCollider; buttonRight: BoxCollider",
         ["challenges/lin_vis_capture_final_syllable_1/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
         ["challenges/lin_vis_capture_final_syllable_2/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble",
         ["challenges/lin_vis_consonantal_groups_find_fr_fl/prefabs/wordbubble.prefab"] = ": MeshRenderer LIN_VIS_Capture_Final_Syllable_1.ObjectBubble; Sprite: MeshRenderer",
@@ -559,9 +559,9 @@ public static partial class Scenes
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
         // The body parts' dragged word meets the body's slots, which lie on a layer of their own, with its ray.
         if (prefab.GetComponent<LIN_VIS_Body_Parts_BodyPieceDrag>() is LIN_VIS_Body_Parts_BodyPieceDrag bodyWord) bodyWord.layerMask = 1 << LayerMask.NameToLayer("BodyPart");
-        // The syllables-in-space gun's two buttons, each touched on its collider, at its lower left and right (it stands 0.017
-        // ahead of the camera), where the camera shows them.
-        if (key == "challenges/lin_vis_integration_syllables_space_1/prefabs/guncontainer.prefab" && prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>() is var gun)
+        // The syllables-in-space and capture challenges' gun's two buttons, each touched on its collider, at its lower left and
+        // right (it stands 0.017 ahead of the camera), where the camera shows them.
+        if (key.EndsWith("/prefabs/guncontainer.prefab") && prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>() is var gun)
             foreach (var (button, x) in new[] { (gun.buttonLeft, -0.006f), (gun.buttonRight, 0.006f) })
             {
                 button.transform.localPosition = new Vector3(x, -0.005f, 0);
@@ -589,6 +589,13 @@ public static partial class Scenes
         if (key == "challenges/mat_vis_1_rings/prefabs/enviroment.prefab")
             for (int place = 0; place < 9; place++)
                 prefab.transform.Find($"Zones/Zone{place / 3}/Part{place % 3}").position = Quaternion.Euler(0, 5 * place - 20, 0) * new Vector3(0, 0, 4);
+        // The boy's face parts apart on his face (each a 0.1 box, the hair 0.5 wide, LVFP_FacePart.cs:12-24), its middle 10.5 up
+        // (places the repository does not name): the face parts challenge raises him to -2.1, scaled 0.2
+        // (Challenge_LIN_VIS_Face_Parts_1.cs:215), so his face is at its camera's height.
+        if (key == "objects/body_boy")
+            foreach (var (part, x, y) in new[] { ("hair", 0f, 0.45f), ("forehead", 0f, 0.3f), ("eyebrow", -0.12f, 0.18f), ("eyelash", 0.12f, 0.18f), ("eye", -0.12f, 0.06f),
+                ("ear", 0.3f, 0.06f), ("cheek", -0.18f, -0.06f), ("nose", 0f, -0.06f), ("mouth", 0f, -0.18f), ("chin", 0f, -0.3f) })
+                prefab.transform.Find("face_parts/" + part).localPosition = new Vector3(x, 10.5f + y, 0);
         // The room's objects are drawn models, each a unit box standing on its base (the room scales them and LIN_VIS_RoomObject
         // puts its touch box around the drawing).
         if (new[] { "airplane", "ball", "clock", "elephant", "unicorn", "lamp" }.Any(model => key == "objects/" + model))

@@ -269,12 +269,14 @@ public static partial class Scenes
                 relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 relation.rightAudio.clip = new AudioClip { name = "card_success" };
             }
-            // The capture challenges' sounds of a right and of a wrong shot (blank clips); their camera turns with the device.
+            // The capture challenges' sounds of a right and of a wrong shot (blank clips); their camera turns with the device and
+            // shows the gun just ahead of it.
             if (challenge is LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1 capture)
             {
                 capture.rightAudio.clip = new AudioClip { name = "card_success" };
                 capture.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 capture.cam.gameObject.AddComponent<CameraGyroscope>();
+                capture.cam.nearClipPlane = 0.01f;
             }
             // The rings' companion aims at the towers' layer.
             if (challenge is Challenge_MAT_VIS_1_Rings ringsChallenge) ringsChallenge.towerLayer = 1 << LayerMask.NameToLayer("Tower");
@@ -881,6 +883,14 @@ public static partial class Scenes
                 var foods = feed.containerFoods.gameObject.AddComponent<LayoutGroup3D>();
                 (foods.ElementDimensions, foods.Spacing) = (Vector3.one * 0.1f, 0.1f);
             }
+            // The cognates' boxes in a row, a unit box each, half a unit apart, ahead of the 3D camera and below it; the face parts'
+            // boy ahead of it, behind the indicator's depth (1, Challenge_LIN_VIS_Face_Parts_1.cs:161): where the repository does not say.
+            if (challenge is Challenge_LIN_VIS_Apply_Cognates_1 cognates)
+            {
+                cognates.containerBoxes.gameObject.AddComponent<LayoutGroup3D>().Spacing = 0.5f;
+                cognates.containerBoxes.position = challenge.camera3D.transform.position + new Vector3(0, -1, 6);
+            }
+            if (challenge is Challenge_LIN_VIS_Face_Parts_1 faceParts) faceParts.bodyContainer.position = challenge.camera3D.transform.position + new Vector3(0, 0, 1.2f);
             // The colour mixer's minigame shapes move about the origin, within a canvas's width and height over 100
             // (VIS_MAT_MovingObj.cs:34-35): its 3D camera stands back (where the repository does not say) so a full-screen
             // canvas's area shows whole.

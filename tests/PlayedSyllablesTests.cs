@@ -147,7 +147,7 @@ public class PlayedSyllablesTests
                 {
                     wrong = true;
                     aimed = null;
-                    gun.buttonLeft.SendMessage("OnMouseDown");
+                    Press(capture.cam, gun.buttonLeft.transform.position);
                     return;
                 }
                 // The device's attitude that turns the camera (CameraGyroscope) to look just beside the bubble.
@@ -446,11 +446,15 @@ public class PlayedSyllablesTests
             {
                 var kitchen = Challenge_LIN_MAT_Syllable_Kitchen_1.instance;
                 if (kitchen == null) return false;
-                Input.gyro.attitude = kitchen.arrow.gameObject.activeInHierarchy ? Facing(kitchen.companion.transform.position - kitchen.camera3D.transform.position) : Quaternion.identity;
                 var food = Object.FindObjectsOfType<KitchenFoodDrag>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
-                if (kitchen.blockInteraction || food == null) return false;
-                food.SendMessage("OnMouseDown");
-                food.SendMessage("OnMouseDown");
+                Input.gyro.attitude = Facing((kitchen.arrow.gameObject.activeInHierarchy || food == null ? kitchen.companion : food.gameObject).transform.position
+                    - kitchen.camera3D.transform.position);
+                if (kitchen.blockInteraction || food == null || kitchen.arrow.gameObject.activeInHierarchy) return false;
+                // The device turned to the food, then the food tapped where the camera shows it, twice.
+                Host.Frame();
+                var camera = kitchen.camera3D.GetComponent<Camera>();
+                Press(camera, food.transform.position);
+                Press(camera, food.transform.position);
                 return true;
             }, 10));
         }

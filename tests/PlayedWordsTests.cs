@@ -34,8 +34,8 @@ public class PlayedWordsTests
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Apply_Cognates_1>();
             var box = Object.FindObjectsOfType<LVAC_Box>().FirstOrDefault(b => challenge.IsCorrect(b.id) == right);
             if (challenge.blockInteraction || box == null) return false;
-            box.OnMouseDown();
-            box.OnMouseDown();
+            Press(challenge.camera3D.GetComponent<Camera>(), box.transform.position);
+            Press(challenge.camera3D.GetComponent<Camera>(), box.transform.position);
             return true;
         }, 1));
         ToTheEnd("LIN_VIS_Dobble_1", Child(right =>
@@ -52,7 +52,7 @@ public class PlayedWordsTests
             string word = Get<string>(challenge, "currentWord");
             var part = Object.FindObjectsOfType<LVFP_FacePart>().FirstOrDefault(p => (p.name == word) == right);
             if (word == null || Get<Transform>(challenge, "touchedFacePart") != null || part == null) return false;
-            part.SendMessage("OnMouseDown");
+            Press(challenge.camera3D.GetComponent<Camera>(), part.transform.position);
             return true;
         }));
         ToTheEnd("LIN_VIS_Body_Parts_1", Child(right =>
