@@ -596,6 +596,10 @@ public static partial class Scenes
             foreach (var (part, x, y) in new[] { ("hair", 0f, 0.45f), ("forehead", 0f, 0.3f), ("eyebrow", -0.12f, 0.18f), ("eyelash", 0.12f, 0.18f), ("eye", -0.12f, 0.06f),
                 ("ear", 0.3f, 0.06f), ("cheek", -0.18f, -0.06f), ("nose", 0f, -0.06f), ("mouth", 0f, -0.18f), ("chin", 0f, -0.3f) })
                 prefab.transform.Find("face_parts/" + part).localPosition = new Vector3(x, 10.5f + y, 0);
+        // The monster of letters' collider, which a dropped cookie's ray meets, is around its body over its feet (its pivot, which
+        // the challenge puts below the screen, Challenge_LIN_VIS_1_Monster_Letters.cs:1693), below the cookies' space.
+        if (key == "challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_monster_01.prefab" && prefab.GetComponent<BoxCollider2D>() is var body)
+            (body.offset, body.size) = (new Vector2(0, 1.2f), Vector2.one * 1.2f);
         // The room's objects are drawn models, each a unit box standing on its base (the room scales them and LIN_VIS_RoomObject
         // puts its touch box around the drawing).
         if (new[] { "airplane", "ball", "clock", "elephant", "unicorn", "lamp" }.Any(model => key == "objects/" + model))

@@ -259,6 +259,10 @@ public static partial class Scenes
                 // orthographic sizes): the cookies' space spans the width it sees.
                 monster.cam.tag = "MainCamera";
                 monster.cam.orthographic = true;
+                // It stands before the cookies (where the repository does not say), and its orthographic sizes are its own.
+                monster.cam.transform.position = new Vector3(0, 0, -10);
+                UnityEngine.Object.DestroyImmediate(monster.orthographicSizes.cam.gameObject);
+                monster.orthographicSizes.cam = monster.cam;
                 // A letter card shows the three stars earned with its letter.
                 var letterCard = monster.cardModel.GetComponent<MenuCardItem>();
                 letterCard.stars = Enumerable.Range(0, 3).Select(i => Child(letterCard.gameObject, "Star" + i).AddComponent<Image>()).ToArray();
@@ -895,6 +899,18 @@ public static partial class Scenes
             // (VIS_MAT_MovingObj.cs:34-35): its 3D camera stands back (where the repository does not say) so a full-screen
             // canvas's area shows whole.
             if (challenge is Challenge_VIS_MAT_Color_Mixer) challenge.camera3D.transform.position = new Vector3(0, 0, -20);
+            // The adoption walks its 3D camera (which it puts at the start spot, Challenge_VIS_NAT_Home_Adopt_1.cs:302-305) with the
+            // joystick; the lost pets' spots stand around the start spot, 10 away, 60 degrees apart (places the repository does not name).
+            if (challenge is Challenge_VIS_NAT_Home_Adopt_1 adoption)
+            {
+                challenge.camera3D.AddComponent<CharacterController>();
+                var walker = challenge.camera3D.AddComponent<VIS_NAT_Home_Adopt_Camera>();
+                walker.joystick = adoption.cameraPet.joystick;
+                UnityEngine.Object.DestroyImmediate(adoption.cameraPet.gameObject);
+                adoption.cameraPet = walker;
+                for (int spot = 0; spot < adoption.petLocations.childCount; spot++)
+                    adoption.petLocations.GetChild(spot).position = Quaternion.Euler(0, 60 * spot, 0) * new Vector3(0, 0, 10);
+            }
             // The bath's 3D camera stands back from its pet (in its container at the origin) as the feeding's does.
             if (challenge is Challenge_INTER_NAT_Home_Shower_1) challenge.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
             // The vet's part names are dragged: let go, each is judged where it lies.

@@ -49,10 +49,7 @@ public class PlayedMonsterLettersTests
             var cookie = cookies.FirstOrDefault(c => (c.id.ToUpper()[0] != letter) == wrong);
             if (cookie == null) continue;
             // The cookie taken, dragged over the monster and let go there.
-            cookie.SendMessage("OnMouseDown");
-            Input.SetMousePosition(monster.cam.WorldToScreenPoint(monster.monsterOfCookies.transform.position));
-            cookie.SendMessage("OnMouseDrag");
-            cookie.SendMessage("OnMouseUp");
+            Press(monster.cam, cookie.transform.position, monster.monsterOfCookies.GetComponent<Collider2D>().bounds.center);
             if (wrong) wrongDrops++;
             else
             {

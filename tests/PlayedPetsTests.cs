@@ -381,7 +381,7 @@ public class PlayedPetsTests
             if (Vector3.Distance(pet.transform.position, camera.position) < 5)
             {
                 joystick.OnPointerUp(null);
-                pet.OnMouseDown();
+                Press(adopt.camera3D.GetComponent<Camera>(), pet.transform.position);
                 return;
             }
             var to = pet.transform.position - camera.position;

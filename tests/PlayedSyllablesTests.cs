@@ -432,9 +432,10 @@ public class PlayedSyllablesTests
     }
 
     // The syllable kitchen, in Spanish (a level takes two foods of the asked syllable count, which only the Spanish names
-    // always give): a food whose name has other syllables than asked tapped (heard) and tapped again (chosen) first, then
-    // the right foods; while a food waits on the plate (the arrow shows), the child turns the device to the companion behind
-    // it, whom the camera's forward ray meets, and the food goes to the bowl.
+    // always give): the device turned to a food whose name has other syllables than asked, the food tapped where the camera
+    // shows it (heard) and tapped again (chosen) first, then the right foods; while a food waits on the plate (the arrow
+    // shows), the child turns the device to the companion behind it, whom the camera's forward ray meets, and the food goes
+    // to the bowl.
     [Fact]
     public void TheSyllableKitchenPlaysToItsEnd()
     {
