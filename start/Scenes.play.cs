@@ -262,6 +262,10 @@ public static partial class Scenes
                 // orthographic sizes): the cookies' space spans the width it sees.
                 monster.cam.tag = "MainCamera";
                 monster.cam.orthographic = true;
+                // It stands before the cookies (where the repository does not say), and its orthographic sizes are its own.
+                monster.cam.transform.position = new Vector3(0, 0, -10);
+                UnityEngine.Object.DestroyImmediate(monster.orthographicSizes.cam.gameObject);
+                monster.orthographicSizes.cam = monster.cam;
                 // A letter card shows the three stars earned with its letter.
                 var letterCard = monster.cardModel.GetComponent<MenuCardItem>();
                 letterCard.stars = Enumerable.Range(0, 3).Select(i => Child(letterCard.gameObject, "Star" + i).AddComponent<Image>()).ToArray();
@@ -272,12 +276,14 @@ public static partial class Scenes
                 relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 relation.rightAudio.clip = new AudioClip { name = "card_success" };
             }
-            // The capture challenges' sounds of a right and of a wrong shot (blank clips); their camera turns with the device.
+            // The capture challenges' sounds of a right and of a wrong shot (blank clips); their camera turns with the device and
+            // shows the gun just ahead of it.
             if (challenge is LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1 capture)
             {
                 capture.rightAudio.clip = new AudioClip { name = "card_success" };
                 capture.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 capture.cam.gameObject.AddComponent<CameraGyroscope>();
+                capture.cam.nearClipPlane = 0.01f;
             }
             // The rings' companion aims at the towers' layer.
             if (challenge is Challenge_MAT_VIS_1_Rings ringsChallenge) ringsChallenge.towerLayer = 1 << LayerMask.NameToLayer("Tower");
@@ -884,10 +890,30 @@ public static partial class Scenes
                 var foods = feed.containerFoods.gameObject.AddComponent<LayoutGroup3D>();
                 (foods.ElementDimensions, foods.Spacing) = (Vector3.one * 0.1f, 0.1f);
             }
+            // The cognates' boxes in a row, a unit box each, half a unit apart, ahead of the 3D camera and below it; the face parts'
+            // boy ahead of it, behind the indicator's depth (1, Challenge_LIN_VIS_Face_Parts_1.cs:161): where the repository does not say.
+            if (challenge is Challenge_LIN_VIS_Apply_Cognates_1 cognates)
+            {
+                cognates.containerBoxes.gameObject.AddComponent<LayoutGroup3D>().Spacing = 0.5f;
+                cognates.containerBoxes.position = challenge.camera3D.transform.position + new Vector3(0, -1, 6);
+            }
+            if (challenge is Challenge_LIN_VIS_Face_Parts_1 faceParts) faceParts.bodyContainer.position = challenge.camera3D.transform.position + new Vector3(0, 0, 1.2f);
             // The colour mixer's minigame shapes move about the origin, within a canvas's width and height over 100
             // (VIS_MAT_MovingObj.cs:34-35): its 3D camera stands back (where the repository does not say) so a full-screen
             // canvas's area shows whole.
             if (challenge is Challenge_VIS_MAT_Color_Mixer) challenge.camera3D.transform.position = new Vector3(0, 0, -20);
+            // The adoption walks its 3D camera (which it puts at the start spot, Challenge_VIS_NAT_Home_Adopt_1.cs:302-305) with the
+            // joystick; the lost pets' spots stand around the start spot, 10 away, 60 degrees apart (places the repository does not name).
+            if (challenge is Challenge_VIS_NAT_Home_Adopt_1 adoption)
+            {
+                challenge.camera3D.AddComponent<CharacterController>();
+                var walker = challenge.camera3D.AddComponent<VIS_NAT_Home_Adopt_Camera>();
+                walker.joystick = adoption.cameraPet.joystick;
+                UnityEngine.Object.DestroyImmediate(adoption.cameraPet.gameObject);
+                adoption.cameraPet = walker;
+                for (int spot = 0; spot < adoption.petLocations.childCount; spot++)
+                    adoption.petLocations.GetChild(spot).position = Quaternion.Euler(0, 60 * spot, 0) * new Vector3(0, 0, 10);
+            }
             // The bath's 3D camera stands back from its pet (in its container at the origin) as the feeding's does.
             if (challenge is Challenge_INTER_NAT_Home_Shower_1) challenge.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
             // The vet's part names are dragged: let go, each is judged where it lies.
