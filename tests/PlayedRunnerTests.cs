@@ -1,6 +1,6 @@
 // The pets' runner (the dog's by day, the cat's by night) played from its Calbenix pets' card as a child plays it: a swipe
 // up and swipes to a side (the methods the player's swipe handler calls) to run into a coin's lane, the coin collected, then
-// an obstacle met. The stand-in raises no triggers and its rays hit nothing: the test calls the player's OnTriggerEnter with
+// an obstacle met. The stand-in raises no triggers: the test calls the player's OnTriggerEnter with
 // the collider the engine's trigger gives, and hands on the road that the player's ray down meets, as its LateUpdate does
 // (KIN_VIS_Runner_Player.cs:220-223), so the road goes on. A crash ends the run by the code's own rule: the game is over and
 // the "play again" panel comes in. The code never finishes the challenge (nothing starts EndGame,

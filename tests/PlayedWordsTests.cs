@@ -1,6 +1,7 @@
 // The LIN word and grammar challenges played from their catalogue cards to their end as a child plays them: one wrong answer
-// first, then right ones. Where a touch reaches the code through a physics hit, a trigger or a mouse event (which the
-// stand-in does not raise), the test calls the handler with what the engine would give.
+// first, then right ones. A press goes through the pointer, whose ray the stand-in's mouse
+// messages follow; where a touch reaches the code through a trigger or a collision (which the stand-in does not raise), the
+// test calls the handler with what the engine would give, only where the two colliders meet.
 using System;
 using System.Linq;
 using UnityEngine;
