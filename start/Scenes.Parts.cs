@@ -73,6 +73,10 @@ public static partial class Scenes
         // The sight-words switch is a button of the camera screen.
         var sightWords = Add(Child(ui.gameObject, "ButtonSightWords"), "SightWordSwitcher");
         sightWords?.gameObject.AddComponent<Image>();
+        // The camera screen's catalogue button opens the activity catalogue; the catalogue's activities tab is a button too.
+        var catalogue = ((UIController)ui).uIWindowsAccessActivities;
+        Tappable((GameObject)Get(ui, "buttonAccessActivitiesView")).onClick.AddListener(() => catalogue.ShowWindowsAccessActivities());
+        Tappable(catalogue.headerActivities).onClick.AddListener(catalogue.ShowContentActivities);
         // The AR mode switch's icon is a button.
         if (Get(Get(ui, "swichModeAR") as Component, "buttonIcon") is Image modeIcon && modeIcon.GetComponent<Button>() == null) modeIcon.gameObject.AddComponent<Button>();
         // The parental gate's grid, three rows of three: each option is an animated card holding one product.
@@ -249,6 +253,13 @@ public static partial class Scenes
             info.GetField("idDesc").SetValue(row, type.StartsWith("ITEM_EXTEND") ? key + "_desc" : "");
             list.Add(row);
         }
+    }
+
+    /// <summary>An object of the scene made a button, over its own image.</summary>
+    static Button Tappable(GameObject go)
+    {
+        if (go.GetComponent<Image>() == null) go.AddComponent<Image>();
+        return go.AddComponent<Button>();
     }
 
     static void Hidden(CanvasGroup group)

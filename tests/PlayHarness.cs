@@ -149,9 +149,12 @@ public static class Play
             WelveLorInfo.instance.HubAccessActivities.OpenActivity(Activity(slug), true);
             return;
         }
-        var windows = UnityEngine.Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
-        windows.ShowWindowsAccessActivities();
-        windows.ShowContentActivities();
+        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        var windows = ui.uIWindowsAccessActivities;
+        ui.buttonAccessActivitiesView.GetComponent<UnityEngine.UI.Button>().Tap();
+        var tab = windows.headerActivities.GetComponent<UnityEngine.UI.Button>();
+        Run.Until(() => Reach.Takes(tab));
+        tab.Tap();
         Host.Frame();
         var card = Cards(windows.contentScrollActivities).Single(c => c.info.slugActivity == slug).GetComponentInChildren<UnityEngine.UI.Button>();
         Run.Until(() => Reach.Takes(card));
