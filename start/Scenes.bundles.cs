@@ -116,11 +116,13 @@ public static partial class Scenes
         ["Prefabs/CX/lin_vis_medial_consonant_exp_1"] = "Part0: LIN_VIS_Medial_Consonant_Exp_1 SyllableController; Part0/companionObj: CompanionEyes",
         ["Prefabs/Experiences/Mirror/Mirror"] = "Part0",
         // Prefabs that experiences load from Resources with no type (Resources gives only a prefab that is there): the clouds
-        // and the sun of the TLN1, TLN2 and BN3 covers, the pig's and cow's aquarium, the fair stand's new wall.
+        // and the sun of the TLN1, TLN2 and BN3 covers, the pig's and cow's aquarium, the fair stand's new wall; the green check
+        // that a counted animal (the animals' count) or object (a cube's number face) shows.
         ["Prefabs/CX/Elements/cover_tln1_clouds"] = "",
         ["Prefabs/CX/Elements/context_sun"] = "",
         ["Prefabs/Cube 2/water_cube_hippopotamus"] = "",
         ["_new_wall_fil/new_plane"] = "",
+        ["Prefabs/Challenges/C4/circular_green_check"] = "",
         // The QUADAVIK cover's and the fair stand's characters and props, and the handwriting books' guides.
         ["objects/star"] = "star_container: Animator; star_container/Particles_Rainbow; star_container/Particle_System_Star; star_container/star_eyes; Part1; " +
             ": SoundsHandler CompanionEyes",
