@@ -121,8 +121,7 @@ public class ExtraJobTests
         ui.gridShelf.itemsCalbenix.Single(c => c.slugItem == product).GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UnityEngine.Object.FindObjectOfType<UIController>() != ui);
         Host.Frame();
-        var catalogue = UnityEngine.Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
-        catalogue.ShowWindowsAccessActivities();
+        var catalogue = Play.OpenCatalogue();
         Host.Frame();
         return Play.Cards(catalogue.contentScrollActivities);
     }

@@ -85,7 +85,7 @@ public class HubChallengeTests
             if (inBook == null)
             {
                 var catalogue = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
-                catalogue.ShowWindowsAccessActivities();
+                Play.OpenCatalogue();
                 Host.Frame();
                 Play.Cards(catalogue.contentScrollActivities).Single(c => c.info.slugActivity == slug).GetComponentInChildren<Button>().Tap();
             }

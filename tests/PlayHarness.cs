@@ -61,7 +61,7 @@ public static class Play
     /// an earlier login leaves it; the app starts, synchronizes and opens Main (its camera on, or its permission window up on
     /// a device that has not allowed the camera), in English unless told. Gives the child's id.
     /// </summary>
-    public static string ParentInMain(string language = "EN")
+    public static string ParentInMain(string language = "EN", params string[] calbenixProducts)
     {
         string locale = language.ToLower();
         string email = "parent-" + Guid.NewGuid().ToString("N") + "@mail.example";
@@ -69,6 +69,7 @@ public static class Play
             "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"" + locale + "\",\"locale2\":\"es\"}}}");
         string token = (string)session["jwt"];
         Servers.Server.GrantLicence(email, "pleiq_home", DateTime.Today.AddYears(1));
+        foreach (var product in calbenixProducts) Servers.Server.GrantCalbenixProduct(email, product, DateTime.Today.AddYears(1));
         var child = Run.Call("POST", "children", "{\"child\":{\"name\":\"Tomas\",\"age\":5,\"color\":\"blue\"}}", token);
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "user_info.json"),
             "{\"jwt\":\"" + token + "\",\"email\":\"" + email + "\",\"typeUser\":\"Parent\",\"locale\":\"" + locale + "\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
@@ -80,6 +81,22 @@ public static class Play
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" &&
                         (DataController.vuforiaHasInitialized || UIViewsController.instance.uIWindowsPermission.canvasGroup.alpha == 1f));
         return (string)child["id"];
+    }
+
+    /// <summary>
+    /// A parent (ParentInMain) whose account also owns those Calbenix products (the test's own grant, as the licence's) turns
+    /// Calbenix mode on by the parents' menu's Calbenix row: Main opens again in that mode (in Spanish), whose catalogue holds
+    /// the Calbenix products' activities, those of the owned products open. Gives the child's id.
+    /// </summary>
+    public static string CalbenixInMain(params string[] products)
+    {
+        string child = ParentInMain("EN", products);
+        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        ParentDevice.OpenMenu();
+        ui.menuWindows.uIMenuAccountSection.itemModeCalbenix.TouchButton();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UnityEngine.Object.FindObjectOfType<UIController>() is UIController main && main != ui && DataController.vuforiaHasInitialized);
+        Host.Run(30);
+        return child;
     }
 
     static void Build(string scene)
@@ -137,21 +154,22 @@ public static class Play
     static IEnumerable<string> NotFound() => ChallengeTextsTests.Shown().Where(t => t.Contains("<NF", StringComparison.OrdinalIgnoreCase));
 
     /// <summary>
-    /// The child opens Main's activity catalogue and taps the activity's card in its tab of activities. An activity that the
-    /// catalogue of the app's mode holds no card for (a Calbenix product's, outside Calbenix mode, which the play tests do not
-    /// enter; any, in a book's mode, whose catalogue shows the book's experiences) is opened as its hub's button opens it
-    /// (HubAccessActivities.OpenActivity).
+    /// The child opens Main's activity catalogue by the camera screen's catalogue button and taps the activity's card in its
+    /// tab of activities (in Calbenix mode, CalbenixInMain, the catalogue holds the Calbenix products' activities). Where the
+    /// app's mode has no card for it, the activity is opened as its hub's button opens it (HubAccessActivities.OpenActivity):
+    /// in a book's mode, whose catalogue shows the book's experiences and no tab of activities
+    /// (UIWindowsAccessActivities.ShowWindowsAccessActivities), and a Calbenix product's activity outside Calbenix mode.
     /// </summary>
     public static void OpenCard(string slug)
     {
-        if (!Catalogue().Any(a => a.slugActivity == slug) || DataController.ARDisplay == ARDISPLAY.BOOKS)
+        var info = WelveLorInfo.instance.accessInfo;
+        var held = DataController.appType == APPTYPE.CALBENIX ? info.hubsCalbenix.Concat(info.hubsCalbenixPets).SelectMany(h => h.activities) : Catalogue();
+        if (!held.Any(a => a.slugActivity == slug) || DataController.ARDisplay == ARDISPLAY.BOOKS)
         {
             WelveLorInfo.instance.HubAccessActivities.OpenActivity(Activity(slug), true);
             return;
         }
-        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
-        var windows = ui.uIWindowsAccessActivities;
-        ui.buttonAccessActivitiesView.GetComponent<UnityEngine.UI.Button>().Tap();
+        var windows = OpenCatalogue();
         var tab = windows.headerActivities.GetComponent<UnityEngine.UI.Button>();
         Run.Until(() => Reach.Takes(tab));
         tab.Tap();
@@ -159,6 +177,14 @@ public static class Play
         var card = Cards(windows.contentScrollActivities).Single(c => c.info.slugActivity == slug).GetComponentInChildren<UnityEngine.UI.Button>();
         Run.Until(() => Reach.Takes(card));
         card.Tap();
+    }
+
+    /// <summary>The child opens Main's activity catalogue by the camera screen's catalogue button; gives the catalogue.</summary>
+    public static UIWindowsAccessActivities OpenCatalogue()
+    {
+        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        ui.buttonAccessActivitiesView.GetComponent<UnityEngine.UI.Button>().Tap();
+        return ui.uIWindowsAccessActivities;
     }
 
     /// <summary>

@@ -133,7 +133,7 @@ public class PlayTests
         Play.ParentInMain();
         using var exceptions = new Exceptions();
 
-        Window.ShowWindowsAccessActivities();
+        Play.OpenCatalogue();
 
         Assert.False(Card("LIN_VIS_Face_Parts_1").locked);
         Card("LIN_VIS_Dobble_1").GetComponentInChildren<Button>().Tap();
@@ -151,7 +151,7 @@ public class PlayTests
             Play.TrialInMain(language);
             using var exceptions = new Exceptions();
             var windows = Window;
-            windows.ShowWindowsAccessActivities();
+            Play.OpenCatalogue();
             // The Spanish trial opens on the books tab. A card for each activity (the trial shows them all); the cells that fill
             // the last row are blank.
             windows.ShowContentActivities();
@@ -364,7 +364,7 @@ public class PlayTests
         var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
         string kept = Path.Combine(Application.persistentDataPath, "Resources", "resources_pleiq.json");
 
-        windows.ShowWindowsAccessActivities();
+        Play.OpenCatalogue();
         Run.Until(() => File.Exists(kept));
         windows.ShowContentResources();
         var cards = Object.FindObjectsOfType<UIAccessResourceElement>();

@@ -636,10 +636,10 @@ public class PlayedMathNatureTests
     public void TheStepDrawingGoesThroughItsObjectsSteps()
     {
         Play.FreshDevice("step-drawing");
-        Play.ParentInMain();
+        Play.CalbenixInMain("ABLO1");
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("VIS_MAT_Step_Drawing_1"), true);
+        Play.OpenCard("VIS_MAT_Step_Drawing_1");
         Run.Until(() => Object.FindObjectsOfType<CalbenixStepDrawingItem>().Any(i => i.OnSelect != null), 30);
         var drawing = Object.FindObjectOfType<Challenge_VIS_MAT_Step_Drawing_1>();
         Object.FindObjectsOfType<CalbenixStepDrawingItem>().Single(i => i.OnSelect != null).Touch();
@@ -681,10 +681,11 @@ public class PlayedMathNatureTests
     [Fact]
     public void TheModellingClayGoesThroughAModelsSteps()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "APLA1", System.DateTime.Today.AddYears(1)));
+        Play.FreshDevice("modelling-clay");
+        Play.CalbenixInMain("APLA1");
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("KIN_VIS_Modeling_Clay_1"), true);
+        Play.OpenCard("KIN_VIS_Modeling_Clay_1");
         Run.Until(() => Object.FindObjectOfType<Challenge_KIN_VIS_Modeling_Clay_1>() is { canTouch: true }, 30);
         var clay = Object.FindObjectOfType<Challenge_KIN_VIS_Modeling_Clay_1>();
         Assert.Equal(new[] { "bee", "ladybug", "snail" }, clay.gridOptions.Select(o => o.info.slugObject3D).OrderBy(m => m));

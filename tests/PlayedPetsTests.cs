@@ -18,7 +18,7 @@ public class PlayedPetsTests
     public void TheDogsBySizePlayToTheirEnd()
     {
         Play.FreshDevice("dogs");
-        Play.ParentInMain();
+        Play.CalbenixInMain("ADIV1");
         bool wrong = false;
         Challenge_VIS_KIN_Dog held = null;
         var place = Vector3.zero;
@@ -73,7 +73,7 @@ public class PlayedPetsTests
     public void TheVolumesAndPatternsPlayToTheirEnd()
     {
         Play.FreshDevice("volumes");
-        Play.ParentInMain();
+        Play.CalbenixInMain("APLA1", "ATEM1");
         foreach (var slug in new[] { "VIS_KIN_Identify_Volumes_1", "VIS_KIN_Identify_Patterns_1" })
         {
             bool wrong = false;
@@ -105,7 +105,7 @@ public class PlayedPetsTests
     public void TheColourMixerPlaysToItsEnd()
     {
         Play.FreshDevice("colour-mixer");
-        Play.ParentInMain();
+        Play.CalbenixInMain("ATEM1");
         bool wrong = false;
         int tapped = 0;
         Play.ToTheEnd("VIS_MAT_Color_Mixer_1", () =>
@@ -142,7 +142,7 @@ public class PlayedPetsTests
     public void ThePetsHomeCareAndBathPlayToTheirEnd()
     {
         Play.FreshDevice("home-care");
-        Play.ParentInMain();
+        Play.CalbenixInMain("ADIV1");
         foreach (var slug in new[] { "INTER_VIS_Home_Care_1", "INTER_VIS_Home_Care_2", "INTER_NAT_Home_Shower_1" })
         {
             bool wrong = false;
@@ -226,12 +226,12 @@ public class PlayedPetsTests
     public void TheStickersStoriesMakeACollageAndCloseToMain()
     {
         Play.FreshDevice("stickers");
-        Play.ParentInMain();
+        Play.CalbenixInMain("ABLO1", "ADIV1");
         foreach (var slug in new[] { "VIS_NAT_Stickers_Histories_1", "VIS_NAT_Stickers_Histories_2", "VIS_NAT_Stickers_Histories_3" })
         {
             using var exceptions = new Exceptions();
             int before = Servers.Server.Requests.Count;
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Play.OpenCard(slug);
             Run.Until(() => Object.FindObjectOfType<Challenge_VIS_NAT_Stickers_Histories_1>() != null, 30);
             var stickers = Object.FindObjectOfType<Challenge_VIS_NAT_Stickers_Histories_1>();
             Host.Run(30);
@@ -266,7 +266,7 @@ public class PlayedPetsTests
     public void ThePetsVetPlaysToItsEnd()
     {
         Play.FreshDevice("vet");
-        Play.ParentInMain();
+        Play.CalbenixInMain("ADIV1");
         foreach (var slug in new[] { "VIS_NAT_Pet_Take_Care_1", "VIS_NAT_Pet_Take_Care_2" })
         {
             bool wrong = false;
@@ -301,7 +301,7 @@ public class PlayedPetsTests
     public void ThePetsFeedingPlaysToItsEnd()
     {
         Play.FreshDevice("feed-pet");
-        Play.ParentInMain();
+        Play.CalbenixInMain("ADIV1");
         foreach (var slug in new[] { "VIS_NAT_Feed_Pet_1", "VIS_NAT_Feed_Pet_2" })
         {
             bool wrong = false;
@@ -356,7 +356,7 @@ public class PlayedPetsTests
     public void TheLostPetsAdoptionPlaysToItsEnd()
     {
         Play.FreshDevice("adopt");
-        Play.ParentInMain();
+        Play.CalbenixInMain("ADIV1");
         bool wrong = false;
         Play.ToTheEnd("VIS_NAT_Home_Adopt_1", () =>
         {

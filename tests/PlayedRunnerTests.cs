@@ -18,12 +18,12 @@ public class PlayedRunnerTests
     public void TheRunnersCollectACoinAndCrash()
     {
         Play.FreshDevice("played-runner");
-        Play.ParentInMain();
+        Play.CalbenixInMain("ADIV1");
         foreach (var slug in new[] { "KIN_VIS_Runner_Pets_1", "KIN_VIS_Runner_Pets_2" })
         {
             using var exceptions = new Exceptions();
             int before = Servers.Server.Requests.Count;
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Play.OpenCard(slug);
             Run.Until(() => Challenge_KIN_VIS_Runner_Pets_1.instance != null && Challenge_KIN_VIS_Runner_Pets_1.instance.gameStatus == Challenge_KIN_VIS_Runner_Pets_1.gamestatus.Playing, 30);
             var game = Challenge_KIN_VIS_Runner_Pets_1.instance;
             var player = game.player.GetComponent<KIN_VIS_Runner_Player>();

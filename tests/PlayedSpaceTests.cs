@@ -41,7 +41,7 @@ public class PlayedSpaceTests
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
         var windows = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
-        windows.ShowWindowsAccessActivities();
+        Play.OpenCatalogue();
         Host.Frame();
         Play.Cards(windows.contentScrollBooks).First(c => c.info.slugActivity == "LIN_VIS_2_Space").GetComponentInChildren<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_2_Space" && Object.FindObjectOfType<UIGridGenericCard>() != null, 30);
