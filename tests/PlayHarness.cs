@@ -57,7 +57,7 @@ public static class Play
     }
 
     /// <summary>
-    /// A parent account on the server stand-in (with a running licence the test grants and one child), saved on the device as
+    /// A parent account on the server stand-in (with a running licence and any Calbenix products the test grants, and one child), saved on the device as
     /// an earlier login leaves it; the app starts, synchronizes and opens Main (its camera on, or its permission window up on
     /// a device that has not allowed the camera), in English unless told. Gives the child's id.
     /// </summary>
