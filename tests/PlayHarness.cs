@@ -93,7 +93,7 @@ public static class Play
         string child = ParentInMain("EN", products);
         var ui = UnityEngine.Object.FindObjectOfType<UIController>();
         ParentDevice.OpenMenu();
-        ui.menuWindows.uIMenuAccountSection.itemModeCalbenix.TouchButton();
+        ui.menuWindows.uIMenuAccountSection.itemModeCalbenix.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UnityEngine.Object.FindObjectOfType<UIController>() is UIController main && main != ui && DataController.vuforiaHasInitialized);
         Host.Run(30);
         return child;
