@@ -215,9 +215,22 @@ public static partial class Scenes
         if (Project.GetType(type) == null) return go.GetComponent(TypeOf(type)) ?? go.AddComponent(TypeOf(type));
         var c = Add(go, type);
         Serialized(c, 0);
+        if (c is ChallengeCard) Filled(c);
         // The inspector data a scene or prefab gives that type (Resources/SceneData/<type>), as Play gives a scene's own.
         if (Resources.Load<TextAsset>("SceneData/" + c.GetType().Name) is TextAsset data) JsonUtility.FromJsonOverwrite(data.text, c);
         return c;
+    }
+
+    /// <summary>A piece's own pictures and texts fill it (a card's picture is the card's size).</summary>
+    static void Filled(Component c)
+    {
+        foreach (var f in SerializedFields(c.GetType()))
+            if (f.GetValue(c) is Graphic graphic && graphic.transform.parent == c.transform)
+            {
+                graphic.rectTransform.anchorMin = Vector2.zero;
+                graphic.rectTransform.anchorMax = Vector2.one;
+                graphic.rectTransform.sizeDelta = Vector2.zero;
+            }
     }
 
     /// <summary>Puts a holder of that name between the object and its parent ("^Name" in the parts' tables); gives the holder.</summary>

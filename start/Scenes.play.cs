@@ -314,9 +314,10 @@ public static partial class Scenes
                 challenge.sounds[3].clip = new AudioClip { name = "card_wrong" };
             }
             // The vowels' scratch card tells the challenge of its strokes; its second sound source plays the scratching.
-            if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) scratch.draw.callbackGameObject = scratch.gameObject;
+            // Their word is written above the card; the card is drawn over the letter it hides.
+            if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) { scratch.draw.callbackGameObject = scratch.gameObject; scratch.experienceWord.rectTransform.anchoredPosition = new Vector2(0, 150); scratch.draw.transform.SetAsLastSibling(); }
             // The vowels' rubbing (the VIS one) tells the challenge of its strokes too.
-            if (challenge is Challenge_LIN_VIS_Vocal_Initial_1 rubbing) rubbing.draw.callbackGameObject = rubbing.gameObject;
+            if (challenge is Challenge_LIN_VIS_Vocal_Initial_1 rubbing) { rubbing.draw.callbackGameObject = rubbing.gameObject; rubbing.experienceWord.rectTransform.anchoredPosition = new Vector2(0, 150); rubbing.draw.transform.SetAsLastSibling(); }
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy)
             {
                 // The energy challenge's badge template is a text.
@@ -693,6 +694,16 @@ public static partial class Scenes
                 consonant.card1 = (ChallengeCard2)Carry(Child(consonant.card0.transform.parent.gameObject, "card1"), "ChallengeCard2");
                 consonant.card1.gameObject.AddComponent<Animator>();
                 consonant.card1.gameObject.AddComponent<AudioSource>();
+                ((RectTransform)consonant.card0.transform).anchoredPosition = new Vector2(-60, 0);
+                ((RectTransform)consonant.card1.transform).anchoredPosition = new Vector2(60, 0);
+            }
+            // The lost pets' joystick is its rect's (the knob its handle, its picture taking the touch), low on the left, clear of the map.
+            if (challenge is Challenge_VIS_NAT_Home_Adopt_1 adopt)
+            {
+                adopt.cameraPet.joystick = adopt.joyRect.gameObject.AddComponent<Joystick>();
+                adopt.cameraPet.joystick.handle = (RectTransform)adopt.joyRect.GetChild(0);
+                adopt.joyRect.gameObject.AddComponent<Image>();
+                adopt.joyRect.anchoredPosition = new Vector2(-400, -300);
             }
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
             {
@@ -1021,6 +1032,14 @@ public static partial class Scenes
                 build.lettersColor = Color.black;
                 build.rightAudio.clip = new AudioClip { name = "card_success" };
                 build.wrongAudio.clip = new AudioClip { name = "card_wrong" };
+                // The dragged syllable follows the finger and lets the slots under it be entered.
+                build.draggedSyllable.GetComponent<Text>().raycastTarget = false;
+                // Its syllables in a row below, its slots in a row above.
+                foreach (var (row, y) in new[] { (build.sourceSyllablesContainer, -150), (build.destSyllablesContainer, 150) })
+                {
+                    row.AddComponent<HorizontalLayoutGroup>();
+                    ((RectTransform)row.transform).anchoredPosition = new Vector2(-200, y);
+                }
                 foreach (var (template, events) in new[] { (build.srcSyllablePrefab, new[] { EventTriggerType.PointerDown }),
                                                            (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
                     template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
@@ -1717,10 +1736,11 @@ public static partial class Scenes
 
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
 
-    /// <summary>Answer cards on the challenge's canvas, each animated, with its sound, its word (a text) and, as a scene gives it, its picture and check mark.</summary>
+    /// <summary>Answer cards on the challenge's canvas, side by side, each animated, with its sound, its word (a text) and, as a scene gives it, its picture and check mark.</summary>
     static ChallengeCard[] Cards(GameObject parent, int count) => Enumerable.Range(0, count).Select(i =>
     {
         var card = Child(parent, "Card" + i);
+        ((RectTransform)card.transform).anchoredPosition = new Vector2((i - (count - 1) / 2f) * 120, 0);
         card.AddComponent<Animator>();
         card.AddComponent<AudioSource>();
         Child(card, "Text").AddComponent<Text>();

@@ -339,16 +339,31 @@ public static class Reach
     static bool Overlap(Bounds a, Bounds b, int axes, float within) => Enumerable.Range(0, axes).All(i => a.min[i] <= b.max[i] + within && b.min[i] <= a.max[i] + within);
 
     /// <summary>
+    /// The finger on a control where it shows on screen: the EventSystem's raycast there meets the control (or a child of
+    /// it) first. Returns the pointer's event for the control's handlers.
+    /// </summary>
+    public static UnityEngine.EventSystems.PointerEventData Pointer(Component control)
+    {
+        var camera = control.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
+        var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = RectTransformUtility.WorldToScreenPoint(camera, control.transform.position) };
+        var hits = new List<UnityEngine.EventSystems.RaycastResult>();
+        UnityEngine.EventSystems.EventSystem.current.RaycastAll(pointer, hits);
+        var met = hits.Count > 0 ? hits[0].gameObject.transform : null;
+        while (met != null && met != control.transform) met = met.parent;
+        Assert.True(met != null, control.name + " is not under the pointer" + (hits.Count > 0 ? ": " + Path(hits[0].gameObject.transform) + " is" : ""));
+        return pointer;
+    }
+
+    static string Path(Transform t) => t == null ? "" : Path(t.parent) + "/" + t.name;
+
+    /// <summary>
     /// A UI piece dragged by the pointer: pressed where it shows (the topmost that the pointer's raycast meets there), moved
     /// onto the target and released over it; its DragUI judges the drop by the raycast where the pointer is.
     /// </summary>
     public static void DropOn(DragUI dragged, Transform target)
     {
         var camera = dragged.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
-        var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = RectTransformUtility.WorldToScreenPoint(camera, dragged.transform.position) };
-        var hits = new List<UnityEngine.EventSystems.RaycastResult>();
-        UnityEngine.EventSystems.EventSystem.current.RaycastAll(pointer, hits);
-        Assert.True(hits.Count > 0 && hits[0].gameObject.GetComponentInParent<DragUI>() == dragged, dragged.name + " is not under the pointer");
+        var pointer = Pointer(dragged);
         dragged.OnBeginDrag(pointer);
         pointer.position = RectTransformUtility.WorldToScreenPoint(camera, target.position);
         dragged.OnDrag(pointer);

@@ -29,7 +29,7 @@ public class PlayedCopiesTests
             var slot = slots.FirstOrDefault(s => s.color.a < 0.1f);
             if (slot == null) return;
             var syllable = first ? syllables[1] : syllables.First(s => s.color.a >= 0.1f && s.text == slot.text);
-            syllable.GetComponent<EventTrigger>().OnPointerDown(new PointerEventData(EventSystem.current));
+            syllable.GetComponent<EventTrigger>().OnPointerDown(Reach.Pointer(syllable));
             if (first)
             {
                 Assert.Equal(new[] { false, true, false }, syllables.Select(s => s.color.a < 0.1f));
@@ -37,7 +37,7 @@ public class PlayedCopiesTests
                 slot = slots.Last();
                 first = false;
             }
-            slot.GetComponent<EventTrigger>().OnPointerEnter(new PointerEventData(EventSystem.current));
+            slot.GetComponent<EventTrigger>().OnPointerEnter(Reach.Pointer(slot));
             Input.SetMouseButton(0, true);
             Input.SetMouseButton(0, false);
         });

@@ -426,7 +426,7 @@ public class PlayedGrammarTests
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Vocal_Initial_1>();
             if (challenge == null || challenge.blockInteraction) return;
-            if (stroke == 0) challenge.draw.OnPointerDown(new PointerEventData(null));
+            if (stroke == 0) challenge.draw.OnPointerDown(Reach.Pointer(challenge.draw));
             if (stroke < (shortRubbed ? 100 : 3))
             {
                 // Inside the 64-pixel drawing, clear of its edges.
@@ -434,7 +434,7 @@ public class PlayedGrammarTests
                 stroke++;
                 return;
             }
-            challenge.draw.OnPointerUp(new PointerEventData(null));
+            challenge.draw.OnPointerUp(Reach.Pointer(challenge.draw));
             shortRubbed = true;
             stroke = 0;
         }, posts: false);

@@ -217,7 +217,7 @@ public class PlayedMathNatureTests
             var button = AnswerButton(right: wrong);
             if (button == null) return;
             wrong = true;
-            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(Reach.Pointer(button));
         });
     }
 

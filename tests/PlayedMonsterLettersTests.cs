@@ -37,7 +37,8 @@ public class PlayedMonsterLettersTests
             if (!picked)
             {
                 if (!monster.canClickCard || Get<MenuCardItem[]>(monster, "letterOptions") == null) continue;
-                Object.FindObjectsOfType<ScrollRectSnapItem>().First(c => c.name == "A").OnPointerClick(PointerEvent);
+                var snapped = Object.FindObjectsOfType<ScrollRectSnapItem>().First(c => c.name == "A");
+                snapped.OnPointerClick(Pointer(snapped));
                 picked = true;
                 continue;
             }

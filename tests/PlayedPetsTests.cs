@@ -380,14 +380,17 @@ public class PlayedPetsTests
             if (pet == null) return;
             if (Vector3.Distance(pet.transform.position, camera.position) < 5)
             {
-                joystick.OnPointerUp(null);
+                joystick.OnPointerUp(Pointer(joystick));
                 pet.OnMouseDown();
                 return;
             }
             var to = pet.transform.position - camera.position;
             float angle = ((Mathf.Atan2(to.x, to.z) * Mathf.Rad2Deg - camera.eulerAngles.y) % 360 + 540) % 360 - 180;
             var offset = Mathf.Abs(angle) > 10 ? new Vector2(Mathf.Sign(angle), 0) : new Vector2(0, 1);
-            joystick.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = (Vector2)joystick.transform.position + offset * joystick.maxMovRadius });
+            var pointer = Pointer(joystick);
+            joystick.OnPointerDown(pointer);
+            pointer.position += offset * joystick.maxMovRadius;
+            joystick.OnDrag(pointer);
         }, posts: false, seconds: 120, exit: LeaveCompleted);
     }
 }

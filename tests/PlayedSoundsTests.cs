@@ -129,10 +129,10 @@ public class PlayedSoundsTests
             var arrow = machine.joyButtons[away < 0 ? 0 : 1].GetComponent<EventTrigger>();
             if (held != null && (held != arrow || Mathf.Abs(away) < 0.03f))
             {
-                held.OnPointerUp(Finger(held));
+                held.OnPointerUp(Reach.Pointer(held));
                 held = null;
             }
-            else if (held == null && Mathf.Abs(away) >= 0.03f) (held = arrow).OnPointerDown(Finger(arrow));
+            else if (held == null && Mathf.Abs(away) >= 0.03f) (held = arrow).OnPointerDown(Reach.Pointer(arrow));
             else if (held == null)
             {
                 wrong = true;
@@ -140,16 +140,6 @@ public class PlayedSoundsTests
                 machine.joyButtons[2].GetComponent<Button>().Tap();
             }
         });
-    }
-
-    /// <summary>The finger on a control where it shows: the pointer's raycast meets it first there.</summary>
-    static PointerEventData Finger(Component control)
-    {
-        var pointer = new PointerEventData(EventSystem.current) { position = control.transform.position };
-        var hits = new System.Collections.Generic.List<RaycastResult>();
-        EventSystem.current.RaycastAll(pointer, hits);
-        Assert.True(hits.Count > 0 && hits[0].gameObject == control.gameObject, control.name + " is not under the pointer");
-        return pointer;
     }
 
     // The final consonant: once the word and both cards have been spoken, the other card first, then the card whose name ends
@@ -166,7 +156,7 @@ public class PlayedSoundsTests
             if (consonant == null || (bool)Get(consonant, "runningInstruction") || !consonant.card0.gameObject.activeInHierarchy) return;
             var card = wrong ? consonant.card0 : consonant.card1;
             wrong = true;
-            if (card.interaction) card.OnPointerDown(null);
+            if (card.interaction) card.OnPointerDown(Reach.Pointer(card));
         });
     }
 
@@ -183,10 +173,9 @@ public class PlayedSoundsTests
         {
             var build = Object.FindObjectOfType<Challenge_LIN_VIS_Build_Words_Syllables_1>();
             if (build == null || Input.GetMouseButtonUp(0)) return;
-            var pointer = new PointerEventData(null);
             if (slot != null)
             {
-                slot.GetComponent<EventTrigger>().OnPointerEnter(pointer);
+                slot.GetComponent<EventTrigger>().OnPointerEnter(Reach.Pointer(slot.transform));
                 Input.SetMouseButton(0, false);
                 slot = null;
                 return;
@@ -200,7 +189,7 @@ public class PlayedSoundsTests
             if (syllable == null) return;
             wrong = true;
             Input.SetMouseButton(0, true);
-            syllable.GetComponent<EventTrigger>().OnPointerDown(pointer);
+            syllable.GetComponent<EventTrigger>().OnPointerDown(Reach.Pointer(syllable));
             slot = slots[next].gameObject;
         });
     }

@@ -265,12 +265,12 @@ public class PlayedSyllablesTests
             if (scratch.draw.eventData == null)
             {
                 step = 0;
-                scratch.draw.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = card.position });
+                scratch.draw.OnPointerDown(Reach.Pointer(card));
             }
             else if (step == (strokes == 0 ? 5 : columns * rows))
             {
                 strokes++;
-                scratch.draw.OnPointerUp(null);
+                scratch.draw.OnPointerUp(Reach.Pointer(scratch.draw));
             }
             else
             {

@@ -320,7 +320,7 @@ public class PlayedWordsTests
             var letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(c => Takes(c.GetComponent<Button>()));
             if (cards.Length == 0 && letter != null) letter.Select();
             var card = cards.FirstOrDefault(c => c.IsCorrect() == right);
-            card?.OnPointerDown(null);
+            card?.OnPointerDown(Pointer(card));
             return card != null;
         }, 30), posts: false);
     }

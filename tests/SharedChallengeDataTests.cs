@@ -39,7 +39,10 @@ public class SharedChallengeDataTests
             Play.FreshDevice("shared-clips-" + language);
             Play.ParentInMain(language);
             Play.ToTheEnd("LIN_VIS_Read_Words_Fl_1", () =>
-                Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect())?.OnPointerDown(null));
+            {
+                var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect());
+                card?.OnPointerDown(Reach.Pointer(card));
+            });
         }
     }
 
