@@ -590,12 +590,20 @@ public static partial class Scenes
             for (int place = 0; place < 9; place++)
                 prefab.transform.Find($"Zones/Zone{place / 3}/Part{place % 3}").position = Quaternion.Euler(0, 5 * place - 20, 0) * new Vector3(0, 0, 4);
         // The room's objects are drawn models, each a unit box standing on its base (the room scales them and LIN_VIS_RoomObject
-        // puts its touch box around the drawing).
-        if (new[] { "airplane", "ball", "clock", "elephant", "unicorn", "lamp" }.Any(model => key == "objects/" + model))
+        // puts its touch box around the drawing); so are the island's residues (the challenge sizes them by their drawing).
+        if (new[] { "airplane", "ball", "clock", "elephant", "unicorn", "lamp" }.Any(model => key == "objects/" + model) || key.StartsWith("challenges/nat_kin_1_recycle/prefabs/recycling_"))
         {
             prefab.AddComponent<MeshFilter>().sharedMesh = new Mesh { vertices = new[] { new Vector3(-0.5f, 0, -0.5f), new Vector3(0.5f, 1, 0.5f) } };
             prefab.AddComponent<MeshRenderer>();
         }
+        // The island's sand, 30 across, its top at the ground's height, which the residues are dropped on; a container, a
+        // little narrower than the row's step (sizes the repository does not name).
+        if (key == "challenges/nat_kin_1_recycle/prefabs/beach_environment.prefab")
+        {
+            var sand = prefab.transform.Find("beach_sand").GetComponent<BoxCollider>();
+            (sand.size, sand.center) = (new Vector3(30, 1, 30), new Vector3(0, -0.5f, 0));
+        }
+        if (key == "challenges/nat_kin_1_recycle/prefabs/container.prefab") prefab.GetComponent<BoxCollider>().size = new Vector3(0.08f, 0.12f, 0.08f);
         // A power plant's sound is its first clip (blank).
         if (key.StartsWith("objects/power_")) prefab.GetComponent<SoundsHandler>().sounds.Add(new AudioClip { name = prefab.name });
         // The ocean's waste is told of the basket by the challenge (a prefab holds no object of the scene).

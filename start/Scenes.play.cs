@@ -454,7 +454,19 @@ public static partial class Scenes
                 recycle.companion = recycle.comp.gameObject;
                 Serialized(Add(recycle.companion, "CompanionSound"), 0);
                 recycle.recycle_hl.AddComponent<MeshRenderer>();
-                recycle.main.AddComponent<Camera>();
+                // Its camera is the scene's main and 3D one, a child's height over the beach and looking down on it, turned by
+                // a drag (OrientationMan: NoGyro's island branch); before it the containers' row low on the screen, and the
+                // place above it where a fetched residue is raised, a unit ahead, the size of a container or so (places and
+                // sizes the repository does not name).
+                UnityEngine.Object.DestroyImmediate(recycle.camera3D);
+                (recycle.camera3D, recycle.camComp, recycle.main.tag) = (recycle.main, recycle.main.AddComponent<Camera>(), "MainCamera");
+                (recycle.main.transform.position, recycle.main.transform.rotation) = (new Vector3(0, 1.5f, 0), Quaternion.Euler(30, 0, 0));
+                recycle.main.AddComponent<OrientationMan>();
+                recycle.container_parent.transform.SetParent(recycle.main.transform, false);
+                recycle.container_parent.transform.localPosition = new Vector3(0, -0.35f, 1);
+                recycle.trash_up.transform.SetParent(recycle.main.transform, false);
+                recycle.trash_up.transform.localPosition = new Vector3(0, 0.1f, 1);
+                recycle.r2d_size = 0.06f;
                 Serialized(Add(recycle.container_parent, "NAT_KIN_1_Recycle.ContainerSet"), 0);
                 recycle.correct_sound.clip = new AudioClip { name = "card_success" };
                 recycle.incorrect_sound.clip = new AudioClip { name = "card_wrong" };

@@ -338,8 +338,9 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The recycling island: a residue touched (the engine's mouse hit), which the companion fetches; it is dragged over a
-    // container of another kind (entering its trigger) and let go, then over its own kind's each time.
+    // The recycling island: a residue pressed where the camera shows it (the camera turned toward one by a drag first), which
+    // the companion fetches; the residue it raises is pressed and drawn by the pointer over a container of another kind (its
+    // trigger where their colliders meet, left once it has gone back) and let go, then over its own kind's each time.
     [Fact]
     public void TheRecyclingIslandPlaysToItsEnd()
     {
@@ -353,30 +354,51 @@ public class PlayedMathNatureTests
         {
             var recycle = Object.FindObjectOfType<Challenge_NAT_KIN_1_Recycle>();
             if (recycle == null) return;
-            if (held != null)
+            var camera = recycle.main.GetComponent<Camera>();
+            if (over != null && (!held || !Meet(held.GetComponent<Collider>(), over)))
             {
-                Call(held, "OnMouseUp");
-                Call(held, "OnTriggerExit", over);
-                held = null;
-                pause = 150;
-                return;
+                if (held) Call(held, "OnTriggerExit", over);
+                over = null;
             }
             // The child waits for the companion's praise before touching the next residue.
-            if (--pause > 0) return;
+            if (--pause > 0 || over != null) return;
             var residue = Object.FindObjectOfType<NAT_KIN_1_Recycle.Trash2D>();
             if (residue != null)
             {
                 var container = Object.FindObjectsOfType<NAT_KIN_1_Recycle.Container>().FirstOrDefault(c => (c.type == residue.type) == wrong);
                 if (container == null) return;
                 wrong = true;
-                Call(residue, "OnMouseDown");
-                Call(residue, "OnTriggerEnter", over = container.GetComponent<Collider>());
+                var from = camera.WorldToScreenPoint(residue.GetComponent<Collider>().bounds.center);
+                Input.SetMousePosition(from);
+                Input.SetMouseButton(0, true);
+                for (int frame = 0; frame <= 5; frame++)
+                {
+                    Input.SetMousePosition(Vector3.Lerp(from, camera.WorldToScreenPoint(container.transform.position), frame / 5f));
+                    Host.Frame();
+                }
+                if (Meet(residue.GetComponent<Collider>(), container.GetComponent<Collider>())) Call(residue, "OnTriggerEnter", over = container.GetComponent<Collider>());
+                Host.Frame();
+                Input.SetMouseButton(0, false);
+                Host.Frame();
                 held = residue;
+                pause = 150;
                 return;
             }
-            // A residue is touched while the challenge's interface shows (not over a level's celebration).
-            var touched = Object.FindObjectOfType<NAT_KIN_1_Recycle.Trash>();
-            if (!recycle.comp.isBussy() && touched != null && ChallengeController.instance.UIElementsCanvas.alpha == 1) Call(touched, "OnMouseDown");
+            // A residue is pressed while the challenge's interface shows (not over a level's celebration), where the camera
+            // shows it above the containers; else the camera is turned toward the nearest by a drag across the screen.
+            var residues = Object.FindObjectsOfType<NAT_KIN_1_Recycle.Trash>();
+            if (recycle.comp.isBussy() || residues.Length == 0 || ChallengeController.instance.UIElementsCanvas.alpha != 1) return;
+            var shown = residues.Select(r => camera.WorldToScreenPoint(r.GetComponent<Collider>().bounds.center))
+                .Where(at => at.z > 0 && new Rect(Screen.width * 0.05f, Screen.height * 0.3f, Screen.width * 0.9f, Screen.height * 0.7f).Contains(at)).ToArray();
+            if (shown.Length > 0)
+            {
+                Press(shown[0]);
+                return;
+            }
+            float Yaw(Vector3 v) => Mathf.Atan2(v.x, v.z) * Mathf.Rad2Deg;
+            float turn = residues.Select(r => ((Yaw(r.transform.position - camera.transform.position) - Yaw(camera.transform.forward)) % 360 + 540) % 360 - 180).OrderBy(Mathf.Abs).First();
+            var middle = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+            Press(middle, middle - new Vector3(turn * 4, 0, 0), 10);
         });
     }
 
