@@ -606,9 +606,11 @@ public static partial class Scenes
         if (key == "challenges/nat_kin_1_recycle/prefabs/container.prefab") prefab.GetComponent<BoxCollider>().size = new Vector3(0.08f, 0.12f, 0.08f);
         // A power plant's sound is its first clip (blank).
         if (key.StartsWith("objects/power_")) prefab.GetComponent<SoundsHandler>().sounds.Add(new AudioClip { name = prefab.name });
-        // The ocean's waste is told of the basket by the challenge (a prefab holds no object of the scene).
+        // The ocean's waste is told of the basket by the challenge (a prefab holds no object of the scene); its box is the size
+        // of a bottle's model (5 cm: a size the repository does not name; the waste grows with its distance from the basket).
         if (prefab.GetComponent<DragWasteObject>() is DragWasteObject waste)
         {
+            prefab.GetComponent<BoxCollider>().size = Vector3.one * 0.05f;
             UnityEngine.Object.DestroyImmediate(waste.basket.gameObject);
             waste.basket = null;
         }

@@ -442,6 +442,19 @@ public static partial class Scenes
                 ocean.timerIndicator.gameObject.AddComponent<Image>();
                 // The diver's oxygen lasts two minutes a basket (the inspector's timer; the repository names no length).
                 ocean.timerDuration = 120;
+                // The diver's camera looks down on the seabed, where the waste lies before it, apart (minPositionRange,
+                // maxPositionRange and initWasteYPosition: inspector values the repository does not name); the basket rides low
+                // in its view, and the animals come to show their waste 3 ahead of it (places the repository does not name).
+                var diver = ocean.camera3D.transform;
+                diver.rotation = Quaternion.Euler(75, 0, 0);
+                (ocean.minPositionRange, ocean.maxPositionRange, ocean.initWasteYPosition) = (new Vector3(1, 0, 0.5f), new Vector3(4, 0, 1.5f), -8);
+                ocean.basketOnCameraPosition.SetParent(diver, false);
+                ocean.basketOnCameraPosition.localPosition = new Vector3(0, -0.45f, 1.5f);
+                foreach (var place in new[] { ocean.crabCameraPosition, ocean.sharkCameraPosition, ocean.turtleCameraPosition, ocean.fishCameraPosition, ocean.octopusCameraPosition })
+                {
+                    place.SetParent(diver, false);
+                    place.localPosition = new Vector3(0, 0, 3);
+                }
             }
             if (challenge is Challenge_NAT_KIN_1_Recycle recycle)
             {

@@ -558,9 +558,9 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The ocean: its play button, then each waste of the seabed and each one an animal brings up, taken (the engine's mouse
-    // hit) and drawn down to the basket on the camera, let go once it is in. Its oxygen's answers go to a card that is none
-    // of the challenge's (UAC_BELVANOR), so it posts no attempt.
+    // The ocean: its play button, then each waste of the seabed and each one an animal brings up, pressed where the camera
+    // shows it (the pointer's ray meeting it first) and drawn down to the basket on the camera, let go once it is in. Its
+    // oxygen's answers go to a card that is none of the challenge's (UAC_BELVANOR), so it posts no attempt.
     [Fact]
     public void TheOceanRecyclingPlaysToItsEnd()
     {
@@ -572,16 +572,27 @@ public class PlayedMathNatureTests
             var ocean = Object.FindObjectOfType<Challenge_NAT_KIN_Recycle_Ocean_1>();
             if (ocean == null) return;
             if (ocean.playButton.activeInHierarchy) ocean.playButton.GetComponent<UnityEngine.UI.Button>().Tap();
+            // A waste taken is held until it is in the basket; one that the press did not take (an animal's still swimming
+            // up) is let go.
             if (held != null)
             {
-                if ((bool)Get(held, "onCollectedInvoked")) Call(held, "OnMouseUp");
-                else return;
+                if ((bool)Get(held, "isDragging") && !(bool)Get(held, "onCollectedInvoked")) return;
+                Input.SetMouseButton(0, false);
+                Host.Frame();
             }
+            var camera = ocean.camera3D.GetComponent<Camera>();
+            Vector3 Shown(DragWasteObject w) => camera.WorldToScreenPoint(w.GetComponent<Collider>().bounds.center);
             held = Object.FindObjectsOfType<DragWasteObject>().FirstOrDefault(w => w.onCollected != null && (bool)Get(w, "canDrag") &&
-                (bool)Get(w, "initialized") && !(bool)Get(w, "onCollectedInvoked"));
+                (bool)Get(w, "initialized") && !(bool)Get(w, "onCollectedInvoked") && Physics.Raycast(camera.ScreenPointToRay(Shown(w)), out var hit, camera.farClipPlane, Physics.DefaultRaycastLayers) && hit.collider.gameObject == w.gameObject);
             if (held == null) return;
-            Input.SetMousePosition(Camera.main.WorldToScreenPoint(held.basket.position) - new Vector3(0, 20, 0));
-            Call(held, "OnMouseDown");
+            var from = Shown(held);
+            Input.SetMousePosition(from);
+            Input.SetMouseButton(0, true);
+            for (int frame = 0; frame <= 10; frame++)
+            {
+                Input.SetMousePosition(Vector3.Lerp(from, camera.WorldToScreenPoint(held.basket.position) - new Vector3(0, 20, 0), frame / 10f));
+                Host.Frame();
+            }
         }, posts: false);
     }
 
