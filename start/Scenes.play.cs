@@ -468,17 +468,18 @@ public static partial class Scenes
                 Serialized(Add(recycle.companion, "CompanionSound"), 0);
                 recycle.recycle_hl.AddComponent<MeshRenderer>();
                 // Its camera is the scene's main and 3D one, a child's height over the beach and looking down on it, turned by
-                // a drag (OrientationMan: NoGyro's island branch); before it the containers' row low on the screen, and the
-                // place above it where a fetched residue is raised, a unit ahead, the size of a container or so (places and
-                // sizes the repository does not name).
+                // a drag (OrientationMan: NoGyro's island branch); just before it (nearer than any residue's touch sphere
+                // reaches) the containers' row low on the screen, and the place above it where a fetched residue is raised,
+                // the size of a container or so (places and sizes the repository does not name).
                 UnityEngine.Object.DestroyImmediate(recycle.camera3D);
                 (recycle.camera3D, recycle.camComp, recycle.main.tag) = (recycle.main, recycle.main.AddComponent<Camera>(), "MainCamera");
                 (recycle.main.transform.position, recycle.main.transform.rotation) = (new Vector3(0, 1.5f, 0), Quaternion.Euler(30, 0, 0));
+                recycle.camComp.nearClipPlane = 0.1f;
                 recycle.main.AddComponent<OrientationMan>();
                 recycle.container_parent.transform.SetParent(recycle.main.transform, false);
-                recycle.container_parent.transform.localPosition = new Vector3(0, -0.35f, 1);
+                (recycle.container_parent.transform.localPosition, recycle.container_parent.transform.localScale) = (new Vector3(0, -0.105f, 0.3f), Vector3.one * 0.3f);
                 recycle.trash_up.transform.SetParent(recycle.main.transform, false);
-                recycle.trash_up.transform.localPosition = new Vector3(0, 0.1f, 1);
+                recycle.trash_up.transform.localPosition = new Vector3(0, 0.03f, 0.3f);
                 recycle.r2d_size = 0.06f;
                 Serialized(Add(recycle.container_parent, "NAT_KIN_1_Recycle.ContainerSet"), 0);
                 recycle.correct_sound.clip = new AudioClip { name = "card_success" };

@@ -559,7 +559,7 @@ public class PlayedMathNatureTests
     }
 
     // The ocean: its play button, then each waste of the seabed and each one an animal brings up, pressed where the camera
-    // shows it (the pointer's ray meeting it first) and drawn down to the basket on the camera, let go once it is in. Its
+    // shows it on the screen (the pointer's ray meeting it first) and drawn down to the basket on the camera, let go once it is in. Its
     // oxygen's answers go to a card that is none of the challenge's (UAC_BELVANOR), so it posts no attempt.
     [Fact]
     public void TheOceanRecyclingPlaysToItsEnd()
@@ -583,7 +583,7 @@ public class PlayedMathNatureTests
             var camera = ocean.camera3D.GetComponent<Camera>();
             Vector3 Shown(DragWasteObject w) => camera.WorldToScreenPoint(w.GetComponent<Collider>().bounds.center);
             held = Object.FindObjectsOfType<DragWasteObject>().FirstOrDefault(w => w.onCollected != null && (bool)Get(w, "canDrag") &&
-                (bool)Get(w, "initialized") && !(bool)Get(w, "onCollectedInvoked") && Physics.Raycast(camera.ScreenPointToRay(Shown(w)), out var hit, camera.farClipPlane, Physics.DefaultRaycastLayers) && hit.collider.gameObject == w.gameObject);
+                (bool)Get(w, "initialized") && !(bool)Get(w, "onCollectedInvoked") && new Rect(0, 0, Screen.width, Screen.height).Contains(Shown(w)) && Physics.Raycast(camera.ScreenPointToRay(Shown(w)), out var hit, camera.farClipPlane, Physics.DefaultRaycastLayers) && hit.collider.gameObject == w.gameObject);
             if (held == null) return;
             var from = Shown(held);
             Input.SetMousePosition(from);
