@@ -452,6 +452,19 @@ public static partial class Scenes
                 ocean.timerIndicator.gameObject.AddComponent<Image>();
                 // The diver's oxygen lasts two minutes a basket (the inspector's timer; the repository names no length).
                 ocean.timerDuration = 120;
+                // The diver's camera looks down on the seabed, where the waste lies before it, apart (minPositionRange,
+                // maxPositionRange and initWasteYPosition: inspector values the repository does not name); the basket rides low
+                // in its view, and the animals come to show their waste 3 ahead of it (places the repository does not name).
+                var diver = ocean.camera3D.transform;
+                diver.rotation = Quaternion.Euler(75, 0, 0);
+                (ocean.minPositionRange, ocean.maxPositionRange, ocean.initWasteYPosition) = (new Vector3(1, 0, 0.5f), new Vector3(4, 0, 1.5f), -8);
+                ocean.basketOnCameraPosition.SetParent(diver, false);
+                ocean.basketOnCameraPosition.localPosition = new Vector3(0, -0.45f, 1.5f);
+                foreach (var place in new[] { ocean.crabCameraPosition, ocean.sharkCameraPosition, ocean.turtleCameraPosition, ocean.fishCameraPosition, ocean.octopusCameraPosition })
+                {
+                    place.SetParent(diver, false);
+                    place.localPosition = new Vector3(0, 0, 3);
+                }
             }
             if (challenge is Challenge_NAT_KIN_1_Recycle recycle)
             {
@@ -464,7 +477,20 @@ public static partial class Scenes
                 recycle.companion = recycle.comp.gameObject;
                 Serialized(Add(recycle.companion, "CompanionSound"), 0);
                 recycle.recycle_hl.AddComponent<MeshRenderer>();
-                recycle.main.AddComponent<Camera>();
+                // Its camera is the scene's main and 3D one, a child's height over the beach and looking down on it, turned by
+                // a drag (OrientationMan: NoGyro's island branch); just before it (nearer than any residue's touch sphere
+                // reaches) the containers' row low on the screen, and the place above it where a fetched residue is raised,
+                // the size of a container or so (places and sizes the repository does not name).
+                UnityEngine.Object.DestroyImmediate(recycle.camera3D);
+                (recycle.camera3D, recycle.camComp, recycle.main.tag) = (recycle.main, recycle.main.AddComponent<Camera>(), "MainCamera");
+                (recycle.main.transform.position, recycle.main.transform.rotation) = (new Vector3(0, 1.5f, 0), Quaternion.Euler(30, 0, 0));
+                recycle.camComp.nearClipPlane = 0.1f;
+                recycle.main.AddComponent<OrientationMan>();
+                recycle.container_parent.transform.SetParent(recycle.main.transform, false);
+                (recycle.container_parent.transform.localPosition, recycle.container_parent.transform.localScale) = (new Vector3(0, -0.105f, 0.3f), Vector3.one * 0.3f);
+                recycle.trash_up.transform.SetParent(recycle.main.transform, false);
+                recycle.trash_up.transform.localPosition = new Vector3(0, 0.03f, 0.3f);
+                recycle.r2d_size = 0.06f;
                 Serialized(Add(recycle.container_parent, "NAT_KIN_1_Recycle.ContainerSet"), 0);
                 recycle.correct_sound.clip = new AudioClip { name = "card_success" };
                 recycle.incorrect_sound.clip = new AudioClip { name = "card_wrong" };
