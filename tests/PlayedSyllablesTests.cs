@@ -448,21 +448,28 @@ public class PlayedSyllablesTests
                 var kitchen = Challenge_LIN_MAT_Syllable_Kitchen_1.instance;
                 if (kitchen == null) return false;
                 var food = Object.FindObjectsOfType<KitchenFoodDrag>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
-                Input.gyro.attitude = Facing((kitchen.arrow.gameObject.activeInHierarchy || food == null ? kitchen.companion : food.gameObject).transform.position
-                    - kitchen.camera3D.transform.position);
-                if (kitchen.blockInteraction || food == null || kitchen.arrow.gameObject.activeInHierarchy) return false;
-                // The device turned to the food, then the food tapped where the camera shows it, twice.
-                Host.Frame();
-                var camera = kitchen.camera3D.GetComponent<Camera>();
-                Press(camera, food.transform.position);
-                Press(camera, food.transform.position);
-                return true;
+                return TapFood(kitchen, food?.gameObject, kitchen.arrow.gameObject, kitchen.blockInteraction);
             }, 10));
         }
         finally
         {
             Input.gyro.attitude = Quaternion.identity;
         }
+    }
+
+    /// <summary>
+    /// A kitchen's food touched: the device turned to the food (to the companion while the arrow shows or no food is left),
+    /// then, unless the kitchen is busy, the food tapped where the kitchen's camera shows it, twice. Says whether it tapped.
+    /// </summary>
+    internal static bool TapFood(Challenge kitchen, GameObject food, GameObject arrow, bool blocked)
+    {
+        Input.gyro.attitude = Facing((arrow.activeInHierarchy || food == null ? kitchen.companion : food).transform.position - kitchen.camera3D.transform.position);
+        if (blocked || food == null || arrow.activeInHierarchy) return false;
+        Host.Frame();
+        var camera = kitchen.camera3D.GetComponent<Camera>();
+        Press(camera, food.transform.position);
+        Press(camera, food.transform.position);
+        return true;
     }
 
     /// <summary>The device's attitude that turns a camera with CameraGyroscope to look that way.</summary>

@@ -590,15 +590,7 @@ public class PlayedWordsTests
                 var kitchen = Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1.instance;
                 if (kitchen == null) return false;
                 var food = Object.FindObjectsOfType<KitchenFoodDrag2>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
-                Input.gyro.attitude = PlayedSyllablesTests.Facing((kitchen.arrow.gameObject.activeInHierarchy || food == null ? kitchen.companion : food.gameObject).transform.position
-                    - kitchen.camera3D.transform.position);
-                if (kitchen.blockInteraction || food == null || kitchen.arrow.gameObject.activeInHierarchy) return false;
-                // The device turned to the food, then the food tapped where the camera shows it, twice.
-                Host.Frame();
-                var camera = kitchen.camera3D.GetComponent<Camera>();
-                Press(camera, food.transform.position);
-                Press(camera, food.transform.position);
-                return true;
+                return PlayedSyllablesTests.TapFood(kitchen, food?.gameObject, kitchen.arrow.gameObject, kitchen.blockInteraction);
             }, 10));
         }
         finally
