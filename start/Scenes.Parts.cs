@@ -198,6 +198,7 @@ public static partial class Scenes
         ("OnboardingLoginSignUp", "contConfirmationEmail/rectButtonContinueEmail", "TouchContinueEmailConfirmation"),
         ("OnboardingLoginSignUp", "contInputFieldsLogin/contTextForgetPassword", "TouchRecoverPassword"),
         ("OnboardingLoginSignUp", "buttonLogin", "ReviewUsersToLogin"),
+        ("UIViewsController", "buttonRecoverPassword", "RecoveryPassword"),
         ("UIRoleOption", "", "TouchRole"),
         ("UIItemAccountNormal", "", "TouchButton"),
         ("UIItemAccountExtended", "", "TouchButton"),

@@ -240,10 +240,10 @@ public class AccountTests
         screen.contTextForgetPassword.GetComponent<Button>().Tap();
 
         Type(views.inputEmailRecovery, "nobody-" + Guid.NewGuid().ToString("N") + "@mail.example", views.ReviewEmailRecoverSelected);
-        views.RecoveryPassword();
+        views.buttonRecoverPassword.Tap();
         Run.Until(() => views.textbarMsg.text == DataController.instance.GetTextUI("ui_error_unauthorized"));
         Type(views.inputEmailRecovery, email, views.ReviewEmailRecoverSelected);
-        views.RecoveryPassword();
+        views.buttonRecoverPassword.Tap();
         Run.Until(() => views.inputEmailRecovery.text == "");
 
         Assert.Equal(resets + 1, Sent("POST /users/reset_password"));
