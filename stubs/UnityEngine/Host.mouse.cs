@@ -15,8 +15,7 @@ namespace UnityEngine
             Vector3 pointer = Input.mousePosition;
             foreach (var camera in FindCameras())
             {
-                var pixels = new Rect(camera.rect.x * Screen.width, camera.rect.y * Screen.height, camera.rect.width * Screen.width, camera.rect.height * Screen.height);
-                if (!pixels.Contains(pointer)) continue;
+                if (!camera.pixelRect.Contains(pointer)) continue;
                 Ray ray = camera.ScreenPointToRay(pointer);
                 // As far as the far plane along the ray.
                 float distance = Mathf.Approximately(ray.direction.z, 0f) ? Mathf.Infinity : Mathf.Abs((camera.farClipPlane - camera.nearClipPlane) / ray.direction.z);

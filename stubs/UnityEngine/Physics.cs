@@ -273,7 +273,7 @@ namespace UnityEngine
             {
                 if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
                 foreach (var collider in go.GetComponents<Collider>())
-                    if (!collider.bounds.Contains(ray.origin) && collider.Raycast(ray, out RaycastHit hit, maxDistance)) hits.Add(hit);
+                    if (collider.Raycast(ray, out RaycastHit hit, maxDistance)) hits.Add(hit);
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
