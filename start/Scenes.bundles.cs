@@ -518,6 +518,7 @@ public static partial class Scenes
             // Its ground, a segment's length (3) and the lanes' width, whose collider the player's ray down meets (its parent is
             // the segment, KIN_VIS_Runner_Player.cs:220-223).
             Child(road, "ground").AddComponent<BoxCollider>().size = new Vector3(3, 0.1f, 3);
+            road.transform.Find("ground").gameObject.layer = LayerMask.NameToLayer("Road");
             return road;
         }
         if (key.StartsWith("challenges/lin_vis_integration_syllables_space_1/prefabs/syllable2d")) return Syllable2D();
@@ -639,7 +640,11 @@ public static partial class Scenes
         }
         // The pets' runner's coin, obstacles and power-ups, as the player's trigger tells them (KIN_VIS_Runner_Player.cs:260).
         if (key.StartsWith("challenges/kin_vis_runner_pets_1/prefabs/"))
+        {
             prefab.tag = key.Contains("/obstacles/") ? "OBSTACLE" : key.Contains("/powerup_") ? Tags.DynamicObject.ToString() : "HIT";
+            // Triggers, narrow enough that the pet's unit box in the next lane (0.8 on) misses them: a size the repository does not name.
+            if (prefab.GetComponent<BoxCollider>() is BoxCollider box) (box.isTrigger, box.size) = (true, new Vector3(0.4f, 1, 0.4f));
+        }
         // An emotion machine's toy is a dynamic object of the emotion its name ends with: happy ones positive, the others negative.
         if (prefab.GetComponent<EmotionShape3D>() is EmotionShape3D toy)
         {

@@ -214,6 +214,8 @@ public static partial class Scenes
             }
             // The pets' runner's "play again" button, on the panel that shows after a crash, runs again (the inspector wires it).
             if (challenge is Challenge_KIN_VIS_Runner_Pets_1 petsRunner) petsRunner.uiRectBtnPlayAgain.GetComponent<Button>().onClick.AddListener(petsRunner.PlayAgain);
+            // Its player's ray down meets the road's ground on the road's layer (an inspector value the repository does not name).
+            if (challenge is Challenge_KIN_VIS_Runner_Pets_1 roadRunner) roadRunner.layerMaskRoad = 1 << LayerMask.NameToLayer("Road");
             if (challenge is Challenge_LIN_KIN_Machine_Words_1 machine)
             {
                 // The claw machine's world is the bundle's, which it makes itself.
