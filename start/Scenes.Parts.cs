@@ -80,10 +80,11 @@ public static partial class Scenes
         // The sight-words switch is a button of the camera screen.
         var sightWords = Add(Child(ui.gameObject, "ButtonSightWords"), "SightWordSwitcher");
         sightWords?.gameObject.AddComponent<Image>();
-        // The camera screen's catalogue button opens the activity catalogue; the catalogue's activities tab is a button too.
+        // The camera screen's catalogue button opens the activity catalogue; the catalogue's activities and resources tabs are buttons too.
         var catalogue = ((UIController)ui).uIWindowsAccessActivities;
         Tappable((GameObject)Get(ui, "buttonAccessActivitiesView")).onClick.AddListener(() => catalogue.ShowWindowsAccessActivities());
         Tappable(catalogue.headerActivities).onClick.AddListener(catalogue.ShowContentActivities);
+        Tappable(catalogue.headerResource).onClick.AddListener(catalogue.ShowContentResources);
         // The AR mode switch's icon is a button.
         if (Get(Get(ui, "swichModeAR") as Component, "buttonIcon") is Image modeIcon && modeIcon.GetComponent<Button>() == null) modeIcon.gameObject.AddComponent<Button>();
         // The parental gate's grid, three rows of three: each option is an animated card holding one product.
@@ -199,6 +200,8 @@ public static partial class Scenes
         ("OnboardingLoginSignUp", "contInputFieldsLogin/contTextForgetPassword", "TouchRecoverPassword"),
         ("OnboardingLoginSignUp", "buttonLogin", "ReviewUsersToLogin"),
         ("UIViewsController", "buttonRecoverPassword", "RecoveryPassword"),
+        ("UIViewsController", "contWindowsMessageAssetBundle/ButtonBack", "GoBackMessageProblem"),
+        ("UIMenuBar", "ButtonClose", "CloseMenu"),
         ("UIRoleOption", "", "TouchRole"),
         ("UIItemAccountNormal", "", "TouchButton"),
         ("UIItemAccountExtended", "", "TouchButton"),
@@ -234,6 +237,7 @@ public static partial class Scenes
         ("UITemplateDrawOption_Calbenix", "", "Touch"),
         ("CalbenixStepDrawingItem", "", "Touch"),
         ("UIStorieOptionFSC", "", "Touch"),
+        ("RotatingCard", "", "Touched"),
         ("UIGridShelfPreviewRow", "", "Touch"),
         ("UIGridCoverCalbenixPetSelection", "", "TouchPetCover"),
     };

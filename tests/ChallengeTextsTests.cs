@@ -22,7 +22,7 @@ public class ChallengeTextsTests
                                      "LIN_VIS_Body_Parts_1", "VIS_NAT_Stickers_Histories_1" })
         {
             using var exceptions = new Exceptions();
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Play.OpenCard(slug);
             Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
             var shown = new List<string>();
             for (int frame = 0; frame < 300; frame++)
@@ -34,7 +34,7 @@ public class ChallengeTextsTests
             Assert.NotEmpty(shown);
             var missing = shown.Where(t => t.Contains("<NF", StringComparison.OrdinalIgnoreCase)).Distinct().ToArray();
             Assert.True(missing.Length == 0, slug + " shows:\n" + string.Join("\n", missing));
-            ChallengeController.instance.LoadMainScene();
+            ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
             Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         }
     }

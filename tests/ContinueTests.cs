@@ -16,7 +16,7 @@ public class ContinueTests
     {
         ChallengeLevelCompleted completed = null;
         using var exceptions = new Exceptions();
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
+        Play.OpenCard("LIN_VIS_Dobble_1");
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
         Host.Run(idle);
         var game = Challenge_LIN_VIS_Dobble_1.instance;
@@ -90,7 +90,7 @@ public class ContinueTests
         {
             ParentDevice.OpenMenu();
             Object.FindObjectsOfType<UIItemAccountExtendedDouble>().First(r => r.typeItem == TYPE_FUCTION_ACCOUT.CONTINUE_ACTIVITY).transform.Find("ButtonRight").GetComponent<UnityEngine.UI.Button>().Tap();
-            Object.FindObjectOfType<UIMenuBar>().CloseMenu();
+            Object.FindObjectOfType<UIMenuBar>().transform.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().Tap();
         }
         static bool Shown() => Completed().rectContinueChallenge.gameObject.activeSelf;
         static void Restart() { Host.Reset(Scenes.First); ParentDevice.Open(); }
@@ -105,7 +105,7 @@ public class ContinueTests
         Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", DateTime.Today.AddYears(1)));
         Switch();
         ParentDevice.UI.DisplayShelfProductsCX();
-        InTheWorkbook(Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "FSC45").GetComponent<Button>().onClick.Invoke);
+        InTheWorkbook(Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "FSC45").GetComponent<Button>().Tap);
         Assert.False(Shown());
         Restart();
         Assert.False(Shown());

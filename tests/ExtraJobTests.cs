@@ -56,15 +56,15 @@ public class ExtraJobTests
         Extra.TrialInMain();
         var analytics = DataController.instance.ANA;
 
-        // A card of the activities catalogue opens a challenge.
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Sort_Alpha"), true);
+        // A card of the activities catalogue opens a challenge (one the trial holds open).
+        Play.OpenCard("NAT_VIS_Sources_Energy_1");
         Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
         Host.Run(30);
         float opened = Get<float>(analytics, "secondsEventActivity");
         Assert.True(opened >= 1f, "seconds counted: " + opened);
 
         // Leaving it unfinished stops the count.
-        UnityEngine.Object.FindObjectOfType<Challenge>().CloseChallengeUncompleted();
+        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Run(30);
         float closed = Get<float>(analytics, "secondsEventActivity");
         Assert.InRange(closed, opened, opened + 0.1f);

@@ -101,7 +101,7 @@ public class HubChallengeTests
             var challenge = GameObject.Find("Challenge").GetComponent<Challenge>();
             Assert.Equal(type, challenge?.GetType().FullName);
             Assert.True(challenge.isActiveAndEnabled, slug);
-            ChallengeController.instance.LoadMainScene();
+            ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
             Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         }
     }
@@ -208,11 +208,11 @@ public class HubChallengeTests
     static void OpenAndRun(string slug)
     {
         using var exceptions = new Exceptions();
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+        Play.OpenCard(slug);
         Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
         Host.Run(300);
         Assert.True(exceptions.All.Count == 0, slug + " threw:\n" + string.Join("\n", exceptions.All));
-        ChallengeController.instance.LoadMainScene();
+        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
     }
 }

@@ -48,7 +48,7 @@ public class PlayTests
         Play.FreshDevice("bundles");
         Play.ParentInMain();
 
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
+        Play.OpenCard("LIN_VIS_Dobble_1");
         var shown = Progress(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
 
         Assert.Equal(shown.OrderBy(p => p), shown);
@@ -83,9 +83,9 @@ public class PlayTests
         offline.Stop();
         try
         {
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
+            Play.OpenCard("LIN_VIS_Dobble_1");
             Run.Until(() => window.alpha == 1f);
-            UIViewsController.instance.GoBackMessageProblem();
+            window.transform.Find("ButtonBack").GetComponent<Button>().Tap();
             Run.Until(() => SceneManager.GetActiveScene().name == "Main");
             Host.Run(30);
             Assert.Equal("Main", SceneManager.GetActiveScene().name);
@@ -93,7 +93,7 @@ public class PlayTests
         }
         finally { Servers.PointAt(Servers.Server.BaseUrl); }
 
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
+        Play.OpenCard("LIN_VIS_Dobble_1");
         Assert.Equal(100f, Progress(() => SceneManager.GetActiveScene().name == "Challenge_Explanation").Last());
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
         Assert.Equal(0f, window.alpha);
@@ -107,7 +107,7 @@ public class PlayTests
         string child = Play.ParentInMain();
         Play.Loaded.Clear();
 
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Dobble_1"), true);
+        Play.OpenCard("LIN_VIS_Dobble_1");
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
         var game = Challenge_LIN_VIS_Dobble_1.instance;
         Run.Until(() => game.GetComponent<CanvasGroup>().interactable);
@@ -154,7 +154,7 @@ public class PlayTests
             Play.OpenCatalogue();
             // The Spanish trial opens on the books tab. A card for each activity (the trial shows them all); the cells that fill
             // the last row are blank.
-            windows.ShowContentActivities();
+            windows.headerActivities.GetComponent<Button>().Tap();
             Host.Frame();
             Assert.Equal(Play.Catalogue().Count(), Play.Cards(windows.contentScrollActivities).Length);
             var locked = Play.Catalogue().First(a => !a.inTrial && a.EnableForCurrentLanguage());
@@ -328,7 +328,7 @@ public class PlayTests
         Play.ParentInMain();
         using var exceptions = new Exceptions();
 
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("K_NAT_Extinction_Dinosaurs"), true);
+        Play.OpenCard("K_NAT_Extinction_Dinosaurs");
         Run.Until(() => SceneManager.GetActiveScene().name == "Story" && Object.FindObjectOfType<Story>().titleText.text != "");
         var story = Object.FindObjectOfType<Story>();
 
@@ -366,7 +366,7 @@ public class PlayTests
 
         Play.OpenCatalogue();
         Run.Until(() => File.Exists(kept));
-        windows.ShowContentResources();
+        windows.headerResource.GetComponent<Button>().Tap();
         var cards = Object.FindObjectsOfType<UIAccessResourceElement>();
         Assert.Equal(2, cards.Length);
         cards.Single(c => c.textTitle.text == "Number cards").GetComponent<Button>().Tap();

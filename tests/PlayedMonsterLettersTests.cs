@@ -22,7 +22,7 @@ public class PlayedMonsterLettersTests
         Play.ParentInMain();
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_1_Monster_Letters"), true);
+        Play.OpenCard("LIN_VIS_1_Monster_Letters");
         Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_1_Monster_Letters>() != null, 30);
         var monster = Object.FindObjectOfType<Challenge_LIN_VIS_1_Monster_Letters>();
 

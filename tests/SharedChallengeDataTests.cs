@@ -66,7 +66,7 @@ public class SharedChallengeDataTests
             var card = selected == null ? cards.FirstOrDefault(c => !c.flipped)
                 : cards.FirstOrDefault(c => !c.flipped && (c.syllable == selected.syllable) == wrong);
             wrong |= selected != null && card != null;
-            card?.Touched();
+            card?.GetComponent<UnityEngine.UI.Button>().Tap();
         });
     }
 }
