@@ -311,7 +311,9 @@ public class PlayTests
         var ui = Object.FindObjectOfType<UIController>();
         var voice = ui.reminderTracking.GetComponent<AudioSource>();
 
-        ui.RestartCameraTracking();
+        // The parent leaves the menu for the camera (its close button).
+        ParentDevice.OpenMenu();
+        Object.FindObjectOfType<UIMenuBar>().transform.Find("ButtonClose").GetComponent<Button>().Tap();
         Host.Run(49 * 30);
         Assert.Null(voice.clip);
         Host.Run(2 * 30);
