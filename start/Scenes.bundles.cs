@@ -561,8 +561,8 @@ public static partial class Scenes
         building.AddRange(saved);
         // The elephant's two looks (MatSwap), the second of which the TLN1 cover gives its first elephant.
         if (prefab.GetComponent<MatSwap>() is MatSwap looks) looks.materials = new[] { new Material((Shader)null), new Material((Shader)null) };
-        // The body parts' dragged word meets the body's slots, which lie on a layer of their own, with its ray.
-        if (prefab.GetComponent<LIN_VIS_Body_Parts_BodyPieceDrag>() is LIN_VIS_Body_Parts_BodyPieceDrag bodyWord) bodyWord.layerMask = 1 << LayerMask.NameToLayer("BodyPart");
+        // The body parts' dragged word meets the body's slots, which lie on a layer of their own, with its ray; its text fills it.
+        if (prefab.GetComponent<LIN_VIS_Body_Parts_BodyPieceDrag>() is LIN_VIS_Body_Parts_BodyPieceDrag bodyWord) { bodyWord.layerMask = 1 << LayerMask.NameToLayer("BodyPart"); Filled(bodyWord); }
         // The syllables-in-space and capture challenges' gun's two buttons, each touched on its collider, at its lower left and
         // right (it stands 0.017 ahead of the camera), where the camera shows them.
         if (key.EndsWith("/prefabs/guncontainer.prefab") && prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>() is var gun)

@@ -327,6 +327,23 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) { scratch.draw.callbackGameObject = scratch.gameObject; scratch.experienceWord.rectTransform.anchoredPosition = new Vector2(0, 150); scratch.draw.transform.SetAsLastSibling(); }
             // The vowels' rubbing (the VIS one) tells the challenge of its strokes too.
             if (challenge is Challenge_LIN_VIS_Vocal_Initial_1 rubbing) { rubbing.draw.callbackGameObject = rubbing.gameObject; rubbing.experienceWord.rectTransform.anchoredPosition = new Vector2(0, 150); rubbing.draw.transform.SetAsLastSibling(); }
+            // The written word of the ñ words', the vowel words' and the element group's cards stands above the cards (a place
+            // the repository does not name).
+            if (challenge is Challenge_LIN_VIS_Read_Words_1 || challenge is Challenge_LIN_VIS_Recognize_Words_1 || challenge is Challenge_LIN_VIS_Select_Element_Group_1)
+                ((Text)Get(challenge, "wordText")).rectTransform.anchoredPosition = new Vector2(0, 150);
+            // The body's zoom window shows in its frame (zoomParent, which the code sizes, places, shows and hides).
+            if (challenge is Challenge_LIN_VIS_Body_Parts_1 body)
+            {
+                body.zoom.transform.SetParent(body.zoomParent, false);
+                (body.zoom.rectTransform.anchorMin, body.zoom.rectTransform.anchorMax, body.zoom.rectTransform.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
+            }
+            // The NV, DV, BV and venir words stand in a column on the left, their rules in one on the right (places the
+            // repository does not name).
+            if (challenge is Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir rules)
+            {
+                ((RectTransform)rules.prefabL.transform.parent).anchoredPosition = new Vector2(-200, 150);
+                ((RectTransform)rules.prefabR.transform.parent).anchoredPosition = new Vector2(200, 150);
+            }
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy)
             {
                 // The energy challenge's badge template is a text.
@@ -1329,7 +1346,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text; prefabOption: BoxCollider2D LVIConjuntions_Option; uiTextMain: BoxCollider2D",
         ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
-            "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
+            "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]; prefabL/..: VerticalLayoutGroup; prefabR/..: VerticalLayoutGroup",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Check: inactive; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",

@@ -373,8 +373,7 @@ public static class Reach
     /// </summary>
     public static UnityEngine.EventSystems.PointerEventData Pointer(Component control)
     {
-        var camera = control.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
-        var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = RectTransformUtility.WorldToScreenPoint(camera, control.transform.position) };
+        var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = OnScreen(control) };
         var hits = new List<UnityEngine.EventSystems.RaycastResult>();
         UnityEngine.EventSystems.EventSystem.current.RaycastAll(pointer, hits);
         var met = hits.Count > 0 ? hits[0].gameObject.transform : null;
@@ -382,6 +381,10 @@ public static class Reach
         Assert.True(met != null, control.name + " is not under the pointer" + (hits.Count > 0 ? ": " + Path(hits[0].gameObject.transform) + " is" : ""));
         return pointer;
     }
+
+    /// <summary>Where a UI part shows on the screen, through its canvas's camera (none for an overlay).</summary>
+    public static Vector2 OnScreen(Component part) =>
+        RectTransformUtility.WorldToScreenPoint(part.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, part.transform.position);
 
     static string Path(Transform t) => t == null ? "" : Path(t.parent) + "/" + t.name;
 
@@ -391,10 +394,9 @@ public static class Reach
     /// </summary>
     public static void DropOn(DragUI dragged, Transform target)
     {
-        var camera = dragged.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
         var pointer = Pointer(dragged);
         dragged.OnBeginDrag(pointer);
-        pointer.position = RectTransformUtility.WorldToScreenPoint(camera, target.position);
+        pointer.position = OnScreen(target);
         dragged.OnDrag(pointer);
         dragged.OnEndDrag(pointer);
     }

@@ -207,8 +207,8 @@ public class PlayedGrammarTests
     {
         var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == right);
         if (card == null) return false;
-        card.OnPointerDown(PointerEvent);
-        if (confirmed) card.OnPointerDown(PointerEvent);
+        card.OnPointerDown(Pointer(card));
+        if (confirmed) card.OnPointerDown(Pointer(card));
         return true;
     }, 40);
 

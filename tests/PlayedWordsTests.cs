@@ -58,19 +58,22 @@ public class PlayedWordsTests
         }));
         ToTheEnd("LIN_VIS_Body_Parts_1", Child(right =>
         {
-            // A word pressed and dragged over the body's slot (its ray meets the slot as it is dragged), let go at the next touch.
+            // A word pressed and dragged over the body's slot (its ray meets the slot as it is dragged), let go at the next touch;
+            // none while the zoom window shows a part found.
             var dragged = Object.FindObjectsOfType<UniversalDragNDrop>().FirstOrDefault(d => d.dragging);
             if (dragged != null)
             {
-                dragged.OnPointerUp(PointerEvent);
+                dragged.OnPointerUp(Pointer(dragged));
                 return false;
             }
             var word = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceDrag>().FirstOrDefault(p => p.GetComponent<UniversalDragNDrop>().enabled);
             var slot = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceUI>().FirstOrDefault(s => (s.name == word?.id) == right);
-            if (slot == null) return false;
+            if (slot == null || Object.FindObjectOfType<Challenge_LIN_VIS_Body_Parts_1>().zoomParent.gameObject.activeSelf) return false;
             var drag = word.GetComponent<UniversalDragNDrop>();
-            drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = word.transform.position });
-            drag.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = slot.transform.position });
+            var pointer = Pointer(word);
+            drag.OnPointerDown(pointer);
+            pointer.position = OnScreen(slot);
+            drag.OnDrag(pointer);
             return true;
         }));
         ToTheEnd("LIN_VIS_Complete_Word_CR_1", Child(right =>
@@ -174,9 +177,9 @@ public class PlayedWordsTests
             var word = challenge.prefabL.transform.parent.GetComponentsInChildren<LineDraw>().FirstOrDefault(w => w.enabled);
             var rule = challenge.prefabR.transform.parent.GetComponentsInChildren<LineDetect>().FirstOrDefault(d => (d.name == word?.name) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || rule == null) return false;
-            word.OnPointerDown(PointerEvent);
-            rule.OnPointerEnter(PointerEvent);
-            word.OnPointerUp(PointerEvent);
+            word.OnPointerDown(Pointer(word));
+            rule.OnPointerEnter(Pointer(rule));
+            word.OnPointerUp(Pointer(rule));
             return true;
         }, 30), posts: false);
         ToTheEnd("LIN_VIS_Article_Definite_Indefinite", Child(right =>
