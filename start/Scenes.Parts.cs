@@ -21,7 +21,8 @@ public static partial class Scenes
         // The play-time tracker reports every minute.
         if (Held("TimeTracker") is Component tracker) Set(tracker, "reportInterval", 60f);
         // Each language selector has a row of flags for the main language and one for the second, one flag per app language;
-        // its companion stands where its overlay canvas shows it, in the screen's middle (out of the 3D cameras' sight).
+        // its companion stands where its overlay canvas shows it, in the screen's middle (out of the 3D cameras' sight). A flag
+        // is its picture; the main row stands above the window's texts, the second below (places the repository does not name).
         foreach (var flags in building.Where(c => c.GetType().Name == "UIContainerFlagsLanguage").ToArray())
         {
             if (Get(flags, "companionLogin") is Component companion) companion.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
@@ -31,6 +32,8 @@ public static partial class Scenes
                     {
                         var flag = Add(Child(flags.gameObject, row + language), "UIFlagLanguageSelector");
                         if (flag == null) break;
+                        flag.gameObject.AddComponent<Image>();
+                        ((RectTransform)flag.transform).anchoredPosition = new Vector2((options.Count - 1) * 120, row == "primaryOptions" ? 150 : -150);
                         Set(flag, "optionLang", System.Enum.Parse(flag.GetType().GetField("optionLang").FieldType, language));
                         Set(flag, "container", flags);
                         Fill(flag);
@@ -47,6 +50,9 @@ public static partial class Scenes
                 if (f.GetValue(c) is AudioSource[] sources && sources.Length == 0) f.SetValue(c, new[] { c.gameObject.AddComponent<AudioSource>() });
         if (scene == First && Held("UIViewsController") is UIViewsController views)
         {
+            // Its canvases take touches through their raycasters, as a canvas made in the editor does.
+            foreach (var canvas in roots.SelectMany(r => r.GetComponentsInChildren<Canvas>(true)).Where(c => c.GetComponent<GraphicRaycaster>() == null))
+                canvas.gameObject.AddComponent<GraphicRaycaster>();
             // The re-login window's e-mail and password fields sit in its container, in that order.
             foreach (var field in new Component[] { views.inputEmailUserLogin, views.inputPasswordUserLogin })
                 field.transform.SetParent(views.containerEmailPasswordLogin.transform, false);

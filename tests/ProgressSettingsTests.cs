@@ -262,8 +262,10 @@ public class ProgressSettingsTests
         ParentDevice.Row(TYPE_FUCTION_ACCOUT.LANGUAGE).GetComponent<UnityEngine.UI.Button>().Tap();
         var flags = UIViewsController.instance.uIWindowsLanguageSelector.containerFlagsLanguage;
         Assert.Equal((DataController.LANGUAGE.EN, DataController.LANGUAGE.ES), (flags.primarySelected, flags.secondarySelected));
-        flags.primaryOptions.Single(f => f.optionLang == DataController.LANGUAGE.PT).OnPointerClick(null);
-        flags.secondaryOptions.Single(f => f.optionLang == DataController.LANGUAGE.EN).OnPointerClick(null);
+        var portuguese = flags.primaryOptions.Single(f => f.optionLang == DataController.LANGUAGE.PT);
+        portuguese.OnPointerClick(Reach.Pointer(portuguese));
+        var english = flags.secondaryOptions.Single(f => f.optionLang == DataController.LANGUAGE.EN);
+        english.OnPointerClick(Reach.Pointer(english));
         var loaded = new List<string>();
         Host.SceneBuilder = n => { loaded.Add(n); Scenes.Build(n); };
 
