@@ -65,13 +65,25 @@ public static partial class Scenes
             views.uIWindowsRoleSelector.dropdown.onValueChanged.AddListener(views.uIWindowsRoleSelector.DropdownChangeIndex);
             views.uIWindowsCountrySelector.dropdown.onValueChanged.AddListener(views.uIWindowsCountrySelector.DropdownChangeIndex);
             // The language window's button, in its canvas group, saves the languages picked.
+            // The re-login and recovery windows' fields are checked as their edit ends.
+            foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (views.inputEmailUserLogin, views.ReviewEmailSelected),
+                         (views.inputPasswordUserLogin, views.ReviewPassword), (views.inputEmailRecovery, views.ReviewEmailRecoverSelected) })
+                field.onEndEdit.AddListener(_ => check(field.gameObject));
             var languages = views.uIWindowsLanguageSelector;
             languages.button.SetParent(languages.canvasGroup.transform, false);
             languages.button.gameObject.AddComponent<Button>().onClick.AddListener(views.TouchSaveLanguage);
         }
         // The sign-up's child name and age fields keep the child's profile as they change.
+        // The log-in's and sign-up's name, e-mail and password fields are checked as their edit ends.
         if (Held("OnboardingLoginSignUp") is OnboardingLoginSignUp login)
+        {
             foreach (var field in new[] { login.inputFieldStudentName, login.inputFieldStudentAge }) field.onValueChanged.AddListener(_ => login.SaveDataChildren());
+            foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (login.inputFieldLoginEmail, login.ReviewEmailSelected),
+                         (login.inputFieldLoginPassword, login.ReviewPassword), (login.inputFielSignUpName, login.ReviewUserName),
+                         (login.inputFielSignUpEmail, login.ReviewEmailSelected), (login.inputFielSignUpEmailConfirmation, login.ReviewEmailSelected),
+                         (login.inputFielSignUpPassword, login.ReviewPassword) })
+                field.onEndEdit.AddListener(_ => check(field.gameObject));
+        }
         if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
         {
             // Five pages, each from the page prefab, with a point per page below them.

@@ -43,21 +43,14 @@ public class AccountTests
         return email;
     }
 
-    /// <summary>Types into a field as the user does: the text, then the check its end-edit event runs.</summary>
-    static void Type(InputField field, string text, Action<GameObject> check)
-    {
-        field.text = text;
-        check(field.gameObject);
-    }
-
     /// <summary>The login view: "I want to use my resource", "log in", then the e-mail and password.</summary>
     static void LogIn(OnboardingLoginSignUp screen, string email, string password)
     {
         screen.rectButtonIWantUseResource.GetComponent<Button>().Tap();
         screen.rectButtonLoginAccount.GetComponent<Button>().Tap();
         Host.Run(2);
-        Type(screen.inputFieldLoginEmail, email, screen.ReviewEmailSelected);
-        Type(screen.inputFieldLoginPassword, password, screen.ReviewPassword);
+        screen.inputFieldLoginEmail.Type(email);
+        screen.inputFieldLoginPassword.Type(password);
         screen.buttonLogin.GetComponent<Button>().Tap();
     }
 
@@ -146,7 +139,7 @@ public class AccountTests
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
 
-        Type(screen.inputFieldLoginPassword, Password, screen.ReviewPassword);
+        screen.inputFieldLoginPassword.Type(Password);
         screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
 
@@ -168,10 +161,10 @@ public class AccountTests
         Host.Run(2);
 
         // Step 1: name, e-mail twice, password.
-        Type(screen.inputFielSignUpName, "Ana Diaz", screen.ReviewUserName);
-        Type(screen.inputFielSignUpEmail, email, screen.ReviewEmailSelected);
-        Type(screen.inputFielSignUpEmailConfirmation, email, screen.ReviewEmailSelected);
-        Type(screen.inputFielSignUpPassword, Password, screen.ReviewPassword);
+        screen.inputFielSignUpName.Type("Ana Diaz");
+        screen.inputFielSignUpEmail.Type(email);
+        screen.inputFielSignUpEmailConfirmation.Type(email);
+        screen.inputFielSignUpPassword.Type(Password);
         screen.buttonContinue.GetComponent<Button>().Tap();
         Run.Until(() => !screen.contInputFieldsSignUp.activeSelf);
         // Step 2: the role; going on without one stays on this step.
@@ -239,10 +232,10 @@ public class AccountTests
         Host.Run(2);
         screen.contTextForgetPassword.GetComponent<Button>().Tap();
 
-        Type(views.inputEmailRecovery, "nobody-" + Guid.NewGuid().ToString("N") + "@mail.example", views.ReviewEmailRecoverSelected);
+        views.inputEmailRecovery.Type("nobody-" + Guid.NewGuid().ToString("N") + "@mail.example");
         views.buttonRecoverPassword.Tap();
         Run.Until(() => views.textbarMsg.text == DataController.instance.GetTextUI("ui_error_unauthorized"));
-        Type(views.inputEmailRecovery, email, views.ReviewEmailRecoverSelected);
+        views.inputEmailRecovery.Type(email);
         views.buttonRecoverPassword.Tap();
         Run.Until(() => views.inputEmailRecovery.text == "");
 
@@ -401,7 +394,7 @@ public class AccountTests
         Assert.Equal("", PlayerPrefs.GetString("USER_TYPE"));
 
         // An account the server gives as expired (never licensed) is refused the same way, once its user has come in.
-        Type(screen.inputFieldLoginEmail, never, screen.ReviewEmailSelected);
+        screen.inputFieldLoginEmail.Type(never);
         screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => DataController.instance.user.email == never && message.text == DataController.instance.GetTextUI("msg_expires_license"));
         Wait(0.3);
@@ -443,7 +436,7 @@ public class AccountTests
         Assert.DoesNotContain("GET /school/levels", Servers.Server.Requests.ToArray().Skip(before));
 
         // Its unique account takes the levels, courses and students, then Main.
-        Type(screen.inputFieldLoginEmail, unique, screen.ReviewEmailSelected);
+        screen.inputFieldLoginEmail.Type(unique);
         screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         Assert.Equal("SCHOOL", PlayerPrefs.GetString("USER_TYPE"));

@@ -299,11 +299,13 @@ public static class Reach
         }
     }
 
-    /// <summary>Text typed by the child into an input: only while it takes input.</summary>
+    /// <summary>Text typed by the child into an input: only while it takes input; tapped, typed into, and left (its edit ends).</summary>
     public static void Type(this UnityEngine.UI.InputField input, string text)
     {
         Assert.True(Takes(input), input.name + " takes no typing now");
+        input.ActivateInputField();
         input.text = text;
+        input.DeactivateInputField();
     }
 
     /// <summary>

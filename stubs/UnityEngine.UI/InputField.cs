@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.InputField: holds the typed text and raises onValueChanged.
+// Stand-in for Unity's UnityEngine.UI.InputField: holds the typed text and raises onValueChanged, and onEndEdit when its edit ends.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -31,6 +31,12 @@ namespace UnityEngine.UI
         private ContentType m_ContentType = ContentType.Standard;
         [SerializeField]
         private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
+
+        [System.Serializable]
+        public class SubmitEvent : UnityEvent<string> { }
+
+        [SerializeField]
+        private SubmitEvent m_OnEndEdit = new SubmitEvent();
 
         private bool m_HasFocus;
 
@@ -72,6 +78,12 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
+        public SubmitEvent onEndEdit
+        {
+            get { return m_OnEndEdit; }
+            set { m_OnEndEdit = value; }
+        }
+
         public void ActivateInputField()
         {
             if (!IsActive() || !IsInteractable())
@@ -84,6 +96,7 @@ namespace UnityEngine.UI
             if (!m_HasFocus)
                 return;
             m_HasFocus = false;
+            m_OnEndEdit.Invoke(m_Text);
         }
 
         public virtual void OnDeselect(BaseEventData eventData)
