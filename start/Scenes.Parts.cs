@@ -254,6 +254,11 @@ public static partial class Scenes
         ("UIStorieOptionFSC", "", "Touch"),
         ("UIGridShelfPreviewRow", "", "Touch"),
         ("UIGridCoverCalbenixPetSelection", "", "TouchPetCover"),
+        ("UIMenuWindows", "rectButtonAddNProfile", "DisplayWindowAddNewProfileChildren"),
+        ("UIMenuWindows", "contAddProfile/ButtonAddProfile", "AddNewProfileChild"),
+        ("UIMenuAvatarProfileField", "", "SelectChildren"),
+        ("UIMenuAvatarProfileField", "editButton", "EnableInputField"),
+        ("UIMenuAvatarProfileField", "removeButton", "EliminateChildren"),
     };
 
     static void Wire() => Wire(building.ToArray());

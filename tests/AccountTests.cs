@@ -349,28 +349,29 @@ public class AccountTests
         JsonArray Children() => Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
 
         // Add: the form's name and age; an empty name is marked first.
-        menu.DisplayWindowAddNewProfileChildren();
+        menu.rectButtonAddNProfile.GetComponent<Button>().Tap();
         Wait(0.5);
-        menu.inputAgeChildren.text = "4";
-        menu.AddNewProfileChild();
+        var add = menu.contAddProfile.transform.Find("ButtonAddProfile").GetComponent<Button>();
+        menu.inputAgeChildren.Type("4");
+        add.Tap();
         Assert.Equal(WelveLorInfo.red.color, menu.inputNameChildren.transform.Find("Border").GetComponent<Image>().color);
-        menu.inputNameChildren.text = "Sofia";
-        menu.inputAgeChildren.text = "4";
-        menu.AddNewProfileChild();
+        menu.inputNameChildren.Type("Sofia");
+        menu.inputAgeChildren.Type("4");
+        add.Tap();
         Run.Until(() => Children().Count == 2 && UIMenuWindows.profilesField.Count == 2);
         string sofia = (string)Children().Single(c => (string)c["name"] == "Sofia")["id"];
 
         // Rename her, then pick her to play.
         var field = UIMenuWindows.profilesField.Single(f => f.nameInitialCompleted == "Sofia");
-        field.EnableInputField();
-        field.inputNameChildren.text = "Sofia Diaz";
+        field.editButton.GetComponent<Button>().Tap();
+        field.inputNameChildren.Type("Sofia Diaz");
         field.DisableInputField();
         Run.Until(() => (string)Children().Single(c => (string)c["id"] == sofia)["name"] == "Sofia Diaz" && DataController.instance.logs.childrenlogs.Count == 0);
-        field.SelectChildren();
+        field.GetComponent<Button>().Tap();
         Assert.Equal(sofia, PlayerPrefs.GetString("CHILD_SET"));
 
         // Delete the other one, confirming in the warning window.
-        UIMenuWindows.profilesField.Single(f => f.code == ParentDevice.ChildId).EliminateChildren();
+        UIMenuWindows.profilesField.Single(f => f.code == ParentDevice.ChildId).removeButton.GetComponent<Button>().Tap();
         menu.windowRemoveConfirmation.transform.Find("Button_RemoveChildrenProfile").GetComponent<Button>().Tap();
         Run.Until(() => Children().Count == 1);
         Run.Until(() => !SavedUser().Contains(ParentDevice.ChildId));

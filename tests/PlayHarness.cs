@@ -380,7 +380,6 @@ public static class Reach
         UnityEngine.EventSystems.EventSystem.current.RaycastAll(pointer, hits);
         var met = hits.Count > 0 ? hits[0].gameObject.transform : null;
         while (met != null && met != control.transform) met = met.parent;
-        if (met == null) foreach (var h in hits) System.Console.Error.WriteLine("HIT " + Path(h.gameObject.transform) + " " + h.gameObject.GetComponent<RectTransform>().rect);
         Assert.True(met != null, control.name + " is not under the pointer" + (hits.Count > 0 ? ": " + Path(hits[0].gameObject.transform) + " is" : ""));
         return pointer;
     }
