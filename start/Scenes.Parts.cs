@@ -138,6 +138,8 @@ public static partial class Scenes
         Carry(menu, "colorAvatarSelector", "Image", "UIColorSelector");
         var profile = Prefab(menu, "avatarProfileFieldParent", "UIMenuAvatarProfileField").GetComponents<Component>().Last();
         Carry((Component)Get(profile, "avatar"), "backgroundColor", "Image");
+        // A profile's name, once edited, is saved as its edit ends.
+        if (profile is UIMenuAvatarProfileField profileField) UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(profileField.inputNameChildren.onEndEdit, profileField.DisableInputField);
         // A progress row: its name, its bar (a filled image inside the bar's frame) and its icon, in that order.
         var progress = (Component)Get(menu, "uIMenuProgressSection");
         foreach (var field in new[] { "progressBarIntelligence", "progressBarIntelligenceBook" })

@@ -337,6 +337,12 @@ public static partial class Scenes
                 body.zoom.transform.SetParent(body.zoomParent, false);
                 (body.zoom.rectTransform.anchorMin, body.zoom.rectTransform.anchorMax, body.zoom.rectTransform.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
             }
+            // The accent words' typing boxes are checked as their edit ends.
+            if (challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words || challenge is Challenge_LIN_VIS_Identify_Serious_Words)
+            {
+                var box = ((GameObject)Get(challenge, "prefabInputBlock")).GetComponent<ChunkWord_Inputfield>();
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(box.uiInput.onEndEdit, box.OnEndEdit);
+            }
             // The NV, DV, BV and venir words stand in a column on the left, their rules in one on the right (places the
             // repository does not name).
             if (challenge is Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir rules)

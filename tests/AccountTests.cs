@@ -365,7 +365,6 @@ public class AccountTests
         var field = UIMenuWindows.profilesField.Single(f => f.nameInitialCompleted == "Sofia");
         field.editButton.GetComponent<Button>().Tap();
         field.inputNameChildren.Type("Sofia Diaz");
-        field.DisableInputField();
         Run.Until(() => (string)Children().Single(c => (string)c["id"] == sofia)["name"] == "Sofia Diaz" && DataController.instance.logs.childrenlogs.Count == 0);
         field.GetComponent<Button>().Tap();
         Assert.Equal(sofia, PlayerPrefs.GetString("CHILD_SET"));

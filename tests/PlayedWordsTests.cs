@@ -349,7 +349,6 @@ public class PlayedWordsTests
                 if (block != null)
                 {
                     block.uiInput.Type(right ? DataController.instance.GetTextNameCharacter(block.id) : "x");
-                    block.OnEndEdit();
                     return true;
                 }
                 var words = Get<System.Collections.IList>(challenge, "elementsInGame").Cast<object>().ToArray();

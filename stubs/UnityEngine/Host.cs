@@ -472,6 +472,8 @@ namespace UnityEngine
             var copy = (Events.UnityEventBase)Activator.CreateInstance(unityEvent.GetType());
             foreach (var d in unityEvent.m_Listeners)
                 copy.m_Listeners.Add(d.Target is Object t && map.TryGetValue(t, out var to) ? Delegate.CreateDelegate(d.GetType(), to, d.Method) : d);
+            foreach (var d in unityEvent.m_Persistent)
+                copy.m_Persistent.Add(d.Target is Object t && map.TryGetValue(t, out var to) ? (Events.UnityAction)Delegate.CreateDelegate(d.GetType(), to, d.Method) : d);
             return copy;
         }
 
