@@ -741,7 +741,15 @@ public static partial class Scenes
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
                 // Its typed word is checked as it is typed; a syllable's underline slider runs from 0 to 100.
                 sobresdrujulas.uiInput.onValueChanged.AddListener(_ => sobresdrujulas.CheckWordInput());
-                sobresdrujulas.textSylPrefab.GetComponent<LIN_VIS_ISDW_Slider>().uiSlider.maxValue = 100;
+                var syllable = sobresdrujulas.textSylPrefab.GetComponent<LIN_VIS_ISDW_Slider>();
+                syllable.uiSlider.maxValue = 100;
+                // The syllables stand in a row, each slider (drawn) over its text (places the repository does not name); let go, the
+                // slider tells its syllable (its pointer-up trigger).
+                syllable.uiSlider.transform.SetAsLastSibling();
+                syllable.uiSlider.image = syllable.uiSlider.gameObject.AddComponent<Image>();
+                var up = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(up.callback, syllable.OnUp);
+                syllable.uiSlider.gameObject.AddComponent<EventTrigger>().triggers.Add(up);
             }
             // The final consonant challenge's syllable: a letter, its text drawn with a font (the editor gives every text one).
             if (challenge is Challenge_LIN_VIS_Final_Consonant_Sound_1 consonant)
@@ -1366,7 +1374,7 @@ public static partial class Scenes
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive Image Button; prefabPill/Part0; prefabPill/Part1: Text",
-        ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider",
+        ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider; textSylPrefab/..: HorizontalLayoutGroup",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Label/Text: Text; prefabInputBlock: inactive ChunkWord_Inputfield",
         // The volumes' and visual patterns' answer groups of three, four and six buttons, fading in; the colour mixer's paint rain
         // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets, its three splashes and its

@@ -374,7 +374,7 @@ public class PlayedWordsTests
                 var syllable = Get<System.Collections.Generic.List<LIN_VIS_ISDW_Slider>>(challenge, "idswInGame")?.FirstOrDefault(s => !StringUtils.IsAlpha(s.word));
                 if (syllable == null || !Takes(syllable.uiSlider)) return false;
                 syllable.uiSlider.Slide(100);
-                syllable.OnUp();
+                syllable.uiSlider.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerUp(Pointer(syllable.uiSlider));
                 return true;
             }
             if (Takes(challenge.uiInput)) challenge.uiInput.Type(word.GetWord());
