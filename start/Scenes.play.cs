@@ -741,6 +741,14 @@ public static partial class Scenes
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
                 // Its typed word is checked as it is typed; a syllable's underline slider runs from 0 to 100.
                 sobresdrujulas.uiInput.onValueChanged.AddListener(_ => sobresdrujulas.CheckWordInput());
+                // Its first game's "well written" and "badly written" buttons, low in a row (places the repository does not name).
+                foreach (var (verdict, x) in new[] { (true, -120), (false, 120) })
+                {
+                    var verdictButton = Child(sobresdrujulas.games[0].gameObject, verdict ? "ButtonWellWritten" : "ButtonBadlyWritten");
+                    ((RectTransform)verdictButton.transform).anchoredPosition = new Vector2(x, -300);
+                    verdictButton.AddComponent<Button>().image = verdictButton.AddComponent<Image>();
+                    verdictButton.GetComponent<Button>().onClick.AddListener(() => sobresdrujulas.ValidateButtonPress(verdict));
+                }
                 var syllable = sobresdrujulas.textSylPrefab.GetComponent<LIN_VIS_ISDW_Slider>();
                 syllable.uiSlider.maxValue = 100;
                 // The syllables stand in a row, each slider (drawn) over its text (places the repository does not name); let go, the
@@ -886,7 +894,17 @@ public static partial class Scenes
             }
             // The verb time's verbs and phrase pieces are dragged onto their place.
             if (challenge is Challenge_LIN_VIS_Identify_Verb_Time verbTime)
+            {
                 foreach (var option in new[] { verbTime.prefabOption, verbTime.prefabArrowDrag }) Dragged(option.GetComponent<IVTime_Option>(), nameof(Down), nameof(Up));
+                // Its phrases' time buttons, low in a row (places the repository does not name).
+                foreach (var (time, x) in new[] { ("past", -120), ("present", 0), ("future", 120) })
+                {
+                    var timeButton = Child(verbTime.gameObject, "Button_" + time);
+                    ((RectTransform)timeButton.transform).anchoredPosition = new Vector2(x, -300);
+                    timeButton.AddComponent<Button>().image = timeButton.AddComponent<Image>();
+                    timeButton.GetComponent<Button>().onClick.AddListener(() => verbTime.OnClickTime(time));
+                }
+            }
             if (challenge is Challenge_LIN_VIS_Noun_Gender nounGender)
             {
                 // The phrase, named after its answer, takes the pills dropped on it with its own collider; a pill is dragged.

@@ -365,7 +365,9 @@ public class PlayedWordsTests
             if (challenge.currentLevel == 0 && word != null)
             {
                 // Its "well written" and "badly written" buttons.
-                challenge.ValidateButtonPress(word.correct == right);
+                var verdict = challenge.games[0].transform.Find(word.correct == right ? "ButtonWellWritten" : "ButtonBadlyWritten").GetComponent<Button>();
+                if (!Takes(verdict)) return false;
+                verdict.Tap();
                 return true;
             }
             if (challenge.currentLevel == 1)
@@ -449,7 +451,7 @@ public class PlayedWordsTests
             {
                 // The phrase's time buttons.
                 var time = Get<Challenge_LIN_VIS_Identify_Verb_Time.VerbTime>(challenge, "currentVerbTime");
-                challenge.OnClickTime(right ? time.correct : new[] { "past", "present", "future" }.First(t => t != time.correct));
+                challenge.transform.Find("Button_" + (right ? time.correct : new[] { "past", "present", "future" }.First(t => t != time.correct))).GetComponent<Button>().Tap();
                 return true;
             }
             Transform place;
