@@ -21,7 +21,8 @@ public static partial class Scenes
         // The play-time tracker reports every minute.
         if (Held("TimeTracker") is Component tracker) Set(tracker, "reportInterval", 60f);
         // Each language selector has a row of flags for the main language and one for the second, one flag per app language;
-        // its companion stands where its overlay canvas shows it, in the screen's middle (out of the 3D cameras' sight).
+        // its companion stands where its overlay canvas shows it, in the screen's middle (out of the 3D cameras' sight). A flag
+        // is its picture; the main row stands above the window's texts, the second below (places the repository does not name).
         foreach (var flags in building.Where(c => c.GetType().Name == "UIContainerFlagsLanguage").ToArray())
         {
             if (Get(flags, "companionLogin") is Component companion) companion.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
@@ -31,6 +32,8 @@ public static partial class Scenes
                     {
                         var flag = Add(Child(flags.gameObject, row + language), "UIFlagLanguageSelector");
                         if (flag == null) break;
+                        flag.gameObject.AddComponent<Image>();
+                        ((RectTransform)flag.transform).anchoredPosition = new Vector2((options.Count - 1) * 120, row == "primaryOptions" ? 150 : -150);
                         Set(flag, "optionLang", System.Enum.Parse(flag.GetType().GetField("optionLang").FieldType, language));
                         Set(flag, "container", flags);
                         Fill(flag);
@@ -47,6 +50,9 @@ public static partial class Scenes
                 if (f.GetValue(c) is AudioSource[] sources && sources.Length == 0) f.SetValue(c, new[] { c.gameObject.AddComponent<AudioSource>() });
         if (scene == First && Held("UIViewsController") is UIViewsController views)
         {
+            // Its canvases take touches through their raycasters, as a canvas made in the editor does.
+            foreach (var canvas in roots.SelectMany(r => r.GetComponentsInChildren<Canvas>(true)).Where(c => c.GetComponent<GraphicRaycaster>() == null))
+                canvas.gameObject.AddComponent<GraphicRaycaster>();
             // The re-login window's e-mail and password fields sit in its container, in that order.
             foreach (var field in new Component[] { views.inputEmailUserLogin, views.inputPasswordUserLogin })
                 field.transform.SetParent(views.containerEmailPasswordLogin.transform, false);
@@ -59,13 +65,25 @@ public static partial class Scenes
             views.uIWindowsRoleSelector.dropdown.onValueChanged.AddListener(views.uIWindowsRoleSelector.DropdownChangeIndex);
             views.uIWindowsCountrySelector.dropdown.onValueChanged.AddListener(views.uIWindowsCountrySelector.DropdownChangeIndex);
             // The language window's button, in its canvas group, saves the languages picked.
+            // The re-login and recovery windows' fields are checked as their edit ends.
+            foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (views.inputEmailUserLogin, views.ReviewEmailSelected),
+                         (views.inputPasswordUserLogin, views.ReviewPassword), (views.inputEmailRecovery, views.ReviewEmailRecoverSelected) })
+                field.onEndEdit.AddListener(_ => check(field.gameObject));
             var languages = views.uIWindowsLanguageSelector;
             languages.button.SetParent(languages.canvasGroup.transform, false);
             languages.button.gameObject.AddComponent<Button>().onClick.AddListener(views.TouchSaveLanguage);
         }
         // The sign-up's child name and age fields keep the child's profile as they change.
+        // The log-in's and sign-up's name, e-mail and password fields are checked as their edit ends.
         if (Held("OnboardingLoginSignUp") is OnboardingLoginSignUp login)
+        {
             foreach (var field in new[] { login.inputFieldStudentName, login.inputFieldStudentAge }) field.onValueChanged.AddListener(_ => login.SaveDataChildren());
+            foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (login.inputFieldLoginEmail, login.ReviewEmailSelected),
+                         (login.inputFieldLoginPassword, login.ReviewPassword), (login.inputFielSignUpName, login.ReviewUserName),
+                         (login.inputFielSignUpEmail, login.ReviewEmailSelected), (login.inputFielSignUpEmailConfirmation, login.ReviewEmailSelected),
+                         (login.inputFielSignUpPassword, login.ReviewPassword) })
+                field.onEndEdit.AddListener(_ => check(field.gameObject));
+        }
         if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
         {
             // Five pages, each from the page prefab, with a point per page below them.
@@ -121,6 +139,8 @@ public static partial class Scenes
         Carry(menu, "colorAvatarSelector", "Image", "UIColorSelector");
         var profile = Prefab(menu, "avatarProfileFieldParent", "UIMenuAvatarProfileField").GetComponents<Component>().Last();
         Carry((Component)Get(profile, "avatar"), "backgroundColor", "Image");
+        // A profile's name, once edited, is saved as its edit ends.
+        if (profile is UIMenuAvatarProfileField profileField) UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(profileField.inputNameChildren.onEndEdit, profileField.DisableInputField);
         // A progress row: its name, its bar (a filled image inside the bar's frame) and its icon, in that order.
         var progress = (Component)Get(menu, "uIMenuProgressSection");
         foreach (var field in new[] { "progressBarIntelligence", "progressBarIntelligenceBook" })
@@ -240,6 +260,11 @@ public static partial class Scenes
         ("RotatingCard", "", "Touched"),
         ("UIGridShelfPreviewRow", "", "Touch"),
         ("UIGridCoverCalbenixPetSelection", "", "TouchPetCover"),
+        ("UIMenuWindows", "rectButtonAddNProfile", "DisplayWindowAddNewProfileChildren"),
+        ("UIMenuWindows", "contAddProfile/ButtonAddProfile", "AddNewProfileChild"),
+        ("UIMenuAvatarProfileField", "", "SelectChildren"),
+        ("UIMenuAvatarProfileField", "editButton", "EnableInputField"),
+        ("UIMenuAvatarProfileField", "removeButton", "EliminateChildren"),
     };
 
     static void Wire() => Wire(building.ToArray());

@@ -329,6 +329,29 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_KIN_Vocal_Initial_1 scratch) { scratch.draw.callbackGameObject = scratch.gameObject; scratch.experienceWord.rectTransform.anchoredPosition = new Vector2(0, 150); scratch.draw.transform.SetAsLastSibling(); }
             // The vowels' rubbing (the VIS one) tells the challenge of its strokes too.
             if (challenge is Challenge_LIN_VIS_Vocal_Initial_1 rubbing) { rubbing.draw.callbackGameObject = rubbing.gameObject; rubbing.experienceWord.rectTransform.anchoredPosition = new Vector2(0, 150); rubbing.draw.transform.SetAsLastSibling(); }
+            // The written word of the ñ words', the vowel words' and the element group's cards stands above the cards (a place
+            // the repository does not name).
+            if (challenge is Challenge_LIN_VIS_Read_Words_1 || challenge is Challenge_LIN_VIS_Recognize_Words_1 || challenge is Challenge_LIN_VIS_Select_Element_Group_1)
+                ((Text)Get(challenge, "wordText")).rectTransform.anchoredPosition = new Vector2(0, 150);
+            // The body's zoom window shows in its frame (zoomParent, which the code sizes, places, shows and hides).
+            if (challenge is Challenge_LIN_VIS_Body_Parts_1 body)
+            {
+                body.zoom.transform.SetParent(body.zoomParent, false);
+                (body.zoom.rectTransform.anchorMin, body.zoom.rectTransform.anchorMax, body.zoom.rectTransform.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
+            }
+            // The accent words' typing boxes are checked as their edit ends.
+            if (challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words || challenge is Challenge_LIN_VIS_Identify_Serious_Words)
+            {
+                var box = ((GameObject)Get(challenge, "prefabInputBlock")).GetComponent<ChunkWord_Inputfield>();
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(box.uiInput.onEndEdit, box.OnEndEdit);
+            }
+            // The NV, DV, BV and venir words stand in a column on the left, their rules in one on the right (places the
+            // repository does not name).
+            if (challenge is Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir rules)
+            {
+                ((RectTransform)rules.prefabL.transform.parent).anchoredPosition = new Vector2(-200, 150);
+                ((RectTransform)rules.prefabR.transform.parent).anchoredPosition = new Vector2(200, 150);
+            }
             if (challenge is Challenge_NAT_VIS_Sources_Energy_1 energy)
             {
                 // The energy challenge's badge template is a text.
@@ -720,7 +743,23 @@ public static partial class Scenes
                 Set(challenge, "games", Enumerable.Range(0, 3).Select(i => Child(roots[0], "Game" + i).AddComponent<CanvasGroup>()).ToArray());
                 // Its typed word is checked as it is typed; a syllable's underline slider runs from 0 to 100.
                 sobresdrujulas.uiInput.onValueChanged.AddListener(_ => sobresdrujulas.CheckWordInput());
-                sobresdrujulas.textSylPrefab.GetComponent<LIN_VIS_ISDW_Slider>().uiSlider.maxValue = 100;
+                // Its first game's "well written" and "badly written" buttons, low in a row (places the repository does not name).
+                foreach (var (verdict, x) in new[] { (true, -120), (false, 120) })
+                {
+                    var verdictButton = Child(sobresdrujulas.games[0].gameObject, verdict ? "ButtonWellWritten" : "ButtonBadlyWritten");
+                    ((RectTransform)verdictButton.transform).anchoredPosition = new Vector2(x, -300);
+                    verdictButton.AddComponent<Button>().image = verdictButton.AddComponent<Image>();
+                    verdictButton.GetComponent<Button>().onClick.AddListener(() => sobresdrujulas.ValidateButtonPress(verdict));
+                }
+                var syllable = sobresdrujulas.textSylPrefab.GetComponent<LIN_VIS_ISDW_Slider>();
+                syllable.uiSlider.maxValue = 100;
+                // The syllables stand in a row, each slider (drawn) over its text (places the repository does not name); let go, the
+                // slider tells its syllable (its pointer-up trigger).
+                syllable.uiSlider.transform.SetAsLastSibling();
+                syllable.uiSlider.image = syllable.uiSlider.gameObject.AddComponent<Image>();
+                var up = new EventTrigger.Entry { eventID = EventTriggerType.PointerUp };
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(up.callback, syllable.OnUp);
+                syllable.uiSlider.gameObject.AddComponent<EventTrigger>().triggers.Add(up);
             }
             // The final consonant challenge's syllable: a letter, its text drawn with a font (the editor gives every text one).
             if (challenge is Challenge_LIN_VIS_Final_Consonant_Sound_1 consonant)
@@ -857,7 +896,17 @@ public static partial class Scenes
             }
             // The verb time's verbs and phrase pieces are dragged onto their place.
             if (challenge is Challenge_LIN_VIS_Identify_Verb_Time verbTime)
+            {
                 foreach (var option in new[] { verbTime.prefabOption, verbTime.prefabArrowDrag }) Dragged(option.GetComponent<IVTime_Option>(), nameof(Down), nameof(Up));
+                // Its phrases' time buttons, low in a row (places the repository does not name).
+                foreach (var (time, x) in new[] { ("past", -120), ("present", 0), ("future", 120) })
+                {
+                    var timeButton = Child(verbTime.gameObject, "Button_" + time);
+                    ((RectTransform)timeButton.transform).anchoredPosition = new Vector2(x, -300);
+                    timeButton.AddComponent<Button>().image = timeButton.AddComponent<Image>();
+                    timeButton.GetComponent<Button>().onClick.AddListener(() => verbTime.OnClickTime(time));
+                }
+            }
             if (challenge is Challenge_LIN_VIS_Noun_Gender nounGender)
             {
                 // The phrase, named after its answer, takes the pills dropped on it with its own collider; a pill is dragged.
@@ -1331,7 +1380,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Identify_Conjunctions"] = "prefabOption: inactive; prefabOption/Text: Text; prefabOption: BoxCollider2D LVIConjuntions_Option; uiTextMain: BoxCollider2D",
         ["Challenge_LIN_VIS_Read_Words_CL_1"] = "prefabOptions: inactive; prefabOptions/..: GridLayoutGroup; prefabOptions/Opt: Image BoxCollider2D RWCL_Opt; uiTextPhrase: BoxCollider2D",
         ["Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir"] = "currentLineDetect: Image; currentLineDetect/Text: Text; prefabL: inactive; prefabL/Text: Text; prefabL: Image LineDraw; " +
-            "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]",
+            "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]; prefabL/..: VerticalLayoutGroup; prefabR/..: VerticalLayoutGroup",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Check: inactive; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
         ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
@@ -1345,7 +1394,7 @@ public static partial class Scenes
         ["Challenge_LIN_MAT_Syllable_Kitchen_1"] = "=letterPrefab: Text Count_Syllables_Letter",
         ["Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1"] = "companion: Speak",
         ["Challenge_LIN_VIS_Identify_Hiatus_Words"] = "prefabPill: inactive Image Button; prefabPill/Part0; prefabPill/Part1: Text",
-        ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider",
+        ["Challenge_LIN_VIS_Identify_Sobresdrujulas_Words"] = "textSylPrefab: inactive LIN_VIS_ISDW_Slider; textSylPrefab/..: HorizontalLayoutGroup",
         ["Challenge_LIN_VIS_Identify_Serious_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Label/Text: Text; prefabInputBlock: inactive ChunkWord_Inputfield",
         // The volumes' and visual patterns' answer groups of three, four and six buttons, fading in; the colour mixer's paint rain
         // (drawn), its colour name's shadow, its buckets' grid, the cameras of its six option buckets, its three splashes and its

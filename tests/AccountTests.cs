@@ -43,21 +43,14 @@ public class AccountTests
         return email;
     }
 
-    /// <summary>Types into a field as the user does: the text, then the check its end-edit event runs.</summary>
-    static void Type(InputField field, string text, Action<GameObject> check)
-    {
-        field.text = text;
-        check(field.gameObject);
-    }
-
     /// <summary>The login view: "I want to use my resource", "log in", then the e-mail and password.</summary>
     static void LogIn(OnboardingLoginSignUp screen, string email, string password)
     {
         screen.rectButtonIWantUseResource.GetComponent<Button>().Tap();
         screen.rectButtonLoginAccount.GetComponent<Button>().Tap();
         Host.Run(2);
-        Type(screen.inputFieldLoginEmail, email, screen.ReviewEmailSelected);
-        Type(screen.inputFieldLoginPassword, password, screen.ReviewPassword);
+        screen.inputFieldLoginEmail.Type(email);
+        screen.inputFieldLoginPassword.Type(password);
         screen.buttonLogin.GetComponent<Button>().Tap();
     }
 
@@ -146,7 +139,7 @@ public class AccountTests
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
 
-        Type(screen.inputFieldLoginPassword, Password, screen.ReviewPassword);
+        screen.inputFieldLoginPassword.Type(Password);
         screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
 
@@ -168,10 +161,10 @@ public class AccountTests
         Host.Run(2);
 
         // Step 1: name, e-mail twice, password.
-        Type(screen.inputFielSignUpName, "Ana Diaz", screen.ReviewUserName);
-        Type(screen.inputFielSignUpEmail, email, screen.ReviewEmailSelected);
-        Type(screen.inputFielSignUpEmailConfirmation, email, screen.ReviewEmailSelected);
-        Type(screen.inputFielSignUpPassword, Password, screen.ReviewPassword);
+        screen.inputFielSignUpName.Type("Ana Diaz");
+        screen.inputFielSignUpEmail.Type(email);
+        screen.inputFielSignUpEmailConfirmation.Type(email);
+        screen.inputFielSignUpPassword.Type(Password);
         screen.buttonContinue.GetComponent<Button>().Tap();
         Run.Until(() => !screen.contInputFieldsSignUp.activeSelf);
         // Step 2: the role; going on without one stays on this step.
@@ -239,10 +232,10 @@ public class AccountTests
         Host.Run(2);
         screen.contTextForgetPassword.GetComponent<Button>().Tap();
 
-        Type(views.inputEmailRecovery, "nobody-" + Guid.NewGuid().ToString("N") + "@mail.example", views.ReviewEmailRecoverSelected);
+        views.inputEmailRecovery.Type("nobody-" + Guid.NewGuid().ToString("N") + "@mail.example");
         views.buttonRecoverPassword.Tap();
         Run.Until(() => views.textbarMsg.text == DataController.instance.GetTextUI("ui_error_unauthorized"));
-        Type(views.inputEmailRecovery, email, views.ReviewEmailRecoverSelected);
+        views.inputEmailRecovery.Type(email);
         views.buttonRecoverPassword.Tap();
         Run.Until(() => views.inputEmailRecovery.text == "");
 
@@ -356,28 +349,28 @@ public class AccountTests
         JsonArray Children() => Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
 
         // Add: the form's name and age; an empty name is marked first.
-        menu.DisplayWindowAddNewProfileChildren();
+        menu.rectButtonAddNProfile.GetComponent<Button>().Tap();
         Wait(0.5);
-        menu.inputAgeChildren.text = "4";
-        menu.AddNewProfileChild();
+        var add = menu.contAddProfile.transform.Find("ButtonAddProfile").GetComponent<Button>();
+        menu.inputAgeChildren.Type("4");
+        add.Tap();
         Assert.Equal(WelveLorInfo.red.color, menu.inputNameChildren.transform.Find("Border").GetComponent<Image>().color);
-        menu.inputNameChildren.text = "Sofia";
-        menu.inputAgeChildren.text = "4";
-        menu.AddNewProfileChild();
+        menu.inputNameChildren.Type("Sofia");
+        menu.inputAgeChildren.Type("4");
+        add.Tap();
         Run.Until(() => Children().Count == 2 && UIMenuWindows.profilesField.Count == 2);
         string sofia = (string)Children().Single(c => (string)c["name"] == "Sofia")["id"];
 
         // Rename her, then pick her to play.
         var field = UIMenuWindows.profilesField.Single(f => f.nameInitialCompleted == "Sofia");
-        field.EnableInputField();
-        field.inputNameChildren.text = "Sofia Diaz";
-        field.DisableInputField();
+        field.editButton.GetComponent<Button>().Tap();
+        field.inputNameChildren.Type("Sofia Diaz");
         Run.Until(() => (string)Children().Single(c => (string)c["id"] == sofia)["name"] == "Sofia Diaz" && DataController.instance.logs.childrenlogs.Count == 0);
-        field.SelectChildren();
+        field.GetComponent<Button>().Tap();
         Assert.Equal(sofia, PlayerPrefs.GetString("CHILD_SET"));
 
         // Delete the other one, confirming in the warning window.
-        UIMenuWindows.profilesField.Single(f => f.code == ParentDevice.ChildId).EliminateChildren();
+        UIMenuWindows.profilesField.Single(f => f.code == ParentDevice.ChildId).removeButton.GetComponent<Button>().Tap();
         menu.windowRemoveConfirmation.transform.Find("Button_RemoveChildrenProfile").GetComponent<Button>().Tap();
         Run.Until(() => Children().Count == 1);
         Run.Until(() => !SavedUser().Contains(ParentDevice.ChildId));
@@ -401,7 +394,7 @@ public class AccountTests
         Assert.Equal("", PlayerPrefs.GetString("USER_TYPE"));
 
         // An account the server gives as expired (never licensed) is refused the same way, once its user has come in.
-        Type(screen.inputFieldLoginEmail, never, screen.ReviewEmailSelected);
+        screen.inputFieldLoginEmail.Type(never);
         screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => DataController.instance.user.email == never && message.text == DataController.instance.GetTextUI("msg_expires_license"));
         Wait(0.3);
@@ -443,7 +436,7 @@ public class AccountTests
         Assert.DoesNotContain("GET /school/levels", Servers.Server.Requests.ToArray().Skip(before));
 
         // Its unique account takes the levels, courses and students, then Main.
-        Type(screen.inputFieldLoginEmail, unique, screen.ReviewEmailSelected);
+        screen.inputFieldLoginEmail.Type(unique);
         screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         Assert.Equal("SCHOOL", PlayerPrefs.GetString("USER_TYPE"));

@@ -58,19 +58,22 @@ public class PlayedWordsTests
         }));
         ToTheEnd("LIN_VIS_Body_Parts_1", Child(right =>
         {
-            // A word pressed and dragged over the body's slot (its ray meets the slot as it is dragged), let go at the next touch.
+            // A word pressed and dragged over the body's slot (its ray meets the slot as it is dragged), let go at the next touch;
+            // none while the zoom window shows a part found.
             var dragged = Object.FindObjectsOfType<UniversalDragNDrop>().FirstOrDefault(d => d.dragging);
             if (dragged != null)
             {
-                dragged.OnPointerUp(PointerEvent);
+                dragged.OnPointerUp(Pointer(dragged));
                 return false;
             }
             var word = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceDrag>().FirstOrDefault(p => p.GetComponent<UniversalDragNDrop>().enabled);
             var slot = Object.FindObjectsOfType<LIN_VIS_Body_Parts_BodyPieceUI>().FirstOrDefault(s => (s.name == word?.id) == right);
-            if (slot == null) return false;
+            if (slot == null || Object.FindObjectOfType<Challenge_LIN_VIS_Body_Parts_1>().zoomParent.gameObject.activeSelf) return false;
             var drag = word.GetComponent<UniversalDragNDrop>();
-            drag.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = word.transform.position });
-            drag.OnDrag(new UnityEngine.EventSystems.PointerEventData(null) { position = slot.transform.position });
+            var pointer = Pointer(word);
+            drag.OnPointerDown(pointer);
+            pointer.position = OnScreen(slot);
+            drag.OnDrag(pointer);
             return true;
         }));
         ToTheEnd("LIN_VIS_Complete_Word_CR_1", Child(right =>
@@ -174,9 +177,9 @@ public class PlayedWordsTests
             var word = challenge.prefabL.transform.parent.GetComponentsInChildren<LineDraw>().FirstOrDefault(w => w.enabled);
             var rule = challenge.prefabR.transform.parent.GetComponentsInChildren<LineDetect>().FirstOrDefault(d => (d.name == word?.name) == right);
             if (!Get<CanvasGroup>(challenge, "m_canvasGroupMain").interactable || rule == null) return false;
-            word.OnPointerDown(PointerEvent);
-            rule.OnPointerEnter(PointerEvent);
-            word.OnPointerUp(PointerEvent);
+            word.OnPointerDown(Pointer(word));
+            rule.OnPointerEnter(Pointer(rule));
+            word.OnPointerUp(Pointer(rule));
             return true;
         }, 30), posts: false);
         ToTheEnd("LIN_VIS_Article_Definite_Indefinite", Child(right =>
@@ -346,7 +349,6 @@ public class PlayedWordsTests
                 if (block != null)
                 {
                     block.uiInput.Type(right ? DataController.instance.GetTextNameCharacter(block.id) : "x");
-                    block.OnEndEdit();
                     return true;
                 }
                 var words = Get<System.Collections.IList>(challenge, "elementsInGame").Cast<object>().ToArray();
@@ -363,7 +365,9 @@ public class PlayedWordsTests
             if (challenge.currentLevel == 0 && word != null)
             {
                 // Its "well written" and "badly written" buttons.
-                challenge.ValidateButtonPress(word.correct == right);
+                var verdict = challenge.games[0].transform.Find(word.correct == right ? "ButtonWellWritten" : "ButtonBadlyWritten").GetComponent<Button>();
+                if (!Takes(verdict)) return false;
+                verdict.Tap();
                 return true;
             }
             if (challenge.currentLevel == 1)
@@ -372,7 +376,7 @@ public class PlayedWordsTests
                 var syllable = Get<System.Collections.Generic.List<LIN_VIS_ISDW_Slider>>(challenge, "idswInGame")?.FirstOrDefault(s => !StringUtils.IsAlpha(s.word));
                 if (syllable == null || !Takes(syllable.uiSlider)) return false;
                 syllable.uiSlider.Slide(100);
-                syllable.OnUp();
+                syllable.uiSlider.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerUp(Pointer(syllable.uiSlider));
                 return true;
             }
             if (Takes(challenge.uiInput)) challenge.uiInput.Type(word.GetWord());
@@ -447,7 +451,7 @@ public class PlayedWordsTests
             {
                 // The phrase's time buttons.
                 var time = Get<Challenge_LIN_VIS_Identify_Verb_Time.VerbTime>(challenge, "currentVerbTime");
-                challenge.OnClickTime(right ? time.correct : new[] { "past", "present", "future" }.First(t => t != time.correct));
+                challenge.transform.Find("Button_" + (right ? time.correct : new[] { "past", "present", "future" }.First(t => t != time.correct))).GetComponent<Button>().Tap();
                 return true;
             }
             Transform place;
