@@ -304,7 +304,8 @@ public static partial class Scenes
         if (Project.GetType(type) == null) return go.GetComponent(TypeOf(type)) ?? go.AddComponent(TypeOf(type));
         var c = Add(go, type);
         Serialized(c, 0);
-        if (c is ChallengeCard) Filled(c);
+        // A piece the finger presses or drags is as big as its own pictures and texts.
+        if (c is ChallengeCard || c is UnityEngine.EventSystems.IPointerDownHandler || c is UnityEngine.EventSystems.IDragHandler) Filled(c);
         // The inspector data a scene or prefab gives that type (Resources/SceneData/<type>), as Play gives a scene's own.
         if (Resources.Load<TextAsset>("SceneData/" + c.GetType().Name) is TextAsset data) JsonUtility.FromJsonOverwrite(data.text, c);
         return c;

@@ -148,12 +148,20 @@ public static partial class Scenes
                 face.AddComponent<EventTrigger>();
                 Child(face, "CardImage").AddComponent<Image>();
                 Child(face, "Mark").SetActive(false);
+                // The card fills its grid cell and its picture the card; the letter is shown above the grid, and the hint (its
+                // picture in the container HintsController shows) beside it, hidden until a wrong answer (places the repository does not name).
+                foreach (var part in new[] { face.transform, face.transform.Find("CardImage") }) Stretched((RectTransform)part);
+                ((RectTransform)cards.imgLetterTop.transform).anchoredPosition = new Vector2(0, 150);
+                cards.hintsController.hintImage.transform.SetParent(cards.hintsController.hintContainer.transform, false);
+                ((RectTransform)cards.hintsController.hintContainer.transform).anchoredPosition = new Vector2(250, 0);
+                cards.hintsController.hintContainer.SetActive(false);
             }
             if (challenge is Challenge_LIN_VIS_Positions_Syllable_1 syllables)
             {
                 // The cards' grid (faded in); the letter prefab (a text) and the card prefab (animated, with its picture and
                 // check mark).
-                syllables.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>();
+                // Its columns as the code counts them (Challenge_LIN_VIS_Positions_Syllable_1.cs:916-1015).
+                syllables.rectOptionsContainer.gameObject.AddComponent<GridLayoutGroup>().constraint = GridLayoutGroup.Constraint.FixedColumnCount;
                 syllables.rectOptionsContainer.gameObject.AddComponent<CanvasGroup>();
                 UnityEngine.Object.DestroyImmediate(syllables.letterPrefab);
                 syllables.letterPrefab = Template("Letter");
@@ -162,6 +170,9 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(syllables.cardPrefab);
                 syllables.cardPrefab = Template("Card", "ChallengeCard", "icon");
                 syllables.cardPrefab.AddComponent<Animator>();
+                // Its picture is the card's size; the cards lie below the word and its worm (a place the repository does not name).
+                Filled(syllables.cardPrefab.GetComponent<ChallengeCard>());
+                syllables.rectOptionsContainer.anchoredPosition = new Vector2(0, -150);
                 // The medial and final scenes set where the syllable lies.
                 syllables.syllableLocation = scene.Contains("Medial") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.medial
                     : scene.Contains("Final") ? Challenge_LIN_VIS_Positions_Syllable_1.SYLLABLE_LOCATION.final : syllables.syllableLocation;
@@ -175,8 +186,35 @@ public static partial class Scenes
                 search.cardGrid.gameObject.AddComponent<AspectRatioFitter>();
                 search.markRT.sizeDelta = Vector2.one * search.layout.GetComponent<RectTransform>().rect.width / search.gridSize;
             }
-            // The syllabic integration's drop zone, which its pieces know by name.
-            if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration) integration.dropZone.name = "DropDashed";
+            // The syllabic integration's drop zone, which its pieces know by name, its pictures and text its size; its pieces lie
+            // below its cards (a place the repository does not name).
+            if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration)
+            {
+                integration.dropZone.name = "DropDashed";
+                Filled(integration.dropZone);
+                integration.rectPiecesFirstContainer.anchoredPosition = new Vector2(0, -150);
+            }
+            // The card challenges' cards lie below their word, letters, pictures and clock; the phonemic analysis' letters below
+            // its card and bin; the information integration's and consonantal sounds' numbers below their phrase and boxes; the
+            // syllable classification's words are drawn over its buckets (places the repository does not name).
+            if (challenge is Challenge_LIN_VIS_Manipulation_Sylabic_1 || challenge is Challenge_LIN_VIS_Phonemic_Integration_1 || challenge is Challenge_LIN_VIS_Objects_Syllables_1
+                || challenge is Challenge_LIN_VIS_Vowel_Sequence_1 || challenge is Challenge_LIN_VIS_Initial_Consonant_Timer_1 || challenge is Challenge_LIN_VIS_Same_Final_Syllable_1)
+                ((RectTransform)Get(challenge, "rectOptionsContainer")).anchoredPosition = new Vector2(0, -150);
+            if (challenge is Challenge_LIN_VIS_Phonemic_Analysis_1 analysis) ((RectTransform)analysis.m_gridLayoutGroupOptions.transform).anchoredPosition = new Vector2(0, -150);
+            if (challenge is Challenge_LIN_VIS_Information_Integration_Cards_1 integrationCards) ((RectTransform)integrationCards.m_glgOptions.transform).anchoredPosition = new Vector2(0, -150);
+            if (challenge is Challenge_LIN_VIS_Sound_Consonantal_Cards_1 consonantalCards) ((RectTransform)consonantalCards.m_glgOptions.transform).anchoredPosition = new Vector2(0, -150);
+            // The vowels filling's vowels lie below its word's letters and its 3D picture above them (places the repository does not name).
+            if (challenge is Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1 vowelsFilling)
+            {
+                vowelsFilling.rectVowels.anchoredPosition = new Vector2(0, -150);
+                ((RectTransform)vowelsFilling.raw3D.transform.parent).anchoredPosition = new Vector2(0, 150);
+            }
+            // The syllable classification's buckets lie below its words (a place the repository does not name).
+            if (challenge is Challenge_LIN_KIN_Classify_Words_Syllables_1 classify)
+            {
+                ((RectTransform)classify.containerDropZone).anchoredPosition = new Vector2(0, -150);
+                classify.containerOptions.SetAsLastSibling();
+            }
             // The nouns' shelf keeps its object template by name as it clears the copies.
             if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns)
             {
@@ -304,7 +342,13 @@ public static partial class Scenes
                 if (challenge is Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1 diphthongsKitchen) diphthongsKitchen.layerMask = 1 << challenge.companion.layer;
             }
             // The letter sequence cards' sound of a right letter placed (a blank clip).
-            if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards) sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
+            // Its cards' and blanks' pictures and letter are their size.
+            if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards)
+            {
+                sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
+                Filled(sequenceCards.prefabCardFilled.GetComponent<UILetterPiece>());
+                Filled(sequenceCards.prefabCardEmpty.GetComponent<UILetterPieceEmpty>());
+            }
             // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips); its camera turns with the device.
             if (challenge is LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1 space)
             {
@@ -615,6 +659,9 @@ public static partial class Scenes
                 count.numberPrefab = Template("Number", "Count_Syllables_Number");
                 count.numberPrefab.AddComponent<Animator>();
                 Child(count.numberPrefab, "CardCheckmark").SetActive(false);
+                // A card's text and picture are its size; the cards lie below the word (a place the repository does not name).
+                Filled(count.numberPrefab.GetComponent<Count_Syllables_Number>());
+                count.rectOptionsContainer.anchoredPosition = new Vector2(0, -150);
             }
             if (challenge is Challenge_LIN_MAT_Count_Syllables_Filling_1 filling)
             {
@@ -625,6 +672,9 @@ public static partial class Scenes
                 filling.letterPrefab.AddComponent<Text>();
                 UnityEngine.Object.DestroyImmediate(filling.fillHolePrefab);
                 filling.fillHolePrefab = Template("FillHole", "Count_Syllable_Filling_Hole");
+                // A circle's parts are its size; the circles lie below the word (a place the repository does not name).
+                Filled(filling.fillHolePrefab.GetComponent<Count_Syllable_Filling_Hole>());
+                filling.rectOptionsContainer.anchoredPosition = new Vector2(0, -150);
                 // Each scene names the activity it plays.
                 filling.slug = (Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug)System.Enum.Parse(typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug), scene.Substring("Challenge_".Length));
             }
@@ -840,6 +890,10 @@ public static partial class Scenes
                     piece.GetComponent<Button>().onClick.AddListener(Listener(piece, nameof(SubjectOrPredicateTouched)));
                 }
                 Dragged(subjects.prefabItemDrag.GetComponent<ISP_Drag>(), nameof(Down), nameof(Up));
+                // The phrase pieces are made beside their template in the grid that lays them out
+                // (Challenge_LIN_VIS_Identify_Subject_Predicate.cs:486-494), below the stars (a place the repository does not name).
+                subjects.prefabItemDrag.transform.SetParent(subjects.gridLayoutGroupDragItems.transform, false);
+                ((RectTransform)subjects.gridLayoutGroupDragItems.transform).anchoredPosition = new Vector2(0, -150);
                 subjects.uiButtonReady.onClick.AddListener(subjects.ShowStats);
                 subjects.uiButtonRetry.onClick.AddListener(subjects.OnRetry);
                 subjects.uiButtonEnd.onClick.AddListener(subjects.OnContinue);
@@ -1099,13 +1153,26 @@ public static partial class Scenes
                                                            (build.dstSyllablePrefab, new[] { EventTriggerType.PointerEnter, EventTriggerType.PointerExit }) })
                     template.GetComponent<EventTrigger>().triggers.AddRange(events.Select(e => new EventTrigger.Entry { eventID = e }));
             }
-            // The phonemic synthesis' pictures take a drag.
+            // The phonemic synthesis' pictures take a drag; the picture that follows the finger waits hidden; the question's picture
+            // is above the target, the two answers' below it, left and right (places the repository does not name).
             if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_1 pictures)
+            {
                 pictures.imagePrefab.GetComponent<EventTrigger>().triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.Drag });
-            // The phonemic synthesis cards' boxes and number buttons take a drag.
+                pictures.upImage.gameObject.SetActive(false);
+                foreach (var (place, x, y) in new[] { (pictures.imageQuestion, 0, 150), (pictures.imageLeft, -150, -150), (pictures.imageRight, 150, -150) }) place.anchoredPosition = new Vector2(x, y);
+            }
+            // The phonemic synthesis cards' boxes and number buttons take a drag; each row lies side by side, the numbers' below
+            // the boxes, each box's glow and number's text its size (places the repository does not name).
             if (challenge is Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1 synthesis)
+            {
                 foreach (var trigger in synthesis.squareContainer.GetComponentsInChildren<EventTrigger>(true).Concat(synthesis.numbersContainer.GetComponentsInChildren<EventTrigger>(true)))
+                {
                     trigger.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.Drag });
+                    ((RectTransform)trigger.transform).anchoredPosition = new Vector2((trigger.transform.GetSiblingIndex() - 2) * 120, 0);
+                    foreach (var part in trigger.GetComponentsInChildren<Graphic>(true).Where(g => g.gameObject != trigger.gameObject)) Stretched(part.rectTransform);
+                }
+                ((RectTransform)synthesis.numbersContainer.transform).anchoredPosition = new Vector2(0, -150);
+            }
             // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
                 foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
@@ -1810,6 +1877,9 @@ public static partial class Scenes
     /// of the fields that hold the project's components, only those named as its parts keep theirs (the code gives each copy
     /// the others). It is kept under an inactive holder, so it runs nothing itself; its copies (Instantiate) are live.
     /// </summary>
+    /// <summary>A part that fills its parent.</summary>
+    static void Stretched(RectTransform part) => (part.anchorMin, part.anchorMax, part.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
+
     static GameObject Template(string name, string typeName = null, params string[] parts)
     {
         var saved = building.ToList();

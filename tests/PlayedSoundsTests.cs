@@ -219,7 +219,7 @@ public class PlayedSoundsTests
                     .First(n => (n.GetComponentInChildren<Text>().text == sounds.ToString()) == wrongNumber);
                 wrongNumber = true;
             }
-            touched.OnDrag(new PointerEventData(null));
+            touched.OnDrag(Pointer(touched));
         });
     }
 
@@ -273,7 +273,7 @@ public class PlayedSoundsTests
             var picture = pictures[wrong ? 1 : 2];
             wrong = dragging = true;
             Input.SetMouseButton(0, true);
-            picture.GetComponent<EventTrigger>().OnDrag(new PointerEventData(null));
+            picture.GetComponent<EventTrigger>().OnDrag(Pointer(picture));
         });
     }
 
@@ -302,7 +302,7 @@ public class PlayedSoundsTests
             var card = integration.cardsInGameSecond.FirstOrDefault(c => c != null && c.interaction && c.IsCorrect() == wrongCard);
             if (card == null) return;
             wrongCard = true;
-            card.OnPointerDown(null);
+            card.OnPointerDown(Pointer(card));
         });
     }
 
@@ -316,6 +316,7 @@ public class PlayedSoundsTests
         bool wrong = false;
         float angle = 0;
         Medial_Final_Filling_Letter rubbed = null;
+        PointerEventData press = null;
         Play.ToTheEnd("LIN_VIS_Vocal_Medial_Final_Filling_1", () =>
         {
             var filling = Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1.instance;
@@ -327,13 +328,13 @@ public class PlayedSoundsTests
                 if (rubbed != gap)
                 {
                     Input.SetMousePosition(gap.transform.position);
-                    (rubbed = gap).OnPointerDown(null);
+                    (rubbed = gap).OnPointerDown(press = Pointer(gap));
                 }
                 angle += 2;
-                Input.SetMousePosition(gap.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * (float)Get(gap, "holeRatio") / 2);
+                Input.SetMousePosition(press.position = gap.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * (float)Get(gap, "holeRatio") / 2);
                 return;
             }
-            rubbed?.OnPointerUp(null);
+            rubbed?.OnPointerUp(press);
             rubbed = null;
             var next = letters.FirstOrDefault(l => l.vowel == ' ');
             if (filling.paintMode || next == null) return;
@@ -361,7 +362,7 @@ public class PlayedSoundsTests
             {
                 var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == wrong);
                 wrong |= card != null;
-                card?.OnPointerDown(null);
+                if (card != null) card.OnPointerDown(Pointer(card));
             });
         }
     }
@@ -381,10 +382,13 @@ public class PlayedSoundsTests
             var classify = Challenge_LIN_KIN_Classify_Words_Syllables_1.instance;
             if (classify == null) return;
             var buckets = classify.containerDropZone.GetComponentsInChildren<LIN_KIN_Classify_Words_Syllables_Bucket>();
-            foreach (var word in classify.containerOptions.GetComponentsInChildren<LIN_KIN_Classify_Words_Syllables_Word>())
+            // The child waits while a word goes into its bucket (over the words there).
+            var words = classify.containerOptions.GetComponentsInChildren<LIN_KIN_Classify_Words_Syllables_Word>();
+            if (words.Any(w => LeanTween.isTweening(w.gameObject))) return;
+            foreach (var word in words)
             {
                 var bucket = buckets.FirstOrDefault(b => (b.value == word.count) == wrong);
-                if (bucket == null || word.transform.localScale.x < 1 || LeanTween.isTweening(word.gameObject)) continue;
+                if (bucket == null || word.transform.localScale.x < 1) continue;
                 wrong = true;
                 DragOnto(word, bucket.GetComponent<Collider2D>());
                 return;
@@ -431,18 +435,18 @@ public class PlayedSoundsTests
     }
 
     /// <summary>
-    /// A UI piece pressed by the finger where it is, dragged in steps onto the target and let go: its own pointer handlers
-    /// take the pointer; the engine's contact (`message`: a trigger or a collision) goes to both only where their colliders
-    /// meet, both on.
+    /// A UI piece pressed by the finger where it shows (the pointer's raycast meets it first), dragged in steps to where the
+    /// target shows and let go: its own pointer handlers take the pointer; the engine's contact (`message`: a trigger or a
+    /// collision) goes to both only where their colliders meet, both on.
     /// </summary>
     internal static void DragOnto(Component piece, Collider2D target, string message = "OnTriggerEnter2D")
     {
-        var pointer = new PointerEventData(EventSystem.current) { position = piece.transform.position };
+        var pointer = Pointer(piece);
         var handlers = piece.GetComponents<MonoBehaviour>();
         void Each<T>(System.Action<T> handle) { foreach (var handler in handlers.OfType<T>()) handle(handler); }
         Each<IPointerDownHandler>(h => h.OnPointerDown(pointer));
         Each<IBeginDragHandler>(h => h.OnBeginDrag(pointer));
-        Vector2 from = pointer.position, to = target.transform.position;
+        Vector2 from = pointer.position, to = RectTransformUtility.WorldToScreenPoint(piece.GetComponentInParent<GraphicRaycaster>()?.eventCamera, target.transform.position);
         for (int step = 1; step <= 5; step++)
         {
             pointer.position = Vector2.Lerp(from, to, step / 5f);

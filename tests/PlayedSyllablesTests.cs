@@ -18,7 +18,7 @@ public class PlayedSyllablesTests
             var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction && !c.IsDone()).ToArray();
             var card = wrong ? cards.FirstOrDefault(c => c.IsCorrect()) : cards.FirstOrDefault(c => !c.IsCorrect());
             wrong |= card != null;
-            card?.OnPointerDown(null);
+            if (card != null) card.OnPointerDown(Pointer(card));
         };
     }
 
@@ -61,24 +61,26 @@ public class PlayedSyllablesTests
         bool wrong = false;
         float angle = 0;
         Count_Syllable_Filling_Hole rubbed = null;
+        UnityEngine.EventSystems.PointerEventData press = null;
         return () =>
         {
             var filling = Challenge_LIN_MAT_Count_Syllables_Filling_1.instance;
-            if (filling == null || filling.blockInteraction) { rubbed?.OnPointerUp(null); rubbed = null; return; }
+            if (filling == null || filling.blockInteraction) { rubbed?.OnPointerUp(press); rubbed = null; return; }
             seen?.Invoke(filling);
             var hole = Object.FindObjectsOfType<Count_Syllable_Filling_Hole>().FirstOrDefault(h => (h.circlePosition == filling.currentCircleToPaint) == wrong);
             if (hole == null) return;
             if (!wrong)
             {
                 wrong = true;
-                hole.OnPointerDown(null);
+                press = Pointer(hole);
+                hole.OnPointerDown(press);
                 Host.Frame();
-                hole.OnPointerUp(null);
+                hole.OnPointerUp(press);
                 return;
             }
-            if (rubbed != hole) { rubbed?.OnPointerUp(null); (rubbed = hole).OnPointerDown(null); }
+            if (rubbed != hole) { rubbed?.OnPointerUp(press); (rubbed = hole).OnPointerDown(press = Pointer(hole)); }
             angle += 1;
-            Input.SetMousePosition(hole.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * 10);
+            Input.SetMousePosition(press.position = hole.transform.position + new Vector3(Mathf.Cos(angle), Mathf.Sin(angle)) * 10);
         };
     }
 
@@ -95,7 +97,7 @@ public class PlayedSyllablesTests
             if (Challenge_LIN_MAT_Count_Syllables.instance?.blockInteraction != false) return;
             var card = Object.FindObjectsOfType<Count_Syllables_Number>().FirstOrDefault(n => Get<bool>(n, "isCorrect") == wrong);
             wrong |= card != null;
-            card?.OnPointerDown(null);
+            if (card != null) card.OnPointerDown(Pointer(card));
         });
     }
 
@@ -241,9 +243,11 @@ public class PlayedSyllablesTests
             var blank = pieces.Where(p => p == piece || (!wrong && p.correctOption)).SelectMany(p => p.containersToFill).FirstOrDefault(c => c.GetComponent<UILetterPieceEmpty>() != null);
             if (piece == null || blank == null) return;
             wrong = true;
-            var drop = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = blank.position };
-            piece.OnDrag(drop);
-            piece.OnDrop(drop);
+            // Pressed where it shows, dragged to where the blank shows; the drop goes to what the pointer meets there: the piece.
+            var drag = Pointer(piece);
+            drag.position = RectTransformUtility.WorldToScreenPoint(null, blank.position);
+            piece.OnDrag(drag);
+            piece.OnDrop(Pointer(piece));
         });
     }
 
@@ -427,7 +431,7 @@ public class PlayedSyllablesTests
             var touched = (wrong.Value ? null : cards.FirstOrDefault(c => !Matches(c))) ?? cards.FirstOrDefault(Matches);
             if (touched == null) return;
             wrong.Value |= !Matches(touched);
-            touched.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current));
+            touched.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(Pointer(touched));
         };
     }
 

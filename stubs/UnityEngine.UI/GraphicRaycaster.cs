@@ -18,7 +18,7 @@ namespace UnityEngine.UI
         }
 
         // The graphics of its canvas (not of a canvas nested in it) that take raycasts, their canvas groups letting the pointer
-        // through, whose rect holds the pointer's position on the screen; the topmost (drawn last) first.
+        // through, whose rect (not scaled to nothing) holds the pointer's position on the screen; the topmost (drawn last) first.
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             Canvas canvas = GetComponent<Canvas>();
@@ -28,6 +28,7 @@ namespace UnityEngine.UI
             foreach (Graphic graphic in canvas.GetComponentsInChildren<Graphic>())
             {
                 if (graphic.enabled && graphic.raycastTarget && graphic.rectTransform != null && CanvasOf(graphic.transform) == canvas &&
+                    graphic.transform.lossyScale.x != 0 && graphic.transform.lossyScale.y != 0 &&
                     LetsThrough(graphic.transform) && RectTransformUtility.RectangleContainsScreenPoint(graphic.rectTransform, eventData.position, eventCamera))
                     hits.Add(new RaycastResult { gameObject = graphic.gameObject, module = this });
             }

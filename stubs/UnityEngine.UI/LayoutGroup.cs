@@ -78,6 +78,9 @@ namespace UnityEngine.UI
         [SerializeField]
         protected int m_ConstraintCount = 2;
 
+        public enum Constraint { Flexible = 0, FixedColumnCount = 1, FixedRowCount = 2 }
+        public Constraint constraint { get; set; }
+
         public Vector2 cellSize
         {
             get { return m_CellSize; }
@@ -96,11 +99,11 @@ namespace UnityEngine.UI
             set { m_ConstraintCount = Mathf.Max(1, value); }
         }
 
-        // Row by row, as many cells a row as the group's width holds.
+        // Row by row, as many cells a row as the group's width holds (or as its fixed column count says).
         protected override Vector2 Place(int i, ref Vector2 size, float width)
         {
             size = cellSize;
-            int columns = Mathf.Max(1, Mathf.FloorToInt((width + spacing.x) / (cellSize.x + spacing.x)));
+            int columns = constraint == Constraint.FixedColumnCount ? constraintCount : Mathf.Max(1, Mathf.FloorToInt((width + spacing.x) / (cellSize.x + spacing.x)));
             return new Vector2(i % columns * (cellSize.x + spacing.x), i / columns * (cellSize.y + spacing.y));
         }
     }

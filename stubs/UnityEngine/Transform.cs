@@ -23,6 +23,8 @@ namespace UnityEngine
             if ((object)p == this) return;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
+            // A rect keeps its size on the screen too (its stretched anchors now measure another parent).
+            Vector2 size = this is RectTransform before ? before.rect.size : Vector2.zero;
             int sceneHandle = root.gameObject.m_SceneHandle;
             if ((object)m_Parent != null) m_Parent.m_Children.Remove(this);
             m_Parent = p;
@@ -34,6 +36,7 @@ namespace UnityEngine
                 rotation = rot;
                 Vector3 ps = (object)p == null ? Vector3.one : p.lossyScale;
                 m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                if (this is RectTransform after) after.sizeDelta += size - after.rect.size;
             }
             LocalPositionChanged();
             Host.RefreshActive(gameObject);
