@@ -342,11 +342,10 @@ public static partial class Scenes
                 if (challenge is Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1 diphthongsKitchen) diphthongsKitchen.layerMask = 1 << challenge.companion.layer;
             }
             // The letter sequence cards' sound of a right letter placed (a blank clip).
-            // Its cards' and blanks' pictures and letter are their size.
+            // Its blank's picture is the blank's size.
             if (challenge is Challenge_LIN_VIS_Vowel_Sequence_Cards_1 sequenceCards)
             {
                 sequenceCards.correctEffect.clip = new AudioClip { name = "card_success" };
-                Filled(sequenceCards.prefabCardFilled.GetComponent<UILetterPiece>());
                 Filled(sequenceCards.prefabCardEmpty.GetComponent<UILetterPieceEmpty>());
             }
             // The syllables-in-space's sounds of a captured and of a missed syllable (blank clips); its camera turns with the device.
@@ -1872,14 +1871,14 @@ public static partial class Scenes
     static List<Sprite> Sprites(int count) =>
         Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
 
+    /// <summary>A part that fills its parent.</summary>
+    static void Stretched(RectTransform part) => (part.anchorMin, part.anchorMax, part.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
+
     /// <summary>
     /// A prefab: an object carrying the project's component of that type (if any), its fields given as a scene gives them;
     /// of the fields that hold the project's components, only those named as its parts keep theirs (the code gives each copy
     /// the others). It is kept under an inactive holder, so it runs nothing itself; its copies (Instantiate) are live.
     /// </summary>
-    /// <summary>A part that fills its parent.</summary>
-    static void Stretched(RectTransform part) => (part.anchorMin, part.anchorMax, part.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
-
     static GameObject Template(string name, string typeName = null, params string[] parts)
     {
         var saved = building.ToList();
