@@ -604,6 +604,13 @@ public static partial class Scenes
         // the challenge puts below the screen, Challenge_LIN_VIS_1_Monster_Letters.cs:1693), below the cookies' space.
         if (key == "challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_monster_01.prefab" && prefab.GetComponent<BoxCollider2D>() is var body)
             (body.offset, body.size) = (new Vector2(0, 1.2f), Vector2.one * 1.2f);
+        // The notes runner's companion: its body's box on the road, as high as the notes it runs through and narrower than a lane
+        // (a size the repository does not name).
+        if (key == "challenges/mus_vis_1_notes_runner/prefabs/companion_runner.prefab")
+        {
+            var runner = prefab.AddComponent<BoxCollider>();
+            (runner.size, runner.center) = (new Vector3(0.8f, 2, 0.8f), new Vector3(0, 1, 0));
+        }
         // The room's objects are drawn models, each a unit box standing on its base (the room scales them and LIN_VIS_RoomObject
         // puts its touch box around the drawing); so are the island's residues (the challenge sizes them by their drawing).
         if (new[] { "airplane", "ball", "clock", "elephant", "unicorn", "lamp" }.Any(model => key == "objects/" + model) || key.StartsWith("challenges/nat_kin_1_recycle/prefabs/recycling_"))

@@ -343,6 +343,8 @@ public static partial class Scenes
                 // That part is a challenge of its own, with its canvas, sound source, rounded cards' group and 3D camera.
                 var plants = (Challenge_NAT_VIS_Sources_Energy_p2_1)Add(energy.nextPart, "Challenge_NAT_VIS_Sources_Energy_p2_1");
                 plants.gameObject.AddComponent<Canvas>();
+                // Its canvas takes the plants' drags (a nested canvas needs its own raycaster); a plant's picture fills its card.
+                plants.gameObject.AddComponent<GraphicRaycaster>();
                 plants.sounds = new[] { plants.gameObject.AddComponent<AudioSource>() };
                 Serialized(Add(plants.gameObject, "ProceduralImageGroup"), 0);
                 Serialized(plants, 0);
@@ -357,6 +359,10 @@ public static partial class Scenes
                 plants.plantIcon.SetActive(false);
                 plants.dropTarget.name = "DropTarget";
                 Objects(plants, ChallengeObjects["Challenge_NAT_VIS_Sources_Energy_p2_1"]);
+                Filled(plants.plantIcon.GetComponent<ButtonPlantIcon>());
+                // The plants' row is the horizontal layout that the code turns off once it has placed them (:414-419).
+                UnityEngine.Object.DestroyImmediate(plants.m_horizontalLayoutGroup.gameObject);
+                plants.m_horizontalLayoutGroup = plants.containerPlants.gameObject.AddComponent<HorizontalLayoutGroup>();
                 plants.canvasGroupList.Add(plants.iconsButtonsContainer.GetComponent<CanvasGroup>());
                 Dragged(plants.plantIcon.GetComponent<ButtonPlantIcon>(), nameof(Clicked), nameof(DropChecked));
             }
@@ -369,6 +375,7 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
                 ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
                 ecosystem.optionButtonReference.AddComponent<AnimateScaleUpDown>();
+                Filled(ecosystem.optionButtonReference.GetComponent<SimpleButton>());
                 // Its "next" button fades in when an animal has found its ecosystem.
                 ecosystem.buttonNext.gameObject.AddComponent<FadingUI>();
             }
@@ -402,6 +409,8 @@ public static partial class Scenes
                 // The flock challenge's world of islands and clouds, beside it; its faces' colours (blank: white).
                 roots[0].AddComponent<ALB_Enviro>();
                 flock.goodColors = flock.badColors = new Color32[] { Color.white };
+                // Its play button starts the game (the inspector wires it, "UIController OnClickEvents", :548).
+                flock.playButton.AddComponent<Button>().onClick.AddListener(flock.OnClickPlayButton);
                 // Its touch camera (orthographic: the code sizes it, :399) looks straight down on the flock from above all its
                 // heights (up to 60, :434), as a touch's point on it steers the leader (ALB_bird.cs:85): a place the repository
                 // does not name.
@@ -548,12 +557,13 @@ public static partial class Scenes
                 sequence.waterMaterialShader = new Material((Shader)null);
                 UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
                 sequence.optionPrefab = Template("Option");
-                var tile = Child(sequence.optionPrefab, "Tile");
+                var tile = Fill(Child(sequence.optionPrefab, "Tile").transform).gameObject;
                 tile.AddComponent<Canvas>();
+                tile.AddComponent<GraphicRaycaster>();
                 tile.AddComponent<BoxCollider2D>();
                 var option = tile.AddComponent<Seq_Option>();
                 option.uiBackground = tile.AddComponent<Image>();
-                option.uiNumber = Child(tile, "Number").AddComponent<Text>();
+                option.uiNumber = Fill(Child(tile, "Number").AddComponent<Text>());
             }
             if (challenge is Challenge_MAT_NAT_1_Cells cells)
             {
@@ -579,6 +589,8 @@ public static partial class Scenes
             {
                 ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
                 ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
+                // The number cards' grid lies below the groups and the sum (a place the repository does not name).
+                ((RectTransform)Get(challenge, "optionsContainer")).anchoredPosition = new Vector2(0, -200);
             }
             // The sets' hub plays on the scene's UI canvas, which the opening of a chosen card finds by name to hide it, under
             // the scene's camera (ARCamera, by name), which holds the opening's white circle.
@@ -895,6 +907,13 @@ public static partial class Scenes
             {
                 foreach (var mark in new[] { "checkmark", "errormark", "nextButtonFading" })
                     Hidden(OwnFading(challenge, roots[0], mark).gameObject.AddComponent<CanvasGroup>());
+                // Its groups of three, four and six buttons wait hidden until a level shows one, each a row of its buttons below
+                // the picture (a place the repository does not name).
+                foreach (var group in new[] { "threeButtonsValues", "fourButtonsValues", "sixButtonsValues" }.Select(g => ((GameObject)Get(challenge, g)).transform))
+                {
+                    for (int i = 0; i < group.childCount; i++) group.GetChild(i).localPosition = new Vector3(110 * i - 55 * (group.childCount - 1), -150, 0);
+                    group.gameObject.SetActive(false);
+                }
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
@@ -902,6 +921,10 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_MAT_Step_Drawing_1 stepDrawing)
             {
                 stepDrawing.numberCardVariations = Sprites(1).ToArray();
+                // Its number cards' grid lies below the shape they count the sides of (a place the repository does not name), each
+                // card's number filling it.
+                ((RectTransform)stepDrawing.numberCardsContainer).anchoredPosition = new Vector2(0, -200);
+                Fill(stepDrawing.numberCardPrefab.GetComponentInChildren<Text>(true));
                 stepDrawing.rightAudio.clip = new AudioClip { name = "card_success" };
                 stepDrawing.wrongAudio.clip = new AudioClip { name = "card_wrong" };
             }
@@ -938,7 +961,12 @@ public static partial class Scenes
             // The colour mixer's minigame shapes move about the origin, within a canvas's width and height over 100
             // (VIS_MAT_MovingObj.cs:34-35): its 3D camera stands back (where the repository does not say) so a full-screen
             // canvas's area shows whole.
-            if (challenge is Challenge_VIS_MAT_Color_Mixer) challenge.camera3D.transform.position = new Vector3(0, 0, -20);
+            if (challenge is Challenge_VIS_MAT_Color_Mixer mixer)
+            {
+                challenge.camera3D.transform.position = new Vector3(0, 0, -20);
+                // Its buckets' row lies below its texts (a place the repository does not name).
+                ((RectTransform)mixer.uiBucketContainer).anchoredPosition = new Vector2(0, -200);
+            }
             // The adoption walks its 3D camera (which it puts at the start spot, Challenge_VIS_NAT_Home_Adopt_1.cs:302-305) with the
             // joystick; the lost pets' spots stand around the start spot, 10 away, 60 degrees apart (places the repository does not name).
             if (challenge is Challenge_VIS_NAT_Home_Adopt_1 adoption)
@@ -954,8 +982,13 @@ public static partial class Scenes
             // The bath's 3D camera stands back from its pet (in its container at the origin) as the feeding's does.
             if (challenge is Challenge_INTER_NAT_Home_Shower_1) challenge.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
             // The vet's part names are dragged: let go, each is judged where it lies.
+            // Their grid lies below the pet's parts' boxes (a place the repository does not name), each name's text filling it.
             if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)
+            {
                 vet.prefabDrag.GetComponent<UniversalDragNDrop>().onUp.AddListener(Listener<UniversalDragNDrop>(vet.prefabDrag.GetComponent<VIS_NAT_Pet_Take_Care_Drag>(), nameof(PetPartDropped)));
+                ((RectTransform)vet.glgDragOptions.transform).anchoredPosition = new Vector2(0, -200);
+                Fill(vet.prefabDrag.GetComponentInChildren<Text>(true));
+            }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
@@ -1789,6 +1822,14 @@ public static partial class Scenes
         drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, released));
     }
 
+    /// <summary>A picture or text that fills its parent's rect, as a stretched child of a prefab does.</summary>
+    static T Fill<T>(T part) where T : Component
+    {
+        var rect = (RectTransform)part.transform;
+        (rect.anchorMin, rect.anchorMax, rect.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
+        return part;
+    }
+
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
 
     /// <summary>Answer cards on the challenge's canvas, side by side, each animated, with its sound, its word (a text) and, as a scene gives it, its picture and check mark.</summary>
@@ -1936,7 +1977,7 @@ public static partial class Scenes
                 var numberCard = Template("NumberCard");
                 numberCard.AddComponent<Animator>().Play("Card State.card_idle");
                 numberCard.AddComponent<EventTrigger>();
-                Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>();
+                Fill(Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>());
                 return numberCard;
             case "Prefabs/Challenges/C1/CardCheckmark":
                 // The check mark put over a right card: an image.
@@ -1955,7 +1996,7 @@ public static partial class Scenes
                 // collider it is dropped with (the challenge gives each copy itself).
                 var number = Template("NumberCardDragAndDrop");
                 var drag = number.AddComponent<ChallengeNumberCardDrag>();
-                drag.uiText = Child(number, "Number").AddComponent<Text>();
+                drag.uiText = Fill(Child(number, "Number").AddComponent<Text>());
                 drag.bg = Child(number, "Background").GetComponent<RectTransform>();
                 drag.borders = Child(number, "Borders").GetComponent<RectTransform>();
                 number.AddComponent<ProceduralImageGroup>();

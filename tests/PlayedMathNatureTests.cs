@@ -74,7 +74,7 @@ public class PlayedMathNatureTests
                 wrong = true;
                 // The card dragged from where it shows to the group's number box: the engine's trigger as their colliders meet.
                 var camera = card.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
-                var drag = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, card.transform.position) };
+                var drag = Pointer(card);
                 card.OnBeginDrag(drag);
                 drag.position = RectTransformUtility.WorldToScreenPoint(camera, group.m_boxCollider2D.transform.position);
                 card.OnDrag(drag);
@@ -155,7 +155,9 @@ public class PlayedMathNatureTests
             wrong = true;
             // The tile dragged to the gap and let go: it stays in the gap's trigger where their colliders meet.
             var camera = tile.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
-            var drag = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, gap.transform.position) };
+            var drag = Pointer(tile);
+            tile.OnPointerDown(drag);
+            drag.position = RectTransformUtility.WorldToScreenPoint(camera, gap.transform.position);
             tile.OnDrag(drag);
             tile.OnEndDrag(drag);
             if (Meet(tile.GetComponent<BoxCollider2D>(), gap.GetComponent<BoxCollider2D>())) Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
@@ -240,12 +242,12 @@ public class PlayedMathNatureTests
             var button = AnswerButton(right: wrong);
             if (button == null) return;
             wrong = true;
-            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(Pointer(button));
         });
     }
 
     // The notes runner: the companion runs into the first obstacle (its trigger), the child plays again, then steps into
-    // each note's lane (a tap on that side) and runs through it (its trigger) to the song's last note.
+    // each note's lane (a tap on that side) and runs through it (its trigger where their colliders meet) to the song's last note.
     [Fact]
     public void TheNotesRunnerPlaysToItsEnd()
     {
@@ -272,7 +274,7 @@ public class PlayedMathNatureTests
                 Input.SetMousePosition(new Vector3(to < lane ? 1 : Screen.width - 1, 10, 0));
                 Input.SetMouseButton(0, true);
             }
-            else if (Mathf.Abs(next.transform.position.z - at.z) < 0.6f && Mathf.Abs(next.transform.position.x - at.x) < 0.3f)
+            else if (Meet(runner.companion.GetComponent<Collider>(), next))
             {
                 notes += wrong ? 1 : 0;
                 wrong = true;
@@ -334,7 +336,7 @@ public class PlayedMathNatureTests
             var card = cards.FirstOrDefault(c => (c.name == Get(animals, "numberCorrect").ToString()) == wrong);
             if (card == null) return;
             wrong = true;
-            card.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            card.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(Pointer(card));
         });
     }
 
@@ -618,7 +620,7 @@ public class PlayedMathNatureTests
                 // The plant dragged from where it shows onto the drop target: it stays in its trigger where their colliders meet.
                 var drag = plant.GetComponent<UniversalDragNDrop>();
                 var camera = plant.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
-                var at = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, plant.transform.position) };
+                var at = Pointer(plant);
                 drag.OnPointerDown(at);
                 at.position = RectTransformUtility.WorldToScreenPoint(camera, plants.dropTarget.position);
                 drag.OnDrag(at);
@@ -696,7 +698,7 @@ public class PlayedMathNatureTests
             else if (drawing.shapeQuestionView.activeInHierarchy &&
                      drawing.numberCardsContainer.GetComponentsInChildren<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == wrongSides) is ChallengeCard card)
             {
-                card.OnPointerDown(null);
+                card.OnPointerDown(Pointer(card));
                 wrongSides = true;
             }
         }

@@ -93,7 +93,7 @@ public class PlayedPetsTests
                 if (buttons.Length == 0 || !buttons.Contains(right)) return;
                 var button = wrong ? right : buttons.First(b => b != right);
                 wrong = true;
-                ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+                ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(Pointer(button));
             });
         }
     }
@@ -126,11 +126,12 @@ public class PlayedPetsTests
             if (mix == null || bucket == null) return;
             wrong = true;
             var zone = mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB;
-            bucket.OnPointerDown(PointerEvent);
-            Input.SetMousePosition(zone.transform.position);
+            var pointer = Pointer(bucket);
+            bucket.OnPointerDown(pointer);
+            Input.SetMousePosition(pointer.position = RectTransformUtility.WorldToScreenPoint(bucket.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, zone.transform.position));
             Host.Frame();
             if (Meet(bucket.GetComponent<BoxCollider2D>(), zone)) bucket.gameObject.SendMessage("OnTriggerEnter2D", zone);
-            bucket.OnPointerUp(PointerEvent);
+            bucket.OnPointerUp(pointer);
         });
         Assert.True(tapped >= 3, "shapes tapped: " + tapped);
     }
@@ -187,7 +188,7 @@ public class PlayedPetsTests
         {
             var flock = Challenge_INTER_KIN_Lead_Flock_1.instance;
             if (flock == null) return;
-            if (flock.playButton.activeInHierarchy && Get(flock, "challengeLevels") != null) flock.OnClickPlayButton();
+            if (flock.playButton.activeInHierarchy && Get(flock, "challengeLevels") != null) flock.playButton.GetComponent<UnityEngine.UI.Button>().Tap();
             var leader = flock.birdList.FirstOrDefault(b => b.isLeader && b.gameObject.activeInHierarchy);
             if (flock.gameStatus != Challenge_INTER_KIN_Lead_Flock_1.GAME_STATUS.PLAYING || leader == null)
             {
@@ -282,9 +283,9 @@ public class PlayedPetsTests
                 if (box == null) return;
                 wrong = true;
                 var drag = part.GetComponent<UniversalDragNDrop>();
-                var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = part.transform.position };
+                var pointer = Pointer(part);
                 drag.OnPointerDown(pointer);
-                pointer.position = box.transform.position;
+                pointer.position = RectTransformUtility.WorldToScreenPoint(part.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, box.transform.position);
                 drag.OnDrag(pointer);
                 if (Meet(part.GetComponent<Collider2D>(), box)) part.gameObject.SendMessage("OnTriggerEnter2D", box);
                 drag.OnPointerUp(pointer);
