@@ -254,7 +254,7 @@ public static partial class Scenes
         // then a button a tool, the stickers' a button), colour panel and width slider.
         ["challenges/vis_nat_stickers_histories_1/prefabs/rowselector.prefab"] = "",
         ["challenges/vis_nat_stickers_histories_1/prefabs/template_draw_single.prefab"] = ": UI.Button UITemplateDrawOption_Stickers",
-        ["challenges/vis_nat_stickers_histories_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera; stickers: UI.Button",
+        ["challenges/vis_nat_stickers_histories_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera; stickers; stickers/button: UI.Image UI.Button",
         ["challenges/vis_nat_stickers_histories_1/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_nat_stickers_histories_1/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The weights' balance robot (animated, with the collider, named robot, that a bubble dropped on it meets), its cards
@@ -604,6 +604,20 @@ public static partial class Scenes
         // the challenge puts below the screen, Challenge_LIN_VIS_1_Monster_Letters.cs:1693), below the cookies' space.
         if (key == "challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_monster_01.prefab" && prefab.GetComponent<BoxCollider2D>() is var body)
             (body.offset, body.size) = (new Vector2(0, 1.2f), Vector2.one * 1.2f);
+        // A painting toolbar's tools in a row, 60 apart, each a 50 wide picture, a press on which the bar takes (it picks the tool
+        // nearest to the pointer, ToolBar.cs:84-101); the stickers tool's button over it (shown in sticker mode, the code's own
+        // listener on it, Challenge_VIS_NAT_Stickers_Histories_1.cs:364): places and sizes the repository does not name.
+        if (key.EndsWith("/prefabs/toolbar.prefab"))
+        {
+            var tools = prefab.transform.Cast<Transform>().Where(t => t.name[0] != '_').ToArray();
+            for (int i = 0; i < tools.Length; i++)
+            {
+                ((RectTransform)tools[i]).sizeDelta = Vector2.one * 50;
+                tools[i].localPosition = new Vector3(60 * i - 30 * (tools.Length - 1), 0, 0);
+                tools[i].gameObject.AddComponent<UnityEngine.UI.Image>();
+            }
+            if (prefab.transform.Find("stickers/button") is Transform alt) Stretched(alt);
+        }
         // The notes runner's companion: its body's box on the road, as high as the notes it runs through and narrower than a lane
         // (a size the repository does not name).
         if (key == "challenges/mus_vis_1_notes_runner/prefabs/companion_runner.prefab")

@@ -557,13 +557,13 @@ public static partial class Scenes
                 sequence.waterMaterialShader = new Material((Shader)null);
                 UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
                 sequence.optionPrefab = Template("Option");
-                var tile = Fill(Child(sequence.optionPrefab, "Tile").transform).gameObject;
+                var tile = Stretched(Child(sequence.optionPrefab, "Tile").transform).gameObject;
                 tile.AddComponent<Canvas>();
                 tile.AddComponent<GraphicRaycaster>();
                 tile.AddComponent<BoxCollider2D>();
                 var option = tile.AddComponent<Seq_Option>();
                 option.uiBackground = tile.AddComponent<Image>();
-                option.uiNumber = Fill(Child(tile, "Number").AddComponent<Text>());
+                option.uiNumber = Stretched(Child(tile, "Number").AddComponent<Text>());
             }
             if (challenge is Challenge_MAT_NAT_1_Cells cells)
             {
@@ -924,7 +924,7 @@ public static partial class Scenes
                 // Its number cards' grid lies below the shape they count the sides of (a place the repository does not name), each
                 // card's number filling it.
                 ((RectTransform)stepDrawing.numberCardsContainer).anchoredPosition = new Vector2(0, -200);
-                Fill(stepDrawing.numberCardPrefab.GetComponentInChildren<Text>(true));
+                Stretched(stepDrawing.numberCardPrefab.GetComponentInChildren<Text>(true));
                 stepDrawing.rightAudio.clip = new AudioClip { name = "card_success" };
                 stepDrawing.wrongAudio.clip = new AudioClip { name = "card_wrong" };
             }
@@ -987,7 +987,7 @@ public static partial class Scenes
             {
                 vet.prefabDrag.GetComponent<UniversalDragNDrop>().onUp.AddListener(Listener<UniversalDragNDrop>(vet.prefabDrag.GetComponent<VIS_NAT_Pet_Take_Care_Drag>(), nameof(PetPartDropped)));
                 ((RectTransform)vet.glgDragOptions.transform).anchoredPosition = new Vector2(0, -200);
-                Fill(vet.prefabDrag.GetComponentInChildren<Text>(true));
+                Stretched(vet.prefabDrag.GetComponentInChildren<Text>(true));
             }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
@@ -1823,7 +1823,7 @@ public static partial class Scenes
     }
 
     /// <summary>A picture or text that fills its parent's rect, as a stretched child of a prefab does.</summary>
-    static T Fill<T>(T part) where T : Component
+    static T Stretched<T>(T part) where T : Component
     {
         var rect = (RectTransform)part.transform;
         (rect.anchorMin, rect.anchorMax, rect.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
@@ -1977,7 +1977,7 @@ public static partial class Scenes
                 var numberCard = Template("NumberCard");
                 numberCard.AddComponent<Animator>().Play("Card State.card_idle");
                 numberCard.AddComponent<EventTrigger>();
-                Fill(Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>());
+                Stretched(Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>());
                 return numberCard;
             case "Prefabs/Challenges/C1/CardCheckmark":
                 // The check mark put over a right card: an image.
@@ -1996,7 +1996,7 @@ public static partial class Scenes
                 // collider it is dropped with (the challenge gives each copy itself).
                 var number = Template("NumberCardDragAndDrop");
                 var drag = number.AddComponent<ChallengeNumberCardDrag>();
-                drag.uiText = Fill(Child(number, "Number").AddComponent<Text>());
+                drag.uiText = Stretched(Child(number, "Number").AddComponent<Text>());
                 drag.bg = Child(number, "Background").GetComponent<RectTransform>();
                 drag.borders = Child(number, "Borders").GetComponent<RectTransform>();
                 number.AddComponent<ProceduralImageGroup>();

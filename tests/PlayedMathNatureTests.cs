@@ -309,7 +309,7 @@ public class PlayedMathNatureTests
         }
         Input.SetMouseButton(0, false);
         var tools = (GameObject)Get(pieces, "toolBar");
-        tools.GetComponent<ToolBar>().SetTool(tools.transform.Find("camera").GetComponent<ToolButton>());
+        tools.GetComponent<ToolBar>().OnPointerDown(Pointer(tools.transform.Find("camera")));
         Host.Run(60);
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "PleIQ", "pleiq_draw.png")));
 
@@ -687,12 +687,13 @@ public class PlayedMathNatureTests
             if (Time.frameCount % 10 != 0 || Get(drawing, "qCR") != null) continue;
             if (drawing.materialView.activeInHierarchy && !(bool)Get(drawing, "hasMaterials"))
             {
-                if (noMaterials) drawing.OnMaterialsYes(); else drawing.OnMaterialsNo();
+                drawing.materialView.transform.Find(noMaterials ? "ButtonYes" : "ButtonNo").GetComponent<UnityEngine.UI.Button>().Tap();
                 noMaterials = true;
             }
             else if (drawing.strokeQuestionContainer.activeInHierarchy)
             {
-                if (notDrawn) { drawing.OnStrokeDrawn(); steps++; } else drawing.OnStrokeNotDrawn();
+                drawing.strokeQuestionContainer.transform.Find(notDrawn ? "ButtonDrawn" : "ButtonNotDrawn").GetComponent<UnityEngine.UI.Button>().Tap();
+                if (notDrawn) steps++;
                 notDrawn = true;
             }
             else if (drawing.shapeQuestionView.activeInHierarchy &&

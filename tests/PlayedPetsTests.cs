@@ -238,10 +238,13 @@ public class PlayedPetsTests
             Host.Run(30);
             Object.FindObjectsOfType<UITemplateDrawOption_Stickers>().First().GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(30);
-            // A sticker put on closes the stickers' panel: it is opened again for the next.
+            // The toolbar's stickers tool opens the stickers' panel; a sticker put on closes it: the tool's button, shown in
+            // sticker mode, opens it again for the next.
+            var tools = stickers.drawingCanvas.GetComponentInChildren<ToolBar>();
             for (int i = 0; i < 6; i++)
             {
-                stickers.ToggleStickers();
+                if (i == 0) tools.OnPointerDown(Pointer(tools.transform.Find("stickers")));
+                else tools.transform.Find("stickers/button").GetComponent<UnityEngine.UI.Button>().Tap();
                 Host.Run(10);
                 stickers.stickersScroll.content.GetComponentsInChildren<UnityEngine.UI.Button>()[i].Tap();
                 Host.Run(10);
@@ -249,7 +252,7 @@ public class PlayedPetsTests
             Assert.Equal(6, stickers.drawer.GetComponentsInChildren<StickerElement>().Length);
             stickers.AnimateStickers();
             Host.Run(100);
-            stickers.TakePicture();
+            tools.OnPointerDown(Pointer(tools.transform.Find("camera")));
             Host.Run(100);
             stickers.GoBackSelector(true);
             Host.Run(10);
