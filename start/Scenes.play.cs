@@ -674,6 +674,11 @@ public static partial class Scenes
             {
                 stickers.stickersScroll.viewport = Child(stickers.stickersScroll.gameObject, "Viewport").GetComponent<RectTransform>();
                 stickers.stickersScroll.content = Child(stickers.stickersScroll.viewport.gameObject, "Content").GetComponent<RectTransform>();
+                // Its back button steps back (from the canvas its exit window asks first, whose exit button goes back without
+                // saving) and its animate button plays the stickers: buttons the inspector wires, named where the repository does not.
+                stickers.buttonBack.AddComponent<Button>().onClick.AddListener(() => stickers.GoBackSelector(false));
+                Child(stickers.exitWindowContainer, "ButtonExit").AddComponent<Button>().onClick.AddListener(() => stickers.GoBackSelector(true));
+                Child(stickers.drawingCanvas, "ButtonAnimate").AddComponent<Button>().onClick.AddListener(stickers.AnimateStickers);
             }
             // The serious and esdrújulas words challenges' two stages (the picking and the typing), faded in turn.
             if (challenge is Challenge_LIN_VIS_Identify_Serious_Words || challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words)

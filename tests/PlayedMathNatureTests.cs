@@ -412,10 +412,14 @@ public class PlayedMathNatureTests
         Play.FreshDevice("cells");
         Play.ParentInMain();
         bool wrong = false;
+        int held = 0;
         Play.ToTheEnd("MAT_NAT_1_Cells", () =>
         {
             var game = Object.FindObjectOfType<Challenge_MAT_NAT_1_Cells>();
-            if (game == null || Get(game, "dragging") != null) return;
+            // A cell held over another merges once it comes near its middle (CollisionDetector.cs:193); if the other drifts off
+            // first, the child lets go after a while and tries again.
+            if (game == null || Get(game, "dragging") != null && ++held < 30) return;
+            held = 0;
             Input.SetMouseButton(0, false);
             if ((bool)Get(game, "mixingCells")) return;
             int Number(Cells.CollisionDetector cell) => int.Parse(cell.GetComponentInChildren<TextMesh>().text);

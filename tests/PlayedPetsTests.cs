@@ -222,7 +222,7 @@ public class PlayedPetsTests
 
     // The stickers' stories (the places', the dogs' and the cats'), a free collage with no completed screen of its own: a
     // template chosen, the stickers' panel opened for each of six stickers put on it, their animation played, the picture taken;
-    // back twice (to the templates, then out) goes to Main and posts the attempt.
+    // back (its exit window's exit to the templates, then back out) goes to Main and posts the attempt.
     [Fact]
     public void TheStickersStoriesMakeACollageAndCloseToMain()
     {
@@ -250,13 +250,15 @@ public class PlayedPetsTests
                 Host.Run(10);
             }
             Assert.Equal(6, stickers.drawer.GetComponentsInChildren<StickerElement>().Length);
-            stickers.AnimateStickers();
+            stickers.drawingCanvas.transform.Find("ButtonAnimate").GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(100);
             tools.OnPointerDown(Pointer(tools.transform.Find("camera")));
             Host.Run(100);
-            stickers.GoBackSelector(true);
+            stickers.buttonBack.GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(10);
-            stickers.GoBackSelector(true);
+            stickers.exitWindowContainer.transform.Find("ButtonExit").GetComponent<UnityEngine.UI.Button>().Tap();
+            Host.Run(10);
+            stickers.buttonBack.GetComponent<UnityEngine.UI.Button>().Tap();
             Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.Skip(before).Contains("POST /challenge_attempts"));
             exceptions.None();
         }
