@@ -251,7 +251,7 @@ public static partial class Scenes
         ["challenges/vis_kin_1_master_pieces/prefabs/colorselector.prefab"] = "",
         ["challenges/vis_kin_1_master_pieces/prefabs/widthselector.prefab"] = ": UI.Slider",
         // The stickers' stories' selector, as Master Pieces': a row, the template card (a button), its tool bar (the highlight,
-        // then a button a tool, the stickers' a button), colour panel and width slider.
+        // then a button a tool, the stickers' with a button on it), colour panel and width slider.
         ["challenges/vis_nat_stickers_histories_1/prefabs/rowselector.prefab"] = "",
         ["challenges/vis_nat_stickers_histories_1/prefabs/template_draw_single.prefab"] = ": UI.Button UITemplateDrawOption_Stickers",
         ["challenges/vis_nat_stickers_histories_1/prefabs/toolbar.prefab"] = "_highlight; regular; eraser; wide; pencil; palette; size; camera; stickers; stickers/button: UI.Image UI.Button",

@@ -343,7 +343,7 @@ public static partial class Scenes
                 // That part is a challenge of its own, with its canvas, sound source, rounded cards' group and 3D camera.
                 var plants = (Challenge_NAT_VIS_Sources_Energy_p2_1)Add(energy.nextPart, "Challenge_NAT_VIS_Sources_Energy_p2_1");
                 plants.gameObject.AddComponent<Canvas>();
-                // Its canvas takes the plants' drags (a nested canvas needs its own raycaster); a plant's picture fills its card.
+                // Its canvas takes the plants' drags (a nested canvas needs its own raycaster).
                 plants.gameObject.AddComponent<GraphicRaycaster>();
                 plants.sounds = new[] { plants.gameObject.AddComponent<AudioSource>() };
                 Serialized(Add(plants.gameObject, "ProceduralImageGroup"), 0);
@@ -359,8 +359,9 @@ public static partial class Scenes
                 plants.plantIcon.SetActive(false);
                 plants.dropTarget.name = "DropTarget";
                 Objects(plants, ChallengeObjects["Challenge_NAT_VIS_Sources_Energy_p2_1"]);
+                // A plant's picture fills its card; the plants' row is the horizontal layout that the code turns off once it has
+                // placed them (:414-419).
                 Filled(plants.plantIcon.GetComponent<ButtonPlantIcon>());
-                // The plants' row is the horizontal layout that the code turns off once it has placed them (:414-419).
                 UnityEngine.Object.DestroyImmediate(plants.m_horizontalLayoutGroup.gameObject);
                 plants.m_horizontalLayoutGroup = plants.containerPlants.gameObject.AddComponent<HorizontalLayoutGroup>();
                 plants.canvasGroupList.Add(plants.iconsButtonsContainer.GetComponent<CanvasGroup>());
@@ -375,6 +376,7 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
                 ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
                 ecosystem.optionButtonReference.AddComponent<AnimateScaleUpDown>();
+                // The answer button's pictures and text fill it.
                 Filled(ecosystem.optionButtonReference.GetComponent<SimpleButton>());
                 // Its "next" button fades in when an animal has found its ecosystem.
                 ecosystem.buttonNext.gameObject.AddComponent<FadingUI>();
