@@ -411,6 +411,8 @@ public static partial class Scenes
                 // That part is a challenge of its own, with its canvas, sound source, rounded cards' group and 3D camera.
                 var plants = (Challenge_NAT_VIS_Sources_Energy_p2_1)Add(energy.nextPart, "Challenge_NAT_VIS_Sources_Energy_p2_1");
                 plants.gameObject.AddComponent<Canvas>();
+                // Its canvas takes the plants' drags (a nested canvas needs its own raycaster).
+                plants.gameObject.AddComponent<GraphicRaycaster>();
                 plants.sounds = new[] { plants.gameObject.AddComponent<AudioSource>() };
                 Serialized(Add(plants.gameObject, "ProceduralImageGroup"), 0);
                 Serialized(plants, 0);
@@ -425,6 +427,11 @@ public static partial class Scenes
                 plants.plantIcon.SetActive(false);
                 plants.dropTarget.name = "DropTarget";
                 Objects(plants, ChallengeObjects["Challenge_NAT_VIS_Sources_Energy_p2_1"]);
+                // A plant's picture fills its card; the plants' row is the horizontal layout that the code turns off once it has
+                // placed them (:414-419).
+                Filled(plants.plantIcon.GetComponent<ButtonPlantIcon>());
+                UnityEngine.Object.DestroyImmediate(plants.m_horizontalLayoutGroup.gameObject);
+                plants.m_horizontalLayoutGroup = plants.containerPlants.gameObject.AddComponent<HorizontalLayoutGroup>();
                 plants.canvasGroupList.Add(plants.iconsButtonsContainer.GetComponent<CanvasGroup>());
                 Dragged(plants.plantIcon.GetComponent<ButtonPlantIcon>(), nameof(Clicked), nameof(DropChecked));
             }
@@ -437,6 +444,8 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(ecosystem.optionButtonReference);
                 ecosystem.optionButtonReference = Template("OptionButton", "SimpleButton");
                 ecosystem.optionButtonReference.AddComponent<AnimateScaleUpDown>();
+                // The answer button's pictures and text fill it.
+                Filled(ecosystem.optionButtonReference.GetComponent<SimpleButton>());
                 // Its "next" button fades in when an animal has found its ecosystem.
                 ecosystem.buttonNext.gameObject.AddComponent<FadingUI>();
             }
@@ -470,6 +479,8 @@ public static partial class Scenes
                 // The flock challenge's world of islands and clouds, beside it; its faces' colours (blank: white).
                 roots[0].AddComponent<ALB_Enviro>();
                 flock.goodColors = flock.badColors = new Color32[] { Color.white };
+                // Its play button starts the game (the inspector wires it, "UIController OnClickEvents", :548).
+                flock.playButton.AddComponent<Button>().onClick.AddListener(flock.OnClickPlayButton);
                 // Its touch camera (orthographic: the code sizes it, :399) looks straight down on the flock from above all its
                 // heights (up to 60, :434), as a touch's point on it steers the leader (ALB_bird.cs:85): a place the repository
                 // does not name.
@@ -616,12 +627,13 @@ public static partial class Scenes
                 sequence.waterMaterialShader = new Material((Shader)null);
                 UnityEngine.Object.DestroyImmediate(sequence.optionPrefab);
                 sequence.optionPrefab = Template("Option");
-                var tile = Child(sequence.optionPrefab, "Tile");
+                var tile = Stretched(Child(sequence.optionPrefab, "Tile").transform).gameObject;
                 tile.AddComponent<Canvas>();
+                tile.AddComponent<GraphicRaycaster>();
                 tile.AddComponent<BoxCollider2D>();
                 var option = tile.AddComponent<Seq_Option>();
                 option.uiBackground = tile.AddComponent<Image>();
-                option.uiNumber = Child(tile, "Number").AddComponent<Text>();
+                option.uiNumber = Stretched(Child(tile, "Number").AddComponent<Text>());
             }
             if (challenge is Challenge_MAT_NAT_1_Cells cells)
             {
@@ -647,6 +659,8 @@ public static partial class Scenes
             {
                 ((Transform)Get(challenge, "cardsContainer")).gameObject.AddComponent<HorizontalLayoutGroup>();
                 ((Transform)Get(challenge, "optionsContainer")).gameObject.AddComponent<GridLayoutGroup>();
+                // The number cards' grid lies below the groups and the sum (a place the repository does not name).
+                ((RectTransform)Get(challenge, "optionsContainer")).anchoredPosition = new Vector2(0, -200);
             }
             // The sets' hub plays on the scene's UI canvas, which the opening of a chosen card finds by name to hide it, under
             // the scene's camera (ARCamera, by name), which holds the opening's white circle.
@@ -736,6 +750,11 @@ public static partial class Scenes
             {
                 stickers.stickersScroll.viewport = Child(stickers.stickersScroll.gameObject, "Viewport").GetComponent<RectTransform>();
                 stickers.stickersScroll.content = Child(stickers.stickersScroll.viewport.gameObject, "Content").GetComponent<RectTransform>();
+                // Its back button steps back (from the canvas its exit window asks first, whose exit button goes back without
+                // saving) and its animate button plays the stickers: buttons the inspector wires, named where the repository does not.
+                stickers.buttonBack.AddComponent<Button>().onClick.AddListener(() => stickers.GoBackSelector(false));
+                Child(stickers.exitWindowContainer, "ButtonExit").AddComponent<Button>().onClick.AddListener(() => stickers.GoBackSelector(true));
+                Child(stickers.drawingCanvas, "ButtonAnimate").AddComponent<Button>().onClick.AddListener(stickers.AnimateStickers);
             }
             // The serious and esdrújulas words challenges' two stages (the picking and the typing), faded in turn.
             if (challenge is Challenge_LIN_VIS_Identify_Serious_Words || challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words)
@@ -999,6 +1018,13 @@ public static partial class Scenes
             {
                 foreach (var mark in new[] { "checkmark", "errormark", "nextButtonFading" })
                     Hidden(OwnFading(challenge, roots[0], mark).gameObject.AddComponent<CanvasGroup>());
+                // Its groups of three, four and six buttons wait hidden until a level shows one, each a row of its buttons below
+                // the picture (a place the repository does not name).
+                foreach (var group in new[] { "threeButtonsValues", "fourButtonsValues", "sixButtonsValues" }.Select(g => ((GameObject)Get(challenge, g)).transform))
+                {
+                    for (int i = 0; i < group.childCount; i++) group.GetChild(i).localPosition = new Vector3(110 * i - 55 * (group.childCount - 1), -150, 0);
+                    group.gameObject.SetActive(false);
+                }
                 ((AudioSource)Get(challenge, "rightAudio")).clip = new AudioClip { name = "card_success" };
                 ((AudioSource)Get(challenge, "wrongAudio")).clip = new AudioClip { name = "card_wrong" };
             }
@@ -1006,6 +1032,10 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_MAT_Step_Drawing_1 stepDrawing)
             {
                 stepDrawing.numberCardVariations = Sprites(1).ToArray();
+                // Its number cards' grid lies below the shape they count the sides of (a place the repository does not name), each
+                // card's number filling it.
+                ((RectTransform)stepDrawing.numberCardsContainer).anchoredPosition = new Vector2(0, -200);
+                Stretched(stepDrawing.numberCardPrefab.GetComponentInChildren<Text>(true));
                 stepDrawing.rightAudio.clip = new AudioClip { name = "card_success" };
                 stepDrawing.wrongAudio.clip = new AudioClip { name = "card_wrong" };
             }
@@ -1042,7 +1072,12 @@ public static partial class Scenes
             // The colour mixer's minigame shapes move about the origin, within a canvas's width and height over 100
             // (VIS_MAT_MovingObj.cs:34-35): its 3D camera stands back (where the repository does not say) so a full-screen
             // canvas's area shows whole.
-            if (challenge is Challenge_VIS_MAT_Color_Mixer) challenge.camera3D.transform.position = new Vector3(0, 0, -20);
+            if (challenge is Challenge_VIS_MAT_Color_Mixer mixer)
+            {
+                challenge.camera3D.transform.position = new Vector3(0, 0, -20);
+                // Its buckets' row lies below its texts (a place the repository does not name).
+                ((RectTransform)mixer.uiBucketContainer).anchoredPosition = new Vector2(0, -200);
+            }
             // The adoption walks its 3D camera (which it puts at the start spot, Challenge_VIS_NAT_Home_Adopt_1.cs:302-305) with the
             // joystick; the lost pets' spots stand around the start spot, 10 away, 60 degrees apart (places the repository does not name).
             if (challenge is Challenge_VIS_NAT_Home_Adopt_1 adoption)
@@ -1058,8 +1093,13 @@ public static partial class Scenes
             // The bath's 3D camera stands back from its pet (in its container at the origin) as the feeding's does.
             if (challenge is Challenge_INTER_NAT_Home_Shower_1) challenge.camera3D.transform.position = new Vector3(0, 0.5f, -1.5f);
             // The vet's part names are dragged: let go, each is judged where it lies.
+            // Their grid lies below the pet's parts' boxes (a place the repository does not name), each name's text filling it.
             if (challenge is Challenge_VIS_NAT_Pet_Take_Care_1 vet)
+            {
                 vet.prefabDrag.GetComponent<UniversalDragNDrop>().onUp.AddListener(Listener<UniversalDragNDrop>(vet.prefabDrag.GetComponent<VIS_NAT_Pet_Take_Care_Drag>(), nameof(PetPartDropped)));
+                ((RectTransform)vet.glgDragOptions.transform).anchoredPosition = new Vector2(0, -200);
+                Stretched(vet.prefabDrag.GetComponentInChildren<Text>(true));
+            }
             // The J and RR words' answer cards, each with its word.
             if (challenge is Challenge_LIN_VIS_Select_Words_J_1 j) j.cardTexts = (j.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
             if (challenge is Challenge_LIN_VIS_Select_Words_RR_1 rr) rr.cardTexts = (rr.cards = Cards(roots[0], 2)).Select(c => c.GetComponentInChildren<Text>(true)).ToArray();
@@ -1906,6 +1946,14 @@ public static partial class Scenes
         drag.onUp.AddListener(Listener<UniversalDragNDrop>(option, released));
     }
 
+    /// <summary>A picture or text that fills its parent's rect, as a stretched child of a prefab does.</summary>
+    static T Stretched<T>(T part) where T : Component
+    {
+        var rect = (RectTransform)part.transform;
+        (rect.anchorMin, rect.anchorMax, rect.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
+        return part;
+    }
+
     static Transform[] Slots(GameObject parent, int count) => Enumerable.Range(0, count).Select(i => Child(parent, "Slot" + i).transform).ToArray();
 
     /// <summary>Answer cards on the challenge's canvas, side by side, each animated, with its sound, its word (a text) and, as a scene gives it, its picture and check mark.</summary>
@@ -1921,9 +1969,6 @@ public static partial class Scenes
 
     static List<Sprite> Sprites(int count) =>
         Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero)).ToList();
-
-    /// <summary>A part that fills its parent.</summary>
-    static void Stretched(RectTransform part) => (part.anchorMin, part.anchorMax, part.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
 
     /// <summary>
     /// A prefab: an object carrying the project's component of that type (if any), its fields given as a scene gives them;
@@ -2056,7 +2101,7 @@ public static partial class Scenes
                 var numberCard = Template("NumberCard");
                 numberCard.AddComponent<Animator>().Play("Card State.card_idle");
                 numberCard.AddComponent<EventTrigger>();
-                Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>();
+                Stretched(Child(Child(numberCard, "ColorImageCard").AddComponent<RawImage>().gameObject, "Number").AddComponent<Text>());
                 return numberCard;
             case "Prefabs/Challenges/C1/CardCheckmark":
                 // The check mark put over a right card: an image.
@@ -2075,7 +2120,7 @@ public static partial class Scenes
                 // collider it is dropped with (the challenge gives each copy itself).
                 var number = Template("NumberCardDragAndDrop");
                 var drag = number.AddComponent<ChallengeNumberCardDrag>();
-                drag.uiText = Child(number, "Number").AddComponent<Text>();
+                drag.uiText = Stretched(Child(number, "Number").AddComponent<Text>());
                 drag.bg = Child(number, "Background").GetComponent<RectTransform>();
                 drag.borders = Child(number, "Borders").GetComponent<RectTransform>();
                 number.AddComponent<ProceduralImageGroup>();

@@ -74,7 +74,7 @@ public class PlayedMathNatureTests
                 wrong = true;
                 // The card dragged from where it shows to the group's number box: the engine's trigger as their colliders meet.
                 var camera = card.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
-                var drag = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, card.transform.position) };
+                var drag = Pointer(card);
                 card.OnBeginDrag(drag);
                 drag.position = RectTransformUtility.WorldToScreenPoint(camera, group.m_boxCollider2D.transform.position);
                 card.OnDrag(drag);
@@ -155,7 +155,9 @@ public class PlayedMathNatureTests
             wrong = true;
             // The tile dragged to the gap and let go: it stays in the gap's trigger where their colliders meet.
             var camera = tile.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
-            var drag = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, gap.transform.position) };
+            var drag = Pointer(tile);
+            tile.OnPointerDown(drag);
+            drag.position = RectTransformUtility.WorldToScreenPoint(camera, gap.transform.position);
             tile.OnDrag(drag);
             tile.OnEndDrag(drag);
             if (Meet(tile.GetComponent<BoxCollider2D>(), gap.GetComponent<BoxCollider2D>())) Call(tile, "OnTriggerStay2D", gap.GetComponent<BoxCollider2D>());
@@ -240,12 +242,12 @@ public class PlayedMathNatureTests
             var button = AnswerButton(right: wrong);
             if (button == null) return;
             wrong = true;
-            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+            ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(Pointer(button));
         });
     }
 
     // The notes runner: the companion runs into the first obstacle (its trigger), the child plays again, then steps into
-    // each note's lane (a tap on that side) and runs through it (its trigger) to the song's last note.
+    // each note's lane (a tap on that side) and runs through it (its trigger where their colliders meet) to the song's last note.
     [Fact]
     public void TheNotesRunnerPlaysToItsEnd()
     {
@@ -272,7 +274,7 @@ public class PlayedMathNatureTests
                 Input.SetMousePosition(new Vector3(to < lane ? 1 : Screen.width - 1, 10, 0));
                 Input.SetMouseButton(0, true);
             }
-            else if (Mathf.Abs(next.transform.position.z - at.z) < 0.6f && Mathf.Abs(next.transform.position.x - at.x) < 0.3f)
+            else if (Meet(runner.companion.GetComponent<Collider>(), next))
             {
                 notes += wrong ? 1 : 0;
                 wrong = true;
@@ -307,7 +309,7 @@ public class PlayedMathNatureTests
         }
         Input.SetMouseButton(0, false);
         var tools = (GameObject)Get(pieces, "toolBar");
-        tools.GetComponent<ToolBar>().SetTool(tools.transform.Find("camera").GetComponent<ToolButton>());
+        tools.GetComponent<ToolBar>().OnPointerDown(Pointer(tools.transform.Find("camera")));
         Host.Run(60);
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "PleIQ", "pleiq_draw.png")));
 
@@ -334,7 +336,7 @@ public class PlayedMathNatureTests
             var card = cards.FirstOrDefault(c => (c.name == Get(animals, "numberCorrect").ToString()) == wrong);
             if (card == null) return;
             wrong = true;
-            card.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            card.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(Pointer(card));
         });
     }
 
@@ -410,10 +412,14 @@ public class PlayedMathNatureTests
         Play.FreshDevice("cells");
         Play.ParentInMain();
         bool wrong = false;
+        int held = 0;
         Play.ToTheEnd("MAT_NAT_1_Cells", () =>
         {
             var game = Object.FindObjectOfType<Challenge_MAT_NAT_1_Cells>();
-            if (game == null || Get(game, "dragging") != null) return;
+            // A cell held over another merges once it comes near its middle (CollisionDetector.cs:193); if the other drifts off
+            // first, the child lets go after a while and tries again.
+            if (game == null || Get(game, "dragging") != null && ++held < 30) return;
+            held = 0;
             Input.SetMouseButton(0, false);
             if ((bool)Get(game, "mixingCells")) return;
             int Number(Cells.CollisionDetector cell) => int.Parse(cell.GetComponentInChildren<TextMesh>().text);
@@ -618,7 +624,7 @@ public class PlayedMathNatureTests
                 // The plant dragged from where it shows onto the drop target: it stays in its trigger where their colliders meet.
                 var drag = plant.GetComponent<UniversalDragNDrop>();
                 var camera = plant.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
-                var at = new UnityEngine.EventSystems.PointerEventData(null) { position = RectTransformUtility.WorldToScreenPoint(camera, plant.transform.position) };
+                var at = Pointer(plant);
                 drag.OnPointerDown(at);
                 at.position = RectTransformUtility.WorldToScreenPoint(camera, plants.dropTarget.position);
                 drag.OnDrag(at);
@@ -685,18 +691,19 @@ public class PlayedMathNatureTests
             if (Time.frameCount % 10 != 0 || Get(drawing, "qCR") != null) continue;
             if (drawing.materialView.activeInHierarchy && !(bool)Get(drawing, "hasMaterials"))
             {
-                if (noMaterials) drawing.OnMaterialsYes(); else drawing.OnMaterialsNo();
+                drawing.materialView.transform.Find(noMaterials ? "ButtonYes" : "ButtonNo").GetComponent<UnityEngine.UI.Button>().Tap();
                 noMaterials = true;
             }
             else if (drawing.strokeQuestionContainer.activeInHierarchy)
             {
-                if (notDrawn) { drawing.OnStrokeDrawn(); steps++; } else drawing.OnStrokeNotDrawn();
+                drawing.strokeQuestionContainer.transform.Find(notDrawn ? "ButtonDrawn" : "ButtonNotDrawn").GetComponent<UnityEngine.UI.Button>().Tap();
+                if (notDrawn) steps++;
                 notDrawn = true;
             }
             else if (drawing.shapeQuestionView.activeInHierarchy &&
                      drawing.numberCardsContainer.GetComponentsInChildren<ChallengeCard>().FirstOrDefault(c => c.interaction && c.IsCorrect() == wrongSides) is ChallengeCard card)
             {
-                card.OnPointerDown(null);
+                card.OnPointerDown(Pointer(card));
                 wrongSides = true;
             }
         }

@@ -93,7 +93,7 @@ public class PlayedPetsTests
                 if (buttons.Length == 0 || !buttons.Contains(right)) return;
                 var button = wrong ? right : buttons.First(b => b != right);
                 wrong = true;
-                ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(null);
+                ((UnityEngine.EventSystems.IPointerClickHandler)button).OnPointerClick(Pointer(button));
             });
         }
     }
@@ -126,11 +126,12 @@ public class PlayedPetsTests
             if (mix == null || bucket == null) return;
             wrong = true;
             var zone = mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB;
-            bucket.OnPointerDown(PointerEvent);
-            Input.SetMousePosition(zone.transform.position);
+            var pointer = Pointer(bucket);
+            bucket.OnPointerDown(pointer);
+            Input.SetMousePosition(pointer.position = RectTransformUtility.WorldToScreenPoint(bucket.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, zone.transform.position));
             Host.Frame();
             if (Meet(bucket.GetComponent<BoxCollider2D>(), zone)) bucket.gameObject.SendMessage("OnTriggerEnter2D", zone);
-            bucket.OnPointerUp(PointerEvent);
+            bucket.OnPointerUp(pointer);
         });
         Assert.True(tapped >= 3, "shapes tapped: " + tapped);
     }
@@ -187,7 +188,7 @@ public class PlayedPetsTests
         {
             var flock = Challenge_INTER_KIN_Lead_Flock_1.instance;
             if (flock == null) return;
-            if (flock.playButton.activeInHierarchy && Get(flock, "challengeLevels") != null) flock.OnClickPlayButton();
+            if (flock.playButton.activeInHierarchy && Get(flock, "challengeLevels") != null) flock.playButton.GetComponent<UnityEngine.UI.Button>().Tap();
             var leader = flock.birdList.FirstOrDefault(b => b.isLeader && b.gameObject.activeInHierarchy);
             if (flock.gameStatus != Challenge_INTER_KIN_Lead_Flock_1.GAME_STATUS.PLAYING || leader == null)
             {
@@ -221,7 +222,7 @@ public class PlayedPetsTests
 
     // The stickers' stories (the places', the dogs' and the cats'), a free collage with no completed screen of its own: a
     // template chosen, the stickers' panel opened for each of six stickers put on it, their animation played, the picture taken;
-    // back twice (to the templates, then out) goes to Main and posts the attempt.
+    // back (its exit window's exit to the templates, then back out) goes to Main and posts the attempt.
     [Fact]
     public void TheStickersStoriesMakeACollageAndCloseToMain()
     {
@@ -237,22 +238,27 @@ public class PlayedPetsTests
             Host.Run(30);
             Object.FindObjectsOfType<UITemplateDrawOption_Stickers>().First().GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(30);
-            // A sticker put on closes the stickers' panel: it is opened again for the next.
+            // The toolbar's stickers tool opens the stickers' panel; a sticker put on closes it: the tool's button, shown in
+            // sticker mode, opens it again for the next.
+            var tools = stickers.drawingCanvas.GetComponentInChildren<ToolBar>();
             for (int i = 0; i < 6; i++)
             {
-                stickers.ToggleStickers();
+                if (i == 0) tools.OnPointerDown(Pointer(tools.transform.Find("stickers")));
+                else tools.transform.Find("stickers/button").GetComponent<UnityEngine.UI.Button>().Tap();
                 Host.Run(10);
                 stickers.stickersScroll.content.GetComponentsInChildren<UnityEngine.UI.Button>()[i].Tap();
                 Host.Run(10);
             }
             Assert.Equal(6, stickers.drawer.GetComponentsInChildren<StickerElement>().Length);
-            stickers.AnimateStickers();
+            stickers.drawingCanvas.transform.Find("ButtonAnimate").GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(100);
-            stickers.TakePicture();
+            tools.OnPointerDown(Pointer(tools.transform.Find("camera")));
             Host.Run(100);
-            stickers.GoBackSelector(true);
+            stickers.buttonBack.GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(10);
-            stickers.GoBackSelector(true);
+            stickers.exitWindowContainer.transform.Find("ButtonExit").GetComponent<UnityEngine.UI.Button>().Tap();
+            Host.Run(10);
+            stickers.buttonBack.GetComponent<UnityEngine.UI.Button>().Tap();
             Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.Skip(before).Contains("POST /challenge_attempts"));
             exceptions.None();
         }
@@ -282,9 +288,9 @@ public class PlayedPetsTests
                 if (box == null) return;
                 wrong = true;
                 var drag = part.GetComponent<UniversalDragNDrop>();
-                var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = part.transform.position };
+                var pointer = Pointer(part);
                 drag.OnPointerDown(pointer);
-                pointer.position = box.transform.position;
+                pointer.position = RectTransformUtility.WorldToScreenPoint(part.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, box.transform.position);
                 drag.OnDrag(pointer);
                 if (Meet(part.GetComponent<Collider2D>(), box)) part.gameObject.SendMessage("OnTriggerEnter2D", box);
                 drag.OnPointerUp(pointer);
