@@ -879,7 +879,11 @@ public static partial class Scenes
             }
             // The interrogative phrases' mode button picks the kind of word to select.
             if (challenge is Challenge_LIN_VIS_Interrog_Phrases_1 interrogative)
+            {
                 interrogative.buttons[0].AddComponent<Button>().onClick.AddListener(() => interrogative.SelectMode(0));
+                // Below the text (the repository names no place).
+                ((RectTransform)interrogative.buttons[0].transform).anchoredPosition = new Vector2(0, -300);
+            }
             // The articles' dragged options tell the challenge when they are taken and let go.
             if (challenge is Challenge_LIN_VIS_Article_Definite_Indefinite articles)
             {
@@ -1141,6 +1145,8 @@ public static partial class Scenes
                     int kind = i;
                     commonProper.buttons[i].transform.Find("Color").GetComponent<Image>().color = i == 0 ? Color.blue : Color.red;
                     commonProper.buttons[i].GetComponent<Button>().onClick.AddListener(() => commonProper.SelectMode(kind));
+                    // Side by side below the text (the repository names no place).
+                    ((RectTransform)commonProper.buttons[i].transform).anchoredPosition = new Vector2(i * 200 - 100, -300);
                 }
             if (challenge is Challenge_LIN_VIS_Order_Words_Sentence_1 sentence)
             {

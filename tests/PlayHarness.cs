@@ -371,16 +371,18 @@ public static class Reach
 
     /// <summary>
     /// The finger on a control where it shows on screen: the EventSystem's raycast there meets the control (or a child of
-    /// it) first. Returns the pointer's event for the control's handlers.
+    /// it) first (or at the screen point `at` on it). Returns the pointer's event for the control's handlers, with the raycast
+    /// that the press met, as the input module gives it.
     /// </summary>
-    public static UnityEngine.EventSystems.PointerEventData Pointer(Component control)
+    public static UnityEngine.EventSystems.PointerEventData Pointer(Component control, Vector2? at = null)
     {
-        var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = OnScreen(control) };
+        var pointer = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { position = at ?? OnScreen(control) };
         var hits = new List<UnityEngine.EventSystems.RaycastResult>();
         UnityEngine.EventSystems.EventSystem.current.RaycastAll(pointer, hits);
         var met = hits.Count > 0 ? hits[0].gameObject.transform : null;
         while (met != null && met != control.transform) met = met.parent;
         Assert.True(met != null, control.name + " is not under the pointer" + (hits.Count > 0 ? ": " + Path(hits[0].gameObject.transform) + " is" : ""));
+        pointer.pointerPressRaycast = hits[0];
         return pointer;
     }
 

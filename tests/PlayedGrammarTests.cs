@@ -56,14 +56,14 @@ public class PlayedGrammarTests
             if (Get<bool>(challenge, "locked") || text == null) return false;
             if (!right)
             {
-                challenge.selector.onSelectionEnd(0, 0);
+                SelectText(challenge.selector, 0, 0);
                 return true;
             }
             foreach (var found in (System.Collections.IEnumerable)Get<object>(text, "words"))
             {
                 int index = Get<int>(found, "index");
                 if (challenge.selector.Marked(index)) continue;
-                challenge.selector.onSelectionEnd(index, index + Get<Challenge_LIN_VIS_identify_Personal_Pronouns_1.Word>(found, "word").text.Length - 1);
+                SelectText(challenge.selector, index, index + Get<Challenge_LIN_VIS_identify_Personal_Pronouns_1.Word>(found, "word").text.Length - 1);
                 return true;
             }
             return false;
@@ -79,7 +79,7 @@ public class PlayedGrammarTests
                 if (challenge.selector.Marked(index)) continue;
                 // The colour of its kind (or of the other kind), then the noun selected.
                 challenge.buttons[right ? noun.kind : 1 - noun.kind].GetComponent<Button>().Tap();
-                challenge.selector.onSelectionEnd(index, index + noun.text.Length - 1);
+                SelectText(challenge.selector, index, index + noun.text.Length - 1);
                 return true;
             }
             return false;
@@ -102,6 +102,26 @@ public class PlayedGrammarTests
             option.GetComponent<Button>().Tap();
             return true;
         }, 40));
+    }
+
+    /// <summary>
+    /// The child's finger drawn across a text selector's text from its first to its last character, where the stand-in lays
+    /// them out (TMP_TextUtilities: one monospace line across the text's rect): pressed there, dragged, released.
+    /// </summary>
+    public static void SelectText(TMP_Selector selector, int first, int last)
+    {
+        var pointer = Pointer(selector, Character(selector, first));
+        selector.OnPointerDown(pointer);
+        pointer.position = Pointer(selector, Character(selector, last)).position;
+        selector.OnDrag(pointer);
+        selector.OnPointerUp(pointer);
+    }
+
+    static Vector2 Character(TMP_Selector selector, int index)
+    {
+        var rect = selector.textMesh.rectTransform.rect;
+        var local = new Vector3(rect.xMin + (index + 0.5f) / selector.textMesh.textInfo.characterCount * rect.width, (rect.yMin + rect.yMax) / 2);
+        return RectTransformUtility.WorldToScreenPoint(selector.GetComponentInParent<GraphicRaycaster>()?.eventCamera, selector.textMesh.transform.TransformPoint(local));
     }
 
     // The singular and plural words dropped in their number's bucket and in their phrase, the CL syllables dropped in

@@ -132,13 +132,13 @@ public class PlayedWordsTests
         }, 1), posts: false);
         ToTheEnd("LIN_VIS_Interrog_Phrases_1", Child(right =>
         {
-            // The selection's first and last characters, as the text's pointer handlers give them.
+            // The child's finger drawn across the first word (or on the first character).
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Interrog_Phrases_1>();
             var phrase = Get<Challenge_LIN_VIS_Interrog_Phrases_1.Paragraph>(challenge, "currentPattern");
             if (Get<bool>(challenge, "locked") || phrase == null) return false;
             challenge.buttons[0].GetComponent<Button>().Tap();
             int first = right ? phrase.text.IndexOf(phrase.words[0].text) : 0;
-            challenge.selector.onSelectionEnd(first, right ? first + phrase.words[0].text.Length - 1 : 0);
+            PlayedGrammarTests.SelectText(challenge.selector, first, right ? first + phrase.words[0].text.Length - 1 : 0);
             return true;
         }));
     }
