@@ -293,7 +293,7 @@ public class PlayedMathNatureTests
         Play.ParentInMain();
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("VIS_KIN_1_Master_Pieces"), true);
+        Play.OpenCard("VIS_KIN_1_Master_Pieces");
         Run.Until(() => Object.FindObjectOfType<Challenge_VIS_KIN_1_Master_Pieces>() != null, 30);
         var pieces = Object.FindObjectOfType<Challenge_VIS_KIN_1_Master_Pieces>();
         Host.Run(2);

@@ -558,7 +558,7 @@ public class PlayedWordsTests
         Play.ParentInMain("ES");
         Assert.False(Play.Activity("LIN_VIS_Completed_Words_Bl_1").EnableForLanguage("EN"));
         using var exceptions = new Exceptions();
-        WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity("LIN_VIS_Completed_Words_Bl_1"), true);
+        Play.OpenCard("LIN_VIS_Completed_Words_Bl_1");
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_Completed_Words_Bl_1", 30);
         var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Completed_Words_Bl_1>();
         var touch = Child(right =>
