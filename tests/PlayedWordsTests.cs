@@ -322,7 +322,7 @@ public class PlayedWordsTests
         {
             var cards = Object.FindObjectsOfType<ChallengeCard>().Where(c => c.interaction).ToArray();
             var letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(c => Takes(c.GetComponent<Button>()));
-            if (cards.Length == 0 && letter != null) letter.Select();
+            if (cards.Length == 0 && letter != null) letter.GetComponent<Button>().Tap();
             var card = cards.FirstOrDefault(c => c.IsCorrect() == right);
             card?.OnPointerDown(Pointer(card));
             return card != null;
