@@ -315,6 +315,26 @@ public static partial class Scenes
             {
                 relation.wrongAudio.clip = new AudioClip { name = "card_wrong" };
                 relation.rightAudio.clip = new AudioClip { name = "card_success" };
+                // Its pictures' and matches' handles in two columns, apart (places the repository does not name).
+                foreach (var (column, x) in new[] { (relation.imagesLayout, -300), (relation.lettersLayout, 300) })
+                {
+                    column.gameObject.AddComponent<VerticalLayoutGroup>().spacing = 20;
+                    column.anchoredPosition = new Vector2(x, 250);
+                }
+                // Its handles' prefabs wait hidden; each passes the pointer's press, entry and exit to its handle (their EventTrigger).
+                foreach (var handle in new[] { relation.imagePrefab, relation.letterPrefab }.Distinct())
+                {
+                    handle.transform.SetParent(Child(handle.transform.parent.gameObject, handle.name + " (prefab)").transform, false);
+                    handle.transform.parent.gameObject.SetActive(false);
+                    var trigger = handle.GetComponent<EventTrigger>() ?? handle.gameObject.AddComponent<EventTrigger>();
+                    foreach (var (type, call) in new (EventTriggerType, UnityEngine.Events.UnityAction)[] { (EventTriggerType.PointerDown, handle.MouseDown),
+                                 (EventTriggerType.PointerEnter, handle.MouseEnter), (EventTriggerType.PointerExit, handle.MouseExit) })
+                    {
+                        var entry = new EventTrigger.Entry { eventID = type };
+                        UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(entry.callback, call);
+                        trigger.triggers.Add(entry);
+                    }
+                }
             }
             // The capture challenges' sounds of a right and of a wrong shot (blank clips); their camera turns with the device and
             // shows the gun just ahead of it.
@@ -403,6 +423,10 @@ public static partial class Scenes
                 // plants' (a canvas), waits hidden beside it.
                 var canvas = new GameObject("Canvas", typeof(RectTransform));
                 canvas.SetActive(false);
+                // That canvas takes the touches of the relation's graphics while the relation's own canvas is off (after its
+                // second level the code leaves it off, Challenge.cs:230-251, as its level bar holds two levels, Challenge_NAT_VIS_Sources_Energy_1.cs:42-46).
+                canvas.AddComponent<Canvas>();
+                canvas.AddComponent<GraphicRaycaster>();
                 roots[roots.IndexOf(energy.gameObject)] = canvas;
                 energy.transform.SetParent(Child(canvas, "Part1").transform, false);
                 energy.gameObject.SetActive(true);

@@ -430,10 +430,19 @@ public static class Reach
         var picture = handles.FirstOrDefault(h => h.isLeft);
         var match = handles.FirstOrDefault(h => picture != null && !h.isLeft && (h.id == picture.id) == right);
         if (match == null) return false;
-        picture.MouseDown();
-        match.MouseEnter();
+        // The finger down on the picture's handle, moved onto the match (leaving the one, entering the other) and lifted.
+        var press = Pointer(picture);
+        Input.SetMousePosition(press.position);
         Input.SetMouseButton(0, true);
+        picture.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(press);
+        Host.Frame();
+        var enter = Pointer(match);
+        Input.SetMousePosition(enter.position);
+        picture.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerExit(enter);
+        match.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerEnter(enter);
+        Host.Frame();
         Input.SetMouseButton(0, false);
+        Host.Frame();
         return true;
     }
 }
