@@ -184,7 +184,14 @@ public static partial class Scenes
                 // over a word is a cell of the letters' ten-by-ten grid high.
                 search.cardGrid = (StaticGridLayout)Carry(Child(roots[0], "cardGrid"), "StaticGridLayout");
                 search.cardGrid.gameObject.AddComponent<AspectRatioFitter>();
+                // (to its right: a place the repository does not name)
+                ((RectTransform)search.cardGrid.transform).anchoredPosition = new Vector2(300, 0);
                 search.markRT.sizeDelta = Vector2.one * search.layout.GetComponent<RectTransform>().rect.width / search.gridSize;
+                // A cell's letter fills the cell; a press on the letters' grid starts the mark (its EventTrigger).
+                Filled(search.cellPrefab);
+                var press = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(press.callback, search.GridMouseDown);
+                search.layout.gameObject.AddComponent<EventTrigger>().triggers.Add(press);
             }
             // The syllabic integration's drop zone, which its pieces know by name, its pictures and text its size; its pieces lie
             // below its cards (a place the repository does not name).
@@ -745,6 +752,9 @@ public static partial class Scenes
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
             // The syllables' colouring's third scene: the class of the second with the third activity's inspector values.
+            // The syllables' colouring's colours (numbers) are buttons that they handle (InteractiveElement.OnTouch).
+            if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 syllablesColouring)
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(syllablesColouring.colorItemPrefab.AddComponent<Button>().onClick, syllablesColouring.colorItemPrefab.GetComponent<InteractiveElement>().OnTouch);
             if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 third && scene.EndsWith("_3"))
                 (third.challengeSlug, third.instructionSlug, third.acSlug) = ("LIN_VIS_Coloring_Syllables_3", "companion_coloring_syllables_3_intro", "UAC_SOSC3");
             // The cursive letters' uppercase scene traces the capitals.
@@ -802,6 +812,13 @@ public static partial class Scenes
                     Set(challenge, field, array);
                 }
                 foreach (var image in (RawImage[])Get(challenge, "images")) image.gameObject.AddComponent<AnimatedScaleHL>();
+                // Each picture is a button that picks it (SelectImage with its index).
+                var select = challenge.GetType().GetMethod("SelectImage");
+                for (int i = 0; i < 2; i++)
+                {
+                    int id = i;
+                    ((RawImage[])Get(challenge, "images"))[i].gameObject.AddComponent<Button>().onClick.AddListener(() => select.Invoke(challenge, new object[] { id }));
+                }
                 foreach (var part in new[] { "colorPalette", "fillView" }) ((Component)Get(challenge, part)).gameObject.AddComponent<AnimatedScaleHL>();
             }
             // A word's syllables view: its syllable, a letter that animates, drawn with a font (the editor gives every text one).
@@ -816,6 +833,8 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(palette.button_prefab);
                 palette.button_prefab = Template("ColorButton", "Challenge_VIS_NAT_1.ColorButton");
                 palette.button_prefab.AddComponent<AudioSource>();
+                // A swatch is a button that it handles (ColorButton.OnClick).
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(palette.button_prefab.AddComponent<Button>().onClick, palette.button_prefab.GetComponent<Challenge_VIS_NAT_1.ColorButton>().OnClick);
             }
             // A text selector (the interrogative phrases', the nouns' and the personal pronouns') marks the TextMesh Pro text on its
             // own object.
@@ -1200,6 +1219,9 @@ public static partial class Scenes
             // An adjective's or product's button answers with itself when tapped.
             if (challenge is Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly adjectivesUse)
                 adjectivesUse.prefab.GetComponent<Button>().onClick.AddListener(Listener(adjectivesUse.prefab.transform, nameof(AdjectiveTapped)));
+            // The read-and-select words' option answers with itself when tapped.
+            if (challenge is Challenge_LIN_KIN_Read_Understand_Select_1 readSelect)
+                readSelect.prefabOption.GetComponent<Button>().onClick.AddListener(Listener(readSelect.prefabOption, nameof(ReadOptionTapped)));
             // The GL words: each shows its text and is dragged, its press and release heard by it.
             if (challenge is Challenge_LIN_VIS_Read_Words_GL_1 gl)
             {
@@ -1513,7 +1535,7 @@ public static partial class Scenes
             "prefabR: inactive; prefabR/Text: Text; prefabR: Image LineDetect; sounds[2]; prefabL/..: VerticalLayoutGroup; prefabR/..: VerticalLayoutGroup",
         ["Challenge_LIN_VIS_Identify_Esdrujulas_Words"] = "elementPrefab: inactive Image Button; elementPrefab/Check: inactive; prefabInputBlock: inactive ChunkWord_Inputfield",
         ["Challenge_LIN_VIS_Identify_Article_1"] = "phraseText: BoxCollider2D UIPhraseTextDrop; =optionPrefab/DRAG: Image BoxCollider2D UniversalDragNDrop UIDragIA1",
-        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
+        ["Challenge_LIN_KIN_Read_Understand_Select_1"] = "prefabOption: inactive Button; prefabOption/..: VerticalLayoutGroup CanvasGroup; prefabOption/Part0; prefabOption/Text: Text; prefabOption/Part2: inactive",
         ["Challenge_LIN_VIS_Apply_Plural_Words_3"] = "cardPrefab: inactive UI.Image UI.Button APW_Card; horizontalCardPrefab: inactive; horizontalCardPrefab/Picture: Image; horizontalCardPrefab/Text: Text",
         ["Challenge_LIN_VIS_Apply_Cognates_1"] = "prefabBox: inactive MeshRenderer BoxCollider LVAC_Box",
         ["Challenge_LIN_VIS_Face_Parts_1"] = "partIndicatorTransform: MeshRenderer",
@@ -1925,6 +1947,7 @@ public static partial class Scenes
     static void DemonstrativeTapped(Transform card) => Challenge_LIN_VIS_Select_Demonstrative_Adjectives.instance.CheckButtonResponse(card);
     static void PronounTapped(Transform option) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.ValidateOption(option);
     static void PronounPicked(UniversalDragNDrop piece, UniversalDragNDrop drag) => Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun.instance.PlaySound(piece.transform);
+    static void ReadOptionTapped(Transform option) => Challenge_LIN_KIN_Read_Understand_Select_1.instance.OnPressButton(option);
     static void AdjectiveTapped(Transform option) => Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly.instance.OnButtonPress(option);
     static void AdjectivePicked(TaleCharacter_Option adjective, UniversalDragNDrop drag) => adjective.PlayName();
     static void AdjectiveValidated(TaleCharacter_Option adjective, UniversalDragNDrop drag) => adjective.Validate();

@@ -26,7 +26,7 @@ public class PlayedSoundsTests
             var option = select.prefabOption.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == id) == wrong);
             if (option == null) return;
             wrong = true;
-            select.OnPressButton(option);
+            option.GetComponent<Button>().Tap();
         });
     }
 
@@ -427,9 +427,11 @@ public class PlayedSoundsTests
             if (next == null) return;
             var stroke = wrong ? Cells(next) : new[] { ((System.Array)Get(search, "cells")).Cast<Component>().First(c => !words.Any(w => Cells(w).Contains(c))) };
             wrong = true;
-            Input.SetMousePosition(stroke[0].transform.position);
+            // Pressed on the first cell, where it shows: the grid's EventTrigger takes the press.
+            var press = Pointer(stroke[0]);
+            Input.SetMousePosition(press.position);
             Input.SetMouseButton(0, true);
-            search.GridMouseDown();
+            search.layout.GetComponent<EventTrigger>().OnPointerDown(press);
             end = stroke[stroke.Length - 1].transform.position;
         });
     }

@@ -173,8 +173,8 @@ public class PlayedSyllablesTests
         Play.ToTheEnd("LIN_VIS_Grid_Initial_Consonantal_1", () =>
         {
             if (letter != null) { cards(); return; }
-            letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(g => g.GetComponent<UnityEngine.UI.Button>().interactable);
-            letter?.Select();
+            letter = Object.FindObjectsOfType<UIGridGenericCard>().FirstOrDefault(g => Takes(g.GetComponent<UnityEngine.UI.Button>()));
+            letter?.GetComponent<UnityEngine.UI.Button>().Tap();
         });
     }
 
@@ -312,21 +312,22 @@ public class PlayedSyllablesTests
                 }
                 step = 0;
                 Input.SetMouseButton(0, false);
-                var select = colouring.GetType().GetMethod("SelectImage");
+                // A picture is tapped by its button.
+                var pictures = (UnityEngine.UI.RawImage[])Get(colouring, "images");
                 if (!(bool)Get(colouring, "colorSelected"))
                 {
-                    if (!pictureFirst) { pictureFirst = true; select.Invoke(colouring, new object[] { 0 }); return; }
+                    if (!pictureFirst) { pictureFirst = true; pictures[0].GetComponent<UnityEngine.UI.Button>().Tap(); return; }
                     if (colourRound == round) return;
-                    var colour = Object.FindObjectsOfType<Challenge_VIS_NAT_1.ColorButton>().FirstOrDefault(b => b.enabledB && b.correct == wrongColour);
+                    var colour = Object.FindObjectsOfType<Challenge_VIS_NAT_1.ColorButton>().FirstOrDefault(b => b.enabledB && b.correct == wrongColour && Takes(b.GetComponent<UnityEngine.UI.Button>()));
                     if (colour == null) return;
                     if (wrongColour) colourRound = round;
                     wrongColour = true;
-                    colour.OnClick();
+                    colour.GetComponent<UnityEngine.UI.Button>().Tap();
                     return;
                 }
                 if ((bool)Get(colouring, "selectingImage") || pictureRound == round) return;
                 if (wrongPicture) pictureRound = round;
-                select.Invoke(colouring, new object[] { (int)Get(colouring, wrongPicture ? "correctImage" : "wrongImage") });
+                pictures[(int)Get(colouring, wrongPicture ? "correctImage" : "wrongImage")].GetComponent<UnityEngine.UI.Button>().Tap();
                 wrongPicture = true;
             });
             // The child lifts the finger from the last drawing.
@@ -347,10 +348,11 @@ public class PlayedSyllablesTests
         foreach (var (slug, card) in new[] { ("LIN_VIS_Coloring_Syllables_2", "UAC_SOSC2"), ("LIN_VIS_Coloring_Syllables_3", "UAC_SOSC3") })
         {
             using var exceptions = new Exceptions();
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
+            Play.OpenCard(slug);
             Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>() is var c && c != null && (bool)Get(c, "onGrid"), 30);
             var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>();
-            Object.FindObjectsOfType<UIGridGenericCard>().First(g => g.GetComponent<UnityEngine.UI.Button>().interactable).Select();
+            Run.Until(() => Object.FindObjectsOfType<UIGridGenericCard>().Any(g => Takes(g.GetComponent<UnityEngine.UI.Button>())));
+            Object.FindObjectsOfType<UIGridGenericCard>().First(g => Takes(g.GetComponent<UnityEngine.UI.Button>())).GetComponent<UnityEngine.UI.Button>().Tap();
 
             bool wrong = true;
             int step = 0, pictures = 0;
@@ -373,7 +375,7 @@ public class PlayedSyllablesTests
                 var colour = colouring.colorItemContainer.GetComponentsInChildren<InteractiveElement>()
                     .FirstOrDefault(e => (e.onClick == colouring.OnCorrectColorSelect) != wrong);
                 wrong = !wrong;
-                colour?.OnTouch();
+                colour?.GetComponent<UnityEngine.UI.Button>().Tap();
             }
             exceptions.None();
             Assert.True((bool)Get(colouring, "onGrid"), slug + " did not go back to its grid");
