@@ -195,7 +195,8 @@ public class PlayedSyllablesTests
     }
 
     // The alphabet spiral: the rider runs into an obstacle (a wrong move), the Play button starts a new ride, and the rider
-    // picks the letters up one by one; the road grows as the rider enters its segments. Triggers as the engine raises them.
+    // picks the letters up one by one; the road grows as the rider enters its segments. The stand-in's rider falls down
+    // the spiral's axis, not along its road: the obstacle's and letters' triggers are raised as the README says.
     [Fact]
     public void TheAlphabetSpiralPlaysToItsEnd()
     {
