@@ -686,18 +686,22 @@ public static partial class Scenes
         // The inclusion cloud lands on the planet's land, which the drop's raycast finds by its name.
         if (key == "challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab") prefab.GetComponent<DragUI>().gameObjectName = "planetLand";
         // The r, syllable-count and gender words are dragged, their press and release heard by the word.
-        if (prefab.GetComponent<SSR2_Word>() is SSR2_Word rWord) Dragged(rWord);
+        if (prefab.GetComponent<SSR2_Word>() is SSR2_Word rWord) { Dragged(rWord); Filled(rWord); }
         if (prefab.GetComponent<LIN_KIN_Classify_Words_Syllables_Word>() is LIN_KIN_Classify_Words_Syllables_Word syllablesWord)
         {
             Dragged(syllablesWord);
             Filled(syllablesWord);
         }
+        // A syllable-count, r or gender bucket's number and words fill it.
+        if (prefab.GetComponent<LIN_KIN_Classify_Words_Syllables_Bucket>() is LIN_KIN_Classify_Words_Syllables_Bucket countBucket) Filled(countBucket);
+        if (prefab.GetComponent<SSR2_Bucket>() is SSR2_Bucket rBucket) Filled(rBucket);
+        if (prefab.GetComponent<UGW_Bucket>() is UGW_Bucket genderBucket) Filled(genderBucket);
         // The consonantal sounds' number card's border is its size.
         if (prefab.GetComponent<Sound_Consonantal_Card_Number>() != null) Stretched((RectTransform)prefab.transform.Find("Borders"));
         // The vowels filling's letter is painted inside its circle: its mask and brush are its size.
         if (prefab.GetComponent<Medial_Final_Filling_Letter>() is Medial_Final_Filling_Letter vowelGap)
             foreach (var part in new[] { vowelGap.maskContainer, vowelGap.paintBrush }) Stretched((RectTransform)part);
-        if (prefab.GetComponent<UGW_Word>() is UGW_Word genderWord) Dragged(genderWord, nameof(Picked), nameof(Dropped));
+        if (prefab.GetComponent<UGW_Word>() is UGW_Word genderWord) { Dragged(genderWord, nameof(Picked), nameof(Dropped)); Filled(genderWord); }
         // The syllabic integration's syllable text lies over the card it is put in, its size.
         if (prefab.GetComponent<Manipulation_Integration_Syllabic_SubText>() is Manipulation_Integration_Syllabic_SubText subText)
         {

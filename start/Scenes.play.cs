@@ -209,7 +209,14 @@ public static partial class Scenes
                 vowelsFilling.rectVowels.anchoredPosition = new Vector2(0, -150);
                 ((RectTransform)vowelsFilling.raw3D.transform.parent).anchoredPosition = new Vector2(0, 150);
             }
-            // The syllable classification's buckets lie below its words (a place the repository does not name).
+            // The syllable classification's buckets lie below its words (a place the repository does not name); so do the F words'
+            // the syllable counts', the r words' and the gender words', their words drawn over them.
+            if (challenge is Challenge_LIN_VIS_Read_Words_F_1 || challenge is Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1
+                || challenge is Challenge_LIN_VIS_Recognize_Strong_Soft_R_2 || challenge is Challenge_LIN_VIS_Use_Gender_Words_1)
+            {
+                ((RectTransform)Get(challenge, "containerDropZone")).anchoredPosition = new Vector2(0, -150);
+                ((Transform)Get(challenge, "containerOptions")).SetAsLastSibling();
+            }
             if (challenge is Challenge_LIN_KIN_Classify_Words_Syllables_1 classify)
             {
                 ((RectTransform)classify.containerDropZone).anchoredPosition = new Vector2(0, -150);
@@ -225,6 +232,21 @@ public static partial class Scenes
                 nouns.buttonSingular.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.ValidateIsSingular02);
                 nouns.buttonPlural.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.ValidateIsPlural02);
                 nouns.g03_btnConfirm.onClick.AddListener(nouns.Validate03);
+                // An object's picture and name fill it; the drop zone lies below the shelf, the dropped objects' icons in its grid (:343,
+                // :606), and the validate, singular and plural buttons, each with its text filling it, in their grid (:345) below the drop
+                // zone (places the repository does not name).
+                Filled(nouns.g01_shelfObject.GetComponent<NPS_Shelf_Object>());
+                ((RectTransform)nouns.g01_dropZone.parent).anchoredPosition = new Vector2(0, -150);
+                nouns.g01_droppedImageIcon.transform.SetParent(nouns.g01_dropZone.GetChild(0), false);
+                foreach (var text in new[] { nouns.buttonValidate, nouns.buttonSingular, nouns.buttonPlural }) Stretched(text).transform.parent.SetParent(nouns.g01_buttonsContainer.transform, false);
+                ((RectTransform)nouns.g01_buttonsContainer.transform).anchoredPosition = new Vector2(0, -250);
+                // The last level's words, each with its text filling it, lie in the shelf's grid below their slots, which lie in theirs
+                // (the code sizes both grids, :330-333), each slot's text filling it.
+                nouns.toDrag.transform.SetParent(nouns.g03_shelf.transform, false);
+                Filled(nouns.toDrag.GetComponent<NPS_Word_Drag>());
+                ((RectTransform)nouns.g03_shelf.transform).anchoredPosition = new Vector2(0, -150);
+                nouns.g03_dropObject.SetParent(nouns.g03_DropObjs.transform, false);
+                Stretched(nouns.g03_dropObject.GetChild(0));
             }
             if (challenge is Challenge_LIN_VIS_Qualifying_Adjective_1 adjectives)
             {
@@ -232,6 +254,11 @@ public static partial class Scenes
                 // picked up, validated where it is let go); a character is chosen with a tap.
                 adjectives.s2_textInput.transform.Find("Border").SetAsLastSibling();
                 Dragged(adjectives.s1_optPrefab.GetComponent<TaleCharacter_Option>(), nameof(AdjectivePicked), nameof(AdjectiveValidated));
+                // An adjective's text fills it; the characters' cards lie side by side below the adjectives (a place the repository
+                // does not name).
+                Filled(adjectives.s1_optPrefab.GetComponent<TaleCharacter_Option>());
+                adjectives.s1_cardPrefab.transform.parent.gameObject.AddComponent<HorizontalLayoutGroup>();
+                ((RectTransform)adjectives.s1_cardPrefab.transform.parent).anchoredPosition = new Vector2(0, -100);
                 adjectives.s2_characterPrefab.GetComponent<Button>().onClick.AddListener(Listener(adjectives.s2_characterPrefab.transform, nameof(CharacterTapped)));
             }
             if (challenge is Challenge_LIN_VIS_Write_Nouns_4 crossword)
@@ -739,6 +766,22 @@ public static partial class Scenes
                 var letterButton = letterWords.stageSelectionPrefab.GetComponentInChildren<Text>(true);
                 letterWords.stageSelectionPrefab.GetComponent<Button>().onClick.AddListener(Listener(letterButton, nameof(LetterPicked)));
                 Dragged(letterWords.optionPrefab.GetComponent<Initial_Letter_Word_4_Opt>(), nameof(LetterWordPressed), nameof(Checked));
+                // The letters lie in their grid on the stage selection's group, the categories and the words in theirs on the play's
+                // group (groups the code fades and lets the pointer through in turn, :348, :382, :537-542), the words below the
+                // categories; a letter's and a word's text fills it (places the repository does not name).
+                foreach (var (item, grid, group) in new[] { (letterWords.stageSelectionPrefab, letterWords.m_stageSelectionGridLayoutGroup, letterWords.canvasGroupStageSelection),
+                    (letterWords.categoryPrefab, letterWords.m_CategoriesHorizontalLayoutGroup, letterWords.canvasGroupGameplay), (letterWords.optionPrefab, letterWords.m_optionsGridLayoutGroup, letterWords.canvasGroupGameplay) })
+                {
+                    grid.transform.SetParent(group.transform, false);
+                    item.transform.SetParent(grid.transform, false);
+                }
+                Stretched(letterButton);
+                Stretched(letterWords.optionPrefab.transform.GetChild(0));
+                ((RectTransform)letterWords.m_optionsGridLayoutGroup.transform).anchoredPosition = new Vector2(0, -150);
+                // The target letter and the countdown's texts, 40 by 20, lie above the categories (places and sizes the repository does
+                // not name).
+                foreach (var (text, x, y) in new[] { (letterWords.textTargetLetter, 0, 100), (letterWords.textCountdown, -25, 75), (letterWords.textCountdownBest, 25, 75) })
+                    (text.rectTransform.anchoredPosition, text.rectTransform.sizeDelta) = (new Vector2(x, y), new Vector2(40, 20));
             }
             // The dogs' size order lines its dogs up in a 3D layout group.
             if (challenge is Challenge_VIS_KIN_Order_Size_Dogs_1 dogs) dogs.container3d.gameObject.AddComponent<LayoutGroup3D>();
@@ -851,22 +894,26 @@ public static partial class Scenes
             }
             if (challenge is Challenge_LIN_VIS_Identifies_Synonyms_1 synonyms)
             {
-                // The synonyms challenge's two phrase pieces, each with its text: the base word's, and the synonym's, whose
+                // The synonyms challenge's two phrase pieces, each with its text filling it: the base word's, and the synonym's, whose
                 // collider takes the dropped word (the piece is named after the answer); the words' template lies in the
-                // options' grid, among its copies.
-                synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Child(piece, "Text").AddComponent<Text>(); return piece.GetComponent<RectTransform>(); }).ToArray();
+                // options' grid, among its copies, its text filling it.
+                synonyms.phrasePieces = Enumerable.Range(0, 2).Select(i => { var piece = Child(roots[0], "PhrasePiece" + i); Stretched(Child(piece, "Text").AddComponent<Text>()); return piece.GetComponent<RectTransform>(); }).ToArray();
                 synonyms.phrasePieces[1].gameObject.AddComponent<BoxCollider2D>();
                 foreach (var text in new[] { synonyms.baseWord, synonyms.synonymWord }) UnityEngine.Object.DestroyImmediate(text.gameObject);
                 synonyms.baseWord = synonyms.phrasePieces[0].GetComponentInChildren<Text>(true);
                 synonyms.synonymWord = synonyms.phrasePieces[1].GetComponentInChildren<Text>(true);
                 synonyms.prefabWord.SetParent(synonyms.containerOptions, false);
                 Dragged(synonyms.prefabWord.GetComponent<ISyn_Option>());
+                Filled(synonyms.prefabWord.GetComponent<ISyn_Option>());
             }
-            // The diminutive words' dragged word shows its text.
+            // The diminutive words' dragged word fills its cell and shows its text; the words lie below the cards (a place the
+            // repository does not name), drawn over them (a word let go on the wrong card stays there).
             if (challenge is Challenge_LIN_VIS_Identify_Diminutive_Words_1 diminutive)
             {
                 var word = diminutive.prefabWord.GetComponentInChildren<IDW_Word>(true);
-                word.texts = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+                word.texts = new[] { Stretched(Child(Stretched(word).gameObject, "Text").AddComponent<Text>()) };
+                ((RectTransform)diminutive.containerOptions).anchoredPosition = new Vector2(0, -150);
+                diminutive.containerOptions.SetAsLastSibling();
                 Dragged(word, nameof(Picked), nameof(Dropped));
             }
             // The conjunctions' option meets no phrase until it is dragged onto one.
@@ -876,6 +923,12 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(option.tr.gameObject);
                 option.tr = null;
                 Dragged(option, nameof(Clicked), nameof(Up));
+                // The options are made in the column that places them as they come (:205-324), below the phrase, each 40 by 15 with its
+                // text filling it (a place and size the repository does not name).
+                option.transform.SetParent(conjunctions.verticalLayoutGroup.transform, false);
+                ((RectTransform)conjunctions.verticalLayoutGroup.transform).anchoredPosition = new Vector2(0, -150);
+                ((RectTransform)option.transform).sizeDelta = new Vector2(40, 15);
+                Stretched(option.transform.GetChild(0));
             }
             // The interrogative phrases' mode button picks the kind of word to select.
             if (challenge is Challenge_LIN_VIS_Interrog_Phrases_1 interrogative)
@@ -886,49 +939,86 @@ public static partial class Scenes
                 var drag = articles.prefabOptionLv2.GetComponent<UniversalDragNDrop>();
                 drag.onDown.AddListener(articles.OnOptionDown);
                 drag.onUp.AddListener(articles.OnOptionUp);
+                // They are made in the options' row, which places them as they come (:271-296), below the phrase, each 40 by 20 with its
+                // text filling it (a place and size the repository does not name).
+                articles.prefabOptionLv2.transform.SetParent(articles.horizontalLayoutGroupOptions.transform, false);
+                ((RectTransform)articles.horizontalLayoutGroupOptions.transform).anchoredPosition = new Vector2(0, -150);
+                ((RectTransform)articles.prefabOptionLv2.transform).sizeDelta = new Vector2(40, 20);
+                Stretched(articles.prefabOptionLv2.transform.GetChild(0));
                 // The first level's article buttons each give the challenge the button touched.
                 articles.prefabOptionLv1.GetComponent<Button>().onClick.AddListener(Listener(articles.prefabOptionLv1.transform, nameof(ArticleTouched)));
             }
             // The article dropped on the word's article box is judged there.
-            if (challenge is Challenge_LIN_VIS_Associate_Articles_1 associate) associate.uiArticleTop.GetComponent<UniversalTrigger>().onDrop.AddListener(associate.Evaluate);
+            if (challenge is Challenge_LIN_VIS_Associate_Articles_1 associate)
+            {
+                associate.uiArticleTop.GetComponent<UniversalTrigger>().onDrop.AddListener(associate.Evaluate);
+                // The articles, their card and its text filling each, are made in the grid that places them as they come (:216-235),
+                // below the word (a place the repository does not name).
+                associate.prefabArticle.transform.SetParent(associate.m_gridLayoutGroup.transform, false);
+                ((RectTransform)associate.m_gridLayoutGroup.transform).anchoredPosition = new Vector2(0, -150);
+                Stretched(Stretched(associate.prefabArticle.transform.Find("Card")).GetChild(0));
+            }
             if (challenge is Challenge_LIN_VIS_Complete_Word_1 completeWord)
             {
-                // The word's phrase is the hit area its syllables are dropped on; a syllable shows its text.
+                // The word's phrase is the hit area its syllables are dropped on; a syllable, filling its cell, shows its text. They are
+                // made in the grid below (which places them as they come, :353-379), under the word (a place the repository does not name).
                 completeWord.phrase.gameObject.tag = "HIT";
                 var syllable = completeWord.prefabDrag.GetComponentInChildren<UIDragIA2>(true);
-                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                syllable.textValue = new[] { Stretched(Child(Stretched(syllable).gameObject, "Text").AddComponent<Text>()) };
+                completeWord.prefabDrag.transform.SetParent(completeWord.bottom.transform, false);
+                ((RectTransform)completeWord.bottom.transform).anchoredPosition = new Vector2(0, -150);
                 Dragged(syllable, nameof(Clicked), nameof(DropChecked));
             }
             if (challenge is Challenge_LIN_VIS_Completed_Words_Bl_1 completed)
             {
-                // A syllable's slot is its own drop area (named after its syllable as it is set); the dragged syllable, with its
-                // text, meets it with its own collider.
+                // A syllable's slot is its own drop area (named after its syllable as it is set); the dragged syllable, filling its cell,
+                // with its text, meets it with its own collider; the syllables lie below the word (a place the repository does not name).
                 OwnCollider(completed.dropPrefab.GetComponent<Order_Words_Slot>(), "boxCollider2");
                 var syllable = completed.optionPrefab.GetComponentInChildren<Completed_Words_Drag>(true);
                 OwnCollider(syllable, "boxCollider2");
-                syllable.texts = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                syllable.texts = new[] { Stretched(Child(Stretched(syllable).gameObject, "Text").AddComponent<Text>()) };
+                ((RectTransform)completed.optionsContainer.transform).anchoredPosition = new Vector2(0, -150);
                 Dragged(syllable, nameof(Picked), nameof(Dropped));
             }
             if (challenge is Challenge_LIN_VIS_Form_Words_Contain_1 formWords)
             {
-                // A word's syllable slot is the hit area its syllables are dropped on; a dragged syllable shows its text.
+                // A word's syllable slot is the hit area its syllables are dropped on; a dragged syllable fills its cell and shows its
+                // text. The card's picture lies in the card's grid above the word, the syllables below it (places the repository does
+                // not name).
                 formWords.prefabDrop.tag = "HIT";
                 var syllable = formWords.prefabDrag.GetComponentInChildren<UIDragSyllableFormWords>(true);
-                syllable.textValue = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                syllable.textValue = new[] { Stretched(Child(Stretched(syllable).gameObject, "Text").AddComponent<Text>()) };
+                formWords.cardImage.transform.SetParent(formWords.cardContainer, false);
+                ((RectTransform)formWords.cardContainer).anchoredPosition = new Vector2(0, 150);
+                ((RectTransform)formWords.bottomContainer.transform).anchoredPosition = new Vector2(0, -150);
                 Dragged(syllable, nameof(Clicked), nameof(DropChecked));
             }
             if (challenge is Challenge_LIN_VIS_Identify_Article_1 identifyArticle)
             {
-                // The phrase is the hit area its articles are dropped on; a dragged article shows its text.
+                // The phrase is the hit area its articles are dropped on; a dragged article fills its cell and shows its text.
                 identifyArticle.phraseText.gameObject.tag = "HIT";
                 var articleDrag = identifyArticle.optionPrefab.GetComponentInChildren<UIDragIA1>(true);
-                articleDrag.textValue = new[] { Child(articleDrag.gameObject, "Text").AddComponent<Text>() };
+                articleDrag.textValue = new[] { Stretched(Child(Stretched(articleDrag).gameObject, "Text").AddComponent<Text>()) };
+                // It is made in the options' grid, below the phrase, filling its cell; the card's picture lies in its grid ("Card"),
+                // above the phrase: the code sizes both grids and turns them on as it deals (:289-295, :372-374); places the repository
+                // does not name.
+                var articleOptions = identifyArticle.optionsContainer.gameObject.AddComponent<GridLayoutGroup>();
+                var articleCard = Child(identifyArticle.gameObject, "Card").AddComponent<GridLayoutGroup>();
+                identifyArticle.cardImage.transform.SetParent(articleCard.transform, false);
+                identifyArticle.glgs = new[] { articleOptions, articleCard };
+                ((RectTransform)articleOptions.transform).anchoredPosition = new Vector2(0, -150);
+                ((RectTransform)articleCard.transform).anchoredPosition = new Vector2(0, 150);
                 Dragged(articleDrag, nameof(Clicked), nameof(DropChecked));
             }
             if (challenge is Challenge_LIN_VIS_Correct_Use_AHA aha)
             {
                 // The AHA options are dragged; the phrase's typed word is checked as it is typed.
                 Dragged(aha.prefabAHA.GetComponent<AHAOpt>(), nameof(Down), nameof(Up));
+                // They are made in the options' grid, which places them as they come (:342-377), below the phrase, each with its text
+                // filling it (a place the repository does not name).
+                aha.prefabAHA.transform.SetParent(aha.gridLayoutGroupOptions.transform, false);
+                ((RectTransform)aha.gridLayoutGroupOptions.transform).anchoredPosition = new Vector2(0, -150);
+                Stretched(aha.prefabAHA.transform.GetChild(0));
                 aha.uiInput.onValueChanged.AddListener(_ => aha.CheckInputField());
             }
             // The consonant grid's own back button goes back to its grid, and from the grid out of the challenge.
@@ -961,8 +1051,14 @@ public static partial class Scenes
             }
             if (challenge is Challenge_LIN_VIS_Identify_Verb_Tenses_1 tenses)
             {
-                // The verbs are dragged to the phrase's blank; the tense buttons each tell which tense they are.
+                // The verbs are dragged to the phrase's blank; the tense buttons each tell which tense they are; a verb's or tense's text
+                // fills it; they lie below the phrase (a place the repository does not name). The time indicator's text lies in its
+                // rect, which the code hides and shows (:313, :333), filling it.
+                ((RectTransform)tenses.containerOptions).anchoredPosition = new Vector2(0, -150);
                 Dragged(tenses.optionPrefab.GetComponent<IVT_Option>(), nameof(Picked), nameof(Released));
+                foreach (var option in new[] { tenses.optionPrefab, tenses.optionPrefabButton }) Filled(option.GetComponent<IVT_Option>());
+                tenses.timeIndicatorText.transform.SetParent(tenses.timeIndicatorRect, false);
+                Stretched(tenses.timeIndicatorText);
                 var tense = tenses.optionPrefabButton.GetComponent<IVT_Option>();
                 tense.GetComponent<Button>().onClick.AddListener(Listener(tense, nameof(TensePressed)));
             }
@@ -970,6 +1066,19 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Identify_Verb_Time verbTime)
             {
                 foreach (var option in new[] { verbTime.prefabOption, verbTime.prefabArrowDrag }) Dragged(option.GetComponent<IVTime_Option>(), nameof(Down), nameof(Up));
+                // The verbs and the phrase pieces are made in their grids (which the code turns on as it fills them, :372, :403), below
+                // the picture and the boxes, 30 by 15 each with its text filling it; the pieces' places in a row above them, as big
+                // (places and sizes the repository does not name).
+                foreach (var (option, grid) in new[] { (verbTime.prefabOption, verbTime.gridOptionsVerbWord), (verbTime.prefabArrowDrag, verbTime.gridLayoutGroupArrowDrag) })
+                {
+                    option.transform.SetParent(grid.transform, false);
+                    Stretched(option.transform.GetChild(0));
+                    ((RectTransform)grid.transform).anchoredPosition = new Vector2(0, -150);
+                    grid.cellSize = new Vector2(30, 15);
+                }
+                verbTime.prefabArrowDrop.transform.parent.gameObject.AddComponent<HorizontalLayoutGroup>();
+                ((RectTransform)verbTime.prefabArrowDrop.transform).sizeDelta = new Vector2(30, 15);
+                Stretched(verbTime.prefabArrowDrop.transform.GetChild(0));
                 // Its phrases' time buttons, low in a row (places the repository does not name).
                 foreach (var (time, x) in new[] { ("past", -120), ("present", 0), ("future", 120) })
                 {
@@ -985,19 +1094,30 @@ public static partial class Scenes
                 UnityEngine.Object.DestroyImmediate(nounGender.boxColPhrase.gameObject);
                 nounGender.boxColPhrase = nounGender.phraseText.gameObject.AddComponent<BoxCollider2D>();
                 Dragged(nounGender.pill.GetComponent<Noun_Gender_Option>(), nameof(PillClicked), nameof(Checked));
+                // The pills, each with its text filling it, are made in the grid that places them as they come (:298-328), below the
+                // phrase and its card (a place the repository does not name).
+                nounGender.gridLayouts = new[] { nounGender.pill.transform.parent.gameObject.AddComponent<GridLayoutGroup>() };
+                ((RectTransform)nounGender.pill.transform.parent).anchoredPosition = new Vector2(0, -150);
+                Stretched(nounGender.pill.transform.GetChild(0));
             }
             if (challenge is Challenge_LIN_VIS_Order_Words_1 orderWords)
             {
-                // A word's slot is its own drop area (named after its word as it is set); the dragged word, with its text,
-                // meets it with its own collider.
+                // A word's slot is its own drop area (named after its word as it is set); the dragged word, filling its cell, with
+                // its text, meets it with its own collider; the words lie below the phrase (a place the repository does not name).
+                ((RectTransform)orderWords.optionContainer).anchoredPosition = new Vector2(0, -150);
                 OwnCollider(orderWords.phraseWordPrefab.GetComponent<Order_Words_Slot>(), "boxCollider2");
                 var orderWord = orderWords.phraseWordDragPrefab.GetComponentInChildren<Order_Words_Drag_B>(true);
                 OwnCollider(orderWord, "boxCollider2");
-                orderWord.texts = new[] { Child(orderWord.gameObject, "Text").AddComponent<Text>() };
+                orderWord.texts = new[] { Stretched(Child(Stretched(orderWord).gameObject, "Text").AddComponent<Text>()) };
                 Dragged(orderWord, nameof(Picked), nameof(Dropped));
             }
-            // The completed phrases' options are dragged.
-            if (challenge is Challenge_LIN_VIS_Complete_Word_CR_1 phrases) Dragged(phrases.optionPrefab.GetComponentInChildren<CWCR_Opt>(true));
+            // The completed phrases' options are dragged, each filling its handle (which the option sizes, CWCR_Opt.cs:36-40), in a
+            // row below the phrases (a place the repository does not name).
+            if (challenge is Challenge_LIN_VIS_Complete_Word_CR_1 phrases)
+            {
+                Dragged(Stretched(phrases.optionPrefab.GetComponentInChildren<CWCR_Opt>(true)));
+                ((RectTransform)phrases.optionPrefab.parent).anchoredPosition = new Vector2(0, -150);
+            }
             // The hiatus words' pills each give the challenge the pill touched.
             if (challenge is Challenge_LIN_VIS_Identify_Hiatus_Words hiatus)
                 hiatus.prefabPill.GetComponent<Button>().onClick.AddListener(Listener(hiatus.prefabPill.transform, nameof(HiatusTouched)));
@@ -1106,18 +1226,25 @@ public static partial class Scenes
             // The article's picture cards, two in each level's container (shown when its level comes).
             if (challenge is Challenge_LIN_VIS_Select_Image_Article_1 article)
                 article.containersPerLevel = Enumerable.Range(0, 3).Select(i => { var level = Child(roots[0], "Level" + i); Cards(level, 2); level.SetActive(i == 0); return level.transform; }).ToArray();
-            // The singular and plural words: each dragged word shows its text and is dragged, its press and release heard by it.
+            // The singular and plural words: each dragged word fills its option and shows its text and is dragged, its press and
+            // release heard by it; the boxes, their names filling them, lie below the words (a place the repository does not name),
+            // which are drawn over them.
             if (challenge is Challenge_LIN_VIS_Words_Singular_Plural_1 numbers)
+            {
                 foreach (var word in new[] { numbers.prefabOption, numbers.prefabOption2 }.Select(o => o.GetComponentInChildren<WSP_Opt>(true)))
                 {
-                    word.uiText = new[] { Child(word.gameObject, "Text").AddComponent<Text>() };
+                    word.uiText = new[] { Stretched(Child(Stretched(word).gameObject, "Text").AddComponent<Text>()) };
                     Dragged(word);
                 }
-            // The CL words' syllables: each shows its text and is dragged, its press and release heard by it.
+                Stretched(numbers.prefabBox.GetComponent<WSP_Box>().uiText);
+                ((RectTransform)numbers.prefabBox.parent).anchoredPosition = new Vector2(0, -150);
+                numbers.prefabOption.parent.SetAsLastSibling();
+            }
+            // The CL words' syllables: each fills its option, shows its text and is dragged, its press and release heard by it.
             if (challenge is Challenge_LIN_VIS_Read_Words_CL_1 cl)
             {
                 var syllable = cl.prefabOptions.GetComponentInChildren<RWCL_Opt>(true);
-                syllable.uiText = new[] { Child(syllable.gameObject, "Text").AddComponent<Text>() };
+                syllable.uiText = new[] { Stretched(Child(Stretched(syllable).gameObject, "Text").AddComponent<Text>()) };
                 Dragged(syllable);
             }
             // The gender words' pills are answered by a tap.
@@ -1144,22 +1271,24 @@ public static partial class Scenes
                 }
             if (challenge is Challenge_LIN_VIS_Order_Words_Sentence_1 sentence)
             {
-                // A slot (named after its word) and a word tile each take their trigger on their own collider; the tile shows its word and
-                // is dragged, its drag and drop heard by it.
+                // A slot (named after its word) and a word tile each take their trigger on their own collider; the tile fills its cell,
+                // shows its word and is dragged, its drag and drop heard by it; the tiles lie below the phrase (a place the repository
+                // does not name).
+                ((RectTransform)sentence.optionContainer).anchoredPosition = new Vector2(0, -150);
                 var slot = sentence.phraseWordPrefab.GetComponent<Order_Words_Slot>();
                 slot.boxCollider2 = OwnCollider(slot, slot.boxCollider2);
                 var tile = sentence.phraseWordDragPrefab.GetComponentInChildren<Order_Words_Drag>(true);
                 tile.boxCollider2 = OwnCollider(tile, tile.boxCollider2);
-                tile.texts = new[] { Child(tile.gameObject, "Text").AddComponent<Text>() };
+                tile.texts = new[] { Stretched(Child(Stretched(tile).gameObject, "Text").AddComponent<Text>()) };
                 Dragged(tile, nameof(Picked), nameof(Dropped));
             }
             if (challenge is Challenge_LIN_VIS_Sort_Alpha sort)
             {
-                // A word shows its name on its text (its first child), has met no drop box yet, and is dragged: picked, then validated
-                // where it is let go.
+                // A word shows its name on its text (its first child, filling it), has met no drop box yet, and is dragged: picked, then
+                // validated where it is let go.
                 var word = sort.prefabOption.GetComponent<Sort_Alpha_Option>();
                 UnityEngine.Object.DestroyImmediate(word.text.gameObject);
-                word.text = sort.prefabOption.transform.GetChild(0).GetComponent<Text>();
+                word.text = Stretched(sort.prefabOption.transform.GetChild(0).GetComponent<Text>());
                 UnityEngine.Object.DestroyImmediate(word.obj.gameObject);
                 word.obj = null;
                 Dragged(word, nameof(PickedWord), nameof(Validated));
@@ -1172,23 +1301,32 @@ public static partial class Scenes
                 var piece = pronoun.pieceDrag.GetComponent<UniversalDragNDrop>();
                 piece.onDown.AddListener(Listener<UniversalDragNDrop>(piece, nameof(PronounPicked)));
                 piece.onUp.AddListener(pronoun.ValidateDrag);
+                // The dragged pronouns, each 40 by 20 with its text filling it, lie in a row below the phrase (a place and size the
+                // repository does not name).
+                pronoun.pieceDrag.transform.parent.gameObject.AddComponent<HorizontalLayoutGroup>();
+                ((RectTransform)pronoun.pieceDrag.transform.parent).anchoredPosition = new Vector2(0, -150);
+                ((RectTransform)pronoun.pieceDrag.transform).sizeDelta = new Vector2(40, 20);
+                Stretched(pronoun.pieceDrag.transform.GetChild(0));
             }
             // An adjective's or product's button answers with itself when tapped.
             if (challenge is Challenge_LIN_VIS_Use_Qualifying_Adjectives_Correctly adjectivesUse)
                 adjectivesUse.prefab.GetComponent<Button>().onClick.AddListener(Listener(adjectivesUse.prefab.transform, nameof(AdjectiveTapped)));
-            // The GL words: each shows its text and is dragged, its press and release heard by it.
+            // The GL words: each fills its option, shows its text and is dragged, its press and release heard by it; they lie below
+            // the picture (a place the repository does not name).
             if (challenge is Challenge_LIN_VIS_Read_Words_GL_1 gl)
             {
+                ((RectTransform)gl.prefabOption.parent).anchoredPosition = new Vector2(0, -150);
                 var glWord = gl.prefabOption.GetComponentInChildren<LVRW_GL_Opt>(true);
-                glWord.uiTexts = new[] { Child(glWord.gameObject, "Text").AddComponent<Text>() };
+                glWord.uiTexts = new[] { Stretched(Child(Stretched(glWord).gameObject, "Text").AddComponent<Text>()) };
                 Dragged(glWord);
             }
             if (challenge is Challenge_LIN_VIS_Read_Description_Word_1 description)
             {
-                // A description (named after its word) takes the dropped card on its own collider; a card is dragged, its drag and
-                // drop heard by it.
+                // A description (named after its word) takes the dropped card on its own collider; a card, its picture and text filling
+                // it, is dragged, its drag and drop heard by it.
                 foreach (var phrase in new[] { description.rdp1, description.rdp2 }) phrase.bc2D = OwnCollider(phrase, phrase.bc2D);
                 Dragged(description.card.GetComponent<Read_Description_Drag>(), nameof(Picked), nameof(Dropped));
+                Filled(description.card.GetComponent<Read_Description_Drag>());
             }
             if (challenge is Challenge_LIN_VIS_Recognize_Strong_Soft_R_1 rWords)
             {

@@ -342,17 +342,17 @@ public static class Reach
     }
 
     /// <summary>
-    /// An object dragged by its UniversalDragNDrop onto a collider: pressed where it is, moved by the pointer to the
-    /// collider's centre (the code reads the pointer's position as the object's), where the engine's OnTriggerEnter2D comes to
-    /// each of the object's components that takes it only if its own collider then overlaps the collider and both are on;
-    /// released.
+    /// An object dragged by its UniversalDragNDrop onto a collider: pressed where it shows, once the pointer's raycast there
+    /// meets it first (`Pointer`), moved by the pointer to where the collider's centre shows (the object following it), where
+    /// the engine's OnTriggerEnter2D comes to each of the object's components that takes it only if its own collider then
+    /// overlaps the collider and both are on; released there.
     /// </summary>
     public static void Drag(Component dragged, Collider2D over)
     {
         var drag = dragged as UniversalDragNDrop ?? dragged.GetComponent<UniversalDragNDrop>();
-        var pointer = new UnityEngine.EventSystems.PointerEventData(null) { position = drag.transform.position };
+        var pointer = Pointer(drag);
         drag.OnPointerDown(pointer);
-        pointer.position = over.bounds.center;
+        pointer.position = RectTransformUtility.WorldToScreenPoint(over.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, over.bounds.center);
         drag.OnDrag(pointer);
         var moved = drag.GetComponent<Collider2D>();
         if (moved != null && Meet(moved, over))

@@ -228,7 +228,7 @@ public class PlayedWordsTests
             }
             var word = challenge.optionPrefab.transform.parent.GetComponentsInChildren<Initial_Letter_Word_4_Opt>().FirstOrDefault(o => o.name != "__");
             var category = challenge.categoryPrefab.transform.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == word?.name) == right);
-            if (!challenge.canvasGroupGameplay.interactable || category == null) return false;
+            if (!challenge.canvasGroupGameplay.blocksRaycasts || category == null) return false;
             Drag(word, category.GetComponent<Collider2D>());
             return true;
         }, 30), posts: false);
