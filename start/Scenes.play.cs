@@ -209,7 +209,7 @@ public static partial class Scenes
                 vowelsFilling.rectVowels.anchoredPosition = new Vector2(0, -150);
                 ((RectTransform)vowelsFilling.raw3D.transform.parent).anchoredPosition = new Vector2(0, 150);
             }
-            // The syllable classification's buckets lie below its words (a place the repository does not name); so do the F words'
+            // The syllable classification's buckets lie below its words (a place the repository does not name); so do the F words',
             // the syllable counts', the r words' and the gender words', their words drawn over them.
             if (challenge is Challenge_LIN_VIS_Read_Words_F_1 || challenge is Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1
                 || challenge is Challenge_LIN_VIS_Recognize_Strong_Soft_R_2 || challenge is Challenge_LIN_VIS_Use_Gender_Words_1)
