@@ -187,6 +187,8 @@ public static partial class Scenes
                 // (to its right: a place the repository does not name)
                 ((RectTransform)search.cardGrid.transform).anchoredPosition = new Vector2(300, 0);
                 search.markRT.sizeDelta = Vector2.one * search.layout.GetComponent<RectTransform>().rect.width / search.gridSize;
+                // The mark, drawn over the letters, lets the pointer through to them (a setting the repository does not name).
+                search.markRT.GetComponent<Graphic>().raycastTarget = false;
                 // A cell's letter fills the cell; a press on the letters' grid starts the mark (its EventTrigger).
                 Filled(search.cellPrefab);
                 var press = new EventTrigger.Entry { eventID = EventTriggerType.PointerDown };
