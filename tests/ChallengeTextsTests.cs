@@ -10,33 +10,40 @@ using Object = UnityEngine.Object;
 
 public class ChallengeTextsTests
 {
-    // Challenges whose texts come from different sections: an instruction and a word's syllable (the initial syllable), word
-    // names (the synonyms), colours (the balloons), body parts (the body's sight words) and the templates' names (the stickers).
-    [Fact]
-    public void ChallengesAskTheChildInTheAppsLanguage()
+    // Every challenge of the catalogue and of the Calbenix catalogue, opened in each language it is listed in from its card
+    // (Play.OpenCard; a Calbenix one as its hub opens it, its card being only in Calbenix mode, which turns the app Spanish,
+    // UIController.cs:1857-1864), runs its first frames with no exception, and what it tells the child in them (instruction,
+    // words, colours, body parts, templates...) is read from that language's texts: none shows the missing-key marker.
+    [Theory]
+    [InlineData("EN")]
+    [InlineData("ES")]
+    [InlineData("PT")]
+    public void ChallengesAskTheChildInTheAppsLanguage(string language)
     {
-        Play.FreshDevice("challenge-texts");
-        Play.ParentInMain("ES");
-
-        foreach (var slug in new[] { "LIN_VIS_Initial_Syllable_1", "LIN_VIS_Identifies_Synonyms_1", "MAT_VIS_1_Balloons",
-                                     "LIN_VIS_Body_Parts_1", "VIS_NAT_Stickers_Histories_1" })
+        Play.FreshDevice("challenge-texts-" + language);
+        Play.ParentInMain(language);
+        var info = WelveLorInfo.instance.accessInfo;
+        var shown = new List<string>();
+        foreach (var slug in Play.Catalogue().Concat(info.hubsCalbenix.Concat(info.hubsCalbenixPets).SelectMany(h => h.activities))
+                     .Where(a => a.typeActivity == TYPE_ACTIVITY.CHALLENGE && a.EnableForLanguage(language)).Select(a => a.slugActivity).Distinct())
         {
             using var exceptions = new Exceptions();
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Play.Activity(slug), true);
-            Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
-            var shown = new List<string>();
-            for (int frame = 0; frame < 300; frame++)
+            Play.OpenCard(slug);
+            Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation", 3000), slug);
+            var texts = new List<string>();
+            for (int frame = 0; frame < 150; frame++)
             {
                 Host.Frame();
-                if (frame % 25 == 0) shown.AddRange(Shown());
+                if (frame % 25 == 0) texts.AddRange(Shown());
             }
-            exceptions.None();
-            Assert.NotEmpty(shown);
-            var missing = shown.Where(t => t.Contains("<NF", StringComparison.OrdinalIgnoreCase)).Distinct().ToArray();
-            Assert.True(missing.Length == 0, slug + " shows:\n" + string.Join("\n", missing));
+            Assert.True(exceptions.All.Count == 0, slug + " threw:\n" + string.Join("\n", exceptions.All));
+            var missing = texts.Where(t => t.Contains("<NF", StringComparison.OrdinalIgnoreCase)).Distinct().ToArray();
+            Assert.True(missing.Length == 0, slug + " shows in " + language + ":\n" + string.Join("\n", missing));
+            shown.AddRange(texts);
             ChallengeController.instance.LoadMainScene();
             Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         }
+        Assert.NotEmpty(shown);
     }
 
     // The texts on screen: UI texts, TextMesh Pro texts and 3D texts (one pass over the scenes, as Play.ToTheEnd reads them each
