@@ -691,6 +691,8 @@ public static partial class Scenes
         {
             Dragged(syllablesWord);
             Filled(syllablesWord);
+            // Its icon, which the code sizes and raises itself (LIN_KIN_Classify_Words_Syllables_Word.cs:58-59), hangs from the word's middle.
+            if (syllablesWord.iconImg != null) syllablesWord.iconImg.rectTransform.anchorMin = syllablesWord.iconImg.rectTransform.anchorMax = new Vector2(0.5f, 0.5f);
         }
         // A syllable-count, r or gender bucket's number and words fill it.
         if (prefab.GetComponent<LIN_KIN_Classify_Words_Syllables_Bucket>() is LIN_KIN_Classify_Words_Syllables_Bucket countBucket) Filled(countBucket);
