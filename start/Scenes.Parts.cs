@@ -222,6 +222,7 @@ public static partial class Scenes
         ("UIViewsController", "buttonRecoverPassword", "RecoveryPassword"),
         ("UIViewsController", "contWindowsMessageAssetBundle/ButtonBack", "GoBackMessageProblem"),
         ("UIMenuBar", "ButtonClose", "CloseMenu"),
+        ("UIWindowsAccessActivities", "ButtonClose", "HideWindowsAccessActivities"),
         ("UIRoleOption", "", "TouchRole"),
         ("UIItemAccountNormal", "", "TouchButton"),
         ("UIItemAccountExtended", "", "TouchButton"),

@@ -625,7 +625,7 @@ public class ProgressSettingsTests
         var ui = ParentDevice.UI;
         var catalogue = ui.uIWindowsAccessActivities;
         Assert.Equal((1f, false), (catalogue.canvasGroup.alpha, ui.vuforiaBehaviour.enabled));
-        catalogue.HideWindowsAccessActivities();
+        catalogue.canvasGroup.transform.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Frame();
         Assert.True(ui.vuforiaBehaviour.enabled && ui.lightsCamera.activeSelf);
         ParentDevice.OpenMenu();
@@ -646,7 +646,7 @@ public class ProgressSettingsTests
         Assert.False(ui.vuforiaBehaviour.enabled || ui.lightsCamera.activeSelf);
         Assert.Equal(1f, catalogue.canvasGroup.alpha);
         Assert.Contains(catalogue.contentScrollActivities.GetComponentsInChildren<UIAccessActivityElement>(), c => c.info.slugActivity == "LIN_VIS_Dobble_1");
-        catalogue.HideWindowsAccessActivities();
+        catalogue.canvasGroup.transform.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Frame();
         Assert.True(ui.vuforiaBehaviour.enabled && ui.lightsCamera.activeSelf);
 
