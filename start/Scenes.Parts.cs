@@ -349,12 +349,7 @@ public static partial class Scenes
     static void Filled(Component c)
     {
         foreach (var f in SerializedFields(c.GetType()))
-            if (f.GetValue(c) is Graphic graphic && graphic.transform.parent == c.transform)
-            {
-                graphic.rectTransform.anchorMin = Vector2.zero;
-                graphic.rectTransform.anchorMax = Vector2.one;
-                graphic.rectTransform.sizeDelta = Vector2.zero;
-            }
+            if (f.GetValue(c) is Graphic graphic && graphic.transform.parent == c.transform) Stretched(graphic);
     }
 
     /// <summary>Puts a holder of that name between the object and its parent ("^Name" in the parts' tables); gives the holder.</summary>

@@ -352,7 +352,7 @@ public static class Reach
         var drag = dragged as UniversalDragNDrop ?? dragged.GetComponent<UniversalDragNDrop>();
         var pointer = Pointer(drag);
         drag.OnPointerDown(pointer);
-        pointer.position = RectTransformUtility.WorldToScreenPoint(over.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, over.bounds.center);
+        pointer.position = OnScreen(over, over.bounds.center);
         drag.OnDrag(pointer);
         var moved = drag.GetComponent<Collider2D>();
         if (moved != null && Meet(moved, over))
@@ -386,9 +386,9 @@ public static class Reach
         return pointer;
     }
 
-    /// <summary>Where a UI part shows on the screen, through its canvas's camera (none for an overlay).</summary>
-    public static Vector2 OnScreen(Component part) =>
-        RectTransformUtility.WorldToScreenPoint(part.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, part.transform.position);
+    /// <summary>Where a UI part (or a point of it) shows on the screen, through its canvas's camera (none for an overlay).</summary>
+    public static Vector2 OnScreen(Component part, Vector3? at = null) =>
+        RectTransformUtility.WorldToScreenPoint(part.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, at ?? part.transform.position);
 
     static string Path(Transform t) => t == null ? "" : Path(t.parent) + "/" + t.name;
 

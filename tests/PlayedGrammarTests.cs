@@ -121,7 +121,7 @@ public class PlayedGrammarTests
     {
         var rect = selector.textMesh.rectTransform.rect;
         var local = new Vector3(rect.xMin + (index + 0.5f) / selector.textMesh.textInfo.characterCount * rect.width, (rect.yMin + rect.yMax) / 2);
-        return RectTransformUtility.WorldToScreenPoint(selector.GetComponentInParent<GraphicRaycaster>()?.eventCamera, selector.textMesh.transform.TransformPoint(local));
+        return OnScreen(selector, selector.textMesh.transform.TransformPoint(local));
     }
 
     // The singular and plural words dropped in their number's bucket and in their phrase, the CL syllables dropped in

@@ -128,7 +128,7 @@ public class PlayedPetsTests
             var zone = mixer.dropZoneA.enabled ? mixer.dropZoneA : mixer.dropZoneB;
             var pointer = Pointer(bucket);
             bucket.OnPointerDown(pointer);
-            Input.SetMousePosition(pointer.position = RectTransformUtility.WorldToScreenPoint(bucket.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, zone.transform.position));
+            Input.SetMousePosition(pointer.position = OnScreen(bucket, zone.transform.position));
             Host.Frame();
             if (Meet(bucket.GetComponent<BoxCollider2D>(), zone)) bucket.gameObject.SendMessage("OnTriggerEnter2D", zone);
             bucket.OnPointerUp(pointer);
@@ -290,7 +290,7 @@ public class PlayedPetsTests
                 var drag = part.GetComponent<UniversalDragNDrop>();
                 var pointer = Pointer(part);
                 drag.OnPointerDown(pointer);
-                pointer.position = RectTransformUtility.WorldToScreenPoint(part.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera, box.transform.position);
+                pointer.position = OnScreen(part, box.transform.position);
                 drag.OnDrag(pointer);
                 if (Meet(part.GetComponent<Collider2D>(), box)) part.gameObject.SendMessage("OnTriggerEnter2D", box);
                 drag.OnPointerUp(pointer);

@@ -448,7 +448,7 @@ public class PlayedSoundsTests
         void Each<T>(System.Action<T> handle) { foreach (var handler in handlers.OfType<T>()) handle(handler); }
         Each<IPointerDownHandler>(h => h.OnPointerDown(pointer));
         Each<IBeginDragHandler>(h => h.OnBeginDrag(pointer));
-        Vector2 from = pointer.position, to = RectTransformUtility.WorldToScreenPoint(piece.GetComponentInParent<GraphicRaycaster>()?.eventCamera, target.transform.position);
+        Vector2 from = pointer.position, to = OnScreen(piece, target.transform.position);
         for (int step = 1; step <= 5; step++)
         {
             pointer.position = Vector2.Lerp(from, to, step / 5f);
