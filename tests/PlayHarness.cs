@@ -115,13 +115,13 @@ public static class Play
     /// child's next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; its exit
     /// button (or the child's way out that `exit` takes, where the challenge hides that button) then goes back to Main. Fails
     /// on any exception on the way, when a text on screen, while it plays or on its completed screen, shows the mark of a text
-    /// not found (in any case), and when it posts no attempt unless told.
+    /// not found (in any case), and when it posts no attempt unless told. `open` is the child's other way in, where told.
     /// </summary>
-    public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60, Action exit = null)
+    public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60, Action exit = null, Action open = null)
     {
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
-        OpenCard(slug);
+        (open ?? (() => OpenCard(slug)))();
         Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation", 30);
         var end = DateTime.Now.AddSeconds(seconds);
         var notFound = new SortedSet<string>();

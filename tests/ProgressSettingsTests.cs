@@ -78,21 +78,22 @@ public static class ParentDevice
         UnityEngine.Object.FindObjectsOfType<UIItemAccountNormal>().First(r => r.typeItem == function);
 
     /// <summary>
-    /// The child plays the letter cards from the catalogue: each answer is given as the challenge gives it (SetOptionInCard on
-    /// the letter's card), the levels are won (their coins), and the challenge is closed back to Main, all without an exception.
+    /// The child plays the letter cards to the end (Play.ToTheEnd with the letter cards' touches: one wrong card, then the
+    /// right ones) and leaves by the completed screen for Main; gives whether a wrong card was touched. They open from their
+    /// card in the catalogue, or in the trial, whose catalogue locks them (UIWindowsAccessActivities.cs:887-893), from the
+    /// linguistic hub on the cube's face (HubGeneration.FillHubButtons), its button pressed through the camera.
     /// </summary>
-    public static void PlayLetterCards(int levels, params (string letter, bool right)[] answers)
+    public static bool PlayLetterCards(bool trial = false)
     {
-        using var exceptions = new Exceptions();
-        var activity = Play.Activity("LIN_VIS_1_Cards");
-        UnityEngine.Object.FindObjectOfType<HubAccessActivities>().OpenActivity(activity, fromView: true);
-        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards" && UnityEngine.Object.FindObjectOfType<Challenge>() != null);
-        foreach (var (letter, right) in answers) ChallengeController.instance.SetOptionInCard(letter, right, "UAC_COL" + letter);
-        for (int level = 1; level <= levels; level++) CoinsController.instance.AddCoinsByChallenge(level);
-        UnityEngine.Object.FindObjectOfType<Challenge>().CloseChallenge();
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UI != null);
+        var wrong = new System.Runtime.CompilerServices.StrongBox<bool>();
+        Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong), posts: !trial, open: !trial ? null : () =>
+        {
+            Play.Marker("cube_01_companion").SetStatus(Vuforia.TrackableBehaviour.Status.TRACKED);
+            Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Any(b => b.infoActivity.slugActivity == "LIN_VIS_1_Cards"));
+            Reach.Press(CameraLicenceTests.ARCamera, UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().First(b => b.infoActivity.slugActivity == "LIN_VIS_1_Cards").transform.position);
+        });
         Host.Run(30);
-        exceptions.None();
+        return wrong.Value;
     }
 
     public static string ChildFile(string name, string child = null) =>
@@ -533,7 +534,7 @@ public class ProgressSettingsTests
     {
         ParentDevice.Saved("store");
         ParentDevice.Open();
-        ParentDevice.PlayLetterCards(1, ("A", true), ("B", false), ("B", true));
+        Assert.True(ParentDevice.PlayLetterCards(), "no wrong card was touched");
 
         var lin = JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(ParentDevice.ChildFile("lin_data")));
         float played = lin.challenges.Single(c => c.name == "LIN_VIS_1_Cards").progressChallenge;
@@ -543,7 +544,12 @@ public class ProgressSettingsTests
         var cards = JsonNode.Parse(File.ReadAllText(ParentDevice.ChildFile("cards")))["cards"]["unique"].AsArray();
         var asked = cards.Where(c => c["questionsCard"].AsArray().Count > 0)
                          .ToDictionary(c => (string)c["id"], c => ((int)c["questionsCard"][0]["attempts"], (int)c["questionsCard"][0]["success"]));
-        Assert.Equal(new Dictionary<string, (int, int)> { ["UAC_COLA"] = (1, 1), ["UAC_COLB"] = (2, 1) }, asked);
+        // Each letter asked is its card's question, answered right; the one wrong card counts as an attempt of its round's
+        // letter; the four levels take 3, 3, 4 and 5 right cards, at least (the wrong one starts its level's count again).
+        Assert.All(asked, a => Assert.Matches("^UAC_COL[A-Z]$", a.Key));
+        Assert.All(asked.Values, a => Assert.True(a.Item2 >= 1));
+        Assert.Equal(asked.Values.Sum(a => a.Item2) + 1, asked.Values.Sum(a => a.Item1));
+        Assert.True(asked.Values.Sum(a => a.Item2) >= 15);
     }
 
     // E4: the coins won in a challenge go to the child (kept in the device's user file) and to the coins log; the menu's sync sends
@@ -553,12 +559,12 @@ public class ProgressSettingsTests
     {
         ParentDevice.Saved("coins");
         ParentDevice.Open();
-        ParentDevice.PlayLetterCards(2, ("A", true));
+        ParentDevice.PlayLetterCards();
 
-        // Low complexity: level 1 gives 1 coin, level 2 gives 2 (the challenge scene, running alongside, may add its own).
+        // Low complexity: the four levels give 1, 2, 3 and 5 coins (the challenge scene, running alongside, may add its own).
         var saved = JsonUtility.FromJson<Parent>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json")));
         int coins = saved.childrens.Single(c => c.id == ParentDevice.ChildId).coins;
-        Assert.True(coins >= 3);
+        Assert.True(coins >= 11);
         string logs = Path.Combine(Application.persistentDataPath, "user_logs.json");
         Assert.Equal(coins, JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Single(c => c.id == ParentDevice.ChildId).coins);
         Assert.Equal(0, (int)ParentDevice.Child["coins"]);
@@ -597,7 +603,7 @@ public class ProgressSettingsTests
     {
         Extra.TrialInMain();
         int before = Servers.Server.Requests.Count;
-        ParentDevice.PlayLetterCards(1, ("A", true));
+        ParentDevice.PlayLetterCards(trial: true);
 
         // Opening the challenge may leave its blank files; nothing played is in them.
         string child = ChildrensController.instance.childPlaying.id, cards = ParentDevice.ChildFile("cards", child), lin = ParentDevice.ChildFile("lin_data", child);
