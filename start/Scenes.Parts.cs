@@ -256,6 +256,16 @@ public static partial class Scenes
         ("Challenge_VIS_MAT_Step_Drawing_1", "materialView/ButtonNo", "OnMaterialsNo"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "strokeQuestionContainer/ButtonDrawn", "OnStrokeDrawn"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "strokeQuestionContainer/ButtonNotDrawn", "OnStrokeNotDrawn"),
+        ("SoundRecorder", "buttonRecord", "OnPressRecord"),
+        ("SoundRecorder", "buttonStopRecord", "OnPressStopRecord"),
+        ("SoundRecorder", "buttonPlay", "OnPressPlay"),
+        ("SoundRecorder", "buttonStop", "OnPressStop"),
+        // The read-aloud step's buttons, which the repository does not name: record (its icons toggle record and stop) in
+        // its record view; listen, ok and retry in its playback view.
+        ("SoundPlaybackReadDynamic", "recordView/ButtonRecord", "PressRecord"),
+        ("SoundPlaybackReadDynamic", "playbackView/ButtonListen", "PlayRecording"),
+        ("SoundPlaybackReadDynamic", "playbackView/ButtonOk", "OnPressOk"),
+        ("SoundPlaybackReadDynamic", "playbackView/ButtonRetry", "OnPressRetry"),
         ("UICalbenixItemGrid3DColoring", "", "Touch"),
         ("UICalbenixItemGridOptionModeling", "", "Touch"),
         ("UITemplateDrawOption", "", "Touch"),

@@ -41,7 +41,8 @@ public static class Extra
 
     /// <summary>
     /// A UI object of the project's type with its serialized fields filled as the scene table fills
-    /// a scene's (its art and sound unset), as a prefab or scene object would hold it.
+    /// a scene's (its art and sound unset), and its buttons wired as the scene table wires a scene's (its Taps), as a prefab
+    /// or scene object would hold it.
     /// </summary>
     public static T Made<T>(string name = null) where T : Component
     {
@@ -49,6 +50,7 @@ public static class Extra
         go.AddComponent<RectTransform>();
         var c = Scenes.Add(go, typeof(T).FullName);
         typeof(Scenes).GetMethod("Serialized", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { c, 0 });
+        typeof(Scenes).GetMethod("Wire", BindingFlags.NonPublic | BindingFlags.Static, new[] { typeof(IEnumerable<Component>) }).Invoke(null, new object[] { new[] { c } });
         return (T)c;
     }
 }

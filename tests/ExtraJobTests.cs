@@ -317,13 +317,14 @@ public class ExtraJobTests
         Host.Run(2);
         Assert.Equal("Mi mamá me mima", read.text.text);
 
-        // A second press stops the recording and shows its playback view.
-        read.PressRecord();
-        read.PressRecord();
+        // The record button's second tap stops the recording and shows its playback view.
+        var record = read.recordView.transform.Find("ButtonRecord").GetComponent<UnityEngine.UI.Button>();
+        record.Tap();
+        record.Tap();
         Assert.True(read.playbackView.activeSelf);
 
         Assert.False(ChallengeController.instance.finishChallenge);
-        read.OnPressOk();
+        read.playbackView.transform.Find("ButtonOk").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => ChallengeController.instance.finishChallenge);
         // Its celebration plays out without an exception (but the step's congratulation, which the challenge's bundle
         // would hold: no bundle is loaded for this challenge made without a scene).
@@ -337,8 +338,8 @@ public class ExtraJobTests
         Extra.TrialInMain();
         var recorder = Extra.Made<SoundRecorder>();
 
-        recorder.OnPressRecord();
-        recorder.OnPressStopRecord();
+        recorder.buttonRecord.Tap();
+        recorder.buttonStopRecord.Tap();
         Host.Run(2);
 
         Assert.True(recorder.buttonRecord.interactable);
