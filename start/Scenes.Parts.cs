@@ -204,8 +204,8 @@ public static partial class Scenes
 
     /// <summary>
     /// The buttons whose onClick the inspector wires to a screen's touch method: (the screen's type, where its button is, the
-    /// method). The button is on the object a field names ("container/field": in that container), else on a child of that
-    /// name, or on the screen's own object (""); a window's button sits in its canvas group.
+    /// method). The button is on the object a field names ("container/field": in that container; "field.field" a field of the
+    /// object a field holds), else on a child of that name, or on the screen's own object (""); a window's button sits in its canvas group.
     /// </summary>
     static readonly (string type, string at, string method)[] Taps =
     {
@@ -245,6 +245,16 @@ public static partial class Scenes
         ("UISwichModeAR", "buttonIcon", "TouchButton"),
         ("UIVisualReminder", "questionHaveResource/ButtonNo", "TouchNoOption"),
         ("UIController", "buttoShelfPetSelection", "TouchButtonPetsSelection"),
+        // The camera screen's gear (hidden in the trial, UIController.cs:846) opens the parental gate; its sound switch; its
+        // languages button (a name the repository does not give) shows and hides the language window, whose main-language
+        // flag switches to that language; the sight-words switch; the break window's button (a name the repository does not
+        // give) asks the gate for more time.
+        ("UIController", "buttonMenu", "DisplayWindowsAccessMenu"),
+        ("UIController", "btSwitchSound", "ChangeSoundBackground"),
+        ("UIController", "ButtonLanguages", "DisplayLanguages"),
+        ("UIController", "windowsLanguages/buttonPrimaryLang", "SetPrimaryLanguage"),
+        ("SightWordSwitcher", "", "SightWordSwitcherController"),
+        ("UIController", "uIWindowsBreakTime.canvasGroupWindowsBreakTime/ButtonPlayMore", "AprovedPlayMore"),
         ("UIGridShelfPetsSelection", "ButtonSeeInAR", "TouchSeeInAR"),
         ("UICalbenixWindowsProcess3DColoring", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcess3DColoring", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
@@ -289,7 +299,7 @@ public static partial class Scenes
                 }
     }
 
-    static GameObject ObjectOf(Component c, string field) => Get(c, field) switch { GameObject go => go, Component part => part.gameObject, _ => null };
+    static GameObject ObjectOf(Component c, string field) => field.Split('.').Aggregate((object)c, (o, f) => Get(o as Component, f)) switch { GameObject go => go, Component part => part.gameObject, _ => null };
 
     /// <summary>A text object (named text...) carries its Text; an input field has the Placeholder and Text children Unity gives it, and a Border.</summary>
     static void UnityParts(GameObject go)

@@ -176,7 +176,7 @@ public class ExtraJobTests
         Extra.ParentInMain();
         var ui = UnityEngine.Object.FindObjectOfType<UIController>();
         var activation = ui.gridShelf.uIWindowsCodeActivation;
-        UIViewsController.instance.TurnOffCanvasGroup(activation.canvasGroup);
+        Assert.Equal(0f, activation.canvasGroup.alpha);
         var card = PetCard(ui);
         Assert.False(card.actived);
 

@@ -33,11 +33,17 @@ public class HubChallengeTests
         invitation.rectButton.GetComponent<Button>().Tap();
         invitation.inputName.Type("Ana");
         invitation.inputEmail1.Type("ana@mail.example");
+        // An e-mail not confirmed (its second entry another) sends nothing.
+        invitation.inputEmail2.Type("other@mail.example");
+        int before = Servers.Server.Requests.Count;
+        invitation.rectButtonSent.GetComponent<Button>().Tap();
+        Host.Run(60);
+        Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
         invitation.inputEmail2.Type("ana@mail.example");
         invitation.rectButtonSent.GetComponent<Button>().Tap();
         Run.Until(() => PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV) == 1);
 
-        Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.ToArray());
+        Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
         Assert.True(invitation.contDone.activeSelf);
     }
 

@@ -52,7 +52,7 @@ public static class Play
         PlayerPrefs.SetString("LANGUAGE", language);
         Scenes.Build(Scenes.First);
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");
-        UnityEngine.Object.FindObjectOfType<OnboardingLoginSignUp>().OpenFreeTrial();
+        UnityEngine.Object.FindObjectOfType<OnboardingLoginSignUp>().rectButtonFreeResource.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.vuforiaHasInitialized);
     }
 

@@ -66,12 +66,18 @@ public static class ParentDevice
         Host.Run(20);
     }
 
+    /// <summary>The camera screen's gear, which opens the parental gate.</summary>
+    public static UnityEngine.UI.Button Gear => UI.buttonMenu.GetComponent<UnityEngine.UI.Button>();
+
     /// <summary>Opens the parents' menu as a parent does: the gear, then holding the gate's right answer.</summary>
     public static void OpenMenu()
     {
-        UI.DisplayWindowsAccessMenu();
+        Gear.Tap();
         Touch(GateOptions.First(o => o.isCorrect), 2f);
     }
+
+    /// <summary>Closes the parents' menu by its bar's close button.</summary>
+    public static void CloseMenu() => UnityEngine.Object.FindObjectOfType<UIMenuBar>().transform.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().Tap();
 
     /// <summary>The menu's account row for that function.</summary>
     public static UIItemAccountNormal Row(TYPE_FUCTION_ACCOUT function) =>
@@ -109,7 +115,7 @@ public class ProgressSettingsTests
         ParentDevice.Open();
         var ui = ParentDevice.UI;
 
-        ui.DisplayWindowsAccessMenu();
+        ParentDevice.Gear.Tap();
         var options = ParentDevice.GateOptions;
         Assert.Single(options, o => o.isCorrect);
         var question = ui.testAccessMenu.textQuestion.text.Split(' ');
@@ -199,7 +205,7 @@ public class ProgressSettingsTests
         setTime.canvasGroup.transform.Find("ButtonSave").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(11 * 60, PlayerPrefs.GetInt("SCREEN_TIME_LIMIT"));
 
-        UnityEngine.Object.FindObjectOfType<UIMenuBar>().CloseMenu();
+        ParentDevice.CloseMenu();
         string used = "SCREEN_TIME" + ParentDevice.ChildId;
         Assert.True(Host.RunUntil(() => PlayerPrefs.GetInt(used) == 10 * 60, 12 * 60 * 30));
         Assert.False(UIViewsController.instance.displayedWindowsTimer);
@@ -207,11 +213,11 @@ public class ProgressSettingsTests
         Assert.Equal(0, PlayerPrefs.GetInt(used));
         var breakWindow = UIViewsController.instance.uIWindowsBreakTime.canvasGroupWindowsBreakTime;
 
-        var ui = ParentDevice.UI;
-        ui.AprovedPlayMore();
+        var more = breakWindow.transform.Find("ButtonPlayMore").GetComponent<UnityEngine.UI.Button>();
+        more.Tap();
         ParentDevice.Touch(ParentDevice.GateOptions.First(o => !o.isCorrect), 2f);
         Assert.Equal(1, breakWindow.alpha);
-        ui.AprovedPlayMore();
+        more.Tap();
         ParentDevice.Touch(ParentDevice.GateOptions.First(o => o.isCorrect), 2f);
         Assert.Equal(0, breakWindow.alpha);
         int counted = PlayerPrefs.GetInt(used);
@@ -276,7 +282,8 @@ public class ProgressSettingsTests
         Assert.Equal("pt", JsonUtility.FromJson<Parent>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"))).locale);
 
         Host.Run(30);
-        ParentDevice.UI.SetPrimaryLanguage();
+        ParentDevice.UI.transform.Find("ButtonLanguages").GetComponent<UnityEngine.UI.Button>().Tap();
+        ParentDevice.UI.buttonPrimaryLang.Tap();
         Assert.Equal("pt", PlayerPrefs.GetString("LANGUAGE").ToLower());
         Assert.Equal(DataController.LANGUAGE.PT, DataController.lang);
         Assert.Equal("Seu país", DataController.instance.GetTextUI("ui_your_country"));
@@ -358,7 +365,8 @@ public class ProgressSettingsTests
         DataController.isEnabledFirebase = true;
         try
         {
-            ParentDevice.UI.DisplayWindowsAccessMenu();
+            ParentDevice.CloseMenu();
+            ParentDevice.Gear.Tap();
             Assert.Equal("parents_area", Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Skip(firebase).First().Key);
         }
         finally { DataController.isEnabledFirebase = false; }
@@ -434,31 +442,6 @@ public class ProgressSettingsTests
         Assert.InRange((int)ParentDevice.Child["total_time"], played + 59, played + 62);
     }
 
-    // G5: a blocked hub opens the invitation; with the e-mail confirmed it is sent to the promotion API (PUT
-    // /activation-code/promo, on the stand-in) and the device remembers it; an unconfirmed e-mail sends nothing.
-    [Fact]
-    public void PromoInvitationIsSentOnceTheEmailIsConfirmed()
-    {
-        ParentDevice.Saved("promo");
-        ParentDevice.Open();
-        UIViewsController.instance.ShowWindowsInvitation();
-        var invitation = UIViewsController.instance.uIWindowsInvitation;
-        invitation.rectButton.GetComponent<UnityEngine.UI.Button>().Tap();
-        invitation.inputName.Type("Ana Diaz");
-        invitation.inputEmail1.Type(ParentDevice.Email);
-        invitation.inputEmail2.Type("other@mail.example");
-        int before = Servers.Server.Requests.Count;
-        invitation.rectButtonSent.GetComponent<UnityEngine.UI.Button>().Tap();
-        Host.Run(60);
-        Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
-
-        invitation.inputEmail2.Type(ParentDevice.Email);
-        invitation.rectButtonSent.GetComponent<UnityEngine.UI.Button>().Tap();
-        Run.Until(() => invitation.contDone.activeSelf);
-        Assert.Contains("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
-        Assert.Equal(1, PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV));
-    }
-
     // G2: the internet check asks the check host, which the start sends to the server stand-in on 127.0.0.1; a host that does not
     // answer, or no network at all, counts as offline.
     [Fact]
@@ -504,9 +487,9 @@ public class ProgressSettingsTests
         ParentDevice.Open();
         var ui = ParentDevice.UI;
         Assert.True(WelveLorInfo.instance.SOUND_BACKGROUND_APP);
-        ui.ChangeSoundBackground();
+        ui.btSwitchSound.Tap();
         Assert.Equal((2, false), (PlayerPrefs.GetInt("SOUND_BACKGROUND"), WelveLorInfo.instance.SOUND_BACKGROUND_APP));
-        UnityEngine.Object.FindObjectOfType<SightWordSwitcher>().SightWordSwitcherController();
+        UnityEngine.Object.FindObjectOfType<SightWordSwitcher>().GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(1, PlayerPrefs.GetInt("SIGHT_WORD"));
 
         ParentDevice.OpenMenu();
@@ -514,7 +497,7 @@ public class ProgressSettingsTests
         rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.BREAK_TIME).transform.Find("ButtonRight").GetComponent<UnityEngine.UI.Button>().Tap();
         rows.First(r => r.typeItem == TYPE_FUCTION_ACCOUT.CONTINUE_ACTIVITY).transform.Find("ButtonRight").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal((2, 2), (PlayerPrefs.GetInt("BREAK_TIME_ACTIVED"), PlayerPrefs.GetInt("CONTINUE_ACTIVITY_ACTIVED")));
-        UnityEngine.Object.FindObjectOfType<UIMenuBar>().CloseMenu();
+        ParentDevice.CloseMenu();
         string used = "SCREEN_TIME" + ParentDevice.ChildId;
         int counted = PlayerPrefs.GetInt(used);
         Host.Run(5 * 30);
@@ -609,8 +592,7 @@ public class ProgressSettingsTests
         var kept = File.Exists(logs) ? JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)) : new ElvoNix.WelveLorLogs();
         Assert.Empty(kept.challengesPlayedLogs.Concat<object>(kept.coinsLogs));
         Assert.DoesNotContain(Servers.Server.Requests.ToArray().Skip(before), r => r.StartsWith("POST /challenge_attempts") || r.EndsWith("/coins") || r.EndsWith("/time"));
-        ParentDevice.UI.DisplayWindowsAccessMenu();
-        Assert.Equal(0, ParentDevice.UI.canvasGroupUITestAccessMenu.alpha);
+        Assert.False(Reach.Takes(ParentDevice.Gear));
     }
 
     // F: the account section offers every row the code shows a licensed parent; the first start and the content row open the activity
