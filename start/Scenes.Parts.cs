@@ -64,13 +64,14 @@ public static partial class Scenes
             // The role and country windows' dropdowns tell their window of the pick.
             views.uIWindowsRoleSelector.dropdown.onValueChanged.AddListener(views.uIWindowsRoleSelector.DropdownChangeIndex);
             views.uIWindowsCountrySelector.dropdown.onValueChanged.AddListener(views.uIWindowsCountrySelector.DropdownChangeIndex);
-            // The language window's button, in its canvas group, saves the languages picked.
+            // The language window's button, in its canvas group with its flags, saves the languages picked.
             // The re-login and recovery windows' fields are checked as their edit ends.
             foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (views.inputEmailUserLogin, views.ReviewEmailSelected),
                          (views.inputPasswordUserLogin, views.ReviewPassword), (views.inputEmailRecovery, views.ReviewEmailRecoverSelected) })
                 field.onEndEdit.AddListener(_ => check(field.gameObject));
             var languages = views.uIWindowsLanguageSelector;
             languages.button.SetParent(languages.canvasGroup.transform, false);
+            languages.containerFlagsLanguage.transform.SetParent(languages.canvasGroup.transform, false);
             languages.button.gameObject.AddComponent<Button>().onClick.AddListener(views.TouchSaveLanguage);
         }
         // The sign-up's child name and age fields keep the child's profile as they change.
@@ -105,12 +106,28 @@ public static partial class Scenes
         Tappable(catalogue.headerResource).onClick.AddListener(catalogue.ShowContentResources);
         // The AR mode switch's icon is a button.
         if (Get(Get(ui, "swichModeAR") as Component, "buttonIcon") is Image modeIcon && modeIcon.GetComponent<Button>() == null) modeIcon.gameObject.AddComponent<Button>();
-        // The parental gate's grid, three rows of three: each option is an animated card holding one product.
+        // The parental gate's grid, three rows of three: each option is an animated card holding one product, held by the
+        // finger (its EventTrigger passes the press and the release); the gate shows in its canvas group, a canvas of its own
+        // with its raycaster over the screen's others (places and order the repository does not name).
         var gate = (Component)Get(ui, "testAccessMenu");
-        for (int i = 0; gate != null && i < 9; i++)
+        var gateGroup = ((UIController)ui).canvasGroupUITestAccessMenu.gameObject;
+        gate.transform.SetParent(gateGroup.transform, false);
+        gateGroup.AddComponent<Canvas>().sortingOrder = 1;
+        gateGroup.AddComponent<GraphicRaycaster>();
+        for (int i = 0; i < 9; i++)
         {
-            var option = Add(Child(gate.gameObject, "Option" + i), "UITestAccessOption");
-            option?.gameObject.AddComponent<Animator>();
+            var option = (UITestAccessOption)Add(Child(gate.gameObject, "Option" + i), "UITestAccessOption");
+            option.gameObject.AddComponent<Animator>();
+            option.gameObject.AddComponent<Image>();
+            ((RectTransform)option.transform).anchoredPosition = new Vector2(i % 3 - 1, 1 - i / 3) * 110;
+            var trigger = option.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+            foreach (var (type, call) in new (UnityEngine.EventSystems.EventTriggerType, UnityEngine.Events.UnityAction)[] {
+                         (UnityEngine.EventSystems.EventTriggerType.PointerDown, option.OptionDown), (UnityEngine.EventSystems.EventTriggerType.PointerUp, option.OptionUp) })
+            {
+                var entry = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = type };
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(entry.callback, call);
+                trigger.triggers.Add(entry);
+            }
             Fill(option);
         }
         // The reminder's question ("do you have it?") waits hidden until it is asked.

@@ -55,14 +55,16 @@ public static class ParentDevice
     public static JsonNode Account => Run.Call("GET", "users/details", token: Token);
     public static JsonNode Child => Run.Call("GET", "children", token: Token).AsArray().First(c => (string)c["id"] == ChildId);
 
-    /// <summary>The gate's options as they are shown; touching one is pressing it for that many seconds.</summary>
+    /// <summary>The gate's options as they are shown; touching one is pressing it where it shows for that many seconds.</summary>
     public static UITestAccessOption[] GateOptions => UI.testAccessMenu.GetComponentsInChildren<UITestAccessOption>(true);
 
     public static void Touch(UITestAccessOption option, float seconds)
     {
-        option.OptionDown();
+        var trigger = option.GetComponent<UnityEngine.EventSystems.EventTrigger>();
+        var finger = Reach.Pointer(option);
+        trigger.OnPointerDown(finger);
         Host.Run((int)(seconds / Host.FrameStep));
-        option.OptionUp();
+        trigger.OnPointerUp(finger);
         Host.Run(20);
     }
 
