@@ -64,13 +64,14 @@ public static partial class Scenes
             // The role and country windows' dropdowns tell their window of the pick.
             views.uIWindowsRoleSelector.dropdown.onValueChanged.AddListener(views.uIWindowsRoleSelector.DropdownChangeIndex);
             views.uIWindowsCountrySelector.dropdown.onValueChanged.AddListener(views.uIWindowsCountrySelector.DropdownChangeIndex);
-            // The language window's button, in its canvas group, saves the languages picked.
+            // The language window's button, in its canvas group with its flags, saves the languages picked.
             // The re-login and recovery windows' fields are checked as their edit ends.
             foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (views.inputEmailUserLogin, views.ReviewEmailSelected),
                          (views.inputPasswordUserLogin, views.ReviewPassword), (views.inputEmailRecovery, views.ReviewEmailRecoverSelected) })
                 field.onEndEdit.AddListener(_ => check(field.gameObject));
             var languages = views.uIWindowsLanguageSelector;
             languages.button.SetParent(languages.canvasGroup.transform, false);
+            languages.containerFlagsLanguage.transform.SetParent(languages.canvasGroup.transform, false);
             languages.button.gameObject.AddComponent<Button>().onClick.AddListener(views.TouchSaveLanguage);
         }
         // The sign-up's child name and age fields keep the child's profile as they change.
@@ -105,12 +106,28 @@ public static partial class Scenes
         Tappable(catalogue.headerResource).onClick.AddListener(catalogue.ShowContentResources);
         // The AR mode switch's icon is a button.
         if (Get(Get(ui, "swichModeAR") as Component, "buttonIcon") is Image modeIcon && modeIcon.GetComponent<Button>() == null) modeIcon.gameObject.AddComponent<Button>();
-        // The parental gate's grid, three rows of three: each option is an animated card holding one product.
+        // The parental gate's grid, three rows of three: each option is an animated card holding one product, held by the
+        // finger (its EventTrigger passes the press and the release); the gate shows in its canvas group, a canvas of its own
+        // with its raycaster over the screen's others (places and order the repository does not name).
         var gate = (Component)Get(ui, "testAccessMenu");
-        for (int i = 0; gate != null && i < 9; i++)
+        var gateGroup = ((UIController)ui).canvasGroupUITestAccessMenu.gameObject;
+        gate.transform.SetParent(gateGroup.transform, false);
+        gateGroup.AddComponent<Canvas>().sortingOrder = 1;
+        gateGroup.AddComponent<GraphicRaycaster>();
+        for (int i = 0; i < 9; i++)
         {
-            var option = Add(Child(gate.gameObject, "Option" + i), "UITestAccessOption");
-            option?.gameObject.AddComponent<Animator>();
+            var option = (UITestAccessOption)Add(Child(gate.gameObject, "Option" + i), "UITestAccessOption");
+            option.gameObject.AddComponent<Animator>();
+            option.gameObject.AddComponent<Image>();
+            ((RectTransform)option.transform).anchoredPosition = new Vector2(i % 3 - 1, 1 - i / 3) * 110;
+            var trigger = option.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+            foreach (var (type, call) in new (UnityEngine.EventSystems.EventTriggerType, UnityEngine.Events.UnityAction)[] {
+                         (UnityEngine.EventSystems.EventTriggerType.PointerDown, option.OptionDown), (UnityEngine.EventSystems.EventTriggerType.PointerUp, option.OptionUp) })
+            {
+                var entry = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = type };
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(entry.callback, call);
+                trigger.triggers.Add(entry);
+            }
             Fill(option);
         }
         // The reminder's question ("do you have it?") waits hidden until it is asked.
@@ -204,8 +221,8 @@ public static partial class Scenes
 
     /// <summary>
     /// The buttons whose onClick the inspector wires to a screen's touch method: (the screen's type, where its button is, the
-    /// method). The button is on the object a field names ("container/field": in that container), else on a child of that
-    /// name, or on the screen's own object (""); a window's button sits in its canvas group.
+    /// method). The button is on the object a field names ("container/field": in that container; "field.field" a field of the
+    /// object a field holds), else on a child of that name, or on the screen's own object (""); a window's button sits in its canvas group.
     /// </summary>
     static readonly (string type, string at, string method)[] Taps =
     {
@@ -245,6 +262,16 @@ public static partial class Scenes
         ("UISwichModeAR", "buttonIcon", "TouchButton"),
         ("UIVisualReminder", "questionHaveResource/ButtonNo", "TouchNoOption"),
         ("UIController", "buttoShelfPetSelection", "TouchButtonPetsSelection"),
+        // The camera screen's gear (hidden in the trial, UIController.cs:846) opens the parental gate; its sound switch; its
+        // languages button (a name the repository does not give) shows and hides the language window, whose main-language
+        // flag switches to that language; the sight-words switch; the break window's button (a name the repository does not
+        // give) asks the gate for more time.
+        ("UIController", "buttonMenu", "DisplayWindowsAccessMenu"),
+        ("UIController", "btSwitchSound", "ChangeSoundBackground"),
+        ("UIController", "ButtonLanguages", "DisplayLanguages"),
+        ("UIController", "windowsLanguages/buttonPrimaryLang", "SetPrimaryLanguage"),
+        ("SightWordSwitcher", "", "SightWordSwitcherController"),
+        ("UIController", "uIWindowsBreakTime.canvasGroupWindowsBreakTime/ButtonPlayMore", "AprovedPlayMore"),
         ("UIGridShelfPetsSelection", "ButtonSeeInAR", "TouchSeeInAR"),
         ("UICalbenixWindowsProcess3DColoring", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcess3DColoring", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
@@ -280,6 +307,8 @@ public static partial class Scenes
         ("UIMenuAvatarProfileField", "", "SelectChildren"),
         ("UIMenuAvatarProfileField", "editButton", "EnableInputField"),
         ("UIMenuAvatarProfileField", "removeButton", "EliminateChildren"),
+        ("UITutorial", "buttonContinue", "GoToNext"),
+        ("UITutorial", "buttonBuyWelveLor", "GoToBuyWelveLor"),
     };
 
     static void Wire() => Wire(building.ToArray());
@@ -299,7 +328,7 @@ public static partial class Scenes
                 }
     }
 
-    static GameObject ObjectOf(Component c, string field) => Get(c, field) switch { GameObject go => go, Component part => part.gameObject, _ => null };
+    static GameObject ObjectOf(Component c, string field) => field.Split('.').Aggregate((object)c, (o, f) => Get(o as Component, f)) switch { GameObject go => go, Component part => part.gameObject, _ => null };
 
     /// <summary>A text object (named text...) carries its Text; an input field has the Placeholder and Text children Unity gives it, and a Border.</summary>
     static void UnityParts(GameObject go)
