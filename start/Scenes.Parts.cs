@@ -124,6 +124,15 @@ public static partial class Scenes
         Fill(tabs);
         ((UIController)ui).gridPreview.rowGridShelfPreview = Template("RowShelfPreview", "UIGridShelfPreviewRow", "imgDownloadPro", "imgDownloadLogo");
         Wire(((UIController)ui).gridPreview.rowGridShelfPreview.GetComponents<MonoBehaviour>());
+        // The trial's form waits hidden; its name and e-mail fields, in it, are checked as their edit ends.
+        var trialForm = ((UIController)ui).windowsTrialData;
+        trialForm.containeTrialData.SetActive(false);
+        foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (trialForm.inputTrialDataName, trialForm.ReviewNameTrialMode),
+                     (trialForm.inputTrialDataEmail1, trialForm.ReviewEmailTrialMode), (trialForm.inputTrialDataEmail2, trialForm.ReviewEmailTrialMode) })
+        {
+            field.transform.SetParent(trialForm.containeTrialData.transform, false);
+            field.onEndEdit.AddListener(_ => check(field.gameObject));
+        }
         shelf.cardCalbenix = Template("CardCalbenix", "UIGridCoverCalbenix", "imgDownload");
         shelf.cardCalbenix.AddComponent<Button>().onClick.AddListener(shelf.cardCalbenix.GetComponent<UIGridCoverCalbenix>().Touch);
         ((UIController)ui).gridCalbenixPetSelection.cardCalbenixPetsSelection = Template("CardCalbenixPet", "UIGridCoverCalbenixPetSelection", "imgDownload");
@@ -245,6 +254,8 @@ public static partial class Scenes
         ("UISwichModeAR", "buttonIcon", "TouchButton"),
         ("UIVisualReminder", "questionHaveResource/ButtonNo", "TouchNoOption"),
         ("UIController", "buttoShelfPetSelection", "TouchButtonPetsSelection"),
+        ("UIController", "barSmartBook/iconSprite", "TouchOpenShelf"), // the bar's shelf button, its icon the book's or Calbenix's (the repository names no button)
+        ("UIWindowsTrialData", "containeTrialData/ButtonContinue", "ContinueOpenFreeMode"), // the trial form's send button (unnamed in the repository)
         ("UIGridShelfPetsSelection", "ButtonSeeInAR", "TouchSeeInAR"),
         ("UICalbenixWindowsProcess3DColoring", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcess3DColoring", "view2/ButtonOpenLink", "TouchButtonOpenLink"),

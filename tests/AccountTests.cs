@@ -316,8 +316,8 @@ public class AccountTests
     {
         Play.FreshDevice("shelf-code");
         Play.ParentInMain();
+        Extra.Shelf();
         var ui = Object.FindObjectOfType<UIController>();
-        ui.DisplayShelfProductsCX();
         Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<Button>().Tap();
         Host.Run(30);
         var window = ui.gridShelf.uIWindowsCodeActivation;

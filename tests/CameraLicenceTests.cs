@@ -64,10 +64,10 @@ public class CameraLicenceTests
     static System.Collections.Generic.List<InfoPage> Pages() => typeof(PleIQARController).GetFields().Where(f => f.FieldType == typeof(WelveLorBookCX))
         .SelectMany(f => ((WelveLorBookCX)f.GetValue(null)).trackables.Values).ToList();
 
-    /// <summary>Chooses the book on the shelf, which reopens Main in its mode.</summary>
+    /// <summary>Chooses the book on the shelf, opened as the child can: Main is then in its mode.</summary>
     internal static void OpenBook(string book)
     {
-        UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Extra.Shelf();
         UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == book).GetComponent<Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.cxMode.ToString() == book &&
                         DataController.ARDisplay == ARDISPLAY.BOOKS);

@@ -104,7 +104,7 @@ public class ContinueTests
         }
         Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", DateTime.Today.AddYears(1)));
         Switch();
-        ParentDevice.UI.DisplayShelfProductsCX();
+        Extra.Shelf();
         InTheWorkbook(Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "FSC45").GetComponent<Button>().Tap);
         Assert.False(Shown());
         Restart();

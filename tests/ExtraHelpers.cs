@@ -40,6 +40,45 @@ public static class Extra
     }
 
     /// <summary>
+    /// The shelf of that mode (the books' or Calbenix's) opened as the child can on Main's screen: in the trial, the preview's books
+    /// row (its form filled and sent where the device never sent it); else the parents' menu's row of that mode, where Main is in
+    /// another (Main reopens in it, in Spanish, on its shelf), and the bar's shelf button where it does not show the shelf.
+    /// </summary>
+    public static void Shelf(APPTYPE mode = APPTYPE.CX)
+    {
+        var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        if (DataController.instance.InTrialdMode())
+        {
+            UnityEngine.Object.FindObjectsOfType<UIGridShelfPreviewRow>().Single(r => r.infoItem.info == INFO_PREVIEW.CX).GetComponent<UnityEngine.UI.Button>().Tap();
+            var form = ui.windowsTrialData;
+            Run.Until(() => form.containeTrialData.activeSelf || ui.displayedShelf);
+            if (form.containeTrialData.activeSelf)
+            {
+                form.inputTrialDataName.Type("Ana");
+                string email = "trial-" + Guid.NewGuid().ToString("N") + "@mail.example";
+                foreach (var field in new[] { form.inputTrialDataEmail1, form.inputTrialDataEmail2 }) field.Type(email);
+                form.containeTrialData.transform.Find("ButtonContinue").GetComponent<UnityEngine.UI.Button>().Tap();
+            }
+        }
+        else
+        {
+            if (DataController.appType != mode)
+            {
+                ParentDevice.OpenMenu();
+                UnityEngine.Object.FindObjectsOfType<UIItemAccountExtended>().Single(r => r.appType == mode).GetComponent<UnityEngine.UI.Button>().Tap();
+                // A mode in the language already set keeps Main: the menu's close opens the shelf of the mode chosen.
+                if (!ui.reload) UnityEngine.Object.FindObjectOfType<UIMenuBar>().transform.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().Tap();
+                Run.Until(() => UnityEngine.Object.FindObjectOfType<UIController>() is { } now && (now != ui || !ui.reload));
+                Host.Run(30);
+                ui = UnityEngine.Object.FindObjectOfType<UIController>();
+            }
+            // Main back from a challenge does not open it.
+            if (!ui.displayedShelf) ui.iconSprite.GetComponent<UnityEngine.UI.Button>().Tap();
+        }
+        Run.Until(() => UnityEngine.Object.FindObjectOfType<UIController>() is { displayedShelf: true } && DataController.vuforiaHasInitialized);
+    }
+
+    /// <summary>
     /// A UI object of the project's type with its serialized fields filled as the scene table fills
     /// a scene's (its art and sound unset), as a prefab or scene object would hold it.
     /// </summary>

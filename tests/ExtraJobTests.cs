@@ -14,7 +14,7 @@ public class ExtraJobTests
     // The shelf's books as the child opens it; the cover of that book, tapped.
     static void TapShelfBook(string slug)
     {
-        UnityEngine.Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Extra.Shelf();
         UnityEngine.Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == slug).GetComponent<UnityEngine.UI.Button>().Tap();
     }
 
@@ -112,15 +112,14 @@ public class ExtraJobTests
         return card;
     }
 
-    // The parent picks the product's cover on the Calbenix shelf (Calbenix mode, which speaks Spanish) and, in the Main
-    // scene the mode reopens, opens the activities catalogue: its cards.
+    // The parent turns Calbenix mode on (which speaks Spanish: Main reopens in it on the Calbenix shelf), picks the product's
+    // cover there and, the shelf closed, opens the activities catalogue: its cards.
     static UIAccessActivityElement[] CalbenixCatalogue(string product)
     {
+        Extra.Shelf(APPTYPE.CALBENIX);
         var ui = UnityEngine.Object.FindObjectOfType<UIController>();
-        ui.DisplayShelfProductsCalbenix();
         ui.gridShelf.itemsCalbenix.Single(c => c.slugItem == product).GetComponent<UnityEngine.UI.Button>().Tap();
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UnityEngine.Object.FindObjectOfType<UIController>() != ui);
-        Host.Frame();
+        Run.Until(() => !ui.displayedShelf);
         var catalogue = Play.OpenCatalogue();
         Host.Frame();
         return Play.Cards(catalogue.contentScrollActivities);

@@ -15,9 +15,9 @@ public class HubChallengeTests
     {
         Play.FreshDevice("blocked-hub");
         Play.TrialInMain();
-        // A book chosen on the shelf (Main reopens in its mode): a hub whose type the books' hub list lacks is the blocked hub,
+        // A book chosen on the shelf that the trial's preview opens (its books row, the trial's form sent): a hub whose type the books' hub list lacks is the blocked hub,
         // with one button.
-        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Extra.Shelf();
         Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "CIMX").GetComponent<Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
         Assert.Equal(APPTYPE.CX, DataController.appType);

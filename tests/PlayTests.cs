@@ -184,9 +184,10 @@ public class PlayTests
         Play.ParentInMain();
         Play.Loaded.Clear();
 
-        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        // The parents' menu's books row reopens Main in Spanish on the books' shelf; the book chosen there.
+        Extra.Shelf();
         Book("CIMX").GetComponent<Button>().Tap();
-        Run.Until(() => Play.Loaded.Count == 2 && SceneManager.GetActiveScene().name == "Main");
+        Run.Until(() => Play.Loaded.Count == 2 && SceneManager.GetActiveScene().name == "Main" && DataController.cxMode == CXMODE.CIMX);
 
         Assert.Equal("CIMX", PlayerPrefs.GetString("MODE_CX"));
         Assert.Equal("CX", PlayerPrefs.GetString("SELECTED_MODE_APP"));
@@ -254,16 +255,15 @@ public class PlayTests
     {
         Play.FreshDevice("book-locked");
         Play.ParentInMain();
+        Extra.Shelf();
         var ui = Object.FindObjectOfType<UIController>();
-
-        ui.DisplayShelfProductsCX();
         Assert.Equal(STATUS_LICENSE.NEVER_USED, Book("TLN1").status);
         Book("TLN1").GetComponent<Button>().Tap();
         Host.Run(30);
 
         Assert.Equal(1f, ui.gridShelf.uIWindowsCodeActivation.canvasGroup.alpha);
         Assert.Equal("", PlayerPrefs.GetString("MODE_CX"));
-        Assert.Equal(ARDISPLAY.CUBES, DataController.ARDisplay);
+        Assert.Equal(CXMODE.NULL, DataController.cxMode);
     }
 
     [Fact]

@@ -15,7 +15,7 @@ public class PlayedBookCardsTests
     public void TheLetterCardsPlayToTheirEndInTheBooksMode()
     {
         Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
-        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Extra.Shelf();
         Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
         Assert.False(DataController.instance.IsNormalMode());
@@ -35,7 +35,7 @@ public class PlayedBookCardsTests
     public void TheMagicWordsPlayTheirLevelsInTheBooksMode()
     {
         Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXE-", System.DateTime.Today.AddYears(1)));
-        Object.FindObjectOfType<UIController>().DisplayShelfProductsCX();
+        Extra.Shelf();
         Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "BN3").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
         var settled = System.DateTime.Now.AddSeconds(1);
