@@ -48,6 +48,11 @@ public static partial class Scenes
         foreach (var c in building.ToArray())
             foreach (var f in SerializedFields(c.GetType()).Where(f => f.FieldType == typeof(AudioSource[])))
                 if (f.GetValue(c) is AudioSource[] sources && sources.Length == 0) f.SetValue(c, new[] { c.gameObject.AddComponent<AudioSource>() });
+        // Each field checked by its window's check (given the field) as its edit ends.
+        void CheckedAsEditEnds(params (InputField field, System.Action<GameObject> check)[] pairs)
+        {
+            foreach (var (field, check) in pairs) field.onEndEdit.AddListener(_ => check(field.gameObject));
+        }
         if (scene == First && Held("UIViewsController") is UIViewsController views)
         {
             // Its canvases take touches through their raycasters, as a canvas made in the editor does.
@@ -66,9 +71,8 @@ public static partial class Scenes
             views.uIWindowsCountrySelector.dropdown.onValueChanged.AddListener(views.uIWindowsCountrySelector.DropdownChangeIndex);
             // The language window's button, in its canvas group, saves the languages picked.
             // The re-login and recovery windows' fields are checked as their edit ends.
-            foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (views.inputEmailUserLogin, views.ReviewEmailSelected),
-                         (views.inputPasswordUserLogin, views.ReviewPassword), (views.inputEmailRecovery, views.ReviewEmailRecoverSelected) })
-                field.onEndEdit.AddListener(_ => check(field.gameObject));
+            CheckedAsEditEnds((views.inputEmailUserLogin, views.ReviewEmailSelected),
+                (views.inputPasswordUserLogin, views.ReviewPassword), (views.inputEmailRecovery, views.ReviewEmailRecoverSelected));
             var languages = views.uIWindowsLanguageSelector;
             languages.button.SetParent(languages.canvasGroup.transform, false);
             languages.button.gameObject.AddComponent<Button>().onClick.AddListener(views.TouchSaveLanguage);
@@ -78,11 +82,10 @@ public static partial class Scenes
         if (Held("OnboardingLoginSignUp") is OnboardingLoginSignUp login)
         {
             foreach (var field in new[] { login.inputFieldStudentName, login.inputFieldStudentAge }) field.onValueChanged.AddListener(_ => login.SaveDataChildren());
-            foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (login.inputFieldLoginEmail, login.ReviewEmailSelected),
-                         (login.inputFieldLoginPassword, login.ReviewPassword), (login.inputFielSignUpName, login.ReviewUserName),
-                         (login.inputFielSignUpEmail, login.ReviewEmailSelected), (login.inputFielSignUpEmailConfirmation, login.ReviewEmailSelected),
-                         (login.inputFielSignUpPassword, login.ReviewPassword) })
-                field.onEndEdit.AddListener(_ => check(field.gameObject));
+            CheckedAsEditEnds((login.inputFieldLoginEmail, login.ReviewEmailSelected),
+                (login.inputFieldLoginPassword, login.ReviewPassword), (login.inputFielSignUpName, login.ReviewUserName),
+                (login.inputFielSignUpEmail, login.ReviewEmailSelected), (login.inputFielSignUpEmailConfirmation, login.ReviewEmailSelected),
+                (login.inputFielSignUpPassword, login.ReviewPassword));
         }
         if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
         {

@@ -342,23 +342,39 @@ public static class Reach
     }
 
     /// <summary>
-    /// An object dragged by its UniversalDragNDrop onto a collider: pressed where it shows, once the pointer's raycast there
-    /// meets it first (`Pointer`), moved by the pointer to where the collider's centre shows (the object following it), where
-    /// the engine's OnTriggerEnter2D comes to each of the object's components that takes it only if its own collider then
-    /// overlaps the collider and both are on; released there.
+    /// An object (a UI piece, or one dragged by its UniversalDragNDrop) pressed by the finger where it shows, once the
+    /// pointer's raycast there meets it first (`Pointer`), dragged in steps to where the collider's centre shows and let go:
+    /// its own pointer handlers take the pointer; the engine's contact (`message`: a trigger or a collision) comes, as
+    /// Unity raises it, to the scripts of both objects (of the dragged one alone when `both` is false) only where their
+    /// colliders then meet, both on.
     /// </summary>
-    public static void Drag(Component dragged, Collider2D over)
+    public static void Drag(Component dragged, Collider2D over, string message = "OnTriggerEnter2D", bool both = true)
     {
-        var drag = dragged as UniversalDragNDrop ?? dragged.GetComponent<UniversalDragNDrop>();
-        var pointer = Pointer(drag);
-        drag.OnPointerDown(pointer);
-        pointer.position = OnScreen(over, over.bounds.center);
-        drag.OnDrag(pointer);
-        var moved = drag.GetComponent<Collider2D>();
-        if (moved != null && Meet(moved, over))
-            foreach (var c in dragged.GetComponents<MonoBehaviour>().Where(m => m.GetType().GetMethod("OnTriggerEnter2D", Fields) != null))
-                Call(c, "OnTriggerEnter2D", over);
-        drag.OnPointerUp(pointer);
+        var pointer = Pointer(dragged);
+        var handlers = dragged.GetComponents<MonoBehaviour>();
+        void Each<T>(Action<T> handle) { foreach (var handler in handlers.OfType<T>()) handle(handler); }
+        Each<UnityEngine.EventSystems.IPointerDownHandler>(h => h.OnPointerDown(pointer));
+        Each<UnityEngine.EventSystems.IBeginDragHandler>(h => h.OnBeginDrag(pointer));
+        Vector2 from = pointer.position, to = OnScreen(over, over.bounds.center);
+        for (int step = 1; step <= 5; step++)
+        {
+            pointer.position = Vector2.Lerp(from, to, step / 5f);
+            Each<UnityEngine.EventSystems.IDragHandler>(h => h.OnDrag(pointer));
+        }
+        var own = dragged.GetComponent<Collider2D>();
+        if (own != null && Meet(own, over))
+            foreach (var (one, other) in both ? new[] { (own, over), (over, own) } : new[] { (own, over) })
+                one.gameObject.SendMessage(message, message.Contains("Collision") ? Contact(other) : (object)other, SendMessageOptions.DontRequireReceiver);
+        Each<UnityEngine.EventSystems.IEndDragHandler>(h => h.OnEndDrag(pointer));
+        Each<UnityEngine.EventSystems.IPointerUpHandler>(h => h.OnPointerUp(pointer));
+    }
+
+    /// <summary>The engine's account of a 2D collision with that collider.</summary>
+    static Collision2D Contact(Collider2D with)
+    {
+        var collision = new Collision2D();
+        typeof(Collision2D).GetProperty("collider").SetValue(collision, with);
+        return collision;
     }
 
     /// <summary>

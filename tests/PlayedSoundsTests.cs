@@ -46,7 +46,7 @@ public class PlayedSoundsTests
                 .FirstOrDefault(c => c.interactable && (bool)Get(c, "correctOption") == wrong);
             if (letter == null) return;
             wrong = true;
-            DragOnto(letter, analysis.m_gridLayoutGroupDropZone.transform.Find("drop_area").GetComponent<Collider2D>());
+            Drag(letter, analysis.m_gridLayoutGroupDropZone.transform.Find("drop_area").GetComponent<Collider2D>());
         });
 
         wrong = false;
@@ -57,7 +57,7 @@ public class PlayedSoundsTests
                 .FirstOrDefault(c => c.interactable && (bool)Get(c, "correctOption") == wrong);
             if (number == null) return;
             wrong = true;
-            DragOnto(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == integration.gameMode.ToString()));
+            Drag(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == integration.gameMode.ToString()));
         });
 
         wrong = false;
@@ -68,7 +68,7 @@ public class PlayedSoundsTests
                 .FirstOrDefault(c => c.interactable && (c.type != "") == wrong);
             if (number == null) return;
             wrong = true;
-            DragOnto(number, sounds.m_glgDropZone.transform.Find(number.type == "" ? "letter" : number.type).GetComponent<Collider2D>());
+            Drag(number, sounds.m_glgDropZone.transform.Find(number.type == "" ? "letter" : number.type).GetComponent<Collider2D>());
         });
     }
 
@@ -296,7 +296,7 @@ public class PlayedSoundsTests
             if (piece != null)
             {
                 wrongPiece = true;
-                DragOnto(piece, integration.dropZone.GetComponent<Collider2D>());
+                Drag(piece, integration.dropZone.GetComponent<Collider2D>());
                 return;
             }
             var card = integration.cardsInGameSecond.FirstOrDefault(c => c != null && c.interaction && c.IsCorrect() == wrongCard);
@@ -390,7 +390,7 @@ public class PlayedSoundsTests
                 var bucket = buckets.FirstOrDefault(b => (b.value == word.count) == wrong);
                 if (bucket == null || word.transform.localScale.x < 1) continue;
                 wrong = true;
-                DragOnto(word, bucket.GetComponent<Collider2D>());
+                Drag(word, bucket.GetComponent<Collider2D>());
                 return;
             }
         });
@@ -434,39 +434,5 @@ public class PlayedSoundsTests
             search.layout.GetComponent<EventTrigger>().OnPointerDown(press);
             end = stroke[stroke.Length - 1].transform.position;
         });
-    }
-
-    /// <summary>
-    /// A UI piece pressed by the finger where it shows (the pointer's raycast meets it first), dragged in steps to where the
-    /// target shows and let go: its own pointer handlers take the pointer; the engine's contact (`message`: a trigger or a
-    /// collision) goes to both only where their colliders meet, both on.
-    /// </summary>
-    internal static void DragOnto(Component piece, Collider2D target, string message = "OnTriggerEnter2D")
-    {
-        var pointer = Pointer(piece);
-        var handlers = piece.GetComponents<MonoBehaviour>();
-        void Each<T>(System.Action<T> handle) { foreach (var handler in handlers.OfType<T>()) handle(handler); }
-        Each<IPointerDownHandler>(h => h.OnPointerDown(pointer));
-        Each<IBeginDragHandler>(h => h.OnBeginDrag(pointer));
-        Vector2 from = pointer.position, to = OnScreen(piece, target.transform.position);
-        for (int step = 1; step <= 5; step++)
-        {
-            pointer.position = Vector2.Lerp(from, to, step / 5f);
-            Each<IDragHandler>(h => h.OnDrag(pointer));
-        }
-        var own = piece.GetComponent<Collider2D>();
-        if (Meet(own, target))
-            foreach (var (one, other) in new[] { (own, target), (target, own) })
-                one.gameObject.SendMessage(message, message.Contains("Collision") ? Contact(other) : (object)other, SendMessageOptions.DontRequireReceiver);
-        Each<IEndDragHandler>(h => h.OnEndDrag(pointer));
-        Each<IPointerUpHandler>(h => h.OnPointerUp(pointer));
-    }
-
-    /// <summary>The engine's account of a 2D collision with that collider.</summary>
-    static Collision2D Contact(Collider2D with)
-    {
-        var collision = new Collision2D();
-        typeof(Collision2D).GetProperty("collider").SetValue(collision, with);
-        return collision;
     }
 }

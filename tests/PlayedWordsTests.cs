@@ -412,7 +412,7 @@ public class PlayedWordsTests
                 var subject = pieces.FirstOrDefault(d => d.name.StartsWith("s_"));
                 var predicate = pieces.FirstOrDefault(d => subject != null && d.name == "p_" + subject.name.Substring(2));
                 if (predicate == null) return false;
-                PlayedSoundsTests.DragOnto(subject, predicate.GetComponent<Collider2D>(), "OnCollisionEnter2D");
+                Drag(subject, predicate.GetComponent<Collider2D>(), "OnCollisionEnter2D");
             }
             return false;
         }, 30), posts: false);
