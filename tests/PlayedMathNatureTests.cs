@@ -44,7 +44,6 @@ public class PlayedMathNatureTests
         });
     }
 
-    // Whether two colliders, both on, meet (as the engine finds a trigger or a collision).
     // The sets' sum (opened from its hub's first card, and from its own card) and subtraction: a number card whose number
     // is in no group dropped first, then each group's number dropped on it (a card dragged over a group's number box enters
     // its trigger), then the sum's.
@@ -73,13 +72,7 @@ public class PlayedMathNatureTests
                 var group = wrong ? groups.First(g => g.value == card.value) : groups[0];
                 wrong = true;
                 // The card dragged from where it shows to the group's number box: the engine's trigger as their colliders meet.
-                var camera = card.GetComponentInParent<UnityEngine.UI.GraphicRaycaster>()?.eventCamera;
-                var drag = Pointer(card);
-                card.OnBeginDrag(drag);
-                drag.position = RectTransformUtility.WorldToScreenPoint(camera, group.m_boxCollider2D.transform.position);
-                card.OnDrag(drag);
-                if (Meet(card.GetComponent<Collider2D>(), group.m_boxCollider2D)) Call(card, "OnTriggerEnter2D", group.m_boxCollider2D);
-                card.OnEndDrag(drag);
+                Drag(card, group.m_boxCollider2D);
             });
         }
     }

@@ -287,13 +287,7 @@ public class PlayedPetsTests
                 var box = vet.glgDropOptions.GetComponentsInChildren<BoxCollider2D>().FirstOrDefault(b => b.name == part?.name);
                 if (box == null) return;
                 wrong = true;
-                var drag = part.GetComponent<UniversalDragNDrop>();
-                var pointer = Pointer(part);
-                drag.OnPointerDown(pointer);
-                pointer.position = OnScreen(part, box.transform.position);
-                drag.OnDrag(pointer);
-                if (Meet(part.GetComponent<Collider2D>(), box)) part.gameObject.SendMessage("OnTriggerEnter2D", box);
-                drag.OnPointerUp(pointer);
+                Drag(part, box);
             }, exit: LeaveCompleted);
         }
     }
