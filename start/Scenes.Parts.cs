@@ -106,6 +106,8 @@ public static partial class Scenes
         Tappable((GameObject)Get(ui, "buttonAccessActivitiesView")).onClick.AddListener(() => catalogue.ShowWindowsAccessActivities());
         Tappable(catalogue.headerActivities).onClick.AddListener(catalogue.ShowContentActivities);
         Tappable(catalogue.headerResource).onClick.AddListener(catalogue.ShowContentResources);
+        // The trial's advice on the camera screen opens the trial's "more info" window (the repository names no button that does).
+        Tappable(((UIController)ui).adviceModeTrial).onClick.AddListener(ui.GetComponentInChildren<UIWindowsTrialMoreInfo>(true).ShowWindowsTrialMoreInfo);
         // The AR mode switch's icon is a button.
         if (Get(Get(ui, "swichModeAR") as Component, "buttonIcon") is Image modeIcon && modeIcon.GetComponent<Button>() == null) modeIcon.gameObject.AddComponent<Button>();
         // The parental gate's grid, three rows of three: each option is an animated card holding one product.

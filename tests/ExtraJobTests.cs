@@ -43,7 +43,7 @@ public class ExtraJobTests
         var window = UnityEngine.Object.FindObjectOfType<UIWindowsTrialMoreInfo>();
         int opened = Host.OpenedURLs.Count;
 
-        window.ShowWindowsTrialMoreInfo();
+        UnityEngine.Object.FindObjectOfType<UIController>().adviceModeTrial.GetComponent<UnityEngine.UI.Button>().Tap();
         window.canvasGroup.transform.Find("ButtonAction").GetComponent<UnityEngine.UI.Button>().Tap();
 
         Assert.Equal(DataController.instance.GetTextUI("ui_trial_case_books_cx_title"), window.textTitle.text);
