@@ -246,6 +246,8 @@ public static partial class Scenes
         ("UIWindowsCodeActivationCalbenix", "button", "TouchButtonActive"),
         ("UIWindowsPermission", "rectButton", "TouchButton"),
         ("UIWindowsTrialMoreInfo", "ButtonAction", "TouchButtonAction"),
+        ("UITutorial", "buttonContinue", "GoToNext"),
+        ("UITutorial", "buttonBuyWelveLor", "GoToBuyWelveLor"),
         ("UICoinsIndicator", "coinCounter", "Touch"),
         ("UISwichModeAR", "buttonIcon", "TouchButton"),
         ("UIVisualReminder", "questionHaveResource/ButtonNo", "TouchNoOption"),

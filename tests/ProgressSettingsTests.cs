@@ -404,9 +404,9 @@ public class ProgressSettingsTests
         var tutorial = UnityEngine.Object.FindObjectOfType<UITutorial>();
         Assert.All(tutorial.sliders, page => Assert.DoesNotContain("<NF", page.textTitle.text + page.textInfo.text));
         Assert.Equal("Enter the parents' area", tutorial.sliders[4].textTitle.text);
-        tutorial.GoToBuyWelveLor();
+        tutorial.buttonBuyWelveLor.GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal("https://welvelor.example/en", Host.OpenedURLs.Last());
-        tutorial.GoToNext();
+        tutorial.buttonContinue.GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         Assert.Equal(new[] { "Loader", "Tutorial", "Loader", "Main" }, loaded);
     }
