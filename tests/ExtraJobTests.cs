@@ -256,8 +256,10 @@ public class ExtraJobTests
         process.view2.transform.Find("ButtonOpenLink").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(new[] { "https://downloads.example/Assets/PDF/CALBENIX/welvelor_calbenix_2d_animals.pdf" }, Host.OpenedURLs.Skip(opened));
 
-        // The folder's templates; the first one chosen is painted on.
-        process.OpenCategory();
+        // The folder's templates (the folder tapped again, then its window's button to them); the first one chosen is painted on.
+        pieces.gridOptions[0].GetComponent<UnityEngine.UI.Button>().Tap();
+        Run.Until(() => process.canvasGroup.alpha == 1f);
+        process.canvasGroup.transform.Find("ButtonOpenCategory").GetComponent<UnityEngine.UI.Button>().Tap();
         pieces.contentFolder.GetComponentsInChildren<UITemplateDrawOption_Calbenix>().First(t => t.type == TypeTemplateOption.SINGLE_DRAW).GetComponent<UnityEngine.UI.Button>().Tap();
         Host.Run(2);
         Assert.Equal("template_calbenix_chilean_animals_1", pieces.rawImageTemplate.texture.name);
