@@ -48,6 +48,11 @@ public static partial class Scenes
         foreach (var c in building.ToArray())
             foreach (var f in SerializedFields(c.GetType()).Where(f => f.FieldType == typeof(AudioSource[])))
                 if (f.GetValue(c) is AudioSource[] sources && sources.Length == 0) f.SetValue(c, new[] { c.gameObject.AddComponent<AudioSource>() });
+        // Each field checked by its window's check (given the field) as its edit ends.
+        void CheckedAsEditEnds(params (InputField field, System.Action<GameObject> check)[] pairs)
+        {
+            foreach (var (field, check) in pairs) field.onEndEdit.AddListener(_ => check(field.gameObject));
+        }
         if (scene == First && Held("UIViewsController") is UIViewsController views)
         {
             // Its canvases take touches through their raycasters, as a canvas made in the editor does.
@@ -66,9 +71,8 @@ public static partial class Scenes
             views.uIWindowsCountrySelector.dropdown.onValueChanged.AddListener(views.uIWindowsCountrySelector.DropdownChangeIndex);
             // The language window's button, in its canvas group with its flags, saves the languages picked.
             // The re-login and recovery windows' fields are checked as their edit ends.
-            foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (views.inputEmailUserLogin, views.ReviewEmailSelected),
-                         (views.inputPasswordUserLogin, views.ReviewPassword), (views.inputEmailRecovery, views.ReviewEmailRecoverSelected) })
-                field.onEndEdit.AddListener(_ => check(field.gameObject));
+            CheckedAsEditEnds((views.inputEmailUserLogin, views.ReviewEmailSelected),
+                (views.inputPasswordUserLogin, views.ReviewPassword), (views.inputEmailRecovery, views.ReviewEmailRecoverSelected));
             var languages = views.uIWindowsLanguageSelector;
             languages.button.SetParent(languages.canvasGroup.transform, false);
             languages.containerFlagsLanguage.transform.SetParent(languages.canvasGroup.transform, false);
@@ -79,11 +83,10 @@ public static partial class Scenes
         if (Held("OnboardingLoginSignUp") is OnboardingLoginSignUp login)
         {
             foreach (var field in new[] { login.inputFieldStudentName, login.inputFieldStudentAge }) field.onValueChanged.AddListener(_ => login.SaveDataChildren());
-            foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (login.inputFieldLoginEmail, login.ReviewEmailSelected),
-                         (login.inputFieldLoginPassword, login.ReviewPassword), (login.inputFielSignUpName, login.ReviewUserName),
-                         (login.inputFielSignUpEmail, login.ReviewEmailSelected), (login.inputFielSignUpEmailConfirmation, login.ReviewEmailSelected),
-                         (login.inputFielSignUpPassword, login.ReviewPassword) })
-                field.onEndEdit.AddListener(_ => check(field.gameObject));
+            CheckedAsEditEnds((login.inputFieldLoginEmail, login.ReviewEmailSelected),
+                (login.inputFieldLoginPassword, login.ReviewPassword), (login.inputFielSignUpName, login.ReviewUserName),
+                (login.inputFielSignUpEmail, login.ReviewEmailSelected), (login.inputFielSignUpEmailConfirmation, login.ReviewEmailSelected),
+                (login.inputFielSignUpPassword, login.ReviewPassword));
         }
         if (scene == "Tutorial" && Held("UITutorial") is Component tutorial)
         {
@@ -104,6 +107,8 @@ public static partial class Scenes
         Tappable((GameObject)Get(ui, "buttonAccessActivitiesView")).onClick.AddListener(() => catalogue.ShowWindowsAccessActivities());
         Tappable(catalogue.headerActivities).onClick.AddListener(catalogue.ShowContentActivities);
         Tappable(catalogue.headerResource).onClick.AddListener(catalogue.ShowContentResources);
+        // The trial's advice on the camera screen opens the trial's "more info" window (the repository names no button that does).
+        Tappable(((UIController)ui).adviceModeTrial).onClick.AddListener(ui.GetComponentInChildren<UIWindowsTrialMoreInfo>(true).ShowWindowsTrialMoreInfo);
         // The AR mode switch's icon is a button.
         if (Get(Get(ui, "swichModeAR") as Component, "buttonIcon") is Image modeIcon && modeIcon.GetComponent<Button>() == null) modeIcon.gameObject.AddComponent<Button>();
         // The parental gate's grid, three rows of three: each option is an animated card holding one product, held by the
@@ -267,6 +272,8 @@ public static partial class Scenes
         ("UIWindowsCodeActivationCalbenix", "button", "TouchButtonActive"),
         ("UIWindowsPermission", "rectButton", "TouchButton"),
         ("UIWindowsTrialMoreInfo", "ButtonAction", "TouchButtonAction"),
+        ("UITutorial", "buttonContinue", "GoToNext"),
+        ("UITutorial", "buttonBuyWelveLor", "GoToBuyWelveLor"),
         ("UICoinsIndicator", "coinCounter", "Touch"),
         ("UISwichModeAR", "buttonIcon", "TouchButton"),
         ("UIVisualReminder", "questionHaveResource/ButtonNo", "TouchNoOption"),
@@ -288,6 +295,7 @@ public static partial class Scenes
         ("UICalbenixWindowsProcess3DColoring", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
         ("UICalbenixWindowsProcessMasterPieces", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcessMasterPieces", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
+        ("UICalbenixWindowsProcessMasterPieces", "ButtonOpenCategory", "OpenCategory"), // the repository names no button for it
         ("UICalbenixWindowsProcessModeling", "ButtonSeeTutorial", "TouchSeeTutorial"),
         ("Challenge_KIN_VIS_Modeling_Clay_1", "ButtonBack", "TouchButtonBack"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "materialView/ButtonYes", "OnMaterialsYes"),
