@@ -159,6 +159,22 @@ public static partial class Scenes
         shelf.cardCalbenix.AddComponent<Button>().onClick.AddListener(shelf.cardCalbenix.GetComponent<UIGridCoverCalbenix>().Touch);
         ((UIController)ui).gridCalbenixPetSelection.cardCalbenixPetsSelection = Template("CardCalbenixPet", "UIGridCoverCalbenixPetSelection", "imgDownload");
         Wire(((UIController)ui).gridCalbenixPetSelection.cardCalbenixPetsSelection.GetComponents<MonoBehaviour>());
+        // The shelf shows in the canvas groups that the code turns on and off (ShowShelf, ShowShelfPreview, ShowShelfProducts,
+        // ShowShelfPetsSelection), each off until a Display* turns it on: the shelf's group holds the preview's (its grid and
+        // the trial's form), the products' (the grid and its covers' rows) and the pets selection's (its grid), as hiding the
+        // shelf turns off the shelf's group alone (a nesting the repository does not name). The code and install windows and
+        // the reminder that the grid holds stay where they were, out of them (the pets selection opens the code window too).
+        var main = (UIController)ui;
+        foreach (var part in new Component[] { shelf.uIWindowsCodeActivation, shelf.uIWindowsCaligrafiaApp, shelf.uIWindowsCaligrafiaAppAdvice, shelf.visualReminder })
+            part.transform.SetParent(shelf.transform.parent, false);
+        foreach (var (grid, group) in new (Component, CanvasGroup)[] { (main.gridPreview, main.canvasGroupShelfPreview),
+                     (shelf, main.canvasGroupShelfProducts), (main.gridCalbenixPetSelection, main.canvasGroupShelfPetSelection) })
+        {
+            group.transform.SetParent(main.canvasGroupShelf.transform, false);
+            grid.transform.SetParent(group.transform, false);
+        }
+        foreach (var group in new[] { main.canvasGroupShelf, main.canvasGroupShelfPreview, main.canvasGroupShelfProducts, main.canvasGroupShelfPetSelection, main.canvasGroupShelButtonBack })
+            Hidden(group);
         // The parents' menu.
         var menu = Held("UIMenuWindows");
         if (menu == null) return;

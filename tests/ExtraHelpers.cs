@@ -51,7 +51,7 @@ public static class Extra
         {
             UnityEngine.Object.FindObjectsOfType<UIGridShelfPreviewRow>().Single(r => r.infoItem.info == INFO_PREVIEW.CX).GetComponent<UnityEngine.UI.Button>().Tap();
             var form = ui.windowsTrialData;
-            Run.Until(() => form.containeTrialData.activeSelf || ui.displayedShelf);
+            Run.Until(() => form.containeTrialData.activeSelf || Shows(ui));
             if (form.containeTrialData.activeSelf)
             {
                 form.inputTrialDataName.Type("Ana");
@@ -73,10 +73,13 @@ public static class Extra
                 ui = UnityEngine.Object.FindObjectOfType<UIController>();
             }
             // Main back from a challenge does not open it.
-            if (!ui.displayedShelf) ui.iconSprite.GetComponent<UnityEngine.UI.Button>().Tap();
+            if (!Shows(ui)) ui.iconSprite.GetComponent<UnityEngine.UI.Button>().Tap();
         }
-        Run.Until(() => UnityEngine.Object.FindObjectOfType<UIController>() is { displayedShelf: true } && DataController.vuforiaHasInitialized);
+        Run.Until(() => UnityEngine.Object.FindObjectOfType<UIController>() is { } shown && Shows(shown) && DataController.vuforiaHasInitialized);
     }
+
+    /// <summary>Whether the shelf shows: a cover of its grid takes the touch.</summary>
+    public static bool Shows(UIController ui) => ui.gridShelf.contenScrollView.GetComponentsInChildren<UnityEngine.UI.Button>().Any(Reach.Takes);
 
     /// <summary>
     /// A UI object of the project's type with its serialized fields filled as the scene table fills

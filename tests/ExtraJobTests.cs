@@ -118,8 +118,9 @@ public class ExtraJobTests
     {
         Extra.Shelf(APPTYPE.CALBENIX);
         var ui = UnityEngine.Object.FindObjectOfType<UIController>();
-        ui.gridShelf.itemsCalbenix.Single(c => c.slugItem == product).GetComponent<UnityEngine.UI.Button>().Tap();
-        Run.Until(() => !ui.displayedShelf);
+        var cover = ui.gridShelf.itemsCalbenix.Single(c => c.slugItem == product).GetComponent<UnityEngine.UI.Button>();
+        cover.Tap();
+        Run.Until(() => !Takes(cover));
         var catalogue = Play.OpenCatalogue();
         Host.Frame();
         return Play.Cards(catalogue.contentScrollActivities);

@@ -201,13 +201,10 @@ public class PlayTests
     public void TheTrialPreviewOpensTheShelfOfItsRowsProduct()
     {
         Play.FreshDevice("trial-shelf");
-        // The trial's form was filled on an earlier run.
-        PlayerPrefs.SetInt("TRIAL_PASS", 1);
         Play.TrialInMain();
-        Host.Run(5);
 
-        Object.FindObjectsOfType<UIGridShelfPreviewRow>().Single(r => r.infoItem.info == INFO_PREVIEW.CX).GetComponent<UnityEngine.UI.Button>().Tap();
-        Run.Until(() => Object.FindObjectOfType<UIController>().gridShelf.coversCX.Any(c => c.slugItem == "CIMX"));
+        // The preview's books row, the trial's form filled and sent.
+        Extra.Shelf();
         // A tab for each product, the chosen one first.
         Assert.Equal(new[] { INFO_PREVIEW.CX, INFO_PREVIEW.WELVELOR }, Object.FindObjectsOfType<UIGridShelfPreviewTab>()
             .OrderBy(t => t.GetComponent<RectTransform>().anchoredPosition.x).Select(t => t.infoItem.info));
