@@ -342,8 +342,6 @@ public static partial class Scenes
         ("UIMenuAvatarProfileField", "", "SelectChildren"),
         ("UIMenuAvatarProfileField", "editButton", "EnableInputField"),
         ("UIMenuAvatarProfileField", "removeButton", "EliminateChildren"),
-        ("UITutorial", "buttonContinue", "GoToNext"),
-        ("UITutorial", "buttonBuyWelveLor", "GoToBuyWelveLor"),
     };
 
     static void Wire() => Wire(building.ToArray());
