@@ -42,7 +42,7 @@ public static class Extra
     /// <summary>
     /// The shelf of that mode (the books' or Calbenix's) opened as the child can on Main's screen: in the trial, the preview's books
     /// row (its form filled and sent where the device never sent it); else the parents' menu's row of that mode, where Main is in
-    /// another (Main reopens in it, in Spanish, on its shelf), and the bar's shelf button where it does not show the shelf.
+    /// another (Main reopens in it, in Spanish, on its shelf), and the bar's shelf button where it does not show the shelf; done once it shows.
     /// </summary>
     public static void Shelf(APPTYPE mode = APPTYPE.CX)
     {
