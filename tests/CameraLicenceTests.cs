@@ -61,7 +61,7 @@ public class CameraLicenceTests
     }
 
     /// <summary>The covers and pages of every book that the app's marker lists hold.</summary>
-    static System.Collections.Generic.List<InfoPage> Pages() => typeof(PleIQARController).GetFields().Where(f => f.FieldType == typeof(WelveLorBookCX))
+    internal static System.Collections.Generic.List<InfoPage> Pages() => typeof(PleIQARController).GetFields().Where(f => f.FieldType == typeof(WelveLorBookCX))
         .SelectMany(f => ((WelveLorBookCX)f.GetValue(null)).trackables.Values).ToList();
 
     /// <summary>Chooses the book on the shelf, opened as the child can: Main is then in its mode.</summary>
@@ -95,14 +95,17 @@ public class CameraLicenceTests
         using var exceptions = new Exceptions();
         marker.SetStatus(TrackableBehaviour.Status.TRACKED);
         var end = System.DateTime.Now.AddSeconds(shows ? 3 : 0);
-        while (System.DateTime.Now < end && !(marker.GetComponents<Letter>().Any(l => !(l is VisualLoaderExperience)) &&
-                                              marker.GetComponent<AsyncExperienceLoader>() is not { IsLoading: true })) UnityEngine.Host.Frame();
+        while (System.DateTime.Now < end && !Shows(marker)) UnityEngine.Host.Frame();
         UnityEngine.Host.Run(90);
         Assert.True(shows == (marker.GetComponent<WelveLorGeneration>() != null), face);
         marker.SetStatus(TrackableBehaviour.Status.NO_POSE);
         UnityEngine.Host.Run(90);
         Assert.True(exceptions.All.Count == 0, face + ": " + string.Join(" | ", exceptions.All.Select(e => e.Message + e.StackTrace)));
     }
+
+    /// <summary>The marker's experience (or hub's character) is built from its bundles' prefabs.</summary>
+    internal static bool Shows(TrackableBehaviour marker) =>
+        marker.GetComponents<Letter>().Any(l => !(l is VisualLoaderExperience)) && marker.GetComponent<AsyncExperienceLoader>() is not { IsLoading: true };
 
     // A parent owning TLN1's workbook code chooses the book on the shelf and scans that page: its hub's buttons.
     static HubButtonInfo[] Tln1PageHub(int page)

@@ -48,61 +48,49 @@ public class HubChallengeTests
     }
 
     // Activities whose challenge scene is named otherwise than the class that runs it, the way a child opens each (its card in
-    // the catalogue, or the hub of a page of its book: book and page) and that class: the scenes that LoadChallengeScene
-    // names, then later activities that reach Challenge_<slug> and run the class of their first.
-    static readonly (string slug, string book, int page, string type)[] Renamed = new[]
+    // the catalogue, or in its book's mode the hub of the book's page that lists it) and that class: the scenes that
+    // LoadChallengeScene names, then later activities that reach Challenge_<slug> and run the class of their first.
+    static readonly (string slug, string book, string type)[] Renamed = new[]
     {
-        ("INTER_LIN_1_Magic_Words", null, 0, "Challenge_INTER_LIN_1_Magic_Words"),
-        ("INTRA_LIN_1_Emotions", null, 0, "Challenge_INTRA_LIN_1_Emotions"),
-        ("KIN_LIN_Cursive_Letters_Uppercase", null, 0, "Challenge_KIN_LIN_Cursive_Letters_Lower"),
-        ("LIN_MAT_Count_Syllables_2", null, 0, "Challenge_LIN_MAT_Count_Syllables"),
-        ("LIN_MAT_Count_Syllables_Filling_2", null, 0, "Challenge_LIN_MAT_Count_Syllables_Filling_1"),
-        ("LIN_MAT_Count_Syllables_Filling_3", null, 0, "Challenge_LIN_MAT_Count_Syllables_Filling_1"),
-        ("LIN_VIS_Capture_Final_Syllable_1", null, 0, "LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1"),
-        ("LIN_VIS_Capture_Final_Syllable_2", null, 0, "LIN_VIS_Capture_Final_Syllable_2"),
-        ("LIN_VIS_Consonantal_Groups_Read_Gr", null, 0, "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Consonantal_Groups_Read_Gr"),
-        ("LIN_VIS_Found_Words_Qui_1", null, 0, "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Found_Words_Qui_1"),
-        ("LIN_VIS_Integration_Syllables_Space_1", null, 0, "LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1"),
-        ("LIN_VIS_Initial_Syllable_2", null, 0, "Challenge_LIN_VIS_Positions_Syllable_1"),
-        ("LIN_VIS_Final_Syllable_1", null, 0, "Challenge_LIN_VIS_Positions_Syllable_1"),
-        ("LIN_VIS_Grid_Final_Consonantal_1", null, 0, "Challenge_LIN_VIS_Grid_Positions_Consonantal"),
-        ("LIN_VIS_Order_Words_Sentence_2", "CAL12", 19, "Challenge_LIN_VIS_Order_Words_Sentence_1"),
-        ("LIN_KIN_Classify_Words_Syllables_2", "CAL12", 10, "Challenge_LIN_KIN_Classify_Words_Syllables_1"),
-        ("LIN_VIS_Form_Words_Contain_4", "CAL12", 9, "Challenge_LIN_VIS_Form_Words_Contain_1"),
-        ("LIN_VIS_Select_Image_Article_2", "CAL11", 10, "Challenge_LIN_VIS_Select_Image_Article_1"),
-        ("LIN_KIN_Discover_Words_Start_Letter_2", "CAL11", 11, "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
-        ("LIN_KIN_Discover_Words_Start_Letter_7", "CAL11", 14, "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
-        ("LIN_VIS_Form_Words_Contain_2", "CAL11", 23, "Challenge_LIN_VIS_Form_Words_Contain_1"),
-        ("LIN_VIS_Recognize_Words_2", "CAL11", 13, "Challenge_LIN_VIS_Recognize_Words_1"),
-        ("LIN_VIS_Recognize_Words_3", "CAL11", 9, "Challenge_LIN_VIS_Recognize_Words_1"),
-        ("LIN_VIS_Recognize_Words_6", "CAL11", 22, "Challenge_LIN_VIS_Recognize_Words_1"),
-        ("LIN_KIN_Discover_Words_Start_Letter_5", "CAL20", 1, "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
-        ("LIN_KIN_Discover_Words_Start_Letter_6", "CAL20", 16, "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
-        ("LIN_VIS_Form_Words_Contain_5", "CAL20", 12, "Challenge_LIN_VIS_Form_Words_Contain_1"),
-        ("VIS_NAT_3D_Coloring_Zeppelin", "FSC56", 14, "ARColoringSceneBase"),
+        ("INTER_LIN_1_Magic_Words", null, "Challenge_INTER_LIN_1_Magic_Words"),
+        ("INTRA_LIN_1_Emotions", null, "Challenge_INTRA_LIN_1_Emotions"),
+        ("KIN_LIN_Cursive_Letters_Uppercase", null, "Challenge_KIN_LIN_Cursive_Letters_Lower"),
+        ("LIN_MAT_Count_Syllables_2", null, "Challenge_LIN_MAT_Count_Syllables"),
+        ("LIN_MAT_Count_Syllables_Filling_2", null, "Challenge_LIN_MAT_Count_Syllables_Filling_1"),
+        ("LIN_MAT_Count_Syllables_Filling_3", null, "Challenge_LIN_MAT_Count_Syllables_Filling_1"),
+        ("LIN_VIS_Capture_Final_Syllable_1", null, "LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1"),
+        ("LIN_VIS_Capture_Final_Syllable_2", null, "LIN_VIS_Capture_Final_Syllable_2"),
+        ("LIN_VIS_Consonantal_Groups_Read_Gr", null, "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Consonantal_Groups_Read_Gr"),
+        ("LIN_VIS_Found_Words_Qui_1", null, "LIN_VIS_Capture_Final_Syllable_1.Challenge_LIN_VIS_Found_Words_Qui_1"),
+        ("LIN_VIS_Integration_Syllables_Space_1", null, "LIN_VIS_Integration_Syllables_Space_1.Challenge_LIN_VIS_Integration_Syllables_Space_1"),
+        ("LIN_VIS_Initial_Syllable_2", null, "Challenge_LIN_VIS_Positions_Syllable_1"),
+        ("LIN_VIS_Final_Syllable_1", null, "Challenge_LIN_VIS_Positions_Syllable_1"),
+        ("LIN_VIS_Grid_Final_Consonantal_1", null, "Challenge_LIN_VIS_Grid_Positions_Consonantal"),
+        ("LIN_VIS_Order_Words_Sentence_2", "CAL12", "Challenge_LIN_VIS_Order_Words_Sentence_1"),
+        ("LIN_KIN_Classify_Words_Syllables_2", "CAL12", "Challenge_LIN_KIN_Classify_Words_Syllables_1"),
+        ("LIN_VIS_Form_Words_Contain_4", "CAL12", "Challenge_LIN_VIS_Form_Words_Contain_1"),
+        ("LIN_VIS_Select_Image_Article_2", "CAL11", "Challenge_LIN_VIS_Select_Image_Article_1"),
+        ("LIN_KIN_Discover_Words_Start_Letter_2", "CAL11", "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
+        ("LIN_KIN_Discover_Words_Start_Letter_7", "CAL11", "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
+        ("LIN_VIS_Form_Words_Contain_2", "CAL11", "Challenge_LIN_VIS_Form_Words_Contain_1"),
+        ("LIN_VIS_Recognize_Words_2", "CAL11", "Challenge_LIN_VIS_Recognize_Words_1"),
+        ("LIN_VIS_Recognize_Words_3", "CAL11", "Challenge_LIN_VIS_Recognize_Words_1"),
+        ("LIN_VIS_Recognize_Words_6", "CAL11", "Challenge_LIN_VIS_Recognize_Words_1"),
+        ("LIN_KIN_Discover_Words_Start_Letter_5", "CAL20", "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
+        ("LIN_KIN_Discover_Words_Start_Letter_6", "CAL20", "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
+        ("LIN_VIS_Form_Words_Contain_5", "CAL20", "Challenge_LIN_VIS_Form_Words_Contain_1"),
+        ("VIS_NAT_3D_Coloring_Zeppelin", "FSC56", "ARColoringSceneBase"),
     };
 
     [Fact]
     public void EachRenamedChallengeSceneRunsTheClassOfItsActivity()
     {
         Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
-        foreach (var (slug, inBook, page, type) in Renamed)
+        foreach (var (slug, inBook, type) in Renamed)
         {
-            if (inBook == null)
-            {
-                var catalogue = Object.FindObjectOfType<UIController>().uIWindowsAccessActivities;
-                Play.OpenCatalogue();
-                Host.Frame();
-                Play.Cards(catalogue.contentScrollActivities).Single(c => c.info.slugActivity == slug).GetComponentInChildren<Button>().Tap();
-            }
-            else
-            {
-                // Main comes back on the shelf: the child picks the book again, then scans the page.
-                CameraLicenceTests.OpenBook(inBook);
-                Play.Marker(((RalraRa.WelveLorBookCX)typeof(PleIQARController).GetField("CX_" + inBook).GetValue(null)).trackables[page].nameTrackable).SetStatus(TrackableBehaviour.Status.TRACKED);
-                Run.Until(() => Object.FindObjectsOfType<HubButtonInfo>().Any(b => b.infoActivity.slugActivity == slug));
-                Reach.Press(CameraLicenceTests.ARCamera, Object.FindObjectsOfType<HubButtonInfo>().First(b => b.infoActivity.slugActivity == slug).transform.position);
-            }
+            // Main comes back on the shelf: the child picks the book again.
+            if (inBook != null) CameraLicenceTests.OpenBook(inBook);
+            Play.OpenCard(slug);
             Run.Until(() => ChallengeController.instance.challengePlayed == slug && SceneManager.GetActiveScene().name == ChallengeController.instance.newScene && GameObject.Find("Challenge") != null, 30);
             var challenge = GameObject.Find("Challenge").GetComponent<Challenge>();
             Assert.Equal(type, challenge?.GetType().FullName);

@@ -155,16 +155,21 @@ public static class Play
 
     /// <summary>
     /// The child opens Main's activity catalogue by the camera screen's catalogue button and taps the activity's card in its
-    /// tab of activities (in Calbenix mode, CalbenixInMain, the catalogue holds the Calbenix products' activities). Where the
-    /// app's mode has no card for it, the activity is opened as its hub's button opens it (HubAccessActivities.OpenActivity):
-    /// in a book's mode, whose catalogue shows the book's experiences and no tab of activities
-    /// (UIWindowsAccessActivities.ShowWindowsAccessActivities), and a Calbenix product's activity outside Calbenix mode.
+    /// tab of activities (in Calbenix mode, CalbenixInMain, the catalogue holds the Calbenix products' activities). In a book's
+    /// mode, whose catalogue shows the book's experiences and no tab of activities (UIWindowsAccessActivities
+    /// .ShowWindowsAccessActivities), the child scans the book's markers until a hub lists it (FromHub). A Calbenix product's
+    /// activity outside Calbenix mode is in no card nor hub of that mode (README): it opens as a hub's button opens it.
     /// </summary>
     public static void OpenCard(string slug)
     {
         var info = WelveLorInfo.instance.accessInfo;
         var held = DataController.appType == APPTYPE.CALBENIX ? info.hubsCalbenix.Concat(info.hubsCalbenixPets).SelectMany(h => h.activities) : Catalogue();
-        if (!held.Any(a => a.slugActivity == slug) || DataController.ARDisplay == ARDISPLAY.BOOKS)
+        if (DataController.ARDisplay == ARDISPLAY.BOOKS)
+        {
+            FromHub(slug);
+            return;
+        }
+        if (!held.Any(a => a.slugActivity == slug))
         {
             WelveLorInfo.instance.HubAccessActivities.OpenActivity(Activity(slug), true);
             return;
@@ -177,6 +182,31 @@ public static class Play
         var card = Cards(windows.contentScrollActivities).Single(c => c.info.slugActivity == slug).GetComponentInChildren<UnityEngine.UI.Button>();
         Run.Until(() => Reach.Takes(card));
         card.Tap();
+    }
+
+    /// <summary>
+    /// The child holds the open book's markers (its cover and pages, Resources/Trackables) before the camera one by one until
+    /// the hub that one shows lists the activity, and presses that hub's button where the AR camera shows it.
+    /// </summary>
+    public static void FromHub(string slug)
+    {
+        string book = DataController.cxMode.ToString();
+        foreach (var page in CameraLicenceTests.Pages().Where(p => p.book == book).Select(p => p.nameTrackable).Distinct())
+        {
+            var marker = Marker(page);
+            marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+            HubButtonInfo Button() => marker.GetComponentsInChildren<HubButtonInfo>().FirstOrDefault(b => b.infoActivity.slugActivity == slug);
+            var end = DateTime.Now.AddSeconds(5);
+            while (Button() == null && !CameraLicenceTests.Shows(marker) && DateTime.Now < end) Host.Frame();
+            Host.RunUntil(() => Button() != null, 60);
+            var button = Button();
+            if (button != null) Reach.Press(CameraLicenceTests.ARCamera, button.transform.position);
+            // The page leaves the camera: the next is held up, or the book is put down as the challenge comes in.
+            marker.SetStatus(TrackableBehaviour.Status.NO_POSE);
+            if (button != null) return;
+            Host.Run(30);
+        }
+        Assert.Fail("no hub of " + book + " lists " + slug);
     }
 
     /// <summary>The child opens Main's activity catalogue by the camera screen's catalogue button; gives the catalogue.</summary>

@@ -42,9 +42,7 @@ public class PlayedBookCardsTests
         Run.Until(() => System.DateTime.Now > settled);
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
-        Play.Marker(PleIQARController.CX_BN3.trackables[5].nameTrackable).SetStatus(Vuforia.TrackableBehaviour.Status.TRACKED);
-        Run.Until(() => Object.FindObjectsOfType<HubButtonInfo>().Any(b => b.infoActivity.slugActivity == "INTER_LIN_1_Magic_Words"));
-        Reach.Press(CameraLicenceTests.ARCamera, Object.FindObjectsOfType<HubButtonInfo>().First(b => b.infoActivity.slugActivity == "INTER_LIN_1_Magic_Words").transform.position);
+        Play.OpenCard("INTER_LIN_1_Magic_Words");
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Challenge_INTER_LIN_1_Magic_Words_Level_3_A", 30);
 
         var scenes = new System.Collections.Generic.List<string>();
