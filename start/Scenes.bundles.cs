@@ -189,8 +189,9 @@ public static partial class Scenes
         // The alphabet spiral's road segment (the box the rider enters, which lays the next segment; its drawn, solid segments, a
         // tunnel, the obstacle, the letters' spawn and the goal) and
         // the companion on its board.
-        ["challenges/lin_vis_1_alphabet_spiral/prefabs/spiral_segment.prefab"] = ": SPI_Chunk BoxCollider; segments/Part0: MeshRenderer MeshCollider; tunnels/Part0",
-        ["challenges/lin_vis_1_alphabet_spiral/prefabs/companion_in_board.prefab"] = "Part0/Part0: SPI_Companion",
+        ["challenges/lin_vis_1_alphabet_spiral/prefabs/spiral_segment.prefab"] = ": SPI_Chunk BoxCollider; " +
+            string.Join("; ", Enumerable.Range(0, 8).Select(part => $"segments/Part{part}: MeshRenderer MeshCollider")) + "; tunnels/Part0",
+        ["challenges/lin_vis_1_alphabet_spiral/prefabs/companion_in_board.prefab"] = "Part0/Part0: SPI_Companion BoxCollider",
         // The memory game's card (turned over between its two faces) and the syllable it shows.
         ["challenges/lin_vis_memorice_initial_syllable_1/prefabs/rcard.prefab"] = ": LIN_VIS_Memorice_Initial_Syllable_1.RotatingCard",
         ["challenges/lin_vis_memorice_initial_syllable_1/prefabs/syllableprefab.prefab"] = ": LIN_VIS_Memorice_Initial_Syllable_1.Syllable",
@@ -653,11 +654,35 @@ public static partial class Scenes
         }
         // A capture challenge's word bubble is tinted through its own renderer.
         if (prefab.GetComponent<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>() is LIN_VIS_Capture_Final_Syllable_1.ObjectBubble bubble) bubble.render = prefab.GetComponent<Renderer>();
-        // The alphabet spiral's obstacle is a solid box that ends the ride (the rider's trigger reads its tag).
+        // The alphabet spiral's road segment (its model, which the repository does not hold): its road runs 3 from the spiral's
+        // axis, from where the rider starts (Scenes.play.cs) through the segment's turn (75.6 degrees, a drop of 1.085), in four
+        // solid parts (1.2 wide, 1 long), each a quarter of the turn on and of the drop lower, on the layer the rider's ray down
+        // meets; the box that lays the next segment is at its start, its letter over its third part, its obstacle (a 0.3 box
+        // that ends the ride: the rider's trigger reads its tag) on its fourth.
         if (prefab.GetComponent<SPI_Chunk>() is SPI_Chunk chunk)
         {
-            chunk.obstacle.gameObject.AddComponent<BoxCollider>();
-            chunk.obstacle.gameObject.tag = "HIT";
+            Vector3 Road(float part, float up) => Quaternion.Euler(0, 9.45f * part, 0) * new Vector3(-3, 0, 0) + Vector3.up * (up - 1.085f / 8 * part);
+            var model = new Mesh { vertices = new[] { new Vector3(-0.6f, -0.1f, -0.25f), new Vector3(0.6f, 0, 0.25f) } };
+            foreach (Transform part in chunk.segments)
+            {
+                (part.localPosition, part.localRotation) = (Road(part.GetSiblingIndex(), 0), Quaternion.Euler(0, 9.45f * part.GetSiblingIndex(), 0));
+                part.GetComponent<MeshCollider>().sharedMesh = model;
+                part.gameObject.layer = LayerMask.NameToLayer("Road");
+            }
+            var box = chunk.GetComponent<BoxCollider>();
+            (box.isTrigger, box.center, box.size) = (true, Road(0, 0.5f), new Vector3(1.2f, 1, 0.2f));
+            chunk.letterSpawn.localPosition = Road(4, 0.5f);
+            (chunk.obstacle.localPosition, chunk.obstacle.localRotation) = (Road(6, 0.3f), Quaternion.Euler(0, 9.45f * 6, 0));
+            chunk.obstacle.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.6f, 0.2f);
+            (chunk.obstacle.gameObject.tag, chunk.obstacle.gameObject.layer) = ("HIT", LayerMask.NameToLayer("Obstacle"));
+        }
+        // The rider on its board: its trigger (over the road it rides 0.35 above), and its rays' layers, the road's (down) and
+        // the obstacles' (ahead).
+        if (prefab.GetComponentInChildren<SPI_Companion>(true) is SPI_Companion rider)
+        {
+            var board = rider.GetComponent<BoxCollider>();
+            (board.isTrigger, board.center, board.size) = (true, new Vector3(0, 0.35f, 0), new Vector3(0.3f, 0.8f, 0.3f));
+            (rider.layermask, rider.layermaskObstacles) = (1 << LayerMask.NameToLayer("Road"), 1 << LayerMask.NameToLayer("Obstacle"));
         }
         // The pets' runner's coin, obstacles and power-ups, as the player's trigger tells them (KIN_VIS_Runner_Player.cs:260).
         if (key.StartsWith("challenges/kin_vis_runner_pets_1/prefabs/"))

@@ -385,8 +385,13 @@ public static partial class Scenes
             if (challenge is Challenge_MAT_VIS_1_Rings ringsChallenge) ringsChallenge.towerLayer = 1 << LayerMask.NameToLayer("Tower");
             // The body's slots lie on the layer that the dragged word's ray meets.
             foreach (var slot in challenge.GetComponentsInChildren<LIN_VIS_Body_Parts_BodyPieceUI>(true)) slot.gameObject.layer = LayerMask.NameToLayer("BodyPart");
-            // The alphabet spiral's Play button starts a new ride.
-            if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+            // The alphabet spiral's Play button starts a new ride; its rider starts over its road's start (Scenes.bundles.cs),
+            // facing along it (a place the repository does not name).
+            if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral)
+            {
+                spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+                spiral.startPosition = new Vector3(-3, 1, 0);
+            }
             // The kitchens' 3D camera turns with the device; the companion, who takes the plated food, stands behind it (where
             // the repository does not say), beyond the foods' ring (3.2 around it), with the collider that the camera's forward
             // ray meets on the kitchen's layer mask.

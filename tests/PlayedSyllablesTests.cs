@@ -194,9 +194,10 @@ public class PlayedSyllablesTests
         Play.ToTheEnd("LIN_VIS_Medial_Syllable_1", WrongThenRightCards());
     }
 
-    // The alphabet spiral: the rider runs into an obstacle (a wrong move), the Play button starts a new ride, and the rider
-    // picks the letters up one by one; the road grows as the rider enters its segments. The stand-in's rider falls down
-    // the spiral's axis, not along its road: the obstacle's and letters' triggers are raised as the README says.
+    // The alphabet spiral: the rider rides its road down the spiral and runs into an obstacle (a wrong move), the Play button
+    // starts a new ride, and the child taps the screen to jump as each obstacle comes near while the rider picks the letters
+    // up. The engine raises the rider's trigger where its box meets another's (a letter, an obstacle, the box that lays the
+    // road on), not its own parts'.
     [Fact]
     public void TheAlphabetSpiralPlaysToItsEnd()
     {
@@ -204,24 +205,21 @@ public class PlayedSyllablesTests
         Play.ParentInMain();
 
         bool hit = false;
-        var inside = new System.Collections.Generic.HashSet<SPI_Chunk>();
+        var met = new System.Collections.Generic.HashSet<Collider>();
         Play.ToTheEnd("LIN_VIS_1_Alphabet_Spiral", () =>
         {
             var spiral = Challenge_LIN_VIS_1_Alphabet_Spiral.instance;
-            if (spiral == null) return;
+            if (spiral == null || spiral.companionObject == null) return;
             if (spiral.buttonPlay.activeInHierarchy) { spiral.buttonPlay.GetComponent<UnityEngine.UI.Button>().Tap(); return; }
-            if (spiral.gameStatus != Challenge_LIN_VIS_1_Alphabet_Spiral.GAME_STATUS.Playing) return;
-            var rider = Object.FindObjectOfType<SPI_Companion>();
-            var roads = Object.FindObjectsOfType<SPI_Chunk>();
-            var obstacle = roads.Select(r => r.obstacle).FirstOrDefault(o => o.gameObject.activeInHierarchy);
-            var letter = GameObject.Find("_letters").transform.Cast<Transform>().FirstOrDefault(l => l.gameObject.activeInHierarchy);
-            if (!hit && obstacle != null) { hit = true; rider.SendMessage("OnTriggerEnter", obstacle.GetComponent<Collider>()); }
-            else if (hit && letter != null) rider.SendMessage("OnTriggerEnter", letter.GetComponent<Collider>());
-            // A road segment's box as the rider enters it.
-            foreach (var road in roads)
-                if (!road.GetComponent<Collider>().bounds.Contains(rider.transform.position)) inside.Remove(road);
-                else if (inside.Add(road)) rider.SendMessage("OnTriggerEnter", road.GetComponent<Collider>());
-        });
+            var body = spiral.companionObject.GetComponent<Collider>();
+            foreach (var other in Object.FindObjectsOfType<Collider>().Where(c => c.GetComponentInParent<SPI_Companion>() == null))
+                if (!Meet(body, other)) met.Remove(other);
+                else if (met.Add(other)) { hit |= other.CompareTag("HIT"); body.SendMessage("OnTriggerEnter", other); }
+            if (hit && spiral.gameStatus == Challenge_LIN_VIS_1_Alphabet_Spiral.GAME_STATUS.Playing &&
+                Object.FindObjectsOfType<SPI_Chunk>().Any(road => Meet(body, road.obstacle.GetComponent<Collider>(), 0.3f)))
+                Press(new Vector3(Screen.width / 2f, Screen.height / 2f));
+        }, seconds: 180);
+        Assert.True(hit);
     }
 
     // The vowel sequence cards (in Spanish, where the blanks are its words' vowels): a wrong letter dropped on the word, then

@@ -170,8 +170,16 @@ namespace UnityEngine
     {
         Vector3[] vertexArray = new Vector3[0];
 
-        public Vector3[] vertices { get => (Vector3[])vertexArray.Clone(); set => vertexArray = (Vector3[])value.Clone(); }
+        public Vector3[] vertices { get => (Vector3[])vertexArray.Clone(); set { vertexArray = (Vector3[])value.Clone(); bounds = Around(vertexArray); } }
         public int vertexCount => vertexArray.Length;
+        // As in Unity, the box around the vertices, recalculated when they are set.
+        public Bounds bounds { get; set; }
+        static Bounds Around(Vector3[] points)
+        {
+            var box = new Bounds(points.Length > 0 ? points[0] : Vector3.zero, Vector3.zero);
+            foreach (var point in points) box.Encapsulate(point);
+            return box;
+        }
         public int[] triangles { get; set; } = new int[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
