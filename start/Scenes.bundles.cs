@@ -205,7 +205,7 @@ public static partial class Scenes
         // the robot arm (its grab detector, three fingers, each with three helper colliders, and their centre).
         ["challenges/intra_vis_emotion_machine_1/prefabs/world.prefab"] =
             "Dropping Area/DROPPED EMOTIONS/Left/Text: TextMesh; Dropping Area/DROPPED EMOTIONS/Right/Text: TextMesh; Limit; " +
-            "LEFT TOP POSITION; RIGHT TOP POSITION; Positive Emotions Space; Negative Emotions Space; ROBOT/CollisionDetector: BoxCollider ActionOnTrigger; " +
+            "LEFT TOP POSITION; RIGHT TOP POSITION; Positive Emotions Space; Negative Emotions Space; Floor: BoxCollider; ROBOT/CollisionDetector: BoxCollider ActionOnTrigger; " +
             "ROBOT/Fingers Center; " + string.Join("; ", Enumerable.Range(1, 3).Select(f => $"ROBOT/hand_finger_{f}: Rigidbody; " +
                 string.Join("; ", Enumerable.Range(1, 3).Select(c => $"ROBOT/hand_finger_{f}/Finger {f} Helper Collider {c}: BoxCollider")))),
         // The musical instruments' theatre, with its curtain.
@@ -336,7 +336,7 @@ public static partial class Scenes
         ["challenges/vis_nat_pet_take_care_1/world_3d_vet.prefab"] = "",
         // The pets' feeding world: the food bag that pours, the scale that it fills, the ball, and what shows in its second phase.
         // The pets' feeding's world; its ball, which the child throws, is a body; the ball and the bag carry the colliders a touch meets.
-        ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World; ball: Rigidbody SphereCollider; food: BoxCollider",
+        ["challenges/vis_nat_feed_pet_1/feed_pet_world.prefab"] = ": Feed_Pet_World; ball: Rigidbody SphereCollider; food: BoxCollider; floor: BoxCollider",
         // The pets' bath: its world's shower, a particle system that the challenge finds by name.
         ["challenges/inter_nat_home_shower_1/world_bath.prefab"] = "shower: ParticleSystem",
         ["challenges/vis_mat_step_drawing_1/prefabs/rowselector.prefab"] = "",
@@ -379,9 +379,9 @@ public static partial class Scenes
         ["challenges/kin_vis_runner_pets_1/prefabs/obstacles/logs.prefab"] = ": BoxCollider",
         ["challenges/kin_vis_runner_pets_1/prefabs/obstacles/fence-broken.prefab"] = ": BoxCollider",
         // The claw machine's world: its claw (animated, its collider and cable) and the box and creature templates, hidden (a
-        // box painted on its drawn part, with its name; a creature drawn, falling, with its word).
+        // box painted on its drawn part, with its name; a creature drawn, falling, with its word), and its floor.
         ["challenges/lin_kin_machine_words_1/prefabs/3dworld.prefab"] = ": Machine_3DWorld; m_claw: Animator BoxCollider LineRenderer; m_box: inactive Machine_Box; m_box/box: MeshRenderer; " +
-            "m_char: inactive Machine_Char MeshRenderer Rigidbody BoxCollider; m_char/Text: TextMesh",
+            "m_char: inactive Machine_Char MeshRenderer Rigidbody BoxCollider; m_char/Text: TextMesh; floor: BoxCollider",
         // The monster of letters (its voice, mouth, bubbles and crumbs, and the hint bubble on its spine joint) and its cookies (the
         // collider the touch and the drop's ray meet, and the letter's text in a holder).
         ["challenges/lin_vis_1_monster_letters/prefabs/phonetic_alphabet_monster_01.prefab"] = ": MonsterOfCookies AudioSource Animator BoxCollider2D; MouthInside; " +
@@ -573,11 +573,16 @@ public static partial class Scenes
                 button.transform.localPosition = new Vector3(x, -0.005f, 0);
                 button.GetComponent<BoxCollider>().size = Vector3.one * 0.003f;
             }
+        // The weights' bubble floats.
+        if (prefab.GetComponent<Comparing_Weights_Bubble>() is Comparing_Weights_Bubble weightsBubble) weightsBubble.GetComponent<Rigidbody>().useGravity = false;
         // The claw machine's creature shows its word on its text; the claw's ray takes what is tagged HIT (Machine_Claw.cs:76).
         if (prefab.GetComponentInChildren<Machine_Char>(true) is Machine_Char creature)
         {
             creature.texts = creature.GetComponentsInChildren<TextMesh>(true);
             creature.tag = "HIT";
+            // The machine's floor, on which the creatures fall: its top under where they come in (a place the repository does not name).
+            var floor = prefab.transform.Find("floor").GetComponent<BoxCollider>();
+            (floor.center, floor.size) = (new Vector3(0, -1, 0), new Vector3(4, 1, 2));
         }
         // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
         // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).
@@ -589,6 +594,15 @@ public static partial class Scenes
             prefab.transform.Find("LEFT TOP POSITION").position = new Vector3(-3, 7, 7);
             prefab.transform.Find("RIGHT TOP POSITION").position = new Vector3(3, 7, 7);
             prefab.transform.Find("Limit").position = new Vector3(0, 20, 0);
+            // The arm at its top, its grab detector a trigger, on while it goes down (RoboticArmController.cs:158, :374); the machine's floor, 12 wide, on which the toys fall, its top 1
+            // under the arm's bottom (RoboticArmController.cs:29-30); the fingers, which joints hold to the arm in Unity, take
+            // no gravity here.
+            prefab.transform.Find("ROBOT").position = new Vector3(0, 7, 0);
+            var floor = prefab.transform.Find("Floor").GetComponent<BoxCollider>();
+            (floor.center, floor.size) = (new Vector3(0, -1.5f, 0), new Vector3(12, 1, 4));
+            foreach (var finger in prefab.GetComponentsInChildren<Rigidbody>(true)) finger.useGravity = false;
+            var detector = prefab.transform.Find("ROBOT/CollisionDetector").GetComponent<BoxCollider>();
+            (detector.isTrigger, detector.enabled) = (true, false);
         }
         // The rings' zones: their places for the towers stand 4 ahead of the companion, 5 degrees apart from its left to its
         // right (positions the repository does not name), so that it aims at each as it sways.
@@ -697,6 +711,8 @@ public static partial class Scenes
             toy.gameObject.tag = Tags.DynamicObject.ToString();
             toy.expression = (FaceExpression)System.Enum.Parse(typeof(FaceExpression), prefab.name.Substring(prefab.name.LastIndexOf('_') + 1), true);
             toy.emotionType = toy.expression == FaceExpression.HAPPY ? EmotionType.POSITIVE : EmotionType.NEGATIVE;
+            // Half a unit across (its model's size, which the repository does not name), before the code scales it to the screen.
+            toy.GetComponent<BoxCollider>().size = Vector3.one * 0.5f;
         }
         // The pets' feeding's ball (named as Feed_Pet_Ball.cs:33 knows it) left of the pet and its bag right of it (out of the bowl's pouring place, Feed_Pet_Food.cs:43),
         // each the size of a food (Feed_Pet_Food_Option.cs:16): places the repository does not name.
@@ -707,6 +723,9 @@ public static partial class Scenes
             feedWorld.ball.GetComponent<SphereCollider>().radius = 0.05f;
             feedWorld.food.transform.localPosition = new Vector3(0.4f, 0.05f, 0);
             feedWorld.food.GetComponent<BoxCollider>().size = Vector3.one * 0.1f;
+            // The floor they lie on (its top at the world's height, under which the ball may not go, Feed_Pet_Ball.cs:72).
+            var floor = prefab.transform.Find("floor").GetComponent<BoxCollider>();
+            (floor.center, floor.size) = (new Vector3(0, -0.5f, 0), new Vector3(10, 1, 10));
         }
         // The inclusion cloud lands on the planet's land, which the drop's raycast finds by its name.
         if (key == "challenges/inter_lin_1_inclusion_values/prefabs/cloudbutton.prefab") prefab.GetComponent<DragUI>().gameObjectName = "planetLand";

@@ -670,6 +670,14 @@ public static partial class Scenes
                 balloons.companion.AddComponent<Animator>();
                 foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(balloons.companion, type), 0);
             }
+            // The emotion machine's 3D camera, the scene's main one, stands before the machine (its front, to which the arm carries a
+            // toy, RoboticArmController.cs:421) and looks back at it, so the arm slides as far as half its view is wide at the arm
+            // (:126-127); its slider's centre, to which it returns, is 0 (:222-230): a place and a range the repository does not name.
+            if (challenge is Challenge_INTRA_VIS_Emotion_Machine_1 emotionMachine)
+            {
+                (emotionMachine.camera3D.transform.position, emotionMachine.camera3D.transform.rotation) = (new Vector3(0, 3, 15), Quaternion.Euler(0, 180, 0));
+                emotionMachine.robot.slider.minValue = -1;
+            }
             if (challenge is Challenge_MAT_VIS_Comparing_Weights_1 weights)
             {
                 // The balance and the two bubbles over it, ahead of the 3D camera, the scene's main one, that their drags go through.

@@ -636,14 +636,16 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The emotion machine: its play button, then the arm's grab button while it waits; the arm going down meets a toy in its
-    // detector's trigger (the engine reports the toy's body): one of the other kind first, then one of the kind asked.
+    // The emotion machine: its play button, then, once the thrown toys have fallen, the arm slid over the top toy of a column
+    // (one of the other kind first, then one of the kind asked) and its grab button, which stops it there and sends it down;
+    // the engine raises its detector's trigger where it meets a toy.
     [Fact]
     public void TheEmotionMachinePlaysToItsEnd()
     {
         Play.FreshDevice("emotionmachine");
         Play.ParentInMain();
         bool wrongToy = false;
+        var met = new System.Collections.Generic.HashSet<Collider>();
         Play.ToTheEnd("INTRA_VIS_Emotion_Machine_1", () =>
         {
             var machine = Object.FindObjectOfType<Challenge_INTRA_VIS_Emotion_Machine_1>();
@@ -655,16 +657,24 @@ public class PlayedMathNatureTests
             }
             var robot = machine.robot;
             if (!robot.enabled || robot.actionOnTrigger == null) return;
-            if ((bool)Get(robot, "moveToGetToy"))
-            {
-                var toys = (System.Collections.Generic.List<GameObject>)Get(machine, "allEmotions");
-                var toy = toys.FirstOrDefault(t => (t.GetComponent<EmotionShape3D>().emotionType == robot.emotionType) == wrongToy);
-                if (toy == null) return;
-                wrongToy = true;
-                robot.actionOnTrigger.actionOnTriggerEnter(toy);
-                return;
-            }
-            if (robot.actionButton.enabled && (bool)Get(machine, "gameRunning") && !machine.aEnv.isPlaying) robot.actionButton.Tap();
+            var toys = ((System.Collections.Generic.List<GameObject>)Get(machine, "allEmotions")).Select(t => t.GetComponent<Collider>()).ToArray();
+            foreach (var toy in toys)
+                if (!Meet(robot.collisionDetectorCollider, toy)) met.Remove(toy);
+                else if (met.Add(toy)) { wrongToy |= toy.GetComponent<EmotionShape3D>().emotionType != robot.emotionType; robot.actionOnTrigger.SendMessage("OnTriggerEnter", toy); }
+            if (!robot.actionButton.enabled || !(bool)Get(machine, "gameRunning") || machine.aEnv.isPlaying) return;
+            // Once the toys in the machine (over its floor) lie still.
+            toys = toys.Where(t => t.bounds.min.y > -1.1f && Mathf.Abs(t.bounds.center.x) < 6).ToArray();
+            if (toys.Any(t => t.attachedRigidbody.velocity.y != 0)) return;
+            // The top toy of its column, under the arm's detector as wide.
+            float half = robot.collisionDetectorCollider.bounds.extents.x, x = robot.roboticArm.position.x;
+            var target = toys.Where(t => (t.GetComponent<EmotionShape3D>().emotionType == robot.emotionType) == wrongToy &&
+                    !toys.Any(u => u.bounds.max.y > t.bounds.max.y && Mathf.Abs(u.bounds.center.x - t.bounds.center.x) < half + u.bounds.extents.x))
+                .OrderBy(t => Mathf.Abs(t.bounds.center.x - x)).FirstOrDefault();
+            if (target == null) return;
+            float dx = target.bounds.center.x - x;
+            if (Mathf.Abs(dx) < 0.1f) robot.actionButton.Tap();
+            // The slider steers the arm, over its centre to -x, under it to +x (RoboticArmController.cs:142-143, 186).
+            else if (robot.slider.value > 0 != dx < 0 || !(bool)Get(robot, "moveArm")) robot.slider.Slide(robot.slider.value == (dx < 0 ? 1 : -1) ? 0 : dx < 0 ? 1 : -1);
         }, seconds: 180);
     }
     // The step drawing: the object of its grid (SceneData/Challenge_VIS_MAT_Step_Drawing_1.json: a house, its steps in its

@@ -35,6 +35,12 @@ namespace UnityEngine.UI
             set { m_HandleRect = value; }
         }
 
+        public float minValue
+        {
+            get { return m_MinValue; }
+            set { m_MinValue = value; Set(m_Value, false); }
+        }
+
         public float maxValue
         {
             get { return m_MaxValue; }

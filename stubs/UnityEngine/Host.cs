@@ -58,6 +58,7 @@ namespace UnityEngine
                     Call(b, "Start");
                 }
             Each("FixedUpdate");
+            Rigidbody.Fall(Time.deltaTime);
             Resume(fixedPhase: true);
             SendMouseEvents();
             Each("Update");

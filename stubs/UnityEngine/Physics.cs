@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine physics (Ray, Plane, Rigidbody(2D), colliders, CharacterController, ConstantForce, Collision(2D), RaycastHit(2D), Physics, Physics2D): state holders; no simulation; rays meet the enabled colliders' bounds.
+// Stand-in for UnityEngine physics (Ray, Plane, Rigidbody(2D), colliders, CharacterController, ConstantForce, Collision(2D), RaycastHit(2D), Physics, Physics2D): state holders; a body falls under gravity onto the colliders' bounds under it, no other simulation; rays meet the enabled colliders' bounds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -58,9 +58,35 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode) { }
         public void AddTorque(Vector3 torque) { }
         public void AddRelativeTorque(Vector3 torque, ForceMode mode) { }
-        // Nothing is simulated, so the body's pose is its transform's.
+        // The body's pose is its transform's.
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
+
+        // Each frame (after FixedUpdate) a body under gravity, neither kinematic nor held in height, falls, as fast as gravity
+        // has made it, until its solid colliders rest on the top of another solid collider under them; a kinematic one is still.
+        internal static void Fall(float step)
+        {
+            var solid = Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled && !c.isTrigger).ToArray();
+            foreach (var body in Host.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => (object)b != null))
+            {
+                if (body.isKinematic) body.velocity = Vector3.zero;
+                if (body.isKinematic || !body.useGravity || (body.constraints & RigidbodyConstraints.FreezePositionY) != 0) continue;
+                var own = body.GetComponentsInChildren<Collider>().Where(c => c.enabled && !c.isTrigger).ToArray();
+                body.velocity += Vector3.down * 9.81f * step;
+                float drop = -body.velocity.y * step;
+                if (own.Length > 0)
+                {
+                    float bottom = own.Min(c => c.bounds.min.y);
+                    foreach (var other in solid.Where(o => !own.Contains(o) && o.attachedRigidbody != body))
+                    {
+                        Bounds b = other.bounds;
+                        if (b.max.y <= bottom + 1e-4f && b.max.y > bottom - drop && own.Any(c => c.bounds.min.x < b.max.x && b.min.x < c.bounds.max.x && c.bounds.min.z < b.max.z && b.min.z < c.bounds.max.z))
+                        { drop = bottom - b.max.y; body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z); }
+                    }
+                }
+                body.transform.position += Vector3.down * drop;
+            }
+        }
     }
 
     public class Rigidbody2D : Component
@@ -248,7 +274,7 @@ namespace UnityEngine
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
 
-    // Nothing is simulated; a ray meets the bounds of the enabled colliders of the active objects (a 3D ray not those it
+    // A ray meets the bounds of the enabled colliders of the active objects (a 3D ray not those it
     // starts in, as Unity's), nearest first, within its distance and layer mask.
     public static class Physics
     {
