@@ -385,8 +385,13 @@ public static partial class Scenes
             if (challenge is Challenge_MAT_VIS_1_Rings ringsChallenge) ringsChallenge.towerLayer = 1 << LayerMask.NameToLayer("Tower");
             // The body's slots lie on the layer that the dragged word's ray meets.
             foreach (var slot in challenge.GetComponentsInChildren<LIN_VIS_Body_Parts_BodyPieceUI>(true)) slot.gameObject.layer = LayerMask.NameToLayer("BodyPart");
-            // The alphabet spiral's Play button starts a new ride.
-            if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral) spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+            // The alphabet spiral's Play button starts a new ride; its rider starts over its road's start (Scenes.bundles.cs),
+            // facing along it (a place the repository does not name).
+            if (challenge is Challenge_LIN_VIS_1_Alphabet_Spiral spiral)
+            {
+                spiral.buttonPlay.AddComponent<Button>().onClick.AddListener(spiral.BeginGame);
+                spiral.startPosition = new Vector3(-3, 1, 0);
+            }
             // The kitchens' 3D camera turns with the device; the companion, who takes the plated food, stands behind it (where
             // the repository does not say), beyond the foods' ring (3.2 around it), with the collider that the camera's forward
             // ray meets on the kitchen's layer mask.
@@ -664,6 +669,14 @@ public static partial class Scenes
                 // Its companion, animated and wearing its accessories, speaks the instructions.
                 balloons.companion.AddComponent<Animator>();
                 foreach (var type in new[] { "CompanionAccesoriesSwitcher", "Speak", "Companion_In_Canvas" }) Serialized(Add(balloons.companion, type), 0);
+            }
+            // The emotion machine's 3D camera, the scene's main one, stands before the machine (its front, to which the arm carries a
+            // toy, RoboticArmController.cs:421) and looks back at it, so the arm slides as far as half its view is wide at the arm
+            // (:126-127); its slider's centre, to which it returns, is 0 (:222-230): a place and a range the repository does not name.
+            if (challenge is Challenge_INTRA_VIS_Emotion_Machine_1 emotionMachine)
+            {
+                (emotionMachine.camera3D.transform.position, emotionMachine.camera3D.transform.rotation) = (new Vector3(0, 3, 15), Quaternion.Euler(0, 180, 0));
+                emotionMachine.robot.slider.minValue = -1;
             }
             if (challenge is Challenge_MAT_VIS_Comparing_Weights_1 weights)
             {
