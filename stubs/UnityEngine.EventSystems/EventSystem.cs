@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the current selection and the raycasts of the enabled raycasters.
+// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the current selection, the raycasts of the enabled raycasters and whether the pointer is over what they meet.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -26,15 +26,18 @@ namespace UnityEngine.EventSystems
             ExecuteEvents.Execute(m_CurrentSelected, pointer, ExecuteEvents.selectHandler);
         }
 
-        // The stand-in's pointer is over no UI object here: the code's checks let every touch through.
+        // Whether the pointer (the mouse, id -1, or the touch with that finger id) is over an object that the raycasters meet.
         public bool IsPointerOverGameObject()
         {
-            return false;
+            return IsPointerOverGameObject(-1);
         }
 
         public bool IsPointerOverGameObject(int pointerId)
         {
-            return false;
+            Vector2? at = pointerId < 0 ? Input.mousePosition : Input.touches.Where(t => t.fingerId == pointerId).Select(t => (Vector2?)t.position).FirstOrDefault();
+            var hits = new List<RaycastResult>();
+            if (at != null) RaycastAll(new PointerEventData(this) { position = at.Value }, hits);
+            return hits.Count > 0;
         }
 
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
