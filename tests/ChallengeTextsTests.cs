@@ -10,9 +10,10 @@ using Object = UnityEngine.Object;
 
 public class ChallengeTextsTests
 {
-    // Every challenge of the catalogue and of the Calbenix catalogue, opened in each language it is listed in from its card
-    // (Play.OpenCard; a Calbenix one as its hub opens it, its card being only in Calbenix mode, which turns the app Spanish,
-    // UIController.cs:1857-1864), runs its first 300 frames with no exception, and what it tells the child in them (instruction,
+    // Every challenge of the catalogue, and in Spanish of the Calbenix catalogue, opened in each language it is listed in from
+    // its card (Play.OpenCard; the Calbenix ones once the cubes' are done, in Calbenix mode, which the parent turns on: their
+    // cards and hubs are only in that mode, which turns the app Spanish, UIController.cs:1857-1864, so a child never meets them
+    // in English or Portuguese), runs its first 300 frames with no exception, and what it tells the child in them (instruction,
     // words, colours, body parts, templates...) is read from that language's texts: none shows the missing-key marker.
     [Theory]
     [InlineData("EN")]
@@ -21,13 +22,20 @@ public class ChallengeTextsTests
     public void ChallengesAskTheChildInTheAppsLanguage(string language)
     {
         Play.FreshDevice("challenge-texts-" + language);
-        Play.ParentInMain(language);
+        // The Calbenix products that open the Calbenix catalogue's challenges (DataController.GetProductsWhereUseChallenge).
+        Play.ParentInMain(language, language == "ES" ? new[] { "ADIV1", "APLA1", "ATEM1", "ACOL1", "ABLO1" } : new string[0]);
         var info = WelveLorInfo.instance.accessInfo;
+        // The Calbenix catalogue, as the sweep reaches it after the catalogue's last challenge: the parent turns Calbenix mode on.
+        IEnumerable<ActivityInfo> InCalbenixMode()
+        {
+            Play.CalbenixOn();
+            foreach (var a in info.hubsCalbenix.Concat(info.hubsCalbenixPets).SelectMany(h => h.activities)) yield return a;
+        }
         var shown = new List<string>();
         // The element group finds its right card by the word's name from the Spanish and Portuguese words its code lists, and the
         // bl words hide the bl syllable at a place its code gives for the Spanish words: neither is listed in English.
         if (language == "EN") Assert.DoesNotContain(Play.Catalogue(), a => a.EnableForLanguage("EN") && (a.slugActivity == "LIN_VIS_Select_Element_Group_1" || a.slugActivity == "LIN_VIS_Completed_Words_Bl_1"));
-        foreach (var slug in Play.Catalogue().Concat(info.hubsCalbenix.Concat(info.hubsCalbenixPets).SelectMany(h => h.activities))
+        foreach (var slug in Play.Catalogue().Concat(language == "ES" ? InCalbenixMode() : new ActivityInfo[0])
                      .Where(a => a.typeActivity == TYPE_ACTIVITY.CHALLENGE && a.EnableForLanguage(language)).Select(a => a.slugActivity).Distinct())
         {
             using var exceptions = new Exceptions();

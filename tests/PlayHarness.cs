@@ -91,12 +91,19 @@ public static class Play
     public static string CalbenixInMain(params string[] products)
     {
         string child = ParentInMain("EN", products);
+        CalbenixOn();
+        return child;
+    }
+
+    /// <summary>The parent in Main turns Calbenix mode on by the parents' menu's Calbenix row; Main opens again unless it speaks Spanish already (UIController.cs:1857-1864, 1913-1916).</summary>
+    public static void CalbenixOn()
+    {
         var ui = UnityEngine.Object.FindObjectOfType<UIController>();
+        bool reloads = DataController.lang != DataController.LANGUAGE.ES;
         ParentDevice.OpenMenu();
         ui.menuWindows.uIMenuAccountSection.itemModeCalbenix.GetComponent<UnityEngine.UI.Button>().Tap();
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UnityEngine.Object.FindObjectOfType<UIController>() is UIController main && main != ui && DataController.vuforiaHasInitialized);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && UnityEngine.Object.FindObjectOfType<UIController>() is UIController main && (main != ui || !reloads) && DataController.appType == APPTYPE.CALBENIX && DataController.vuforiaHasInitialized);
         Host.Run(30);
-        return child;
     }
 
     static void Build(string scene)
@@ -158,7 +165,7 @@ public static class Play
     /// tab of activities (in Calbenix mode, CalbenixInMain, the catalogue holds the Calbenix products' activities). In a book's
     /// mode, whose catalogue shows the book's experiences and no tab of activities (UIWindowsAccessActivities
     /// .ShowWindowsAccessActivities), the child scans the book's markers until a hub lists it (FromHub). A Calbenix product's
-    /// activity outside Calbenix mode is in no card nor hub of that mode (README): it opens as a hub's button opens it.
+    /// activity is in no card nor hub outside Calbenix mode (README).
     /// </summary>
     public static void OpenCard(string slug)
     {
@@ -169,11 +176,7 @@ public static class Play
             FromHub(slug);
             return;
         }
-        if (!held.Any(a => a.slugActivity == slug))
-        {
-            WelveLorInfo.instance.HubAccessActivities.OpenActivity(Activity(slug), true);
-            return;
-        }
+        Assert.True(held.Any(a => a.slugActivity == slug), slug + " has no card in this mode");
         var windows = OpenCatalogue();
         var tab = windows.headerActivities.GetComponent<UnityEngine.UI.Button>();
         Run.Until(() => Reach.Takes(tab));
