@@ -66,11 +66,12 @@ namespace UnityEngine
         // has made it, until its solid colliders rest on the top of another solid collider under them; a kinematic one is still.
         internal static void Fall(float step)
         {
-            var solid = Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled && !c.isTrigger).ToArray();
-            foreach (var body in Host.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => (object)b != null))
+            Collider[] solid = null;
+            foreach (var body in Host.SceneObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(b => (object)b != null).ToArray())
             {
                 if (body.isKinematic) body.velocity = Vector3.zero;
                 if (body.isKinematic || !body.useGravity || (body.constraints & RigidbodyConstraints.FreezePositionY) != 0) continue;
+                solid ??= Host.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider>()).Where(c => c.enabled && !c.isTrigger).ToArray();
                 var own = body.GetComponentsInChildren<Collider>().Where(c => c.enabled && !c.isTrigger).ToArray();
                 body.velocity += Vector3.down * 9.81f * step;
                 float drop = -body.velocity.y * step;
