@@ -149,12 +149,10 @@ public static partial class Scenes
         // The trial's form waits hidden; its name and e-mail fields, in it, are checked as their edit ends.
         var trialForm = ((UIController)ui).windowsTrialData;
         trialForm.containeTrialData.SetActive(false);
-        foreach (var (field, check) in new (InputField, System.Action<GameObject>)[] { (trialForm.inputTrialDataName, trialForm.ReviewNameTrialMode),
-                     (trialForm.inputTrialDataEmail1, trialForm.ReviewEmailTrialMode), (trialForm.inputTrialDataEmail2, trialForm.ReviewEmailTrialMode) })
-        {
+        foreach (var field in new[] { trialForm.inputTrialDataName, trialForm.inputTrialDataEmail1, trialForm.inputTrialDataEmail2 })
             field.transform.SetParent(trialForm.containeTrialData.transform, false);
-            field.onEndEdit.AddListener(_ => check(field.gameObject));
-        }
+        CheckedAsEditEnds((trialForm.inputTrialDataName, trialForm.ReviewNameTrialMode),
+            (trialForm.inputTrialDataEmail1, trialForm.ReviewEmailTrialMode), (trialForm.inputTrialDataEmail2, trialForm.ReviewEmailTrialMode));
         shelf.cardCalbenix = Template("CardCalbenix", "UIGridCoverCalbenix", "imgDownload");
         shelf.cardCalbenix.AddComponent<Button>().onClick.AddListener(shelf.cardCalbenix.GetComponent<UIGridCoverCalbenix>().Touch);
         ((UIController)ui).gridCalbenixPetSelection.cardCalbenixPetsSelection = Template("CardCalbenixPet", "UIGridCoverCalbenixPetSelection", "imgDownload");

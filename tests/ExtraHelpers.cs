@@ -67,7 +67,7 @@ public static class Extra
                 ParentDevice.OpenMenu();
                 UnityEngine.Object.FindObjectsOfType<UIItemAccountExtended>().Single(r => r.appType == mode).GetComponent<UnityEngine.UI.Button>().Tap();
                 // A mode in the language already set keeps Main: the menu's close opens the shelf of the mode chosen.
-                if (!ui.reload) UnityEngine.Object.FindObjectOfType<UIMenuBar>().transform.Find("ButtonClose").GetComponent<UnityEngine.UI.Button>().Tap();
+                if (!ui.reload) ParentDevice.CloseMenu();
                 Run.Until(() => UnityEngine.Object.FindObjectOfType<UIController>() is { } now && (now != ui || !ui.reload));
                 Host.Run(30);
                 ui = UnityEngine.Object.FindObjectOfType<UIController>();

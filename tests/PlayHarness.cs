@@ -189,12 +189,12 @@ public static class Play
 
     /// <summary>
     /// The child holds the open book's markers (its cover and pages, Resources/Trackables) before the camera one by one until
-    /// the hub that one shows lists the activity, and presses that hub's button where the AR camera shows it.
+    /// the hub that one shows lists the activity (or holds up the markers given), and presses that hub's button where the AR camera shows it.
     /// </summary>
-    public static void FromHub(string slug)
+    public static void FromHub(string slug, params string[] markers)
     {
         string book = DataController.cxMode.ToString();
-        foreach (var page in CameraLicenceTests.Pages().Where(p => p.book == book).Select(p => p.nameTrackable).Distinct())
+        foreach (var page in markers.Length > 0 ? markers : CameraLicenceTests.Pages().Where(p => p.book == book).Select(p => p.nameTrackable).Distinct())
         {
             var marker = Marker(page);
             marker.SetStatus(TrackableBehaviour.Status.TRACKED);

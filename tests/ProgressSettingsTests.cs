@@ -94,12 +94,8 @@ public static class ParentDevice
     public static bool PlayLetterCards(bool trial = false)
     {
         var wrong = new System.Runtime.CompilerServices.StrongBox<bool>();
-        Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong), posts: !trial, open: !trial ? null : () =>
-        {
-            Play.Marker("cube_01_companion").SetStatus(Vuforia.TrackableBehaviour.Status.TRACKED);
-            Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Any(b => b.infoActivity.slugActivity == "LIN_VIS_1_Cards"));
-            Reach.Press(CameraLicenceTests.ARCamera, UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().First(b => b.infoActivity.slugActivity == "LIN_VIS_1_Cards").transform.position);
-        });
+        Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong), posts: !trial,
+            open: !trial ? null : () => Play.FromHub("LIN_VIS_1_Cards", "cube_01_companion"));
         Host.Run(30);
         return wrong.Value;
     }
