@@ -415,6 +415,9 @@ public static class Reach
     /// `within` (below 0) asks them to go that far into each other.
     /// </summary>
     public static bool Meet(Collider a, Collider b, float within = 0) => a.enabled && b.enabled && a.gameObject.activeInHierarchy && b.gameObject.activeInHierarchy && Overlap(a.bounds, b.bounds, 3, within);
+    /// <summary>Whether the two colliders start to meet now, as the engine raises an enter: `met` keeps the pairs that meet.</summary>
+    public static bool Enters(HashSet<(Collider, Collider)> met, Collider a, Collider b, float within = 0) =>
+        Meet(a, b, within) ? met.Add((a, b)) : met.Remove((a, b)) && false;
     public static bool Meet(Collider2D a, Collider2D b) => a.isActiveAndEnabled && b.isActiveAndEnabled && Overlap(a.bounds, b.bounds, 2, 0);
     static bool Overlap(Bounds a, Bounds b, int axes, float within) => Enumerable.Range(0, axes).All(i => a.min[i] <= b.max[i] + within && b.min[i] <= a.max[i] + within);
 

@@ -638,7 +638,7 @@ public class PlayedMathNatureTests
         Play.FreshDevice("emotionmachine");
         Play.ParentInMain();
         bool wrongToy = false;
-        var met = new System.Collections.Generic.HashSet<Collider>();
+        var met = new System.Collections.Generic.HashSet<(Collider, Collider)>();
         Play.ToTheEnd("INTRA_VIS_Emotion_Machine_1", () =>
         {
             var machine = Object.FindObjectOfType<Challenge_INTRA_VIS_Emotion_Machine_1>();
@@ -652,8 +652,7 @@ public class PlayedMathNatureTests
             if (!robot.enabled || robot.actionOnTrigger == null) return;
             var toys = ((System.Collections.Generic.List<GameObject>)Get(machine, "allEmotions")).Select(t => t.GetComponent<Collider>()).ToArray();
             foreach (var toy in toys)
-                if (!Meet(robot.collisionDetectorCollider, toy)) met.Remove(toy);
-                else if (met.Add(toy)) { wrongToy |= toy.GetComponent<EmotionShape3D>().emotionType != robot.emotionType; robot.actionOnTrigger.SendMessage("OnTriggerEnter", toy); }
+                if (Enters(met, robot.collisionDetectorCollider, toy)) { wrongToy |= toy.GetComponent<EmotionShape3D>().emotionType != robot.emotionType; robot.actionOnTrigger.SendMessage("OnTriggerEnter", toy); }
             if (!robot.actionButton.enabled || !(bool)Get(machine, "gameRunning") || machine.aEnv.isPlaying) return;
             // Once the toys in the machine (over its floor) lie still.
             toys = toys.Where(t => t.bounds.min.y > -1.1f && Mathf.Abs(t.bounds.center.x) < 6).ToArray();

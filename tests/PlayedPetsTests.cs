@@ -22,7 +22,7 @@ public class PlayedPetsTests
         bool wrong = false;
         Challenge_VIS_KIN_Dog held = null;
         var place = Vector3.zero;
-        var met = new System.Collections.Generic.HashSet<Collider>();
+        var met = new System.Collections.Generic.HashSet<(Collider, Collider)>();
         Play.ToTheEnd("VIS_KIN_Order_Size_Dogs_1", () =>
         {
             var game = Challenge_VIS_KIN_Order_Size_Dogs_1.instance;
@@ -34,8 +34,7 @@ public class PlayedPetsTests
             {
                 var body = held.GetComponent<Collider>();
                 foreach (var other in dogs.Where(d => d != held).Select(d => d.GetComponent<Collider>()))
-                    if (!Meet(body, other, -1e-3f)) met.Remove(other);
-                    else if (met.Add(other)) { Collide(held, other); Collide(other, body); }
+                    if (Enters(met, body, other, -1e-3f)) { Collide(held, other); Collide(other, body); }
                 if (Vector3.Distance(held.transform.position, place) < 0.01f)
                 {
                     Input.SetMouseButton(0, false);
@@ -199,8 +198,7 @@ public class PlayedPetsTests
                 foreach (var face in flock.faceList)
                 {
                     var pair = (bird.GetComponent<Collider>(), (Collider)face.GetComponent<BoxCollider>());
-                    if (!Meet(pair.Item1, pair.Item2)) met.Remove(pair);
-                    else if (met.Add(pair))
+                    if (Enters(met, pair.Item1, pair.Item2))
                     {
                         bird.gameObject.SendMessage("OnTriggerEnter", pair.Item2);
                         wrong |= face.isBad;

@@ -205,7 +205,7 @@ public class PlayedSyllablesTests
         Play.ParentInMain();
 
         bool hit = false;
-        var met = new System.Collections.Generic.HashSet<Collider>();
+        var met = new System.Collections.Generic.HashSet<(Collider, Collider)>();
         Play.ToTheEnd("LIN_VIS_1_Alphabet_Spiral", () =>
         {
             var spiral = Challenge_LIN_VIS_1_Alphabet_Spiral.instance;
@@ -213,8 +213,7 @@ public class PlayedSyllablesTests
             if (spiral.buttonPlay.activeInHierarchy) { spiral.buttonPlay.GetComponent<UnityEngine.UI.Button>().Tap(); return; }
             var body = spiral.companionObject.GetComponent<Collider>();
             foreach (var other in Object.FindObjectsOfType<Collider>().Where(c => c.GetComponentInParent<SPI_Companion>() == null))
-                if (!Meet(body, other)) met.Remove(other);
-                else if (met.Add(other)) { hit |= other.CompareTag("HIT"); body.SendMessage("OnTriggerEnter", other); }
+                if (Enters(met, body, other)) { hit |= other.CompareTag("HIT"); body.SendMessage("OnTriggerEnter", other); }
             if (hit && spiral.gameStatus == Challenge_LIN_VIS_1_Alphabet_Spiral.GAME_STATUS.Playing &&
                 Object.FindObjectsOfType<SPI_Chunk>().Any(road => Meet(body, road.obstacle.GetComponent<Collider>(), 0.3f)))
                 Press(new Vector3(Screen.width / 2f, Screen.height / 2f));
