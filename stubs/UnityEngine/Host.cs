@@ -320,8 +320,9 @@ namespace UnityEngine
             s_NextFrame.Clear();
             QuitRequested = false;
             Time.Reset();
-            Input.ResetInputAxes();
+            Input.Reset();
             s_MousePressed[0] = s_MousePressed[1] = null;
+            EventSystems.EventSystem.current = null;
             SceneManager.Reset(firstSceneName);
         }
 

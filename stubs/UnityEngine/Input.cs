@@ -43,8 +43,8 @@ namespace UnityEngine
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static bool compensateSensors { get; set; }
-        public static Gyroscope gyro { get; } = new Gyroscope();
-        public static Compass compass { get; } = new Compass();
+        public static Gyroscope gyro { get; private set; } = new Gyroscope();
+        public static Compass compass { get; private set; } = new Compass();
         public static Vector3 acceleration { get; set; }
 
         public static Vector3 mousePosition => currentMousePosition;
@@ -87,6 +87,18 @@ namespace UnityEngine
             buttonsHeld.Clear(); buttonDownFrame.Clear(); buttonUpFrame.Clear();
             keysHeld.Clear(); keyDownFrame.Clear(); keyUpFrame.Clear();
             axes.Clear();
+        }
+
+        // A fresh start's input (for Host.Reset): the above, the pointer at the origin, the device at rest and no keyboard shown.
+        internal static void Reset()
+        {
+            ResetInputAxes();
+            currentMousePosition = default;
+            compensateSensors = false;
+            gyro = new Gyroscope();
+            compass = new Compass();
+            acceleration = default;
+            TouchScreenKeyboard.visible = false;
         }
     }
 
