@@ -123,6 +123,7 @@ public class PlayedSyllablesTests
         Play.FreshDevice("capture");
         Play.ParentInMain();
         var canShoot = typeof(LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1).GetField("canShoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        var current = typeof(LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1).GetField("current", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
 
         // Capture_Final_Syllable_2 posts no attempt: the base's SetACBySlug has no case for it (LIN_VIS_Capture_Final_Syllable_1.cs:201).
         // It comes last: after a challenge that posts none, the app refreshes the child's progress from the server as Main
@@ -132,7 +133,6 @@ public class PlayedSyllablesTests
                                      "LIN_VIS_Capture_Final_Syllable_2" })
         {
             bool wrong = false;
-            LIN_VIS_Capture_Final_Syllable_1.ObjectBubble aimed = null;
             float up = 0;
             Play.ToTheEnd(slug, () =>
             {
@@ -142,20 +142,20 @@ public class PlayedSyllablesTests
                 GunShotEnds(gun);
                 // The gun's buttons stay pushed in (half height) until its shot is over.
                 up = up == 0 ? gun.buttonLeft.transform.localScale.y : up;
-                if (!(bool)canShoot.GetValue(capture) || gun.buttonLeft.transform.localScale.y < up) { aimed = null; return; }
+                if (!(bool)canShoot.GetValue(capture) || gun.buttonLeft.transform.localScale.y < up) return;
                 var bubble = Object.FindObjectsOfType<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>().FirstOrDefault(b => !b.attracting && b.rightAnswer == wrong);
                 if (bubble == null) return;
-                if (bubble == aimed)
+                // The press once the sight has settled on the bubble: the capture's aim (its Update, before the camera's turn
+                // in the frame) has come to it.
+                if (current.GetValue(capture) == (object)bubble)
                 {
                     wrong = true;
-                    aimed = null;
                     Press(capture.cam, gun.buttonLeft.transform.position);
                     return;
                 }
                 // The device's attitude that turns the camera (CameraGyroscope) to look just beside the bubble.
                 var look = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.LookRotation(bubble.transform.position.normalized + new Vector3(0.02f, 0.02f, 0.02f));
                 Input.gyro.attitude = new Quaternion(look.x, look.y, -look.z, -look.w);
-                aimed = bubble;
             }, posts: slug != "LIN_VIS_Capture_Final_Syllable_2");
         }
     }
