@@ -89,7 +89,7 @@ public class CameraLicenceTests
     /// The marker comes into view: its experience (or hub) is built from its bundles' prefabs and plays a while; then the marker
     /// leaves the camera. Nothing throws.
     /// </summary>
-    static void Scan(string face, bool shows = true)
+    internal static void Scan(string face, bool shows = true)
     {
         var marker = Play.Marker(face);
         using var exceptions = new Exceptions();

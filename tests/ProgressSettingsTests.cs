@@ -89,13 +89,20 @@ public static class ParentDevice
     /// The child plays the letter cards to the end (Play.ToTheEnd with the letter cards' touches: one wrong card, then the
     /// right ones) and leaves by the completed screen for Main; gives whether a wrong card was touched. They open from their
     /// card in the catalogue, or in the trial, whose catalogue locks them (UIWindowsAccessActivities.cs:887-893), from the
-    /// linguistic hub on the cube's face (HubGeneration.FillHubButtons), its button pressed through the camera.
+    /// linguistic hub on the cube's face (HubGeneration.FillHubButtons), its button pressed through the camera. Offline, the
+    /// device loses its network once they have come in (their bundles need it) and has it back in Main.
     /// </summary>
-    public static bool PlayLetterCards(bool trial = false)
+    public static bool PlayLetterCards(bool trial = false, bool offline = false)
     {
         var wrong = new System.Runtime.CompilerServices.StrongBox<bool>();
-        Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong), posts: !trial,
-            open: !trial ? null : () => Play.FromHub("LIN_VIS_1_Cards", "cube_01_companion"));
+        Action open = trial ? () => Play.FromHub("LIN_VIS_1_Cards", "cube_01_companion") : !offline ? null : () =>
+        {
+            Play.OpenCard("LIN_VIS_1_Cards");
+            Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_LIN_VIS_1_Cards", 30);
+            Servers.Server.Unreachable = true;
+        };
+        try { Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong), posts: !trial && !offline, open: open); }
+        finally { Servers.Server.Unreachable = false; }
         Host.Run(30);
         return wrong.Value;
     }
@@ -148,45 +155,48 @@ public class ProgressSettingsTests
     }
 
     // E2: opening the app sends what was kept on the device while offline, in DataController.ProcessLogs' order (child changes,
-    // attempts, visited experiences, coins), then refreshes the account, its children, the intelligences and each child's scores;
-    // the server holds it all and the device's log file is left empty.
+    // attempts, visited experiences, coins), then refreshes the account, its children and each child's scores (the intelligences
+    // are kept from its first opening); the server holds it all and the device's log file is left empty.
     [Fact]
     public void OpeningTheAppSendsTheOfflineLogsInOrder()
     {
         ParentDevice.Saved("sync");
-        // A profile added in the menu while offline: on the device's list and in its logs.
-        var sofiaHere = new Children("local-sofia", "Sofia", "", 4, "green");
-        string user = Path.Combine(Application.persistentDataPath, "user_info.json");
-        var saved = JsonNode.Parse(File.ReadAllText(user));
-        saved["childrens"].AsArray().Add(JsonNode.Parse(JsonUtility.ToJson(sofiaHere)));
-        File.WriteAllText(user, saved.ToJsonString());
-        var logs = new ElvoNix.WelveLorLogs();
-        logs.childrenlogs.Add(new ElvoNix.WelveLorLog_CHILD(sofiaHere, "add"));
-        var attempt = new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ParentDevice.ChildId, "LIN_VIS_1_Cards");
-        var card = new ElvoNix.AchievementCardLog("U1");
-        card.options.Add(new ElvoNix.QuestionDataLog("q1", 2, 1));
-        attempt.challenge_attempt.options_data.Add(card);
-        logs.challengesPlayedLogs.Add(attempt);
-        var visited = new ElvoNix.WelveLorLog_EXP();
-        visited.experiences.AddRange(new[] { "lion", "sun" });
-        logs.experiencesCollectedLogs.Add(visited);
-        logs.coinsLogs.Add(new ElvoNix.WelveLorLog_COINS(ParentDevice.ChildId, 7));
-        string file = Path.Combine(Application.persistentDataPath, "user_logs.json");
-        File.WriteAllText(file, JsonUtility.ToJson(logs));
+        ParentDevice.Open();
+        ParentDevice.OpenMenu();
+        var menu = UnityEngine.Object.FindObjectOfType<UIMenuWindows>();
+        menu.rectButtonAddNProfile.GetComponent<UnityEngine.UI.Button>().Tap();
+        Run.Until(() => menu.contAddProfile.activeSelf);
+        // The network is lost as the parent adds a profile in the menu, and again as the child plays the letter cards and wins
+        // coins; in between the child shows two cube faces, whose visits are kept on the device for the next sync.
+        Servers.Server.Unreachable = true;
+        try
+        {
+            menu.inputNameChildren.Type("Sofia");
+            menu.inputAgeChildren.Type("4");
+            menu.contAddProfile.transform.Find("ButtonAddProfile").GetComponent<UnityEngine.UI.Button>().Tap();
+            Run.Until(() => !menu.contAddProfile.activeSelf);
+        }
+        finally { Servers.Server.Unreachable = false; }
+        ParentDevice.CloseMenu();
+        foreach (var face in new[] { "cube_02_letter_g", "cube_03_letter_k" }) CameraLicenceTests.Scan(face);
+        ParentDevice.PlayLetterCards(offline: true);
+        int coins = JsonUtility.FromJson<Parent>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"))).childrens.Single(c => c.id == ParentDevice.ChildId).coins;
         int before = Servers.Server.Requests.Count;
 
+        Host.Reset(Scenes.First);
         Assert.Equal(new[] { "Intro", "Loader", "Synchronization", "Loader", "Main" }, ParentDevice.Open());
 
         var children = Run.Call("GET", "children", token: ParentDevice.Token).AsArray();
         string sofia = (string)children.Single(c => (string)c["name"] == "Sofia")["id"];
         var sent = Servers.Server.Requests.ToArray().Skip(before).Where(r => !r.EndsWith("/time")).ToList();
         Assert.Equal(new[] { "POST /children", "POST /challenge_attempts", "PUT /parents/visited_experiences", "PUT /children/" + ParentDevice.ChildId + "/coins",
-                             "GET /users/details", "GET /children", "GET /intelligences" }, sent.Take(7));
-        Assert.Equal(new[] { ParentDevice.ChildId, sofia }.Select(id => "GET /children/" + id + "/intelligence_scores/current").OrderBy(r => r), sent.Skip(7).Take(2).OrderBy(r => r));
-        Assert.Equal(7, (int)ParentDevice.Child["coins"]);
-        Assert.Equal(new[] { "lion", "sun" }, ParentDevice.Account["visited_experiences"].AsArray().Select(v => (string)v));
-        Assert.Equal(50f, Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token)[0]["score"].GetValue<float>());
-        var left = JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(file));
+                             "GET /users/details", "GET /children" }, sent.Take(6));
+        Assert.Equal(new[] { ParentDevice.ChildId, sofia }.Select(id => "GET /children/" + id + "/intelligence_scores/current").OrderBy(r => r), sent.Skip(6).Take(2).OrderBy(r => r));
+        Assert.True(coins >= 11);
+        Assert.Equal(coins, (int)ParentDevice.Child["coins"]);
+        Assert.Equal(new[] { "cube_02_letter_g", "cube_03_letter_k" }, ParentDevice.Account["visited_experiences"].AsArray().Select(v => (string)v));
+        Assert.Equal("lin", (string)Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: ParentDevice.Token).AsArray().Single()["intelligence_id"]);
+        var left = JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_logs.json")));
         Assert.Empty(left.childrenlogs.Concat<object>(left.challengesPlayedLogs).Concat(left.experiencesCollectedLogs).Concat(left.coinsLogs));
     }
 
@@ -230,13 +240,13 @@ public class ProgressSettingsTests
     public void MaintenanceKeepsTheLogsAndRetriesFromTheIntro()
     {
         ParentDevice.Saved("maintenance");
-        var logs = new ElvoNix.WelveLorLogs();
-        logs.challengesPlayedLogs.Add(new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ParentDevice.ChildId, "LIN_VIS_1_Cards"));
+        ParentDevice.Open();
+        ParentDevice.PlayLetterCards(offline: true);
         string file = Path.Combine(Application.persistentDataPath, "user_logs.json");
-        File.WriteAllText(file, JsonUtility.ToJson(logs));
         Servers.Server.InMaintenance = true;
         try
         {
+            Host.Reset(Scenes.First);
             Host.SceneBuilder = Scenes.Build;
             Scenes.Build(Scenes.First);
             var maintenance = () => UIViewsController.instance.uIWindowsMaintenance.canvasGroup.alpha == 1;
@@ -562,12 +572,12 @@ public class ProgressSettingsTests
     public void AnExpiredSessionStopsTheSyncAndKeepsTheLogs()
     {
         ParentDevice.Saved("expired");
-        var logs = new ElvoNix.WelveLorLogs();
-        logs.challengesPlayedLogs.Add(new ElvoNix.WelveLorLog_CHALLENGE_PLAYED(ParentDevice.ChildId, "LIN_VIS_1_Cards"));
+        ParentDevice.Open();
+        ParentDevice.PlayLetterCards(offline: true);
         string file = Path.Combine(Application.persistentDataPath, "user_logs.json");
-        File.WriteAllText(file, JsonUtility.ToJson(logs));
         Run.Call("DELETE", "users/logout", token: ParentDevice.Token);
 
+        Host.Reset(Scenes.First);
         Host.SceneBuilder = Scenes.Build;
         Scenes.Build(Scenes.First);
         Run.Until(() => SceneManager.GetActiveScene().name == "Login");

@@ -94,6 +94,17 @@ namespace Server
         /// <summary>While set, the API answers every request 503, as the server does during maintenance.</summary>
         public bool InMaintenance { get; set; }
 
+        /// <summary>While set, the server takes no connection, as when the device has lost its network. Only tests set it.</summary>
+        public bool Unreachable
+        {
+            get => !listener.IsListening;
+            set
+            {
+                if (value) listener.Stop();
+                else if (!listener.IsListening) { listener.Start(); Task.Run(Serve); }
+            }
+        }
+
         /// <summary>
         /// Gives the account a running licence, as an accepted code would; a cubes licence (pleiq_home) also puts the cubes'
         /// code among the account's active codes (three parts of three characters, as the code window takes them; made up
