@@ -307,11 +307,13 @@ public static partial class Scenes
         ("UIGridShelfPetsSelection", "ButtonSeeInAR", "TouchSeeInAR"),
         ("UICalbenixWindowsProcess3DColoring", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcess3DColoring", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
+        ("UICalbenixWindowsProcess3DColoring", "ButtonScan", "TouchButtonScan"), // the repository names no button for it
         ("UICalbenixWindowsProcessMasterPieces", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcessMasterPieces", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
         ("UICalbenixWindowsProcessMasterPieces", "ButtonOpenCategory", "OpenCategory"), // the repository names no button for it
         ("UICalbenixWindowsProcessModeling", "ButtonSeeTutorial", "TouchSeeTutorial"),
         ("Challenge_KIN_VIS_Modeling_Clay_1", "ButtonBack", "TouchButtonBack"),
+        ("Challenge_VIS_KIN_Master_Pieces_Calbenix_1", "buttonBack", "GoBackSelector"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "materialView/ButtonYes", "OnMaterialsYes"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "materialView/ButtonNo", "OnMaterialsNo"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "strokeQuestionContainer/ButtonDrawn", "OnStrokeDrawn"),

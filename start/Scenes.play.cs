@@ -235,9 +235,12 @@ public static partial class Scenes
             if (challenge is Challenge_LIN_VIS_Nouns_Plural_Singular nouns)
             {
                 nouns.g01_shelfObject.name = "CLONE";
-                // Its objects and words are dragged; its singular, plural and confirm buttons answer.
+                // Its objects and words are dragged; its validate, singular, plural and confirm buttons answer. The one validate
+                // button (made ready on the first level, :461 and :613, shown on the second, :650-660) calls Validate02, which with
+                // no label chosen (the first level hides them, :459-460; each round clears it, :418) checks what Validate01 checks.
                 Dragged(nouns.g01_shelfObject.GetComponent<NPS_Shelf_Object>(), nameof(Clicked), nameof(Checked));
                 Dragged(nouns.toDrag.GetComponent<NPS_Word_Drag>(), nameof(Clicked), nameof(Checked));
+                nouns.buttonValidate.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.Validate02);
                 nouns.buttonSingular.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.ValidateIsSingular02);
                 nouns.buttonPlural.transform.parent.GetComponent<Button>().onClick.AddListener(nouns.ValidateIsPlural02);
                 nouns.g03_btnConfirm.onClick.AddListener(nouns.Validate03);
@@ -1365,6 +1368,8 @@ public static partial class Scenes
                 var piece = pronoun.pieceDrag.GetComponent<UniversalDragNDrop>();
                 piece.onDown.AddListener(Listener<UniversalDragNDrop>(piece, nameof(PronounPicked)));
                 piece.onUp.AddListener(pronoun.ValidateDrag);
+                // The typed pronoun is checked as its field's edit ends (the keyboard's Done).
+                UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(pronoun.uiInput.onEndEdit, pronoun.ValidateTextInput);
                 // The dragged pronouns, each 40 by 20 with its text filling it, lie in a row below the phrase (a place and size the
                 // repository does not name).
                 pronoun.pieceDrag.transform.parent.gameObject.AddComponent<HorizontalLayoutGroup>();
@@ -1468,9 +1473,24 @@ public static partial class Scenes
                 }
                 ((RectTransform)synthesis.numbersContainer.transform).anchoredPosition = new Vector2(0, -150);
             }
-            // Master Pieces' undo and redo buttons on its drawing canvas, found by name.
+            // Master Pieces' undo and redo buttons on its drawing canvas, found by name, side by side at its top; the drawing
+            // (its drawer) on that canvas, beneath its tools, over the challenge's other parts but under its folders' and
+            // templates' grids, which lie in the canvas groups that show and hide them (ShowTemplateSelector; places the
+            // repository does not name).
             if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
-                foreach (var button in new[] { "undoButton", "redoButton" }) Child(pieces.drawingCanvas, button).AddComponent<Image>();
+            {
+                Tappable(Child(pieces.drawingCanvas, "undoButton")).onClick.AddListener(pieces.Undo);
+                Tappable(Child(pieces.drawingCanvas, "redoButton")).onClick.AddListener(pieces.Redo);
+                ((RectTransform)pieces.drawingCanvas.transform.Find("undoButton")).anchoredPosition = new Vector2(-60, 250);
+                ((RectTransform)pieces.drawingCanvas.transform.Find("redoButton")).anchoredPosition = new Vector2(60, 250);
+                pieces.drawer.transform.SetParent(pieces.drawingCanvas.transform, false);
+                pieces.drawer.transform.SetAsFirstSibling();
+                pieces.drawingCanvas.transform.SetAsLastSibling();
+                pieces.contentInitial.SetParent(pieces.canvasGroupSelector.transform, false);
+                pieces.contentFolder.SetParent(pieces.canvasGroupFolder.transform, false);
+                pieces.canvasGroupSelector.transform.SetAsLastSibling();
+                pieces.canvasGroupFolder.transform.SetAsLastSibling();
+            }
             // The first Master Pieces' windows serve it (the scene's challenge), not a Calbenix one of their own.
             if (challenge is Challenge_VIS_KIN_1_Master_Pieces first)
                 foreach (var window in new Component[] { first.windowsProcess, first.windowsActivation })

@@ -210,7 +210,7 @@ public class ExtraJobTests
             .gridOptions.Single(t => t.infoObject.slugObject3D == "flower");
 
     [Fact]
-    public void CalbenixTemplateIsEmailedAndItsPdfOpened()
+    public void CalbenixTemplateIsEmailedItsPdfOpenedAndScanned()
     {
         Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ACOL1", DateTime.Today.AddYears(1)));
         using var exceptions = new Exceptions();
@@ -229,6 +229,11 @@ public class ExtraJobTests
         int opened = Host.OpenedURLs.Count;
         process.view2.transform.Find("ButtonOpenLink").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));
+        // Its scan button (in its window, open again) turns from the window and the grid to the AR view.
+        template.GetComponent<UnityEngine.UI.Button>().Tap();
+        process.canvasGroup.transform.Find("ButtonScan").GetComponent<UnityEngine.UI.Button>().Tap();
+        Assert.Equal(1, template.mainScript.nView);
+        Assert.Equal(0f, template.mainScript.uiGridShelf.alpha);
         exceptions.None();
     }
 
@@ -265,6 +270,19 @@ public class ExtraJobTests
         Assert.Equal("template_calbenix_chilean_animals_1", pieces.rawImageTemplate.texture.name);
         Assert.Equal("¡Vamos a pintar!", companion.text);
         Assert.DoesNotContain("<NF", shown());
+        // A stroke painted, undone and redone by the canvas's buttons; the back button returns to the folders.
+        Vector3 at = OnScreen(pieces.drawer, pieces.drawer.transform.position + new Vector3(0, 40, 0)); // above its tools' row
+        Input.SetMousePosition(at);
+        pieces.drawer.OnPointerDown(Pointer(pieces.drawer, at));
+        Press(at, at + new Vector3(30, 0, 0));
+        var canvas = pieces.drawer.drawingCanvas;
+        Assert.True(canvas.canUndo);
+        pieces.drawingCanvas.transform.Find("undoButton").GetComponent<UnityEngine.UI.Button>().Tap();
+        Assert.True(canvas.canRedo && !canvas.canUndo);
+        pieces.drawingCanvas.transform.Find("redoButton").GetComponent<UnityEngine.UI.Button>().Tap();
+        Assert.True(canvas.canUndo && !canvas.canRedo);
+        pieces.buttonBack.GetComponent<UnityEngine.UI.Button>().Tap();
+        Assert.Equal(1f, pieces.canvasGroupFolder.alpha);
         exceptions.None();
     }
 

@@ -384,8 +384,8 @@ public class PlayedGrammarTests
             return true;
         }, 40), posts: false);
 
-        // The personal pronouns' buttons, then pronouns dragged onto the sentence, then the pronoun typed (the keyboard's Done,
-        // an end of edit the stand-in's input field does not raise, calls ValidateTextInput).
+        // The personal pronouns' buttons, then pronouns dragged onto the sentence, then the pronoun typed (its edit's end, the
+        // keyboard's Done, checks it).
         Play.ToTheEnd("LIN_VIS_Replace_Subject_Personal_Pronoun", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun>();
@@ -402,7 +402,6 @@ public class PlayedGrammarTests
             }
             if (!Takes(challenge.uiInput)) return false;
             challenge.uiInput.Type(right ? sentence.GetCorrect() : "x");
-            challenge.ValidateTextInput();
             return true;
         }, 40), posts: false);
 

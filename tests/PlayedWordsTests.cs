@@ -506,12 +506,8 @@ public class PlayedWordsTests
                 }
                 if (put.Count == 0) return false;
                 // The validate button (on the second level after the singular or plural button).
-                if (challenge.currentLevel == 0) challenge.Validate01();
-                else
-                {
-                    (times > 1 ? challenge.buttonPlural : challenge.buttonSingular).transform.parent.GetComponent<Button>().Tap();
-                    challenge.Validate02();
-                }
+                if (challenge.currentLevel == 1) (times > 1 ? challenge.buttonPlural : challenge.buttonSingular).transform.parent.GetComponent<Button>().Tap();
+                challenge.buttonValidate.transform.parent.GetComponent<Button>().Tap();
                 return true;
             }
             if (challenge.g03_btnConfirm.interactable)
