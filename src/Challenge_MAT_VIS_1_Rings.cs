@@ -305,11 +305,11 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
         ChallengeController.instance.finishChallenge = true;
 		ChallengeController.instance.HideUICanvas();
 
-		SetCameraElements3DInLevelCompleted(8, GetComponent<Canvas>());
+		SetCameraElements3DInLevelCompleted(1, GetComponent<Canvas>());
 
         yield return new WaitForSeconds(Challenge.timeShowLevelCompleted);
 		
-		FinishLevelCompleted(GetComponent<Canvas>(),8);
+		FinishLevelCompleted(GetComponent<Canvas>(),1);
 	}
 
 	//Metodo para mostrar la torre numerica aleatoria

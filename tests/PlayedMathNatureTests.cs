@@ -41,6 +41,14 @@ public class PlayedMathNatureTests
             if (missed ? !towers.Any(t => t.GetComponent<BoxCollider>().enabled && Off(t) < 1f) : towers.Any(t => Off(t) < 10f)) return;
             Press(new Vector3(Screen.width / 2, Screen.height / 2, 0));
             missed |= ring.isFlying;
+        }, exit: () =>
+        {
+            // The completed screen of the bar's one level: the coins it gives and its ring full, no more.
+            Run.Until(() => ChallengeController.instance.challengeFinished, 30);
+            var completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
+            Assert.True(int.Parse(completed.textCube.GetComponent<UnityEngine.UI.Text>().text) > 0);
+            Assert.Equal(100f, completed.GetComponentInChildren<RadialLevelBar>().targetAmount);
+            Play.LeaveCompleted();
         });
     }
 
