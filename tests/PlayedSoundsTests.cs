@@ -111,7 +111,8 @@ public class PlayedSoundsTests
 
     // The claw machine: the claw moved by the joystick (an arrow held until the claw stands over the creature, then let go) and
     // dropped by the launch button, at a creature whose group has no box first, then at each creature of the level's groups
-    // (the creatures stand in stacks that the engine never sorts out, so the claw is given the one it stands over: README).
+    // (the creatures sit inside one another, and the claw's ray takes the earliest made, so the claw is given the one it stands
+    // over: README).
     [Fact]
     public void TheClawMachinePlaysToItsEnd()
     {
