@@ -312,6 +312,13 @@ public static partial class Scenes
         ("UICalbenixWindowsProcessMasterPieces", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
         ("UICalbenixWindowsProcessMasterPieces", "ButtonOpenCategory", "OpenCategory"), // the repository names no button for it
         ("UICalbenixWindowsProcessModeling", "ButtonSeeTutorial", "TouchSeeTutorial"),
+        // The Calbenix process and activation windows' backgrounds (a name the repository does not give) close them, as a tap
+        // outside the window does.
+        ("UICalbenixWindowsProcess3DColoring", "Background", "TouchBackground"),
+        ("UICalbenixWindowsProcessMasterPieces", "Background", "TouchBackground"),
+        ("UICalbenixWindowsActivation3DColoring", "Background", "TouchBackground"),
+        ("UICalbenixWindowsActivationMasterPieces", "Background", "TouchBackground"),
+        ("UICalbenixWindowsActivationModeling", "Background", "TouchBackground"),
         ("Challenge_KIN_VIS_Modeling_Clay_1", "ButtonBack", "TouchButtonBack"),
         ("Challenge_VIS_KIN_Master_Pieces_Calbenix_1", "buttonBack", "GoBackSelector"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "materialView/ButtonYes", "OnMaterialsYes"),

@@ -850,6 +850,11 @@ public static partial class Scenes
                 stickers.buttonBack.AddComponent<Button>().onClick.AddListener(() => stickers.GoBackSelector(false));
                 Child(stickers.exitWindowContainer, "ButtonExit").AddComponent<Button>().onClick.AddListener(() => stickers.GoBackSelector(true));
                 Child(stickers.drawingCanvas, "ButtonAnimate").AddComponent<Button>().onClick.AddListener(stickers.AnimateStickers);
+                // Its undo and redo buttons and its drawing as Master Pieces' (Drawing); its selectors' step starts at the
+                // first's, 0 (an inspector value: at the field's -1, BeginPaint hides no selector,
+                // UITemplateDrawOption_Stickers.cs:80-93, and the templates stay over the canvas).
+                Drawing(stickers, stickers.Undo, stickers.Redo);
+                stickers.indexCanvas = 0;
             }
             // The serious and esdrújulas words challenges' two stages (the picking and the typing), faded in turn.
             if (challenge is Challenge_LIN_VIS_Identify_Serious_Words || challenge is Challenge_LIN_VIS_Identify_Esdrujulas_Words)
@@ -1473,24 +1478,7 @@ public static partial class Scenes
                 }
                 ((RectTransform)synthesis.numbersContainer.transform).anchoredPosition = new Vector2(0, -150);
             }
-            // Master Pieces' undo and redo buttons on its drawing canvas, found by name, side by side at its top; the drawing
-            // (its drawer) on that canvas, beneath its tools, over the challenge's other parts but under its folders' and
-            // templates' grids, which lie in the canvas groups that show and hide them (ShowTemplateSelector; places the
-            // repository does not name).
-            if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces)
-            {
-                Tappable(Child(pieces.drawingCanvas, "undoButton")).onClick.AddListener(pieces.Undo);
-                Tappable(Child(pieces.drawingCanvas, "redoButton")).onClick.AddListener(pieces.Redo);
-                ((RectTransform)pieces.drawingCanvas.transform.Find("undoButton")).anchoredPosition = new Vector2(-60, 250);
-                ((RectTransform)pieces.drawingCanvas.transform.Find("redoButton")).anchoredPosition = new Vector2(60, 250);
-                pieces.drawer.transform.SetParent(pieces.drawingCanvas.transform, false);
-                pieces.drawer.transform.SetAsFirstSibling();
-                pieces.drawingCanvas.transform.SetAsLastSibling();
-                pieces.contentInitial.SetParent(pieces.canvasGroupSelector.transform, false);
-                pieces.contentFolder.SetParent(pieces.canvasGroupFolder.transform, false);
-                pieces.canvasGroupSelector.transform.SetAsLastSibling();
-                pieces.canvasGroupFolder.transform.SetAsLastSibling();
-            }
+            if (challenge is Challenge_VIS_KIN_Master_Pieces_Calbenix_1 pieces) Drawing(pieces, pieces.Undo, pieces.Redo);
             // The first Master Pieces' windows serve it (the scene's challenge), not a Calbenix one of their own.
             if (challenge is Challenge_VIS_KIN_1_Master_Pieces first)
                 foreach (var window in new Component[] { first.windowsProcess, first.windowsActivation })
@@ -1773,11 +1761,38 @@ public static partial class Scenes
             string.Concat(Enumerable.Range(0, 6).Select(i => $"; petLocations/Part{i}")) + "; optionPrefab: inactive Image Button VIS_NAT_Home_Adopt_Answer",
         ["Challenge_VIS_KIN_Order_Size_Dogs_1"] = "arrowsTexts[2]",
         ["Challenge_KIN_VIS_Runner_Pets_1"] = "sounds[3]; scoreContainer: HorizontalLayoutGroup; cameraTransform: Camera Talteto.GradientSkyCamera; uiRectBtnPlayAgain: Image Button",
-        ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; drawingCanvas/undoButton: Image; drawingCanvas/redoButton: Image; stickerPrefab: inactive Image Button; " +
+        ["Challenge_VIS_NAT_Stickers_Histories_1"] = "sounds[3]; stickerPrefab: inactive Image Button; " +
             "stickerElement: inactive Image Outline CircleCollider2D Lean.Touch.LeanSelectable StickerElement",
         ["Challenge_LIN_KIN_Vocal_Initial_1"] = "sounds[2]",
         ["Challenge_LIN_VIS_Memorice_Initial_Syllable_1"] = "gridLayout: AspectRatioFitter",
     };
+
+    /// <summary>
+    /// A drawing challenge's (Master Pieces', the stickers') undo and redo buttons on its drawing canvas, found by name, side by
+    /// side at its top; the drawing (its drawer) on that canvas, beneath its tools, over the challenge's other parts but under
+    /// its folders' and templates' grids, which lie in the canvas groups that show and hide them (ShowTemplateSelector; places
+    /// the repository does not name).
+    /// </summary>
+    static void Drawing(Challenge challenge, UnityEngine.Events.UnityAction undo, UnityEngine.Events.UnityAction redo)
+    {
+        var canvas = (GameObject)Get(challenge, "drawingCanvas");
+        foreach (var (name, action, x) in new[] { ("undoButton", undo, -60), ("redoButton", redo, 60) })
+        {
+            var button = Tappable(Child(canvas, name));
+            button.onClick.AddListener(action);
+            ((RectTransform)button.transform).anchoredPosition = new Vector2(x, 250);
+        }
+        var drawer = ((Component)Get(challenge, "drawer")).transform;
+        drawer.SetParent(canvas.transform, false);
+        drawer.SetAsFirstSibling();
+        canvas.transform.SetAsLastSibling();
+        foreach (var (content, group) in new[] { ("contentInitial", "canvasGroupSelector"), ("contentFolder", "canvasGroupFolder") })
+        {
+            var shown = ((Component)Get(challenge, group)).transform;
+            ((Transform)Get(challenge, content)).SetParent(shown, false);
+            shown.SetAsLastSibling();
+        }
+    }
 
     static string AnswerButtons => string.Concat(new[] { ("three", 3), ("four", 4), ("six", 6) }
         .SelectMany(group => Enumerable.Range(0, group.Item2).Select(i => $"; {group.Item1}ButtonsValues/Part{i}: UI.ProceduralImage.ProceduralImage ClickUI")));

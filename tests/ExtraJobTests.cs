@@ -229,7 +229,10 @@ public class ExtraJobTests
         int opened = Host.OpenedURLs.Count;
         process.view2.transform.Find("ButtonOpenLink").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(new[] { "https://cdn.example/Assets/PDF/Templates/welvelor_calbenix_3d_flower.pdf" }, Host.OpenedURLs.Skip(opened));
-        // Its scan button (in its window, open again) turns from the window and the grid to the AR view.
+        // Its background closes it; its scan button (in its window, open again) turns from the window and the grid to the AR view.
+        template.GetComponent<UnityEngine.UI.Button>().Tap();
+        process.canvasGroup.transform.Find("Background").GetComponent<UnityEngine.UI.Button>().Tap();
+        Assert.Equal(0f, process.canvasGroup.alpha);
         template.GetComponent<UnityEngine.UI.Button>().Tap();
         process.canvasGroup.transform.Find("ButtonScan").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(1, template.mainScript.nView);
@@ -261,7 +264,12 @@ public class ExtraJobTests
         process.view2.transform.Find("ButtonOpenLink").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(new[] { "https://downloads.example/Assets/PDF/CALBENIX/welvelor_calbenix_2d_animals.pdf" }, Host.OpenedURLs.Skip(opened));
 
-        // The folder's templates (the folder tapped again, then its window's button to them); the first one chosen is painted on.
+        // Its window's background closes it. The folder's templates (the folder tapped again, then its window's button to them);
+        // the first one chosen is painted on.
+        pieces.gridOptions[0].GetComponent<UnityEngine.UI.Button>().Tap();
+        Run.Until(() => process.canvasGroup.alpha == 1f);
+        process.canvasGroup.transform.Find("Background").GetComponent<UnityEngine.UI.Button>().Tap();
+        Assert.Equal(0f, process.canvasGroup.alpha);
         pieces.gridOptions[0].GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => process.canvasGroup.alpha == 1f);
         process.canvasGroup.transform.Find("ButtonOpenCategory").GetComponent<UnityEngine.UI.Button>().Tap();
@@ -271,10 +279,7 @@ public class ExtraJobTests
         Assert.Equal("¡Vamos a pintar!", companion.text);
         Assert.DoesNotContain("<NF", shown());
         // A stroke painted, undone and redone by the canvas's buttons; the back button returns to the folders.
-        Vector3 at = OnScreen(pieces.drawer, pieces.drawer.transform.position + new Vector3(0, 40, 0)); // above its tools' row
-        Input.SetMousePosition(at);
-        pieces.drawer.OnPointerDown(Pointer(pieces.drawer, at));
-        Press(at, at + new Vector3(30, 0, 0));
+        Stroke(pieces.drawer, OnScreen(pieces.drawer, pieces.drawer.transform.position + new Vector3(0, 40, 0))); // above its tools' row
         var canvas = pieces.drawer.drawingCanvas;
         Assert.True(canvas.canUndo);
         pieces.drawingCanvas.transform.Find("undoButton").GetComponent<UnityEngine.UI.Button>().Tap();
@@ -316,6 +321,9 @@ public class ExtraJobTests
 
         Assert.Equal(1f, template.mainScript.windowsActivation.canvasGroup.alpha);
         Assert.Equal(0f, template.mainScript.windowsProcess.canvasGroup.alpha);
+        // Its background closes it.
+        template.mainScript.windowsActivation.canvasGroup.transform.Find("Background").GetComponent<UnityEngine.UI.Button>().Tap();
+        Assert.Equal(0f, template.mainScript.windowsActivation.canvasGroup.alpha);
         exceptions.None();
     }
 

@@ -320,6 +320,14 @@ public static class Reach
     public static void Press(Camera camera, Vector3 at, Vector3? to = null, int frames = 5) =>
         Press(camera.WorldToScreenPoint(at), to == null ? (Vector3?)null : camera.WorldToScreenPoint(to.Value), frames);
 
+    /// <summary>A stroke painted by the finger on a drawing: pressed at a point where the pointer's raycast meets it, dragged 30 to the right.</summary>
+    public static void Stroke(BrushDrawer drawer, Vector3 at)
+    {
+        Input.SetMousePosition(at);
+        drawer.OnPointerDown(Pointer(drawer, at));
+        Press(at, at + new Vector3(30, 0, 0));
+    }
+
     /// <summary>A slider slid by the child's finger to `to`, a step a frame: only while it takes input.</summary>
     public static void Slide(this UnityEngine.UI.Slider slider, float to, int steps = 5)
     {

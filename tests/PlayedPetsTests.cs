@@ -219,7 +219,7 @@ public class PlayedPetsTests
     }
 
     // The stickers' stories (the places', the dogs' and the cats'), a free collage with no completed screen of its own: a
-    // template chosen, the stickers' panel opened for each of six stickers put on it, their animation played, the picture taken;
+    // template chosen, a stroke painted, undone and redone, the stickers' panel opened for each of six stickers put on it, their animation played, the picture taken;
     // back (its exit window's exit to the templates, then back out) goes to Main and posts the attempt.
     [Fact]
     public void TheStickersStoriesMakeACollageAndCloseToMain()
@@ -236,6 +236,14 @@ public class PlayedPetsTests
             Host.Run(30);
             Object.FindObjectsOfType<UITemplateDrawOption_Stickers>().First().GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(30);
+            // A stroke painted, undone and redone by the canvas's buttons.
+            Stroke(stickers.drawer, OnScreen(stickers.drawer));
+            var canvas = stickers.drawer.drawingCanvas;
+            Assert.True(canvas.canUndo);
+            stickers.drawingCanvas.transform.Find("undoButton").GetComponent<UnityEngine.UI.Button>().Tap();
+            Assert.True(canvas.canRedo && !canvas.canUndo);
+            stickers.drawingCanvas.transform.Find("redoButton").GetComponent<UnityEngine.UI.Button>().Tap();
+            Assert.True(canvas.canUndo && !canvas.canRedo);
             // The toolbar's stickers tool opens the stickers' panel; a sticker put on closes it: the tool's button, shown in
             // sticker mode, opens it again for the next.
             var tools = stickers.drawingCanvas.GetComponentInChildren<ToolBar>();
