@@ -463,7 +463,8 @@ public class PlayedSyllablesTests
 
     /// <summary>
     /// A kitchen's food touched: the device turned to the food (to the companion while the arrow shows or no food is left),
-    /// then, unless the kitchen is busy, the food tapped where the kitchen's camera shows it, twice. Says whether it tapped.
+    /// then, unless the kitchen is busy, the food tapped where the kitchen's camera shows it (`Shown`: a delivered food may hang
+    /// frozen in front of its centre), twice. Says whether it tapped.
     /// </summary>
     internal static bool TapFood(Challenge kitchen, GameObject food, GameObject arrow, bool blocked)
     {
@@ -471,9 +472,27 @@ public class PlayedSyllablesTests
         if (blocked || food == null || arrow.activeInHierarchy) return false;
         Host.Frame();
         var camera = kitchen.camera3D.GetComponent<Camera>();
-        Press(camera, food.transform.position);
-        Press(camera, food.transform.position);
+        for (int press = 0; press < 2; press++)
+        {
+            if (Shown(camera, food) is not Vector3 at) return press > 0;
+            Press(camera, at);
+        }
         return true;
+    }
+
+    /// <summary>
+    /// A point of an object where a camera shows it: its collider's centre, or the nearest other point of the collider's
+    /// bounds whose pointer's ray meets it first (another object may hang in front of its centre); none when none does.
+    /// </summary>
+    static Vector3? Shown(Camera camera, GameObject shown)
+    {
+        var bounds = shown.GetComponent<Collider>().bounds;
+        var points = Enumerable.Range(0, 27).Select(i => new Vector3(i % 3 - 1, i / 3 % 3 - 1, i / 9 - 1)).OrderBy(side => side.sqrMagnitude)
+            .Select(side => bounds.center + Vector3.Scale(bounds.extents, side * 0.8f));
+        foreach (var at in points)
+            if (Physics.Raycast(camera.ScreenPointToRay(camera.WorldToScreenPoint(at)), out var hit, camera.farClipPlane, Physics.DefaultRaycastLayers) && hit.collider.gameObject == shown)
+                return at;
+        return null;
     }
 
     /// <summary>The device's attitude that turns a camera with CameraGyroscope to look that way.</summary>
