@@ -54,17 +54,6 @@ public class AccountTests
         screen.buttonLogin.GetComponent<Button>().Tap();
     }
 
-    /// <summary>Runs frames for a while (replies come on other threads), for what should not happen.</summary>
-    static void Wait(double seconds)
-    {
-        var end = DateTime.Now.AddSeconds(seconds);
-        while (DateTime.Now < end)
-        {
-            Host.Frame();
-            System.Threading.Thread.Sleep(2);
-        }
-    }
-
     static int Sent(string request) => Servers.Server.Requests.ToArray().Count(r => r == request);
 
     static string SavedUser() => File.ReadAllText(Path.Combine(Application.persistentDataPath, "user_info.json"));
@@ -211,9 +200,9 @@ public class AccountTests
             screen.rectButtonConfirmationEmail.GetComponent<Button>().Tap();
             Run.Until(() => Sent("POST /users/resend_confirmation_email") == resent + tap);
         }
-        Wait(0.5);
+        Run.For(3);
         screen.rectButtonConfirmationEmail.GetComponent<Button>().Tap();
-        Wait(0.5);
+        Run.For(3);
         Assert.Equal(resent + 2, Sent("POST /users/resend_confirmation_email"));
 
         screen.rectButtonContinueEmail.GetComponent<Button>().Tap();
@@ -350,7 +339,7 @@ public class AccountTests
 
         // Add: the form's name and age; an empty name is marked first.
         menu.rectButtonAddNProfile.GetComponent<Button>().Tap();
-        Wait(0.5);
+        Run.For(3);
         var add = menu.contAddProfile.transform.Find("ButtonAddProfile").GetComponent<Button>();
         menu.inputAgeChildren.Type("4");
         add.Tap();
@@ -387,7 +376,7 @@ public class AccountTests
 
         LogIn(screen, email, Password);
         Run.Until(() => message.text == DataController.instance.GetTextUI("msg_expires_license"));
-        Wait(0.3);
+        Run.For(2);
 
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
@@ -397,7 +386,7 @@ public class AccountTests
         screen.inputFieldLoginEmail.Type(never);
         screen.buttonLogin.GetComponent<Button>().Tap();
         Run.Until(() => DataController.instance.user.email == never && message.text == DataController.instance.GetTextUI("msg_expires_license"));
-        Wait(0.3);
+        Run.For(2);
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
     }
@@ -411,7 +400,7 @@ public class AccountTests
 
         LogIn(screen, email, Password);
         Run.Until(() => screen.textSubTitle.text == DataController.instance.GetTextUI("ui_signup_set_activation_code"));
-        Wait(0.3);
+        Run.For(2);
 
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
@@ -430,7 +419,7 @@ public class AccountTests
         int before = Servers.Server.Requests.Count;
         LogIn(screen, shared, Password);
         Run.Until(() => UIViewsController.instance.textbarMsg.text == DataController.instance.GetTextUI("ui_msg_school_unique_account"));
-        Wait(0.3);
+        Run.For(2);
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
         Assert.DoesNotContain("GET /school/levels", Servers.Server.Requests.ToArray().Skip(before));

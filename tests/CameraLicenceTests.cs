@@ -94,8 +94,8 @@ public class CameraLicenceTests
         var marker = Play.Marker(face);
         using var exceptions = new Exceptions();
         marker.SetStatus(TrackableBehaviour.Status.TRACKED);
-        var end = System.DateTime.Now.AddSeconds(shows ? 3 : 0);
-        while (System.DateTime.Now < end && !Shows(marker)) UnityEngine.Host.Frame();
+        var within = Run.Within(shows ? 3 : 0);
+        while (!Shows(marker) && within()) UnityEngine.Host.Frame();
         UnityEngine.Host.Run(90);
         Assert.True(shows == (marker.GetComponent<WelveLorGeneration>() != null), face);
         marker.SetStatus(TrackableBehaviour.Status.NO_POSE);

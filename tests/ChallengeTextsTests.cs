@@ -40,7 +40,7 @@ public class ChallengeTextsTests
         {
             using var exceptions = new Exceptions();
             Play.OpenCard(slug);
-            Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation", 3000), slug);
+            Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation", 100, slug);
             var texts = new List<string>();
             for (int frame = 0; frame < 300; frame++)
             {

@@ -124,15 +124,15 @@ public static class Play
     /// on any exception on the way, when a text on screen, while it plays or on its completed screen, shows the mark of a text
     /// not found (in any case), and when it posts no attempt unless told. `open` is the child's other way in, where told.
     /// </summary>
-    public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 60, Action exit = null, Action open = null)
+    public static void ToTheEnd(string slug, Action touch, bool posts = true, int seconds = 1800, Action exit = null, Action open = null)
     {
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
         (open ?? (() => OpenCard(slug)))();
         Run.Until(() => SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation", 30);
-        var end = DateTime.Now.AddSeconds(seconds);
+        var within = Run.Within(seconds);
         var notFound = new SortedSet<string>();
-        while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && DateTime.Now < end)
+        while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && within())
         {
             Host.Frame();
             notFound.UnionWith(NotFound());
@@ -143,8 +143,8 @@ public static class Play
         Assert.True(ChallengeController.instance.finishChallenge, slug + " did not finish");
         // Unless told otherwise, the child leaves by the completed screen's exit button once its results have come in
         // (ChallengeLevelCompleted.DisplayNewView).
-        end = DateTime.Now.AddSeconds(30);
-        while (exit == null && !ChallengeController.instance.challengeFinished && exceptions.All.Count == 0 && DateTime.Now < end)
+        within = Run.Within(30);
+        while (exit == null && !ChallengeController.instance.challengeFinished && exceptions.All.Count == 0 && within())
         {
             Host.Frame();
             notFound.UnionWith(NotFound());
@@ -199,9 +199,10 @@ public static class Play
             var marker = Marker(page);
             marker.SetStatus(TrackableBehaviour.Status.TRACKED);
             HubButtonInfo Button() => marker.GetComponentsInChildren<HubButtonInfo>().FirstOrDefault(b => b.infoActivity.slugActivity == slug);
-            var end = DateTime.Now.AddSeconds(5);
-            while (Button() == null && !CameraLicenceTests.Shows(marker) && DateTime.Now < end) Host.Frame();
-            Host.RunUntil(() => Button() != null, 60);
+            var within = Run.Within(5);
+            while (Button() == null && !CameraLicenceTests.Shows(marker) && within()) Host.Frame();
+            within = Run.Within(2);
+            while (Button() == null && within()) Host.Frame();
             var button = Button();
             if (button != null) Reach.Press(CameraLicenceTests.ARCamera, button.transform.position);
             // The page leaves the camera: the next is held up, or the book is put down as the challenge comes in.

@@ -20,8 +20,7 @@ public class PlayedBookCardsTests
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
         Assert.False(DataController.instance.IsNormalMode());
         // Main in the book's mode settles first: the child's progress that it asks the server for comes back.
-        var settled = System.DateTime.Now.AddSeconds(1);
-        Run.Until(() => System.DateTime.Now > settled);
+        Run.For(5);
 
         var wrong = new System.Runtime.CompilerServices.StrongBox<bool>();
         Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong));
@@ -38,8 +37,7 @@ public class PlayedBookCardsTests
         Extra.Shelf();
         Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "BN3").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
-        var settled = System.DateTime.Now.AddSeconds(1);
-        Run.Until(() => System.DateTime.Now > settled);
+        Run.For(5);
         using var exceptions = new Exceptions();
         int before = Servers.Server.Requests.Count;
         Play.OpenCard("INTER_LIN_1_Magic_Words");
@@ -48,8 +46,8 @@ public class PlayedBookCardsTests
         var scenes = new System.Collections.Generic.List<string>();
         var answered = new System.Collections.Generic.HashSet<OptionInfo>();
         bool badMoment = false;
-        var end = System.DateTime.Now.AddSeconds(120);
-        while (!(ChallengeController.instance.finishChallenge && Object.FindObjectOfType<ChallengeLevelCompleted>() is { fromScene: true }) && exceptions.All.Count == 0 && System.DateTime.Now < end)
+        var within = Run.Within(120);
+        while (!(ChallengeController.instance.finishChallenge && Object.FindObjectOfType<ChallengeLevelCompleted>() is { fromScene: true }) && exceptions.All.Count == 0 && within())
         {
             Host.Frame();
             string scene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;

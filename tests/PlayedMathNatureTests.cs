@@ -592,7 +592,7 @@ public class PlayedMathNatureTests
                 Input.SetMousePosition(Vector3.Lerp(from, camera.WorldToScreenPoint(held.basket.position) - new Vector3(0, 20, 0), frame / 10f));
                 Host.Frame();
             }
-        }, posts: false);
+        }, posts: false, seconds: 3600);
     }
 
     // The energy sources: the relation first (a line from the left handle to a wrong one, then each source's line to its
@@ -667,7 +667,7 @@ public class PlayedMathNatureTests
             if (Mathf.Abs(dx) < 0.1f) robot.actionButton.Tap();
             // The slider steers the arm, over its centre to -x, under it to +x (RoboticArmController.cs:142-143, 186).
             else if (robot.slider.value > 0 != dx < 0 || !(bool)Get(robot, "moveArm")) robot.slider.Slide(robot.slider.value == (dx < 0 ? 1 : -1) ? 0 : dx < 0 ? 1 : -1);
-        }, seconds: 180);
+        }, seconds: 1200);
     }
     // The step drawing: the object of its grid (SceneData/Challenge_VIS_MAT_Step_Drawing_1.json: a house, its steps in its
     // bundle); no materials first, then yes; each step's stroke, shown, answered "not drawn" once, then "drawn"; each step's
@@ -686,8 +686,8 @@ public class PlayedMathNatureTests
         Object.FindObjectsOfType<CalbenixStepDrawingItem>().Single(i => i.OnSelect != null).GetComponent<UnityEngine.UI.Button>().Tap();
         bool noMaterials = false, notDrawn = false, wrongSides = false;
         int steps = 0;
-        var end = System.DateTime.Now.AddSeconds(60);
-        while (!((int)Get(drawing, "lineIndex") == drawing.objects[0].steps.Length && !drawing.canvasView.activeSelf) && exceptions.All.Count == 0 && System.DateTime.Now < end)
+        var within = Run.Within(120);
+        while (!((int)Get(drawing, "lineIndex") == drawing.objects[0].steps.Length && !drawing.canvasView.activeSelf) && exceptions.All.Count == 0 && within())
         {
             Host.Frame();
             if (Time.frameCount % 10 != 0 || Get(drawing, "qCR") != null) continue;

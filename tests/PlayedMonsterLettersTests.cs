@@ -30,8 +30,8 @@ public class PlayedMonsterLettersTests
         int wait = 0, wrongDrops = 0;
         var eaten = new HashSet<Drag3DSimple>();
         var played = new List<char>();
-        var end = DateTime.Now.AddSeconds(60);
-        while (Get<int>(monster, "playedLetters") < 4 && exceptions.All.Count == 0 && DateTime.Now < end)
+        var within = Run.Within(1200);
+        while (Get<int>(monster, "playedLetters") < 4 && exceptions.All.Count == 0 && within())
         {
             Host.Frame();
             if (!picked)

@@ -389,6 +389,6 @@ public class PlayedPetsTests
             joystick.OnPointerDown(pointer);
             pointer.position += offset * joystick.maxMovRadius;
             joystick.OnDrag(pointer);
-        }, posts: false, seconds: 120, exit: LeaveCompleted);
+        }, posts: false, seconds: 240, exit: LeaveCompleted);
     }
 }

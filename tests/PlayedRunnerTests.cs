@@ -59,8 +59,8 @@ public class PlayedRunnerTests
 
                 // What the child runs into next: a coin (or, once one is taken, an obstacle) far enough ahead to reach its lane.
                 GameObject target = null;
-                var end = DateTime.Now.AddSeconds(25);
-                while (game.gameStatus == Challenge_KIN_VIS_Runner_Pets_1.gamestatus.Playing && exceptions.All.Count == 0 && DateTime.Now < end)
+                var within = Run.Within(60);
+                while (game.gameStatus == Challenge_KIN_VIS_Runner_Pets_1.gamestatus.Playing && exceptions.All.Count == 0 && within())
                 {
                     Frame();
                     var at = player.transform.position;

@@ -52,8 +52,8 @@ public class PlayedSpaceTests
         try
         {
             var aim = Aim();
-            var end = System.DateTime.Now.AddSeconds(60);
-            while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && System.DateTime.Now < end)
+            var within = Run.Within(300);
+            while (!ChallengeController.instance.finishChallenge && exceptions.All.Count == 0 && within())
             {
                 Host.Frame();
                 aim();

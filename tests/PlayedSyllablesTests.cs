@@ -354,8 +354,8 @@ public class PlayedSyllablesTests
 
             bool wrong = true;
             int step = 0, pictures = 0;
-            var end = System.DateTime.Now.AddSeconds(60);
-            while (!(bool)Get(colouring, "onGrid") && exceptions.All.Count == 0 && System.DateTime.Now < end)
+            var within = Run.Within(120);
+            while (!(bool)Get(colouring, "onGrid") && exceptions.All.Count == 0 && within())
             {
                 Host.Frame();
                 var drawing = colouring.fillView;

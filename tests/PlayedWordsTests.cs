@@ -569,8 +569,8 @@ public class PlayedWordsTests
             Drag(syllable, slot.boxCollider2);
             return true;
         }, 30);
-        var end = DateTime.Now.AddSeconds(30);
-        while (challenge.currentLevel == 0 && exceptions.All.Count == 0 && DateTime.Now < end)
+        var within = Run.Within(30);
+        while (challenge.currentLevel == 0 && exceptions.All.Count == 0 && within())
         {
             Host.Frame();
             touch();

@@ -22,16 +22,40 @@ public static class Run
         Host.Reset(Scenes.First);
     }
 
-    /// <summary>Runs frames until done (requests answer on other threads, so this waits in real time too).</summary>
-    public static void Until(Func<bool> done, int seconds = 20)
+    /// <summary>Runs frames until done, within that many seconds of game time (Within); fails (saying what) if not done then.</summary>
+    public static void Until(Func<bool> done, float seconds = 120, string what = null)
     {
-        var end = DateTime.Now.AddSeconds(seconds);
-        while (!done() && DateTime.Now < end)
+        var within = Within(seconds);
+        while (!done() && within()) Host.Frame();
+        Assert.True(done(), what);
+    }
+
+    /// <summary>Runs frames for that many seconds of game time (Within), for what should not happen or should settle.</summary>
+    public static void For(float seconds)
+    {
+        var within = Within(seconds);
+        while (within()) Host.Frame();
+    }
+
+    /// <summary>
+    /// A wait's limit in game time, asked before each frame (`while (!done &amp;&amp; within()) Host.Frame();`): true while the
+    /// frames counted so far make less than that many seconds of the stand-in's time (its fixed step a frame). A frame while
+    /// a web request is in flight is not counted and waits 2 ms first: the server stand-in answers on other threads in real
+    /// time, so a loaded machine gives a wait more frames, never fewer.
+    /// </summary>
+    public static Func<bool> Within(float seconds)
+    {
+        double counted = 0;
+        return () =>
         {
-            Host.Frame();
-            Thread.Sleep(2);
-        }
-        Assert.True(done());
+            if (UnityEngine.Networking.UnityWebRequest.inFlight > 0)
+            {
+                Thread.Sleep(2);
+                return true;
+            }
+            counted += Host.FrameStep;
+            return counted <= seconds;
+        };
     }
 
     /// <summary>Calls the server stand-in directly (as another device would) and gives its answer.</summary>

@@ -28,6 +28,9 @@ namespace UnityEngine.Networking
         // Stand-in setting, not Unity's: requests to a host named here go to the given base address instead
         // (e.g. "bundles.example" -> "http://127.0.0.1:5000"), so a run never calls the hosts that the code names.
         public static readonly Dictionary<string, string> hostRedirects = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        // Stand-in count, not Unity's: the requests sent and not yet answered (each answers on another thread).
+        public static int inFlight => s_InFlight;
+        static int s_InFlight;
 
         static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseCookies = false }) { Timeout = System.Threading.Timeout.InfiniteTimeSpan };
 
@@ -74,6 +77,7 @@ namespace UnityEngine.Networking
             if (operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent; its request cannot be sent again");
             operation = new UnityWebRequestAsyncOperation { webRequest = this };
             sent = true;
+            Interlocked.Increment(ref s_InFlight);
             Task.Run(Send);
             return operation;
         }
@@ -184,6 +188,7 @@ namespace UnityEngine.Networking
             {
                 done = true;
                 operation.isDone = true;
+                Interlocked.Decrement(ref s_InFlight);
             }
         }
     }
