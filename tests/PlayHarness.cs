@@ -119,7 +119,8 @@ public static class Play
 
     /// <summary>
     /// Opens a catalogue challenge from its card (OpenCard) and plays it as a child does: after each frame, `touch` makes the
-    /// child's next touch (a wrong answer first where there is one, then right ones) until the challenge is finished; its exit
+    /// child's next touch (a wrong answer first where there is one, then right ones) until the challenge is finished (within
+    /// `seconds` of game time, Run.Within); its exit
     /// button (or the child's way out that `exit` takes, where the challenge hides that button) then goes back to Main. Fails
     /// on any exception on the way, when a text on screen, while it plays or on its completed screen, shows the mark of a text
     /// not found (in any case), and when it posts no attempt unless told. `open` is the child's other way in, where told.
