@@ -300,6 +300,8 @@ public static partial class Scenes
         ["challenges/lin_vis_read_words_f_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         ["challenges/lin_kin_classify_words_syllables_1/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
         ["challenges/lin_kin_classify_words_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
+        ["challenges/lin_kin_classify_words_syllables_2/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
+        ["challenges/lin_kin_classify_words_syllables_2/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         // The word search's card of a found word (its picture, its name's sound).
         ["challenges/lin_kin_discover_words_start_letter_1/wordcard.prefab"] = ": UI.Image AudioSource",
         // The boy whose face parts the face parts challenge names (and whose body parts the body parts challenge names).

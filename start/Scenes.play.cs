@@ -792,10 +792,15 @@ public static partial class Scenes
                 // Each scene names the activity it plays.
                 filling.slug = (Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug)System.Enum.Parse(typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug), scene.Substring("Challenge_".Length));
             }
-            // The pets' and stickers' challenges: each scene names the activity its class plays (the class's slug).
+            // The pets' and stickers' challenges and the other classes whose later activities' scenes run them: each scene names the
+            // activity its class plays (the class's slug). (The word search's later bundles hold the first's instruction clip, which
+            // its challengeSlug names: their scenes keep the first's.)
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
-                || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1)
+                || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1
+                || challenge is Challenge_LIN_KIN_Classify_Words_Syllables_1 || challenge is Challenge_LIN_VIS_Order_Words_Sentence_1
+                || challenge is Challenge_LIN_VIS_Form_Words_Contain_1 || challenge is Challenge_LIN_VIS_Recognize_Words_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
+            if (challenge is Challenge_LIN_VIS_Select_Image_Article_1) Set(challenge, "slug", scene.Substring("Challenge_".Length));
             // The syllables' colouring's third scene: the class of the second with the third activity's inspector values.
             // The syllables' colouring's colours (numbers) are buttons that they handle (InteractiveElement.OnTouch).
             if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 syllablesColouring)
