@@ -630,8 +630,8 @@ public class PlayedMathNatureTests
     }
 
     // The emotion machine: its play button, then, once the thrown toys have fallen, the arm slid over the top toy of a column
-    // (one of the other kind first, then one of the kind asked) and its grab button, which stops it there and sends it down;
-    // the engine raises its detector's trigger where it meets a toy.
+    // that it reaches (one of the other kind first, then one of the kind asked) and its grab button, which stops it there and
+    // sends it down; the engine raises its detector's trigger where it meets a toy.
     [Fact]
     public void TheEmotionMachinePlaysToItsEnd()
     {
@@ -657,9 +657,12 @@ public class PlayedMathNatureTests
             // Once the toys in the machine (over its floor) lie still.
             toys = toys.Where(t => t.bounds.min.y > -1.1f && Mathf.Abs(t.bounds.center.x) < 6).ToArray();
             if (toys.Any(t => t.attachedRigidbody.velocity.y != 0)) return;
-            // The top toy of its column, under the arm's detector as wide.
-            float half = robot.collisionDetectorCollider.bounds.extents.x, x = robot.roboticArm.position.x;
-            var target = toys.Where(t => (t.GetComponent<EmotionShape3D>().emotionType == robot.emotionType) == wrongToy &&
+            // The top toy of its column, under the arm's detector as wide (and the 0.1 by which the arm stops off it), that the
+            // detector at the arm's top reaches and would meet alone there as it turns on (no other stands that high under it).
+            Bounds reach = robot.collisionDetectorCollider.bounds;
+            float half = reach.extents.x + 0.1f, x = robot.roboticArm.position.x;
+            var target = toys.Where(t => (t.GetComponent<EmotionShape3D>().emotionType == robot.emotionType) == wrongToy && t.bounds.min.y < reach.max.y &&
+                    !toys.Any(u => u != t && u.bounds.max.y > reach.min.y && Mathf.Abs(u.bounds.center.x - t.bounds.center.x) < half + u.bounds.extents.x) &&
                     !toys.Any(u => u.bounds.max.y > t.bounds.max.y && Mathf.Abs(u.bounds.center.x - t.bounds.center.x) < half + u.bounds.extents.x))
                 .OrderBy(t => Mathf.Abs(t.bounds.center.x - x)).FirstOrDefault();
             if (target == null) return;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine physics (Ray, Plane, Rigidbody(2D), colliders, CharacterController, ConstantForce, Collision(2D), RaycastHit(2D), Physics, Physics2D): state holders; a body falls under gravity onto the colliders' bounds under it, no other simulation; rays meet the enabled colliders' bounds.
+// Stand-in for UnityEngine physics (Ray, Plane, Rigidbody(2D), colliders, CharacterController, ConstantForce, Collision(2D), RaycastHit(2D), Physics, Physics2D): state holders; a body falls under gravity onto the colliders' bounds under its centre, no other simulation; rays meet the enabled colliders' bounds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,7 +63,8 @@ namespace UnityEngine
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
         // Each frame (after FixedUpdate) a body under gravity, neither kinematic nor held in height, falls, as fast as gravity
-        // has made it, until its solid colliders rest on the top of another solid collider under them; a kinematic one is still.
+        // has made it, until its solid colliders rest on the top of another solid collider under its centre (a body whose centre
+        // is off a top tips off it and falls on past it, as Unity's would); a kinematic one is still.
         internal static void Fall(float step)
         {
             Collider[] solid = null;
@@ -78,10 +79,11 @@ namespace UnityEngine
                 if (own.Length > 0)
                 {
                     float bottom = own.Min(c => c.bounds.min.y);
+                    Vector3 middle = body.transform.position;
                     foreach (var other in solid.Where(o => !own.Contains(o) && o.attachedRigidbody != body))
                     {
                         Bounds b = other.bounds;
-                        if (b.max.y <= bottom + 1e-4f && b.max.y > bottom - drop && own.Any(c => c.bounds.min.x < b.max.x && b.min.x < c.bounds.max.x && c.bounds.min.z < b.max.z && b.min.z < c.bounds.max.z))
+                        if (b.max.y <= bottom + 1e-4f && b.max.y > bottom - drop && b.min.x <= middle.x && middle.x <= b.max.x && b.min.z <= middle.z && middle.z <= b.max.z)
                         { drop = bottom - b.max.y; body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z); }
                     }
                 }
