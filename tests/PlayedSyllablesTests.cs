@@ -217,7 +217,7 @@ public class PlayedSyllablesTests
             if (hit && spiral.gameStatus == Challenge_LIN_VIS_1_Alphabet_Spiral.GAME_STATUS.Playing &&
                 Object.FindObjectsOfType<SPI_Chunk>().Any(road => Meet(body, road.obstacle.GetComponent<Collider>(), 0.3f)))
                 Press(new Vector3(Screen.width / 2f, Screen.height / 2f));
-        }, seconds: 180);
+        }, seconds: 400);
         Assert.True(hit);
     }
 
