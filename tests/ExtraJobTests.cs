@@ -279,13 +279,7 @@ public class ExtraJobTests
         Assert.Equal("¡Vamos a pintar!", companion.text);
         Assert.DoesNotContain("<NF", shown());
         // A stroke painted, undone and redone by the canvas's buttons; the back button returns to the folders.
-        Stroke(pieces.drawer, OnScreen(pieces.drawer, pieces.drawer.transform.position + new Vector3(0, 40, 0))); // above its tools' row
-        var canvas = pieces.drawer.drawingCanvas;
-        Assert.True(canvas.canUndo);
-        pieces.drawingCanvas.transform.Find("undoButton").GetComponent<UnityEngine.UI.Button>().Tap();
-        Assert.True(canvas.canRedo && !canvas.canUndo);
-        pieces.drawingCanvas.transform.Find("redoButton").GetComponent<UnityEngine.UI.Button>().Tap();
-        Assert.True(canvas.canUndo && !canvas.canRedo);
+        StrokeUndoneRedone(pieces.drawer, pieces.drawingCanvas, OnScreen(pieces.drawer, pieces.drawer.transform.position + new Vector3(0, 40, 0))); // above its tools' row
         pieces.buttonBack.GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(1f, pieces.canvasGroupFolder.alpha);
         exceptions.None();

@@ -330,6 +330,18 @@ public static class Reach
         Press(at, at + new Vector3(30, 0, 0));
     }
 
+    /// <summary>A stroke painted (Stroke), then undone and redone by the drawing canvas's buttons.</summary>
+    public static void StrokeUndoneRedone(BrushDrawer drawer, GameObject drawingCanvas, Vector3 at)
+    {
+        Stroke(drawer, at);
+        var canvas = drawer.drawingCanvas;
+        Assert.True(canvas.canUndo);
+        drawingCanvas.transform.Find("undoButton").GetComponent<UnityEngine.UI.Button>().Tap();
+        Assert.True(canvas.canRedo && !canvas.canUndo);
+        drawingCanvas.transform.Find("redoButton").GetComponent<UnityEngine.UI.Button>().Tap();
+        Assert.True(canvas.canUndo && !canvas.canRedo);
+    }
+
     /// <summary>A slider slid by the child's finger to `to`, a step a frame: only while it takes input.</summary>
     public static void Slide(this UnityEngine.UI.Slider slider, float to, int steps = 5)
     {

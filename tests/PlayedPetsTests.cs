@@ -237,13 +237,7 @@ public class PlayedPetsTests
             Object.FindObjectsOfType<UITemplateDrawOption_Stickers>().First().GetComponent<UnityEngine.UI.Button>().Tap();
             Host.Run(30);
             // A stroke painted, undone and redone by the canvas's buttons.
-            Stroke(stickers.drawer, OnScreen(stickers.drawer));
-            var canvas = stickers.drawer.drawingCanvas;
-            Assert.True(canvas.canUndo);
-            stickers.drawingCanvas.transform.Find("undoButton").GetComponent<UnityEngine.UI.Button>().Tap();
-            Assert.True(canvas.canRedo && !canvas.canUndo);
-            stickers.drawingCanvas.transform.Find("redoButton").GetComponent<UnityEngine.UI.Button>().Tap();
-            Assert.True(canvas.canUndo && !canvas.canRedo);
+            StrokeUndoneRedone(stickers.drawer, stickers.drawingCanvas, OnScreen(stickers.drawer));
             // The toolbar's stickers tool opens the stickers' panel; a sticker put on closes it: the tool's button, shown in
             // sticker mode, opens it again for the next.
             var tools = stickers.drawingCanvas.GetComponentInChildren<ToolBar>();
