@@ -502,12 +502,14 @@ public static partial class Scenes
         }
         if (key == "challenges/mat_nat_1_cells/prefabs/cell.prefab")
         {
-            // A cell (a drawn sprite with its collider and body) that moves, squishes and turns, is dragged and merges with
-            // the cell it touches, showing its plus sign; its number is a 3D text.
+            // A cell (a drawn sprite with its collider and body, which floats: it drifts in the camera's plane, Mover.cs) that
+            // moves, squishes and turns, is dragged and merges with the cell it touches, showing its plus sign; its number is a
+            // 3D text.
             var cell = Template("cell");
             foreach (var type in new[] { typeof(SpriteRenderer), typeof(SphereCollider), typeof(Rigidbody), typeof(Cells.CollisionDetector),
                                          typeof(Cells.DragObject), typeof(Cells.Mover), typeof(Cells.SquishAndRotate) })
                 cell.AddComponent(type);
+            cell.GetComponent<Rigidbody>().useGravity = false;
             cell.GetComponent<Cells.CollisionDetector>().cellPlusSignPrefab = Template("CellPlusSign");
             Child(cell, "Number").AddComponent<TextMesh>();
             return cell;

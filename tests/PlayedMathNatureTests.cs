@@ -406,7 +406,8 @@ public class PlayedMathNatureTests
     }
 
     // The cells: a cell pressed and dragged onto another (its trigger as they meet), first two whose sum passes the
-    // number asked for, as soon as there are such, then two whose sum does not, until the number is made.
+    // number asked for, as soon as there are such, then two whose sum does not, until the number is made. The cells float
+    // (the scene table): fallen, they lay piled at the screen's foot, a press met another of the pile, and the play stuck.
     [Fact]
     public void TheCellsPlayToTheirEnd()
     {
