@@ -322,6 +322,10 @@ public static class Reach
     public static void Press(Camera camera, Vector3 at, Vector3? to = null, int frames = 5) =>
         Press(camera.WorldToScreenPoint(at), to == null ? (Vector3?)null : camera.WorldToScreenPoint(to.Value), frames);
 
+    /// <summary>Whether the pointer's ray from a camera through a screen point meets that object first.</summary>
+    public static bool MeetsFirst(Camera camera, Vector3 screen, GameObject shown) =>
+        Physics.Raycast(camera.ScreenPointToRay(screen), out var hit, camera.farClipPlane, Physics.DefaultRaycastLayers) && hit.collider.gameObject == shown;
+
     /// <summary>A stroke painted by the finger on a drawing: pressed at a point where the pointer's raycast meets it, dragged 30 to the right.</summary>
     public static void Stroke(BrushDrawer drawer, Vector3 at)
     {

@@ -591,7 +591,7 @@ public class PlayedMathNatureTests
             var camera = ocean.camera3D.GetComponent<Camera>();
             Vector3 Shown(DragWasteObject w) => camera.WorldToScreenPoint(w.GetComponent<Collider>().bounds.center);
             held = Object.FindObjectsOfType<DragWasteObject>().FirstOrDefault(w => w.onCollected != null && (bool)Get(w, "canDrag") &&
-                (bool)Get(w, "initialized") && !(bool)Get(w, "onCollectedInvoked") && new Rect(0, 0, Screen.width, Screen.height).Contains(Shown(w)) && Physics.Raycast(camera.ScreenPointToRay(Shown(w)), out var hit, camera.farClipPlane, Physics.DefaultRaycastLayers) && hit.collider.gameObject == w.gameObject);
+                (bool)Get(w, "initialized") && !(bool)Get(w, "onCollectedInvoked") && new Rect(0, 0, Screen.width, Screen.height).Contains(Shown(w)) && MeetsFirst(camera, Shown(w), w.gameObject));
             if (held == null) return;
             var from = Shown(held);
             Input.SetMousePosition(from);

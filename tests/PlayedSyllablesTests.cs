@@ -490,7 +490,7 @@ public class PlayedSyllablesTests
         var points = Enumerable.Range(0, 27).Select(i => new Vector3(i % 3 - 1, i / 3 % 3 - 1, i / 9 - 1)).OrderBy(side => side.sqrMagnitude)
             .Select(side => bounds.center + Vector3.Scale(bounds.extents, side * 0.8f));
         foreach (var at in points)
-            if (Physics.Raycast(camera.ScreenPointToRay(camera.WorldToScreenPoint(at)), out var hit, camera.farClipPlane, Physics.DefaultRaycastLayers) && hit.collider.gameObject == shown)
+            if (MeetsFirst(camera, camera.WorldToScreenPoint(at), shown))
                 return at;
         return null;
     }
