@@ -205,7 +205,7 @@ public static partial class Scenes
         // the robot arm (its grab detector, three fingers, each with three helper colliders, and their centre).
         ["challenges/intra_vis_emotion_machine_1/prefabs/world.prefab"] =
             "Dropping Area/DROPPED EMOTIONS/Left/Text: TextMesh; Dropping Area/DROPPED EMOTIONS/Right/Text: TextMesh; Limit; " +
-            "LEFT TOP POSITION; RIGHT TOP POSITION; Positive Emotions Space; Negative Emotions Space; Floor: BoxCollider; ROBOT/CollisionDetector: BoxCollider ActionOnTrigger; " +
+            "LEFT TOP POSITION; RIGHT TOP POSITION; Positive Emotions Space; Negative Emotions Space; Floor: BoxCollider; Left Wall: BoxCollider; Right Wall: BoxCollider; ROBOT/CollisionDetector: BoxCollider ActionOnTrigger; " +
             "ROBOT/Fingers Center; " + string.Join("; ", Enumerable.Range(1, 3).Select(f => $"ROBOT/hand_finger_{f}: Rigidbody; " +
                 string.Join("; ", Enumerable.Range(1, 3).Select(c => $"ROBOT/hand_finger_{f}/Finger {f} Helper Collider {c}: BoxCollider")))),
         // The musical instruments' theatre, with its curtain.
@@ -599,11 +599,16 @@ public static partial class Scenes
             prefab.transform.Find("RIGHT TOP POSITION").position = new Vector3(3, 7, 7);
             prefab.transform.Find("Limit").position = new Vector3(0, 20, 0);
             // The arm at its top, its grab detector a trigger, on while it goes down (RoboticArmController.cs:158, :374); the machine's floor, 12 wide, on which the toys fall, its top 1
-            // under the arm's bottom (RoboticArmController.cs:29-30); the fingers, which joints hold to the arm in Unity, take
-            // no gravity here.
+            // under the arm's bottom (RoboticArmController.cs:29-30), between two walls that keep the toys on it; the fingers,
+            // which joints hold to the arm in Unity, take no gravity here.
             prefab.transform.Find("ROBOT").position = new Vector3(0, 7, 0);
             var floor = prefab.transform.Find("Floor").GetComponent<BoxCollider>();
             (floor.center, floor.size) = (new Vector3(0, -1.5f, 0), new Vector3(12, 1, 4));
+            foreach (var x in new[] { -6.5f, 6.5f })
+            {
+                var wall = prefab.transform.Find(x < 0 ? "Left Wall" : "Right Wall").GetComponent<BoxCollider>();
+                (wall.center, wall.size) = (new Vector3(x, 10, 0), new Vector3(1, 24, 4));
+            }
             foreach (var finger in prefab.GetComponentsInChildren<Rigidbody>(true)) finger.useGravity = false;
             var detector = prefab.transform.Find("ROBOT/CollisionDetector").GetComponent<BoxCollider>();
             (detector.isTrigger, detector.enabled) = (true, false);

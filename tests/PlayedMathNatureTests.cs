@@ -663,9 +663,10 @@ public class PlayedMathNatureTests
             foreach (var toy in toys)
                 if (Enters(met, robot.collisionDetectorCollider, toy)) { wrongToy |= toy.GetComponent<EmotionShape3D>().emotionType != robot.emotionType; robot.actionOnTrigger.SendMessage("OnTriggerEnter", toy); }
             if (!robot.actionButton.enabled || !(bool)Get(machine, "gameRunning") || machine.aEnv.isPlaying) return;
-            // Once the toys in the machine (over its floor) lie still.
+            // Once the toys in the machine (over its floor) lie still (one that the fingers left floating, its gravity off,
+            // RoboticArmController.cs:211, falls no more).
             toys = toys.Where(t => t.bounds.min.y > -1.1f && Mathf.Abs(t.bounds.center.x) < 6).ToArray();
-            if (toys.Any(t => t.attachedRigidbody.velocity.y != 0)) return;
+            if (toys.Any(t => t.attachedRigidbody.useGravity && t.attachedRigidbody.velocity.y != 0)) return;
             // The top toy of its column, under the arm's detector as wide (and the 0.1 by which the arm stops off it), that the
             // detector at the arm's top reaches and would meet alone there as it turns on (no other stands that high under it).
             Bounds reach = robot.collisionDetectorCollider.bounds;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine physics (Ray, Plane, Rigidbody(2D), colliders, CharacterController, ConstantForce, Collision(2D), RaycastHit(2D), Physics, Physics2D): state holders; a body falls under gravity onto the colliders' bounds under its centre, no other simulation; rays meet the enabled colliders' bounds.
+// Stand-in for UnityEngine physics (Ray, Plane, Rigidbody(2D), colliders, CharacterController, ConstantForce, Collision(2D), RaycastHit(2D), Physics, Physics2D): state holders; a body falls under gravity onto the colliders' bounds under it and rolls off them, no other simulation; rays meet the enabled colliders' bounds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,8 +63,9 @@ namespace UnityEngine
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
 
         // Each frame (after FixedUpdate) a body under gravity, neither kinematic nor held in height, falls, as fast as gravity
-        // has made it, until its solid colliders rest on the top of another solid collider under its centre (a body whose centre
-        // is off a top tips off it and falls on past it, as Unity's would); a kinematic one is still.
+        // has made it, until its solid colliders rest on the tops of other solid colliders under them; a kinematic one is still.
+        // Resting, it rolls sideways off them, as Unity's bodies roll off one another, unless its centre is over a still one's
+        // top (no body, or a kinematic one), or tops either side of its centre hold it, or a solid collider beside it stops it.
         internal static void Fall(float step)
         {
             Collider[] solid = null;
@@ -76,20 +77,33 @@ namespace UnityEngine
                 var own = body.GetComponentsInChildren<Collider>().Where(c => c.enabled && !c.isTrigger).ToArray();
                 body.velocity += Vector3.down * 9.81f * step;
                 float drop = -body.velocity.y * step;
-                if (own.Length > 0)
+                if (own.Length == 0) { body.transform.position += Vector3.down * drop; continue; }
+                Bounds box = own[0].bounds;
+                foreach (var c in own) box.Encapsulate(c.bounds);
+                var others = solid.Where(o => !own.Contains(o) && o.attachedRigidbody != body).ToArray();
+                var under = others.Where(o => o.bounds.max.y <= box.min.y + 1e-4f && o.bounds.max.y > box.min.y - drop && Overlap(o.bounds, box, false)).ToArray();
+                if (under.Length > 0)
                 {
-                    float bottom = own.Min(c => c.bounds.min.y);
-                    Vector3 middle = body.transform.position;
-                    foreach (var other in solid.Where(o => !own.Contains(o) && o.attachedRigidbody != body))
-                    {
-                        Bounds b = other.bounds;
-                        if (b.max.y <= bottom + 1e-4f && b.max.y > bottom - drop && b.min.x <= middle.x && middle.x <= b.max.x && b.min.z <= middle.z && middle.z <= b.max.z)
-                        { drop = bottom - b.max.y; body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z); }
-                    }
+                    float top = under.Max(o => o.bounds.max.y);
+                    under = under.Where(o => o.bounds.max.y > top - 1e-3f).ToArray();
+                    drop = box.min.y - top;
+                    body.velocity = new Vector3(body.velocity.x, 0, body.velocity.z);
                 }
                 body.transform.position += Vector3.down * drop;
+                float middle = body.transform.position.x;
+                if (under.Length == 0 || under.Any(o => (o.attachedRigidbody == null || o.attachedRigidbody.isKinematic) && o.bounds.min.x <= middle && middle <= o.bounds.max.x) ||
+                    under.Any(o => o.bounds.center.x < middle) && under.Any(o => o.bounds.center.x > middle)) continue;
+                var roll = Vector3.right * (under[0].bounds.center.x > middle ? -3f : 3f) * step;
+                box = new Bounds(box.center + Vector3.down * drop, box.size);
+                var rolled = new Bounds(box.center + roll, box.size);
+                if (!others.Any(o => Overlap(o.bounds, rolled, true) && !Overlap(o.bounds, box, true))) body.transform.position += roll;
             }
         }
+
+        // Whether two boxes overlap (by more than a thousandth), across (x and z) or in all three axes.
+        static bool Overlap(Bounds a, Bounds b, bool inHeight) =>
+            a.min.x < b.max.x - 1e-3f && b.min.x < a.max.x - 1e-3f && a.min.z < b.max.z - 1e-3f && b.min.z < a.max.z - 1e-3f &&
+            (!inHeight || a.min.y < b.max.y - 1e-3f && b.min.y < a.max.y - 1e-3f);
     }
 
     public class Rigidbody2D : Component
