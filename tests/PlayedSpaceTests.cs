@@ -27,7 +27,6 @@ public class PlayedSpaceTests
         finally
         {
             Host.FrameStep = step;
-            Input.gyro.attitude = Quaternion.identity;
         }
     }
 
@@ -62,7 +61,6 @@ public class PlayedSpaceTests
         finally
         {
             Host.FrameStep = step;
-            Input.gyro.attitude = Quaternion.identity;
         }
         exceptions.None();
         Assert.True(ChallengeController.instance.finishChallenge);

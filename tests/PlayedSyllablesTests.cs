@@ -445,20 +445,13 @@ public class PlayedSyllablesTests
     {
         Play.FreshDevice("syllable-kitchen");
         Play.ParentInMain("ES");
-        try
+        Play.ToTheEnd("LIN_MAT_Syllable_Kitchen_1", Child(right =>
         {
-            Play.ToTheEnd("LIN_MAT_Syllable_Kitchen_1", Child(right =>
-            {
-                var kitchen = Challenge_LIN_MAT_Syllable_Kitchen_1.instance;
-                if (kitchen == null) return false;
-                var food = Object.FindObjectsOfType<KitchenFoodDrag>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
-                return TapFood(kitchen, food?.gameObject, kitchen.arrow.gameObject, kitchen.blockInteraction);
-            }, 10));
-        }
-        finally
-        {
-            Input.gyro.attitude = Quaternion.identity;
-        }
+            var kitchen = Challenge_LIN_MAT_Syllable_Kitchen_1.instance;
+            if (kitchen == null) return false;
+            var food = Object.FindObjectsOfType<KitchenFoodDrag>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
+            return TapFood(kitchen, food?.gameObject, kitchen.arrow.gameObject, kitchen.blockInteraction);
+        }, 10));
     }
 
     /// <summary>

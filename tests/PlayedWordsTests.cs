@@ -583,19 +583,12 @@ public class PlayedWordsTests
     {
         Play.FreshDevice("diphthongs-kitchen");
         Play.ParentInMain();
-        try
+        Play.ToTheEnd("LIN_KIN_Kitchen_Words_Diphthongs_1", Child(right =>
         {
-            Play.ToTheEnd("LIN_KIN_Kitchen_Words_Diphthongs_1", Child(right =>
-            {
-                var kitchen = Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1.instance;
-                if (kitchen == null) return false;
-                var food = Object.FindObjectsOfType<KitchenFoodDrag2>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
-                return PlayedSyllablesTests.TapFood(kitchen, food?.gameObject, kitchen.arrow.gameObject, kitchen.blockInteraction);
-            }, 10));
-        }
-        finally
-        {
-            Input.gyro.attitude = Quaternion.identity;
-        }
+            var kitchen = Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1.instance;
+            if (kitchen == null) return false;
+            var food = Object.FindObjectsOfType<KitchenFoodDrag2>().FirstOrDefault(f => f.rightOption == right && Get<bool>(f, "interactable"));
+            return PlayedSyllablesTests.TapFood(kitchen, food?.gameObject, kitchen.arrow.gameObject, kitchen.blockInteraction);
+        }, 10));
     }
 }
