@@ -111,4 +111,19 @@ public class HubChallengeTests
         foreach (var slug in new[] { "LIN_VIS_Initial_Syllable_1", "LIN_VIS_Initial_Syllable_2" })
             Play.ToTheEnd(slug, PlayedSyllablesTests.WrongThenRightCards());
     }
+
+    // The later vowel words from the hub of CAL11's page 9, in Spanish, whose names judge the cards: whichever of its four word
+    // sets comes, a round of each syllable of P (its right card's object shown from the bundle), posted a card each.
+    [Fact]
+    public void TheVowelWordsOfCal11sPage9PlayToTheirEndFromItsHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("CAL11");
+        Assert.Equal(DataController.LANGUAGE.ES, DataController.lang);
+
+        Play.ToTheEnd("LIN_VIS_Recognize_Words_3", PlayedSyllablesTests.WrongThenRightCards(), open: () => Play.FromHub("LIN_VIS_Recognize_Words_3", "marker_cal11_09"));
+
+        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
+        Assert.Equal(new[] { "UAC_RECW3PA", "UAC_RECW3PE", "UAC_RECW3PI", "UAC_RECW3PO", "UAC_RECW3PU" }, cards.AsArray().Select(c => (string)c["slug"]).OrderBy(s => s));
+    }
 }
