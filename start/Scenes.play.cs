@@ -800,7 +800,12 @@ public static partial class Scenes
                 || challenge is Challenge_LIN_KIN_Classify_Words_Syllables_1 || challenge is Challenge_LIN_VIS_Order_Words_Sentence_1
                 || challenge is Challenge_LIN_VIS_Form_Words_Contain_1 || challenge is Challenge_LIN_VIS_Recognize_Words_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
-            if (challenge is Challenge_LIN_VIS_Select_Image_Article_1) Set(challenge, "slug", scene.Substring("Challenge_".Length));
+            // The image-article scenes name the activity they play and give it its option sets (its inspector data, SceneData/<scene>).
+            if (challenge is Challenge_LIN_VIS_Select_Image_Article_1)
+            {
+                Set(challenge, "slug", scene.Substring("Challenge_".Length));
+                JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SceneData/" + scene).text, challenge);
+            }
             // The syllables' colouring's third scene: the class of the second with the third activity's inspector values.
             // The syllables' colouring's colours (numbers) are buttons that they handle (InteractiveElement.OnTouch).
             if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 syllablesColouring)

@@ -327,6 +327,18 @@ public class PlayedGrammarTests
         }
     }
 
+    // The second article's pictures, from the hub of its book's page (CAL11 p. 10), to their end (each chosen, then
+    // confirmed): its own articles' sets (las, los), whose answers its attempt posts under its own cards.
+    [Fact]
+    public void TheSecondArticlesPicturesPostTheirAttemptUnderTheirOwnCards()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("CAL11");
+        Play.ToTheEnd("LIN_VIS_Select_Image_Article_2", Cards(true));
+        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", null, ParentDevice.Token);
+        Assert.Equal(new[] { "UAC_SAID2LAS", "UAC_SAID2LOS" }, cards.AsArray().Select(c => (string)c["slug"]).OrderBy(c => c));
+    }
+
     // The challenges that record no answer (their UNAME_AC is "", so they post no attempt): the demonstratives' picture
     // cards, then phrase pills, then the adjective typed; the words sorted into their numbered boxes; the qualifying
     // adjectives' buttons; the personal pronouns tapped, dragged and typed; the tale's adjectives and descriptions; the
