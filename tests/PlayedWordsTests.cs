@@ -254,15 +254,18 @@ public class PlayedWordsTests
             Drag(syllable, challenge.phrase.GetComponent<Collider2D>());
             return true;
         }, 30));
-        ToTheEnd("LIN_VIS_Form_Words_Contain_1", Child(right =>
+        // A wrong syllable first in each word (its syllables are its pieces), then its right ones.
+        object wronged = null;
+        ToTheEnd("LIN_VIS_Form_Words_Contain_1", Child(_ =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Form_Words_Contain_1>();
+            var word = Get(challenge, "current");
+            bool right = word == wronged;
             var slot = challenge.topContainer.GetComponentsInChildren<UIOptionSyllableFormWords>().FirstOrDefault(s => !s.valueGo.activeSelf);
-            var syllables = challenge.bottomContainer.GetComponentsInChildren<UIDragSyllableFormWords>().Where(d => d.GetComponent<UniversalDragNDrop>().enabled).ToArray();
-            // A word of one syllable has no wrong one to drag.
-            var syllable = syllables.FirstOrDefault(d => (d.value == slot?.textValue.text) == (right || syllables.Length == 1));
+            var syllable = challenge.bottomContainer.GetComponentsInChildren<UIDragSyllableFormWords>().FirstOrDefault(d => d.GetComponent<UniversalDragNDrop>().enabled && (d.value == slot?.textValue.text) == right);
             if (slot == null || syllable == null) return false;
             Drag(syllable, slot.GetComponent<Collider2D>());
+            wronged = word;
             return true;
         }, 30));
         // The right article once a word, then the child waits for the next word to show.
