@@ -285,8 +285,8 @@ public class UICompanionMessage : MonoBehaviour {
 			audio = soundsVfs.Get<AudioClip> ("Instructions/" + i18id, preLanguageLocalize: true);
 		}
 
-		// Adds a full stop unless the text already ends in "." or ":".
-		textLine = (!textLine.EndsWith(".") && !textLine.EndsWith(":")) ? textLine + "." : textLine;
+		// Adds a full stop unless the text already ends in ".", ":", "?" or "!".
+		textLine = (!textLine.EndsWith(".") && !textLine.EndsWith(":") && !textLine.EndsWith("?") && !textLine.EndsWith("!")) ? textLine + "." : textLine;
 
 		SetLinesByLeght(textLine);
 		// Resetting to hidden makes ShowMessage replay the show animation and add its time to the
@@ -306,7 +306,7 @@ public class UICompanionMessage : MonoBehaviour {
 
 	public float ShowMessageWithAudio(string text, AudioClip[] audios, bool hideOnComplete = true){
 		
-		text = (!text.EndsWith(".")) ? text + "." : text;
+		text = (!text.EndsWith(".") && !text.EndsWith("?") && !text.EndsWith("!")) ? text + "." : text;
 		
 		SetLinesByLeght(text);
 		HideMessageNow ();

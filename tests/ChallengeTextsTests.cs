@@ -14,7 +14,8 @@ public class ChallengeTextsTests
     // its card (Play.OpenCard; the Calbenix ones once the cubes' are done, in Calbenix mode, which the parent turns on: their
     // cards and hubs are only in that mode, which turns the app Spanish, UIController.cs:1857-1864, so a child never meets them
     // in English or Portuguese), runs its first 300 frames with no exception, and what it tells the child in them (instruction,
-    // words, colours, body parts, templates...) is read from that language's texts: none shows the missing-key marker.
+    // words, colours, body parts, templates...) is read from that language's texts: none shows the missing-key marker, nor a
+    // doubled stop.
     [Theory]
     [InlineData("EN")]
     [InlineData("ES")]
@@ -50,6 +51,9 @@ public class ChallengeTextsTests
             Assert.True(exceptions.All.Count == 0, slug + " threw:\n" + string.Join("\n", exceptions.All));
             var missing = texts.Where(t => t.Contains("<NF", StringComparison.OrdinalIgnoreCase)).Distinct().ToArray();
             Assert.True(missing.Length == 0, slug + " shows in " + language + ":\n" + string.Join("\n", missing));
+            // Where the code ends a text with its own stop, the text itself has none: no "..", "...." or "?." on screen.
+            var doubled = texts.Where(t => System.Text.RegularExpressions.Regex.IsMatch(t, @"(?<!\.)\.\.(?!\.)|\.{4}|[?!]\.")).Distinct().ToArray();
+            Assert.True(doubled.Length == 0, slug + " shows in " + language + ":\n" + string.Join("\n", doubled));
             shown.AddRange(texts);
             ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
             Run.Until(() => SceneManager.GetActiveScene().name == "Main");
