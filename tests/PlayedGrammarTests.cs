@@ -385,7 +385,9 @@ public class PlayedGrammarTests
         }, 40), posts: false);
 
         // The personal pronouns' buttons, then pronouns dragged onto the sentence, then the pronoun typed (its edit's end, the
-        // keyboard's Done, checks it).
+        // keyboard's Done, checks it): first an empty answer and another pronoun, each refused (the field stays,
+        // emptied; the third miss, with the buttons' one, shows the error line), then the right one.
+        int typed = 0;
         Play.ToTheEnd("LIN_VIS_Replace_Subject_Personal_Pronoun", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Replace_Subject_Personal_Pronoun>();
@@ -401,7 +403,10 @@ public class PlayedGrammarTests
                 return true;
             }
             if (!Takes(challenge.uiInput)) return false;
-            challenge.uiInput.Type(right ? sentence.GetCorrect() : "x");
+            string other = DataController.instance.GetTextNameCharacter(sentence.correct == "ella" ? "pronoun_el" : "pronoun_ella");
+            challenge.uiInput.Type(new[] { "", other }.ElementAtOrDefault(typed) ?? sentence.GetCorrect());
+            if (typed++ < 2) Assert.True(Takes(challenge.uiInput) && challenge.uiInput.text == "");
+            if (typed == 2) Assert.Equal(DataController.instance.GetTextActivities("companion_lvrspp_error"), UIViewsController.instance.companionMsg.textMessage.text);
             return true;
         }, 40), posts: false);
 

@@ -405,16 +405,18 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The cells: a cell pressed and dragged onto another (its trigger as they meet), first two whose sum passes the
-    // number asked for, as soon as there are such, then two whose sum does not, until the number is made. The cells float
-    // (the scene table): fallen, they lay piled at the screen's foot, a press met another of the pile, and the play stuck.
+    // The cells: a cell pressed (where the pointer's ray meets it first) and dragged onto another (its trigger as they meet):
+    // two that make the biggest cell short of the number asked for until two pass it, those till they merge (the sum, refused,
+    // is split back into cells: none shows more than the number), then two whose sum does not pass it, until the number is
+    // made. The cells float (the scene table): fallen, they lay piled at the screen's foot, a press met another of the pile,
+    // and the play stuck.
     [Fact]
     public void TheCellsPlayToTheirEnd()
     {
         Play.FreshDevice("cells");
         Play.ParentInMain();
-        bool wrong = false;
-        int held = 0;
+        int held = 0, refused = 0;
+        Cells.CollisionDetector tried = null;
         Play.ToTheEnd("MAT_NAT_1_Cells", () =>
         {
             var game = Object.FindObjectOfType<Challenge_MAT_NAT_1_Cells>();
@@ -425,13 +427,19 @@ public class PlayedMathNatureTests
             Input.SetMouseButton(0, false);
             if ((bool)Get(game, "mixingCells")) return;
             int Number(Cells.CollisionDetector cell) => int.Parse(cell.GetComponentInChildren<TextMesh>().text);
-            var cells = Object.FindObjectsOfType<Cells.CollisionDetector>().Where(c => !c.removed && c.GetComponent<Collider>().enabled &&
-                int.TryParse(c.GetComponentInChildren<TextMesh>()?.text, out _)).ToArray();
-            var pairs = cells.SelectMany(a => cells.Where(b => b != a).Select(b => (a, b))).ToArray();
-            var over = pairs.Where(p => Number(p.a) + Number(p.b) > game.targetValue).ToArray();
-            var (dragged, onto) = !wrong && over.Length > 0 ? over[0] : pairs.FirstOrDefault(p => Number(p.a) + Number(p.b) <= game.targetValue);
+            var cells = Object.FindObjectsOfType<Cells.CollisionDetector>().Where(c => !c.removed && int.TryParse(c.GetComponentInChildren<TextMesh>()?.text, out _)).ToArray();
+            Assert.DoesNotContain(cells, c => Number(c) > game.targetValue);
+            // A merged cell takes touches again a frame after.
+            if (cells.Any(c => !c.GetComponent<Collider>().enabled)) return;
+            // The wrong sum made: its cell (the dragged one, that took the other in) is gone.
+            if (tried is { removed: true }) (refused, tried) = (refused + 1, null);
+            var pairs = cells.SelectMany(a => cells.Where(b => b != a).Select(b => (a, b)))
+                .Where(p => MeetsFirst(Camera.main, Camera.main.WorldToScreenPoint(p.a.transform.position), p.a.gameObject)).ToArray();
+            int Sum((Cells.CollisionDetector a, Cells.CollisionDetector b) p) => Number(p.a) + Number(p.b);
+            // Till the wrong sum is made, two that pass the number first, else two that make the biggest cell short of it.
+            var (dragged, onto) = refused > 0 ? pairs.FirstOrDefault(p => Sum(p) <= game.targetValue) : pairs.OrderByDescending(p => Sum(p) == game.targetValue ? 0 : Sum(p)).FirstOrDefault();
             if (dragged == null) return;
-            wrong |= over.Length > 0;
+            tried = Sum((dragged, onto)) > game.targetValue ? dragged : null;
             // Pressed where it shows and drawn onto the other; the engine's trigger where their colliders meet, else let go.
             Input.SetMousePosition(Camera.main.WorldToScreenPoint(dragged.transform.position));
             Input.SetMouseButton(0, true);
@@ -441,6 +449,7 @@ public class PlayedMathNatureTests
             if (Meet(dragged.GetComponent<Collider>(), onto.GetComponent<Collider>())) Call(dragged, "OnTriggerEnter", onto.GetComponent<Collider>());
             else Input.SetMouseButton(0, false);
         });
+        Assert.Equal(1, refused);
     }
 
     // The balloons: a balloon of another colour or shape, then the balloons asked for (each pressed),

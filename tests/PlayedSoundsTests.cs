@@ -224,9 +224,9 @@ public class PlayedSoundsTests
         });
     }
 
-    // The syllables in space: the camera turned to a planet that is not the target and a shot (the gun's button pressed where the
-    // camera shows it) first, then each round the camera turned to the target planet and a shot (the gun's animation ends as
-    // the engine's event would say).
+    // The syllables in space: the device turned to a planet that is not the target and, once the aim has come to it, a shot (the
+    // gun's button pressed where the camera shows it) first, then each round the same with the target planet (the gun's
+    // animation ends as the engine's event would say).
     [Fact]
     public void TheSyllablesInSpacePlayToTheirEnd()
     {
@@ -243,9 +243,14 @@ public class PlayedSoundsTests
             string target = (string)Get(space, "targetPlanet");
             var planet = Object.FindObjectsOfType<LIN_VIS_Integration_Syllables_Space_1.Planet>().FirstOrDefault(p => (p.id == target) == wrong);
             if (planet == null) return;
-            wrong = true;
+            // The press once the device's turn has brought the aim (the challenge's Update) to the planet.
+            if (Get(space, "current") == (object)planet)
+            {
+                wrong = true;
+                Press(space.cam, gun.buttonLeft.transform.position);
+                return;
+            }
             Input.gyro.attitude = PlayedSyllablesTests.Facing(planet.transform.position - space.cam.transform.position);
-            Press(space.cam, gun.buttonLeft.transform.position);
         });
     }
 

@@ -116,7 +116,8 @@ public class PlayedSyllablesTests
     }
 
     // The capture challenges (one class and the scenes that share it): the child turns the device until a bubble is in the
-    // sight (a wrong one first, then the right ones) and presses the gun's button; the gun's shot animation tells its end.
+    // sight (a wrong one first, then the right ones, each held there through the think time that turns the sight green) and
+    // presses the gun's button; the gun's shot animation tells its end.
     [Fact]
     public void TheCaptureChallengesPlayToTheirEnd()
     {
@@ -133,7 +134,7 @@ public class PlayedSyllablesTests
                                      "LIN_VIS_Capture_Final_Syllable_2" })
         {
             bool wrong = false;
-            float up = 0;
+            float up = 0, rested = -1;
             Play.ToTheEnd(slug, () =>
             {
                 var capture = Object.FindObjectOfType<LIN_VIS_Capture_Final_Syllable_1.LIN_VIS_Capture_Final_Syllable_1>();
@@ -146,13 +147,17 @@ public class PlayedSyllablesTests
                 var bubble = Object.FindObjectsOfType<LIN_VIS_Capture_Final_Syllable_1.ObjectBubble>().FirstOrDefault(b => !b.attracting && b.rightAnswer == wrong);
                 if (bubble == null) return;
                 // The press once the sight has settled on the bubble: the capture's aim (its Update, before the camera's turn
-                // in the frame) has come to it.
+                // in the frame) has come to it, and on a right one has rested there through the capture's think time.
                 if (current.GetValue(capture) == (object)bubble)
                 {
+                    rested = rested < 0 ? Time.time : rested;
+                    if (bubble.rightAnswer && Time.time - rested < capture.thinkTime) return;
                     wrong = true;
+                    rested = -1;
                     Press(capture.cam, gun.buttonLeft.transform.position);
                     return;
                 }
+                rested = -1;
                 // The device's attitude that turns the camera (CameraGyroscope) to look just beside the bubble.
                 var look = Quaternion.Inverse(Quaternion.Euler(90, 0, 0)) * Quaternion.LookRotation(bubble.transform.position.normalized + new Vector3(0.02f, 0.02f, 0.02f));
                 Input.gyro.attitude = new Quaternion(look.x, look.y, -look.z, -look.w);

@@ -385,13 +385,15 @@ public class PlayedWordsTests
     }
 
     // The subject and predicate: a phrase's part touched (a predicate first), then phrase pieces dragged onto their other
-    // half (the collision the engine raises where they meet), Ready to see them joined and End to go on. No attempt: its
-    // UNAME_AC is "" (the code's own).
+    // half (the collision the engine raises where they meet), Ready to see them joined and End to go on; the first join is
+    // wrong, so that round ends with fewer than all right (the companion's line for them) and Retry, which plays it again.
+    // No attempt: its UNAME_AC is "" (the code's own).
     [Fact]
     public void TheSubjectAndPredicatePlaysToItsEnd()
     {
         Play.FreshDevice("played-words-subject");
         Play.ParentInMain();
+        bool joinedWrong = false, retried = false;
 
         ToTheEnd("LIN_VIS_Identify_Subject_Predicate", Child(right =>
         {
@@ -405,17 +407,26 @@ public class PlayedWordsTests
                 return part != null;
             }
             if (Takes(challenge.uiButtonEnd)) challenge.uiButtonEnd.Tap();
+            else if (Takes(challenge.uiButtonRetry))
+            {
+                challenge.uiButtonRetry.Tap();
+                retried = true;
+            }
             else if (Takes(challenge.uiButtonReady)) challenge.uiButtonReady.Tap();
             else
             {
+                // The first join onto another phrase's predicate; a subject whose own predicate a wrong join took, onto another.
                 var pieces = challenge.prefabItemDrag.transform.parent.GetComponentsInChildren<ISP_Drag>().Where(d => !d.ignore).ToArray();
                 var subject = pieces.FirstOrDefault(d => d.name.StartsWith("s_"));
-                var predicate = pieces.FirstOrDefault(d => subject != null && d.name == "p_" + subject.name.Substring(2));
+                var predicates = pieces.Where(d => subject != null && d.name.StartsWith("p_")).ToArray();
+                var predicate = predicates.FirstOrDefault(d => (d.name == "p_" + subject.name.Substring(2)) == joinedWrong) ?? predicates.FirstOrDefault();
                 if (predicate == null) return false;
                 Drag(subject, predicate.GetComponent<Collider2D>(), "OnCollisionEnter2D");
+                joinedWrong = true;
             }
             return false;
         }, 30), posts: false);
+        Assert.True(retried);
     }
 
     // The verb tenses: verbs dragged to the phrase's blank, then the tense buttons; the verb time: the verb dragged to its
@@ -505,9 +516,14 @@ public class PlayedWordsTests
                     return false;
                 }
                 if (put.Count == 0) return false;
-                // The validate button (on the second level after the singular or plural button).
-                if (challenge.currentLevel == 1) (times > 1 ? challenge.buttonPlural : challenge.buttonSingular).transform.parent.GetComponent<Button>().Tap();
-                challenge.buttonValidate.transform.parent.GetComponent<Button>().Tap();
+                // The validate button; on the second level the singular or plural button shows it, and it is tapped a touch later.
+                var validate = challenge.buttonValidate.transform.parent.GetComponent<Button>();
+                if (challenge.currentLevel == 1 && !validate.gameObject.activeInHierarchy)
+                {
+                    (times > 1 ? challenge.buttonPlural : challenge.buttonSingular).transform.parent.GetComponent<Button>().Tap();
+                    return false;
+                }
+                validate.Tap();
                 return true;
             }
             if (challenge.g03_btnConfirm.interactable)
