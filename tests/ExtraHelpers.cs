@@ -28,12 +28,12 @@ public static class Extra
 
     /// <summary>
     /// A parent's device (ParentDevice.Saved) launched anew, its app opened to Main with the camera up. grant runs on the
-    /// account's e-mail before the app starts (the test's own call to the server stand-in).
+    /// account's e-mail before the app starts (the test's own call to the server stand-in). In English unless told.
     /// </summary>
-    public static void ParentInMain(Action<string> grant = null)
+    public static void ParentInMain(Action<string> grant = null, string language = "EN")
     {
         FreshDevice("extra-parent");
-        ParentDevice.Saved("extra-parent");
+        ParentDevice.Saved("extra-parent", language: language);
         grant?.Invoke(ParentDevice.Email);
         ParentDevice.Open();
         Run.Until(() => DataController.vuforiaHasInitialized);

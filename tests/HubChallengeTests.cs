@@ -49,7 +49,8 @@ public class HubChallengeTests
 
     // Activities whose challenge scene is named otherwise than the class that runs it, the way a child opens each (its card in
     // the catalogue, or in its book's mode the hub of the book's page that lists it) and that class: the scenes that
-    // LoadChallengeScene names, then later activities that reach Challenge_<slug> and run the class of their first.
+    // LoadChallengeScene names, then later activities that reach Challenge_<slug> and run the class of their first. In Spanish,
+    // which a book's mode turns on (UIController.EnableModeBook) and the only language some are listed in.
     static readonly (string slug, string book, string type)[] Renamed = new[]
     {
         ("INTER_LIN_1_Magic_Words", null, "Challenge_INTER_LIN_1_Magic_Words"),
@@ -85,7 +86,7 @@ public class HubChallengeTests
     [Fact]
     public void EachRenamedChallengeSceneRunsTheClassOfItsActivity()
     {
-        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook, "ES");
         foreach (var (slug, inBook, type) in Renamed)
         {
             // Main comes back on the shelf: the child picks the book again.

@@ -13,13 +13,14 @@ using static Reach;
 
 public class PlayedGrammarTests
 {
-    // The underlined word (its slider slid full), the professions', synonyms' and riddles' option buttons, the DR phrases'
-    // true and false, and the pronouns and the common and proper nouns selected in their text.
+    // The underlined word (its slider slid full; in Spanish, the only language it is listed in: its words sound "ll"), the
+    // professions', synonyms' and riddles' option buttons, the DR phrases' true and false, and the pronouns and the common and
+    // proper nouns selected in their text.
     [Fact]
     public void TheUnderlinedAndTappedWordChallengesPlayToTheirEnd()
     {
-        Play.FreshDevice("played-grammar-tapped");
-        Play.ParentInMain();
+        Play.FreshDevice("played-grammar-tapped-es");
+        Play.ParentInMain("ES");
 
         Play.ToTheEnd("LIN_VIS_Underline_Word_1", Child(right =>
         {
@@ -29,6 +30,8 @@ public class PlayedGrammarTests
             word.mark.Slide(1);
             return true;
         }));
+        Play.FreshDevice("played-grammar-tapped");
+        Play.ParentInMain();
         Play.ToTheEnd("LIN_VIS_Vocabulary_Professions_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Vocabulary_Professions_1>();
@@ -153,16 +156,6 @@ public class PlayedGrammarTests
             Drag(answer, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
             return true;
         }));
-        Play.ToTheEnd("LIN_VIS_Read_Words_CL_1", Child(right =>
-        {
-            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Read_Words_CL_1>();
-            var answer = Get<Challenge_LIN_VIS_Read_Words_CL_1.Word>(challenge, "currentWord")?.correct;
-            var syllable = Object.FindObjectsOfType<RWCL_Opt>().FirstOrDefault(o => (Get<string>(o, "syllable") == answer) == right);
-            if (syllable == null) return false;
-            Assert.Equal(Get<string>(syllable, "syllable"), syllable.uiText[0].text);
-            Drag(syllable, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
-            return true;
-        }, 40));
         Play.ToTheEnd("LIN_VIS_Recognize_Strong_Soft_R_2", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Recognize_Strong_Soft_R_2>();
@@ -171,18 +164,6 @@ public class PlayedGrammarTests
             if (bucket == null || word == null) return false;
             Drag(word, bucket.GetComponent<BoxCollider2D>());
             return true;
-        }, 40));
-        // The sentence's words dropped on their slots.
-        Play.ToTheEnd("LIN_VIS_Order_Words_Sentence_1", Child(right =>
-        {
-            foreach (var word in Object.FindObjectsOfType<Order_Words_Drag>())
-                foreach (var slot in Object.FindObjectsOfType<Order_Words_Slot>().Where(s => s.boxCollider2.enabled))
-                    if ((word.id == slot.name) == right)
-                    {
-                        Drag(word, slot.boxCollider2);
-                        return true;
-                    }
-            return false;
         }, 40));
         // The GL words dropped on the picture, and the cards dropped on their description.
         Play.ToTheEnd("LIN_VIS_Read_Words_GL_1", Child(right =>
@@ -216,6 +197,32 @@ public class PlayedGrammarTests
                     if ((Get<string>(word, "gender") == bucket.gender) == right)
                     {
                         Drag(word, bucket.GetComponent<BoxCollider2D>());
+                        return true;
+                    }
+            return false;
+        }, 40));
+
+        // The CL syllables and the sentence's words, in Spanish, the only language they are listed in (the CL words' syllables
+        // set Spanish; the sentences' words in Spanish order).
+        Play.FreshDevice("played-grammar-dropped-es");
+        Play.ParentInMain("ES");
+        Play.ToTheEnd("LIN_VIS_Read_Words_CL_1", Child(right =>
+        {
+            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Read_Words_CL_1>();
+            var answer = Get<Challenge_LIN_VIS_Read_Words_CL_1.Word>(challenge, "currentWord")?.correct;
+            var syllable = Object.FindObjectsOfType<RWCL_Opt>().FirstOrDefault(o => (Get<string>(o, "syllable") == answer) == right);
+            if (syllable == null) return false;
+            Assert.Equal(Get<string>(syllable, "syllable"), syllable.uiText[0].text);
+            Drag(syllable, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
+            return true;
+        }, 40));
+        Play.ToTheEnd("LIN_VIS_Order_Words_Sentence_1", Child(right =>
+        {
+            foreach (var word in Object.FindObjectsOfType<Order_Words_Drag>())
+                foreach (var slot in Object.FindObjectsOfType<Order_Words_Slot>().Where(s => s.boxCollider2.enabled))
+                    if ((word.id == slot.name) == right)
+                    {
+                        Drag(word, slot.boxCollider2);
                         return true;
                     }
             return false;

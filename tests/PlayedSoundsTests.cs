@@ -226,12 +226,12 @@ public class PlayedSoundsTests
 
     // The syllables in space: the camera turned to a planet that is not the target and a shot (the gun's button pressed where the
     // camera shows it) first, then each round the camera turned to the target planet and a shot (the gun's animation ends as
-    // the engine's event would say).
+    // the engine's event would say). In Spanish, the only language it is listed in (its planets' Spanish syllables).
     [Fact]
     public void TheSyllablesInSpacePlayToTheirEnd()
     {
         Play.FreshDevice("syllables-space");
-        Play.ParentInMain();
+        Play.ParentInMain("ES");
         bool wrong = false;
         Play.ToTheEnd("LIN_VIS_Integration_Syllables_Space_1", () =>
         {

@@ -578,11 +578,12 @@ public class PlayedWordsTests
     // The diphthongs kitchen: the device turned to a food whose word holds no diphthong, the food tapped where the camera shows
     // it (heard) and tapped again (chosen) first, then the right foods; while a food waits on the plate (the arrow shows), the
     // child turns the device to the companion behind it, whom the camera's forward ray meets, and the food goes to the bowl.
+    // In Spanish, the only language it is listed in (its foods' Spanish diphthongs).
     [Fact]
     public void TheDiphthongsKitchenPlaysToItsEnd()
     {
         Play.FreshDevice("diphthongs-kitchen");
-        Play.ParentInMain();
+        Play.ParentInMain("ES");
         Play.ToTheEnd("LIN_KIN_Kitchen_Words_Diphthongs_1", Child(right =>
         {
             var kitchen = Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1.instance;

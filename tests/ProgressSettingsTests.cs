@@ -13,19 +13,19 @@ public static class ParentDevice
 {
     public static string Email, Token, ChildId;
 
-    /// <summary>Signs the account up on the server (as another device would) and leaves on the device what its login left.</summary>
-    public static void Saved(string name, bool roleAndCountry = true)
+    /// <summary>Signs the account up on the server (as another device would) and leaves on the device what its login left (in English unless told).</summary>
+    public static void Saved(string name, bool roleAndCountry = true, string language = "EN")
     {
         Run.FreshDevice(name);
         Email = name + "-" + Guid.NewGuid().ToString("N") + "@mail.example";
         Token = (string)Run.Call("POST", "users/signup/", "{\"user\":{\"first_name\":\"Ana\",\"last_name\":\"Diaz\",\"email\":\"" + Email +
-            "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"en\",\"locale2\":\"es\"}}}")["jwt"];
+            "\",\"password\":\"secret123\",\"password_confirmation\":\"secret123\",\"preferences\":{\"locale\":\"" + language.ToLower() + "\",\"locale2\":\"es\"}}}")["jwt"];
         Servers.Server.GrantLicence(Email, "pleiq_home", DateTime.Today.AddYears(1));
         var child = Run.Call("POST", "children", "{\"child\":{\"name\":\"Tomas\",\"age\":5,\"color\":\"blue\"}}", Token);
         ChildId = (string)child["id"];
         File.WriteAllText(Path.Combine(Application.persistentDataPath, "user_info.json"),
-            "{\"jwt\":\"" + Token + "\",\"email\":\"" + Email + "\",\"typeUser\":\"Parent\",\"locale\":\"en\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
-        foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", "EN") }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
+            "{\"jwt\":\"" + Token + "\",\"email\":\"" + Email + "\",\"typeUser\":\"Parent\",\"locale\":\"" + language.ToLower() + "\",\"locale2\":\"es\",\"childrens\":[" + child.ToJsonString() + "]}");
+        foreach (var pref in new[] { ("USER_TYPE", "PARENT"), ("MODE_APP", "COMPLETED"), ("LANGUAGE", language) }) PlayerPrefs.SetString(pref.Item1, pref.Item2);
         PlayerPrefs.SetInt("LOGED_USER", 1);
         PlayerPrefs.SetInt("PRE_LOGIN_USER", 1);
         // The parent let the app use the camera, and chose a role and a country at sign-up.
