@@ -226,12 +226,12 @@ public class PlayedSoundsTests
 
     // The syllables in space: the device turned to a planet that is not the target and, once the aim has come to it, a shot (the
     // gun's button pressed where the camera shows it) first, then each round the same with the target planet (the gun's
-    // animation ends as the engine's event would say).
+    // animation ends as the engine's event would say). In Spanish, the only language it is listed in (its planets' Spanish syllables).
     [Fact]
     public void TheSyllablesInSpacePlayToTheirEnd()
     {
         Play.FreshDevice("syllables-space");
-        Play.ParentInMain();
+        Play.ParentInMain("ES");
         bool wrong = false;
         Play.ToTheEnd("LIN_VIS_Integration_Syllables_Space_1", () =>
         {
