@@ -143,6 +143,23 @@ public class CameraLicenceTests
     }
 
     [Fact]
+    public void AnSEditionsOwnerOpensItsPagesHubAndOneWhoOwnsNeitherEditionIsRefused()
+    {
+        // A parent owning only CAL11S's code chooses it on the shelf and holds up its first page (a page of CAL11's): its hub opens.
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXM-", System.DateTime.Today.AddYears(1)));
+        OpenBook("CAL11S");
+        string page = PleIQARController.CX_CAL11.trackables[0].nameTrackable;
+        Play.Marker(page).SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
+        Assert.Equal(new[] { "KIN_LIN_Cursive_Letters_Pair_Vocals" }, UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Select(b => b.infoActivity.slugActivity));
+
+        // One who owns CAL12S but neither CAL11 nor CAL11S holds up the same page in his book's mode: refused.
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXN-", System.DateTime.Today.AddYears(1)));
+        OpenBook("CAL12S");
+        Scan(page, false);
+    }
+
+    [Fact]
     public void ANumberFaceTakesItsOwnCube()
     {
         Play.FreshDevice("number-cube");
