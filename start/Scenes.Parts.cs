@@ -171,6 +171,8 @@ public static partial class Scenes
             group.transform.SetParent(main.canvasGroupShelf.transform, false);
             grid.transform.SetParent(group.transform, false);
         }
+        // The shelf's exit is in the group of the shelf's back button, which shows with the shelf (ShowShelf).
+        shelf.contButtonExitShelf.transform.SetParent(main.canvasGroupShelButtonBack.transform, false);
         foreach (var group in new[] { main.canvasGroupShelf, main.canvasGroupShelfPreview, main.canvasGroupShelfProducts, main.canvasGroupShelfPetSelection, main.canvasGroupShelButtonBack })
             Hidden(group);
         // The parents' menu.
@@ -305,9 +307,11 @@ public static partial class Scenes
         ("UIController", "barSmartBook/iconSprite", "TouchOpenShelf"), // the bar's shelf button, its icon the book's or Calbenix's (the repository names no button)
         ("UIWindowsTrialData", "containeTrialData/ButtonContinue", "ContinueOpenFreeMode"), // the trial form's send button (unnamed in the repository)
         ("UIGridShelfPetsSelection", "ButtonSeeInAR", "TouchSeeInAR"),
+        ("UIGridShelf", "contButtonExitShelf", "TouchButtonBack"),
         ("UICalbenixWindowsProcess3DColoring", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcess3DColoring", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
         ("UICalbenixWindowsProcess3DColoring", "ButtonScan", "TouchButtonScan"), // the repository names no button for it
+        ("Challenge_VIS_NAT_3D_Coloring_1", "viewAR.canvasGroup/ButtonBack", "TouchButtonBack"), // nor for it
         ("UICalbenixWindowsProcessMasterPieces", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcessMasterPieces", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
         ("UICalbenixWindowsProcessMasterPieces", "ButtonOpenCategory", "OpenCategory"), // the repository names no button for it
@@ -320,6 +324,7 @@ public static partial class Scenes
         ("UICalbenixWindowsActivationMasterPieces", "Background", "TouchBackground"),
         ("UICalbenixWindowsActivationModeling", "Background", "TouchBackground"),
         ("Challenge_KIN_VIS_Modeling_Clay_1", "ButtonBack", "TouchButtonBack"),
+        ("Challenge_KIN_LIN_Cursive_Letters_Pair", "canvasGroupButtonNext/ButtonNext", "TouchNextOption"), // the repository names no button for it
         ("Challenge_VIS_KIN_Master_Pieces_Calbenix_1", "buttonBack", "GoBackSelector"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "materialView/ButtonYes", "OnMaterialsYes"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "materialView/ButtonNo", "OnMaterialsNo"),

@@ -1241,6 +1241,8 @@ public static partial class Scenes
                 clay.audioClips = new List<AudioClip> { new AudioClip { name = "button_start" }, new AudioClip { name = "button_step" } };
                 clay.windowsFinish.rectButton.GetComponentInChildren<Text>(true).text = "AR";
             }
+            // The 3D colouring's AR view (its back button in it) waits hidden until the scan shows it (DisplayARView).
+            if (challenge is Challenge_VIS_NAT_3D_Coloring_1 colouring3D) Hidden(colouring3D.viewAR.canvasGroup);
             // The pets' feeding: its pet and its feeding world are the code's to make (the scene leaves them unset).
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 feed)
             {
@@ -2306,6 +2308,7 @@ public static partial class Scenes
                 var ring = Child(canvas, "RadialProgressBar");
                 var bar = (RadialLevelBar)Add(ring, "RadialLevelBar");
                 Serialized(bar, 0);
+                bar.speed = 50; // percent a second, an inspector value the repository does not name
                 bar.textIndicator.gameObject.AddComponent<Text>();
                 bar.loadingBar.gameObject.AddComponent<Image>();
                 Child(ring, "Image_Challenge").AddComponent<Image>();

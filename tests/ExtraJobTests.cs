@@ -216,6 +216,9 @@ public class ExtraJobTests
         using var exceptions = new Exceptions();
         var template = FlowerTemplate();
         var process = template.mainScript.windowsProcess;
+        // The AR view's back shows only in it.
+        var back = template.mainScript.viewAR.canvasGroup.transform.Find("ButtonBack").GetComponent<UnityEngine.UI.Button>();
+        Assert.False(Takes(back));
         // The grid shows the templates by name, the product's open.
         Assert.Equal(new[] { "Flor", "Planeta", "Arcoíris" }, template.mainScript.gridOptions.Select(t => t.textObject.text));
         Assert.False(template.padlock.activeSelf);
@@ -237,6 +240,10 @@ public class ExtraJobTests
         process.canvasGroup.transform.Find("ButtonScan").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(1, template.mainScript.nView);
         Assert.Equal(0f, template.mainScript.uiGridShelf.alpha);
+        // The AR view's back turns from it to the grid, whose templates take the touch again.
+        back.Tap();
+        Assert.Equal(0, template.mainScript.nView);
+        Assert.True(Takes(template.GetComponent<UnityEngine.UI.Button>()));
         exceptions.None();
     }
 

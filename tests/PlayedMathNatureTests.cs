@@ -47,7 +47,7 @@ public class PlayedMathNatureTests
             Run.Until(() => ChallengeController.instance.challengeFinished, 30);
             var completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
             Assert.True(int.Parse(completed.textCube.GetComponent<UnityEngine.UI.Text>().text) > 0);
-            Assert.Equal(100f, completed.GetComponentInChildren<RadialLevelBar>().targetAmount);
+            Assert.Equal("100 %", completed.GetComponentInChildren<RadialLevelBar>().textIndicator.GetComponent<UnityEngine.UI.Text>().text);
             Play.LeaveCompleted();
         });
     }
@@ -522,7 +522,8 @@ public class PlayedMathNatureTests
     }
 
     // The cursive letters, capital and small, and the vowels' pairs: the first letter of the picker (the pairs' card grid)
-    // tapped, then its strokes traced, one wrong first. The pairs show no completed screen: the child leaves by the exit button.
+    // tapped, then its strokes traced, one wrong first. The pairs show no completed screen: their Next goes back to the grid,
+    // where the next letter is picked and traced, then Next again; the child leaves by the exit button.
     [Fact]
     public void TheCursiveLettersPlayToTheirEnd()
     {
@@ -531,18 +532,32 @@ public class PlayedMathNatureTests
         foreach (var slug in new[] { "KIN_LIN_Cursive_Letters_Uppercase", "KIN_LIN_Cursive_Letters_Lowercase", "KIN_LIN_Cursive_Letters_Pair_Vocals" })
         {
             var tracer = new FreeTracer();
-            bool picked = false;
-            Play.ToTheEnd(slug, () =>
+            var picked = new System.Collections.Generic.List<UnityEngine.UI.Button>();
+            bool picking = true;
+            void Touch()
             {
                 var letter = Object.FindObjectOfType<UIGridCursivesLetters>()?.GetComponentsInChildren<UnityEngine.UI.Button>().FirstOrDefault(b => b.interactable) ??
-                    Object.FindObjectsOfType<UIGridGenericCard>().Select(c => c.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null && b.interactable && b.isActiveAndEnabled);
-                if (letter != null && !picked)
+                    Object.FindObjectsOfType<UIGridGenericCard>().Select(c => c.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null && b.interactable && b.isActiveAndEnabled && !picked.Contains(b));
+                if (letter != null && picking)
                 {
-                    picked = true;
+                    picking = false;
+                    picked.Add(letter);
                     letter.Tap();
                 }
                 tracer.Touch();
-            }, exit: slug.EndsWith("_Pair_Vocals") ? ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap : null);
+            }
+            Play.ToTheEnd(slug, Touch, exit: slug.EndsWith("_Pair_Vocals") ? () =>
+            {
+                var next = Object.FindObjectOfType<Challenge_KIN_LIN_Cursive_Letters_Pair>().canvasGroupButtonNext.GetComponentInChildren<UnityEngine.UI.Button>();
+                Run.Until(() => Takes(next));
+                next.Tap();
+                picking = true;
+                Run.Until(() => { Touch(); return Takes(next); });
+                next.Tap();
+                Assert.Equal(2, picked.Count);
+                Assert.All(picked, b => Assert.True(Takes(b)));
+                ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
+            } : null);
         }
     }
 

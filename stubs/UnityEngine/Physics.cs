@@ -64,8 +64,9 @@ namespace UnityEngine
 
         // Each frame (after FixedUpdate) a body under gravity, neither kinematic nor held in height, falls, as fast as gravity
         // has made it, until its solid colliders rest on the tops of other solid colliders under them; a kinematic one is still.
-        // Resting, it rolls sideways off them, as Unity's bodies roll off one another, unless its centre is over a still one's
-        // top (no body, or a kinematic one), or tops either side of its centre hold it, or a solid collider beside it stops it.
+        // Resting, it rolls along x, 3 a second, away from the first top's centre (to the right when centred on it, where Unity's
+        // would stay), unless its centre is over a still one's top (no body, or a kinematic one), or tops either side of its
+        // centre hold it, or a solid collider beside it stops it.
         internal static void Fall(float step)
         {
             Collider[] solid = null;
