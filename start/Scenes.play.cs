@@ -2318,6 +2318,9 @@ public static partial class Scenes
                 bar.loadingBar.gameObject.AddComponent<Image>();
                 Child(ring, "Image_Challenge").AddComponent<Image>();
                 var completed = canvas.GetComponent<ChallengeLevelCompleted>();
+                // The ring is the celebration's: the results view destroys it with the old view (DestroyOldView).
+                UnityEngine.Object.DestroyImmediate(completed.radialPogressBar);
+                completed.radialPogressBar = ring;
                 // Its texts: the coins won, the time played and the best time.
                 foreach (var text in new[] { completed.textCube, completed.testTimesNew, completed.textTimesOld }) text.AddComponent<Text>();
                 completed.buttonReset.AddComponent<Button>().onClick.AddListener(completed.ResetChallenge);

@@ -43,11 +43,12 @@ public class PlayedMathNatureTests
             missed |= ring.isFlying;
         }, exit: () =>
         {
-            // The completed screen of the bar's one level: the coins it gives and its ring full, no more.
+            // The completed screen of the bar's one level: its ring fills to full before the results view takes its place (the
+            // ring goes with the old view), then the coins it gives.
+            Run.Until(() => Object.FindObjectOfType<RadialLevelBar>()?.textIndicator.GetComponent<UnityEngine.UI.Text>().text == "100 %", 30);
             Run.Until(() => ChallengeController.instance.challengeFinished, 30);
             var completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
             Assert.True(int.Parse(completed.textCube.GetComponent<UnityEngine.UI.Text>().text) > 0);
-            Assert.Equal("100 %", completed.GetComponentInChildren<RadialLevelBar>().textIndicator.GetComponent<UnityEngine.UI.Text>().text);
             Play.LeaveCompleted();
         });
     }
