@@ -584,6 +584,8 @@ public class Challenge_LIN_KIN_Kitchen_Words_Diphthongs_1 : Challenge
 
         blockInteraction = true;
         ChallengeController.instance.leverBar.IncreaseLevelBar();
+        // Off the list that a later first tap restores, whose pause would freeze this food on its way to the bowl.
+        kitchenFoodDragList.Remove(draggedFood.GetComponent<KitchenFoodDrag2>());
 
         draggedFood.transform.SetParent(plate);
         HighlightDiptongOnTop(draggedSylWord);
