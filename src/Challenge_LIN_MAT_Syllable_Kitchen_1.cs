@@ -559,6 +559,8 @@ public class Challenge_LIN_MAT_Syllable_Kitchen_1 : Challenge
         blockInteraction = true;
 
         ChallengeController.instance.leverBar.IncreaseLevelBar();
+        // Off the list that a later first tap restores, whose pause would freeze this food on its way to the bowl.
+        kitchenFoodDragList.Remove(draggedFood.GetComponent<KitchenFoodDrag>());
 
         draggedFood.transform.SetParent(plate);
 

@@ -461,8 +461,8 @@ public class PlayedSyllablesTests
 
     /// <summary>
     /// A kitchen's food touched: the device turned to the food (to the companion while the arrow shows or no food is left),
-    /// then, unless the kitchen is busy, the food tapped where the kitchen's camera shows it (`Shown`: a delivered food may hang
-    /// frozen in front of its centre), twice. Says whether it tapped.
+    /// then, unless the kitchen is busy, the food tapped where the kitchen's camera shows it (`Shown`: a delivered food on its
+    /// way may pass in front of its centre), twice. Says whether it tapped.
     /// </summary>
     internal static bool TapFood(Challenge kitchen, GameObject food, GameObject arrow, bool blocked)
     {
