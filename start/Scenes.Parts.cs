@@ -107,6 +107,12 @@ public static partial class Scenes
         Tappable((GameObject)Get(ui, "buttonAccessActivitiesView")).onClick.AddListener(() => catalogue.ShowWindowsAccessActivities());
         Tappable(catalogue.headerActivities).onClick.AddListener(catalogue.ShowContentActivities);
         Tappable(catalogue.headerResource).onClick.AddListener(catalogue.ShowContentResources);
+        Tappable(catalogue.headerExperiences).onClick.AddListener(catalogue.ShowContentExperiences);
+        // The catalogue's tabs and panes lie in its canvas group, in the screen's middle (its cards load their pictures once on screen).
+        foreach (var part in new Component[] { catalogue.headerActivities.transform, catalogue.headerBooks.transform, catalogue.headerExperiences.transform, catalogue.headerResource.transform,
+                                               catalogue.contentActivities, catalogue.contentBooks, catalogue.contentExperiences, catalogue.contentResources })
+            part.transform.SetParent(catalogue.canvasGroup.transform, false);
+        catalogue.canvasGroup.transform.position = new Vector3(Screen.width / 2f, Screen.height / 2f);
         // The trial's advice on the camera screen opens the trial's "more info" window (the repository names no button that does).
         Tappable(((UIController)ui).adviceModeTrial).onClick.AddListener(ui.GetComponentInChildren<UIWindowsTrialMoreInfo>(true).ShowWindowsTrialMoreInfo);
         // The AR mode switch's icon is a button.

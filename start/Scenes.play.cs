@@ -1567,6 +1567,11 @@ public static partial class Scenes
         // The printable resources' cards: a tap opens the resource.
         windows.cardResourcePhone = windows.cardResourceTablet = Template("CardResource", "UIAccessResourceElement");
         windows.cardResourcePhone.AddComponent<Button>().onClick.AddListener(windows.cardResourcePhone.GetComponent<UIAccessResourceElement>().TouchSeeResource);
+        // The experiences' cards: the picture downloads into the card's image; a tap tells where to scan the experience.
+        windows.cardExperience = Template("CardExperience", "UIAccessExperienceElement", "imgDownload");
+        var experience = windows.cardExperience.GetComponent<UIAccessExperienceElement>();
+        experience.imgDownload.imageView = experience.imageTrackable;
+        windows.cardExperience.AddComponent<Button>().onClick.AddListener(experience.TouchCard);
         // The shelf's title rows are texts; its cards: a tap picks the cubes or the book.
         var shelf = ui.gridShelf;
         foreach (var row in new[] { shelf.rowLineTitle, shelf.rowLineSubTitle, ui.gridPreview.rowLineTitle }) row.AddComponent<Text>();

@@ -143,6 +143,26 @@ public class PlayTests
     }
 
     [Fact]
+    public void ABooksExperienceCardTappedTellsThePageToScan()
+    {
+        // In TLN1's mode (the book speaks Spanish) the catalogue opens on the experiences; a card of the book, its picture in,
+        // tells the page to scan, numbered as printed.
+        Play.FreshDevice("experience-cards");
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
+        CameraLicenceTests.OpenBook("TLN1");
+        using var exceptions = new Exceptions();
+        Play.OpenCatalogue();
+        var cards = Window.contentScrollExperiences.GetComponentsInChildren<UIAccessExperienceElement>();
+        var card = cards.Last(c => c.infoBook.books.Contains("TLN1"));
+        Run.Until(() => card.imageTrackable.sprite != null);
+        card.GetComponent<Button>().Tap();
+        var page = card.infoBook.GetInfoPageByBook("TLN1").nameTrackable;
+        Assert.Equal("Escanea la página " + int.Parse(page.Substring(page.LastIndexOf('_') + 1)), Window.visualReminder.textLocation.text);
+        Assert.Equal(0f, Window.canvasGroup.alpha);
+        exceptions.None();
+    }
+
+    [Fact]
     public void TheTrialOpensOnlyItsTrialActivitiesInEachLanguage()
     {
         foreach (var language in new[] { "EN", "ES", "PT" })

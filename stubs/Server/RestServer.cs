@@ -198,6 +198,7 @@ namespace Server
             byte[] bytes = Encoding.UTF8.GetBytes(reply?.ToJsonString() ?? "");
             var segments = path.Split('/', StringSplitOptions.RemoveEmptyEntries);
             byte[] bundle = segments.Length == 3 && segments[0].StartsWith("v2") ? Bundle(segments[1], segments[2]) : null;
+            bundle ??= segments.Length == 4 && path.StartsWith("/Assets/Resources/Collection/") && Pictures.Value.Contains(segments[3]) ? BlankPicture : null;
             if (bundle != null) (status, bytes) = (200, bundle);
             var response = context.Response;
             response.StatusCode = status;
@@ -206,6 +207,11 @@ namespace Server
             try { response.OutputStream.Write(bytes, 0, bytes.Length); response.Close(); }
             catch (Exception) { }
         }
+
+        // The experiences' pictures (Assets/Resources/Collection/<marker>.jpg): a blank 1x1 picture for each marker of the marker list.
+        static readonly byte[] BlankPicture = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAAC0lEQVR4nGNgAAIAAAUAAXpeqz8AAAAASUVORK5CYII=");
+        static readonly Lazy<HashSet<string>> Pictures = new(() => Regex.Matches(File.ReadAllText(Path.Combine(Folder, "..", "..", "Resources", "Trackables", "trackables.json")),
+            "\"trackable\": \"([^\"]+)\"").Select(m => m.Groups[1].Value + ".jpg").ToHashSet());
 
         // Each platform's manifest (bundle file name -> bundle key), read once.
         readonly System.Collections.Concurrent.ConcurrentDictionary<string, Dictionary<string, string>> manifests = new();
