@@ -105,6 +105,9 @@ public static partial class Scenes
                 game.nameLetterInSpace = Child(sounds, "NameLetterInSpace").AddComponent<AudioSource>();
                 Serialized(game, 0);
                 Objects(game, ChallengeObjects["SpaceLetters"]);
+                // The space words' scenes play it in its override mode: each activity's levels of words and pictures, its
+                // instruction and its card (its inspector values, SceneData/<scene>).
+                if (scene != "Challenge_LIN_VIS_2_Space") JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SceneData/" + scene).text, game);
             }
             // An option grid's row and card prefabs: a card is a button drawn as an image (tinted when the grid colours its cards).
             foreach (var grid in roots.SelectMany(r => r.GetComponentsInChildren<UIGridGeneric>(true)))
@@ -1995,6 +1998,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Form_Words_Contain_3"] = "Challenge_LIN_VIS_Form_Words_Contain_1",
         ["Challenge_LIN_VIS_Form_Words_Contain_4"] = "Challenge_LIN_VIS_Form_Words_Contain_1",
         ["Challenge_LIN_VIS_Form_Words_Contain_5"] = "Challenge_LIN_VIS_Form_Words_Contain_1",
+        ["Challenge_LIN_VIS_2_Space_Words_DR"] = "Challenge_LIN_VIS_2_Space",
+        ["Challenge_LIN_VIS_2_Space_Words_K"] = "Challenge_LIN_VIS_2_Space",
+        ["Challenge_LIN_VIS_2_Space_Words_FSC_1"] = "Challenge_LIN_VIS_2_Space",
         ["Challenge_LIN_VIS_Recognize_Words_2"] = "Challenge_LIN_VIS_Recognize_Words_1",
         ["Challenge_LIN_VIS_Recognize_Words_3"] = "Challenge_LIN_VIS_Recognize_Words_1",
         ["Challenge_LIN_VIS_Recognize_Words_4"] = "Challenge_LIN_VIS_Recognize_Words_1",

@@ -68,6 +68,27 @@ public class PlayedSpaceTests
         exceptions.None();
     }
 
+    // The words with DR from the hub of CAL20's page 11, in Spanish (the book's mode): the space letters in their override mode
+    // (the scene's inspector values), each level two of its words heard and shown; they post under the activity's own card.
+    [Fact]
+    public void TheSpaceWordsWithDrPlayToTheirEndFromCal20sHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("CAL20");
+        float step = Host.FrameStep;
+        try
+        {
+            // The hub is pressed at the usual frame rate; the letters are played with one-second frames.
+            Play.ToTheEnd("LIN_VIS_2_Space_Words_DR", Aim(), open: () => { Play.FromHub("LIN_VIS_2_Space_Words_DR", "marker_cal20_11"); Host.FrameStep = 1f; });
+        }
+        finally
+        {
+            Host.FrameStep = step;
+        }
+        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
+        Assert.Equal(new[] { "UAC_SWDR1" }, cards.AsArray().Select(c => (string)c["slug"]));
+    }
+
     // The child's aim: the device turned so that the camera looks just beside a letter of the word heard (a wrong letter first).
     static System.Action Aim()
     {
