@@ -1627,6 +1627,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
         ["Challenge_LIN_VIS_Phonemic_Integration_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
+        // The positions-syllable challenges' worm in its holder, and their celebration companion: FSC45's mode hides the worm's
+        // holder and shows a copy of the companion beside the word (Challenge_LIN_VIS_Positions_Syllable_1.cs:582-587).
+        ["Challenge_LIN_VIS_Positions_Syllable_1"] = "wormObject/^Worm; companionLevelCompleted: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas",
         ["Challenge_LIN_VIS_Position_Objects_1"] = "placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]; dropBox: MeshRenderer BoxCollider",
         ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card: inactive BoxCollider2D UniversalDragNDrop Read_Description_Drag; card/^Cards: GridLayoutGroup",
         ["Challenge_LIN_VIS_Read_Words_Fl_1"] = "image: AudioSource InteractiveElement",

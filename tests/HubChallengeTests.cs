@@ -127,4 +127,18 @@ public class HubChallengeTests
         var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
         Assert.Equal(new[] { "UAC_RECW3PA", "UAC_RECW3PE", "UAC_RECW3PI", "UAC_RECW3PO", "UAC_RECW3PU" }, cards.AsArray().Select(c => (string)c["slug"]).OrderBy(s => s));
     }
+
+    // The first initial syllable from FSC45's hub (its page jcs1_06), in the workbook's mode, which shows a companion beside
+    // the word (Challenge_LIN_VIS_Positions_Syllable_1.cs:580-590): a wrong card, then each round's right card, posted on its card.
+    [Fact]
+    public void TheInitialSyllablePlaysToItsEndFromFsc45sHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("FSC45");
+
+        Play.ToTheEnd("LIN_VIS_Initial_Syllable_1", PlayedSyllablesTests.WrongThenRightCards(), open: () => Play.FromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06"));
+
+        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
+        Assert.Equal(new[] { "UAC_RSIPC1" }, cards.AsArray().Select(c => (string)c["slug"]));
+    }
 }
