@@ -287,6 +287,7 @@ public static partial class Scenes
         ["challenges/lin_vis_manipulation_integration_syllabic_1/prefabs/piece.prefab"] = ": AudioSource BoxCollider2D Manipulation_Integration_Syllabic_DragPiece",
         ["challenges/lin_vis_manipulation_integration_syllabic_1/prefabs/subtextcard.prefab"] = ": AudioSource Manipulation_Integration_Syllabic_SubText",
         ["challenges/lin_vis_information_integration_cards_1/prefabs/numbercard.prefab"] = ": BoxCollider2D Information_Integration_Number; m_background: UI.Shadow",
+        ["challenges/lin_vis_information_integration_cards_fsc_mx/prefabs/numbercard.prefab"] = ": BoxCollider2D Information_Integration_Number; m_background: UI.Shadow",
         ["challenges/lin_vis_initial_consonant_timer_1/prefabs/lettercard.prefab"] = "",
         ["challenges/lin_vis_initial_consonant_timer_1/clock.prefab"] = ": Animator SoundsHandler ClockBehaviour",
         ["challenges/lin_vis_initial_consonant_timer_1/letter_b.prefab"] = ": MeshRenderer",

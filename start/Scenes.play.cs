@@ -211,6 +211,9 @@ public static partial class Scenes
                 ((RectTransform)Get(challenge, "rectOptionsContainer")).anchoredPosition = new Vector2(0, -150);
             if (challenge is Challenge_LIN_VIS_Phonemic_Analysis_1 analysis) ((RectTransform)analysis.m_gridLayoutGroupOptions.transform).anchoredPosition = new Vector2(0, -150);
             if (challenge is Challenge_LIN_VIS_Information_Integration_Cards_1 integrationCards) ((RectTransform)integrationCards.m_glgOptions.transform).anchoredPosition = new Vector2(0, -150);
+            // Each information-integration scene names the activity its class plays.
+            if (challenge is Challenge_LIN_VIS_Information_Integration_Cards_1 integrationScene)
+                integrationScene.activitySlug = (Challenge_LIN_VIS_Information_Integration_Cards_1.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Information_Integration_Cards_1.ActivitySlug), scene.Substring("Challenge_".Length));
             if (challenge is Challenge_LIN_VIS_Sound_Consonantal_Cards_1 consonantalCards) ((RectTransform)consonantalCards.m_glgOptions.transform).anchoredPosition = new Vector2(0, -150);
             // The vowels filling's vowels lie below its word's letters and its 3D picture above them (places the repository does not name).
             if (challenge is Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1 vowelsFilling)
@@ -1980,6 +1983,7 @@ public static partial class Scenes
         ["Challenge_KIN_VIS_Runner_Pets_2"] = "Challenge_KIN_VIS_Runner_Pets_1",
         ["Challenge_VIS_NAT_Feed_Pet_2"] = "Challenge_VIS_NAT_Feed_Pet_1",
         ["Challenge_LIN_VIS_Coloring_Syllables_3"] = "Challenge_LIN_VIS_Coloring_Syllables_2",
+        ["Challenge_LIN_VIS_Information_Integration_Cards_FSC_MX"] = "Challenge_LIN_VIS_Information_Integration_Cards_1",
         ["Challenge_VIS_NAT_Pet_Take_Care_2"] = "Challenge_VIS_NAT_Pet_Take_Care_1",
         ["Challenge_INTER_VIS_Home_Care_2"] = "Challenge_INTER_VIS_Home_Care_1",
         ["Challenge_VIS_NAT_Stickers_Histories_2"] = "Challenge_VIS_NAT_Stickers_Histories_1",

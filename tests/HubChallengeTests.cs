@@ -141,4 +141,28 @@ public class HubChallengeTests
         var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
         Assert.Equal(new[] { "UAC_RSIPC1" }, cards.AsArray().Select(c => (string)c["slug"]));
     }
+
+    // The information integration of FSC56's hub (its page jcs3_26), whose scene runs the first's class on its own phrases: in
+    // the workbook's mode each phrase's syllables alone are counted, a wrong number dragged to their box first, then the right
+    // one; posted on its own card.
+    [Fact]
+    public void TheInformationIntegrationPlaysToItsEndFromFsc56sHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("FSC56");
+
+        bool wrong = false;
+        Play.ToTheEnd("LIN_VIS_Information_Integration_Cards_FSC_MX", () =>
+        {
+            var integration = Object.FindObjectOfType<Challenge_LIN_VIS_Information_Integration_Cards_1>();
+            var number = integration?.m_glgOptions.GetComponentsInChildren<Information_Integration_Number>()
+                .FirstOrDefault(c => c.interactable && (bool)Reach.Get(c, "correctOption") == wrong);
+            if (number == null) return;
+            wrong = true;
+            Reach.Drag(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == "Syl"));
+        }, open: () => Play.FromHub("LIN_VIS_Information_Integration_Cards_FSC_MX", "marker_jcs3_26"));
+
+        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
+        Assert.Equal(new[] { "UAC_IICF2" }, cards.AsArray().Select(c => (string)c["slug"]));
+    }
 }
