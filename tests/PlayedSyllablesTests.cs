@@ -338,20 +338,26 @@ public class PlayedSyllablesTests
         }
     }
 
-    // The syllables' colouring with a grid, the second and the third (whose scene runs the second's class on its own
-    // activity): a picture of the grid, then each picture of its level (those with as many syllables): a wrong number's
-    // colour, the right one, the drawing painted; the answers go to the activity's own card. Its code never finishes the
-    // challenge: after the level it shows its grid again (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301), and the child
-    // leaves from there.
+    // The syllables' colouring with a grid, the second and the third, and the fourth from FSC45's hub in the workbook's mode
+    // (whose scenes run the second's class on their own activity): a picture of the grid, then each picture of its level
+    // (those with as many syllables): a wrong number's colour, the right one, the drawing painted; the answers go to the
+    // activity's own card. Its code never finishes the challenge: after the level it shows its grid again
+    // (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301), and the child leaves from there.
     [Fact]
     public void TheSyllablesColouringWithAGridPlaysItsPictures()
     {
         Play.FreshDevice("colouring-grid");
         Play.ParentInMain();
-        foreach (var (slug, card) in new[] { ("LIN_VIS_Coloring_Syllables_2", "UAC_SOSC2"), ("LIN_VIS_Coloring_Syllables_3", "UAC_SOSC3") })
+        foreach (var (slug, card) in new[] { ("LIN_VIS_Coloring_Syllables_2", "UAC_SOSC2"), ("LIN_VIS_Coloring_Syllables_3", "UAC_SOSC3"), ("LIN_VIS_Coloring_Syllables_4", "UAC_SOSC4") })
         {
+            if (slug.EndsWith("_4"))
+            {
+                Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+                CameraLicenceTests.OpenBook("FSC45");
+            }
             using var exceptions = new Exceptions();
-            Play.OpenCard(slug);
+            if (slug.EndsWith("_4")) Play.FromHub(slug, "marker_cal20_13");
+            else Play.OpenCard(slug);
             Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>() is var c && c != null && (bool)Get(c, "onGrid"), 30);
             var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>();
             Run.Until(() => Object.FindObjectsOfType<UIGridGenericCard>().Any(g => Takes(g.GetComponent<UnityEngine.UI.Button>())));
