@@ -214,6 +214,9 @@ public static partial class Scenes
                 ((RectTransform)Get(challenge, "rectOptionsContainer")).anchoredPosition = new Vector2(0, -150);
             if (challenge is Challenge_LIN_VIS_Phonemic_Analysis_1 analysis) ((RectTransform)analysis.m_gridLayoutGroupOptions.transform).anchoredPosition = new Vector2(0, -150);
             if (challenge is Challenge_LIN_VIS_Information_Integration_Cards_1 integrationCards) ((RectTransform)integrationCards.m_glgOptions.transform).anchoredPosition = new Vector2(0, -150);
+            // Each information-integration scene names the activity its class plays.
+            if (challenge is Challenge_LIN_VIS_Information_Integration_Cards_1 integrationScene)
+                integrationScene.activitySlug = (Challenge_LIN_VIS_Information_Integration_Cards_1.ActivitySlug)System.Enum.Parse(typeof(Challenge_LIN_VIS_Information_Integration_Cards_1.ActivitySlug), scene.Substring("Challenge_".Length));
             if (challenge is Challenge_LIN_VIS_Sound_Consonantal_Cards_1 consonantalCards) ((RectTransform)consonantalCards.m_glgOptions.transform).anchoredPosition = new Vector2(0, -150);
             // The vowels filling's vowels lie below its word's letters and its 3D picture above them (places the repository does not name).
             if (challenge is Challenge_LIN_VIS_Vocal_Medial_Final_Filling_1 vowelsFilling)
@@ -809,12 +812,14 @@ public static partial class Scenes
                 Set(challenge, "slug", scene.Substring("Challenge_".Length));
                 JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SceneData/" + scene).text, challenge);
             }
-            // The syllables' colouring's third scene: the class of the second with the third activity's inspector values.
+            // The syllables' colouring's third and fourth scenes: the class of the second with their own activity's inspector values.
             // The syllables' colouring's colours (numbers) are buttons that they handle (InteractiveElement.OnTouch).
             if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 syllablesColouring)
                 UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(syllablesColouring.colorItemPrefab.AddComponent<Button>().onClick, syllablesColouring.colorItemPrefab.GetComponent<InteractiveElement>().OnTouch);
             if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 third && scene.EndsWith("_3"))
                 (third.challengeSlug, third.instructionSlug, third.acSlug) = ("LIN_VIS_Coloring_Syllables_3", "companion_coloring_syllables_3_intro", "UAC_SOSC3");
+            if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 fourth && scene.EndsWith("_4"))
+                (fourth.challengeSlug, fourth.instructionSlug, fourth.acSlug) = ("LIN_VIS_Coloring_Syllables_4", "companion_coloring_syllables_4_intro", "UAC_SOSC4");
             // The cursive letters' uppercase scene traces the capitals.
             if (challenge is Challenge_KIN_LIN_Cursive_Letters_Lower cursive && scene.EndsWith("_Upper")) cursive.typeCursiveLetter = CURSIVE_LETTER.UPPER;
             // The cursive letters' picker: its letter button (drawn with the letter's picture) waits hidden.
@@ -1635,6 +1640,9 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Order_Words_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag_B",
         ["Challenge_LIN_VIS_Order_Words_Sentence_1"] = "phraseContainer: GridLayoutGroup; optionContainer: GridLayoutGroup; =phraseWordPrefab: Order_Words_Slot; =phraseWordDragPrefab/DRAG: Order_Words_Drag",
         ["Challenge_LIN_VIS_Phonemic_Integration_1"] = "rectOptionsContainer: GridLayoutGroup CanvasGroup; rectGusContainer: GridLayoutGroup CanvasGroup; rawImageGus: Button; cam3D/Gus; =cardPrefab: ChallengeCard Animator",
+        // The positions-syllable challenges' worm in its holder, and their celebration companion: FSC45's mode hides the worm's
+        // holder and shows a copy of the companion beside the word (Challenge_LIN_VIS_Positions_Syllable_1.cs:582-587).
+        ["Challenge_LIN_VIS_Positions_Syllable_1"] = "wormObject/^Worm; companionLevelCompleted: Animator CompanionAccesoriesSwitcher Speak Companion_In_Canvas",
         ["Challenge_LIN_VIS_Position_Objects_1"] = "placeIndicator: HorizontalLayoutGroup CanvasGroup; sounds[2]; dropBox: MeshRenderer BoxCollider",
         ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card: inactive BoxCollider2D UniversalDragNDrop Read_Description_Drag; card/^Cards: GridLayoutGroup",
         ["Challenge_LIN_VIS_Read_Words_Fl_1"] = "image: AudioSource InteractiveElement",
@@ -1985,6 +1993,8 @@ public static partial class Scenes
         ["Challenge_KIN_VIS_Runner_Pets_2"] = "Challenge_KIN_VIS_Runner_Pets_1",
         ["Challenge_VIS_NAT_Feed_Pet_2"] = "Challenge_VIS_NAT_Feed_Pet_1",
         ["Challenge_LIN_VIS_Coloring_Syllables_3"] = "Challenge_LIN_VIS_Coloring_Syllables_2",
+        ["Challenge_LIN_VIS_Coloring_Syllables_4"] = "Challenge_LIN_VIS_Coloring_Syllables_2",
+        ["Challenge_LIN_VIS_Information_Integration_Cards_FSC_MX"] = "Challenge_LIN_VIS_Information_Integration_Cards_1",
         ["Challenge_VIS_NAT_Pet_Take_Care_2"] = "Challenge_VIS_NAT_Pet_Take_Care_1",
         ["Challenge_INTER_VIS_Home_Care_2"] = "Challenge_INTER_VIS_Home_Care_1",
         ["Challenge_VIS_NAT_Stickers_Histories_2"] = "Challenge_VIS_NAT_Stickers_Histories_1",
