@@ -244,16 +244,7 @@ public class PlayedWordsTests
         Play.FreshDevice("played-words-complete");
         Play.ParentInMain("ES");
 
-        ToTheEnd("LIN_VIS_Complete_Word_1", Child(right =>
-        {
-            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Complete_Word_1>();
-            var blank = challenge.phrase.GetComponent<UIOptionaIA3>();
-            var syllable = Get<System.Collections.Generic.List<UIDragIA2>>(challenge, "ua")?.FirstOrDefault(d => d != null && d.gameObject.activeInHierarchy &&
-                d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.value) == right);
-            if (syllable == null) return false;
-            Drag(syllable, challenge.phrase.GetComponent<Collider2D>());
-            return true;
-        }, 30));
+        ToTheEnd("LIN_VIS_Complete_Word_1", Syllables());
         // A wrong syllable first in each word (its syllables are its pieces), then its right ones.
         object wronged = null;
         ToTheEnd("LIN_VIS_Form_Words_Contain_1", Child(_ =>
@@ -268,9 +259,26 @@ public class PlayedWordsTests
             wronged = word;
             return true;
         }, 30));
-        // The right article once a word, then the child waits for the next word to show.
+        ToTheEnd("LIN_VIS_Identify_Article_1", Articles());
+    }
+
+    // The word's syllable dragged to its phrase.
+    static Action Syllables() => Child(right =>
+    {
+        var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Complete_Word_1>();
+        var blank = challenge.phrase.GetComponent<UIOptionaIA3>();
+        var syllable = Get<System.Collections.Generic.List<UIDragIA2>>(challenge, "ua")?.FirstOrDefault(d => d != null && d.gameObject.activeInHierarchy &&
+            d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.value) == right);
+        if (syllable == null) return false;
+        Drag(syllable, challenge.phrase.GetComponent<Collider2D>());
+        return true;
+    }, 30);
+
+    // The right article once a word, then the child waits for the next word to show.
+    static Action Articles()
+    {
         object answered = null;
-        ToTheEnd("LIN_VIS_Identify_Article_1", Child(right =>
+        return Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Identify_Article_1>();
             var blank = challenge.phraseText.GetComponent<UIPhraseTextDrop>();
@@ -280,8 +288,37 @@ public class PlayedWordsTests
             Drag(article, challenge.phraseText.GetComponent<Collider2D>());
             if (right) answered = word;
             return true;
-        }, 30));
+        }, 30);
     }
+
+    // The second completed words (ge, gi), from the hub of CAL20's page 20: the first's class plays them to their end and posts
+    // the attempt under their own cards.
+    [Fact]
+    public void TheSecondCompletedWordsPlayFromTheirHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("CAL20");
+        Play.ToTheEnd("LIN_VIS_Complete_Word_2", Syllables(), open: () => Play.FromHub("LIN_VIS_Complete_Word_2", "marker_cal20_20"));
+        Assert.Equal(new[] { "UAC_COWOR2GE", "UAC_COWOR2GI" }, Posted());
+    }
+
+    // The second articles (el, la, los, las), from the hub of CAL20's page 52, in the book's Spanish (their only language): the
+    // first's class deals their phrases to their end and posts the attempt under their own cards (its second level deals los
+    // and las; the first, three of four words, la at least).
+    [Fact]
+    public void TheSecondArticlesPlayFromTheirHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("CAL20");
+        Assert.Equal(DataController.LANGUAGE.ES, DataController.lang);
+        Play.ToTheEnd("LIN_VIS_Identify_Article_2", Articles(), open: () => Play.FromHub("LIN_VIS_Identify_Article_2", "marker_cal20_52"));
+        var posted = Posted().ToHashSet();
+        Assert.Subset(new[] { "UAC_IDA2EL", "UAC_IDA2LA", "UAC_IDA2LAS", "UAC_IDA2LOS" }.ToHashSet(), posted);
+        Assert.Superset(new[] { "UAC_IDA2LA", "UAC_IDA2LAS", "UAC_IDA2LOS" }.ToHashSet(), posted);
+    }
+
+    static string[] Posted() => Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", null, ParentDevice.Token)
+        .AsArray().Select(c => (string)c["slug"]).OrderBy(s => s).ToArray();
 
     // The AHA words dragged to their phrase, then typed (no attempt: UNAME_AC "", the code's own); the syllable-word
     // relation's lines (the handle pressed, the other entered, the pointer released).
