@@ -103,10 +103,8 @@ public class Challenge_LIN_VIS_Identify_Article_1 : Challenge
 
     IEnumerator Start () {
 
-        // A value set on the static slug before Start wins over the inspector slug; the static
-        // field is shared by every instance and is never reset here, so a later scene with a
-        // different slug keeps the old one.
-        activitySlug =  activitySlug == null ? slug.ToString() : activitySlug;
+        // The static slug is shared by every instance: each scene sets its own.
+        activitySlug =  slug.ToString();
         Challenge.complexity = Challenge.TypeComplexity.Moderate;
 
         vfs = new VFS();

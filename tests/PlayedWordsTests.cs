@@ -308,11 +308,14 @@ public class PlayedWordsTests
     [Fact]
     public void TheSecondArticlesPlayFromTheirHub()
     {
-        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        // The first articles played before from their card, in the same app session (the slug is static).
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook, "ES");
+        ToTheEnd("LIN_VIS_Identify_Article_1", Articles());
+        var first = Posted();
         CameraLicenceTests.OpenBook("CAL20");
         Assert.Equal(DataController.LANGUAGE.ES, DataController.lang);
         Play.ToTheEnd("LIN_VIS_Identify_Article_2", Articles(), open: () => Play.FromHub("LIN_VIS_Identify_Article_2", "marker_cal20_52"));
-        var posted = Posted().ToHashSet();
+        var posted = Posted().Except(first).ToHashSet();
         Assert.Subset(new[] { "UAC_IDA2EL", "UAC_IDA2LA", "UAC_IDA2LAS", "UAC_IDA2LOS" }.ToHashSet(), posted);
         Assert.Superset(new[] { "UAC_IDA2LA", "UAC_IDA2LAS", "UAC_IDA2LOS" }.ToHashSet(), posted);
     }
