@@ -801,7 +801,8 @@ public static partial class Scenes
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1
                 || challenge is Challenge_LIN_KIN_Classify_Words_Syllables_1 || challenge is Challenge_LIN_VIS_Order_Words_Sentence_1
-                || challenge is Challenge_LIN_VIS_Form_Words_Contain_1 || challenge is Challenge_LIN_VIS_Recognize_Words_1)
+                || challenge is Challenge_LIN_VIS_Form_Words_Contain_1 || challenge is Challenge_LIN_VIS_Recognize_Words_1
+                || challenge is Challenge_LIN_VIS_Select_Element_Group_1)
                 Set(challenge, "slug", System.Enum.Parse(challenge.GetType().GetField("slug").FieldType, scene.Substring("Challenge_".Length)));
             // The image-article scenes name the activity they play and give it its option sets (its inspector data, SceneData/<scene>).
             if (challenge is Challenge_LIN_VIS_Select_Image_Article_1)
@@ -1992,6 +1993,7 @@ public static partial class Scenes
         ["Challenge_LIN_KIN_Classify_Words_Syllables_2"] = "Challenge_LIN_KIN_Classify_Words_Syllables_1",
         ["Challenge_LIN_VIS_Order_Words_Sentence_2"] = "Challenge_LIN_VIS_Order_Words_Sentence_1",
         ["Challenge_LIN_VIS_Select_Image_Article_2"] = "Challenge_LIN_VIS_Select_Image_Article_1",
+        ["Challenge_LIN_VIS_Select_Element_Group_2"] = "Challenge_LIN_VIS_Select_Element_Group_1",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_2"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_3"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",
         ["Challenge_LIN_KIN_Discover_Words_Start_Letter_4"] = "Challenge_LIN_KIN_Discover_Words_Start_Letter_1",

@@ -346,6 +346,23 @@ public class PlayedGrammarTests
         Assert.Equal(new[] { "UAC_SAID2LAS", "UAC_SAID2LOS" }, cards.AsArray().Select(c => (string)c["slug"]).OrderBy(c => c));
     }
 
+    // The second element group from the hub of CAL20's page 6, in Spanish (the book's mode; listed in Spanish only, as its code
+    // judges a card by its name and only the Spanish names hold its cr and cl in every round): each card's picture from its
+    // bundle, its attempt under its own cards.
+    [Fact]
+    public void TheSecondElementGroupPlaysToItsEndFromCal20sHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("CAL20");
+        var touch = Cards(false);
+        bool pictured = true;
+        Play.ToTheEnd("LIN_VIS_Select_Element_Group_2", () => { pictured &= Object.FindObjectsOfType<ChallengeCard>().All(c => c.icon.sprite != null); touch(); },
+            open: () => Play.FromHub("LIN_VIS_Select_Element_Group_2", "marker_cal20_06"));
+        Assert.True(pictured, "a card shows no picture");
+        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", null, ParentDevice.Token);
+        Assert.Equal(new[] { "UAC_SEGCL2", "UAC_SEGCR2" }, cards.AsArray().Select(c => (string)c["slug"]).OrderBy(c => c));
+    }
+
     // The challenges that record no answer (their UNAME_AC is "", so they post no attempt): the demonstratives' picture
     // cards, then phrase pills, then the adjective typed; the words sorted into their numbered boxes; the qualifying
     // adjectives' buttons; the personal pronouns tapped, dragged and typed; the tale's adjectives and descriptions; the
