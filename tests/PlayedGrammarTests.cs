@@ -239,9 +239,9 @@ public class PlayedGrammarTests
         return true;
     }, 40);
 
-    // The J and RR words' cards and the article's pictures (each chosen, then confirmed), the Fl words' cards, and in
-    // Spanish the ñ words', the vowel words' and the element group's cards and the F and syllable-count words dropped in
-    // their buckets; a relation's lines drawn (the picture's handle
+    // The J and RR words' cards (each chosen, then confirmed), the Fl words' cards, and in Spanish the ñ words', the vowel
+    // words' and the element group's cards and the article's pictures, and the F and syllable-count words dropped in their
+    // buckets; a relation's lines drawn (the picture's handle
     // pressed, the vowel's entered, the pointer released); the r words coloured; the room's objects put over or under the
     // shelf.
     [Fact]
@@ -250,7 +250,7 @@ public class PlayedGrammarTests
         Play.FreshDevice("played-grammar-cards");
         Play.ParentInMain();
 
-        foreach (var slug in new[] { "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1", "LIN_VIS_Select_Image_Article_1" })
+        foreach (var slug in new[] { "LIN_VIS_Select_Words_J_1", "LIN_VIS_Select_Words_RR_1" })
             Play.ToTheEnd(slug, Cards(true));
         Play.ToTheEnd("LIN_VIS_Read_Words_Fl_1", Cards(false));
         Play.ToTheEnd("LIN_VIS_Vowel_Initial_Relation_1", Child(RelationLine, 1));
@@ -313,6 +313,9 @@ public class PlayedGrammarTests
             Assert.False(Play.Activity(slug).EnableForLanguage("EN"));
             Play.ToTheEnd(slug, Cards(false));
         }
+        // The article's pictures (Spanish articles and instruction, listed in Spanish only), each chosen, then confirmed.
+        Assert.False(Play.Activity("LIN_VIS_Select_Image_Article_1").EnableForLanguage("EN"));
+        Play.ToTheEnd("LIN_VIS_Select_Image_Article_1", Cards(true));
         // The F words and the words by their number of syllables, listed in Spanish only (their levels ask for words of two to
         // four syllables that only the Spanish names have), each dropped in the bucket of its count.
         foreach (var slug in new[] { "LIN_VIS_Read_Words_F_1", "LIN_VIS_Recognize_Words_Number_Syllables_1" })

@@ -184,7 +184,7 @@ public class PlayedSyllablesTests
     }
 
     // The medial and final syllables (the initial syllable's class): the card whose word holds the syllable, a wrong card
-    // first. The medial one takes every word's second syllable, so it is listed (and played) in Spanish and Portuguese,
+    // first. The medial ones take every word's second syllable, so they are listed (and played) in Spanish and Portuguese,
     // whose words have one; English has one-syllable words among them (Challenge_LIN_VIS_Positions_Syllable_1.cs:720).
     [Fact]
     public void TheMedialAndFinalSyllablesPlayToTheirEnd()
@@ -195,8 +195,11 @@ public class PlayedSyllablesTests
 
         Play.FreshDevice("medial-syllable");
         Play.ParentInMain("ES");
-        Assert.False(Play.Activity("LIN_VIS_Medial_Syllable_1").EnableForLanguage("EN"));
-        Play.ToTheEnd("LIN_VIS_Medial_Syllable_1", WrongThenRightCards());
+        foreach (var slug in new[] { "LIN_VIS_Medial_Syllable_1", "LIN_VIS_Medial_Syllable_2" })
+        {
+            Assert.False(Play.Activity(slug).EnableForLanguage("EN"));
+            Play.ToTheEnd(slug, WrongThenRightCards());
+        }
     }
 
     // The alphabet spiral: the rider rides its road down the spiral and runs into an obstacle (a wrong move), the Play button

@@ -96,7 +96,8 @@ public class PlayedWordsTests
     }
 
     // The diminutive words' and the conjunctions' dragged words, the hiatus words' pills (no attempt: their UNAME_AC is
-    // "", the code's own) and the interrogative words selected in their phrase.
+    // "", the code's own) and, in Spanish (its one level is Spanish: listed in Spanish only), the interrogative words
+    // selected in their phrase.
     [Fact]
     public void TheDiminutiveHiatusConjunctionAndInterrogativeChallengesPlayToTheirEnd()
     {
@@ -130,6 +131,9 @@ public class PlayedWordsTests
             Drag(option, challenge.uiTextMain.GetComponent<Collider2D>());
             return true;
         }, 1), posts: false);
+        Play.FreshDevice("played-words-interrogative");
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_VIS_Interrog_Phrases_1").EnableForLanguage("EN"));
         ToTheEnd("LIN_VIS_Interrog_Phrases_1", Child(right =>
         {
             // The child's finger drawn across the first word (or on the first character).
