@@ -364,6 +364,8 @@ public class Challenge_LIN_VIS_Form_Words_Contain_1 : Challenge
 				}
 			}
 			words[i].picked = true;
+			// A name of two words leaves its space or hyphen at the end of a piece ("ice -cream"): no tile shows it.
+			current.syllables = current.syllables.ConvertAll(s => s.Trim(' ', '-'));
 
 			// Blocks shrink as syllables grow so the row fits: on an 1800-wide canvas, 3 syllables
 			// give 1800/3*0.5 = 300 and cells of 420.

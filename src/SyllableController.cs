@@ -140,7 +140,7 @@ using UnityEngine.UI;
 		/// </summary>
 		public string[] GetSyllablesShuffled()
 		{
-			var shu = this.syllables;
+			var shu = new List<string>(this.syllables);
 			string[] shuWord = new string[0];
 
 			if (shu.Count == 2)
@@ -169,7 +169,7 @@ using UnityEngine.UI;
 				return shuWord;
 			}
 
-			// Four or more: shuffles the syllables list itself, so the stored order is changed.
+			// Four or more: shuffles a copy, so the word keeps its own order (its first syllable).
 			MathUtils.Shuffle(shu);
 			int maxWhile = 100;
 			bool foundGoodWord = false;
