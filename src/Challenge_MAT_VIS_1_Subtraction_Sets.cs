@@ -495,7 +495,7 @@ public class Challenge_MAT_VIS_1_Subtraction_Sets : Challenge
 						sex = "";
 					}
 
-					if (DataController.lang == DataController.LANGUAGE.ES)
+					if (DataController.lang != DataController.LANGUAGE.EN)
 					{
 						UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextActivities("companion_at_first_i_had") + " " + currentEquation.first + " " + DataController.instance.GetTextNameCharacter((currentEquation.first == 1 ? "fruit": "fruit_s")) + ", " + DataController.instance.GetTextActivities((currentEquation.second == 1) ? "companion_but_then_got_damaged" : "companion_but_then_were_damaged") + " " + currentEquation.second + " " + DataController.instance.GetTextNameCharacter((currentEquation.second == 1 ? "fruit": "fruit_s")) + ", " + DataController.instance.GetTextActivities("companion_how_many_fruits_left"));
 
@@ -804,7 +804,7 @@ public class Challenge_MAT_VIS_1_Subtraction_Sets : Challenge
 
 		if (DataController.lang == DataController.LANGUAGE.EN)
 		{
-			UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextCompanion("companion_i_have") + " " + currentEquation.GetResponse() + " " + DataController.instance.GetTextNameCharacter(subject) + " " + DataController.instance.GetTextActivities(left) + ".");
+			UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextCompanion("companion_i_have") + " " + currentEquation.GetResponse() + " " + DataController.instance.GetTextNameCharacter(subject).ToLower() + " " + DataController.instance.GetTextActivities(left) + ".");
 
 			UIViewsController.instance.companionMsg.ShowMessage(0);
 
@@ -828,7 +828,7 @@ public class Challenge_MAT_VIS_1_Subtraction_Sets : Challenge
 
 		else
 		{
-			UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextActivities(left) + " " + currentEquation.GetResponse() + " " + DataController.instance.GetTextNameCharacter(subject) + " " + DataController.instance.GetTextActivities("companion_fine_fresh") + ".");
+			UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextActivities(left) + " " + currentEquation.GetResponse() + " " + DataController.instance.GetTextNameCharacter(subject).ToLower() + " " + DataController.instance.GetTextActivities("companion_fine_fresh") + ".");
 
 			UIViewsController.instance.companionMsg.ShowMessage(0);
 

@@ -1,5 +1,6 @@
 // The maths, nature, music, visual and interpersonal challenges of the catalogue, played from their cards as a child plays
 // them (a wrong answer first where there is one, then right ones) to their completed screen and back to Main.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -53,19 +54,36 @@ public class PlayedMathNatureTests
         });
     }
 
-    // The sets' sum (opened from its hub's first card, and from its own card) and subtraction: a number card whose number
-    // is in no group dropped first, then each group's number dropped on it (a card dragged over a group's number box enters
-    // its trigger), then the sum's.
-    [Fact]
-    public void TheSetsSumAndSubtractionPlayToTheirEnd()
+    // The sets' sum (opened from its hub's first card, and from its own card) and subtraction (the fruits' and the vehicles'),
+    // in each language: a number card whose number is in no group dropped first, then each group's number dropped on it (a
+    // card dragged over a group's number box enters its trigger), then the sum's. What the companion tells of each
+    // subtraction, joined from the language's texts (Challenge_MAT_VIS_1_Subtraction_Sets.cs:498-520, 651-673, 805-831),
+    // reads as a sentence: its names in lower case, the question's "how many" feminine for the feminine names only.
+    [Theory]
+    [InlineData("EN")]
+    [InlineData("ES")]
+    [InlineData("PT")]
+    public void TheSetsSumAndSubtractionPlayToTheirEnd(string language)
     {
-        Play.FreshDevice("sets");
-        Play.ParentInMain();
-        foreach (var slug in new[] { "MAT_VIS_Sets_Hub_Sum", "MAT_VIS_1_Sum_Sets", "MAT_VIS_1_Subtraction_Sets" })
+        Play.FreshDevice("sets-" + language);
+        Play.ParentInMain(language);
+        // {n} a number, {w} a name; {f} the names the code counts as feminine (naves, motos), {m} the others.
+        var sentences = new Dictionary<string, string[]>
+        {
+            ["EN"] = new[] { "At first I had {n} {w}, but {n} {w} got damaged\\. How many {w} are left\\?", "I have {n} {w} left\\." },
+            ["ES"] = new[] { "Al principio tenía {n} {w}, pero luego se (dañó|dañaron) {n} {w}, ¿cuántas frutas quedan\\?",
+                "Al principio tenía {n} {w}, pero luego se (dañó|dañaron) {n}\\. ¿(Cuántas {f}|Cuántos {m}) quedan\\?", "¡Muy bien! Quedan? {n} {w} en buen estado\\." },
+            ["PT"] = new[] { "No começo eu tinha {n} {w}, mas depois (estragou|estragaram) {n} {w}, quantas frutas sobraram\\?",
+                "No começo eu tinha {n} {w}, mas depois (estragou|estragaram) {n}\\. (Quantas {f}|Quantos {m}) restam\\?", "Muito bem! Sobram? {n} {w} em bom estado\\." },
+        }[language].Select(t => "^" + t.Replace("{n}", @"\d+").Replace("{w}", @"\p{Ll}+").Replace("{f}", "(naves|motos)").Replace("{m}", @"(?!naves |motos )\p{Ll}+") + "$").ToArray();
+        foreach (var slug in new[] { "MAT_VIS_Sets_Hub_Sum", "MAT_VIS_1_Sum_Sets", "MAT_VIS_1_Subtraction_Sets", "MAT_VIS_3_Subtraction_Sets" })
         {
             bool wrong = false;
+            var told = new HashSet<string>();
             Play.ToTheEnd(slug, () =>
             {
+                // The companion's sentences that tell the set's numbers.
+                if (UIViewsController.instance?.companionMsg?.textMessage.text is string text && text.Any(char.IsDigit)) told.Add(text);
                 if (Object.FindObjectOfType<Challenge_MAT_VIS_Sets_Hub>() is Challenge_MAT_VIS_Sets_Hub hub)
                     hub.GetComponentsInChildren<UIGridGenericCard>().FirstOrDefault(c => Takes(c.GetComponent<UnityEngine.UI.Button>()))
                         ?.GetComponent<UnityEngine.UI.Button>().Tap();
@@ -83,6 +101,9 @@ public class PlayedMathNatureTests
                 // The card dragged from where it shows to the group's number box: the engine's trigger as their colliders meet.
                 Drag(card, group.m_boxCollider2D);
             });
+            if (!slug.Contains("Subtraction")) continue;
+            Assert.NotEmpty(told);
+            foreach (var text in told) Assert.True(sentences.Any(p => System.Text.RegularExpressions.Regex.IsMatch(text, p)), slug + " tells in " + language + ": " + text);
         }
     }
 
