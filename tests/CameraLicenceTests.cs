@@ -143,20 +143,36 @@ public class CameraLicenceTests
     }
 
     [Fact]
-    public void AnSEditionsOwnerOpensItsPagesHubAndOneWhoOwnsNeitherEditionIsRefused()
+    public void AnSEditionsOwnerHoldsUpItsCoversAndPlaysItsPagesHubAndOneWhoOwnsNeitherEditionIsRefused()
     {
-        // A parent owning only CAL11S's code chooses it on the shelf and holds up its first page (a page of CAL11's): its hub opens.
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXM-", System.DateTime.Today.AddYears(1)));
-        OpenBook("CAL11S");
-        string page = PleIQARController.CX_CAL11.trackables[0].nameTrackable;
-        Play.Marker(page).SetStatus(TrackableBehaviour.Status.TRACKED);
-        Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
-        Assert.Equal(new[] { "KIN_LIN_Cursive_Letters_Pair_Vocals" }, UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Select(b => b.infoActivity.slugActivity));
+        // A parent owning only an S edition's code chooses it on the shelf: its book's covers show, and a page's hub (a
+        // page of its book's) opens its activity.
+        foreach (var (book, code, page, slug) in new (string, string, System.Func<InfoPage>, string)[] {
+            ("CAL11S", "CXM-", () => PleIQARController.CX_CAL11.trackables[1], "KIN_LIN_Cursive_Letters_Pair_Vocals"),
+            ("CAL12S", "CXN-", () => PleIQARController.CX_CAL12.trackables[1], "LIN_MAT_Count_Syllables_Filling_3"),
+            ("CAL20S", "CXO-", () => PleIQARController.CX_CAL20.trackables[3], "LIN_VIS_Select_Element_Group_1") })
+        {
+            Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, code, System.DateTime.Today.AddYears(1)));
+            OpenBook(book);
+            foreach (var cover in PleIQARController.CX_COVERS.trackables.Values.Where(c => c.book == book[..^1])) Scan(cover.nameTrackable);
+            Play.FromHub(slug, page().nameTrackable);
+            Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
+            Assert.Equal(slug, ChallengeController.instance.challengePlayed);
+        }
 
-        // One who owns CAL12S but neither CAL11 nor CAL11S holds up the same page in his book's mode: refused.
+        // One who owns CAL12S but neither CAL11 nor CAL11S holds up CAL11's cover and a page in his book's mode: each refused, the bar says so.
         Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXN-", System.DateTime.Today.AddYears(1)));
         OpenBook("CAL12S");
-        Scan(page, false);
+        var views = UIViewsController.instance;
+        foreach (var refused in new[] { PleIQARController.CX_COVERS.trackables[8], PleIQARController.CX_CAL11.trackables[1] })
+        {
+            var marker = Play.Marker(refused.nameTrackable);
+            Run.Until(() => views.cGBarMsg.alpha == 0);
+            marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+            Run.Until(() => views.cGBarMsg.alpha == 1 && views.textbarMsg.text == DataController.instance.GetTextUI("ui_this_experience"));
+            Assert.Null(marker.GetComponent<WelveLorGeneration>());
+            marker.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        }
     }
 
     [Fact]
