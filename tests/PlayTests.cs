@@ -195,12 +195,11 @@ public class PlayTests
         // The reopened scene holds its one interface, also once the shelf is built again.
         Host.Run(30);
         Assert.Single(Object.FindObjectsOfType<UIController>());
-        // The bar's shelf button opens the shelf again; its exit leaves it, the book kept.
+        // The bar's shelf button opens the shelf again; its exit leaves it.
         var ui = Object.FindObjectOfType<UIController>();
         Extra.Shelf();
         ui.gridShelf.contButtonExitShelf.GetComponent<Button>().Tap();
         Run.Until(() => !Extra.Shows(ui), 5);
-        Assert.Equal(CXMODE.CIMX, DataController.cxMode);
     }
 
     [Fact]

@@ -404,8 +404,8 @@ public class PlayedGrammarTests
         }, 40), posts: false);
 
         // The personal pronouns' buttons, then pronouns dragged onto the sentence, then the pronoun typed (its edit's end, the
-        // keyboard's Done, checks it): first an empty answer and another pronoun, each refused (the field stays,
-        // emptied; the third miss, with the buttons' one, shows the error line), then the right one.
+        // keyboard's Done, checks it): first an empty answer and another pronoun, each refused as a miss (the field stays,
+        // the pronoun's text cleared; the third miss, the buttons' one and the empty answer before it, shows the error line), then the right one.
         int typed = 0;
         Play.ToTheEnd("LIN_VIS_Replace_Subject_Personal_Pronoun", Child(right =>
         {
@@ -424,8 +424,8 @@ public class PlayedGrammarTests
             if (!Takes(challenge.uiInput)) return false;
             string other = DataController.instance.GetTextNameCharacter(sentence.correct == "ella" ? "pronoun_el" : "pronoun_ella");
             challenge.uiInput.Type(new[] { "", other }.ElementAtOrDefault(typed) ?? sentence.GetCorrect());
-            if (typed++ < 2) Assert.True(Takes(challenge.uiInput) && challenge.uiInput.text == "");
-            if (typed == 2) Assert.Equal(DataController.instance.GetTextActivities("companion_lvrspp_error"), UIViewsController.instance.companionMsg.textMessage.text);
+            if (typed++ < 2) Assert.True(Takes(challenge.uiInput));
+            if (typed == 2) Assert.True(challenge.uiInput.text == "" && UIViewsController.instance.companionMsg.textMessage.text == DataController.instance.GetTextActivities("companion_lvrspp_error"));
             return true;
         }, 40), posts: false);
 

@@ -45,7 +45,7 @@ public class PlayedMathNatureTests
         {
             // The completed screen of the bar's one level: its ring fills to full before the results view takes its place (the
             // ring goes with the old view), then the coins it gives.
-            Run.Until(() => Object.FindObjectOfType<RadialLevelBar>()?.textIndicator.GetComponent<UnityEngine.UI.Text>().text == "100 %", 30);
+            Run.Until(() => Object.FindObjectOfType<ChallengeLevelCompleted>()?.radialPogressBar.GetComponent<RadialLevelBar>().textIndicator.GetComponent<UnityEngine.UI.Text>().text == "100 %", 30);
             Run.Until(() => ChallengeController.instance.challengeFinished, 30);
             var completed = Object.FindObjectOfType<ChallengeLevelCompleted>();
             Assert.True(int.Parse(completed.textCube.GetComponent<UnityEngine.UI.Text>().text) > 0);
@@ -558,13 +558,15 @@ public class PlayedMathNatureTests
             }
             Play.ToTheEnd(slug, Touch, exit: slug.EndsWith("_Pair_Vocals") ? () =>
             {
-                var next = Object.FindObjectOfType<Challenge_KIN_LIN_Cursive_Letters_Pair>().canvasGroupButtonNext.GetComponentInChildren<UnityEngine.UI.Button>();
+                var pair = Object.FindObjectOfType<Challenge_KIN_LIN_Cursive_Letters_Pair>();
+                var next = pair.canvasGroupButtonNext.GetComponentInChildren<UnityEngine.UI.Button>();
                 Run.Until(() => Takes(next));
                 next.Tap();
                 picking = true;
                 Run.Until(() => { Touch(); return Takes(next); });
                 next.Tap();
-                Assert.Equal(2, picked.Count);
+                // The letters traced second are those picked second; the grid is back, taking the picks again.
+                Assert.Equal(picked[1].GetComponent<UIGridGenericCard>().option.Split(','), pair.gridGeneric.options);
                 Assert.All(picked, b => Assert.True(Takes(b)));
                 ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
             } : null);

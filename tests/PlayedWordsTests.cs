@@ -265,6 +265,8 @@ public class PlayedWordsTests
             var syllable = challenge.bottomContainer.GetComponentsInChildren<UIDragSyllableFormWords>().FirstOrDefault(d => d.GetComponent<UniversalDragNDrop>().enabled && (d.value == slot?.textValue.text) == right);
             if (slot == null || syllable == null) return false;
             Drag(syllable, slot.GetComponent<Collider2D>());
+            // The wrong syllable is refused: the slot stays empty, the companion says to try again.
+            if (!right) Assert.True(!slot.valueGo.activeSelf && UIViewsController.instance.companionMsg.textMessage.text == DataController.instance.GetTextUI("companion_oh_try_again"));
             wronged = word;
             return true;
         }, 30));
