@@ -113,8 +113,10 @@ public class HubChallengeTests
             Play.ToTheEnd(slug, PlayedSyllablesTests.WrongThenRightCards());
     }
 
-    // The later vowel words from the hub of CAL11's page 9, in Spanish, whose names judge the cards: whichever of its four word
-    // sets comes, a round of each syllable of P (its right card's object shown from the bundle), posted a card each.
+    // The later vowel words from the hub of CAL11's page 9, in Spanish, whose names judge the cards. Its code picks one of four
+    // word sets (Challenge_LIN_VIS_Recognize_Words_1.cs:250), told by the first round's right word: the child plays it again from
+    // the hub until each has come, a round of each syllable of P, a wrong card chosen first (two taps: hear, then choose), then
+    // each round's right card; the wrong one judged so (PA's card posted half right, the others right), posted a card each.
     [Fact]
     public void TheVowelWordsOfCal11sPage9PlayToTheirEndFromItsHub()
     {
@@ -122,9 +124,25 @@ public class HubChallengeTests
         CameraLicenceTests.OpenBook("CAL11");
         Assert.Equal(DataController.LANGUAGE.ES, DataController.lang);
 
-        Play.ToTheEnd("LIN_VIS_Recognize_Words_3", PlayedSyllablesTests.WrongThenRightCards(), open: () => Play.FromHub("LIN_VIS_Recognize_Words_3", "marker_cal11_09"));
+        var sets = new System.Collections.Generic.HashSet<string>();
+        for (int play = 0; sets.Count < 4; play++)
+        {
+            Assert.True(play < 40, "sets come: " + string.Join(", ", sets));
+            bool wrong = false, named = false;
+            Play.ToTheEnd("LIN_VIS_Recognize_Words_3", () =>
+            {
+                var card = Object.FindObjectsOfType<ChallengeCard>().FirstOrDefault(c => c.interaction && !c.IsDone() && c.IsCorrect() == wrong);
+                if (card == null) return;
+                if (wrong && !named) (named, _) = (true, sets.Add(card.i18id));
+                card.OnPointerDown(Reach.Pointer(card));
+                card.OnPointerDown(Reach.Pointer(card));
+                wrong = true;
+            }, open: () => Play.FromHub("LIN_VIS_Recognize_Words_3", "marker_cal11_09"));
+        }
+        Assert.Equal(new[] { "dove", "shovel", "straw", "umbrella" }, sets.OrderBy(s => s));
 
         var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
-        Assert.Equal(new[] { "UAC_RECW3PA", "UAC_RECW3PE", "UAC_RECW3PI", "UAC_RECW3PO", "UAC_RECW3PU" }, cards.AsArray().Select(c => (string)c["slug"]).OrderBy(s => s));
+        Assert.Equal(new[] { ("UAC_RECW3PA", 50f), ("UAC_RECW3PE", 100f), ("UAC_RECW3PI", 100f), ("UAC_RECW3PO", 100f), ("UAC_RECW3PU", 100f) },
+            cards.AsArray().Select(c => ((string)c["slug"], (float)c["score"])).OrderBy(c => c.Item1));
     }
 }
