@@ -1548,14 +1548,14 @@ public static partial class Scenes
         Child(model, "Companion_Shadow").AddComponent<MeshRenderer>();
         Child(Child(Child(model, "Companion_Container"), "Body_Controller"), "Body");
         Set(controller, "objVisualLoaderExp", Template("VisualLoaderExperience", "VisualLoaderHandler"));
-        // The image targets, one for each marker of the marker list, each with its tracking handler.
+        // The image targets, one for each marker of the marker list (a marker listed under two books is one target), each with its tracking handler.
         var markers = Resources.Load<TextAsset>(PleIQARController.TRACKABLES_RESOURCE);
-        foreach (Match m in Regex.Matches(markers?.text ?? "", "\"trackable\"\\s*:\\s*\"([^\"]+)\""))
+        foreach (string name in Regex.Matches(markers?.text ?? "", "\"trackable\"\\s*:\\s*\"([^\"]+)\"").Select(m => m.Groups[1].Value).Distinct())
         {
-            var target = new GameObject(m.Groups[1].Value);
+            var target = new GameObject(name);
             target.SetActive(false);
             roots.Add(target);
-            target.AddComponent<TrackableBehaviour>().TrackableName = m.Groups[1].Value;
+            target.AddComponent<TrackableBehaviour>().TrackableName = name;
             Add(target, "PleIQTrackableEventHandler");
         }
         // The menu button sits first in the bottom-left bar; the test-access matrix has three rows.
