@@ -302,8 +302,6 @@ public static partial class Scenes
         ["challenges/lin_kin_classify_words_syllables_1/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
         ["challenges/lin_kin_classify_words_syllables_2/word.prefab"] = ": UI.Image BoxCollider2D LIN_KIN_Classify_Words_Syllables_Word",
         ["challenges/lin_kin_classify_words_syllables_2/bucket.prefab"] = ": UI.Image BoxCollider2D UI.Button LIN_KIN_Classify_Words_Syllables_Bucket",
-        // The word search's card of a found word (its picture, its name's sound).
-        ["challenges/lin_kin_discover_words_start_letter_1/wordcard.prefab"] = ": UI.Image AudioSource",
         // The boy whose face parts the face parts challenge names (and whose body parts the body parts challenge names).
         ["objects/body_boy"] = "face_parts/eye; face_parts/eyebrow; face_parts/nose; face_parts/ear; face_parts/mouth; face_parts/eyelash; " +
             "face_parts/cheek; face_parts/chin; face_parts/forehead; face_parts/hair; " +
@@ -542,6 +540,8 @@ public static partial class Scenes
             else if (key.StartsWith("env/")) parts = ": SoundsHandler";
             else if (key.StartsWith("challenges/mus_vis_1_notes_runner/yellow3d/")) parts = ": MeshRenderer";
             else if (key.StartsWith("Prefabs/Particle Effects/effect_")) parts = ": ParticleSystem";
+            // The word searches' card of a found word (its picture, its name's sound).
+            else if (key.StartsWith("challenges/lin_kin_discover_words_start_letter_") && key.EndsWith("/wordcard.prefab")) parts = ": UI.Image AudioSource";
             // The emotion machine's toys: each a body that the robot's hand grabs (its detector reports the body's object).
             else if (key.StartsWith("challenges/intra_vis_emotion_machine_1/emotions/")) parts = ": Rigidbody BoxCollider EmotionShape3D";
             else if (key.StartsWith("Prefabs/Emotions/") && !key.Contains("hair"))

@@ -183,6 +183,8 @@ public static partial class Scenes
                 // The word search's cards lie on a grid of their own, beside the letters' grid, fitting their ratio; the mark drawn
                 // over a word is a cell of the letters' ten-by-ten grid high.
                 search.cardGrid = (StaticGridLayout)Carry(Child(roots[0], "cardGrid"), "StaticGridLayout");
+                // Each scene names the activity it plays (its card, its instruction clip).
+                search.challengeSlug = scene.Substring("Challenge_".Length);
                 search.cardGrid.gameObject.AddComponent<AspectRatioFitter>();
                 // (to its right: a place the repository does not name)
                 ((RectTransform)search.cardGrid.transform).anchoredPosition = new Vector2(300, 0);
@@ -793,8 +795,7 @@ public static partial class Scenes
                 filling.slug = (Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug)System.Enum.Parse(typeof(Challenge_LIN_MAT_Count_Syllables_Filling_1.Slug), scene.Substring("Challenge_".Length));
             }
             // The pets' and stickers' challenges and the other classes whose later activities' scenes run them: each scene names the
-            // activity its class plays (the class's slug). (The word search's later bundles hold the first's instruction clip, which
-            // its challengeSlug names: their scenes keep the first's.)
+            // activity its class plays (the class's slug).
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 || challenge is Challenge_VIS_NAT_Pet_Take_Care_1 || challenge is Challenge_INTER_VIS_Home_Care_1
                 || challenge is Challenge_VIS_NAT_Stickers_Histories_1 || challenge is Challenge_KIN_VIS_Runner_Pets_1
                 || challenge is Challenge_LIN_KIN_Classify_Words_Syllables_1 || challenge is Challenge_LIN_VIS_Order_Words_Sentence_1

@@ -127,4 +127,18 @@ public class HubChallengeTests
         var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
         Assert.Equal(new[] { "UAC_RECW3PA", "UAC_RECW3PE", "UAC_RECW3PI", "UAC_RECW3PO", "UAC_RECW3PU" }, cards.AsArray().Select(c => (string)c["slug"]).OrderBy(s => s));
     }
+
+    // The word search of CAL11's page 14 as the app session's first activity (no bundle of another left loaded): from its hub,
+    // in Spanish, played to its end, its card posted.
+    [Fact]
+    public void TheWordSearchOfCal11sPage14PlaysFirstFromItsHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("CAL11");
+
+        Play.ToTheEnd("LIN_KIN_Discover_Words_Start_Letter_7", PlayedSoundsTests.WordSearch(), open: () => Play.FromHub("LIN_KIN_Discover_Words_Start_Letter_7", "marker_cal11_14"));
+
+        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
+        Assert.Equal(new[] { "UAC_DWSL7" }, cards.AsArray().Select(c => (string)c["slug"]));
+    }
 }

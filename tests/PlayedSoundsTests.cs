@@ -409,9 +409,15 @@ public class PlayedSoundsTests
     {
         Play.FreshDevice("word-search");
         Play.ParentInMain();
+        Play.ToTheEnd("LIN_KIN_Discover_Words_Start_Letter_1", WordSearch());
+    }
+
+    /// <summary>The word search's touches (TheWordSearchPlaysToItsEnd).</summary>
+    internal static System.Action WordSearch()
+    {
         bool wrong = false;
         Vector3? end = null;
-        Play.ToTheEnd("LIN_KIN_Discover_Words_Start_Letter_1", () =>
+        return () =>
         {
             var search = Object.FindObjectOfType<Challenge_LIN_KIN_Discover_Words_Start_Letter_1>();
             if (search == null || Input.GetMouseButtonUp(0)) return;
@@ -439,6 +445,6 @@ public class PlayedSoundsTests
             Input.SetMouseButton(0, true);
             search.layout.GetComponent<EventTrigger>().OnPointerDown(press);
             end = stroke[stroke.Length - 1].transform.position;
-        });
+        };
     }
 }
