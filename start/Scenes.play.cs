@@ -197,6 +197,8 @@ public static partial class Scenes
                 UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(press.callback, search.GridMouseDown);
                 search.layout.gameObject.AddComponent<EventTrigger>().triggers.Add(press);
             }
+            // The zeppelin colouring's marker is an image target: its tracking events come from it.
+            if (challenge is ARColoringSceneBase zeppelin) zeppelin.objectView.marker.gameObject.AddComponent<Vuforia.TrackableBehaviour>();
             // The syllabic integration's drop zone, which its pieces know by name, its pictures and text its size; its pieces lie
             // below its cards (a place the repository does not name).
             if (challenge is Challenge_LIN_VIS_Manipulation_Integration_Syllabic_1 integration)

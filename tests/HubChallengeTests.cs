@@ -48,9 +48,11 @@ public class HubChallengeTests
     }
 
     // Activities whose challenge scene is named otherwise than the class that runs it, the way a child opens each (its card in
-    // the catalogue, or in its book's mode the hub of the book's page that lists it) and that class: the scenes that
-    // LoadChallengeScene names, then later activities that reach Challenge_<slug> and run the class of their first. In Spanish,
-    // which a book's mode turns on (UIController.EnableModeBook) and the only language some are listed in.
+    // the catalogue, or in its book's mode the hub of the book's page that lists it) and that class, with nothing thrown: the
+    // scenes that LoadChallengeScene names, then later activities that reach Challenge_<slug> and run the class of their first.
+    // In Spanish, which a book's mode turns on (UIController.EnableModeBook) and the only language some are listed in. The
+    // later word searches, the FSC workbooks' sets' sum and stories are played to their end (Played); the zeppelin's colouring
+    // shows its drawing once its page is held before the camera.
     static readonly (string slug, string book, string type)[] Renamed = new[]
     {
         ("INTER_LIN_1_Magic_Words", null, "Challenge_INTER_LIN_1_Magic_Words"),
@@ -72,7 +74,6 @@ public class HubChallengeTests
         ("LIN_VIS_Form_Words_Contain_4", "CAL12", "Challenge_LIN_VIS_Form_Words_Contain_1"),
         ("LIN_VIS_Select_Image_Article_2", "CAL11", "Challenge_LIN_VIS_Select_Image_Article_1"),
         ("LIN_KIN_Discover_Words_Start_Letter_2", "CAL11", "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
-        ("LIN_KIN_Discover_Words_Start_Letter_7", "CAL11", "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
         ("LIN_VIS_Form_Words_Contain_2", "CAL11", "Challenge_LIN_VIS_Form_Words_Contain_1"),
         ("LIN_VIS_Recognize_Words_2", "CAL11", "Challenge_LIN_VIS_Recognize_Words_1"),
         ("LIN_VIS_Recognize_Words_3", "CAL11", "Challenge_LIN_VIS_Recognize_Words_1"),
@@ -80,8 +81,15 @@ public class HubChallengeTests
         ("LIN_KIN_Discover_Words_Start_Letter_5", "CAL20", "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
         ("LIN_KIN_Discover_Words_Start_Letter_6", "CAL20", "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
         ("LIN_VIS_Form_Words_Contain_5", "CAL20", "Challenge_LIN_VIS_Form_Words_Contain_1"),
+        ("LIN_VIS_Stories_FSC_2", "FSC45", "Challenge_LIN_VIS_Stories_FSC_1"),
+        ("LIN_VIS_Stories_FSC_3", "FSC45", "Challenge_LIN_VIS_Stories_FSC_1"),
         ("VIS_NAT_3D_Coloring_Zeppelin", "FSC56", "ARColoringSceneBase"),
+        ("MAT_VIS_3_Sum_Sets", "FSC56", "Challenge_MAT_VIS_1_Sum_Sets"),
+        ("LIN_KIN_Discover_Words_Start_Letter_8", "FSC56", "Challenge_LIN_KIN_Discover_Words_Start_Letter_1"),
     };
+
+    static System.Action Played(string slug) => slug.StartsWith("LIN_KIN_Discover_Words") ? PlayedSoundsTests.WordSearch()
+        : slug.StartsWith("LIN_VIS_Stories_FSC") ? PlayedSoundsTests.StoryQuestions() : slug == "MAT_VIS_3_Sum_Sets" ? PlayedMathNatureTests.Sets() : null;
 
     [Fact]
     public void EachRenamedChallengeSceneRunsTheClassOfItsActivity()
@@ -91,13 +99,36 @@ public class HubChallengeTests
         {
             // Main comes back on the shelf: the child picks the book again.
             if (inBook != null) CameraLicenceTests.OpenBook(inBook);
-            Play.OpenCard(slug);
-            Run.Until(() => ChallengeController.instance.challengePlayed == slug && SceneManager.GetActiveScene().name == ChallengeController.instance.newScene && GameObject.Find("Challenge") != null, 30);
-            var challenge = GameObject.Find("Challenge").GetComponent<Challenge>();
-            Assert.Equal(type, challenge?.GetType().FullName);
-            Assert.True(challenge.isActiveAndEnabled, slug);
-            ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
-            Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+            Challenge challenge = null;
+            void Open()
+            {
+                // (The second FSC story's hub and FSC56's word search's are on pages that the markers list under another book: the
+                // vocalized reading page, which both FSC workbooks share, and CAL11's page 14.)
+                string page = slug == "LIN_VIS_Stories_FSC_2" ? "marker_fsc56_vocalized_reading" : slug.EndsWith("Letter_8") ? "marker_cal11_14" : null;
+                if (page != null) Play.FromHub(slug, page);
+                else Play.OpenCard(slug);
+                Run.Until(() => ChallengeController.instance.challengePlayed == slug && SceneManager.GetActiveScene().name == ChallengeController.instance.newScene && GameObject.Find("Challenge") != null, 30);
+                challenge = GameObject.Find("Challenge").GetComponent<Challenge>();
+                Assert.Equal(type, challenge?.GetType().FullName);
+                Assert.True(challenge.isActiveAndEnabled, slug);
+            }
+            if (Played(slug) is { } touch)
+            {
+                Play.ToTheEnd(slug, touch, open: Open);
+                continue;
+            }
+            using var exceptions = new Exceptions();
+            int before = Servers.Server.Requests.Count;
+            Open();
+            Host.Run(60);
+            exceptions.None();
+            if (challenge is ARColoringSceneBase zeppelin)
+            {
+                zeppelin.objectView.marker.GetComponent<TrackableBehaviour>().SetStatus(TrackableBehaviour.Status.TRACKED);
+                Assert.False(zeppelin.objectView.reminderTarget.activeSelf);
+            }
+            Play.Leave(before, posts: challenge is ARColoringSceneBase);
+            exceptions.None();
         }
     }
 

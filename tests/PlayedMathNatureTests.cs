@@ -62,28 +62,32 @@ public class PlayedMathNatureTests
         Play.FreshDevice("sets");
         Play.ParentInMain();
         foreach (var slug in new[] { "MAT_VIS_Sets_Hub_Sum", "MAT_VIS_1_Sum_Sets", "MAT_VIS_1_Subtraction_Sets" })
+            Play.ToTheEnd(slug, Sets());
+    }
+
+    /// <summary>The sets' touches (TheSetsSumAndSubtractionPlayToTheirEnd).</summary>
+    internal static System.Action Sets()
+    {
+        bool wrong = false;
+        return () =>
         {
-            bool wrong = false;
-            Play.ToTheEnd(slug, () =>
-            {
-                if (Object.FindObjectOfType<Challenge_MAT_VIS_Sets_Hub>() is Challenge_MAT_VIS_Sets_Hub hub)
-                    hub.GetComponentsInChildren<UIGridGenericCard>().FirstOrDefault(c => Takes(c.GetComponent<UnityEngine.UI.Button>()))
-                        ?.GetComponent<UnityEngine.UI.Button>().Tap();
-                Challenge sets = Object.FindObjectOfType<Challenge_MAT_VIS_1_Sum_Sets>();
-                sets = sets ?? Object.FindObjectOfType<Challenge_MAT_VIS_1_Subtraction_Sets>();
-                if (sets == null) return;
-                var groups = (sets is Challenge_MAT_VIS_1_Sum_Sets && (int)Get(sets, "currentPhase") == 2 ? new[] { "ssg3" }
-                    : sets is Challenge_MAT_VIS_1_Sum_Sets ? new[] { "ssg1", "ssg2" } : new[] { "ssg1" }).Select(g => (Sum_Sets_Group)Get(sets, g)).Where(g => g != null).ToArray();
-                var cards = Object.FindObjectsOfType<ChallengeNumberCardDrag>().Where(c => c.interactable).ToArray();
-                if (groups.Length == 0 || cards.Length == 0) return;
-                var card = wrong ? cards.FirstOrDefault(c => groups.Any(g => g.value == c.value)) : cards.FirstOrDefault(c => groups.All(g => g.value != c.value));
-                if (card == null) return;
-                var group = wrong ? groups.First(g => g.value == card.value) : groups[0];
-                wrong = true;
-                // The card dragged from where it shows to the group's number box: the engine's trigger as their colliders meet.
-                Drag(card, group.m_boxCollider2D);
-            });
-        }
+            if (Object.FindObjectOfType<Challenge_MAT_VIS_Sets_Hub>() is Challenge_MAT_VIS_Sets_Hub hub)
+                hub.GetComponentsInChildren<UIGridGenericCard>().FirstOrDefault(c => Takes(c.GetComponent<UnityEngine.UI.Button>()))
+                    ?.GetComponent<UnityEngine.UI.Button>().Tap();
+            Challenge sets = Object.FindObjectOfType<Challenge_MAT_VIS_1_Sum_Sets>();
+            sets = sets ?? Object.FindObjectOfType<Challenge_MAT_VIS_1_Subtraction_Sets>();
+            if (sets == null) return;
+            var groups = (sets is Challenge_MAT_VIS_1_Sum_Sets && (int)Get(sets, "currentPhase") == 2 ? new[] { "ssg3" }
+                : sets is Challenge_MAT_VIS_1_Sum_Sets ? new[] { "ssg1", "ssg2" } : new[] { "ssg1" }).Select(g => (Sum_Sets_Group)Get(sets, g)).Where(g => g != null).ToArray();
+            var cards = Object.FindObjectsOfType<ChallengeNumberCardDrag>().Where(c => c.interactable).ToArray();
+            if (groups.Length == 0 || cards.Length == 0) return;
+            var card = wrong ? cards.FirstOrDefault(c => groups.Any(g => g.value == c.value)) : cards.FirstOrDefault(c => groups.All(g => g.value != c.value));
+            if (card == null) return;
+            var group = wrong ? groups.First(g => g.value == card.value) : groups[0];
+            wrong = true;
+            // The card dragged from where it shows to the group's number box: the engine's trigger as their colliders meet.
+            Drag(card, group.m_boxCollider2D);
+        };
     }
 
     // The weights: each object's bubble pressed and drawn onto the robot's balance (their collision as they meet),

@@ -97,16 +97,25 @@ public class PlayedSoundsTests
     {
         Play.FreshDevice("stories-fsc");
         Play.ParentInMain();
-        bool wrong = false;
-        Play.ToTheEnd("LIN_VIS_Stories_FSC_1", () =>
+        Play.ToTheEnd("LIN_VIS_Stories_FSC_1", StoryQuestions());
+    }
+
+    /// <summary>The FSC stories' touches (TheFirstStoryQuestionsPlayToTheirEnd), the try-again heard after the wrong option.</summary>
+    internal static System.Action StoryQuestions()
+    {
+        bool wrong = false, tryAgain = false;
+        return () =>
         {
             var story = Object.FindObjectOfType<Challenge_LIN_VIS_Stories_FSC_1>();
             if (story == null || !story.canvasRaycaster.enabled) return;
+            // The wrong option judged, the companion's try-again plays as the options take the touch again.
+            if (tryAgain) Assert.Equal("companion_oh_try_again", story.sounds[0].clip?.name);
             var option = Object.FindObjectsOfType<UIStorieOptionFSC>().FirstOrDefault(o => o.info.correct == wrong);
             if (option == null) return;
+            tryAgain = !wrong;
             wrong = true;
             option.GetComponent<UnityEngine.UI.Button>().Tap();
-        });
+        };
     }
 
     // The claw machine: the claw moved by the joystick (an arrow held until the claw stands over the creature, then let go) and
