@@ -97,16 +97,25 @@ public class PlayedSoundsTests
     {
         Play.FreshDevice("stories-fsc");
         Play.ParentInMain();
-        bool wrong = false;
-        Play.ToTheEnd("LIN_VIS_Stories_FSC_1", () =>
+        Play.ToTheEnd("LIN_VIS_Stories_FSC_1", StoryQuestions());
+    }
+
+    /// <summary>The FSC stories' touches (TheFirstStoryQuestionsPlayToTheirEnd), the try-again heard after the wrong option.</summary>
+    internal static System.Action StoryQuestions()
+    {
+        bool wrong = false, tryAgain = false;
+        return () =>
         {
             var story = Object.FindObjectOfType<Challenge_LIN_VIS_Stories_FSC_1>();
             if (story == null || !story.canvasRaycaster.enabled) return;
+            // The wrong option judged, the companion's try-again plays as the options take the touch again.
+            if (tryAgain) Assert.Equal("companion_oh_try_again", story.sounds[0].clip?.name);
             var option = Object.FindObjectsOfType<UIStorieOptionFSC>().FirstOrDefault(o => o.info.correct == wrong);
             if (option == null) return;
+            tryAgain = !wrong;
             wrong = true;
             option.GetComponent<UnityEngine.UI.Button>().Tap();
-        });
+        };
     }
 
     // The claw machine: the claw moved by the joystick (an arrow held until the claw stands over the creature, then let go) and
@@ -409,9 +418,15 @@ public class PlayedSoundsTests
     {
         Play.FreshDevice("word-search");
         Play.ParentInMain();
+        Play.ToTheEnd("LIN_KIN_Discover_Words_Start_Letter_1", WordSearch());
+    }
+
+    /// <summary>The word search's touches (TheWordSearchPlaysToItsEnd).</summary>
+    internal static System.Action WordSearch()
+    {
         bool wrong = false;
         Vector3? end = null;
-        Play.ToTheEnd("LIN_KIN_Discover_Words_Start_Letter_1", () =>
+        return () =>
         {
             var search = Object.FindObjectOfType<Challenge_LIN_KIN_Discover_Words_Start_Letter_1>();
             if (search == null || Input.GetMouseButtonUp(0)) return;
@@ -439,6 +454,6 @@ public class PlayedSoundsTests
             Input.SetMouseButton(0, true);
             search.layout.GetComponent<EventTrigger>().OnPointerDown(press);
             end = stroke[stroke.Length - 1].transform.position;
-        });
+        };
     }
 }
