@@ -64,7 +64,9 @@ public static partial class Scenes
             // The no-space and upgrade windows: prefabs whose container child carries the window.
             Fill(Add(Child(Prefab(views, "prefabWindowsNeedSpace"), "ContainerNeedSpace"), "UIWindowsNeedSpace"));
             Fill(Add(Child(Prefab(views, "prefabWindowsUpgradeSpace"), "ContainerUpgradeVersion"), "UIWindowsUpgradeVersion"));
-            // The bundle problem window waits hidden too.
+            // The bundle problem window, its title and description in it, waits hidden too.
+            views.windowsMessageAssetBundle.SetParent(views.contWindowsMessageAssetBundle.transform, false);
+            foreach (var text in new[] { views.textTitleWMAB, views.textDescriptionWMAB }) text.transform.SetParent(views.windowsMessageAssetBundle, false);
             Hidden(views.contWindowsMessageAssetBundle);
             // The role and country windows' dropdowns tell their window of the pick.
             views.uIWindowsRoleSelector.dropdown.onValueChanged.AddListener(views.uIWindowsRoleSelector.DropdownChangeIndex);
@@ -311,7 +313,7 @@ public static partial class Scenes
         ("UICalbenixWindowsProcess3DColoring", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcess3DColoring", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
         ("UICalbenixWindowsProcess3DColoring", "ButtonScan", "TouchButtonScan"), // the repository names no button for it
-        ("Challenge_VIS_NAT_3D_Coloring_1", "viewAR.canvasGroup/ButtonBack", "TouchButtonBack"), // nor for it
+        ("Challenge_VIS_NAT_3D_Coloring_1", "ButtonBack", "TouchButtonBack"), // nor for its back, on its canvas over the grid and the AR view
         ("UICalbenixWindowsProcessMasterPieces", "view1/ButtonSendEmail", "TouchButtonSendEmail"),
         ("UICalbenixWindowsProcessMasterPieces", "view2/ButtonOpenLink", "TouchButtonOpenLink"),
         ("UICalbenixWindowsProcessMasterPieces", "ButtonOpenCategory", "OpenCategory"), // the repository names no button for it

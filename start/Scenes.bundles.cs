@@ -587,6 +587,11 @@ public static partial class Scenes
             // The machine's floor, on which the creatures fall: its top under where they come in (a place the repository does not name).
             var floor = prefab.transform.Find("floor").GetComponent<BoxCollider>();
             (floor.center, floor.size) = (new Vector3(0, -1, 0), new Vector3(4, 1, 2));
+            // They come in a unit over it, under the claw's box (its top, y 2, Machine_Claw.cs:25), in the code's four columns a
+            // quarter apart (Machine_3DWorld.cs:90-109) centred under the claw's start; each a fifth of a column wide, so
+            // that those that land on another roll off onto the floor beside it (sizes the repository does not name).
+            prefab.GetComponent<Machine_3DWorld>().charSpawnPos.localPosition = new Vector3(-0.375f, 0.5f, 0);
+            creature.GetComponent<BoxCollider>().size = Vector3.one * 0.05f;
         }
         // Gus shows what he holds: his animator is in the state of showing an object, the only state of his that the code
         // waits for (the phonemic synthesis; the stand-in's animator enters no state from a trigger).

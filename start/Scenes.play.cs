@@ -1246,8 +1246,12 @@ public static partial class Scenes
                 clay.audioClips = new List<AudioClip> { new AudioClip { name = "button_start" }, new AudioClip { name = "button_step" } };
                 clay.windowsFinish.rectButton.GetComponentInChildren<Text>(true).text = "AR";
             }
-            // The 3D colouring's AR view (its back button in it) waits hidden until the scan shows it (DisplayARView).
-            if (challenge is Challenge_VIS_NAT_3D_Coloring_1 colouring3D) Hidden(colouring3D.viewAR.canvasGroup);
+            // The 3D colouring's AR view, its picture in it, waits hidden until the scan shows it (DisplayARView).
+            if (challenge is Challenge_VIS_NAT_3D_Coloring_1 colouring3D)
+            {
+                colouring3D.viewAR.imgObject.transform.SetParent(colouring3D.viewAR.canvasGroup.transform, false);
+                Hidden(colouring3D.viewAR.canvasGroup);
+            }
             // The pets' feeding: its pet and its feeding world are the code's to make (the scene leaves them unset).
             if (challenge is Challenge_VIS_NAT_Feed_Pet_1 feed)
             {
@@ -1631,7 +1635,7 @@ public static partial class Scenes
         ["Challenge_LIN_VIS_Read_Description_Word_1"] = "card: inactive BoxCollider2D UniversalDragNDrop Read_Description_Drag; card/^Cards: GridLayoutGroup",
         ["Challenge_LIN_VIS_Read_Words_Fl_1"] = "image: AudioSource InteractiveElement",
         ["Challenge_LIN_VIS_Select_Words_J_1"] = "image: AudioSource",
-        ["Challenge_LIN_VIS_Select_Image_Article_1"] = "text: AudioSource InteractiveElement",
+        ["Challenge_LIN_VIS_Select_Image_Article_1"] = "text: AudioSource InteractiveElement; cardPrefab: inactive",
         ["Challenge_LIN_VIS_Read_Words_1"] = "cardsContainer: GridLayoutGroup; =cardPrefab: ChallengeCard Animator",
         // The clay's tutorial's start button (its icon) and its finish window's button (its text).
         ["Challenge_KIN_VIS_Modeling_Clay_1"] = "viewTutorial/btnStart/Icon: Image; windowsFinish/rectButton/Text: Text",

@@ -216,9 +216,8 @@ public class ExtraJobTests
         using var exceptions = new Exceptions();
         var template = FlowerTemplate();
         var process = template.mainScript.windowsProcess;
-        // The AR view's back shows only in it.
-        var back = template.mainScript.viewAR.canvasGroup.transform.Find("ButtonBack").GetComponent<UnityEngine.UI.Button>();
-        Assert.False(Takes(back));
+        // The scene's back shows over the grid and the AR view.
+        var back = template.mainScript.transform.Find("ButtonBack").GetComponent<UnityEngine.UI.Button>();
         // The grid shows the templates by name, the product's open.
         Assert.Equal(new[] { "Flor", "Planeta", "Arcoíris" }, template.mainScript.gridOptions.Select(t => t.textObject.text));
         Assert.False(template.padlock.activeSelf);
@@ -240,10 +239,12 @@ public class ExtraJobTests
         process.canvasGroup.transform.Find("ButtonScan").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(1, template.mainScript.nView);
         Assert.Equal(0f, template.mainScript.uiGridShelf.alpha);
-        // The AR view's back turns from it to the grid, whose templates take the touch again.
+        // The back turns from the AR view to the grid, whose templates take the touch again; from the grid it leaves.
         back.Tap();
         Assert.Equal(0, template.mainScript.nView);
         Assert.True(Takes(template.GetComponent<UnityEngine.UI.Button>()));
+        back.Tap();
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         exceptions.None();
     }
 

@@ -111,8 +111,7 @@ public class PlayedSoundsTests
 
     // The claw machine: the claw moved by the joystick (an arrow held until the claw stands over the creature, then let go) and
     // dropped by the launch button, at a creature whose group has no box first, then at each creature of the level's groups
-    // (the creatures sit inside one another, and the claw's ray takes the earliest made, so the claw is given the one it stands
-    // over: README).
+    // (the creatures lie apart on the floor: README).
     [Fact]
     public void TheClawMachinePlaysToItsEnd()
     {
@@ -128,16 +127,15 @@ public class PlayedSoundsTests
             if (creature == null) return;
             float away = creature.transform.position.x - machine.world.m_claw.transform.position.x;
             var arrow = machine.joyButtons[away < 0 ? 0 : 1].GetComponent<EventTrigger>();
-            if (held != null && (held != arrow || Mathf.Abs(away) < 0.03f))
+            if (held != null && (held != arrow || Mathf.Abs(away) < 0.02f))
             {
                 held.OnPointerUp(Reach.Pointer(held));
                 held = null;
             }
-            else if (held == null && Mathf.Abs(away) >= 0.03f) (held = arrow).OnPointerDown(Reach.Pointer(arrow));
+            else if (held == null && Mathf.Abs(away) >= 0.02f) (held = arrow).OnPointerDown(Reach.Pointer(arrow));
             else if (held == null)
             {
                 wrong = true;
-                Set(machine.world.m_claw, "picked", creature.gameObject);
                 machine.joyButtons[2].GetComponent<Button>().Tap();
             }
         });
