@@ -173,7 +173,7 @@ public class HubChallengeTests
         Assert.Equal(new[] { "dove", "shovel", "straw", "umbrella" }, sets.OrderBy(s => s));
 
         Assert.Equal(new[] { ("UAC_RECW3PA", 50f), ("UAC_RECW3PE", 100f), ("UAC_RECW3PI", 100f), ("UAC_RECW3PO", 100f), ("UAC_RECW3PU", 100f) },
-            Cards().Select(c => ((string)c["slug"], (float)c["score"])).OrderBy(c => c.Item1));
+            ParentDevice.Cards().Select(c => ((string)c["slug"], (float)c["score"])).OrderBy(c => c.Item1));
     }
 
     // The first initial syllable from FSC45's hub (its page jcs1_06), in the workbook's mode, which shows a companion beside
@@ -186,7 +186,7 @@ public class HubChallengeTests
 
         Play.ToTheEnd("LIN_VIS_Initial_Syllable_1", PlayedSyllablesTests.WrongThenRightCards(), open: () => Play.FromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06"));
 
-        Assert.Equal(new[] { "UAC_RSIPC1" }, Cards().Select(c => (string)c["slug"]));
+        Assert.Equal(new[] { "UAC_RSIPC1" }, ParentDevice.Posted());
     }
 
     // The information integration of FSC56's hub (its page jcs3_26), whose scene runs the first's class on its own phrases: in
@@ -209,7 +209,7 @@ public class HubChallengeTests
             Reach.Drag(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == "Syl"));
         }, open: () => Play.FromHub("LIN_VIS_Information_Integration_Cards_FSC_MX", "marker_jcs3_26"));
 
-        Assert.Equal(new[] { "UAC_IICF2" }, Cards().Select(c => (string)c["slug"]));
+        Assert.Equal(new[] { "UAC_IICF2" }, ParentDevice.Posted());
     }
 
     // The word search of CAL11's page 14 as the app session's first activity (no bundle of another left loaded): from its hub,
@@ -222,9 +222,6 @@ public class HubChallengeTests
 
         Play.ToTheEnd("LIN_KIN_Discover_Words_Start_Letter_7", PlayedSoundsTests.WordSearch(), open: () => Play.FromHub("LIN_KIN_Discover_Words_Start_Letter_7", "marker_cal11_14"));
 
-        Assert.Equal(new[] { "UAC_DWSL7" }, Cards().Select(c => (string)c["slug"]));
+        Assert.Equal(new[] { "UAC_DWSL7" }, ParentDevice.Posted());
     }
-
-    /// <summary>The child's posted card scores.</summary>
-    static System.Text.Json.Nodes.JsonArray Cards() => Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token).AsArray();
 }

@@ -345,8 +345,7 @@ public class PlayedGrammarTests
         Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
         CameraLicenceTests.OpenBook("CAL11");
         Play.ToTheEnd("LIN_VIS_Select_Image_Article_2", Cards(true));
-        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", null, ParentDevice.Token);
-        Assert.Equal(new[] { "UAC_SAID2LAS", "UAC_SAID2LOS" }, cards.AsArray().Select(c => (string)c["slug"]).OrderBy(c => c));
+        Assert.Equal(new[] { "UAC_SAID2LAS", "UAC_SAID2LOS" }, ParentDevice.Posted());
     }
 
     // The second element group from the hub of CAL20's page 6, in Spanish (the book's mode; listed in Spanish only, as its code
@@ -362,8 +361,7 @@ public class PlayedGrammarTests
         Play.ToTheEnd("LIN_VIS_Select_Element_Group_2", () => { pictured &= Object.FindObjectsOfType<ChallengeCard>().All(c => c.icon.sprite != null); touch(); },
             open: () => Play.FromHub("LIN_VIS_Select_Element_Group_2", "marker_cal20_06"));
         Assert.True(pictured, "a card shows no picture");
-        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", null, ParentDevice.Token);
-        Assert.Equal(new[] { "UAC_SEGCL2", "UAC_SEGCR2" }, cards.AsArray().Select(c => (string)c["slug"]).OrderBy(c => c));
+        Assert.Equal(new[] { "UAC_SEGCL2", "UAC_SEGCR2" }, ParentDevice.Posted());
     }
 
     // The challenges that record no answer (their UNAME_AC is "", so they post no attempt): the demonstratives' picture

@@ -85,8 +85,7 @@ public class PlayedSpaceTests
         {
             Host.FrameStep = step;
         }
-        var cards = Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", token: ParentDevice.Token);
-        Assert.Equal(new[] { "UAC_SWDR1" }, cards.AsArray().Select(c => (string)c["slug"]));
+        Assert.Equal(new[] { "UAC_SWDR1" }, ParentDevice.Posted());
     }
 
     // The child's aim: the device turned so that the camera looks just beside a letter of the word heard (a wrong letter first).

@@ -305,7 +305,7 @@ public class PlayedWordsTests
         Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
         CameraLicenceTests.OpenBook("CAL20");
         Play.ToTheEnd("LIN_VIS_Complete_Word_2", Syllables(), open: () => Play.FromHub("LIN_VIS_Complete_Word_2", "marker_cal20_20"));
-        Assert.Equal(new[] { "UAC_COWOR2GE", "UAC_COWOR2GI" }, Posted());
+        Assert.Equal(new[] { "UAC_COWOR2GE", "UAC_COWOR2GI" }, ParentDevice.Posted());
     }
 
     // The second articles (el, la, los, las), from the hub of CAL20's page 52, in the book's Spanish (their only language): the
@@ -317,17 +317,14 @@ public class PlayedWordsTests
         // The first articles played before from their card, in the same app session (the slug is static).
         Extra.ParentInMain(CameraLicenceTests.OwnEveryBook, "ES");
         ToTheEnd("LIN_VIS_Identify_Article_1", Articles());
-        var first = Posted();
+        var first = ParentDevice.Posted();
         CameraLicenceTests.OpenBook("CAL20");
         Assert.Equal(DataController.LANGUAGE.ES, DataController.lang);
         Play.ToTheEnd("LIN_VIS_Identify_Article_2", Articles(), open: () => Play.FromHub("LIN_VIS_Identify_Article_2", "marker_cal20_52"));
-        var posted = Posted().Except(first).ToHashSet();
+        var posted = ParentDevice.Posted().Except(first).ToHashSet();
         Assert.Subset(new[] { "UAC_IDA2EL", "UAC_IDA2LA", "UAC_IDA2LAS", "UAC_IDA2LOS" }.ToHashSet(), posted);
         Assert.Superset(new[] { "UAC_IDA2LA", "UAC_IDA2LAS", "UAC_IDA2LOS" }.ToHashSet(), posted);
     }
-
-    static string[] Posted() => Run.Call("GET", "children/" + ParentDevice.ChildId + "/achievement_card_scores/super", null, ParentDevice.Token)
-        .AsArray().Select(c => (string)c["slug"]).OrderBy(s => s).ToArray();
 
     // The AHA words dragged to their phrase, then typed (no attempt: UNAME_AC "", the code's own); the syllable-word
     // relation's lines (the handle pressed, the other entered, the pointer released).

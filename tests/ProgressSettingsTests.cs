@@ -109,6 +109,12 @@ public static class ParentDevice
 
     public static string ChildFile(string name, string child = null) =>
         Path.Combine(Application.persistentDataPath, child ?? ChildId, name + "_" + (child ?? ChildId) + ".json");
+
+    /// <summary>The child's card scores on the server (the attempts posted).</summary>
+    public static JsonArray Cards() => Run.Call("GET", "children/" + ChildId + "/achievement_card_scores/super", null, Token).AsArray();
+
+    /// <summary>The slugs of the child's posted cards, in order.</summary>
+    public static string[] Posted() => Cards().Select(c => (string)c["slug"]).OrderBy(s => s).ToArray();
 }
 
 public class ProgressSettingsTests
