@@ -816,14 +816,15 @@ public static partial class Scenes
                 Set(challenge, "slug", scene.Substring("Challenge_".Length));
                 JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SceneData/" + scene).text, challenge);
             }
-            // The syllables' colouring's third and fourth scenes: the class of the second with their own activity's inspector values.
             // The syllables' colouring's colours (numbers) are buttons that they handle (InteractiveElement.OnTouch).
             if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 syllablesColouring)
                 UnityEditor.Events.UnityEventTools.AddVoidPersistentListener(syllablesColouring.colorItemPrefab.AddComponent<Button>().onClick, syllablesColouring.colorItemPrefab.GetComponent<InteractiveElement>().OnTouch);
-            if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 third && scene.EndsWith("_3"))
-                (third.challengeSlug, third.instructionSlug, third.acSlug) = ("LIN_VIS_Coloring_Syllables_3", "companion_coloring_syllables_3_intro", "UAC_SOSC3");
-            if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 fourth && scene.EndsWith("_4"))
-                (fourth.challengeSlug, fourth.instructionSlug, fourth.acSlug) = ("LIN_VIS_Coloring_Syllables_4", "companion_coloring_syllables_4_intro", "UAC_SOSC4");
+            // The syllables' colouring's third and fourth scenes: the class of the second with their own activity's inspector values.
+            if (challenge is Challenge_LIN_VIS_Coloring_Syllables_2 later && (scene.EndsWith("_3") || scene.EndsWith("_4")))
+            {
+                string n = scene.Substring(scene.Length - 1);
+                (later.challengeSlug, later.instructionSlug, later.acSlug) = ("LIN_VIS_Coloring_Syllables_" + n, "companion_coloring_syllables_" + n + "_intro", "UAC_SOSC" + n);
+            }
             // The cursive letters' uppercase scene traces the capitals.
             if (challenge is Challenge_KIN_LIN_Cursive_Letters_Lower cursive && scene.EndsWith("_Upper")) cursive.typeCursiveLetter = CURSIVE_LETTER.UPPER;
             // The cursive letters' picker: its letter button (drawn with the letter's picture) waits hidden.
