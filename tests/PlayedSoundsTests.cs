@@ -118,21 +118,26 @@ public class PlayedSoundsTests
         };
     }
 
-    // The claw machine: the claw moved by the joystick (an arrow held until the claw stands over the creature, then let go) and
-    // dropped by the launch button, at a creature whose group has no box first, then at each creature of the level's groups
-    // (the creatures lie apart on the floor: README).
+    // The claw machine, listed in Spanish only (its code groups the words by their Spanish spelling, TR and TL): the claw moved
+    // by the joystick (an arrow held until the claw stands over the creature, then let go) and dropped by the launch button, at
+    // a creature whose word holds no box's letters first, then at each creature whose word holds them (the creatures lie apart
+    // on the floor: README); each word the child reads so (Letra among the TR words) is the one the machine takes to a box.
     [Fact]
     public void TheClawMachinePlaysToItsEnd()
     {
         Play.FreshDevice("claw-machine");
-        Play.ParentInMain();
+        Play.ParentInMain("ES");
+        Assert.False(Play.Activity("LIN_KIN_Machine_Words_1").EnableForLanguage("EN"));
         bool wrong = false;
         EventTrigger held = null;
         Play.ToTheEnd("LIN_KIN_Machine_Words_1", () =>
         {
             var machine = Challenge_LIN_KIN_Machine_Words_1.instance;
             if (machine?.world == null || machine.world.m_claw.clawStatus != Machine_Claw.ClawStatus.Moving) return;
-            var creature = machine.world.charsContainer.GetComponentsInChildren<Machine_Char>().FirstOrDefault(c => (machine.GetBox(c.group) != null) == wrong);
+            var creatures = machine.world.charsContainer.GetComponentsInChildren<Machine_Char>();
+            bool Reads(Machine_Char c) => machine.world.boxes.Any(b => c.texts[0].text.ToUpperInvariant().Contains(b.text.text.ToUpperInvariant()));
+            Assert.All(creatures, c => Assert.True(Reads(c) == (machine.GetBox(c.group) != null), c.texts[0].text));
+            var creature = creatures.FirstOrDefault(c => Reads(c) == wrong);
             if (creature == null) return;
             float away = creature.transform.position.x - machine.world.m_claw.transform.position.x;
             var arrow = machine.joyButtons[away < 0 ? 0 : 1].GetComponent<EventTrigger>();

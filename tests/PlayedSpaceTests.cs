@@ -70,10 +70,14 @@ public class PlayedSpaceTests
 
     // The words with DR from the hub of CAL20's page 11, in Spanish (the book's mode): the space letters in their override mode
     // (the scene's inspector values), each level two of its words heard and shown; they post under the activity's own card.
+    // The space words are listed in Spanish only: outside it the space letters post nothing of theirs (SpaceLetters.cs:576-593).
     [Fact]
     public void TheSpaceWordsWithDrPlayToTheirEndFromCal20sHub()
     {
         Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        var ai = WelveLorInfo.instance.accessInfo;
+        Assert.DoesNotContain(new[] { ai.hubsCAL12, ai.hubsCAL20, ai.hubsCALS12, ai.hubsFSC56 }.SelectMany(l => l).SelectMany(h => h.activities),
+            a => a.slugActivity.StartsWith("LIN_VIS_2_Space_Words") && (a.EnableForLanguage("EN") || a.EnableForLanguage("PT")));
         CameraLicenceTests.OpenBook("CAL20");
         float step = Host.FrameStep;
         try
