@@ -134,18 +134,20 @@ public class PlayedWordsTests
         Play.FreshDevice("played-words-interrogative");
         Play.ParentInMain("ES");
         Assert.False(Play.Activity("LIN_VIS_Interrog_Phrases_1").EnableForLanguage("EN"));
-        ToTheEnd("LIN_VIS_Interrog_Phrases_1", Child(right =>
-        {
-            // The child's finger drawn across the first word (or on the first character).
-            var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Interrog_Phrases_1>();
-            var phrase = Get<Challenge_LIN_VIS_Interrog_Phrases_1.Paragraph>(challenge, "currentPattern");
-            if (Get<bool>(challenge, "locked") || phrase == null) return false;
-            challenge.buttons[0].GetComponent<Button>().Tap();
-            int first = right ? phrase.text.IndexOf(phrase.words[0].text) : 0;
-            PlayedGrammarTests.SelectText(challenge.selector, first, right ? first + phrase.words[0].text.Length - 1 : 0);
-            return true;
-        }));
+        ToTheEnd("LIN_VIS_Interrog_Phrases_1", Interrogatives());
     }
+
+    static Action Interrogatives() => Child(right =>
+    {
+        // The child's finger drawn across the first word (or on the first character).
+        var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Interrog_Phrases_1>();
+        var phrase = Get<Challenge_LIN_VIS_Interrog_Phrases_1.Paragraph>(challenge, "currentPattern");
+        if (Get<bool>(challenge, "locked") || phrase == null) return false;
+        challenge.buttons[0].GetComponent<Button>().Tap();
+        int first = right ? phrase.text.IndexOf(phrase.words[0].text) : 0;
+        PlayedGrammarTests.SelectText(challenge.selector, first, right ? first + phrase.words[0].text.Length - 1 : 0);
+        return true;
+    });
 
     // The plural words' memory cards (turned by their button; a pair of the word and its plural) and typed plural; the NV, DV,
     // BV and venir words' lines drawn to their rule (press on the word, the pointer entering the rule, release); the
@@ -306,6 +308,17 @@ public class PlayedWordsTests
         CameraLicenceTests.OpenBook("CAL20");
         Play.ToTheEnd("LIN_VIS_Complete_Word_2", Syllables(), open: () => Play.FromHub("LIN_VIS_Complete_Word_2", "marker_cal20_20"));
         Assert.Equal(new[] { "UAC_COWOR2GE", "UAC_COWOR2GI" }, ParentDevice.Posted());
+    }
+
+    // The interrogative phrases from the hub of CAL20's page 38, in the book's Spanish (their only language): played to their
+    // end, posted under their own card.
+    [Fact]
+    public void TheInterrogativePhrasesPlayFromCal20sPage38Hub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook, "ES");
+        CameraLicenceTests.OpenBook("CAL20");
+        Play.ToTheEnd("LIN_VIS_Interrog_Phrases_1", Interrogatives(), open: () => Play.FromHub("LIN_VIS_Interrog_Phrases_1", "marker_cal20_38"));
+        Assert.Equal(new[] { "UAC_KWD1" }, ParentDevice.Posted());
     }
 
     // The second articles (el, la, los, las), from the hub of CAL20's page 52, in the book's Spanish (their only language): the
