@@ -111,9 +111,9 @@ public class PlayTests
         Run.Until(() => Challenge_LIN_VIS_Dobble_1.instance != null && Challenge_LIN_VIS_Dobble_1.instance.current.nameId != "", 30);
         var game = Challenge_LIN_VIS_Dobble_1.instance;
         Run.Until(() => game.GetComponent<CanvasGroup>().interactable);
+        int before = Servers.Server.Requests.Count;
         game.current.GetComponent<Button>().Tap();
-        ChallengeController.instance.contButtonExitScene.GetComponent<Button>().Tap();
-        Run.Until(() => SceneManager.GetActiveScene().name == "Main" && Servers.Server.Requests.Contains("POST /challenge_attempts"));
+        Play.Leave(before);
 
         Assert.Equal(new[] { "Loader", "Challenge_Explanation", "Loader", "Challenge_LIN_VIS_Dobble_1", "Loader", "Main" }, Play.Loaded);
         var cards = Run.Call("GET", "children/" + child + "/achievement_card_scores/super", null, DataController.instance.parent.jwt);
