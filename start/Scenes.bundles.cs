@@ -149,6 +149,8 @@ public static partial class Scenes
         ["objects/companion_gus"] = "Gus Body/companion_gus_model_animated/grp_joints/grp_jnt_scale/jnt_root/jnt_spine_01/jnt_spine_02; Gus Body/Part1; " +
             ": Companion_Gus Speak",
         ["objects/rocket_val"] = "Part0: Animator; : SoundsHandler",
+        // VAL1's chimney, with the cloud that a touch puffs from it.
+        ["objects/chimney"] = ": SoundsHandler; cloud_chimney_touch: ParticleSystem",
         ["objects/stand_mx_2024"] = "Plane (1); ap1; : SoundsHandler",
         ["objects/spacehelmet"] = "companion_spacehelmet_model_v01/space_helmet_glass_frame",
         ["objects/planet"] = "earth/earth_clouds_1; earth/earth_clouds_2",

@@ -202,6 +202,25 @@ public class CameraLicenceTests
         Assert.Contains("guitar_ar", PleIQDataTrackable.slugsObjectsInTracking);
     }
 
+    // VAL1's chimney (its page on CAL12's marker 7, in the book's mode, which is in Spanish): its name's letters come in over it,
+    // and a touch on it puffs a cloud from it.
+    [Fact]
+    public void Val1sChimneyShowsItsNameAndPuffsACloudAtATouch()
+    {
+        Extra.ParentInMain(OwnEveryBook);
+        OpenBook("VAL1");
+        using var exceptions = new Exceptions();
+        var marker = Play.Marker("marker_cal12_07");
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        string Spelled() => string.Concat(marker.GetComponentsInChildren<Substantive>().Where(w => w.name == "wordStringchimney").SelectMany(w => w.transform.Cast<UnityEngine.Transform>()).Select(l => l.name));
+        Run.Until(() => Spelled() == "chimenea", 10, Spelled());
+        var chimney = marker.GetComponentInChildren<Chimney>();
+        Reach.Press(ARCamera, chimney.GetComponent<UnityEngine.Collider>().bounds.center);
+
+        Assert.Contains(chimney.GetComponentsInChildren<UnityEngine.ParticleSystem>(), cloud => cloud.isPlaying);
+        exceptions.None();
+    }
+
     [Fact]
     public void TheHiddenHandwritingToggleOpensACal30PageWithItsHub()
     {

@@ -189,6 +189,19 @@ public class HubChallengeTests
         Assert.Equal(new[] { "UAC_RSIPC1" }, ParentDevice.Posted());
     }
 
+    // The fourth syllable filling from VAL1's hub (its page jcs1_00): each word's object, which its bundle holds, shown over the
+    // circles, rubbed in turn to its end; posted on its own card.
+    [Fact]
+    public void TheFourthSyllableFillingPlaysToItsEndFromVal1sHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("VAL1");
+
+        Play.ToTheEnd("LIN_MAT_Count_Syllables_Filling_4", PlayedSyllablesTests.SyllableFilling(), open: () => Play.FromHub("LIN_MAT_Count_Syllables_Filling_4", "marker_jcs1_00"));
+
+        Assert.Equal(new[] { "UAC_CSF4" }, ParentDevice.Posted());
+    }
+
     // The information integration of FSC56's hub (its page jcs3_26), whose scene runs the first's class on its own phrases: in
     // the workbook's mode each phrase's syllables alone are counted, a wrong number dragged to their box first, then the right
     // one; posted on its own card.
