@@ -148,7 +148,7 @@ public class CameraLicenceTests
         // A parent owning only an S edition's code chooses it on the shelf: its book's covers show, and a page's hub (a
         // page of its book's) opens its activity.
         foreach (var (book, code, page, slug) in new (string, string, System.Func<InfoPage>, string)[] {
-            ("CAL11S", "CXM-", () => PleIQARController.CX_CAL11.trackables[1], "KIN_LIN_Cursive_Letters_Pair_Vocals"),
+            ("CAL11S", "CXM-", () => PleIQARController.CX_CAL11.trackables[1], "KIN_LIN_Script_Letters_Pair_Vocals"),
             ("CAL12S", "CXN-", () => PleIQARController.CX_CAL12.trackables[1], "LIN_MAT_Count_Syllables_Filling_3"),
             ("CAL20S", "CXO-", () => PleIQARController.CX_CAL20.trackables[3], "LIN_VIS_Select_Element_Group_1") })
         {
