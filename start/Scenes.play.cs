@@ -825,6 +825,9 @@ public static partial class Scenes
                 string n = scene.Substring(scene.Length - 1);
                 (later.challengeSlug, later.instructionSlug, later.acSlug) = ("LIN_VIS_Coloring_Syllables_" + n, "companion_coloring_syllables_" + n + "_intro", "UAC_SOSC" + n);
             }
+            // The word relation's second scene: the first's class with its own inspector values (questions, card, slug), SceneData/<scene>.
+            if (challenge is Challenge_LIN_KIN_Read_Relation_Words_1 && scene.EndsWith("_2"))
+                JsonUtility.FromJsonOverwrite(Resources.Load<TextAsset>("SceneData/" + scene).text, challenge);
             // The cursive letters' uppercase scene traces the capitals.
             if (challenge is Challenge_KIN_LIN_Cursive_Letters_Lower cursive && scene.EndsWith("_Upper")) cursive.typeCursiveLetter = CURSIVE_LETTER.UPPER;
             // The cursive letters' picker: its letter button (drawn with the letter's picture) waits hidden.
@@ -2003,6 +2006,7 @@ public static partial class Scenes
         ["Challenge_VIS_NAT_Feed_Pet_2"] = "Challenge_VIS_NAT_Feed_Pet_1",
         ["Challenge_LIN_VIS_Coloring_Syllables_3"] = "Challenge_LIN_VIS_Coloring_Syllables_2",
         ["Challenge_LIN_VIS_Coloring_Syllables_4"] = "Challenge_LIN_VIS_Coloring_Syllables_2",
+        ["Challenge_LIN_KIN_Read_Relation_Words_2"] = "Challenge_LIN_KIN_Read_Relation_Words_1",
         ["Challenge_LIN_VIS_Information_Integration_Cards_FSC_MX"] = "Challenge_LIN_VIS_Information_Integration_Cards_1",
         ["Challenge_VIS_NAT_Pet_Take_Care_2"] = "Challenge_VIS_NAT_Pet_Take_Care_1",
         ["Challenge_INTER_VIS_Home_Care_2"] = "Challenge_INTER_VIS_Home_Care_1",

@@ -202,6 +202,24 @@ public class HubChallengeTests
         Assert.Equal(new[] { "UAC_CSF4" }, ParentDevice.Posted());
     }
 
+    // The second word relation from VAL1's hub (its page jcs1_15), which runs the first's class: its own words (none of the
+    // first's) shown over its levels and each picture's line drawn to its word to its end; posted on its own card.
+    [Fact]
+    public void TheSecondWordRelationPlaysItsOwnWordsToItsEndFromVal1sHub()
+    {
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        CameraLicenceTests.OpenBook("VAL1");
+        var shown = new System.Collections.Generic.HashSet<string>();
+        var line = Reach.Child(Reach.RelationLine, 1);
+
+        Play.ToTheEnd("LIN_KIN_Read_Relation_Words_2", () => { shown.UnionWith(ChallengeTextsTests.Shown()); line(); },
+            open: () => Play.FromHub("LIN_KIN_Read_Relation_Words_2", "marker_jcs1_15"));
+
+        Assert.Subset(shown, new[] { "Pelota", "Conejo", "Tortuga", "Ventana", "Caballo", "Camisa", "Mariposa", "Elefante", "Bicicleta" }.ToHashSet());
+        Assert.DoesNotContain("Gato", shown);
+        Assert.Equal(new[] { "UAC_RRWCH2" }, ParentDevice.Posted());
+    }
+
     // The information integration of FSC56's hub (its page jcs3_26), whose scene runs the first's class on its own phrases: in
     // the workbook's mode each phrase's syllables alone are counted, a wrong number dragged to their box first, then the right
     // one; posted on its own card.
