@@ -606,35 +606,37 @@ public class PlayedMathNatureTests
 
     // CAL11S's script vowels, from the hub of CAL11's page 1 held up in the book's mode by a parent owning only CAL11S: the
     // first letter of the card grid tapped and traced, one wrong stroke first; Next brings the grid back and the child leaves
-    // by the exit button. The letter's attempts go to its script card. That page's hub gives CAL11's own owner the cursive vowels.
+    // by the exit button. The letter's attempts go to its script card. That page's hub gives CAL11's own owner the cursive
+    // vowels, played the same way to their cursive card.
     [Fact]
     public void AnSEditionsScriptVowelsPlayFromItsPagesHub()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXJ-", System.DateTime.Today.AddYears(1)));
-        CameraLicenceTests.OpenBook("CAL11");
-        Play.FromHub("KIN_LIN_Cursive_Letters_Pair_Vocals", PleIQARController.CX_CAL11.trackables[1].nameTrackable);
-        Run.Until(() => ChallengeController.instance?.challengePlayed == "KIN_LIN_Cursive_Letters_Pair_Vocals");
-
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXM-", System.DateTime.Today.AddYears(1)));
-        CameraLicenceTests.OpenBook("CAL11S");
-        var tracer = new FreeTracer();
-        bool picked = false;
-        Play.ToTheEnd("KIN_LIN_Script_Letters_Pair_Vocals", () =>
+        void Trace(string book, string code, string slug)
         {
-            var letter = Object.FindObjectsOfType<UIGridGenericCard>().Select(c => c.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null && b.interactable && b.isActiveAndEnabled);
-            if (letter != null && !picked)
+            Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, code, System.DateTime.Today.AddYears(1)));
+            CameraLicenceTests.OpenBook(book);
+            var tracer = new FreeTracer();
+            bool picked = false;
+            Play.ToTheEnd(slug, () =>
             {
-                picked = true;
-                letter.Tap();
-            }
-            tracer.Touch();
-        }, open: () => Play.FromHub("KIN_LIN_Script_Letters_Pair_Vocals", PleIQARController.CX_CAL11.trackables[1].nameTrackable), exit: () =>
-        {
-            var next = Object.FindObjectOfType<Challenge_KIN_LIN_Cursive_Letters_Pair>().canvasGroupButtonNext.GetComponentInChildren<UnityEngine.UI.Button>();
-            Run.Until(() => Takes(next));
-            next.Tap();
-            ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
-        });
+                var letter = Object.FindObjectsOfType<UIGridGenericCard>().Select(c => c.GetComponent<UnityEngine.UI.Button>()).FirstOrDefault(b => b != null && b.interactable && b.isActiveAndEnabled);
+                if (letter != null && !picked)
+                {
+                    picked = true;
+                    letter.Tap();
+                }
+                tracer.Touch();
+            }, open: () => Play.FromHub(slug, PleIQARController.CX_CAL11.trackables[1].nameTrackable), exit: () =>
+            {
+                var next = Object.FindObjectOfType<Challenge_KIN_LIN_Cursive_Letters_Pair>().canvasGroupButtonNext.GetComponentInChildren<UnityEngine.UI.Button>();
+                Run.Until(() => Takes(next));
+                next.Tap();
+                ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
+            });
+        }
+        Trace("CAL11", "CXJ-", "KIN_LIN_Cursive_Letters_Pair_Vocals");
+        Assert.Equal(new[] { "UAC_RRLVUA" }, ParentDevice.Posted());
+        Trace("CAL11S", "CXM-", "KIN_LIN_Script_Letters_Pair_Vocals");
         Assert.Equal(new[] { "UAC_RSLVUA" }, ParentDevice.Posted());
     }
 
