@@ -83,11 +83,14 @@ public static partial class Scenes
         // The play button of a page's story or poem, which plays the clip it is given.
         ["Button Experience Play/button_experience_play"] = ": ButtonExperiencePlay",
         // The books' pages' characters: animated on their first child (the fish also on its child's first child, the nail
-        // knocked down there) or on themselves; the butterfly's nest, whose third child goes outside the cubes' mode.
+        // knocked down there) or on themselves; the butterfly's nest, whose third child goes outside the cubes' mode; the chimney's
+        // cloud, which a touch copies.
         ["objects/athlete"] = ": SoundsHandler; Part0: Animator",
         ["objects/banana"] = "Part0: Animator",
         ["objects/bat"] = ": Animator SoundsHandler",
         ["objects/butterfly"] = ": Animator SoundsHandler",
+        ["objects/cat"] = ": SoundsHandler; Part0: Animator",
+        ["objects/chimney"] = ": SoundsHandler; cloud_chimney_touch: ParticleSystem",
         ["env/nest_environment"] = "Part0; Part1; Part2",
         ["objects/fish"] = ": SoundsHandler; Part0: Animator; Part0/Part0: Animator; " +
             "fish_container_moves/animal_fish_animation/fish_joints/animal_fish_rig_wip_01_grp_scale_joint/animal_fish_rig_wip_01_jnt_COG_01/" +

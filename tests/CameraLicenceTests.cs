@@ -176,6 +176,26 @@ public class CameraLicenceTests
     }
 
     [Fact]
+    public void AWorkbooksOwnerPlaysItsHubOnAnotherBooksPageAndIsRefusedAPageItsBookDoesNotHold()
+    {
+        // A parent owning only FSC45 chooses it on the shelf: JCS1's page 1, not among FSC45's pages, is refused, the bar says
+        // so; JCS1's page 6, one of FSC45's, opens its mode's hub, whose initial syllable opens.
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", System.DateTime.Today.AddYears(1)));
+        OpenBook("FSC45");
+        var views = UIViewsController.instance;
+        var refused = Play.Marker("marker_jcs1_01");
+        Run.Until(() => views.cGBarMsg.alpha == 0);
+        refused.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => views.cGBarMsg.alpha == 1 && views.textbarMsg.text == DataController.instance.GetTextUI("ui_this_experience"));
+        Assert.Null(refused.GetComponent<WelveLorGeneration>());
+        refused.SetStatus(TrackableBehaviour.Status.NO_POSE);
+
+        Play.FromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06");
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
+        Assert.Equal("LIN_VIS_Initial_Syllable_1", ChallengeController.instance.challengePlayed);
+    }
+
+    [Fact]
     public void ANumberFaceTakesItsOwnCube()
     {
         Play.FreshDevice("number-cube");

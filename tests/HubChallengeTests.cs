@@ -102,8 +102,8 @@ public class HubChallengeTests
             Challenge challenge = null;
             void Open()
             {
-                // (The second FSC story's hub and FSC56's word search's are on pages that the markers list under another book: the
-                // vocalized reading page, which both FSC workbooks share, and CAL11's page 14.)
+                // (The second FSC story's hub and FSC56's word search's are held up at once: the vocalized reading page, which both
+                // FSC workbooks share, and CAL11's page 14.)
                 string page = slug == "LIN_VIS_Stories_FSC_2" ? "marker_fsc56_vocalized_reading" : slug.EndsWith("Letter_8") ? "marker_cal11_14" : null;
                 if (page != null) Play.FromHub(slug, page);
                 else Play.OpenCard(slug);
@@ -181,7 +181,7 @@ public class HubChallengeTests
     [Fact]
     public void TheInitialSyllablePlaysToItsEndFromFsc45sHub()
     {
-        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", System.DateTime.Today.AddYears(1)));
         CameraLicenceTests.OpenBook("FSC45");
 
         Play.ToTheEnd("LIN_VIS_Initial_Syllable_1", PlayedSyllablesTests.WrongThenRightCards(), open: () => Play.FromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06"));
@@ -195,7 +195,7 @@ public class HubChallengeTests
     [Fact]
     public void TheInformationIntegrationPlaysToItsEndFromFsc56sHub()
     {
-        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXQ-", System.DateTime.Today.AddYears(1)));
         CameraLicenceTests.OpenBook("FSC56");
 
         bool wrong = false;

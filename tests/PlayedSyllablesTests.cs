@@ -355,7 +355,7 @@ public class PlayedSyllablesTests
         {
             if (slug.EndsWith("_4"))
             {
-                Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+                Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", System.DateTime.Today.AddYears(1)));
                 CameraLicenceTests.OpenBook("FSC45");
             }
             using var exceptions = new Exceptions();
