@@ -83,11 +83,14 @@ public static partial class Scenes
         // The play button of a page's story or poem, which plays the clip it is given.
         ["Button Experience Play/button_experience_play"] = ": ButtonExperiencePlay",
         // The books' pages' characters: animated on their first child (the fish also on its child's first child, the nail
-        // knocked down there) or on themselves; the butterfly's nest, whose third child goes outside the cubes' mode.
+        // knocked down there) or on themselves; the butterfly's nest, whose third child goes outside the cubes' mode; the chimney's
+        // cloud, which a touch copies.
         ["objects/athlete"] = ": SoundsHandler; Part0: Animator",
         ["objects/banana"] = "Part0: Animator",
         ["objects/bat"] = ": Animator SoundsHandler",
         ["objects/butterfly"] = ": Animator SoundsHandler",
+        ["objects/cat"] = ": SoundsHandler; Part0: Animator",
+        ["objects/chimney"] = ": SoundsHandler; cloud_chimney_touch: ParticleSystem",
         ["env/nest_environment"] = "Part0; Part1; Part2",
         ["objects/fish"] = ": SoundsHandler; Part0: Animator; Part0/Part0: Animator; " +
             "fish_container_moves/animal_fish_animation/fish_joints/animal_fish_rig_wip_01_grp_scale_joint/animal_fish_rig_wip_01_jnt_COG_01/" +
@@ -149,8 +152,6 @@ public static partial class Scenes
         ["objects/companion_gus"] = "Gus Body/companion_gus_model_animated/grp_joints/grp_jnt_scale/jnt_root/jnt_spine_01/jnt_spine_02; Gus Body/Part1; " +
             ": Companion_Gus Speak",
         ["objects/rocket_val"] = "Part0: Animator; : SoundsHandler",
-        // VAL1's chimney, with the cloud that a touch puffs from it.
-        ["objects/chimney"] = ": SoundsHandler; cloud_chimney_touch: ParticleSystem",
         ["objects/stand_mx_2024"] = "Plane (1); ap1; : SoundsHandler",
         ["objects/spacehelmet"] = "companion_spacehelmet_model_v01/space_helmet_glass_frame",
         ["objects/planet"] = "earth/earth_clouds_1; earth/earth_clouds_2",
