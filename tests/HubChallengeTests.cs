@@ -1,6 +1,7 @@
 // The hub and challenge jobs that rest on the scene table's parts: a blocked hub's invitation, and the challenge scenes that
 // are named after a scene rather than after the class their activity runs (the initial-syllable ones played to their end).
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -177,33 +178,36 @@ public class HubChallengeTests
     }
 
     // The first initial syllable from FSC45's hub (its page jcs1_06), in the workbook's mode, which shows a companion beside
-    // the word (Challenge_LIN_VIS_Positions_Syllable_1.cs:580-590): a wrong card, then each round's right card, posted on its card.
+    // the word (Challenge_LIN_VIS_Positions_Syllable_1.cs:580-590): a wrong card, then each round's right card, posted on its card; the
+    // bull (toro) is asked by its first syllable, not whole.
     [Fact]
     public void TheInitialSyllablePlaysToItsEndFromFsc45sHub()
     {
         Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
         CameraLicenceTests.OpenBook("FSC45");
 
-        Play.ToTheEnd("LIN_VIS_Initial_Syllable_1", PlayedSyllablesTests.WrongThenRightCards(), open: () => Play.FromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06"));
+        Play.ToTheEnd("LIN_VIS_Initial_Syllable_1", PlayedSyllablesTests.WrongThenRightCards() + (() => Assert.DoesNotContain("TORO", UIViewsController.instance.companionMsg.textMessage.text)), open: () => Play.FromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06"));
 
         Assert.Equal(new[] { "UAC_RSIPC1" }, ParentDevice.Posted());
     }
 
     // The information integration of FSC56's hub (its page jcs3_26), whose scene runs the first's class on its own phrases: in
-    // the workbook's mode each phrase's syllables alone are counted, a wrong number dragged to their box first, then the right
-    // one; posted on its own card.
+    // the workbook's mode each phrase's syllables alone are counted, in Spanish, by the child from the phrase it reads (one a
+    // vowel sound: its words hold no hiatus), a wrong number dragged to their box first, then the child's count, judged
+    // right; posted on its own card.
     [Fact]
     public void TheInformationIntegrationPlaysToItsEndFromFsc56sHub()
     {
-        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
+        Extra.ParentInMain(CameraLicenceTests.OwnEveryBook, "ES");
         CameraLicenceTests.OpenBook("FSC56");
 
         bool wrong = false;
         Play.ToTheEnd("LIN_VIS_Information_Integration_Cards_FSC_MX", () =>
         {
             var integration = Object.FindObjectOfType<Challenge_LIN_VIS_Information_Integration_Cards_1>();
+            string syllables = integration == null ? "" : Regex.Matches(integration.uiTextPhrase.text.ToLower(), "[aeiouáéíóú]+").Count.ToString();
             var number = integration?.m_glgOptions.GetComponentsInChildren<Information_Integration_Number>()
-                .FirstOrDefault(c => c.interactable && (bool)Reach.Get(c, "correctOption") == wrong);
+                .FirstOrDefault(c => c.interactable && (c.numberText.text == syllables) == wrong);
             if (number == null) return;
             wrong = true;
             Reach.Drag(number, integration.GetComponentsInChildren<Collider2D>().First(box => box.name == "Syl"));

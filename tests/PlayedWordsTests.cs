@@ -277,6 +277,8 @@ public class PlayedWordsTests
             d.GetComponent<UniversalDragNDrop>().enabled && (d.value == blank.value) == right);
         if (syllable == null) return false;
         Drag(syllable, challenge.phrase.GetComponent<Collider2D>());
+        // The right one completes the phrase, which then reads it.
+        if (right) Assert.Contains(syllable.textValue[0].text, challenge.phrase.text);
         return true;
     }, 30);
 
@@ -297,7 +299,8 @@ public class PlayedWordsTests
         }, 30);
     }
 
-    // The second completed words (ge, gi), from the hub of CAL20's page 20: the first's class plays them to their end and posts
+    // The second completed words (ge, gi), from the hub of CAL20's page 20, and the third (the adjective of a picture's
+    // phrase), from its page 25: the first's class plays them to their end, each phrase read with the part dropped, and posts
     // the attempt under their own cards.
     [Fact]
     public void TheSecondCompletedWordsPlayFromTheirHub()
@@ -305,7 +308,8 @@ public class PlayedWordsTests
         Extra.ParentInMain(CameraLicenceTests.OwnEveryBook);
         CameraLicenceTests.OpenBook("CAL20");
         Play.ToTheEnd("LIN_VIS_Complete_Word_2", Syllables(), open: () => Play.FromHub("LIN_VIS_Complete_Word_2", "marker_cal20_20"));
-        Assert.Equal(new[] { "UAC_COWOR2GE", "UAC_COWOR2GI" }, ParentDevice.Posted());
+        Play.ToTheEnd("LIN_VIS_Complete_Word_3", Syllables(), open: () => Play.FromHub("LIN_VIS_Complete_Word_3", "marker_cal20_25"));
+        Assert.Equal(new[] { "UAC_COWOR2GE", "UAC_COWOR2GI", "UAC_RACC3" }, ParentDevice.Posted());
     }
 
     // The second articles (el, la, los, las), from the hub of CAL20's page 52, in the book's Spanish (their only language): the
