@@ -15,9 +15,13 @@ public static partial class Scenes
         foreach (var window in building.Where(c => c.GetType().Name.StartsWith("UIWindows") || c.GetType().Name.StartsWith("UICalbenixWindows")).ToArray())
             foreach (var f in window.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 if (f.GetValue(window) is CanvasGroup group) Hidden(group);
-        // A Calbenix process window rests on its first view, its sent view and its companion's camera and lights off.
+        // A Calbenix process window rests on its first view, its sent view and its companion's camera and lights off; its views
+        // and the parent's e-mail lie in its canvas group.
         foreach (var window in building.Where(c => c.GetType().Name.StartsWith("UICalbenixWindowsProcess")).ToArray())
+        {
             foreach (var part in new[] { "view2", "cameraCompanionWindows", "lightsCompanionWindows" }) (Get(window, part) as GameObject)?.SetActive(false);
+            foreach (var part in new[] { "view1", "view2", "textEmailUser" }) ObjectOf(window, part)?.transform.SetParent(((CanvasGroup)Get(window, "canvasGroup")).transform, false);
+        }
         // The play-time tracker reports every minute.
         if (Held("TimeTracker") is Component tracker) Set(tracker, "reportInterval", 60f);
         // Each language selector has a row of flags for the main language and one for the second, one flag per app language;
@@ -68,6 +72,8 @@ public static partial class Scenes
             views.windowsMessageAssetBundle.SetParent(views.contWindowsMessageAssetBundle.transform, false);
             foreach (var text in new[] { views.textTitleWMAB, views.textDescriptionWMAB }) text.transform.SetParent(views.windowsMessageAssetBundle, false);
             Hidden(views.contWindowsMessageAssetBundle);
+            // The play-time window's time field lies in it.
+            views.uIWindowsTimerToPlay.inputFieldTime.transform.SetParent(views.uIWindowsTimerToPlay.canvasGroup.transform, false);
             // The role and country windows' dropdowns tell their window of the pick.
             views.uIWindowsRoleSelector.dropdown.onValueChanged.AddListener(views.uIWindowsRoleSelector.DropdownChangeIndex);
             views.uIWindowsCountrySelector.dropdown.onValueChanged.AddListener(views.uIWindowsCountrySelector.DropdownChangeIndex);
@@ -332,6 +338,14 @@ public static partial class Scenes
         ("UICalbenixWindowsActivationMasterPieces", "Background", "TouchBackground"),
         ("UICalbenixWindowsActivationModeling", "Background", "TouchBackground"),
         ("Challenge_KIN_VIS_Modeling_Clay_1", "ButtonBack", "TouchButtonBack"),
+        // The challenges that hide the shared exit have their own, which the repository does not name: the zeppelin colouring's
+        // back, the syllables' colouring's, the cursive letters' and the space letters' exit (on its challenge's canvas).
+        ("ARColoringSceneBase", "ButtonBack", "TouchButtonBack"),
+        ("Challenge_LIN_VIS_Coloring_Syllables_2", "ButtonExit", "TouchButtonExit"),
+        ("Challenge_KIN_LIN_Cursive_Letters_Lower", "ButtonExit", "TouchButtonExit"),
+        ("Challenge_KIN_LIN_Cursive_Letters_Pair", "ButtonExit", "TouchButtonExit"),
+        ("SpaceLetters", "challenge/ButtonExit", "TouchButtonExit"),
+        ("Challenge_KIN_VIS_Pattern_Trace_1", "buttonBack", "OnBackButtonPress"), // the back its tracing shows for the exit it hides
         ("Challenge_KIN_LIN_Cursive_Letters_Pair", "canvasGroupButtonNext/ButtonNext", "TouchNextOption"), // the repository names no button for it
         ("Challenge_VIS_KIN_Master_Pieces_Calbenix_1", "buttonBack", "GoBackSelector"),
         ("Challenge_VIS_MAT_Step_Drawing_1", "materialView/ButtonYes", "OnMaterialsYes"),

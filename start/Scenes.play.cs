@@ -28,8 +28,9 @@ public static partial class Scenes
             views.barMsg.AddComponent<Image>();
             views.barMsg.AddComponent<Shadow>();
             Banner(views.companionMsg);
-            // The exit button over a challenge closes it as uncompleted.
+            // The exit button over a challenge closes it as uncompleted; it lies in the group that shows and hides it (ShowButtonsExit).
             var challenges = roots.Select(r => r.GetComponent<ChallengeController>()).First(c => c != null);
+            challenges.contButtonExitScene.SetParent(challenges.cgButtonExitScene.transform, false);
             var exit = (UIButtonExitChallenge)Add(challenges.contButtonExitScene.gameObject, "UIButtonExitChallenge");
             Serialized(exit, 0);
             // It draws nothing of its own: its companion camera field names none.

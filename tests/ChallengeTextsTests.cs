@@ -55,7 +55,7 @@ public class ChallengeTextsTests
             var doubled = texts.Where(t => System.Text.RegularExpressions.Regex.IsMatch(t, @"(?<!\.)\.\.(?!\.)|\.{4}|[?!]\.")).Distinct().ToArray();
             Assert.True(doubled.Length == 0, slug + " shows in " + language + ":\n" + string.Join("\n", doubled));
             shown.AddRange(texts);
-            ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
+            Play.Exit().Tap();
             Run.Until(() => SceneManager.GetActiveScene().name == "Main");
         }
         Assert.NotEmpty(shown);

@@ -235,6 +235,9 @@ public class ExtraJobTests
         template.GetComponent<UnityEngine.UI.Button>().Tap();
         process.canvasGroup.transform.Find("Background").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(0f, process.canvasGroup.alpha);
+        // The parent's e-mail and the send button hide with it.
+        Assert.Equal(0f, process.textEmailUser.GetComponentInParent<CanvasGroup>().alpha);
+        Assert.False(Takes(process.view1.transform.Find("ButtonSendEmail").GetComponent<UnityEngine.UI.Button>()));
         template.GetComponent<UnityEngine.UI.Button>().Tap();
         process.canvasGroup.transform.Find("ButtonScan").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(1, template.mainScript.nView);
@@ -278,6 +281,9 @@ public class ExtraJobTests
         Run.Until(() => process.canvasGroup.alpha == 1f);
         process.canvasGroup.transform.Find("Background").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(0f, process.canvasGroup.alpha);
+        // The parent's e-mail and the send button hide with it.
+        Assert.Equal(0f, process.textEmailUser.GetComponentInParent<CanvasGroup>().alpha);
+        Assert.False(Takes(process.view1.transform.Find("ButtonSendEmail").GetComponent<UnityEngine.UI.Button>()));
         pieces.gridOptions[0].GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => process.canvasGroup.alpha == 1f);
         process.canvasGroup.transform.Find("ButtonOpenCategory").GetComponent<UnityEngine.UI.Button>().Tap();

@@ -122,12 +122,15 @@ public class HubChallengeTests
             Open();
             Host.Run(60);
             exceptions.None();
+            System.Action exit = null;
             if (challenge is ARColoringSceneBase zeppelin)
             {
                 zeppelin.objectView.marker.GetComponent<TrackableBehaviour>().SetStatus(TrackableBehaviour.Status.TRACKED);
                 Assert.False(zeppelin.objectView.reminderTarget.activeSelf);
+                // It hides the shared exit (ARColoringSceneBase.cs:30): the child leaves by its own back.
+                exit = zeppelin.transform.Find("ButtonBack").GetComponent<Button>().Tap;
             }
-            Play.Leave(before, posts: challenge is ARColoringSceneBase);
+            Play.Leave(before, posts: challenge is ARColoringSceneBase, exit);
             exceptions.None();
         }
     }

@@ -250,12 +250,24 @@ public static class Play
     }
 
     /// <summary>
-    /// Leaves the challenge by its exit button (or the child's way out that `exit` takes) for Main, with the attempt posted
-    /// (of the server's requests after the first `requestsBefore`) unless told; Main's first frame then passes.
+    /// The exit the challenge's screen shows: the shared exit button while its group shows it, else the challenge's own exit
+    /// or back (named ButtonExit or ButtonBack by the scene table) that takes the touch.
+    /// </summary>
+    public static UnityEngine.UI.Button Exit()
+    {
+        var shared = ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>();
+        return Reach.Takes(shared) ? shared : UnityEngine.Object.FindObjectsOfType<Challenge>()
+            .SelectMany(c => new[] { "ButtonExit", "ButtonBack" }.Select(n => c.transform.Find(n)?.GetComponent<UnityEngine.UI.Button>()))
+            .FirstOrDefault(b => b != null && Reach.Takes(b)) ?? shared;
+    }
+
+    /// <summary>
+    /// Leaves the challenge by the exit its screen shows (or the child's way out that `exit` takes) for Main, with the attempt
+    /// posted (of the server's requests after the first `requestsBefore`) unless told; Main's first frame then passes.
     /// </summary>
     public static void Leave(int requestsBefore, bool posts = true, Action exit = null)
     {
-        (exit ?? ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap)();
+        (exit ?? Exit().Tap)();
         // The attempt goes out as the challenge closes; the server stand-in answers it on another thread.
         Run.Until(() => SceneManager.GetActiveScene().name == "Main" && (!posts || Servers.Server.Requests.ToArray().Skip(requestsBefore).Contains("POST /challenge_attempts")));
         // Main's first frame reads the child's progress again (UIController.Start): the next card opens after it.

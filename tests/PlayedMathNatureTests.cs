@@ -564,7 +564,7 @@ public class PlayedMathNatureTests
 
     // The cursive letters, capital and small, and the vowels' pairs: the first letter of the picker (the pairs' card grid)
     // tapped, then its strokes traced, one wrong first. The pairs show no completed screen: their Next goes back to the grid,
-    // where the next letter is picked and traced, then Next again; the child leaves by the exit button.
+    // where the next letter is picked and traced, then Next again; the child leaves by the pairs' own exit (the shared one hidden).
     [Fact]
     public void TheCursiveLettersPlayToTheirEnd()
     {
@@ -599,7 +599,7 @@ public class PlayedMathNatureTests
                 // The letters traced second are those picked second; the grid is back, taking the picks again.
                 Assert.Equal(picked[1].GetComponent<UIGridGenericCard>().option.Split(','), pair.gridGeneric.options);
                 Assert.All(picked, b => Assert.True(Takes(b)));
-                ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
+                pair.transform.Find("ButtonExit").GetComponent<UnityEngine.UI.Button>().Tap();
             } : null);
         }
     }
@@ -622,6 +622,24 @@ public class PlayedMathNatureTests
             }
             tracer.Touch();
         });
+    }
+
+    // The pattern trace hides the shared exit while a pattern is traced (Challenge_KIN_VIS_Pattern_Trace_1.cs:282) and shows its
+    // back, which takes the child to its grid, whose exit leaves.
+    [Fact]
+    public void ThePatternTracesBackGoesToItsGrid()
+    {
+        Play.FreshDevice("pattern-back");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        Play.OpenCard("KIN_VIS_Pattern_Trace_1");
+        Run.Until(() => Object.FindObjectsOfType<UIGridGenericCard>().Any(c => c.GetComponent<UnityEngine.UI.Button>() is { } b && Takes(b)), 60);
+        Object.FindObjectsOfType<UIGridGenericCard>().Select(c => c.GetComponent<UnityEngine.UI.Button>()).First(b => b != null && Takes(b)).Tap();
+        Host.Run(60);
+        Assert.False(Takes(ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>()));
+        Object.FindObjectOfType<Challenge_KIN_VIS_Pattern_Trace_1>().buttonBack.GetComponent<UnityEngine.UI.Button>().Tap();
+        Play.Leave(0, posts: false);
+        exceptions.None();
     }
 
     // The ocean: its play button, then each waste of the seabed and each one an animal brings up, pressed where the camera

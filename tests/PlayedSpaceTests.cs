@@ -64,7 +64,10 @@ public class PlayedSpaceTests
         }
         exceptions.None();
         Assert.True(ChallengeController.instance.finishChallenge);
-        Play.Leave(before, posts: false);
+        // The last level's celebration comes over it and stays (Challenge.cs:227-257), the shared exit hidden (SpaceLetters.cs:307):
+        // the child leaves by the celebration's exit.
+        Run.Until(() => Object.FindObjectOfType<ChallengeLevelCompleted>() is { } shown && Reach.Takes(shown.buttonExit.GetComponent<UnityEngine.UI.Button>()));
+        Play.Leave(before, posts: false, Object.FindObjectOfType<ChallengeLevelCompleted>().buttonExit.GetComponent<UnityEngine.UI.Button>().Tap);
         exceptions.None();
     }
 

@@ -345,7 +345,7 @@ public class PlayedSyllablesTests
     // (whose scenes run the second's class on their own activity): a picture of the grid, then each picture of its level
     // (those with as many syllables): a wrong number's colour, the right one, the drawing painted; the answers go to the
     // activity's own card. Its code never finishes the challenge: after the level it shows its grid again
-    // (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301), and the child leaves from there.
+    // (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301) under the level's celebration, whose exit the child leaves by.
     [Fact]
     public void TheSyllablesColouringWithAGridPlaysItsPictures()
     {
@@ -395,9 +395,27 @@ public class PlayedSyllablesTests
             Assert.Equal(objects.Length, pictures);
             Assert.Equal(objects.OrderBy(o => o), ChallengeController.instance.GetUniqueAchievementCard(card).questionsCard.Select(q => q.questionPlayed).OrderBy(o => o));
 
-            Play.Leave(0, posts: false);
+            // The level's celebration stays over it (its canvas off, Challenge.cs:227-257, as the level is the last its bar
+            // holds): the child leaves by the celebration's exit.
+            Play.Leave(0, posts: false, Object.FindObjectOfType<ChallengeLevelCompleted>().buttonExit.GetComponent<UnityEngine.UI.Button>().Tap);
             exceptions.None();
         }
+    }
+
+    // The syllables' colouring hides the shared exit (Challenge_LIN_VIS_Coloring_Syllables_2.cs:440), which then takes no
+    // touch: from its grid the child leaves by the colouring's own exit (TouchButtonExit).
+    [Fact]
+    public void TheSyllablesColouringIsLeftByItsOwnExit()
+    {
+        Play.FreshDevice("colouring-exit");
+        Play.ParentInMain();
+        using var exceptions = new Exceptions();
+        Play.OpenCard("LIN_VIS_Coloring_Syllables_2");
+        Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>() is var c && c != null && (bool)Get(c, "onGrid"), 30);
+        var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>();
+        Assert.False(Takes(ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>()));
+        Play.Leave(0, posts: false, colouring.transform.Find("ButtonExit").GetComponent<UnityEngine.UI.Button>().Tap);
+        exceptions.None();
     }
 
     // The letter cards, from the catalogue in the cubes' mode (a word starting with the letter): a wrong card, then each

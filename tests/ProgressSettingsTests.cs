@@ -219,6 +219,8 @@ public class ProgressSettingsTests
         setTime.inputFieldTime.Type("11");
         setTime.canvasGroup.transform.Find("ButtonSave").GetComponent<UnityEngine.UI.Button>().Tap();
         Assert.Equal(11 * 60, PlayerPrefs.GetInt("SCREEN_TIME_LIMIT"));
+        // Its time field hides with it.
+        Assert.False(Reach.Takes(setTime.inputFieldTime));
 
         ParentDevice.CloseMenu();
         string used = "SCREEN_TIME" + ParentDevice.ChildId;
