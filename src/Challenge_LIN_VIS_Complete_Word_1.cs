@@ -186,7 +186,7 @@ public class Challenge_LIN_VIS_Complete_Word_1 : Challenge
 				words.Add(new Complete_Word(2, "ointment", "un-güe-nto", 1, Group.GUUE));
 				words.Add(new Complete_Word(2, "umbrella_stand", "para-güe-ro", 1, Group.GUUE));
 				words.Add(new Complete_Word(3, "cherry_2", "gui-nda", 0, Group.GUI));
-				words.Add(new Complete_Word(3, "shame", "ver-gue-nza", 1, Group.GUUE));
+				words.Add(new Complete_Word(3, "shame", "ver-güe-nza", 1, Group.GUUE));
 				words.Add(new Complete_Word(3, "hamburger", "hambur-gue-sa", 1, Group.GUE));
 				words.Add(new Complete_Word(3, "campfire", "ho-gue-ra", 1, Group.GUE));
 				break;
