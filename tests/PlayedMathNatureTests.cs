@@ -346,10 +346,8 @@ public class PlayedMathNatureTests
         Host.Run(60);
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "PleIQ", "pleiq_draw.png")));
 
-        ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>().Tap();
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main");
+        Play.Leave(before);
         exceptions.None();
-        Assert.Contains("POST /challenge_attempts", Servers.Server.Requests.Skip(before).ToArray());
     }
 
     // The animals' count: a number card that is not the animals' count, then the right one each round (a card is touched
