@@ -57,8 +57,11 @@ public class CameraLicenceTests
     /// <summary>A code of every book among the parent's active codes (the test's own call, as accepted codes would list them).</summary>
     internal static void OwnEveryBook(string email)
     {
-        foreach (char c in "ABCDEFHIJKLMNOPQRSTUV") Servers.Server.GrantBookCode(email, "CX" + c + "-", System.DateTime.Today.AddYears(1));
+        foreach (char c in "ABCDEFHIJKLMNOPQRSTUV") Own("CX" + c + "-")(email);
     }
+
+    /// <summary>One book's code among the parent's active codes (the test's own call).</summary>
+    internal static System.Action<string> Own(string code) => email => Servers.Server.GrantBookCode(email, code, System.DateTime.Today.AddYears(1));
 
     /// <summary>The covers and pages of every book that the app's marker lists hold.</summary>
     internal static System.Collections.Generic.List<InfoPage> Pages() => typeof(PleIQARController).GetFields().Where(f => f.FieldType == typeof(WelveLorBookCX))
@@ -110,7 +113,7 @@ public class CameraLicenceTests
     // A parent owning TLN1's workbook code chooses the book on the shelf and scans that page: its hub's buttons.
     static HubButtonInfo[] Tln1PageHub(int page)
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(Own("CXA-"));
         OpenBook("TLN1");
         Play.Marker(PleIQARController.CX_TLN1.trackables[page].nameTrackable).SetStatus(TrackableBehaviour.Status.TRACKED);
         Run.Until(() => UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Length > 0);
@@ -152,7 +155,7 @@ public class CameraLicenceTests
             ("CAL12S", "CXN-", () => PleIQARController.CX_CAL12.trackables[1], "LIN_MAT_Count_Syllables_Filling_3"),
             ("CAL20S", "CXO-", () => PleIQARController.CX_CAL20.trackables[3], "LIN_VIS_Select_Element_Group_1") })
         {
-            Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, code, System.DateTime.Today.AddYears(1)));
+            Extra.ParentInMain(Own(code));
             OpenBook(book);
             foreach (var cover in PleIQARController.CX_COVERS.trackables.Values.Where(c => c.book == book[..^1])) Scan(cover.nameTrackable);
             Play.FromHub(slug, page().nameTrackable);
@@ -161,7 +164,7 @@ public class CameraLicenceTests
         }
 
         // One who owns CAL12S but neither CAL11 nor CAL11S holds up CAL11's cover and a page in his book's mode: each refused, the bar says so.
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXN-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(Own("CXN-"));
         OpenBook("CAL12S");
         var views = UIViewsController.instance;
         foreach (var refused in new[] { PleIQARController.CX_COVERS.trackables[8], PleIQARController.CX_CAL11.trackables[1] })
@@ -180,7 +183,7 @@ public class CameraLicenceTests
     {
         // A parent owning only FSC45 chooses it on the shelf: JCS1's page 1, not among FSC45's pages, is refused, the bar says
         // so; JCS1's page 6, one of FSC45's, opens its mode's hub, whose initial syllable opens.
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(Own("CXP-"));
         OpenBook("FSC45");
         var views = UIViewsController.instance;
         var refused = Play.Marker("marker_jcs1_01");
@@ -227,7 +230,7 @@ public class CameraLicenceTests
     [Fact]
     public void Val1sChimneyShowsItsNameAndPuffsACloudAtATouch()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXT-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(Own("CXT-"));
         OpenBook("VAL1");
         using var exceptions = new Exceptions();
         var marker = Play.Marker("marker_cal12_07");

@@ -102,7 +102,7 @@ public class ContinueTests
             Run.Until(() => DataController.cxMode == CXMODE.FSC45 && DataController.ARDisplay == ARDISPLAY.BOOKS && (!ui.reload || ParentDevice.UI is { } now && now != ui));
             Host.Run(30);
         }
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(CameraLicenceTests.Own("CXP-"));
         Switch();
         Extra.Shelf();
         InTheWorkbook(Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "FSC45").GetComponent<Button>().Tap);

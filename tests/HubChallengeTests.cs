@@ -186,7 +186,7 @@ public class HubChallengeTests
     [Fact]
     public void TheInitialSyllablePlaysToItsEndFromFsc45sHub()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(CameraLicenceTests.Own("CXP-"));
         CameraLicenceTests.OpenBook("FSC45");
 
         Play.ToTheEnd("LIN_VIS_Initial_Syllable_1", PlayedSyllablesTests.WrongThenRightCards() + (() => Assert.DoesNotContain("TORO", UIViewsController.instance.companionMsg.textMessage.text)), open: () => Play.FromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06"));
@@ -199,7 +199,7 @@ public class HubChallengeTests
     [Fact]
     public void TheFourthSyllableFillingPlaysToItsEndFromVal1sHub()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXT-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(CameraLicenceTests.Own("CXT-"));
         CameraLicenceTests.OpenBook("VAL1");
 
         Play.ToTheEnd("LIN_MAT_Count_Syllables_Filling_4", PlayedSyllablesTests.SyllableFilling(), open: () => Play.FromHub("LIN_MAT_Count_Syllables_Filling_4", "marker_jcs1_00"));
@@ -212,7 +212,7 @@ public class HubChallengeTests
     [Fact]
     public void TheSecondWordRelationPlaysItsOwnWordsToItsEndFromVal1sHub()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXT-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(CameraLicenceTests.Own("CXT-"));
         CameraLicenceTests.OpenBook("VAL1");
         var shown = new System.Collections.Generic.HashSet<string>();
         var line = Reach.Child(Reach.RelationLine, 1);
@@ -232,7 +232,7 @@ public class HubChallengeTests
     [Fact]
     public void TheInformationIntegrationPlaysToItsEndFromFsc56sHub()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXQ-", System.DateTime.Today.AddYears(1)), "ES");
+        Extra.ParentInMain(CameraLicenceTests.Own("CXQ-"), "ES");
         CameraLicenceTests.OpenBook("FSC56");
 
         bool wrong = false;

@@ -148,7 +148,7 @@ public class PlayTests
         // In TLN1's mode (the book speaks Spanish) the catalogue opens on the experiences; a card of the book, its picture in,
         // tells the page to scan, numbered as printed.
         Play.FreshDevice("experience-cards");
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(CameraLicenceTests.Own("CXA-"));
         CameraLicenceTests.OpenBook("TLN1");
         using var exceptions = new Exceptions();
         Play.OpenCatalogue();

@@ -14,7 +14,7 @@ public class PlayedBookCardsTests
     [Fact]
     public void TheLetterCardsPlayToTheirEndInTheBooksMode()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXA-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(CameraLicenceTests.Own("CXA-"));
         Extra.Shelf();
         Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "TLN1").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);
@@ -33,7 +33,7 @@ public class PlayedBookCardsTests
     [Fact]
     public void TheMagicWordsPlayTheirLevelsInTheBooksMode()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXE-", System.DateTime.Today.AddYears(1)));
+        Extra.ParentInMain(CameraLicenceTests.Own("CXE-"));
         Extra.Shelf();
         Object.FindObjectsOfType<UIGridCoverCX>().Single(c => c.slugItem == "BN3").GetComponent<UnityEngine.UI.Button>().Tap();
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Main" && DataController.ARDisplay == ARDISPLAY.BOOKS);

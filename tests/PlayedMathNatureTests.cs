@@ -611,7 +611,7 @@ public class PlayedMathNatureTests
     {
         void Trace(string book, string code, string slug)
         {
-            Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, code, System.DateTime.Today.AddYears(1)));
+            Extra.ParentInMain(CameraLicenceTests.Own(code));
             CameraLicenceTests.OpenBook(book);
             var tracer = new FreeTracer();
             bool picked = false;

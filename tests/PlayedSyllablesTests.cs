@@ -355,7 +355,7 @@ public class PlayedSyllablesTests
         {
             if (slug.EndsWith("_4"))
             {
-                Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXP-", System.DateTime.Today.AddYears(1)));
+                Extra.ParentInMain(CameraLicenceTests.Own("CXP-"));
                 CameraLicenceTests.OpenBook("FSC45");
             }
             using var exceptions = new Exceptions();

@@ -319,7 +319,7 @@ public class PlayedWordsTests
     [Fact]
     public void TheInterrogativePhrasesPlayFromCal20sPage38Hub()
     {
-        Extra.ParentInMain(email => Servers.Server.GrantBookCode(email, "CXL-", System.DateTime.Today.AddYears(1)), "ES");
+        Extra.ParentInMain(CameraLicenceTests.Own("CXL-"), "ES");
         CameraLicenceTests.OpenBook("CAL20");
         Play.ToTheEnd("LIN_VIS_Interrog_Phrases_1", Interrogatives(), open: () => Play.FromHub("LIN_VIS_Interrog_Phrases_1", "marker_cal20_38"));
         Assert.Equal(new[] { "UAC_KWD1" }, ParentDevice.Posted());
