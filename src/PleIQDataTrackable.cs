@@ -1862,7 +1862,7 @@ public class PleIQDataTrackable : MonoBehaviour
         }
         else if (trackableFound.Equals(ReviewCX(PleIQARController.CX_CAL20, 38)))
         {
-            AddInfoHubCAL(INTELLIGENCE.LIN, "LIN_VIS_Interrog_Phrases_1");
+            AddInfoHubCAL(INTELLIGENCE.LIN, "LIN_VIS_Interrog_phrases_1");
             AddExpFromBundle("cx_cal20_rex", obj, gen, null, false, false, false);
         }
         else if(trackableFound.Equals(ReviewCX(PleIQARController.CX_CAL20, 39)))
