@@ -242,9 +242,13 @@ public class PleIQARController : MonoBehaviour
             }
             else if (group is WelveLorBookCX book)
             {
+                // A page listed under another book than its marker's own (the set's name after "CX_"; a set that
+                // names no book lists only its own) opens only in that book's mode.
+                string own = f.Name.Substring(3);
                 foreach (InfoPage page in book.trackables.Values)
                 {
-                    if (page != null && page.nameTrackable == found && OwnsBook(page.book))
+                    if (page != null && page.nameTrackable == found && OwnsBook(page.book) && (page.book.StartsWith(own) ||
+                        DataController.instance.GetCXMode(own) == CXMODE.NULL || DataController.cxMode.ToString() == page.book))
                         return true;
                 }
             }

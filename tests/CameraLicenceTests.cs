@@ -199,6 +199,26 @@ public class CameraLicenceTests
     }
 
     [Fact]
+    public void Val1sOwnerIsRefusedJcs1sPage15InTheCubesModeAndPlaysItsHubInVal1s()
+    {
+        // A parent owning only VAL1 holds up JCS1's page 15, one of VAL1's, in the cubes' mode: refused (JCS1's content), the
+        // bar says so; chosen on the shelf, VAL1's hub on it opens its activity.
+        Extra.ParentInMain(Own("CXT-"));
+        var views = UIViewsController.instance;
+        var refused = Play.Marker("marker_jcs1_15");
+        Run.Until(() => views.cGBarMsg.alpha == 0);
+        refused.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => views.cGBarMsg.alpha == 1 && views.textbarMsg.text == DataController.instance.GetTextUI("ui_this_experience"));
+        Assert.Null(refused.GetComponent<WelveLorGeneration>());
+        refused.SetStatus(TrackableBehaviour.Status.NO_POSE);
+
+        OpenBook("VAL1");
+        Play.FromHub("LIN_KIN_Read_Relation_Words_2", "marker_jcs1_15");
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
+        Assert.Equal("LIN_KIN_Read_Relation_Words_2", ChallengeController.instance.challengePlayed);
+    }
+
+    [Fact]
     public void ANumberFaceTakesItsOwnCube()
     {
         Play.FreshDevice("number-cube");
