@@ -153,6 +153,9 @@ public class PlayTests
         using var exceptions = new Exceptions();
         Play.OpenCatalogue();
         var cards = Window.contentScrollExperiences.GetComponentsInChildren<UIAccessExperienceElement>();
+        // No card lists a page under a book whose mode gives it only the no-content companion.
+        Assert.DoesNotContain(cards.SelectMany(c => c.infoBook.pagesInBook), p => (p.nameTrackable, p.book) is
+            ("marker_cal11_10" or "marker_cal11_15", "CAL20" or "CAL20S") or ("marker_fsc56_01", "FSC45"));
         var card = cards.Last(c => c.infoBook.books.Contains("TLN1"));
         Run.Until(() => card.imageTrackable.sprite != null);
         card.GetComponent<Button>().Tap();
