@@ -448,8 +448,8 @@ public class Challenge_LIN_VIS_Coloring_Syllables_2 : Challenge
       imgVfs.AddLocation("/Images/");
       imgVfs.AddLocation("/SyllablesCommon/");
 
-      vfs.AddLocation("/");
       vfs.AddLocation("/" + DataController.lang.ToString().ToUpper() + "/");
+      vfs.AddLocation("/");
 
     }
     else

@@ -342,15 +342,16 @@ public class PlayedSyllablesTests
     }
 
     // The syllables' colouring with a grid, the second and the third, and the fourth from FSC45's hub in the workbook's mode
-    // (whose scenes run the second's class on their own activity): a picture of the grid, then each picture of its level
-    // (those with as many syllables): a wrong number's colour, the right one, the drawing painted; the answers go to the
-    // activity's own card. Its code never finishes the challenge: after the level it shows its grid again
-    // (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301) under the level's celebration, whose exit the child leaves by.
+    // (whose scenes run the second's class on their own activity), in Spanish: a picture of the grid, then each picture of its
+    // level (those with as many syllables): a wrong number's colour once, then the colour of the number of syllables the child
+    // counts in the word shown, the drawing painted; the answers go to the activity's own card. Its code never finishes the
+    // challenge: after the level it shows its grid again (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301) under the level's
+    // celebration, whose exit the child leaves by.
     [Fact]
     public void TheSyllablesColouringWithAGridPlaysItsPictures()
     {
         Play.FreshDevice("colouring-grid");
-        Play.ParentInMain();
+        Play.ParentInMain("ES");
         foreach (var (slug, card) in new[] { ("LIN_VIS_Coloring_Syllables_2", "UAC_SOSC2"), ("LIN_VIS_Coloring_Syllables_3", "UAC_SOSC3"), ("LIN_VIS_Coloring_Syllables_4", "UAC_SOSC4") })
         {
             if (slug.EndsWith("_4"))
@@ -384,9 +385,13 @@ public class PlayedSyllablesTests
                 step = 0;
                 Input.SetMouseButton(0, false);
                 if (!colouring.colorItemContainer.gameObject.activeInHierarchy || (bool)Get(colouring, "evaluatingColor")) continue;
+                // The word's letters as shown; a Spanish speaker counts a syllable a vowel (an i or u beside another vowel
+                // joins it, save an accented í or ú).
+                var word = string.Concat(colouring.syllabeView.syllabeContainer.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
+                string syllables = System.Text.RegularExpressions.Regex.Matches(word, "[aeoáéíóú]|(?<![aeoáéíóú])[iuü](?![aeiouáéíóúü])").Count.ToString();
                 var colour = colouring.colorItemContainer.GetComponentsInChildren<InteractiveElement>()
-                    .FirstOrDefault(e => (e.onClick == colouring.OnCorrectColorSelect) != wrong);
-                wrong = !wrong;
+                    .FirstOrDefault(e => (e.GetComponentInChildren<UnityEngine.UI.Text>().text == syllables) != wrong);
+                wrong = false;
                 colour?.GetComponent<UnityEngine.UI.Button>().Tap();
             }
             exceptions.None();
