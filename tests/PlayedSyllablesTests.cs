@@ -343,7 +343,8 @@ public class PlayedSyllablesTests
 
     // The syllables' colouring with a grid, the second and the third, and the fourth from FSC45's hub in the workbook's mode
     // (whose scenes run the second's class on their own activity), in Spanish: a picture of the grid, then each picture of its
-    // level (those with as many syllables): a wrong number's colour once, then the colour of the number of syllables the child
+    // level (those with as many syllables): on the first a wrong number's colour twice (the second, the view counts the syllables
+    // out in the teacher's numbers, WordSyllabeView.cs:158-165), then the colour of the number of syllables the child
     // counts in the word shown, the drawing painted; the answers go to the activity's own card. Its code never finishes the
     // challenge: after the level it shows its grid again (Challenge_LIN_VIS_Coloring_Syllables_2.cs:287-301) under the level's
     // celebration, whose exit the child leaves by.
@@ -367,8 +368,7 @@ public class PlayedSyllablesTests
             Run.Until(() => Object.FindObjectsOfType<UIGridGenericCard>().Any(g => Takes(g.GetComponent<UnityEngine.UI.Button>())));
             Object.FindObjectsOfType<UIGridGenericCard>().First(g => Takes(g.GetComponent<UnityEngine.UI.Button>())).GetComponent<UnityEngine.UI.Button>().Tap();
 
-            bool wrong = true;
-            int step = 0, pictures = 0;
+            int wrongs = 2, step = 0, pictures = 0;
             var within = Run.Within(120);
             while (!(bool)Get(colouring, "onGrid") && exceptions.All.Count == 0 && within())
             {
@@ -390,8 +390,8 @@ public class PlayedSyllablesTests
                 var word = string.Concat(colouring.syllabeView.syllabeContainer.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
                 string syllables = System.Text.RegularExpressions.Regex.Matches(word, "[aeoáéíóú]|(?<![aeoáéíóú])[iuü](?![aeiouáéíóúü])").Count.ToString();
                 var colour = colouring.colorItemContainer.GetComponentsInChildren<InteractiveElement>()
-                    .FirstOrDefault(e => (e.GetComponentInChildren<UnityEngine.UI.Text>().text == syllables) != wrong);
-                wrong = false;
+                    .FirstOrDefault(e => (e.GetComponentInChildren<UnityEngine.UI.Text>().text == syllables) != wrongs > 0);
+                wrongs--;
                 colour?.GetComponent<UnityEngine.UI.Button>().Tap();
             }
             exceptions.None();
