@@ -88,6 +88,18 @@ public class CameraLicenceTests
         Run.Until(() => UnityEngine.Object.FindObjectOfType<UICoinsIndicator>() is { } reloaded && reloaded != coins);
     }
 
+    // The marker held up is refused: no experience, the bar says so.
+    internal static void Refused(string name)
+    {
+        var views = UIViewsController.instance;
+        var marker = Play.Marker(name);
+        Run.Until(() => views.cGBarMsg.alpha == 0);
+        marker.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => views.cGBarMsg.alpha == 1 && views.textbarMsg.text == DataController.instance.GetTextUI("ui_this_experience"));
+        Assert.Null(marker.GetComponent<WelveLorGeneration>());
+        marker.SetStatus(TrackableBehaviour.Status.NO_POSE);
+    }
+
     /// <summary>
     /// The marker comes into view: its experience (or hub) is built from its bundles' prefabs and plays a while; then the marker
     /// leaves the camera. Nothing throws.
@@ -166,16 +178,8 @@ public class CameraLicenceTests
         // One who owns CAL12S but neither CAL11 nor CAL11S holds up CAL11's cover and a page in his book's mode: each refused, the bar says so.
         Extra.ParentInMain(Own("CXN-"));
         OpenBook("CAL12S");
-        var views = UIViewsController.instance;
         foreach (var refused in new[] { PleIQARController.CX_COVERS.trackables[8], PleIQARController.CX_CAL11.trackables[1] })
-        {
-            var marker = Play.Marker(refused.nameTrackable);
-            Run.Until(() => views.cGBarMsg.alpha == 0);
-            marker.SetStatus(TrackableBehaviour.Status.TRACKED);
-            Run.Until(() => views.cGBarMsg.alpha == 1 && views.textbarMsg.text == DataController.instance.GetTextUI("ui_this_experience"));
-            Assert.Null(marker.GetComponent<WelveLorGeneration>());
-            marker.SetStatus(TrackableBehaviour.Status.NO_POSE);
-        }
+            Refused(refused.nameTrackable);
     }
 
     [Fact]
@@ -185,13 +189,7 @@ public class CameraLicenceTests
         // so; JCS1's page 6, one of FSC45's, opens its mode's hub, whose initial syllable opens.
         Extra.ParentInMain(Own("CXP-"));
         OpenBook("FSC45");
-        var views = UIViewsController.instance;
-        var refused = Play.Marker("marker_jcs1_01");
-        Run.Until(() => views.cGBarMsg.alpha == 0);
-        refused.SetStatus(TrackableBehaviour.Status.TRACKED);
-        Run.Until(() => views.cGBarMsg.alpha == 1 && views.textbarMsg.text == DataController.instance.GetTextUI("ui_this_experience"));
-        Assert.Null(refused.GetComponent<WelveLorGeneration>());
-        refused.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Refused("marker_jcs1_01");
 
         Play.FromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06");
         Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
@@ -204,13 +202,7 @@ public class CameraLicenceTests
         // A parent owning only VAL1 holds up JCS1's page 15, one of VAL1's, in the cubes' mode: refused (JCS1's content), the
         // bar says so; chosen on the shelf, VAL1's hub on it opens its activity.
         Extra.ParentInMain(Own("CXT-"));
-        var views = UIViewsController.instance;
-        var refused = Play.Marker("marker_jcs1_15");
-        Run.Until(() => views.cGBarMsg.alpha == 0);
-        refused.SetStatus(TrackableBehaviour.Status.TRACKED);
-        Run.Until(() => views.cGBarMsg.alpha == 1 && views.textbarMsg.text == DataController.instance.GetTextUI("ui_this_experience"));
-        Assert.Null(refused.GetComponent<WelveLorGeneration>());
-        refused.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Refused("marker_jcs1_15");
 
         OpenBook("VAL1");
         Play.FromHub("LIN_KIN_Read_Relation_Words_2", "marker_jcs1_15");
