@@ -88,6 +88,14 @@ public class CameraLicenceTests
         Run.Until(() => UnityEngine.Object.FindObjectOfType<UICoinsIndicator>() is { } reloaded && reloaded != coins);
     }
 
+    // The page's hub, held up, opens the activity: its challenge's scene comes in.
+    internal static void PlaysFromHub(string slug, string page)
+    {
+        Play.FromHub(slug, page);
+        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
+        Assert.Equal(slug, ChallengeController.instance.challengePlayed);
+    }
+
     // The marker held up is refused: no experience, the bar says so.
     internal static void Refused(string name)
     {
@@ -170,9 +178,7 @@ public class CameraLicenceTests
             Extra.ParentInMain(Own(code));
             OpenBook(book);
             foreach (var cover in PleIQARController.CX_COVERS.trackables.Values.Where(c => c.book == book[..^1])) Scan(cover.nameTrackable);
-            Play.FromHub(slug, page().nameTrackable);
-            Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
-            Assert.Equal(slug, ChallengeController.instance.challengePlayed);
+            PlaysFromHub(slug, page().nameTrackable);
         }
 
         // One who owns CAL12S but neither CAL11 nor CAL11S holds up CAL11's cover and a page in his book's mode: each refused, the bar says so.
@@ -191,9 +197,7 @@ public class CameraLicenceTests
         OpenBook("FSC45");
         Refused("marker_jcs1_01");
 
-        Play.FromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06");
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
-        Assert.Equal("LIN_VIS_Initial_Syllable_1", ChallengeController.instance.challengePlayed);
+        PlaysFromHub("LIN_VIS_Initial_Syllable_1", "marker_jcs1_06");
     }
 
     [Fact]
@@ -205,9 +209,7 @@ public class CameraLicenceTests
         Refused("marker_jcs1_15");
 
         OpenBook("VAL1");
-        Play.FromHub("LIN_KIN_Read_Relation_Words_2", "marker_jcs1_15");
-        Run.Until(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name is var s && s.StartsWith("Challenge_") && s != "Challenge_Explanation");
-        Assert.Equal("LIN_KIN_Read_Relation_Words_2", ChallengeController.instance.challengePlayed);
+        PlaysFromHub("LIN_KIN_Read_Relation_Words_2", "marker_jcs1_15");
     }
 
     [Fact]

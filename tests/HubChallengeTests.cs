@@ -1,7 +1,6 @@
 // The hub and challenge jobs that rest on the scene table's parts: a blocked hub's invitation, and the challenge scenes that
 // are named after a scene rather than after the class their activity runs (the initial-syllable ones played to their end).
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -226,9 +225,8 @@ public class HubChallengeTests
     }
 
     // The information integration of FSC56's hub (its page jcs3_26), whose scene runs the first's class on its own phrases: in
-    // the workbook's mode each phrase's syllables alone are counted, in Spanish, by the child from the phrase it reads (one a
-    // vowel sound: its words hold no hiatus), a wrong number dragged to their box first, then the child's count, judged
-    // right; posted on its own card.
+    // the workbook's mode each phrase's syllables alone are counted, in Spanish, by the child from the phrase it reads, a wrong
+    // number dragged to their box first, then the child's count, judged right; posted on its own card.
     [Fact]
     public void TheInformationIntegrationPlaysToItsEndFromFsc56sHub()
     {
@@ -239,7 +237,7 @@ public class HubChallengeTests
         Play.ToTheEnd("LIN_VIS_Information_Integration_Cards_FSC_MX", () =>
         {
             var integration = Object.FindObjectOfType<Challenge_LIN_VIS_Information_Integration_Cards_1>();
-            string syllables = integration == null ? "" : Regex.Matches(integration.uiTextPhrase.text.ToLower(), "[aeiouáéíóú]+").Count.ToString();
+            string syllables = integration == null ? "" : PlayedSyllablesTests.SpanishSyllables(integration.uiTextPhrase.text).ToString();
             var number = integration?.m_glgOptions.GetComponentsInChildren<Information_Integration_Number>()
                 .FirstOrDefault(c => c.interactable && (c.numberText.text == syllables) == wrong);
             if (number == null) return;

@@ -52,6 +52,10 @@ public class PlayedSyllablesTests
             Play.ToTheEnd(slug, SyllableFilling());
     }
 
+    // The syllables a Spanish speaker counts in a text: one a vowel (an i or u beside another vowel joins it, save an accented í or ú).
+    internal static int SpanishSyllables(string text) =>
+        System.Text.RegularExpressions.Regex.Matches(text.ToLower(), "[aeoáéíóú]|(?<![aeoáéíóú])[iuü](?![aeiouáéíóúü])").Count;
+
     /// <summary>
     /// The syllable filling's touch: a short rub on a circle other than the one to paint, then each syllable's circle rubbed
     /// in turn, the pointer moving over it; `seen` is shown the challenge at each touch.
@@ -385,10 +389,8 @@ public class PlayedSyllablesTests
                 step = 0;
                 Input.SetMouseButton(0, false);
                 if (!colouring.colorItemContainer.gameObject.activeInHierarchy || (bool)Get(colouring, "evaluatingColor")) continue;
-                // The word's letters as shown; a Spanish speaker counts a syllable a vowel (an i or u beside another vowel
-                // joins it, save an accented í or ú).
-                var word = string.Concat(colouring.syllabeView.syllabeContainer.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
-                string syllables = System.Text.RegularExpressions.Regex.Matches(word, "[aeoáéíóú]|(?<![aeoáéíóú])[iuü](?![aeiouáéíóúü])").Count.ToString();
+                // The word's letters as shown, whose syllables the child counts.
+                string syllables = SpanishSyllables(string.Concat(colouring.syllabeView.syllabeContainer.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text))).ToString();
                 var colour = colouring.colorItemContainer.GetComponentsInChildren<InteractiveElement>()
                     .FirstOrDefault(e => (e.GetComponentInChildren<UnityEngine.UI.Text>().text == syllables) != wrongs > 0);
                 wrongs--;
