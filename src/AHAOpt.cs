@@ -32,4 +32,12 @@ public class AHAOpt : MonoBehaviour
 	{
 		col = collision.transform;
 	}
+
+	void OnTriggerExit2D(Collider2D collision)
+	{
+		if (col == collision.transform)
+		{
+			col = null;
+		}
+	}
 }

@@ -108,7 +108,7 @@ public class ChallengeNumberCardDrag : MonoBehaviour, IDragHandler, IEventSystem
 		// afterwards.
 		m_rect.position = initialPosition;
 		
-		// The receivers get the card's value and the last collider it touched.
+		// The receivers get the card's value and the collider it is over.
 		object[] parameters = new object[2]{value, callbackActionCollider};
 		
 		if(correctAndDropped)
@@ -141,10 +141,17 @@ public class ChallengeNumberCardDrag : MonoBehaviour, IDragHandler, IEventSystem
 			Debug.Log("<challenge> Card Value: " + col.name);
 		
 			// A drop counts as correct when the collider's object name equals the card's number,
-			// e.g. "7". Only the most recent trigger counts.
+			// e.g. "7". Only the most recent trigger counts, until the card leaves it.
 			if(col.transform.name == value.ToString())
 				correctAndDropped = true;
 			else
 			    correctAndDropped = false;
+	}
+
+	void OnTriggerExit2D(Collider2D col) {
+		if(col.gameObject == callbackActionCollider) {
+			callbackActionCollider = null;
+			correctAndDropped = false;
+		}
 	}
 }

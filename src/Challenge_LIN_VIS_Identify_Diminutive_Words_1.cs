@@ -453,10 +453,15 @@ public class IDW_Word : MonoBehaviour{
 	}
 	
 	/// <summary>
-	/// Keeps only the last collider entered, and never clears it on exit, so the drop is judged
-	/// against the most recently touched card even if the word has since moved off it.
+	/// Keeps only the last collider entered, and clears it on exit, so the drop is judged
+	/// against the card the word is over.
 	/// </summary>
 	private void OnTriggerEnter2D(Collider2D col) {
 		cardSelected = col.transform.GetComponent<IDW_Card>();
+	}
+
+	private void OnTriggerExit2D(Collider2D col) {
+		if(cardSelected != null && col.transform.GetComponent<IDW_Card>() == cardSelected)
+			cardSelected = null;
 	}
 }

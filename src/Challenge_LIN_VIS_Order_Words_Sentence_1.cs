@@ -515,11 +515,17 @@ public class Order_Words_Drag : MonoBehaviour {
     }
 
     /// <summary>
-    /// Only the last collider entered is remembered. Leaving a collider does not clear it, so a
-    /// drop counts against the last slot the tile touched during the drag.
+    /// Only the last collider entered is remembered. Leaving it clears it, so a drop counts
+    /// against the slot the tile is over.
     /// </summary>
     void OnTriggerEnter2D(Collider2D collision)
     {
         col = collision.transform;
+    }
+
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        if (col == collision.transform)
+            col = null;
     }
 }

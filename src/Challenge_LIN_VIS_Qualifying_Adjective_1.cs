@@ -700,11 +700,17 @@ public class TaleCharacter_Option : MonoBehaviour
     }
 
     /// <summary>
-    /// The card from the most recent trigger entry wins. Leaving a card does not clear it, and
+    /// The card from the most recent trigger entry wins. Leaving that card clears it, and
     /// touching a non-card collider sets it to null.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
         tcc = collision.GetComponent<TaleCharacter_Card>();
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if (tcc != null && collision.GetComponent<TaleCharacter_Card>() == tcc)
+            tcc = null;
     }
 }

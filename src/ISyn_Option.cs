@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A draggable answer; the drop is judged on release against the last collider it touched.
+/// A draggable answer; the drop is judged on release against the collider it is over.
 /// </summary>
 public class ISyn_Option : MonoBehaviour
 {
@@ -45,5 +45,10 @@ public class ISyn_Option : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D col){
         match = col.transform;
+    }
+
+    void OnTriggerExit2D(Collider2D col){
+        if(match == col.transform)
+            match = null;
     }
 }

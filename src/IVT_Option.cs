@@ -61,8 +61,8 @@ public class IVT_Option : MonoBehaviour
 
     public void OnRelease()
     {
-        // ivt is the last word touched; it is cleared after each release so a later drop counts
-        // only new contact.
+        // ivt is the word the option is over; it is cleared after each release so a later drop
+        // counts only new contact.
         if (ivt != null)
         {
             if (ivt.id == id)
@@ -92,5 +92,11 @@ public class IVT_Option : MonoBehaviour
     void OnTriggerEnter2D(Collider2D col)
     {
         ivt = col.GetComponent<IVT_Word>();
+    }
+
+    void OnTriggerExit2D(Collider2D col)
+    {
+        if (ivt != null && col.GetComponent<IVT_Word>() == ivt)
+            ivt = null;
     }
 }

@@ -12,7 +12,7 @@ public class IVTime_Option : MonoBehaviour
 
     public void OnUp ()
     {
-        // tr holds the last collider entered, so releasing without touching a target does nothing;
+        // tr holds the collider the option is over, so releasing off a target does nothing;
         // it is cleared after every drop so one overlap counts once.
         if(tr!=null)
         {
@@ -33,5 +33,11 @@ public class IVTime_Option : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
         tr = collision.transform;
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if (tr == collision.transform)
+            tr = null;
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Dragged option; it is correct when the last collider it touched has the same name.
+/// Dragged option; it is correct when the collider it is over has the same name.
 /// </summary>
 public class LVIConjuntions_Option : MonoBehaviour
 {
@@ -33,8 +33,13 @@ public class LVIConjuntions_Option : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
-		// Keeps the latest collider touched and never clears on exit, so releasing after leaving
-		// the target still counts it.
+		// Keeps the latest collider touched until the option leaves it.
 		tr = collision.transform;
+	}
+
+	private void OnTriggerExit2D(Collider2D collision)
+	{
+		if (tr == collision.transform)
+			tr = null;
 	}
 }

@@ -22,8 +22,8 @@ public class Sort_Alpha_Option : MonoBehaviour
     }
 
     /// <summary>
-    /// A drop is judged against the last drop box this option touched; obj is cleared only on
-    /// success, so a wrong drop keeps it set.
+    /// A drop is judged against the drop box this option is over; obj is cleared on success or
+    /// when the option leaves the box, so a wrong drop keeps it set.
     /// </summary>
     public void Validate()
     {
@@ -51,5 +51,11 @@ public class Sort_Alpha_Option : MonoBehaviour
         // Each trigger entry overwrites the target, so the last box entered before release decides
         // where the option counts as dropped.
         obj = collision.transform;
+    }
+
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        if (obj == collision.transform)
+            obj = null;
     }
 }

@@ -108,7 +108,7 @@ public class Sound_Consonantal_Card_Number : MonoBehaviour, IDragHandler, IEvent
 
 	/// <summary>
 	/// Only the last zone entered counts; a zone name equal to type marks the drop right, any other
-	/// zone clears it.
+	/// zone, or leaving that one, clears it.
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D col)
 	{
@@ -117,6 +117,12 @@ public class Sound_Consonantal_Card_Number : MonoBehaviour, IDragHandler, IEvent
 		if (col.transform.name == type)
 			correctAndDropped = true;
 		else
+			correctAndDropped = false;
+	}
+
+	void OnTriggerExit2D(Collider2D col)
+	{
+		if (col.transform.name == type)
 			correctAndDropped = false;
 	}
 }

@@ -5,7 +5,7 @@ public class VIS_NAT_Pet_Take_Care_Drag : MonoBehaviour
     private Transform trigger;
 
     /// <summary>
-    /// A drop counts as correct only when the last touched box and this item both carry the current
+    /// A drop counts as correct only when the box it is over and this item both carry the current
     /// point's name; any other box is reported as incorrect, and a drop over no box does nothing.
     /// </summary>
     public void OnDrop()
@@ -35,8 +35,13 @@ public class VIS_NAT_Pet_Take_Care_Drag : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // The last box entered wins; it is cleared only after a drop, not when the item leaves the
-        // box.
+        // The last box entered wins; it is cleared after a drop or when the item leaves the box.
         trigger = collision.transform;
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if (trigger == collision.transform)
+            trigger = null;
     }
 }
