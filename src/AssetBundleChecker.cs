@@ -135,9 +135,11 @@ public class AssetBundleChecker : MonoBehaviour
             if ((www.isNetworkError || www.isHttpError) && wasCached)
             {
                 Debug.LogWarning("<assetbundles> - Redownloading AssetBundle because of error");
+                www.Dispose();
                 Caching.ClearCachedVersion(cab.name, cab.hash);
                 www = UnityWebRequestAssetBundle.GetAssetBundle(currentPath, cab
                     , info.crc);
+                currentRequest = www;
                 yield return www.SendWebRequest();
             }
 
@@ -148,6 +150,13 @@ public class AssetBundleChecker : MonoBehaviour
                 downloadError = true;
                 yield break;
             }
+
+            var loadedBundle = DownloadHandlerAssetBundle.GetContent(www);
+            if (loadedBundle != null)
+            {
+                loadedBundle.Unload(false);
+            }
+            www.Dispose();
 
             progress += smallProgressFactor;
         }
@@ -189,8 +198,18 @@ public class AssetBundleChecker : MonoBehaviour
 				yield return www.SendWebRequest();
 				if (www.isNetworkError || www.isHttpError)
 				{
+					www.Dispose();
 					Caching.ClearCachedVersion(cab.name, cab.hash);
 					isCached = false;
+				}
+				else
+				{
+					var loadedBundle = DownloadHandlerAssetBundle.GetContent(www);
+					if (loadedBundle != null)
+					{
+						loadedBundle.Unload(false);
+					}
+					www.Dispose();
 				}
 			}
 			else
