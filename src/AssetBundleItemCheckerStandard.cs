@@ -304,7 +304,9 @@ public class AssetBundleItemCheckerStandard : MonoBehaviour
                         else
                         {
                             // Saved as PNG whatever format the server sent.
-                            byte[] results = DownloadHandlerTexture.GetContent(uwr).EncodeToPNG();
+                            Texture2D texture = DownloadHandlerTexture.GetContent(uwr);
+                            byte[] results = texture.EncodeToPNG();
+                            Destroy(texture);
                             DataController.instance.SaveToDisk(pathFolder + item.fileName, results);
                             downloadedImages++;
                         }
