@@ -68,7 +68,7 @@ public class Ball : MonoBehaviour
         }
         else
         {
-            rb.useGravity = true;
+            rb.useGravity = atime >= parent.ani_time && lifetime >= 0;
         }
 
         // Runs every frame, so the shadow follows the ball even while it shrinks.
