@@ -13,6 +13,7 @@ public class Ball_Fenix : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		rb = GetComponent<Rigidbody>();
 	
 	}
 	
