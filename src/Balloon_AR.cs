@@ -18,18 +18,18 @@ public class Balloon_AR: Experience
     }
 
     /// <summary>
-    /// Physics components are added at once, but configured only after one second, so until then
-    /// the balloon falls under default gravity.
+    /// Physics components are added and the rigidbody configured at once; the drift force
+    /// starts only after one second.
     /// </summary>
     public IEnumerator SetComponents()
     {
         gameObject.AddComponent<Rigidbody>();
-        gameObject.AddComponent<ConstantForce>();
-        yield return new WaitForSeconds(1);
         rigidbody = GetComponent<Rigidbody>();
         rigidbody.useGravity = false;
         // Y is frozen so the balloon drifts only on the horizontal plane.
         rigidbody.constraints = RigidbodyConstraints.FreezePositionY;
+        gameObject.AddComponent<ConstantForce>();
+        yield return new WaitForSeconds(1);
         force =  GetComponent<ConstantForce>();
         AddInitialForce();
     }
