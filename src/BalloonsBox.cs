@@ -53,12 +53,12 @@ public class BalloonsBox {
     wallRight.GetComponent<MeshRenderer>().enabled = false;
     wallLeft.GetComponent<MeshRenderer>().enabled = false;
     //add physic material
-    wallUp.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallDown.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallFront.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallBack.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallRight.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallLeft.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallUp.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallDown.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallFront.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallBack.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallRight.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallLeft.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
 
     //SetParent
     wallUp.transform.SetParent(walls.transform, false);
@@ -151,12 +151,12 @@ public class BalloonsBox {
     wallRight.GetComponent<MeshRenderer>().enabled = false;
     wallLeft.GetComponent<MeshRenderer>().enabled = false;
     //add physic material
-    wallUp.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallDown.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallFront.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallBack.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallRight.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
-    wallLeft.AddComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallUp.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallDown.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallFront.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallBack.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallRight.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
+    wallLeft.GetComponent<BoxCollider>().material = Resources.Load("Physics Materials/BalloonRebound") as PhysicMaterial;
     //SetParent
     wallUp.transform.SetParent(balloonsLine.transform, false);
     wallDown.transform.SetParent(balloonsLine.transform, false);
