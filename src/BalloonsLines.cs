@@ -210,6 +210,7 @@ public class BalloonsLines : MonoBehaviour {
           Balloon balloon = balloonItem.GetComponent<Balloon>();
           if(!balloon.correct){
             SetColorBalloon(challenge.COLOR_CORRECT, balloon);
+            balloonItem.GetComponent<Renderer>().material.color = balloon.color.color;
             doneExtraBallonColorLv4 = true;
             Debug.Log("<check> - SetOtherBalloonColorLv4() " + doneExtraBallonColorLv4);
             break;
