@@ -8,7 +8,7 @@ public class BloomControl : MonoBehaviour
     public float timeout = 1f;
 
     /// <summary>
-    /// Each enumerator is created once in Start, so StopCoroutine can stop that same instance.
+    /// Each running enumerator is kept in a field, so StopCoroutine can stop that same instance.
     /// </summary>
     IEnumerator _bloomingIN;
     IEnumerator _bloomingOUT;
@@ -27,12 +27,16 @@ public class BloomControl : MonoBehaviour
     {
         // Stopping the opposite fade first keeps the two fades from fighting over threshold.
         StopCoroutine(_bloomingOUT);
+        StopCoroutine(_bloomingIN);
+        _bloomingIN = bloomIn();
         StartCoroutine(_bloomingIN);
     }
 
     public void AnimateBloomOut()
     {
         StopCoroutine(_bloomingIN);
+        StopCoroutine(_bloomingOUT);
+        _bloomingOUT = bloomOut();
         StartCoroutine(_bloomingOUT);
     }
 
