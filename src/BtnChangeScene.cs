@@ -9,11 +9,21 @@ public class BtnChangeScene : MonoBehaviour
 
     public Object nextScene;
 
+    [SerializeField, HideInInspector]
+    private string nextSceneName;
+
+#if UNITY_EDITOR
+    private void OnValidate()
+    {
+        nextSceneName = nextScene != null ? nextScene.name : null;
+    }
+#endif
+
     public void ChangeScene()
     {
         // The stopwatch starts before the load so the reported time covers the whole load.
         Singleton<Bencher>.Instance.StartStopwatch();
         // Only the asset name is used, so the scene must be in the build list under that name.
-        SceneManager.LoadScene(nextScene.name);
+        SceneManager.LoadScene(nextScene != null ? nextScene.name : nextSceneName);
     }
 }
