@@ -253,6 +253,8 @@ public class BtnDragable : MonoBehaviour
     private IEnumerator DragSound()
     {
         yield return new WaitForSeconds(0.5f);
+        if (!isSelected)
+            yield break;
         if (audioSource == null)
             yield break;
         if (sfxDrag == null)
