@@ -27,6 +27,11 @@ public class ButtonEnergyIcon : MonoBehaviour
         foreach (Transform t in transform.GetChild(0))
         {
             t.gameObject.SetActive(true);
+
+            Image marker = t.GetComponent<Image>();
+            Color c = marker.color;
+            c.a = 1f;
+            marker.color = c;
         }
     }
 
