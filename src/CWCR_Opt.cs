@@ -75,4 +75,12 @@ public class CWCR_Opt : MonoBehaviour {
         cwcr_p = col.GetComponent<CWCR_Phrase>();
     }
 
+    private void OnTriggerExit2D(Collider2D col)
+    {
+        if (cwcr_p != null && col.GetComponent<CWCR_Phrase>() == cwcr_p)
+        {
+            cwcr_p = null;
+        }
+    }
+
 }
