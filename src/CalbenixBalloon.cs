@@ -28,6 +28,7 @@ public class CalbenixBalloon : MonoBehaviour {
 	private float windTurbulence;
 
 	private int state = 0;  //0 - parado, 1 - fazendo coisas na tela
+	private bool initSaved = false;
 
 
 	// Use this for initialization
@@ -35,6 +36,7 @@ public class CalbenixBalloon : MonoBehaviour {
 		// Start runs after the first OnEnable, so the reset there uses initPos only from the
 		// second enable on.
 		initPos = balloon.localPosition;
+		initSaved = true;
 	}
 	/// <summary>
 	/// Each activation returns the balloon to idle: helpers hidden, velocity zero, back at its
@@ -47,7 +49,7 @@ public class CalbenixBalloon : MonoBehaviour {
 		companion.SetActive( false );
 		joystick.gameObject.SetActive( false );
 		V = Vector3.zero;
-		balloon.localPosition = initPos;
+		if ( initSaved ) balloon.localPosition = initPos;
 	}
 	void FixedUpdate() {
 		if ( state == 1 ) {
@@ -66,9 +68,9 @@ public class CalbenixBalloon : MonoBehaviour {
 			// height 0 with target 0.3 and force 0.05 it rises 0.015.
 			np += Vector3.up * ( hopTarget + windTurbulence * windUpFactor - np.y ) * hopForce;  //Reajuste de altura do balão
 
-			// This is the old position minus the new one, the reverse of the motion just applied,
+			// This is the new position minus the old one, the motion just applied,
 			// and it feeds the next step.
-			V = (balloon.localPosition - np) / Time.fixedDeltaTime;  //Encontra velocidade
+			V = (np - balloon.localPosition) / Time.fixedDeltaTime;  //Encontra velocidade
 
 			fireTd -= Time.fixedDeltaTime;
 			// Burner sound plays at random 4 to 7 second intervals.
