@@ -169,6 +169,12 @@ namespace Cells
                 // Once the button is released the cell is solid again, so cells that drift into
                 // each other do not merge.
                 GetComponent<Collider>().isTrigger = false;
+
+                if (colliderPos != null && !parent.mixingCells)
+                {
+                    colliderPos = null;
+                    Deselect();
+                }
             }
 
             if (colliderPos != null && !parent.mixingCells)
