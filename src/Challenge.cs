@@ -492,9 +492,9 @@ public class Challenge : Experience
             Debug.Log("NULL companionLevelCompleted");
         }
 
-        // Tests companion, not companionLevelCompleted. The first child of ObjectsPreprocessed is
+        // Looked up only when companionLevelCompleted is unset. The first child of ObjectsPreprocessed is
         // taken to be the celebration companion.
-        if (companion == null)
+        if (companionLevelCompleted == null)
         {
             //Find
             GameObject objPre = GameObject.Find("ObjectsPreprocessed");
