@@ -141,10 +141,13 @@ public class ChallengeExplanation : Challenge
         // Waits for the greeting to finish before queueing the tutorial voice.
         yield return new WaitForSeconds(audioClipHello.length);
 
-        companionVoice = new VoiceSeq(audioTutorial);
-        speaker.PlayVoiceSeq(companionVoice);
+        if (audioTutorial != null)
+        {
+            companionVoice = new VoiceSeq(audioTutorial);
+            speaker.PlayVoiceSeq(companionVoice);
 
-        yield return new WaitForSeconds(audioTutorial.length);
+            yield return new WaitForSeconds(audioTutorial.length);
+        }
     }
 
     /// <summary>
@@ -189,7 +192,7 @@ public class ChallengeExplanation : Challenge
             audioClipHello = Resources.Load("Sounds/Challenges/Explanation/" + DataController.lang + "/hello_i_need_your_help") as AudioClip;
             // Example: a 2 s greeting plus a 4 s tutorial gives 2 + 4 + 0.9 = 6.9 s, and an
             // interval of 2.3 s per step.
-            timeAudio = audioClipHello.length + audioTutorial.length + (3 * TIME_FADE);
+            timeAudio = audioClipHello.length + (audioTutorial != null ? audioTutorial.length : 0f) + (3 * TIME_FADE);
 
             interval = timeAudio / NUM_STEPS;
 
