@@ -331,10 +331,10 @@ public class Challenge_INTER_VIS_Home_Care_1 : Challenge
 					new PetCareOption(4, "icon_outline_pets_hospital", true,"","UAC_CIPRAP"),
 				});
 				quiz.Add(7, new PetCareOption[] {
-					new PetCareOption(1, "icon_outline_dog_greeting", true,"","UAC_CICPMP"),
-					new PetCareOption(2, "icon_outline_dog_greeting", false,"","UAC_CICPMP"),
-					new PetCareOption(3, "icon_outline_conflict", false,"","UAC_CICPMP"),
-					new PetCareOption(4, "icon_outline_badge", true,"","UAC_CICPMP"),
+					new PetCareOption(1, "icon_outline_dog_greeting", true,"","UAC_CICPBP"),
+					new PetCareOption(2, "icon_outline_dog_greeting", false,"","UAC_CICPBP"),
+					new PetCareOption(3, "icon_outline_conflict", false,"","UAC_CICPBP"),
+					new PetCareOption(4, "icon_outline_badge", true,"","UAC_CICPBP"),
 				});
 				
 				break;
