@@ -99,7 +99,10 @@ public static class ChallengeOptionBankExtensions
         if (excludedOptions != null)
         {
             var option = banks.GetOption(o => !excludedOptions.Contains((o as IExclusionOption).GetExclusionId()));
-            excludedOptions.Add((option as IExclusionOption).GetExclusionId());
+            if (option != null)
+            {
+                excludedOptions.Add((option as IExclusionOption).GetExclusionId());
+            }
 
             return option;
         }
