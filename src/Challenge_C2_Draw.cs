@@ -389,7 +389,7 @@ public class Challenge_C2_Draw : Experience
 				backgroundLetter.color = WelveLorInfo.GetNumberColorInCube (name[0].ToString());
 			}
 		}
-		else 
+		else if (displayBackgroundColor)
 		{
 			if (ChallengeController.instance.challengePlayed.Contains ("Shape"))
 			{
@@ -553,6 +553,8 @@ public class Challenge_C2_Draw : Experience
 				// tester.ended can finish the stroke by itself, without the button being released.
 				tester.TraceStroke2(mp);
 				draw_canvas.DrawLineF(tester.last_bp, tester.last_bp);
+				pdi += pointDistance(mp);
+				pc++;
 			}
 
 			if (Input.GetMouseButtonDown (0)) { // Começa o traço
