@@ -66,6 +66,7 @@ public class Challenge_INTER_KIN_Lead_Flock_1 : Challenge
     private Transform birdLeader;
     private float randSec = 3f;
     private int currentfaceIndex;
+    private Coroutine spawnFacesRoutine;
     [HideInInspector] public float zAdjust;
 
     private float randomSoundAlbatrossTime;
@@ -313,6 +314,11 @@ public class Challenge_INTER_KIN_Lead_Flock_1 : Challenge
             if (birdList[i].gameObject.activeInHierarchy == true)
                 birdList[i].Init(new Vector3(0f, 20 * currentLevel, 20 * currentLevel), i);
         //Faces Desapear
+        if (spawnFacesRoutine != null)
+        {
+            StopCoroutine(spawnFacesRoutine);
+            spawnFacesRoutine = null;
+        }
         foreach (ALB_Face f in faceList)
             f.gameObject.SetActive(false);
         aEnv.PlayOneShot(ChallengeController.instance.GetAudioClipRandomCongratulation(false));
@@ -452,10 +458,10 @@ public class Challenge_INTER_KIN_Lead_Flock_1 : Challenge
                 birdList[i].Init(birdsPositions[i], (int)i);
 
 
-            // StopCoroutine given a fresh enumerator matches no running instance, so an earlier
-            // SpawnFaces loop is not stopped by this call. Each StartGame then adds another loop.
-            StopCoroutine(SpawnFaces());
-            StartCoroutine(SpawnFaces());
+            // Any earlier SpawnFaces loop is stopped through its handle before a new one starts.
+            if (spawnFacesRoutine != null)
+                StopCoroutine(spawnFacesRoutine);
+            spawnFacesRoutine = StartCoroutine(SpawnFaces());
             //Play!
             gameStatus = GAME_STATUS.PLAYING;
             aEnv.clip = vfs.Get<AudioClip>("Instructions/companion_instructions_albatross", true);
