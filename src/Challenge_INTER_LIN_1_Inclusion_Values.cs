@@ -793,8 +793,8 @@ public class Challenge_INTER_LIN_1_Inclusion_Values : Challenge
     }
 
     /// <summary>
-    /// Waits one frame so the layout can fit the text first. fontSize is read from the first cloud
-    /// only, and that size is applied to all clouds with best fit turned off.
+    /// Waits one frame so the layout can fit the text first. The smallest fitted size among the
+    /// clouds is applied to all clouds with best fit turned off.
     /// </summary>
     IEnumerator SetAllCloudsTextSizeEquals()
     {
@@ -808,9 +808,10 @@ public class Challenge_INTER_LIN_1_Inclusion_Values : Challenge
             Text cloudText = cloud.GetComponentInChildren<Text>();
             cloudTexts.Add(cloudText);
 
-            if (smallestFontSizeInChildrens == 0)
+            int fittedFontSize = cloudText.cachedTextGenerator.fontSizeUsedForBestFit;
+            if (smallestFontSizeInChildrens == 0 || fittedFontSize < smallestFontSizeInChildrens)
             {
-                smallestFontSizeInChildrens = cloudText.fontSize;
+                smallestFontSizeInChildrens = fittedFontSize;
             }
         }
 
