@@ -604,6 +604,7 @@ public class Challenge_INTRA_VIS_Emotion_Machine_1 : Challenge
         // Clears the previous round before the new batch lands. The lists are emptied as well, so
         // they hold no destroyed objects.
         CleanEmotions();
+        ResetCooldown();
         playButtonScreen.SetActive(false);
         StartCoroutine(ThrowEmotions(initialEmotions, false));
         ChallengeController.instance.leverBar.ResetLevelBar();
