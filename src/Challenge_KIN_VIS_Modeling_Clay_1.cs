@@ -353,12 +353,12 @@ public class Challenge_KIN_VIS_Modeling_Clay_1 : Challenge
 		result = 1f * nItems / div;
 
 		// Example: 6 items give 2.0 and 2 rows; 7 items give 2.333, which fails the 0.5 test and
-		// floors to 2; 4.5 ceils to 5.
+		// still ceils to 3; 4.5 ceils to 5.
 		if(result % 0.5f == 0) {
 			numRows = Mathf.CeilToInt(result);
 		}
 		else {
-			numRows = Mathf.FloorToInt(result);
+			numRows = Mathf.CeilToInt(result);
 		}
 
 		itemIndex = 0;
@@ -464,6 +464,8 @@ public class Challenge_KIN_VIS_Modeling_Clay_1 : Challenge
 					}
 				} else if (j == 2) {
 					initialPosTemplateX = space * 2 + wTemp + wTemp / 2;
+				} else if (j == 3) {
+					initialPosTemplateX = width - space - wTemp / 2;
 				}
 			}
 		
