@@ -572,14 +572,18 @@ public class Challenge_KIN_VIS_Pattern_Trace_1 : Challenge
 		// Destroy on an object that was already destroyed is a no-op in Unity. This matters
 		// because the same dots can also be removed by ClearGame.
 		if(addedDots.Count > 0)
+		{
 			Destroy(addedDots[0].gameObject);
+			addedDots.RemoveAt(0);
+		}
 		
 		// For sine_1 three dots are eaten per call, but only when at least three exist. With one
 		// or two dots, only the first is removed.
-		if(selectedOption == "sine_1" && addedDots.Count > 2)
+		if(selectedOption == "sine_1" && addedDots.Count > 1)
 		{
+			Destroy(addedDots[0].gameObject);
 			Destroy(addedDots[1].gameObject);
-			Destroy(addedDots[2].gameObject);
+			addedDots.RemoveRange(0, 2);
 		}
 
 		sounds[0].pitch = UnityEngine.Random.Range(0.8f, 1.3f);
