@@ -399,7 +399,7 @@ public class Challenge_LIN_KIN_Discover_Words_Start_Letter_1 : Challenge {
 			var gw = new GWord();
 			// load sprite and colors in gw
 
-			gw.color = randomColors[maxWords];
+			gw.color = randomColors[maxWords % randomColors.Length];
 			maxWords++;
 
 			gw.cells = mergedCells.ToArray();
