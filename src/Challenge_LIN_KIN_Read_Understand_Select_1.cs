@@ -219,9 +219,11 @@ public class Challenge_LIN_KIN_Read_Understand_Select_1 : Challenge
         // Reshuffling before the scan makes the first unpicked word of this level a random choice;
         // if none is left, current keeps its previous word.
         MathUtils.Shuffle(words);
+        if (restore != null)
+            current = restore;
         foreach (WordObject w in words)
         {
-            if (!w.picked && w.level == currentLevel + 1)
+            if (restore == null && !w.picked && w.level == currentLevel + 1)
             {
                 w.picked = true;
                 current = w;

@@ -10,19 +10,23 @@ using static Reach;
 
 public class PlayedSoundsTests
 {
-    // The read-and-select words: the word under the picture pressed among its options, a wrong one first.
+    // The read-and-select words: the word under the picture pressed among its options, a wrong one first, after which the
+    // same word comes again.
     [Fact]
     public void TheReadAndSelectWordsPlayToTheirEnd()
     {
         Play.FreshDevice("read-understand-select");
         Play.ParentInMain();
         bool wrong = false;
+        string missed = null;
         Play.ToTheEnd("LIN_KIN_Read_Understand_Select_1", () =>
         {
             var select = Object.FindObjectOfType<Challenge_LIN_KIN_Read_Understand_Select_1>();
             var current = select == null ? null : Get(select, "current");
             if (current == null || !select.prefabOption.parent.GetComponent<CanvasGroup>().interactable) return;
             string id = (string)Get(current, "id");
+            if (wrong && missed != null) Assert.Equal(missed, id);
+            missed = wrong ? null : id;
             var option = select.prefabOption.parent.Cast<Transform>().FirstOrDefault(t => t.gameObject.activeSelf && (t.name == id) == wrong);
             if (option == null) return;
             wrong = true;
