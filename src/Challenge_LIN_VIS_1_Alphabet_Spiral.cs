@@ -533,13 +533,13 @@ public class Challenge_LIN_VIS_1_Alphabet_Spiral : Challenge {
 
     Transform GetChar () {
 
-        // After the whole alphabet has appeared once, letters come at random; in English "nn"
-        // becomes "n".
+        // After the whole alphabet has appeared once, letters come at random; in English and
+        // Portuguese "nn" becomes "n".
         if (randomLetters) {
             int index = Random.Range (0, lettersToBeUsed.Length);
             var letter = lettersToBeUsed[index];
 
-            if (DataController.lang.Equals (DataController.LANGUAGE.EN)) {
+            if (DataController.lang.Equals (DataController.LANGUAGE.EN) || DataController.lang.Equals (DataController.LANGUAGE.PT)) {
                 if (letter == "nn") {
                     letter = "n";
                 }
