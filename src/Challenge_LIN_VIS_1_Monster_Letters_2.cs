@@ -353,7 +353,10 @@ public class Challenge_LIN_VIS_1_Monster_Letters_2 : Challenge
             PlayerPrefs.SetInt(PREF_SAVED_STARS_ML + id, wins);
         }
 
-        StartCoroutine(CheckProgression());
+        if (wins == 3)
+        {
+            StartCoroutine(CheckProgression());
+        }
     }
 
     public void OnDropWrong(string id)
@@ -375,9 +378,9 @@ public class Challenge_LIN_VIS_1_Monster_Letters_2 : Challenge
     IEnumerator CheckProgression()
     {
         yield return new WaitForSeconds(1);
-        // Checked after a delay, so completion only fires on the drop that makes exactly three
-        // wins.
-        if(wins == 3)
+        // Started only by the drop that makes exactly three wins, and checked again after a delay
+        // in case the round was left in the meantime.
+        if(wins >= 3)
         {
             yield return new WaitForSeconds(4);
             EndCookieGameFromCompleteGame();
