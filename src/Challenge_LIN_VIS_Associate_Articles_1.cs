@@ -297,7 +297,7 @@ public class Challenge_LIN_VIS_Associate_Articles_1 : Challenge
         // then a congratulation. Its total length sets the delay before the next round.
         float clipLength = m_audioPlayer.PlaySequence(sounds[0], new AudioClip[] {
             GetAudioClip("Touch/card_success", "EN"),
-            soundsVfs.Get<AudioClip>(id),
+            soundsVfs.Get<AudioClip>(id == "el" ? "the" : id == "la" ? "the_la" : id),
             soundsVfs.Get<AudioClip>(current.id),
             ChallengeController.instance.GetAudioClipRandomCongratulation(false)
         });
@@ -318,7 +318,7 @@ public class Challenge_LIN_VIS_Associate_Articles_1 : Challenge
         }
         m_audioPlayer.PlaySequence(sounds[0], new AudioClip[] {
             GetAudioClip("Touch/card_wrong", "EN"),
-            soundsVfs.Get<AudioClip>(id),
+            soundsVfs.Get<AudioClip>(id == "el" ? "the" : id == "la" ? "the_la" : id),
             ChallengeController.instance.GetAudioClipTryAgain()
         });
     }
