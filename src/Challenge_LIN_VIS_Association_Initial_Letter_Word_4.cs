@@ -416,6 +416,11 @@ public class Challenge_LIN_VIS_Association_Initial_Letter_Word_4 : Challenge
             canvasGroupGameplay.blocksRaycasts = false;
 
             m_optionsGridLayoutGroup.enabled = true;
+            if (slug == ActivitySlug.LIN_VIS_Association_Initial_Letter_Word_3 && currentLevel == 2)
+            {
+                m_optionsGridLayoutGroup.cellSize = Vector2.one * blockSize * 0.4f;
+                m_optionsGridLayoutGroup.spacing = Vector2.one * blockSize / 8;
+            }
             // Level index 2 shows 4 buckets and uses 2 columns; levels 0 and 1 show 2 or 3 buckets
             // and use 3 columns.
             if (currentLevel == 2)
@@ -451,10 +456,11 @@ public class Challenge_LIN_VIS_Association_Initial_Letter_Word_4 : Challenge
                 foreach (string s in shuffled)
                 {
                     GameObject tempOptionPrefab = Instantiate(optionPrefab, optionPrefab.transform.parent);
-                    // An option is named after its category id only if it is correct. Opt.Validate
-                    // compares this name with the bucket name, so every distractor named "__" is
-                    // always wrong.
-                    tempOptionPrefab.name = corrects.Contains(s) ? bachiller[i].id : "__";
+                    // An option is named after the id of a shown category it is correct for.
+                    // Opt.Validate compares this name with the bucket name, so every distractor
+                    // named "__" is always wrong.
+                    BachillerCategory owner = corrects.Contains(s) ? bachiller[i] : bachiller.Take(currentLevel + 2).FirstOrDefault(o => o != bachiller[i] && o.data.Contains(s) && (s.StartsWith(currentLetter.ToLower()) || s.StartsWith(currentLetter.ToUpper())));
+                    tempOptionPrefab.name = owner != null ? owner.id : "__";
                     tempOptionPrefab.transform.GetChild(0).GetComponent<Text>().text = s;
                     tempOptionPrefab.GetComponent<Image>().color = UIViewsController.instance.GetColorPleIQRandom();
                     tempOptionPrefab.SetActive(true);
@@ -484,13 +490,6 @@ public class Challenge_LIN_VIS_Association_Initial_Letter_Word_4 : Challenge
 
                 textCountdownBest.text = DataController.instance.GetTextUI("ui_best") + ": " + bestTime;
 
-                if (currentLevel == 2)
-                {
-                    // These grid values apply to option placement in the next round; this round's
-                    // options are already placed.
-                    m_optionsGridLayoutGroup.cellSize = Vector2.one * blockSize * 0.4f;
-                    m_optionsGridLayoutGroup.spacing = Vector2.one * blockSize / 8;
-                }
             }
 
             ChallengeController.instance.ShowUICanvas();
