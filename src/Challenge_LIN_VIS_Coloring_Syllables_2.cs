@@ -65,6 +65,8 @@ public class Challenge_LIN_VIS_Coloring_Syllables_2 : Challenge
   string currentOptionId;
 
   Coroutine instructionCR;
+  Coroutine evaluationCR;
+  Coroutine nextObjectCR;
   AudioClip instr_sound;
   AudioClip instr_grid_sound;
 
@@ -310,14 +312,15 @@ public class Challenge_LIN_VIS_Coloring_Syllables_2 : Challenge
   {
     sound_right.Play();
     fillView.GetComponent<AnimatedScaleHL>().Bump();
-    StartCoroutine(NextObjectCR());
+    nextObjectCR = StartCoroutine(NextObjectCR());
   }
 
   Coroutine wordCoroutine;
   public void OnWordClick()
   {
-    // Stops any earlier playback so repeated taps do not overlap the syllable audio.
-    if (wordCoroutine != null)
+    // Stops any earlier playback so repeated taps do not overlap the syllable audio; an
+    // evaluation's own playback is left to run, as the evaluation waits on it.
+    if (wordCoroutine != null && !evaluatingColor)
     {
       StopCoroutine(wordCoroutine);
     }
@@ -356,11 +359,11 @@ public class Challenge_LIN_VIS_Coloring_Syllables_2 : Challenge
       // counted out.
       if (mistakes > 1)
       {
-        yield return StartCoroutine(syllabeView.PlayEnumeratedSequence());
+        yield return wordCoroutine = StartCoroutine(syllabeView.PlayEnumeratedSequence());
       }
       else
       {
-        yield return StartCoroutine(syllabeView.PlaySequence());
+        yield return wordCoroutine = StartCoroutine(syllabeView.PlaySequence());
       }
       colorItemContainer.gameObject.SetActive(true);
     }
@@ -392,7 +395,7 @@ public class Challenge_LIN_VIS_Coloring_Syllables_2 : Challenge
     {
       return false;
     }
-    StartCoroutine(EvaluationCR(false));
+    evaluationCR = StartCoroutine(EvaluationCR(false));
     return true;
   }
 
@@ -403,7 +406,7 @@ public class Challenge_LIN_VIS_Coloring_Syllables_2 : Challenge
       return false;
     }
 
-    StartCoroutine(EvaluationCR(true));
+    evaluationCR = StartCoroutine(EvaluationCR(true));
     return true;
   }
 
@@ -423,6 +426,22 @@ public class Challenge_LIN_VIS_Coloring_Syllables_2 : Challenge
     {
       StopCoroutine(instructionCR);
       instructionCR = null;
+    }
+    if (evaluationCR != null)
+    {
+      StopCoroutine(evaluationCR);
+      evaluationCR = null;
+    }
+    evaluatingColor = false;
+    if (wordCoroutine != null)
+    {
+      StopCoroutine(wordCoroutine);
+      wordCoroutine = null;
+    }
+    if (nextObjectCR != null)
+    {
+      StopCoroutine(nextObjectCR);
+      nextObjectCR = null;
     }
 
     syllabeView.StopCurrent();

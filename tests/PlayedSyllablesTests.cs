@@ -410,7 +410,8 @@ public class PlayedSyllablesTests
     }
 
     // The syllables' colouring hides the shared exit (Challenge_LIN_VIS_Coloring_Syllables_2.cs:440), which then takes no
-    // touch: from its grid the child leaves by the colouring's own exit (TouchButtonExit).
+    // touch: from its grid the child leaves by the colouring's own exit (TouchButtonExit), which from a picture goes back to
+    // the grid, also just after a colour is tapped.
     [Fact]
     public void TheSyllablesColouringIsLeftByItsOwnExit()
     {
@@ -421,6 +422,16 @@ public class PlayedSyllablesTests
         Run.Until(() => Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>() is var c && c != null && (bool)Get(c, "onGrid"), 30);
         var colouring = Object.FindObjectOfType<Challenge_LIN_VIS_Coloring_Syllables_2>();
         Assert.False(Takes(ChallengeController.instance.contButtonExitScene.GetComponent<UnityEngine.UI.Button>()));
+        // A picture left by the exit just after a colour is tapped: its evaluation does not bring the colours back over the grid.
+        Run.Until(() => Object.FindObjectsOfType<UIGridGenericCard>().Any(g => Takes(g.GetComponent<UnityEngine.UI.Button>())));
+        Object.FindObjectsOfType<UIGridGenericCard>().First(g => Takes(g.GetComponent<UnityEngine.UI.Button>())).GetComponent<UnityEngine.UI.Button>().Tap();
+        Run.Until(() => colouring.colorItemContainer.GetComponentsInChildren<UnityEngine.UI.Button>().Any(Takes), 30);
+        colouring.colorItemContainer.GetComponentsInChildren<UnityEngine.UI.Button>().First(Takes).Tap();
+        colouring.transform.Find("ButtonExit").GetComponent<UnityEngine.UI.Button>().Tap();
+        Run.For(15);
+        Assert.True((bool)Get(colouring, "onGrid"));
+        Assert.False(colouring.colorItemContainer.gameObject.activeInHierarchy, "the colours show over the grid");
+        Assert.Null(typeof(DDrawer).GetField("state", Fields).GetValue(colouring.fillView));
         Play.Leave(0, posts: false, colouring.transform.Find("ButtonExit").GetComponent<UnityEngine.UI.Button>().Tap);
         exceptions.None();
     }
