@@ -164,7 +164,7 @@ public class Challenge_LIN_VIS_Completed_Words_Bl_1 : Challenge
 		sentences.Add(new SentenceComplete(3, "furniture", 1, new[] { "bla", "ble" }));
 		// hideAt is a syllable index and must be below the word's syllable count, otherwise no
 		// slot is left empty.
-		sentences.Add(new SentenceComplete(3, "raincoat", 3, new[] { "bla", "ble" }));
+		sentences.Add(new SentenceComplete(3, "raincoat", 4, new[] { "bla", "ble" }));
 		sentences.Add(new SentenceComplete(3, "library", 1, new[] { "blie", "blio" }));
 		sentences.Add(new SentenceComplete(3, "sunscreen", 0, new[] { "bla", "blo" }));
 
