@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using System.Text.RegularExpressions;
 
 [RequireComponent(typeof(AudioPlayer))]
 [RequireComponent(typeof(ProceduralImageGroup))]
@@ -75,7 +76,7 @@ public class Challenge_LIN_VIS_Correct_Use_AHA : Challenge {
 
 			// If the answer word does not occur in the phrase, nothing is blanked and
 			// CheckInputField can never reach a full phrase.
-			phrase = phrase.Replace(x.ToLower(), replace);
+			phrase = Regex.Replace(phrase, @"\b" + Regex.Escape(x.ToLower()) + @"\b", replace);
 
 			return StringUtils.UCFirst(phrase);
         }
@@ -378,6 +379,7 @@ public class Challenge_LIN_VIS_Correct_Use_AHA : Challenge {
 
 			m_canvasGroupMain.interactable = true;
 			m_canvasGroupMain.blocksRaycasts = true;
+			uiInput.text = "";
 			uiInput.interactable = true;
 			m_canvasGroupMain.alpha = 1;
 
