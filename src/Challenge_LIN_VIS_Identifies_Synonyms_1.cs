@@ -331,10 +331,9 @@ public class Challenge_LIN_VIS_Identifies_Synonyms_1 : Challenge
     public void OnDropWrong(string id){
         SetACBySlug();
 
-        // A wrong drop marks the last correct word, not the dropped one, and does nothing before a
-        // first success.
-        if(!string.IsNullOrEmpty(UNAME_AC) && !string.IsNullOrEmpty(lastCorrect)){
-            ChallengeController.instance.SetOptionInCard(lastCorrect, false, UNAME_AC);
+        // A wrong drop marks the current round's correct word, not the dropped one.
+        if(!string.IsNullOrEmpty(UNAME_AC)){
+            ChallengeController.instance.SetOptionInCard(synonymWord.gameObject.transform.parent.name, false, UNAME_AC);
         }
         
         m_audioPlayer.PlaySequence(
