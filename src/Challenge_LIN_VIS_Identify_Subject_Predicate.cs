@@ -522,7 +522,7 @@ public class Challenge_LIN_VIS_Identify_Subject_Predicate : Challenge
                         if (UnityEngine.Random.Range(0, 100) > 50)
                             childTransform.SetAsLastSibling();
                         else
-                            childTransform.SetAsLastSibling();
+                            childTransform.SetAsFirstSibling();
 
                         if (tr < count)
                             tr++;
