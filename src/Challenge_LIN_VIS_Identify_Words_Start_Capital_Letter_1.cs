@@ -147,7 +147,8 @@ public class Challenge_LIN_VIS_Identify_Words_Start_Capital_Letter_1 : LIN_VIS_C
 				// A selection matches when both ends fall within selectionThreshold characters of
 				// an occurrence's first and last letter; with threshold 2, a word at 10..14
 				// accepts a selection of 8..16.
-				if (Mathf.Abs(a - l) <= selectionThreshold &&
+				if (!textSelector.Marked(l) &&
+				    Mathf.Abs(a - l) <= selectionThreshold &&
 				    Mathf.Abs(l + word.text.Length - 1 - b) <= selectionThreshold) {
 					Debug.Log($"<ac><challenge> Correct {word.acOption} {word.audioId}");
 					ChallengeController.instance.SetOptionInCard(word.audioId.ToLower(),true,word.acOption);
