@@ -72,9 +72,8 @@ public class Challenge_LIN_VIS_Interrog_Phrases_1 : Challenge
     SelectMode(-1);
     currentPattern = levels[levelIndex].paragraphs[paragraphIndex];
     selector.SetText(currentPattern.text);
-    // wordsLeft counts words, not occurrences, so a word appearing twice ends the paragraph after
-    // one correct pick, while the level bar total counts every occurrence.
-    wordsLeft = currentPattern.words.Length;
+    // wordsLeft counts every occurrence, matching the level bar total.
+    wordsLeft = currentPattern.words.Sum(w => w.indexes.Length);
     locked = false;
   }
 
@@ -140,10 +139,10 @@ public class Challenge_LIN_VIS_Interrog_Phrases_1 : Challenge
       foreach (var i in word.indexes)
       {
           
-        // A selection matches when both ends are within maxError characters of an occurrence and
+        // A selection matches when both ends are within maxError characters of an unmarked occurrence and
         // the active mode equals the word's kind; with maxError 2, an occurrence at 10..15 accepts
         // a selection from 8..17 up to 12..13.
-        if (Mathf.Abs(i - a) <= maxError && Mathf.Abs(i + word.text.Length - 1 - b) <= maxError && word.kind == currentMode)
+        if (Mathf.Abs(i - a) <= maxError && Mathf.Abs(i + word.text.Length - 1 - b) <= maxError && word.kind == currentMode && !selector.Marked(i))
         {
           Debug.Log("<ac><challenge> Correct " + word.acOption + " " + word.audioId);
           ChallengeController.instance.SetOptionInCard(word.audioId.ToLower(), true, word.acOption);
