@@ -854,16 +854,28 @@ public class Challenge_LIN_VIS_Objects_Syllables_1 : Challenge
 				case "LIN_VIS_Objects_Syllables_1":
 					this.m_syllableController.PlayAudioSecuence(new AudioClip[] { selectObjectsAndSum, syllableSound, simbolPlusSound, elementSound, equalsToSound }, startingDelayBetween);
 
-					yield return new WaitForSeconds(selectObjectsAndSum.length + startingDelayBetween);
+					if (selectObjectsAndSum != null)
+					{
+						yield return new WaitForSeconds(selectObjectsAndSum.length + startingDelayBetween);
+					}
 					LeanTween.alphaCanvas(plusA, 1, 1);
 
 
-					yield return new WaitForSeconds(syllableSound.length + startingDelayBetween);
+					if (syllableSound != null)
+					{
+						yield return new WaitForSeconds(syllableSound.length + startingDelayBetween);
+					}
 					LeanTween.alphaCanvas(plusB, 1, 1);
 
-					yield return new WaitForSeconds(simbolPlusSound.length + startingDelayBetween);
+					if (simbolPlusSound != null)
+					{
+						yield return new WaitForSeconds(simbolPlusSound.length + startingDelayBetween);
+					}
 					LeanTween.alphaCanvas(plusC, 1, 1);
-					yield return new WaitForSeconds(elementSound.length + startingDelayBetween);
+					if (elementSound != null)
+					{
+						yield return new WaitForSeconds(elementSound.length + startingDelayBetween);
+					}
 					LeanTween.alphaCanvas(plusD, 1, 1);
 
 					yield return new WaitForSeconds(0.5f);
