@@ -489,6 +489,7 @@ public class Challenge_LIN_VIS_Phonemic_Integration_1 : Challenge {
         // Cards are locked right away so further taps cannot score again while the next round is
         // pending.
         foreach (var card in cardsInGame) { card.interaction = false; }
+		m_buttonGus.interactable = false;
 		AudioClip correctAudio = soundsVfs.Get<AudioClip> (currentWord.id);
 		AudioClip[] audios = new AudioClip[] { GetAudioClip("Touch/card_success", "EN"), correctAudio, ChallengeController.instance.GetAudioClipRandomCongratulation() };
 		float timeAC = m_syllableController.PlayAudioSecuence (audios, 0f);
