@@ -361,7 +361,7 @@ public class Challenge_LIN_VIS_Phonemic_Synthesis_1 : Challenge
             string word = wordQueue[i];
             // The distractor skips usedWords, so a word already played can return as the wrong
             // option.
-            if (word == wordA)
+            if (word == wordA || word == wordB)
                 continue;
             if (words[word].Substring(1) == words[wordA].Substring(1))
                 continue;
@@ -403,7 +403,7 @@ public class Challenge_LIN_VIS_Phonemic_Synthesis_1 : Challenge
 
         // Removes one regional pair before the queue is built: house/cup outside Chile, or
         // frog/wool otherwise.
-        if (DataController.instance.FromChile())
+        if (!DataController.instance.FromChile())
         {
             words.Remove("house");
             words.Remove("cup");
