@@ -110,10 +110,7 @@ public class Challenge_LIN_VIS_Phonemic_Synthesis_Cards_1 : Challenge
     {
         nextSyllable = 0;
 
-        for (int i = 0; i < numbers.Length; i++)
-        {
-            numbersOrdering[i] = i;
-        }
+        numbersOrdering = MathUtils.RandomPermut(numbers.Length);
 
         // Labels and spoken-number clips follow numbersOrdering, so button i says and shows
         // numbersOrdering[i]+1.
