@@ -339,7 +339,7 @@ public class Challenge_LIN_VIS_Read_Words_CL_1 : Challenge
 			}
 			else
 			{
-				colorIndex++;
+				colorIndex = (colorIndex + 1) % colors.Length;
 			}
 			
 		}
