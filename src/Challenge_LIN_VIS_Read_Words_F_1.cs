@@ -351,13 +351,14 @@ public class Challenge_LIN_VIS_Read_Words_F_1 : Challenge
 
     private void SetACByPart()
     {
-        // The tracking key is built from the last word dealt, not from the word that was dropped.
+        // The tracking key is built from the word that was dropped.
         UNAME_AC = "UAC_REWF1" + currentOption.quantitySylables;
     }
 
     public void OnDropCorrect(string id, SylWord word)
     {
         Debug.Log("<challenge> OnDropCorrect() " + id + " " + word.quantitySylables);
+        currentOption = word;
         SetACByPart();
         if (!string.IsNullOrEmpty(UNAME_AC))
         {
@@ -383,6 +384,13 @@ public class Challenge_LIN_VIS_Read_Words_F_1 : Challenge
     public void OnDropWrong(string id)
     {
         Debug.Log("<challenge> OnDropWrong() " + id);
+        foreach (SylWord w in usedWords)
+        {
+            if (w.id.ToString() == id)
+            {
+                currentOption = w;
+            }
+        }
         SetACByPart();
         if (!string.IsNullOrEmpty(UNAME_AC))
         {
