@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -77,6 +78,7 @@ public class Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 : Challenge
         currentPattern = paragraphs[levelIndex];
         selector.SetText(currentPattern.text);
         wordsLeft = currentPattern.words.Length;
+        foundWords.Clear();
         locked = false;
 
     }
@@ -160,11 +162,13 @@ public class Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 : Challenge
         {
             foreach (var index in c.indexes)
             {
-                if(Mathf.Abs(index - a) <= maxError && Mathf.Abs(index + c.text.Length - 1 - b) <= maxError && c.kind == currentMode)
+                if(Mathf.Abs(index - a) <= maxError && Mathf.Abs(index + c.text.Length - 1 - b) <= maxError && c.kind == currentMode
+                   && !selector.Marked(index) && !foundWords.Contains(c))
                 {
                     Debug.Log("<ac><challenge> Correct " + c.acOption + " " + c.audioId);
                     ChallengeController.instance.SetOptionInCard(c.audioId.ToLower(), true, c.acOption);
                     lastWord = c;
+                    foundWords.Add(c);
                     // The exact word range is marked, not the looser range the child selected.
                     selector.MarkText(index, index + c.text.Length - 1);
                     rightAudio.Play();
@@ -187,14 +191,14 @@ public class Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 : Challenge
         wrongAudio.Play();
 
         miskates++;
-        // From the third miss in a row, the first unmarked word of the chosen kind is highlighted
-        // as a hint on each further miss until a correct answer resets the count.
+        // From the third miss in a row, the first unmarked word of the chosen kind not yet found is
+        // highlighted as a hint on each further miss until a correct answer resets the count.
         if (miskates >= 3)
         {
             bool flag = false;
             foreach (var c in currentPattern.words)
             {
-                if (c.kind == currentMode)
+                if (c.kind == currentMode && !foundWords.Contains(c))
                 {
                     foreach (var index in c.indexes)
                     {
@@ -266,4 +270,5 @@ public class Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 : Challenge
     }
 
     Word lastWord;
+    readonly HashSet<Word> foundWords = new HashSet<Word>();
 }

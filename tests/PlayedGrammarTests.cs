@@ -71,6 +71,7 @@ public class PlayedGrammarTests
             }
             return false;
         }));
+        bool selectedAgain = false;
         Play.ToTheEnd("LIN_VIS_Recognize_Common_Proper_Nouns_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1>();
@@ -79,7 +80,15 @@ public class PlayedGrammarTests
             foreach (var noun in paragraph.words)
             {
                 int index = Get<int[]>(noun, "indexes")[0];
-                if (challenge.selector.Marked(index)) continue;
+                if (challenge.selector.Marked(index))
+                {
+                    if (selectedAgain) continue;
+                    // The first noun found, selected again: it is not found twice, so its paragraph goes on.
+                    selectedAgain = true;
+                    SelectText(challenge.selector, index, index + noun.text.Length - 1);
+                    Assert.False(Get<bool>(challenge, "locked"));
+                    return true;
+                }
                 // The colour of its kind (or of the other kind), then the noun selected.
                 challenge.buttons[right ? noun.kind : 1 - noun.kind].GetComponent<Button>().Tap();
                 SelectText(challenge.selector, index, index + noun.text.Length - 1);
