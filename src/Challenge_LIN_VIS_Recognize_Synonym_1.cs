@@ -63,6 +63,7 @@ public class Challenge_LIN_VIS_Recognize_Synonym_1 : Challenge {
 
     SynonymPair current;
     List<SynonymPair> words = new List<SynonymPair>();
+    bool roundAnswered = false;
 
     public RectTransform centerImage;
     public RectTransform[] elements;
@@ -261,6 +262,7 @@ public class Challenge_LIN_VIS_Recognize_Synonym_1 : Challenge {
         yield return new WaitForSeconds(startDelay);
 
         ClearGame();
+        roundAnswered = false;
 
         LeanTween.alphaCanvas(canvasMain, 1.0f, 1.0f);
 
@@ -326,6 +328,11 @@ public class Challenge_LIN_VIS_Recognize_Synonym_1 : Challenge {
     }
 
     public void OnTouchCorrectCard(SynonymOption o) {
+        if (roundAnswered) {
+            return;
+        }
+        roundAnswered = true;
+
         SetACBySlug();
 
         if(!string.IsNullOrEmpty(UNAME_AC)){
@@ -350,8 +357,7 @@ public class Challenge_LIN_VIS_Recognize_Synonym_1 : Challenge {
 
         ChallengeController.instance.leverBar.IncreaseLevelBar();
 
-        // The tapped card is not disabled; every tap until ClearGame starts another StartGame
-        // coroutine.
+        // The tapped card is not disabled; later taps are ignored until the next round is built.
         StartCoroutine(StartGame(t + 1.0f));
     }
     public void OnTouchIncorrectCard(SynonymOption o) {

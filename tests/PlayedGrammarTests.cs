@@ -43,6 +43,7 @@ public class PlayedGrammarTests
             option.GetComponent<Button>().Tap();
             return true;
         }));
+        bool tappedAgain = false;
         Play.ToTheEnd("LIN_VIS_Recognize_Synonym_1", Child(right =>
         {
             var options = Object.FindObjectsOfType<LIN_VIS_Recognize_Synonym_Opt>();
@@ -50,6 +51,14 @@ public class PlayedGrammarTests
             if (option == null) return false;
             Assert.Equal(2, options.Length);
             option.GetComponent<Button>().Tap();
+            if (right && !tappedAgain)
+            {
+                // The first right card, still shown, tapped again a frame later: its round counts once.
+                tappedAgain = true;
+                Host.Frame();
+                option.GetComponent<Button>().Tap();
+                Assert.Equal(1, ChallengeController.instance.leverBar.infoLevels[0].wins);
+            }
             return true;
         }, 40));
         Play.ToTheEnd("LIN_VIS_identify_Personal_Pronouns_1", Child(right =>
