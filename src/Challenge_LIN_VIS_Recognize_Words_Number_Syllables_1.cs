@@ -51,7 +51,7 @@ public class Challenge_LIN_VIS_Recognize_Words_Number_Syllables_1 : Challenge {
         new CountSyllable("fish", 1),
         new CountSyllable("anchor", 2),
         new CountSyllable("conch", 4),
-        new CountSyllable("dolphin", 1),
+        new CountSyllable("dolphin", 2),
         new CountSyllable("bottle", 3)
     };
 
