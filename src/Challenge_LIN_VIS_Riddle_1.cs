@@ -255,7 +255,9 @@ public class Challenge_LIN_VIS_Riddle_1 : Challenge
 
 			// Only two buttons are made per riddle: one distractor and the answer, matching the
 			// two pictures the child chooses from.
-			foreach (string s in current.getOptions(1))
+			List<string> shownOptions = current.getOptions(1);
+			MathUtils.Shuffle(shownOptions);
+			foreach (string s in shownOptions)
 			{
 				GameObject opt = Instantiate(prefabOption, prefabOption.transform.parent);
 				opt.name = s;
