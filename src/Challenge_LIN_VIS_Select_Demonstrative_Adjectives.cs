@@ -407,6 +407,7 @@ public class Challenge_LIN_VIS_Select_Demonstrative_Adjectives : Challenge
                 case 2:
                     UIViewsController.instance.companionMsg.ShowMessageByID("companion_look_image_complete_sentence", soundsVfs);
 
+                    uiInput.text = "";
                     uiTextPhraseToComplete.text = current.GetPhraseToComplete();
                     uiImagePhrase.sprite = current.GetSprite(vfs);
                     ChallengeController.instance.ShowUICanvas();
