@@ -89,7 +89,7 @@ public class Challenge_LIN_VIS_Stories_FSC_1 : Challenge
         switch (activitySlug)
         {
             case "LIN_VIS_Stories_FSC_1":
-                pathFSC = "fsc56p4";
+                pathFSC = "fsc56p3";
                 currentQuestions = fsc56p3;
                 UNAME_AC = "UAC_SFSC1";
                 break;
