@@ -264,8 +264,8 @@ public class Challenge_LIN_VIS_Vocabulary_Professions_1 : Challenge
 				}
 			}
         	
-			// Asking for one distractor gives two options: one other profession, then the correct
-			// one, which PickProfessions always adds last.
+			// Asking for one distractor gives two options: one other profession and the correct
+			// one, which PickProfessions returns in shuffled order.
 			List<string> opts = PickProfessions (current.correct, 1);
         	
 			optionsHLG.enabled = true;
@@ -423,10 +423,11 @@ public class Challenge_LIN_VIS_Vocabulary_Professions_1 : Challenge
     		}
     	}
     	
-    	// The correct answer is added after the shuffled distractors, so it is always the last
-    	// entry. If amount is larger than the number of other professions, every other profession
-    	// is returned.
+    	// The correct answer is added after the shuffled distractors, and the result is shuffled
+    	// again so its position varies. If amount is larger than the number of other professions,
+    	// every other profession is returned.
     	elements.Add (toExcludeAndReturn);
+    	MathUtils.Shuffle (elements);
     	 
     	return elements;
     }    
