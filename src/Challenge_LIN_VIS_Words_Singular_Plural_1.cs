@@ -347,6 +347,7 @@ public class Challenge_LIN_VIS_Words_Singular_Plural_1 : Challenge
                     uiImageCard.sprite = currentPhrase.GetSpr();
                     m_hlgOptions.enabled = true;
                     List<WSP_Opt> optsInGame2 = new List<WSP_Opt>();
+                    MathUtils.Shuffle(currentPhrase.options);
                     foreach (string option in currentPhrase.options)
                     {
                         Transform clone = Instantiate(prefabOption2, prefabOption2.parent);
