@@ -135,7 +135,7 @@ public class Challenge_LIN_VIS_identify_Personal_Pronouns_1 : Challenge
     /// <summary>
     /// Handles a selection from character a to b. Example: a word at index 10 with 4 letters ends
     /// at 13, and with maxError 2 any selection from 8–12 to 11–15 is accepted. Words already
-    /// marked still match, so selecting them again counts again.
+    /// marked no longer match, so selecting them again does not count again.
     /// </summary>
     void TestRange(int a, int b)
     {
@@ -147,7 +147,7 @@ public class Challenge_LIN_VIS_identify_Personal_Pronouns_1 : Challenge
 
             // The first word within tolerance wins, so close overlapping words resolve in list
             // order.
-            if ((Mathf.Abs(w.index - a) <= maxError) && (Mathf.Abs(w.index + w.word.text.Length - 1 - b) <= maxError))
+            if (!selector.Marked(w.index) && (Mathf.Abs(w.index - a) <= maxError) && (Mathf.Abs(w.index + w.word.text.Length - 1 - b) <= maxError))
             {
                 Debug.Log("<ac><challenge> Correct " + w.word.acOption + " " + w.word.audioId);
                 ChallengeController.instance.SetOptionInCard(w.word.audioId.ToLower(), true, w.word.acOption);
