@@ -489,8 +489,9 @@ public class Challenge_MAT_NAT_1_Animals_In_Matrix : Experience
                 AddSphereCollider(box, 0.4f, 0, 0.3f, 0);
                 break;
             case "nest_chicken_01":
-                // Replaces the instance already made on the line above; that first instance stays
-                // in the scene.
+                // Replaces the instance already made on the line above; that first instance is
+                // destroyed.
+                Destroy(animal);
                 animal = Instantiate(GetExperiencePrefab("nest_chicken_01"));
                 SetAnimator(animal, "Animations/Cube 3/nest_chicken_01_count");
                 SetScale(animal, 0.75f, 0.75f, 0.75f);
