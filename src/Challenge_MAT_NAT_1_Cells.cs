@@ -327,7 +327,7 @@ public class Challenge_MAT_NAT_1_Cells : Challenge {
 		if(targetValue == 2){
 			StartCoroutine(ShowHint(
 				CellsContainer.transform.GetChild(0),
-				CellsContainer.transform.GetChild(2)
+				CellsContainer.transform.GetChild(1)
 			));
 		}
 	}
