@@ -100,10 +100,10 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 
 		}
 
-        // The prefab asset, not the placed instance, is searched here, so the particles and zones
-        // found refer to the prefab's children.
+        // The placed instance is searched here, so the particles and zones found refer to the
+        // scene objects.
         GameObject enviroment 	= vfs.Get<GameObject>("prefabs/Enviroment");
-		Instantiate(enviroment, Vector3.zero, Quaternion.identity);
+		enviroment = Instantiate(enviroment, Vector3.zero, Quaternion.identity);
 		
 		foreach(Transform child in enviroment.transform)
 		 {
@@ -233,9 +233,6 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 	}
 
 	void ResetGame(){
-		StartCoroutine(ResetGameDelayed());
-		// ResetGameDelayed is started twice, so each active tower receives two move tweens toward
-		// x - 4 and PrepareGame runs twice after the wait.
 		StartCoroutine(ResetGameDelayed());
 	}
 
@@ -570,16 +567,15 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 	}
 
 	public void PlayOhWasClose(){
-		if(audioClipsInst.Count > 0){
-			// Index 2 is only filled when all three instruction clips loaded; the Count > 0 check
-			// does not guarantee that.
+		if(audioClipsInst.Count > 2){
+			// Index 2 is only filled when all three instruction clips loaded.
 			aEnv.clip	= audioClipsInst[2];
 			aEnv.Play ();
 		}
 	}
 
 	public void PlayTryAgain(){
-		if(audioClipsInst.Count > 0){
+		if(audioClipsInst.Count > 1){
 			aEnv.clip	= audioClipsInst[1];
 			aEnv.Play ();
 		}
