@@ -317,6 +317,7 @@ public class Challenge_MAT_VIS_1_Subtraction_Sets : Challenge
 	void ClearGame()
 	{
 		oneTime = false;
+		animating = false;
 		currentEquation = null;
 		proceduralImageGroups = new List<ProceduralImageGroup>();
 		cardsInGame = new List<ChallengeNumberCardDrag>();
@@ -916,10 +917,9 @@ public class Challenge_MAT_VIS_1_Subtraction_Sets : Challenge
 
 	public void OptionRight(object[] param)
 	{
-		// Setting animating here and never clearing it in this method blocks
-		// OnTouchedExperienceGroup until a counting coroutine clears it; the counting coroutine is
-		// stopped by StopAllCoroutines below, so a group touch stays ignored for the rest of the
-		// session unless something else resets the flag.
+		// Setting animating here blocks OnTouchedExperienceGroup during the final phase; the
+		// counting coroutine is stopped by StopAllCoroutines below, and ClearGame clears the flag
+		// when the next round starts.
 		animating = true;
 
 		// param[0] is the dropped card's value and param[1] the card's GameObject; the card is
