@@ -1000,8 +1000,8 @@ public class Challenge_MAT_VIS_1_Sum_Sets : Challenge
 
     public void OptionWrong(object[] param)
     {
-        // correctCount is 2 only during phase two, so a wrong sum card marks the addends of every
-        // earlier round as failed, once per round thanks to oneTime.
+        // correctCount is 2 only during phase two, so a wrong sum card marks this round's addends
+        // as failed, once per round thanks to oneTime.
         if (correctCount == 2)
         {
             Debug.Log("<challenge> Wrong F2");
@@ -1052,8 +1052,8 @@ public class Challenge_MAT_VIS_1_Sum_Sets : Challenge
             {
                 ChallengeController.instance.SetOptionInCard(correctOptionsNumber.ToString(), true, slugAC);
             }
-            // lastCorrectOptionsNumbers is never cleared, so it grows by two each round and later
-            // reports repeat the addends of every round played so far.
+            // lastCorrectOptionsNumbers is cleared first, so it holds only this round's addends.
+            lastCorrectOptionsNumbers.Clear();
             lastCorrectOptionsNumbers.AddRange(correctOptionsNumbers);
             Debug.Log("<challenge> Correct F2");
             StartCoroutine(PhaseTwo());
@@ -1071,10 +1071,11 @@ public class Challenge_MAT_VIS_1_Sum_Sets : Challenge
                 op.interactable = false;
             }
 
-            // StopAllCoroutines here also ends a PhaseTwo or counting coroutine still running, and
-            // resets nothing, so animating can stay true if a count was in progress; FinalPhase
+            // StopAllCoroutines here also ends a PhaseTwo or counting coroutine still running, so
+            // animating is reset afterwards; FinalPhase
             // must be started after this call or it would be stopped too.
             StopAllCoroutines();
+            animating = false;
 
             StartCoroutine(FinalPhase());
             // This runs after FinalPhase is started, but FinalPhase waits three seconds before
