@@ -37,8 +37,8 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
     public bool DISABLE_TOUCH;
 
     /// <summary>
-    /// Starts at 2 and is reset to 0 after each completed round of levels 2 and 3. It counts
-    /// correct touches in those levels, where two are needed before the round ends.
+    /// Starts at 2, set again in Start, and is reset to 0 after each completed round of levels 2 and
+    /// 3. It counts correct touches in those levels, where two are needed before the round ends.
     /// </summary>
     public static int OPTION_TOUCH = 2;
 
@@ -114,6 +114,7 @@ public class Challenge_MAT_VIS_1_Balloons : Challenge
         balloonsTypes = null;
         touchBalloon = false;
         playingInstrucction = false;
+        OPTION_TOUCH = 2;
         
         // With the asset bundle manager present, instruction clips load from the bundle path.
         // Otherwise they load from the local AssetBundle folder. Both paths are keyed by the
