@@ -475,8 +475,8 @@ public class Challenge_NAT_KIN_Recycle_Ocean_1 : Challenge
 				totalWasteCollected++;
 				// The level indexes levelWasteLimit, which holds {5, 5}. Each full basket advances
 				// level in CleanBasket, so the basket is full after 5 items on level 0 and 5 more
-				// on level 1.
-				if (wasteCollectedOnLevel.Count >= levelWasteLimit [level]) {
+				// on level 1 and on each later level.
+				if (wasteCollectedOnLevel.Count >= levelWasteLimit [Mathf.Min(level, levelWasteLimit.Length - 1)]) {
 					// Setting cleaningBasket blocks further counting in the guard above and makes
 					// AnimateCorrectAnswer wait. It also stops ThrowWasteOnAnimal from targeting
 					// an animal until CleanBasket clears it.
@@ -519,7 +519,7 @@ public class Challenge_NAT_KIN_Recycle_Ocean_1 : Challenge
 
 		yield return new WaitForSeconds(1);
 	
-		if(wasteCollectedOnLevel.Count >= levelWasteLimit[level])
+		if(wasteCollectedOnLevel.Count >= levelWasteLimit[Mathf.Min(level, levelWasteLimit.Length - 1)])
 		{
 			BringCompanionToCleanBasket();
 		} else
@@ -1384,8 +1384,7 @@ public class Challenge_NAT_KIN_Recycle_Ocean_1 : Challenge
 		else StartCoroutine(RestartMiniGame());
 
 		// The level resets after the play or restart has been started. RestartMiniGame's
-		// CleanBasket still increments level before PlayIntro runs, so this zero is what the new
-		// round counts from.
+		// CleanBasket increments it after the zoom out, so a restarted round counts from 1.
 		level = 0;
 		playButton.SetActive(false);
 	}
@@ -1402,8 +1401,8 @@ public class Challenge_NAT_KIN_Recycle_Ocean_1 : Challenge
 		// the zoom; a value such as 2.5 would wait only 2.
 		yield return new WaitForSeconds((int)zoomOutDuration);
 
-		// CleanBasket also increments level and starts ThrowWasteOnAnimal. The caller resets level
-		// to 0 afterwards, and PlayIntro begins the new round.
+		// CleanBasket also increments level and starts ThrowWasteOnAnimal. The caller has already
+		// reset level to 0, so the new round, which PlayIntro begins, counts from 1.
 		CleanBasket();
 		// Seabed waste and waste pulled off animals are both tracked in wasteObjects. Destroyed
 		// entries are skipped through Unity's null check before the list is emptied.
