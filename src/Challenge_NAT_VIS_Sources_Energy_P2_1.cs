@@ -48,6 +48,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
   public RectTransform arrowIcons;
   public float blockSize;
   private UnityAction tryAgainCallback;
+  private Coroutine audioSeqCoroutine;
   private bool done = false;
   private int count = 0;
   private const string OPTION_NAME = "LOCATE_POWER_PLANT";
@@ -244,10 +245,10 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
 
   public void PlayAudioSeq(AudioClip[] a)
   {
-    // Stops every coroutine on this component, not just an earlier audio sequence, so clicking an
-    // icon during StartGame or a feedback sequence cancels it.
-    this.StopAllCoroutines();
-    this.StartCoroutine(this.PlayAudioSeqCR(a));
+    // Stops only an earlier audio sequence, so other running sequences on this component continue.
+    if (this.audioSeqCoroutine != null)
+      this.StopCoroutine(this.audioSeqCoroutine);
+    this.audioSeqCoroutine = this.StartCoroutine(this.PlayAudioSeqCR(a));
   }
 
   private IEnumerator PlayAudioSeqCR(AudioClip[] audio, float pause = 0.5f)
