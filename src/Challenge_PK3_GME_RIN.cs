@@ -197,11 +197,10 @@ public class Challenge_PK3_GME_RIN : Challenge
         if (gameStatus == GAME_STATUS.Playing)
         {
             bool isOverButton = false;
-            // On mobile this reads touch 0 every frame while playing, so it depends on a touch
-            // being present.
+            // On mobile this reads touch 0 every frame while playing, when a touch is present.
             if (Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer)
             {
-                isOverButton = UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
+                isOverButton = Input.touchCount > 0 && UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId);
             }
             else
             {
@@ -223,9 +222,8 @@ public class Challenge_PK3_GME_RIN : Challenge
 
     private void ResetGame()
     {
-        // Two copies of the coroutine are started by name, so the slide-out, PrepareGame and
-        // StartGame each run twice.
-        StartCoroutine("ResetGameDelayed");
+        // One copy of the coroutine is started by name, so the slide-out, PrepareGame and
+        // StartGame each run once.
         StartCoroutine("ResetGameDelayed");
     }
 
@@ -493,15 +491,18 @@ public class Challenge_PK3_GME_RIN : Challenge
 
         Debug.Log(" === " + sumTotal);
 
-        // Each pass lowers every value above 0 by one and takes the count off the sum. Example
-        // with cap 10: picks 4,7,8 give sum 22, and two passes give 2,5,6 with sum 16. Values can
-        // become equal after this.
+        // Each pass lowers by one every value above 0 whose next lower value is not already picked,
+        // and takes the count off the sum. Example with cap 10: picks 4,7,8 give sum 22, and two
+        // passes give 2,5,6 with sum 16. Values stay distinct.
         while (sumTotal > maxTowerSumTotal)
         {
             for (int index = 0; index < randomNumbers.Count; index++)
             {
-                randomNumbers[index] = randomNumbers[index] > 0 ? randomNumbers[index] - 1 : randomNumbers[index];
-                sumTotal--;
+                if (randomNumbers[index] > 0 && !randomNumbers.Contains(randomNumbers[index] - 1))
+                {
+                    randomNumbers[index]--;
+                    sumTotal--;
+                }
             }
         }
 
