@@ -289,9 +289,15 @@ public class Challenge_VIS_KIN_Identify_Volumes_1 : Challenge
       UIViewsController.instance.HideHandHint();
       firstOption = false;
     }
-    // Stops further clicks on the correct button so the level bar and the recorded answer cannot
+    // Stops further clicks on every shown button so the level bar and the recorded answer cannot
     // be counted twice while the feedback plays.
-    clickedButton.GetComponent<ProceduralImage>().raycastTarget = false;
+    foreach (GameObject group in new[] { threeButtonsValues, fourButtonsValues, sixButtonsValues })
+    {
+      foreach (ClickUI button in group.GetComponentsInChildren<ClickUI>())
+      {
+        button.GetComponent<ProceduralImage>().raycastTarget = false;
+      }
+    }
     ChallengeController.instance.leverBar.IncreaseLevelBar();
     StartCoroutine(AnimateCorrectAnswer(clickedButton));
     Debug.Log("<challenge> - CorrectAnswer " + cards.UAC_RCVPRV.ToString() + " " + currentOption);
