@@ -957,7 +957,7 @@ public class Challenge_VIS_NAT_Stickers_Histories_1 : Challenge
 				case "dog_toy_terrier":
 				case "cat_black":
 				case "cat_calico":
-				case "cat_grey":
+				case "cat_gray":
 				case "cat_tabby_orange":
 				case "cat_tabby":
 				case "cat_tuxedo":
