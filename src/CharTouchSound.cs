@@ -45,6 +45,10 @@ public class CharTouchSound: MonoBehaviour
     void OnMouseDown()
     {
         Debug.Log("<chartouchsound> Touched");
+        if(audio != null)
+        {
+            aso.Play();
+        }
         // A touch adds a velocity kick only while velocity is below 1.1, so rapid taps do not pile
         // up growth.
         if(v < 1.1f)
