@@ -34,7 +34,7 @@ public class CharacterLook : MonoBehaviour {
 	void alignAxis(Vector3 axis,Vector3 dst,float amount = 1.0f) {
 		Vector3 rv = transform.worldToLocalMatrix.MultiplyVector(dst).normalized;
 		// Angle in degrees between the current facing and the wanted one.
-		float tv = Mathf.Acos(Vector3.Dot(rv,axis))*180.0f/Mathf.PI;
+		float tv = Mathf.Acos(Mathf.Clamp(Vector3.Dot(rv,axis),-1.0f,1.0f))*180.0f/Mathf.PI;
 		transform.Rotate(Vector3.Cross(rv,axis).normalized,-tv*amount);
 	}
 	

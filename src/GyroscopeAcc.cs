@@ -33,12 +33,12 @@ public class GyroscopeAcc : MonoBehaviour
             accelerationRaw /= accelerationRaw.magnitude;
             Vector3 worldSpaceUp = transform.localToWorldMatrix.MultiplyVector(zAxisUp);
             // Acos returns 0 to 180 degrees, so the following negative checks never fire.
-            float angleGyro = Mathf.Acos(Vector3.Dot(worldSpaceUp, zAxisUp)) * 180 / Mathf.PI;
+            float angleGyro = Mathf.Acos(Mathf.Clamp(Vector3.Dot(worldSpaceUp, zAxisUp), -1f, 1f)) * 180 / Mathf.PI;
             if (angleGyro < 0)
 			{
 				angleGyro += 360;
 			}
-            float angleAccel = Mathf.Acos(Vector3.Dot(accelerationRaw, zAxisUp)) * 180 / Mathf.PI;
+            float angleAccel = Mathf.Acos(Mathf.Clamp(Vector3.Dot(accelerationRaw, zAxisUp), -1f, 1f)) * 180 / Mathf.PI;
             if (angleAccel < 0)
 			{
 				angleAccel += 360;
