@@ -83,10 +83,9 @@ public class Children
         if (progress.Count == 0)
             AddInitialGeneralProgress ();
 
-        // Assumes the list holds at least 8 entries. A deserialized list with between 1 and 7
-        // entries would throw here. A key that matches none of the 8 entries is ignored without
-        // any message.
-        for (int i = 0; i < 8; i++){
+        // Searches every entry the list holds. A key that matches none of the entries is ignored
+        // without any message.
+        for (int i = 0; i < progress.Count; i++){
             if(progress[i].key.Equals(name)){
                 
                 Debug.Log("<progress><intelligence> = SetGeneralProgress() - " + progress[i].key + " D: "+ inteData.proInteDevice + " P: " + inteData.proIntePlataform);
