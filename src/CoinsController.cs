@@ -147,9 +147,9 @@ public class CoinsController : MonoBehaviour
 
         Debug.Log("<coins><bonus> - SetBonusCoinsChallenge()" + Challenge.complexity + " " + coinsBonusTime + " " + coinsWon);
 
-        // The bonus goes to the child's saved coins but is not added to coins here, so a later
-        // award or removal rewrites the child's coins from coins without it.
-        ChildrensController.instance.childPlaying.coins = coins + coinsBonusTime;
+        // The bonus is added to coins and to the child's saved coins.
+        coins += coinsBonusTime;
+        ChildrensController.instance.childPlaying.coins = coins;
         ChildrensController.instance.SaveDataChildInUser();
         DataController.instance.SaveUserLogs();
     }
