@@ -118,14 +118,13 @@ public class Companion_Gus : MonoBehaviour
 
     }
     /// <summary>
-    /// The clip plays on audioGus and is also passed to Speak through AnimateTalk, so it is started
-    /// twice.
+    /// The clip plays on audioGus only; the talking animation is timed to the clip length.
     /// </summary>
     public void AnimateTalkWithSound(AudioClip audioTalk, int animationId = -1)
     {
         audioGus.clip = audioTalk;
         audioGus.Play();
-        AnimateTalk(audioTalk, animationId);
+        AnimateTalk(audioTalk != null ? audioTalk.length : 1, animationId);
     }
     IEnumerator AnimateDelayed(string animationName , float delay)
     {
