@@ -339,7 +339,7 @@ public class Companion_In_Cube : Experience
             // The greeting clip is reloaded only when missing or when the language has changed.
             if (sounds[0].clip == null || WelveLorInfo.langChanged)
             {
-                if (Companion_Cube.intelligenceInCube.Equals("Intrapersonal"))
+                if (Companion_Cube.intelligenceInCube.Equals(INTELLIGENCE.INTRA))
                 {
                     // For intrapersonal, the companion looks at the camera and turns back to the
                     // mirror 3.5 s later.
