@@ -62,4 +62,12 @@ public class Completed_Words_Drag : MonoBehaviour
 		col = collision.transform;
 	}
 
+	void OnTriggerExit2D(Collider2D collision)
+	{
+		if (col == collision.transform)
+		{
+			col = null;
+		}
+	}
+
 }
