@@ -351,10 +351,10 @@ public class Cover_LNN1_Water : MonoBehaviour {
                                 b = 0 * (res + 1) + res * (res + 1) + i;
                                 break;
                             case 2:
-                                a = 0 * (res + 1) + (res - i) * (res + 1) + res;
+                                b = 0 * (res + 1) + (res - i) * (res + 1) + res;
                                 break;
                             case 3:
-                                a = 0 * (res + 1) + 0 + res - i;
+                                b = 0 * (res + 1) + 0 + res - i;
                                 break;
                         }
                     }
@@ -745,7 +745,8 @@ public class Cover_LNN1_Water : MonoBehaviour {
                     if (box.Raycast(r, out h, process.magnitude))
                     {
                         int random = Random.Range(1, 3);
-                        sounds[random].Play();
+                        if (random < sounds.Length)
+                            sounds[random].Play();
                         GameObject sp = Instantiate(splash, h.point, transform.rotation);
                         sp.transform.LookAt(sp.transform.position - h.normal);
                     }
