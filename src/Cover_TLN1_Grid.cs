@@ -74,6 +74,8 @@ public class Cover_TLN1_Grid : Challenge
             case "u":
                 doneU = true;
                 break;
+            default:
+                return;
         }
 
         // The done flags are never reset, so every vowel click after completion plays the
