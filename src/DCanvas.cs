@@ -11,8 +11,7 @@ public class DCanvas
     int   maxUndo=4;
     /// <summary>
     /// Spare snapshot buffers, reused so undo and redo do not allocate a new array for every step.
-    /// Buffers are sized from pixels, so they would no longer fit if Resize changes the canvas
-    /// size.
+    /// Buffers are sized from pixels, so Resize empties the pool and the history.
     /// </summary>
     Stack<Color32[]> hpool = new Stack<Color32[]>();
     Stack<Color32[]> hundo = new Stack<Color32[]>();
@@ -50,6 +49,13 @@ public class DCanvas
         while(hredo.Count>0)
             delr(hredo.Pop());
         hundo.Push(pep);
+        if(hundo.Count>maxUndo){
+            var arr = hundo.ToArray();
+            hundo.Clear();
+            for(int i=arr.Length-2;i>=0;i--)
+                hundo.Push(arr[i]);
+            delr(arr[arr.Length-1]);
+        }
     }
     
     public bool canUndo, canRedo;
@@ -147,6 +153,8 @@ public class DCanvas
     public void Resize(int W, int H)
     {
         w = W; h = H;
+        hpool.Clear();
+        InitHistory();
         pixels = new Color32[w * h];
         for (int i = 0; i < w * h; i++)
             pixels[i] = new Color32(255, 255, 255, 0);
@@ -164,7 +172,7 @@ public class DCanvas
     {
         sX = x; sY = y;
         Vector2 oshit = new Vector2(x, y);
-        DrawLineF(oshit, oshit);
+        DrawLine(oshit.x, oshit.y, oshit.x, oshit.y);
     }
 
     public void DrawStampF(Vector2 v)
