@@ -131,9 +131,9 @@ public class DFillTester
     /// </summary>
     private void drawPixel(int i){
         if(pen_color!=pixels[i]){
-            if(pen_color!=image_pixels[i]){
+            if(pixels[i]==image_pixels[i]){
                 valid_pixels--;
-            }else{
+            }else if(pen_color==image_pixels[i]){
                 valid_pixels++;
             }
         pixels[i] = pen_color;
