@@ -226,7 +226,7 @@ public class DStrokeTester{
 
                 pro01 = Project01(new_p, points[i], points[pind]);
                 d1 = (Vector2.Lerp(points[i], points[i+1], pro01) - new_p).magnitude;
-            }while(!(pro01 < min_distance));
+            }while(!(d1 < min_distance));
         }else{
 
             while(true){
@@ -261,6 +261,7 @@ public class DStrokeTester{
             }
         }
 
+        acc(d1);
         last_p = new_p;
 
         return ended;
