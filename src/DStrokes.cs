@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 /// <summary>
 /// A set of template strokes, each an array of points, parsed from text.
@@ -95,8 +96,8 @@ public class DStrokes{
     public static Vector2[][] readStroke(string s){
         string[] streams = Regex.Split(s, "\n");
         int stream = 0;
-        // float.Parse and int.Parse use the current culture, so decimal separators depend on the
-        // device locale.
+        // int.Parse uses the current culture; float.Parse uses the invariant culture, so decimal
+        // separators do not depend on the device locale.
         int pnum = int.Parse(streams[stream++]);
         Vector2[][] points = new Vector2[pnum][];
 
@@ -105,7 +106,7 @@ public class DStrokes{
             points[k] = new Vector2[count];
 
             for(int i = 0; i < count; i++){
-                points[k][i] = new Vector2(float.Parse(streams[stream++]), float.Parse(streams[stream++]));
+                points[k][i] = new Vector2(float.Parse(streams[stream++], CultureInfo.InvariantCulture), float.Parse(streams[stream++], CultureInfo.InvariantCulture));
             }
         }
 
