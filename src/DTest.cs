@@ -60,7 +60,7 @@ public class DTest : DDrawer{
                 k.drawing_canvas.pen_color = new Color32(0,0, 255, 255);
                 k.drawing_canvas.NextStrokeF(np);
 
-                if(Input.GetMouseButtonUp(0)){
+                if(!rr && Input.GetMouseButtonUp(0)){
                     drag = false;
                     end();
                 }
