@@ -16,7 +16,7 @@ public class DogCover : Experience
 
     /// <summary>
     /// Each flag gates the one-shot sound for its state. Entering a state clears its own flag and
-    /// the other flags.
+    /// sets the other flags again.
     /// </summary>
     bool dogInJump = true;
     bool dogInIdleSit = true;
@@ -42,43 +42,43 @@ public class DogCover : Experience
         if (stateInfo.fullPathHash == dogJump && dogInJump)
         {
             dogInJump = false;
-            dogInIdleSit = dogInWoof = dogInRoll = dogInCurious = dogInUpTwoLegs = dogInBiteTail = false;
+            dogInIdleSit = dogInWoof = dogInRoll = dogInCurious = dogInUpTwoLegs = dogInBiteTail = true;
             PlayGuaoDog();
         }
         else if (stateInfo.fullPathHash == dogIdleSit && dogInIdleSit)
         {
             dogInIdleSit = false;
-            dogInJump = dogInWoof = dogInRoll = dogInCurious = dogInUpTwoLegs = dogInBiteTail = false;
+            dogInJump = dogInWoof = dogInRoll = dogInCurious = dogInUpTwoLegs = dogInBiteTail = true;
             sounds[2].Play();
         }
         else if (stateInfo.fullPathHash == dogWoof && dogInWoof)
         {
             dogInWoof = false;
-            dogInJump = dogInIdleSit = dogInRoll = dogInCurious = dogInUpTwoLegs = dogInBiteTail = false;
+            dogInJump = dogInIdleSit = dogInRoll = dogInCurious = dogInUpTwoLegs = dogInBiteTail = true;
             PlayGuaoDog();
         }
         else if (stateInfo.fullPathHash == dogRoll && dogInRoll)
         {
             dogInRoll = false;
-            dogInJump = dogInIdleSit = dogInWoof = dogInCurious = dogInUpTwoLegs = dogInBiteTail = false;
+            dogInJump = dogInIdleSit = dogInWoof = dogInCurious = dogInUpTwoLegs = dogInBiteTail = true;
             sounds[0].Play();
         }
         else if (stateInfo.fullPathHash == dogCurious && dogInCurious)
         {
             dogInCurious = false;
-            dogInJump = dogInIdleSit = dogInWoof = dogInRoll = dogInUpTwoLegs = dogInBiteTail = false;
+            dogInJump = dogInIdleSit = dogInWoof = dogInRoll = dogInUpTwoLegs = dogInBiteTail = true;
             sounds[1].Play();
         }
         else if (stateInfo.fullPathHash == dogUpTwoLegs && dogInUpTwoLegs)
         {
             dogInUpTwoLegs = false;
-            dogInJump = dogInIdleSit = dogInWoof = dogInRoll = dogInCurious = dogInBiteTail = false;
+            dogInJump = dogInIdleSit = dogInWoof = dogInRoll = dogInCurious = dogInBiteTail = true;
             PlayGuaoDog();
         }
         else if (stateInfo.fullPathHash == dogBiteTail && dogInBiteTail)
         {
             dogInBiteTail = false;
-            dogInJump = dogInIdleSit = dogInWoof = dogInRoll = dogInCurious = dogInUpTwoLegs = false;
+            dogInJump = dogInIdleSit = dogInWoof = dogInRoll = dogInCurious = dogInUpTwoLegs = true;
             PlayGuaoDog();
         }
     }
