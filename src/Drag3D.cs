@@ -73,6 +73,9 @@ public class Drag3D : MonoBehaviour
     {
         newPosition = _camera.ScreenToWorldPoint(Input.mousePosition);
         oldPosition = newPosition;
+        closest = new RaycastHit();
+        closest.point = rigidBody.position;
+        closest.normal = rigidBody.transform.up;
         isActive = true;
     }
 
