@@ -302,9 +302,9 @@ public class DragWasteObject: MonoBehaviour
                 scaling = true;
             }
 
-            if (isWasteOnAnimal)
+            if (isWasteOnAnimal && isDragging && !dropped)
             {
-                // This pins the item to its parent's origin every frame, the camera while it is
+                // This pins the item to its parent's origin, the camera, every frame while it is
                 // held.
                 t.localPosition = Vector3.zero * 0.1f;
             }
