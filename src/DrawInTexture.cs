@@ -129,16 +129,25 @@ public class DrawInTexture : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
             // Centres the square on the pointer; e.g. brushSize 10 at x 50 fills columns 45 to 54.
             x -= brushSize / 2;
             y -= brushSize / 2;
-            t2D.SetPixels32(x, y, brushSize, brushSize, colorArrayBlock);
+            int bx = Mathf.Max(x, 0);
+            int by = Mathf.Max(y, 0);
+            int bw = Mathf.Min(x + brushSize, width) - bx;
+            int bh = Mathf.Min(y + brushSize, height) - by;
+            if (bw > 0 && bh > 0)
+                t2D.SetPixels32(bx, by, bw, bh, colorArrayBlock);
         }
 
         // Solo si la textura es legible
         if (t2D.isReadable) {
             // Callbacks
-            var color = t2D.GetPixels((int)pos.x, (int)pos.y, brushSize, brushSize);
+            int gx = Mathf.Max((int)pos.x, 0);
+            int gy = Mathf.Max((int)pos.y, 0);
+            int gw = Mathf.Min((int)pos.x + brushSize, width) - gx;
+            int gh = Mathf.Min((int)pos.y + brushSize, height) - gy;
+            var color = (gw > 0 && gh > 0) ? t2D.GetPixels(gx, gy, gw, gh) : new Color[0];
             foreach (var c in color) {
-                // All four channels have to differ from drawColor for the callback to fire.
-                if (c.r != drawColor.r && c.g != drawColor.g && c.b != drawColor.b && c.a != drawColor.a) { 
+                // A pixel not yet in drawColor fires the callback.
+                if (!((Color32)c).Equals(drawColor)) { 
                     if (callbackGameObject != null) {
                         callbackGameObject.SendMessage("DrawOnPointerDraw", SendMessageOptions.DontRequireReceiver);
                         break;

@@ -508,8 +508,9 @@ public class PlayedGrammarTests
             if (stroke == 0) challenge.draw.OnPointerDown(Reach.Pointer(challenge.draw));
             if (stroke < (shortRubbed ? 100 : 3))
             {
-                // Inside the 64-pixel drawing, clear of its edges.
-                challenge.draw.eventData.position = challenge.draw.transform.TransformPoint(new Vector3(6 + stroke % 10 * 5 - 32, 6 + stroke / 10 * 5 - 32, 0));
+                // Inside the 64-pixel drawing, clear of its edges; the short rub's first touch at its top right corner, where the
+                // brush passes the drawing's edge (DrawInTexture.cs:129).
+                challenge.draw.eventData.position = challenge.draw.transform.TransformPoint(stroke == 0 && !shortRubbed ? new Vector3(31, 31, 0) : new Vector3(6 + stroke % 10 * 5 - 32, 6 + stroke / 10 * 5 - 32, 0));
                 stroke++;
                 return;
             }
