@@ -20,6 +20,8 @@ public class DrawingTarget : MonoBehaviour
 
     private bool captured;
 
+    private Texture2D capturedTexture;
+
    
 
     Vector2[] corners = new Vector2[4];
@@ -68,7 +70,10 @@ public class DrawingTarget : MonoBehaviour
 
         // A new full-screen texture is made on every capture. Screen size is read here, after the
         // wait, not when the capture was armed.
+        if (capturedTexture)
+            Destroy(capturedTexture);
         Texture2D texture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+        capturedTexture = texture;
         texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         texture.Apply();
 
