@@ -643,19 +643,22 @@ public class DynamicFreeTracing : MonoBehaviour
             Vector3 mousePos = Vector2.Lerp(dynamic.pattern[strokeIndex][segmentIndex], dynamic.pattern[strokeIndex][segmentIndex + 1], t / segmentLength);
             dynamic.drawingCanvas.NextStrokeF(mousePos);
 
-            dynamic.exampleHand.position = dynamic.Canvas2World(mousePos, 0);
+            if (dynamic.exampleHand)
+                dynamic.exampleHand.position = dynamic.Canvas2World(mousePos, 0);
             dynamic.UpdateTextureOver();
         }
 
         public override void Start()
         {
             dynamic.drawingCanvas.BeginStrokeF(dynamic.pattern[0][0]);
-            dynamic.exampleHand.gameObject.SetActive(true);
+            if (dynamic.exampleHand)
+                dynamic.exampleHand.gameObject.SetActive(true);
         }
 
         public override void End()
         {
-            dynamic.exampleHand.gameObject.SetActive(false);
+            if (dynamic.exampleHand)
+                dynamic.exampleHand.gameObject.SetActive(false);
         }
     }
 
