@@ -17,12 +17,14 @@ public class FillColorItem : MonoBehaviour {
     }
 
     public void SetColor(Color c) {
-        // All three button states use the same colour, so the tint does not change on hover or
+        // All button states use the same colour, so the tint does not change on hover or
         // press.
         ColorBlock cb = new ColorBlock ();
         cb.normalColor = c;
         cb.highlightedColor = c;
         cb.pressedColor = c;
+        cb.selectedColor = c;
+        cb.disabledColor = c;
         cb.colorMultiplier = 1;
         GetComponent<Button>().colors = cb;
     }
