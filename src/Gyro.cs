@@ -16,6 +16,7 @@ public class Gyro : MonoBehaviour {
 
     void Start()
     {
+        Input.compass.enabled = true;
         Reset();
     }
 

@@ -28,6 +28,7 @@ namespace UnityEngine
     public class Compass
     {
         public Vector3 rawVector { get; set; }
+        public bool enabled { get; set; }
     }
 
     public static class Input
