@@ -5,6 +5,7 @@ public class ImageFusionDynamic : ImageImageMultipleSelectionDynamic
 {
     protected override IEnumerator OnWin()
     {
+        won = true;
         selectedCard.transform.SetParent(mainImage.transform.parent, true);
         yield return StartCoroutine(selectedCard.GetComponent<RectTransform>().AnimateTo(mainImage.rectTransform));
 

@@ -13,7 +13,7 @@ public class ImageImageMultipleSelectionDynamic : ChallengeDynamic
 
     int missingOptions;
     int mistakes = 0;
-    bool won;
+    protected bool won;
     float cardSoundL;
     public int maxMistakes = 2;
 
