@@ -98,8 +98,8 @@ public class Information_Integration_Number : MonoBehaviour, IDragHandler, IEven
             return;
         gameObject.transform.localScale = Vector3.one;
         m_rect.position = initialPosition;
-        // The flag is kept from the last trigger entry, so a right card that left the zone without
-        // entering another still counts as dropped.
+        // The flag is set on entering the zone and cleared on leaving it, so only a right card
+        // released over the zone counts as dropped.
         if (correctAndDropped)
         {
             Challenge_LIN_VIS_Information_Integration_Cards_1.instance.OptionRight(number);
@@ -130,6 +130,14 @@ public class Information_Integration_Number : MonoBehaviour, IDragHandler, IEven
             }
         }
         else
+        {
+            correctAndDropped = false;
+        }
+    }
+
+    private void OnTriggerExit2D(Collider2D col)
+    {
+        if (col.transform.name == Challenge_LIN_VIS_Information_Integration_Cards_1.instance.gameMode.ToString())
         {
             correctAndDropped = false;
         }
