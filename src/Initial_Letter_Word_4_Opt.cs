@@ -34,10 +34,16 @@ public class Initial_Letter_Word_4_Opt : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps only the most recent trigger; leaving a bucket does not clear it.
+    /// Keeps only the most recent trigger; leaving that bucket clears it.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
         col = collision.transform;
+    }
+
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        if (col == collision.transform)
+            col = null;
     }
 }
