@@ -7,8 +7,8 @@ public class Instancer : MonoBehaviour {
     GameObject ob;
 
     /// <summary>
-    /// The instance is stretched to fill this RectTransform and copies its pivot, size, position,
-    /// rotation and scale, so it lines up with the placeholder.
+    /// The instance is stretched to fill this RectTransform and copies its pivot, position and
+    /// rotation, with no extra size or scale, so it lines up with the placeholder.
     /// </summary>
     public void Load ()
     {
@@ -25,10 +25,10 @@ public class Instancer : MonoBehaviour {
         ob2.offsetMax = new Vector2(1, 1);
         ob2.offsetMin = new Vector2(0, 0);
         ob2.pivot = squaredImage2.pivot;
-        ob2.sizeDelta = squaredImage2.sizeDelta;
+        ob2.sizeDelta = Vector2.zero;
         ob2.position = squaredImage2.position;
         ob2.rotation = squaredImage2.rotation;
-        ob2.localScale = squaredImage2.localScale;
+        ob2.localScale = Vector3.one;
     }
 
 }
