@@ -92,9 +92,8 @@ public class LIN_KIN_Classify_Words_Syllables_Word : MonoBehaviour {
 
     public void OnRelease()
     {
-        // correct is only set on entering a bucket and is never cleared on exit, so a tile dragged
-        // across a matching bucket and released elsewhere still counts as a correct drop into that
-        // last bucket.
+        // correct is set on entering a bucket and cleared on leaving it, so only a release over a
+        // matching bucket counts as a correct drop into that bucket.
         if (correct)
         {
             LeanTween.move(gameObject, col.transform.position, 0.5f).setEaseInSine();
@@ -154,6 +153,11 @@ public class LIN_KIN_Classify_Words_Syllables_Word : MonoBehaviour {
     }
     private void OnTriggerExit2D(Collider2D collision)
     {
+        if (col != null && collision.transform == col)
+        {
+            correct = false;
+            col = null;
+        }
     }
 
     /* ALL scripts handle here */
