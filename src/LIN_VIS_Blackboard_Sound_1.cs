@@ -69,7 +69,7 @@ public class LIN_VIS_Blackboard_Sound_1 : Experience
 
         // Each button adds its own name bundle, so buttons must hold their final i18 before this
         // runs; that holds because their Awake runs first.
-        async.assetBundlesToLoad.Add("sounds/teacher/syllables/es");
+        async.assetBundlesToLoad.Add("sounds/teacher/syllables/*");
         async.assetBundlesToLoad.Add("ar/blackboard/*");
 
         foreach (var button in this.buttons )
