@@ -187,6 +187,14 @@ namespace LIN_VIS_Capture_Final_Syllable_1
                 {
                     name = "UU";
                 }
+                else if (l == 211)
+                {
+                    name = "OO";
+                }
+                else if (l == 209)
+                {
+                    name = "NN";
+                }
                 Debug.Log(l);
                 var letter = Instantiate(Resources.Load<GameObject>("Prefabs/Letters Numbers/letter_" + name));
                 letter.transform.localRotation = Quaternion.identity;
