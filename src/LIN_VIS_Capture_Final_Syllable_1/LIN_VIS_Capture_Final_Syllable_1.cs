@@ -566,10 +566,10 @@ namespace LIN_VIS_Capture_Final_Syllable_1
         protected virtual void NewGame()
         {
             // Keeps the same syllable from being asked twice in a row: swaps in the first later
-            // object whose syllable differs. If none differs, the repeat stays.
+            // object of this level whose syllable differs. If none differs, the repeat stays.
             if (rejectEquals && (lastSyllable == objectMatchings[objectsToUse[objectIndex]]))
             {
-                for (int i = objectIndex; i < objectsToUse.Length; i++)
+                for (int i = objectIndex; i < objectsToUse.Length && i < objectIndex - optionIndex + optionsPerLevel; i++)
                 {
                     if ((objectMatchings[objectsToUse[i]] != lastSyllable))
                     {
