@@ -248,7 +248,7 @@ namespace LIN_VIS_Integration_Syllables_Space_1 {
 					gun.StopShot();
 				}
 				if (!current) {
-					ChallengeController.instance.SetOptionInCard(targetPlanet, true, acSlug);
+					ChallengeController.instance.SetOptionInCard(targetPlanet, false, acSlug);
 				}
 				wrongAudio.Play();
 				if (current)
