@@ -35,7 +35,7 @@ public class LVRW_GL_Opt : MonoBehaviour
     public void OnRelease ()
     {
         
-		// target holds the last collider entered; releasing with no contact does nothing and the
+		// target holds the last collider entered and not yet left; releasing with no contact does nothing and the
 		// word stays where it was dropped.
 		if (target != null) {
 
@@ -56,5 +56,11 @@ public class LVRW_GL_Opt : MonoBehaviour
     void OnTriggerEnter2D (Collider2D col)
     {
         target = col.transform;
+    }
+
+    void OnTriggerExit2D (Collider2D col)
+    {
+        if (target == col.transform)
+            target = null;
     }
 }
