@@ -173,6 +173,11 @@ public class LevelBarChallenge : MonoBehaviour
             infoLevels[ChallengeController.instance.currentLevel].wins -= 1;
         }
 
+        if (ChallengeController.instance.currentLevel >= infoLevels.Length)
+        {
+            return;
+        }
+
         fillWidth = spaceByLevel / infoLevels[ChallengeController.instance.currentLevel].timesToWin;
 
         SetProgress();
