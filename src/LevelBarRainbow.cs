@@ -47,7 +47,10 @@ public class LevelBarRainbow : MonoBehaviour
         buttonWidth = widthCanvas / 12;
         buttonHeight = buttonWidth * 1.6f;
         // Starts the row one button height below its place, so the first build can slide it up.
-        barButton.transform.parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -buttonHeight);
+        if (!initialized)
+        {
+            barButton.transform.parent.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -buttonHeight);
+        }
         float buttonsSpaceX = buttonWidth / 10f;
 
         if (buttonWidth * amount > widthCanvas)
@@ -59,6 +62,7 @@ public class LevelBarRainbow : MonoBehaviour
 
         buttonInactiveOffsetY = buttonHeight / 8;
         GridLayoutGroup grid = barButton.transform.parent.GetComponent<GridLayoutGroup>();
+        grid.enabled = true;
         grid.cellSize = new Vector2((buttonWidth - buttonsSpaceX), (buttonHeight));
         grid.spacing = new Vector2((buttonsSpaceX), 0f);
         barButton.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(widthCanvas, buttonHeight);
