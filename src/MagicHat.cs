@@ -32,7 +32,7 @@ public class MagicHat : Experience
         DisableSightWords(objects[0]);
 
         objects[1] = asyncLoader.bank.GetAsset<GameObject>("/Objects/flower");
-        // These scales get overwritten at emit time by ComputeObjectRadius normalisation.
+        // These scales get rescaled at emit time by ComputeObjectRadius normalisation.
         objects[1].transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
         DisableSightWords(objects[1]);
 
@@ -183,11 +183,11 @@ public class MagicHat : Experience
 
 
             float radius = ComputeObjectRadius(ob);
-            // Normalises size so the radius equals objects_size. A radius of 2 with size 1 gives a
-            // scale of 0.5. A zero radius is skipped to avoid dividing by zero.
+            // Normalises size so the radius equals objects_size. A radius of 2 with size 1 halves
+            // the current scale. A zero radius is skipped to avoid dividing by zero.
             if (radius > 0)
             {
-                ob.transform.localScale = new Vector3(1, 1, 1) * objects_size / radius;
+                ob.transform.localScale = ob.transform.localScale * objects_size / radius;
             }
 
             to_emit--;
