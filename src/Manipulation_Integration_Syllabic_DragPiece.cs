@@ -114,4 +114,9 @@ public class Manipulation_Integration_Syllabic_DragPiece : MonoBehaviour, IDragH
         else
             correctAndDropped = false;
     }
+    void OnTriggerExit2D(Collider2D col) {
+        // leaving the drop box means the piece is no longer dropped on it
+        if(col.transform.name == "DropDashed")
+            correctAndDropped = false;
+    }
 }
