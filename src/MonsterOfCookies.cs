@@ -18,7 +18,7 @@ public class MonsterOfCookies : MonoBehaviour
     private VFS vfs;
     private VFS soundsVfs;
 
-    private bool update;
+    private bool update = true;
     
     private void Awake()
     {
