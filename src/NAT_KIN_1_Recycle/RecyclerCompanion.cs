@@ -219,7 +219,7 @@ namespace NAT_KIN_1_Recycle {
 
                 // Both tests are needed. Right after SetTrigger layer 0 is still outside the
                 // target state, and only the trigger still being set stops an immediate pop.
-                if (obp.anim.GetCurrentAnimatorStateInfo(0).nameHash != stat && !obp.anim.GetBool(trig)) {
+                if (obp.anim.GetCurrentAnimatorStateInfo(0).shortNameHash != stat && !obp.anim.GetBool(trig)) {
                     parent.PopState();
                     if (rcb != null) {
                         rcb();
@@ -356,7 +356,7 @@ namespace NAT_KIN_1_Recycle {
 
                 float dp = Vector3.Dot(v1, v2);
                 float dv1 = v1.magnitude;
-                float a = Mathf.Acos(dp);
+                float a = Mathf.Acos(Mathf.Clamp(dp / (dv1 * v2.magnitude), -1f, 1f));
 
                 // Arc length is the angle times the radius.
                 float dx2 = a*dv1;
@@ -366,7 +366,7 @@ namespace NAT_KIN_1_Recycle {
                 if (dx2 > obp.distance_threshold) {
                     dx2 = Mathf.Min(dx2, obp.walk_vel * Time.deltaTime);
                     a = dx2 / dv1;
-                    if (Vector3.Cross(v1, v2).z < 0) {
+                    if (Vector3.Cross(v1, v2).y > 0) {
                         a = -a;
                     }
                     float sa = Mathf.Sin(a);
