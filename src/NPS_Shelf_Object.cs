@@ -43,4 +43,12 @@ public class NPS_Shelf_Object : MonoBehaviour
 	{
 		obj = collision.transform;
     }
+
+	private void OnTriggerExit2D(Collider2D collision)
+	{
+		if (obj == collision.transform)
+		{
+			obj = null;
+		}
+	}
 }
