@@ -44,4 +44,12 @@ public class NPS_Word_Drag : MonoBehaviour
 	{
 		obj = collision.transform;
 	}
+
+	private void OnTriggerExit2D(Collider2D collision)
+	{
+		if (obj == collision.transform)
+		{
+			obj = null;
+		}
+	}
 }
