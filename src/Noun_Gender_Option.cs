@@ -42,4 +42,10 @@ public class Noun_Gender_Option : MonoBehaviour {
         Debug.Log(collision.transform.name);
         trans = collision.transform;
     }
+
+    void OnTriggerExit2D(Collider2D collision) {
+        if (trans == collision.transform) {
+            trans = null;
+        }
+    }
 }
