@@ -681,6 +681,7 @@ public class Number: Letter {
 	}
 
 	public void ChangeLanguageSoundsNumber(GameObject exp) {
+		PrepareAudioNumbers(numObjects);
 		for (int i = 0; i < numObjects; i++) {
 			// Relabels counting audio with clip i+1 per cell after a language change; boxes must
 			// hold numObjects cells.
