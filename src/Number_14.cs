@@ -6,7 +6,7 @@ public class Number_14 : Number
     {
 
         // Like every number from 10 to 20, no Y lift is applied.
-        SetInfoNumber("14", 14, 4, 3);
+        SetInfoNumber("14", 14, 4, 4);
 
     }
 
