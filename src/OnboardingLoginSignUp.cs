@@ -813,6 +813,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
         HideButtonsIWantUseMyResouce();
 
         currentOnboarding = MODE_ONBOARDING.LOGIN;
+        stepView = 1;
         SetUIViewLoginInPleIQ();
     }
 
@@ -822,6 +823,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
         HideButtonsIWantUseMyResouce();
 
         currentOnboarding = MODE_ONBOARDING.SIGN_UP;
+        stepView = 1;
         SetUIViewSingUpInPleIQ();
     }
 

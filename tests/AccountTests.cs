@@ -246,6 +246,11 @@ public class AccountTests
             Assert.Equal("CXA", screen.uICodeActivation.part1.inputField.text);
             Assert.Equal("456", screen.uICodeActivation.part3.inputField.text);
             Assert.Equal("Tomas", screen.inputFieldStudentName.text);
+            // Its continue, once the name is confirmed and a password typed, leaves the form for the role step.
+            screen.inputFielSignUpName.Type("Ana Diaz");
+            screen.inputFielSignUpPassword.Type(Password);
+            screen.buttonContinue.GetComponent<Button>().Tap();
+            Run.Until(() => !screen.contInputFieldsSignUp.activeSelf);
 
             // A link for an existing account while the screen is shown: the login view with its e-mail.
             string email = Account();
