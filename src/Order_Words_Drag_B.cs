@@ -67,4 +67,12 @@ public class Order_Words_Drag_B : MonoBehaviour
     {
         col = collision.transform;
     }
+
+    void OnTriggerExit2D(Collider2D collision)
+    {
+        if (col == collision.transform)
+        {
+            col = null;
+        }
+    }
 }
