@@ -88,7 +88,7 @@ public class PetRealistic : MonoBehaviour
             m_animator.SetInteger("rnd", Mathf.RoundToInt(Random.Range(0, maxRnd)));
             generateRnd = false;
         }
-        else
+        else if (Mathf.RoundToInt(Time.time % 2) != 0)
         {
             generateRnd = true;
         }
