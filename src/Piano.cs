@@ -31,13 +31,18 @@ public class Piano : Experience
         stateInfo = anim.GetCurrentAnimatorStateInfo(0);
         if (stateInfo.fullPathHash == pianoIdle && pianoInIdle)
         {
-            pianoInIdle = true;
+            pianoInIdle = false;
+            pianoInSound = true;
+            pianoInPTK1 = true;
+            pianoInPTK2 = true;
+            pianoInPTK3 = true;
         }
         else if (stateInfo.fullPathHash == pianoSound && pianoInSound)
         {
             // The whole-piano clip plays once when the sound state is entered.
             Play("piano_playing");
             pianoInSound = false;
+            pianoInIdle = true;
             pianoInPTK1 = true;
             pianoInPTK2 = true;
             pianoInPTK3 = true;
@@ -48,6 +53,7 @@ public class Piano : Experience
             // a key each time.
             PlayKey();
             pianoInPTK1 = false;
+            pianoInIdle = true;
             pianoInSound = true;
             pianoInPTK2 = true;
             pianoInPTK3 = true;
@@ -56,6 +62,7 @@ public class Piano : Experience
         {
             PlayKey();
             pianoInPTK2 = false;
+            pianoInIdle = true;
             pianoInSound = true;
             pianoInPTK1 = true;
             pianoInPTK3 = true;
@@ -64,6 +71,7 @@ public class Piano : Experience
         {
             PlayKey();
             pianoInPTK3 = false;
+            pianoInIdle = true;
             pianoInSound = true;
             pianoInPTK1 = true;
             pianoInPTK2 = true;
