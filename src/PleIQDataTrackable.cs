@@ -916,7 +916,7 @@ public class PleIQDataTrackable : MonoBehaviour
             //EXTRAS
             if(IsJCS1()) AddExpFromBundle("shark", obj, gen, "turtle", false, true); //TLN1            
             
-            if (DataController.instance.IsFSC56()) AddExpFromBundle("shark", obj, gen, "turtle", true, false); //TLN1 FSC_T1
+            else if (DataController.instance.IsFSC56()) AddExpFromBundle("shark", obj, gen, "turtle", true, false); //TLN1 FSC_T1
             else AddExpFromBundle("shark", obj, gen, "turtle", false, false); //TLN1
         }
         else if (trackableFound.Equals(ReviewCX(PleIQARController.CX_JCS1, 14)))
