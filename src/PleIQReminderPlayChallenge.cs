@@ -123,12 +123,16 @@ public class PleIQReminderPlayChallenge : MonoBehaviour {
         {
             Debug.Log("<reminder> - Reset Reminder Play Challenge");
 
-            if (SceneManager.GetActiveScene().name != "Challenge_LIN_VIS_2_Space" ||
+            if (SceneManager.GetActiveScene().name != "Challenge_LIN_VIS_2_Space" &&
                 SceneManager.GetActiveScene().name != "Challenge_NAT_KIN_1_Recycle")
             {
                 stopTimer = false;
                 timeLeft = TIME_LAPSE;
                 reminderPlayChallengeStop = false;
+            }
+            else
+            {
+                stopTimer = true;
             }
         }
         else {
