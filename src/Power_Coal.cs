@@ -17,6 +17,7 @@ public class Power_Coal : Experience {
 	}
 
 	public void StopCoal () {
+		actived = false;
 		StopParticles();
 
 		sounds [0].Stop ();
