@@ -17,6 +17,7 @@ public class Power_Dam : Experience {
 	}
 
 	public void StopDam () {
+		actived = false;
 		StopParticles();
 
 		sounds [0].Stop ();
