@@ -20,6 +20,8 @@ public class Power_Gas : Experience {
 		StopParticles();
 
 		sounds [0].Stop ();
+
+		actived = false;
 	}
 
 	public void ActivedParticles() {
