@@ -18,6 +18,7 @@ public class Power_Nuclear : Experience {
 
 	public void StopNuclear () {
 		StopParticles();
+		actived = false;
 
 		sounds [0].Stop ();
 	}
