@@ -32,6 +32,11 @@ public class ProgressBar : MonoBehaviour
                 indicators[i].transform.localScale = new Vector3(initialScale, initialScale, 1f);
             }
 
+            for (int i = 0; i < imageProgress.Length; ++i)
+            {
+                imageProgress[i].fillAmount = 0;
+            }
+
             // Values are clamped to 0..maxLevels, and setting a level puts its sub level back to
             // zero.
             _currentLevel = Mathf.Clamp(value, 0, _maxLevels);
