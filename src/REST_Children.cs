@@ -353,8 +353,8 @@ public class REST_Children : REST
    }
 
    /// <summary>
-   /// Reports 1 on success and 0 on errors. On a 404 the coroutine ends without calling the action,
-   /// so the caller receives no answer.
+   /// Reports 1 on success and 0 on errors. A 404 is reported as an error like the others,
+   /// so the caller always receives an answer.
    /// </summary>
    public IEnumerator WaitForRequest_DeleteChild_UWR(UnityWebRequest data, Action<int> action)
    {
@@ -377,7 +377,8 @@ public class REST_Children : REST
             }
             case 404:
             {
-                  yield break;
+                  action(0);
+               break;
             }
             case 422:
             {

@@ -381,8 +381,7 @@ public class REST_Login : REST
     }
 
     /// <summary>
-    /// Callback codes: 1 means the session was deleted and 0 means failure. A 404 returns without
-    /// calling action.
+    /// Callback codes: 1 means the session was deleted and 0 means failure, a 404 included.
     /// </summary>
     public IEnumerator WaitForRequest_Logout_UWR(UnityWebRequest data, Action<int> action)
     {
@@ -404,7 +403,6 @@ public class REST_Login : REST
                     action(0);
                     yield break;
                 case 404: // Not Found
-                    yield break;
                 case 422: // Unprocessable entity
                     action(0);
                     yield break;
