@@ -58,8 +58,8 @@ public class REST_SignUp : REST
     }
 
     /// <summary>
-    /// Reports 1 on success, 0 for 401, 422 or 500, and 503 for 503. Any other error status never
-    /// calls the action, so the caller gets no callback.
+    /// Reports 1 on success, 0 for 401, 422 or 500, and 503 for 503. Any other error status
+    /// reports 0.
     /// </summary>
     public IEnumerator WaitForRequest_SignUp_UWR(UnityWebRequest data, System.Action<int> action)
     {
@@ -82,6 +82,9 @@ public class REST_SignUp : REST
                     break;
                 case 503:
                     action(503);
+                    break;
+                default:
+                    action(0);
                     break;
             }
         }
@@ -258,8 +261,8 @@ public class REST_SignUp : REST
     }
 
     /// <summary>
-    /// Only 401, 422 and 500 call the action with 0. Other error statuses, 503 included, leave the
-    /// caller without a callback.
+    /// 401, 422 and 500 call the action with 0. Other error statuses, 503 included, also call the
+    /// action with 0.
     /// </summary>
     public IEnumerator WaitForRequest_ResendEmailConfirmation_UWR(UnityWebRequest data, System.Action<int> action)
     {
@@ -283,6 +286,9 @@ public class REST_SignUp : REST
                     break;
                 case 500:
                     Debug.LogError("<api> - Unexpected error in the server");
+                    action(0);
+                    break;
+                default:
                     action(0);
                     break;
             }
@@ -417,7 +423,7 @@ public class REST_SignUp : REST
 
     /// <summary>
     /// Reports 1 if the server says the e-mail exists and 2 if it does not. A 401, 422 or 500
-    /// reports 0 and 503 reports 503; other errors send no callback.
+    /// reports 0 and 503 reports 503; other errors report 0.
     /// </summary>
     public IEnumerator WaitForRequest_CheckEmail_UWR(UnityWebRequest data, System.Action<int> action)
     {
@@ -439,6 +445,9 @@ public class REST_SignUp : REST
                     break;
                 case 503:
                     action(503);
+                    break;
+                default:
+                    action(0);
                     break;
             }
         }
