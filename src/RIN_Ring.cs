@@ -94,6 +94,7 @@ public class RIN_Ring : MonoBehaviour
                 else
                 {
                     niceTrow = false;
+                    targetTower = null;
                     journeyTime = journeyTimeInitial * 4f;
                     // On a miss the ring flies to a point whose x follows the rotation
                     // quaternion's y component, with a fixed flight time of 2 s.
