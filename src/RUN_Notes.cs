@@ -116,8 +116,8 @@ public class RUN_Notes : MonoBehaviour {
     private void CreateSong()
     {
         // The first line of the song file is the speed, every later line is one note name. A line
-        // that is not a key of lettersNote3D, including a blank trailing line, throws here.
-        string[] songNotes = playlist[Random.Range(0, playlist.Count)].text.Split("\n"[0]);
+        // that is not a key of lettersNote3D throws here; trailing blank lines are trimmed first.
+        string[] songNotes = playlist[Random.Range(0, playlist.Count)].text.TrimEnd().Split("\n"[0]);
 
         int nobeIndex = 0;
         foreach (string note in songNotes)
