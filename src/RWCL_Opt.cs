@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Draggable syllable pill; it remembers the last text it touched and judges the drop on release.
+/// Draggable syllable pill; it remembers the text it is touching and judges the drop on release.
 /// </summary>
 public class RWCL_Opt : MonoBehaviour
 {
@@ -58,5 +58,11 @@ public class RWCL_Opt : MonoBehaviour
         // Any collider overlap is kept; GetComponent returns null when the other object has no
         // Text, which makes the release a no-op.
         uiTextPhrase = col.GetComponent<Text>();
+    }
+
+    private void OnTriggerExit2D(Collider2D col)
+    {
+        if (uiTextPhrase != null && col.GetComponent<Text>() == uiTextPhrase)
+            uiTextPhrase = null;
     }
 }
