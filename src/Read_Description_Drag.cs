@@ -74,6 +74,10 @@ public class Read_Description_Drag : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        // no-op: keep the last slot reference until OnDrop decides
+        // Forget the slot once the tile leaves it
+        if (other == collision.transform)
+        {
+            other = null;
+        }
     }
 }
