@@ -213,8 +213,9 @@ public abstract class RelationActivityChallengeBase : Challenge
     protected virtual string BuildOptionId(string a, string b)
     {
         // Builds the key in a fixed order so that a pair gets one key whichever side the drag
-        // started from; a shorter or later-sorting b goes first, e.g. ("cat","b") gives "b_cat".
-        return (b.Length < a.Length || b.CompareTo(a) > 0) ? b + "_" + a : a + "_" + b;
+        // started from; a shorter b, or a later-sorting b of the same length, goes first,
+        // e.g. ("cat","b") gives "b_cat".
+        return (b.Length < a.Length || (b.Length == a.Length && b.CompareTo(a) > 0)) ? b + "_" + a : a + "_" + b;
     }
 
 	IEnumerator EvaluateMatching ()
