@@ -247,7 +247,7 @@ public class RoboticArmController : MonoBehaviour, IPointerUpHandler
         {
             toyGrabbed = true;
             // A toy touched again is not re-added; instead it swaps the last and first entries,
-            // which changes which toy GrabToy and ThrowOutToy take as the grabbed one.
+            // which changes which toy GrabToy takes as the grabbed one.
             if (!collidedToys.Contains(collidedObject))
             {
                 collidedToys.Add(collidedObject);
@@ -477,9 +477,6 @@ public class RoboticArmController : MonoBehaviour, IPointerUpHandler
         Debug.Log("OPENING ROBOT FINGERS");
         
         toyThrownOut = false;
-        // Releases the last listed toy, which may differ from the one carried if the list was
-        // reordered by later contacts.
-        grabbedToy = collidedToys[collidedToys.Count - 1];
         grabbedToy.GetComponent<Rigidbody>().isKinematic = false;
         grabbedToy.GetComponent<Rigidbody>().useGravity = true;
 
