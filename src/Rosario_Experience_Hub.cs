@@ -5,7 +5,7 @@ public class Rosario_Experience_Hub : Letter
     /// <summary>
     /// Lowered one unit and turned 180° about Y. No behaviour component is added.
     /// </summary>
-    public GameObject GetCharacter(GameObject obj = null)
+    public override GameObject GetCharacter(GameObject obj = null)
     {
         GameObject character = Instantiate(obj) as GameObject;
 
