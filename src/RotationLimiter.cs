@@ -18,6 +18,7 @@ public class RotationLimiter : MonoBehaviour
         {
 			Quaternion q = this.transform.rotation;
 			q.y = this.rotationLimiter;
+			q.Normalize();
 			this.transform.rotation = q;
         }
 	}

@@ -18,6 +18,8 @@ namespace UnityEngine
             set => this = Euler(value);
         }
 
+        public void Normalize() => this = Normalize(this);
+
         public static Quaternion Normalize(Quaternion q)
         {
             float m = (float)Math.Sqrt(Dot(q, q));
