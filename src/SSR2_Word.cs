@@ -96,5 +96,10 @@ public class SSR2_Word : MonoBehaviour {
 
 	void OnTriggerExit2D(Collider2D collision) 
 	{
+		if (collision.transform == col)
+		{
+			col = null;
+			correct = false;
+		}
 	}
 }
