@@ -18,6 +18,7 @@ public class ScaleAndHide : MonoBehaviour
     /// Colours are captured again so the fade starts from the current colours.
     /// </summary>
     public void Play() {
+        Start();
         for (int i = 0; i < elms.Length; i++)
             ecolors[i] = elms[i].color;
         hidding = duration;
