@@ -16,9 +16,9 @@ public class ShapeFillLB : Challenge {
 	/// </summary>
 	public void FCompleted() {
 		challengeLevels[current_level].AddWinInLevel();
-		// Nothing caps current_level at challengeLevels.Length - 1, so it can step past the last
+		// current_level is capped at challengeLevels.Length - 1, so it stays on the last
 		// level.
-		if(challengeLevels[current_level].CheckIfWin())
+		if(challengeLevels[current_level].CheckIfWin() && current_level < challengeLevels.Length - 1)
 			current_level++;
 
 		int nP = Random.Range( 0, sfc.patterns.Length);
