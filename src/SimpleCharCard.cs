@@ -218,4 +218,13 @@ public class SimpleCharCard : MonoBehaviour, IDragHandler, IEventSystemHandler, 
         }
     }
 
+    void OnTriggerExit2D(Collider2D col)
+    {
+        //leaving the drop target means the card no longer ends over it
+        if (col.transform.name == dropTargetName)
+        {
+            correctAndDropped = false;
+        }
+    }
+
 }
