@@ -27,8 +27,10 @@ namespace SoundPlayback
         /// </summary>
         public void Build(string[] words)
         {
-            // Segments from an earlier Build are not destroyed here, so each Build adds new
-            // children.
+            // Segments from an earlier Build are destroyed here before the new ones are added.
+            if (rwords != null)
+                foreach (var old in rwords)
+                    if (old != null) Destroy(old.gameObject);
             rwords = new RoadWord[words.Length];
             for (int i = 0; i < words.Length; i++)
             {
