@@ -49,7 +49,9 @@ public class SoundRecorder : MonoBehaviour
     /// </summary>
     public void ResetV()
     {
+        playing = false;
         audioSource.Stop();
+        buttonStop.gameObject.SetActive(false);
         clip = null;
         buttonPlay.interactable = false;
         buttonContinue.interactable = false;
@@ -85,6 +87,8 @@ public class SoundRecorder : MonoBehaviour
     {
         playing = false;
         audioSource.Stop();
+        buttonRecord.interactable = true;
+        buttonStop.gameObject.SetActive(false);
         buttonContinue.interactable = true;
         onPlayStop?.Invoke();
     }

@@ -381,5 +381,13 @@ public class ExtraJobTests
         Assert.True(recorder.buttonRecord.interactable);
         Assert.True(recorder.buttonContinue.interactable);
         Assert.False(recorder.buttonStop.gameObject.activeSelf);
+
+        // Its playback stopped by its stop button leaves it ready again too.
+        recorder.buttonRecord.Tap();
+        recorder.buttonStopRecord.Tap();
+        recorder.buttonStop.Tap();
+        Host.Run(2);
+        Assert.True(recorder.buttonRecord.interactable);
+        Assert.False(recorder.buttonStop.gameObject.activeSelf);
     }
 }
