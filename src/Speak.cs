@@ -24,7 +24,7 @@ public class Speak : Experience {
             if (vs.clip != null)
             {
                 audioToSpeak.clip = vs.clip;
-                if (inLoop) { audioToSpeak.loop = true; }
+                audioToSpeak.loop = inLoop;
                 SetAudioMixer(audioToSpeak, "Challenges", "Voice");
                 audioToSpeak.Play();
                 current_voice = vs;
