@@ -5,15 +5,15 @@ public class Stand_FIL_2024_Play : MonoBehaviour
     private AudioSource aSource;
 
     /// <summary>
-    /// The clip is stored only when this call adds the AudioSource; if one already exists, aSource
-    /// stays unset and the clip is ignored.
+    /// Uses the existing AudioSource, or adds one if none exists, and stores the clip on it.
     /// </summary>
     public void SetInfo(AudioClip c) {
-        if (gameObject.GetComponent<AudioSource> () == null) {
+        aSource = gameObject.GetComponent<AudioSource> ();
+        if (aSource == null) {
             aSource = gameObject.AddComponent<AudioSource> ();
             aSource.playOnAwake = false;
-            aSource.clip = c;
         }
+        aSource.clip = c;
     }
 
     private void OnMouseDown() {
