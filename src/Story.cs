@@ -666,10 +666,10 @@ public class Story : Challenge
 							}
 							i += w.word.Length;
 						}
-						//To find false firends (words that contains an |original word+character|) and highlight 
-						//the original
-						texts = texts.Replace(w.word, w.word.ToUpper());
 					}
+					//To find false firends (words that contains an |original word+character|) and highlight 
+					//the original
+					texts = texts.Replace(w.word, w.word.ToUpper());
 					// wordid is the keyword's index in the sorted list and becomes the TMP link id
 					// that ClickWord receives.
 					wordid++;
@@ -1024,11 +1024,14 @@ public class Story : Challenge
 		// The text object stays inactive until the clip has really begun, so it appears in step
 		// with the voice.
 		if (audioSource.isPlaying && audioSource.time > 0.000001f + 0)
+		{
 			text.gameObject.SetActive (true);
+			audioStarted = true;
+		}
 		var tinfo = text.textInfo;
-		// Keeps revealing while audio plays, or until the last revealed index catches up with the
-		// character count; otherwise the page counts as finished.
-		if (tinfo.characterCount > 0 && (audioSource.isPlaying || lasti < tinfo.characterCount)) {
+		// Keeps revealing while audio plays, or until the last character is revealed; otherwise the
+		// page counts as finished.
+		if (tinfo.characterCount > 0 && (audioSource.isPlaying || lasti < tinfo.characterCount - 1)) {
 			// Narration progress mapped to a character index: with 200 characters and a 10 s clip,
 			// at 2.5 s characters 0..50 are revealed; clamped to the last character.
 			int i = (int)Mathf.Min (tinfo.characterCount * audioSource.time / audioSource.clip.length, tinfo.characterCount - 1);
@@ -1040,7 +1043,7 @@ public class Story : Challenge
 
 			bool changedColor = false;
 			lasti = i;
-			for (int j = 0; j <= i; j++) {
+			for (int j = 0; j <= i && j < tinfo.characterCount; j++) {
 				changedColor = true;
 				int meshIndex = tinfo.characterInfo [j].materialReferenceIndex;
 				Color32[] newVertexColors = tinfo.meshInfo [meshIndex].colors32;
