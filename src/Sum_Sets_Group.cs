@@ -105,9 +105,9 @@ public class Sum_Sets_Group : MonoBehaviour
             lineConnector.gameObject.SetActive(false);
         }
         response.SetActive(false);
-        // The collider takes the size the rect has before the resize below, so it matches the
-        // previous layout rather than the new optsRatio box.
-        m_boxCollider2D.size = m_rectTransform.sizeDelta;
+        // The collider takes the same size as the rect gets in the resize below, so it matches the
+        // new optsRatio box.
+        m_boxCollider2D.size = new Vector2(optsRatio, optsRatio * 1.3f);
         m_rectTransform.name = "" + val;
         // The box is 1.3 times taller than wide, e.g. 100 by 130.
         m_rectTransform.sizeDelta = new Vector2(optsRatio, optsRatio * 1.3f);
