@@ -61,6 +61,9 @@ public class TextSelectionDynamic : ChallengeDynamic
                 // Both selection ends may be off by up to selectionThreshold characters.
                 if (Mathf.Abs(a - l) <= selectionThreshold && Mathf.Abs((l + word.text.Length - 1) - b) <= selectionThreshold)
                 {
+                    if (textSelector.Marked(l))
+                        return;
+
                     lastWord = word;
 
                     textSelector.MarkText(l, l + word.text.Length - 1);
