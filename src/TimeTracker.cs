@@ -196,16 +196,21 @@ public class TimeTracker : REST
                     var check = PlayerPrefs.GetInt("LOGED_USER");
                     if(!check.Equals(1))
                     {
-                        // A logout partway through ends the coroutine here. The rest of the
-                        // snapshot is dropped, nothing is saved, and reporting stays true, which
-                        // blocks any later ReportTime.
+                        // A logout partway through ends the coroutine here. The unsent rest of the
+                        // snapshot is put back and saved, and reporting is cleared.
+                        for (int j = i; j < childrenTimesAux.Count; ++j)
+                        {
+                            tracked.childrenTimes.Add(childrenTimesAux[j]);
+                        }
+                        SaveTime();
+                        reporting = false;
                         yield break;
                     }
                     TimeTrack timeTracked = childrenTimesAux[i];
                     int time = timeTracked.time;
                     string id = timeTracked.childId;
-                    // Entries are skipped if they have no id, the child is not known locally, or
-                    // there is no connection.
+                    // Entries are skipped if they have no id or the child is not known locally.
+                    // With no connection they are kept for a later report.
                     if (!string.IsNullOrEmpty(id) && ChildrensController.instance.GetChildById(id) != null && WelveLorInfo.CheckInternetFast(false, true))
                     {
                         string url = urlServer + "/children/" + id + "/time";
@@ -225,11 +230,16 @@ public class TimeTracker : REST
                         else
                         {
                             Debug.LogError("<time><tracker> - Error sending children time: "+time+ " of " + id + " " + UWR.error);
+                            tracked.childrenTimes.Add(timeTracked);
                         }
                     }
+                    else if (!string.IsNullOrEmpty(id) && ChildrensController.instance.GetChildById(id) != null)
+                    {
+                        tracked.childrenTimes.Add(timeTracked);
+                    }
                 }
-                // Saves the now-empty list and restarts the counter, so the seconds played during
-                // the requests are not counted.
+                // Saves the list, which holds only entries kept for a later report, and restarts
+                // the counter, so the seconds played during the requests are not counted.
                 SaveTime();
                 BeginTimeTracking();
                 // Resetting timeInterval here, and not when the report starts, means the counter
