@@ -31,8 +31,8 @@ public class UGW_Word : MonoBehaviour
 
 	public void OnDrop()
 	{
-		// recipient holds the last bin this card entered; it is never cleared on exit, so a drop
-		// away from a bin still counts against the last bin touched.
+		// recipient holds the bin this card is over; it is cleared on exit, so a drop away from a
+		// bin is ignored.
 		if (recipient == gender)
         {
 			Challenge_LIN_VIS_Use_Gender_Words_1.instance.OnDropCorrect(id, gender);
@@ -54,6 +54,13 @@ public class UGW_Word : MonoBehaviour
 			bucket = g.gameObject;
 			recipient = g.gender;
 		}
+    }
+
+    void OnTriggerExit2D(Collider2D c)
+	{
+		UGW_Bucket g = c.GetComponent<UGW_Bucket>();
+		if (g != null && g.gameObject == bucket)
+			recipient = "";
     }
 
     private string recipient = "";
