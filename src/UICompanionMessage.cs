@@ -52,6 +52,7 @@ public class UICompanionMessage : MonoBehaviour {
 	[HideInInspector] public bool wasHided = false;
 
 	private Coroutine lastShowMessageRunnig;
+	private Coroutine hideMessageRunning;
 	private Coroutine audioSeqRunning;
 	private AudioSource audioSeqSource;
 	private bool needSpecialY = false;
@@ -213,6 +214,11 @@ public class UICompanionMessage : MonoBehaviour {
 		if (lastShowMessageRunnig != null) {
 			StopCoroutine (lastShowMessageRunnig);
 		}
+		if (hideMessageRunning != null) {
+			StopCoroutine (hideMessageRunning);
+			hideMessageRunning = null;
+			msgDisplayed = false;
+		}
 
 		if (!msgDisplayed) {
 			UIViewsController.instance.TurnOnCanvasGroup (canvasGroup);
@@ -237,7 +243,7 @@ public class UICompanionMessage : MonoBehaviour {
 		yield return new WaitForSeconds (t);
 		// Started separately so that stopping lastShowMessageRunnig after the wait does not cancel
 		// a hide already in progress.
-		StartCoroutine(BeginHideMessage());
+		hideMessageRunning = StartCoroutine(BeginHideMessage());
 	}
 
 	public IEnumerator BeginHideMessage(){
