@@ -291,8 +291,8 @@ public class UIContinueChallenge : MonoBehaviour
         }
         else {
 
-            // Defaults of 1 and 1 give r = 1.1, so with no controller the result is always a new
-            // activity.
+            // Defaults of 1 and 1 give r = 1.1; with no controller the result is always a new
+            // activity, as the check below skips reinforcement.
             ms = 1;
             ma = 1;
         }
@@ -300,7 +300,7 @@ public class UIContinueChallenge : MonoBehaviour
         mt = ms + ma;
         r = mt * percentage / 100;
         
-        if(ms >= r)
+        if(ms >= r || ChallengeController.instance == null)
             reforce = false;
         else
             reforce = true;
@@ -308,8 +308,8 @@ public class UIContinueChallenge : MonoBehaviour
         Debug.Log("<ui><module> ReviewPeformance() reforce: " + reforce + " ms: " + ms + " r: " + r);
 
         if(reforce) {
-            // This reads ChallengeController.instance even when the fallback values above were
-            // used.
+            // Only reached when ChallengeController.instance exists, since the check above skips
+            // reinforcement without it.
             Process(ChallengeController.instance.currentAccessInfo);
         }
         else {
