@@ -57,6 +57,12 @@ public class UIDragSyllableFormWords : MonoBehaviour {
 		}
 	}
 
+	void OnTriggerExit2D(Collider2D collision){
+		if (collision.gameObject == target) {
+			target = null;
+		}
+	}
+
 	public void DisableDrag() { m_universalDragNDrop.enabled = false; }
 	public void EnableDrag() { m_universalDragNDrop.enabled = true; target = null; }
 
