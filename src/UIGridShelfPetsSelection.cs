@@ -60,6 +60,7 @@ public class UIGridShelfPetsSelection : MonoBehaviour
     //Store temporality audio before play
     private string lastAudio;
     private bool isCat;
+    private int downloadRequest;
 
     private float hRow;
     private float wRow;
@@ -391,6 +392,7 @@ public class UIGridShelfPetsSelection : MonoBehaviour
         ResetStatus();
         // Leaving view 2 returns indexView to 0, so the next back press closes the grid.
         indexView--;
+        downloadRequest++;
         loaderCube3D.SetActive(false);
         view2.SetActive(false);
         view1.SetActive(true);
@@ -471,6 +473,7 @@ public class UIGridShelfPetsSelection : MonoBehaviour
         {
             ael = gameObject.AddComponent<AsyncExperienceLoader>();
         }
+        downloadRequest++;
         StartCoroutine(RunDownload());
     }
 
@@ -480,7 +483,9 @@ public class UIGridShelfPetsSelection : MonoBehaviour
         //DEFINIR RUTA
         string path = "obj/realistic/" + pi.slugPet;
 
+        int request = downloadRequest;
         yield return ael.BeginLoadExperienceAssets(pi.slugPet, "", new string[] { path });
+        if (request != downloadRequest) yield break;
         if (ael.Error)
         {
             Debug.Log("<loader><ar> - Error");
