@@ -258,13 +258,16 @@ public class Challenge_LIN_VIS_Associate_Articles_1 : Challenge
 
     public void PlayOptionSound(GameObject go)
     {
-        string id = go.name;
+        sounds[0].PlayOneShot(soundsVfs.Get<AudioClip>(OptionClip(go.name)));
+    }
+
+    static string OptionClip(string id)
+    {
         // The cards are named "el" and "la", but their spoken clips are stored as "the" and
         // "the_la".
         if (id == "el") { id = "the"; }
         else if (id == "la") { id = "the_la"; }
-
-        sounds[0].PlayOneShot(soundsVfs.Get<AudioClip>(id));
+        return id;
     }
 
     void SetACBySlug()
@@ -297,7 +300,7 @@ public class Challenge_LIN_VIS_Associate_Articles_1 : Challenge
         // then a congratulation. Its total length sets the delay before the next round.
         float clipLength = m_audioPlayer.PlaySequence(sounds[0], new AudioClip[] {
             GetAudioClip("Touch/card_success", "EN"),
-            soundsVfs.Get<AudioClip>(id == "el" ? "the" : id == "la" ? "the_la" : id),
+            soundsVfs.Get<AudioClip>(OptionClip(id)),
             soundsVfs.Get<AudioClip>(current.id),
             ChallengeController.instance.GetAudioClipRandomCongratulation(false)
         });
@@ -318,7 +321,7 @@ public class Challenge_LIN_VIS_Associate_Articles_1 : Challenge
         }
         m_audioPlayer.PlaySequence(sounds[0], new AudioClip[] {
             GetAudioClip("Touch/card_wrong", "EN"),
-            soundsVfs.Get<AudioClip>(id == "el" ? "the" : id == "la" ? "the_la" : id),
+            soundsVfs.Get<AudioClip>(OptionClip(id)),
             ChallengeController.instance.GetAudioClipTryAgain()
         });
     }

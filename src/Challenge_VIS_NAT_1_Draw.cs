@@ -390,11 +390,19 @@ public class Challenge_VIS_NAT_1_Draw : Challenge
         {
             nameFileTexture = p.nameFileTexture;
         }
-        this.template.texture = ABManager.GetInstance() != null ? ABManager.GetInstance().GetAsset<Texture2D>(nameFileTexture + "_prefill") : Resources.Load<Texture2D>(patterns_path + nameFileTexture + "_prefill");
+        this.template.texture = GetPatternTexture(nameFileTexture + "_prefill");
         this.cGroupDraw.alpha = 1f;
-        this.fill_view.StartPattern(ABManager.GetInstance() != null ? ABManager.GetInstance().GetAsset<Texture2D>(nameFileTexture + "_fill") : Resources.Load<Texture2D>(patterns_path + nameFileTexture + "_fill"), this.palette.GetColor(p.color_id), OnPatternCompleted, OnProgressChange);
+        this.fill_view.StartPattern(GetPatternTexture(nameFileTexture + "_fill"), this.palette.GetColor(p.color_id), OnPatternCompleted, OnProgressChange);
         // Painting stays paused until the right colour is picked; OnColorSelected resumes it.
         this.fill_view.Pause();
+    }
+
+    /// <summary>
+    /// A pattern texture from the loaded bundles, or from Resources when no bundle manager is present.
+    /// </summary>
+    Texture2D GetPatternTexture(string name)
+    {
+        return ABManager.GetInstance() != null ? ABManager.GetInstance().GetAsset<Texture2D>(name) : Resources.Load<Texture2D>(patterns_path + name);
     }
 
     /// <summary>

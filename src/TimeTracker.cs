@@ -211,7 +211,8 @@ public class TimeTracker : REST
                     string id = timeTracked.childId;
                     // Entries are skipped if they have no id or the child is not known locally.
                     // With no connection they are kept for a later report.
-                    if (!string.IsNullOrEmpty(id) && ChildrensController.instance.GetChildById(id) != null && WelveLorInfo.CheckInternetFast(false, true))
+                    bool known = !string.IsNullOrEmpty(id) && ChildrensController.instance.GetChildById(id) != null;
+                    if (known && WelveLorInfo.CheckInternetFast(false, true))
                     {
                         string url = urlServer + "/children/" + id + "/time";
                         UnityWebRequest UWR = new UnityWebRequest(url, "PUT");
@@ -233,7 +234,7 @@ public class TimeTracker : REST
                             tracked.childrenTimes.Add(timeTracked);
                         }
                     }
-                    else if (!string.IsNullOrEmpty(id) && ChildrensController.instance.GetChildById(id) != null)
+                    else if (known)
                     {
                         tracked.childrenTimes.Add(timeTracked);
                     }
