@@ -1072,8 +1072,8 @@ public class Challenge_MAT_VIS_1_Sum_Sets : Challenge
             }
 
             // StopAllCoroutines here also ends a PhaseTwo or counting coroutine still running, so
-            // animating is reset afterwards; FinalPhase
-            // must be started after this call or it would be stopped too.
+            // animating is reset afterwards; FinalPhase must be started after this call or it would
+            // be stopped too.
             StopAllCoroutines();
             animating = false;
 

@@ -35,8 +35,8 @@ public class LVRW_GL_Opt : MonoBehaviour
     public void OnRelease ()
     {
         
-		// target holds the last collider entered and not yet left; releasing with no contact does nothing and the
-		// word stays where it was dropped.
+		// target holds the last collider entered and not yet left; releasing with no contact does
+		// nothing and the word stays where it was dropped.
 		if (target != null) {
 
 			if (target.name == id) {
