@@ -417,9 +417,10 @@ public static class Reach
     /// pointer's raycast there meets it first (`Pointer`), dragged in steps to where the collider's centre shows and let go:
     /// its own pointer handlers take the pointer; the engine's contact (`message`: a trigger or a collision) comes, as
     /// Unity raises it, to the scripts of both objects (of the dragged one alone when `both` is false) only where their
-    /// colliders then meet, both on.
+    /// colliders then meet, both on. With `back`, it is dragged back to where it was before it is let go, and the trigger is
+    /// left (OnTriggerExit2D) once the colliders no longer meet.
     /// </summary>
-    public static void Drag(Component dragged, Collider2D over, string message = "OnTriggerEnter2D", bool both = true)
+    public static void Drag(Component dragged, Collider2D over, string message = "OnTriggerEnter2D", bool both = true, bool back = false)
     {
         var pointer = Pointer(dragged);
         var handlers = dragged.GetComponents<MonoBehaviour>();
@@ -433,9 +434,19 @@ public static class Reach
             Each<UnityEngine.EventSystems.IDragHandler>(h => h.OnDrag(pointer));
         }
         var own = dragged.GetComponent<Collider2D>();
-        if (own != null && Meet(own, over))
-            foreach (var (one, other) in both ? new[] { (own, over), (over, own) } : new[] { (own, over) })
+        var pairs = both ? new[] { (own, over), (over, own) } : new[] { (own, over) };
+        bool met = own != null && Meet(own, over);
+        if (met)
+            foreach (var (one, other) in pairs)
                 one.gameObject.SendMessage(message, message.Contains("Collision") ? Contact(other) : (object)other, SendMessageOptions.DontRequireReceiver);
+        if (back)
+        {
+            pointer.position = from;
+            Each<UnityEngine.EventSystems.IDragHandler>(h => h.OnDrag(pointer));
+            if (met && !Meet(own, over))
+                foreach (var (one, other) in pairs)
+                    one.gameObject.SendMessage("OnTriggerExit2D", other, SendMessageOptions.DontRequireReceiver);
+        }
         Each<UnityEngine.EventSystems.IEndDragHandler>(h => h.OnEndDrag(pointer));
         Each<UnityEngine.EventSystems.IPointerUpHandler>(h => h.OnPointerUp(pointer));
     }

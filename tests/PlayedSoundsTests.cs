@@ -66,7 +66,7 @@ public class PlayedSoundsTests
             {
                 // The first right card drawn over its box and back out of it before it is let go: no drop, the card stays.
                 away = true;
-                DragOverAndBack(number, box);
+                Drag(number, box, back: true);
                 Host.Frame();
                 Assert.True(number != null && number.interactable, "a card let go outside its box counted as dropped");
                 return;
@@ -85,30 +85,6 @@ public class PlayedSoundsTests
             wrong = true;
             Drag(number, sounds.m_glgDropZone.transform.Find(number.type == "" ? "letter" : number.type).GetComponent<Collider2D>());
         });
-    }
-
-    // A card pressed, dragged over the box (the engine's trigger entered where their colliders meet) and back to where it
-    // was (the trigger left once they no longer meet), then let go.
-    static void DragOverAndBack(Component dragged, Collider2D over)
-    {
-        var pointer = Pointer(dragged);
-        var handlers = dragged.GetComponents<MonoBehaviour>();
-        var own = dragged.GetComponent<Collider2D>();
-        Vector2 from = pointer.position;
-        handlers.OfType<IPointerDownHandler>().ToList().ForEach(h => h.OnPointerDown(pointer));
-        handlers.OfType<IBeginDragHandler>().ToList().ForEach(h => h.OnBeginDrag(pointer));
-        foreach (var (at, message) in new[] { (OnScreen(over, over.bounds.center), "OnTriggerEnter2D"), (from, "OnTriggerExit2D") })
-        {
-            pointer.position = at;
-            handlers.OfType<IDragHandler>().ToList().ForEach(h => h.OnDrag(pointer));
-            if (Meet(own, over) == (message == "OnTriggerEnter2D"))
-            {
-                own.gameObject.SendMessage(message, over, SendMessageOptions.DontRequireReceiver);
-                over.gameObject.SendMessage(message, own, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-        handlers.OfType<IEndDragHandler>().ToList().ForEach(h => h.OnEndDrag(pointer));
-        handlers.OfType<IPointerUpHandler>().ToList().ForEach(h => h.OnPointerUp(pointer));
     }
 
     // The form-new-words challenge: of the two 3D objects, the button under the word that the two pictures' first syllables
