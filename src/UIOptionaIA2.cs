@@ -42,7 +42,7 @@ public class UIOptionaIA2 : MonoBehaviour
 			textValue.text = dropped.textString.ToLower();
 			valueGo.SetActive(true);
 			dropped.gameObject.SetActive(false);
-			line.gameObject.SetActive(false);
+			if (line != null) line.gameObject.SetActive(false);
 			Challenge_LIN_VIS_Complete_Word_1.instance.OnCorrect(dropped.value);
 		}
 		else
