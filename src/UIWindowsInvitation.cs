@@ -239,8 +239,8 @@ public class UIWindowsInvitation : MonoBehaviour
         InputField inputFieldAux1 = email1.GetComponent<InputField>();
         InputField inputFieldAux2 = email2.GetComponent<InputField>();
 
-        // Only equality is checked here, not format. Two empty fields count as matching.
-        if (inputFieldAux1.text == inputFieldAux2.text)
+        // Both equality and format are checked here.
+        if (inputFieldAux1.text == inputFieldAux2.text && DataController.instance.ReviewEmailExpression(inputFieldAux1.text))
         {
             readyEmails = true;
             UIViewsController.SetGreenInputfield(email1);
