@@ -62,8 +62,8 @@ public class WSP_Opt : MonoBehaviour
         {
             if (!string.IsNullOrEmpty(phraseId))
             {
-                // Correct only when the last trigger touched was the phrase object named after
-                // this id.
+                // Correct only when the trigger it is over is the phrase object named after this
+                // id.
                 if(phraseId == id)
                 {
                     Challenge_LIN_VIS_Words_Singular_Plural_1.instance.OnDropCorrect(id, gramarNumber);
@@ -99,7 +99,7 @@ public class WSP_Opt : MonoBehaviour
     {
         if (second)
         {
-            // Phase 2 remembers the name of whatever collider was last entered.
+            // Phase 2 remembers the name of whatever collider was last entered, until it is left.
             phraseId = col.name;
         }
         else
@@ -114,10 +114,18 @@ public class WSP_Opt : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D col)
     {
-        box = col.GetComponent<WSP_Box>();
-        if (box != null)
+        if (second && phraseId == col.name)
         {
-            box.SetAlpha(255);
+            phraseId = null;
+        }
+        WSP_Box exited = col.GetComponent<WSP_Box>();
+        if (exited != null)
+        {
+            exited.SetAlpha(255);
+            if (exited == box)
+            {
+                box = null;
+            }
         }
     }
     #endregion

@@ -154,6 +154,8 @@ public class PlayedGrammarTests
         Play.FreshDevice("played-grammar-dropped");
         Play.ParentInMain();
 
+        // The first right word of each part drawn over its bucket or phrase and back out before it is let go: no drop, it stays.
+        bool awayBox = false, awayPhrase = false;
         Play.ToTheEnd("LIN_VIS_Words_Singular_Plural_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Words_Singular_Plural_1>();
@@ -164,14 +166,20 @@ public class PlayedGrammarTests
                     foreach (var box in Object.FindObjectsOfType<WSP_Box>())
                         if ((word.gramarNumber == box.id) == right)
                         {
-                            Drag(word, box.GetComponent<BoxCollider2D>());
+                            bool back = right && !awayBox;
+                            awayBox |= back;
+                            Drag(word, box.GetComponent<BoxCollider2D>(), back: back);
+                            if (back) { Host.Frame(); Assert.True(word != null, "a word let go outside its bucket counted as dropped"); }
                             return true;
                         }
                 return false;
             }
             var answer = words.FirstOrDefault(w => (w.id == challenge.uiTextPhrase.name) == right);
             if (answer == null) return false;
-            Drag(answer, challenge.uiTextPhrase.GetComponent<BoxCollider2D>());
+            bool away = right && !awayPhrase;
+            awayPhrase |= away;
+            Drag(answer, challenge.uiTextPhrase.GetComponent<BoxCollider2D>(), back: away);
+            if (away) { Host.Frame(); Assert.True(answer != null, "a word let go outside its phrase counted as dropped"); }
             return true;
         }));
         Play.ToTheEnd("LIN_VIS_Recognize_Strong_Soft_R_2", Child(right =>
