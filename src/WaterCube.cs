@@ -302,7 +302,7 @@ public class WaterCube : MonoBehaviour
 						{
 							num23 += 4;
 						}
-						num21 = 2 * (res + 1) * (res + 1) + num23 * (res - 1) * res + 0 + num16 - 1;
+						num21 = 2 * (res + 1) * (res + 1) + num23 * (res - 1) * res + (res - 1) * (res - 1) + num16 - 1;
 					}
 					if (num15 == res - 1)
 					{
@@ -578,7 +578,10 @@ public class WaterCube : MonoBehaviour
 		// Stored after the mesh update so the next step measures motion over exactly one step.
 		for (int num5 = 0; num5 < obstacles.Length; num5++)
 		{
-			prev_obst[num5] = base.transform.InverseTransformPoint(obstacles[num5].transform.position);
+			if ((bool)obstacles[num5])
+			{
+				prev_obst[num5] = base.transform.InverseTransformPoint(obstacles[num5].transform.position);
+			}
 		}
 	}
 
