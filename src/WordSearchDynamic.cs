@@ -434,10 +434,13 @@ public class WordSearchDynamic : ChallengeDynamic
             }
         }
 
-        // Card slots past the number of placed words are hidden.
-        for (int i = maxWords; i < cardsToFill.Length; i++)
+        // Card slots holding no placed word are hidden.
+        for (int i = 0; i < cardsToFill.Length; i++)
         {
-            cardsToFill[i].gameObject.SetActive(false);
+            if (preAddCards ? !gwords.Exists(g => g.cardIndex == i) : i >= maxWords)
+            {
+                cardsToFill[i].gameObject.SetActive(false);
+            }
         }
 
         // Every cell not used by a word gets a random filler letter; letter 0 marks an empty cell.
