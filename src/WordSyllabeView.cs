@@ -89,7 +89,7 @@ public class WordSyllabeView : Experience
 
                 // Characters sit side by side by accumulated width, so pos ends as the total word
                 // width.
-                syllabe.rectTransform.position = new Vector2(pos, 0);
+                syllabe.rectTransform.localPosition = new Vector2(pos, 0);
                 syllabe.color = flatColor;
                 currentSyllabes[i][j] = syllabe;
 

@@ -389,8 +389,11 @@ public class PlayedSyllablesTests
                 step = 0;
                 Input.SetMouseButton(0, false);
                 if (!colouring.colorItemContainer.gameObject.activeInHierarchy || (bool)Get(colouring, "evaluatingColor")) continue;
-                // The word's letters as shown, whose syllables the child counts.
-                string syllables = SpanishSyllables(string.Concat(colouring.syllabeView.syllabeContainer.GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text))).ToString();
+                // The word's letters as shown, side by side in their container, whose syllables the child counts.
+                var letters = colouring.syllabeView.syllabeContainer.GetComponentsInChildren<UnityEngine.UI.Text>();
+                for (int k = 1; k < letters.Length; k++)
+                    Assert.Equal(letters[k - 1].rectTransform.localPosition.x + letters[k - 1].rectTransform.rect.width, letters[k].rectTransform.localPosition.x, 3);
+                string syllables = SpanishSyllables(string.Concat(letters.Select(t => t.text))).ToString();
                 var colour = colouring.colorItemContainer.GetComponentsInChildren<InteractiveElement>()
                     .FirstOrDefault(e => (e.GetComponentInChildren<UnityEngine.UI.Text>().text == syllables) != wrongs > 0);
                 wrongs--;
