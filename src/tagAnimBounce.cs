@@ -10,16 +10,17 @@ public class tagAnimBounce : MonoBehaviour
     void Start()
     {
 
-        // Captured once in Start. Update writes this scale back every frame, so a scale set by
-        // springScale holds for at most one frame.
+        // Captured once in Start. Update writes the current scale every frame; springScale raises
+        // it briefly and then restores this one.
         this.initialScale = gameObject.transform.localScale;
+        this.scale = this.initialScale;
 
     }
 
     void Update()
     {
         
-        gameObject.transform.localScale = initialScale;
+        gameObject.transform.localScale = scale;
 
     }
 
@@ -33,11 +34,13 @@ public class tagAnimBounce : MonoBehaviour
     IEnumerator springScale()
     {
 
-        scale += new Vector3(1.2f, 1.2f, 1.2f);
+        scale = initialScale * 1.2f;
 
         this.gameObject.transform.localScale = scale;
 
         yield return new WaitForSeconds(0.3f);
+
+        scale = initialScale;
 
     }
 
