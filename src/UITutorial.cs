@@ -43,8 +43,8 @@ using Firebase.Analytics;
     public Text textBuyWelveLor;
     public int numSliders;
     /// <summary>
-    /// Static copy of the current page number so UITutorialSlider.SetPosition can tell when the
-    /// last page has been placed.
+    /// Static copy of the first page's number (numSlider, 1), so UITutorialSlider.SetPosition can
+    /// tell when a new layout pass begins.
     /// </summary>
     public static int nS;
 

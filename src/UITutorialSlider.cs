@@ -20,7 +20,8 @@
 
     /// <summary>
     /// i is the 1-based page number; pages are placed one canvas width apart through the static
-    /// spaceUsedX, which is reset once the last page (nS) is done.
+    /// spaceUsedX, which is set to one width once the first page (nS) is placed, so a pass starts
+    /// from there whatever an earlier visit left.
     /// </summary>
     public void SetPosition(int i) {
          slider.sizeDelta = new Vector2(UITutorial.wCanvas, UITutorial.hCanvas - (UITutorial.hContinue + UITutorial.hPoints));
