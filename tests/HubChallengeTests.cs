@@ -32,19 +32,16 @@ public class HubChallengeTests
 
         invitation.rectButton.GetComponent<Button>().Tap();
         invitation.inputName.Type("Ana");
-        // An e-mail that is no address (the same in both entries) sends nothing.
-        invitation.inputEmail1.Type("ana");
-        invitation.inputEmail2.Type("ana");
         int before = Servers.Server.Requests.Count;
-        invitation.rectButtonSent.GetComponent<Button>().Tap();
-        Host.Run(60);
-        Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
-        invitation.inputEmail1.Type("ana@mail.example");
-        // An e-mail not confirmed (its second entry another) sends nothing.
-        invitation.inputEmail2.Type("other@mail.example");
-        invitation.rectButtonSent.GetComponent<Button>().Tap();
-        Host.Run(60);
-        Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
+        // An e-mail that is no address (the same in both entries), or one not confirmed (its second entry another), sends nothing.
+        foreach (var (email, confirmed) in new[] { ("ana", "ana"), ("ana@mail.example", "other@mail.example") })
+        {
+            invitation.inputEmail1.Type(email);
+            invitation.inputEmail2.Type(confirmed);
+            invitation.rectButtonSent.GetComponent<Button>().Tap();
+            Host.Run(60);
+            Assert.DoesNotContain("PUT /activation-code/promo", Servers.Server.Requests.ToArray().Skip(before));
+        }
         invitation.inputEmail2.Type("ana@mail.example");
         invitation.rectButtonSent.GetComponent<Button>().Tap();
         Run.Until(() => PlayerPrefs.GetInt(UIWindowsInvitation.ABC_INV) == 1);

@@ -3,6 +3,7 @@
 // code through a trigger (which the stand-in does not raise), the dragged object is moved onto its target and the handler
 // called with the target's collider only where the two colliders meet (Reach.Drag).
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -155,7 +156,13 @@ public class PlayedGrammarTests
         Play.ParentInMain();
 
         // The first right word of each part drawn over its bucket or phrase and back out before it is let go: no drop, it stays.
-        bool awayBox = false, awayPhrase = false;
+        var partsDrawnBack = new HashSet<bool>();
+        void DragOnto(WSP_Opt word, BoxCollider2D onto, bool right, bool firstPart)
+        {
+            bool back = right && partsDrawnBack.Add(firstPart);
+            Drag(word, onto, back: back);
+            if (back) { Host.Frame(); Assert.True(word != null, "a word let go outside its bucket or phrase counted as dropped"); }
+        }
         Play.ToTheEnd("LIN_VIS_Words_Singular_Plural_1", Child(right =>
         {
             var challenge = Object.FindObjectOfType<Challenge_LIN_VIS_Words_Singular_Plural_1>();
@@ -166,20 +173,14 @@ public class PlayedGrammarTests
                     foreach (var box in Object.FindObjectsOfType<WSP_Box>())
                         if ((word.gramarNumber == box.id) == right)
                         {
-                            bool back = right && !awayBox;
-                            awayBox |= back;
-                            Drag(word, box.GetComponent<BoxCollider2D>(), back: back);
-                            if (back) { Host.Frame(); Assert.True(word != null, "a word let go outside its bucket counted as dropped"); }
+                            DragOnto(word, box.GetComponent<BoxCollider2D>(), right, true);
                             return true;
                         }
                 return false;
             }
             var answer = words.FirstOrDefault(w => (w.id == challenge.uiTextPhrase.name) == right);
             if (answer == null) return false;
-            bool away = right && !awayPhrase;
-            awayPhrase |= away;
-            Drag(answer, challenge.uiTextPhrase.GetComponent<BoxCollider2D>(), back: away);
-            if (away) { Host.Frame(); Assert.True(answer != null, "a word let go outside its phrase counted as dropped"); }
+            DragOnto(answer, challenge.uiTextPhrase.GetComponent<BoxCollider2D>(), right, false);
             return true;
         }));
         Play.ToTheEnd("LIN_VIS_Recognize_Strong_Soft_R_2", Child(right =>
