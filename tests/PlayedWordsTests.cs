@@ -375,7 +375,7 @@ public class PlayedWordsTests
     // The consonant grid: a letter of the grid, then the cards whose name holds its sound (a wrong one first). Its rounds
     // hide the exit button; the child leaves from the completed screen. No attempt: the activity plays the medial sounds
     // (its activitySlug is "", Challenge_LIN_VIS_Grid_Positions_Consonantal.cs:148), whose cards the achievement tables list
-    // under LIN_VIS_Grid_Medial_Consonantal_1 (AchievementCardInfo.2.cs:823), the code's own.
+    // under LIN_VIS_Grid_Medial_Consonantal_1 (AchievementCardInfo.AchievementSteps.cs:823), the code's own.
     [Fact]
     public void TheConsonantGridPlaysToItsEnd()
     {
