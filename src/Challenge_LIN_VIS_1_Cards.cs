@@ -877,8 +877,8 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
                                 spritesAdded.Add(name);
                                 if (!sp.name[0].Equals(letter))
                                 {
-                                    // Mended: the picture left the pool before this test, so a skipped one shifted the pool
-                                    // under range's indexes and a later range[j] fell past its end; it leaves it once taken.
+                                    // A picture leaves the pool only once taken: skipped ones stay, so range's indexes
+                                    // keep pointing inside the pool for a later range[j].
                                     imagesToFillList.Remove(sp);
                                     AddComponentsCard(card, cont, sp, GetCardOption(sp.name));
                                     // If no candidate qualifies, the cell gets no sprite or

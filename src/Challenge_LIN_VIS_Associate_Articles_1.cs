@@ -250,8 +250,8 @@ public class Challenge_LIN_VIS_Associate_Articles_1 : Challenge
         string id = u.data.go.name;
         // The dragged object's name is compared with the correct article. Any other option counts
         // as wrong and keeps the round open.
-        // Mended: the dropped option (u.data.go) is the one OnDropCorrect destroys; the drop zone (u.gameObject) was passed,
-        // which destroyed the word's article box and left later rounds nothing to drop on.
+        // OnDropCorrect gets the dropped option (u.data.go) and destroys it; the drop zone (u.gameObject),
+        // the word's article box, stays for later rounds to drop on.
         if (id == current.correct) { OnDropCorrect(id, u.data.go); }
         else { OnDropWrong(id); }
     }

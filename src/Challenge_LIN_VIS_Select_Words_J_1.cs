@@ -85,8 +85,8 @@ public class Challenge_LIN_VIS_Select_Words_J_1 : Challenge {
 		image.GetComponent<AudioSource> ().clip =
 			cards [0].GetComponent<AudioSource> ().clip = vfs.Get<AudioClip> (question.soundId);
 		// Card 0 is the correct one and is identified by its sound id.
-		// Mended: the cards ask for confirmation (the last argument), as this class takes taps only through
-		// OnFirstTouchCard/OnSecondTouchCard and as the RR words' cards do; without it a tap reached no receiver.
+		// The cards ask for confirmation (the last argument), as this class takes taps only through
+		// OnFirstTouchCard/OnSecondTouchCard, as the RR words' cards do.
 		cards [0].Set (gameObject, question.soundId, (Sprite)null, true, false, true);
 		cardTexts [0].text = question.text;
 
