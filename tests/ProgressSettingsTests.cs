@@ -119,7 +119,7 @@ public static class ParentDevice
 
 public class ProgressSettingsTests
 {
-    // F1: the gate asks a product; a wrong answer closes it and the menu stays shut, holding the right one opens the menu.
+    // The gate asks a product; a wrong answer closes it and the menu stays shut, holding the right one opens the menu.
     [Fact]
     public void ParentalGateOpensTheMenuOnlyOnTheRightAnswer()
     {
@@ -143,7 +143,7 @@ public class ProgressSettingsTests
         Assert.True(UIMenuWindows.opened);
     }
 
-    // E3: opening the progress section fetches the child's scores (here from an attempt played on another device meanwhile),
+    // Opening the progress section fetches the child's scores (here from an attempt played on another device meanwhile),
     // fills the intelligence bars with them and keeps them in the child's intelligence file.
     [Fact]
     public void ProgressSectionShowsTheChildsScores()
@@ -160,7 +160,7 @@ public class ProgressSettingsTests
         Assert.Equal(75f, JsonUtility.FromJson<IntelligenceData>(File.ReadAllText(file)).proIntePlataform);
     }
 
-    // E2: opening the app sends what was kept on the device while offline, in DataController.ProcessLogs' order (child changes,
+    // Opening the app sends what was kept on the device while offline, in DataController.ProcessLogs' order (child changes,
     // attempts, visited experiences, coins), then refreshes the account, its children and each child's scores (the intelligences
     // are kept from its first opening); the server holds it all and the device's log file is left empty.
     [Fact]
@@ -206,7 +206,7 @@ public class ProgressSettingsTests
         Assert.Empty(left.childrenlogs.Concat<object>(left.challengesPlayedLogs).Concat(left.experiencesCollectedLogs).Concat(left.coinsLogs));
     }
 
-    // F4: the parent sets the play time in the menu; once the child has used it up in Main the break window shows and the
+    // The parent sets the play time in the menu; once the child has used it up in Main the break window shows and the
     // count starts again, and only the gate's right answer grants more time.
     [Fact]
     public void ScreenTimeLimitShowsTheBreakAndMoreTimeNeedsTheGate()
@@ -242,7 +242,7 @@ public class ProgressSettingsTests
         Assert.InRange(PlayerPrefs.GetInt(used), counted + 4, counted + 6);
     }
 
-    // G3: while the server is in maintenance (503) the opening sync keeps the played attempt on the device and shows the
+    // While the server is in maintenance (503) the opening sync keeps the played attempt on the device and shows the
     // maintenance window; its button restarts from the Intro, and once the server is back the attempt goes up.
     [Fact]
     public void MaintenanceKeepsTheLogsAndRetriesFromTheIntro()
@@ -273,7 +273,7 @@ public class ProgressSettingsTests
         finally { Servers.Server.InMaintenance = false; }
     }
 
-    // F2: the parent picks Portuguese and English in the menu's language window; saving sends them (PUT /parents/), keeps them on
+    // The parent picks Portuguese and English in the menu's language window; saving sends them (PUT /parents/), keeps them on
     // the device and reloads Main, where switching to the main language loads the Portuguese texts.
     [Fact]
     public void LanguagesChosenInTheMenuAreSavedAndTheTextsFollow()
@@ -306,7 +306,7 @@ public class ProgressSettingsTests
         Assert.Equal("Seu país", DataController.instance.GetTextUI("ui_your_country"));
     }
 
-    // F3: a parent with no role yet is asked for it when Main opens, and the choice is sent; the country chosen in the menu is
+    // A parent with no role yet is asked for it when Main opens, and the choice is sent; the country chosen in the menu is
     // kept (pref COUNTRY) and sent, then the app synchronizes again.
     [Fact]
     public void RoleAskedInMainAndCountryChosenInTheMenuAreSent()
@@ -335,7 +335,7 @@ public class ProgressSettingsTests
         Assert.Equal(("teacher_app", "CL"), ((string)ParentDevice.Account["app_role"], (string)ParentDevice.Account["app_country"]));
     }
 
-    // F5: as shipped (DataController.isEnabledFirebase off) the app neither offers notifications nor lists them in the menu; in a
+    // As shipped (DataController.isEnabledFirebase off) the app neither offers notifications nor lists them in the menu; in a
     // Firebase build the first Main offers them, subscribing joins the FCM topic, and the menu's row leaves it again.
     [Fact]
     public void NotificationsOnlyInAFirebaseBuild()
@@ -367,7 +367,7 @@ public class ProgressSettingsTests
         finally { DataController.isEnabledFirebase = false; }
     }
 
-    // G1: screens and buttons go to Unity Analytics; Firebase Analytics gets events only in a Firebase build.
+    // Screens and buttons go to Unity Analytics; Firebase Analytics gets events only in a Firebase build.
     [Fact]
     public void AnalyticsRecordsScreensAndFirebaseOnlyWhenEnabled()
     {
@@ -389,7 +389,7 @@ public class ProgressSettingsTests
         finally { DataController.isEnabledFirebase = false; }
     }
 
-    // F8: the menu's FAQ opens the page in the app's language; rating with a happy face opens the store, with a sad one the
+    // The menu's FAQ opens the page in the app's language; rating with a happy face opens the store, with a sad one the
     // feedback form, and then the app stops asking.
     [Fact]
     public void FaqRateAndFeedbackOpenTheirPages()
@@ -413,7 +413,7 @@ public class ProgressSettingsTests
         Assert.True(ParentDevice.UI.menuWindows.menuRatingSection.DisabledUser());
     }
 
-    // F7: the menu's tutorial opens the Tutorial scene with its five pages, each with its title and text; its shop link opens
+    // The menu's tutorial opens the Tutorial scene with its five pages, each with its title and text; its shop link opens
     // the store, and going on returns a logged-in parent to Main.
     [Fact]
     public void TutorialFromTheMenuReturnsToMain()
@@ -436,7 +436,7 @@ public class ProgressSettingsTests
         Assert.Equal(new[] { "Loader", "Tutorial", "Loader", "Main" }, loaded);
     }
 
-    // E5: the time the child plays is kept on the device when the app quits (user_timer_tracker.json), sent when it opens again
+    // The time the child plays is kept on the device when the app quits (user_timer_tracker.json), sent when it opens again
     // (PUT /children/{id}/time), and then reported every minute.
     [Fact]
     public void PlayTimeIsKeptAtQuitAndReportedAfterwards()
@@ -459,7 +459,7 @@ public class ProgressSettingsTests
         Assert.InRange((int)ParentDevice.Child["total_time"], played + 59, played + 62);
     }
 
-    // G2: the internet check asks the check host, which the start sends to the server stand-in on 127.0.0.1; a host that does not
+    // The internet check asks the check host, which the start sends to the server stand-in on 127.0.0.1; a host that does not
     // answer, or no network at all, counts as offline.
     [Fact]
     public void InternetCheckGoesToTheStandIn()
@@ -495,7 +495,7 @@ public class ProgressSettingsTests
         }
     }
 
-    // F6: background sound and sight words switch from the camera screen, break time and continue-activity from the menu;
+    // Background sound and sight words switch from the camera screen, break time and continue-activity from the menu;
     // each choice is kept in prefs, break time off stops the play-time count, and a reopened app starts with them.
     [Fact]
     public void TogglesAreKeptAndTakeEffect()
@@ -526,7 +526,7 @@ public class ProgressSettingsTests
         Assert.True(WelveLorInfo.instance.SIGHT_WORD_APP);
     }
 
-    // E1: closing a played challenge keeps its progress in the child's folder: the intelligence file (the challenge's and the
+    // Closing a played challenge keeps its progress in the child's folder: the intelligence file (the challenge's and the
     // intelligence's progress from the cards) and the cards file (each question's attempts and successes).
     [Fact]
     public void ClosingAChallengeStoresItsProgressOnTheDevice()
@@ -551,7 +551,7 @@ public class ProgressSettingsTests
         Assert.True(asked.Values.Sum(a => a.Item2) >= 15);
     }
 
-    // E4: the coins won in a challenge go to the child (kept in the device's user file) and to the coins log; the menu's sync sends
+    // The coins won in a challenge go to the child (kept in the device's user file) and to the coins log; the menu's sync sends
     // them (PUT /children/{id}/coins) and empties the log.
     [Fact]
     public void CoinsWonAreKeptThenSentByTheMenuSync()
@@ -574,7 +574,7 @@ public class ProgressSettingsTests
         Run.Until(() => JsonUtility.FromJson<ElvoNix.WelveLorLogs>(File.ReadAllText(logs)).coinsLogs.Count == 0);
     }
 
-    // Rule: a session ended elsewhere (the token no longer accepted) stops the opening sync at its first request; the app logs out
+    // A session ended elsewhere (the token no longer accepted) stops the opening sync at its first request; the app logs out
     // to Login and the attempt stays on the device for the next login.
     [Fact]
     public void AnExpiredSessionStopsTheSyncAndKeepsTheLogs()
@@ -595,7 +595,7 @@ public class ProgressSettingsTests
         Assert.Empty(Run.Call("GET", "children/" + ParentDevice.ChildId + "/intelligence_scores/current", token: token).AsArray());
     }
 
-    // Rule: the free trial keeps nothing of a played challenge: no progress or cards on the device, no attempt or coins sent or
+    // The free trial keeps nothing of a played challenge: no progress or cards on the device, no attempt or coins sent or
     // logged, and the parents' area stays closed.
     [Fact]
     public void TheTrialStoresAndSendsNothing()
@@ -617,7 +617,7 @@ public class ProgressSettingsTests
         Assert.False(Reach.Takes(ParentDevice.Gear));
     }
 
-    // F: the account section offers every row the code shows a licensed parent; the first start and the content row open the activity
+    // The account section offers every row the code shows a licensed parent; the first start and the content row open the activity
     // catalogue over a stopped camera, which is on again once the catalogue closes, and the Calbenix switch, with no Calbenix
     // product, opens its code window, which turns away another product's code.
     [Fact]
@@ -665,7 +665,7 @@ public class ProgressSettingsTests
         Assert.False(account.modeCalbenixEnabled);
     }
 
-    // Rule: a download larger than the free space shows the no-space window with the space needed.
+    // A download larger than the free space shows the no-space window with the space needed.
     [Fact]
     public void ShortStorageShowsTheNoSpaceWindow()
     {
