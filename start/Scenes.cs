@@ -170,7 +170,7 @@ public static partial class Scenes
         var type = Project.GetType(typeName);
         if (type == null)
         {
-            Console.WriteLine($"[scenes] {typeName} is not in the build yet: skipped");
+            Console.WriteLine($"[scenes] {typeName} is not in the build: skipped");
             return null;
         }
         var c = go.AddComponent(type);

@@ -26,7 +26,7 @@ public static class Servers
 
     public static void PointAt(string baseUrl)
     {
-        // REST.urlServer is the project's own setting for its API; the type may not be in the build yet.
+        // REST.urlServer is the project's own setting for its API; the type is looked up by name.
         typeof(StartGame).Assembly.GetType("REST")?.GetField("urlServer")?.SetValue(null, baseUrl);
         foreach (var host in Hosts) UnityWebRequest.hostRedirects[host] = baseUrl;
     }
