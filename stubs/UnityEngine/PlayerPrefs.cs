@@ -43,8 +43,7 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void Save()
         {
-            var values = Values;
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(values, Formatting.Indented));
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values, Formatting.Indented));
         }
     }
 }
