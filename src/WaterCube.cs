@@ -60,17 +60,17 @@ public class WaterCube : MonoBehaviour
 		GetComponent<MeshFilter>().mesh = m_mesh;
 		// Vertex count for res 16: two full (res+1)^2 faces (the +z and -z caps) give 578, plus
 		// four side bands of res rows by res-1 columns give 960, so 1538 in all.
-		int num = (res + 1) * (res + 1) * 2 + (res - 1) * res * 4;
-		vertices = new Vector3[num];
+		int vertexCount = (res + 1) * (res + 1) * 2 + (res - 1) * res * 4;
+		vertices = new Vector3[vertexCount];
 		m_mesh.vertices = vertices;
 		// Each vertex has four neighbour slots: left, right, down, up. Every slot starts as the
 		// vertex itself, so a missing neighbour averages against its own height.
-		ady = new int[num * 4];
-		int[] array = new int[res * res * 6 * 2 * 3];
-		int num2 = 0;
-		ul = new float[num];
+		ady = new int[vertexCount * 4];
+		int[] triangles = new int[res * res * 6 * 2 * 3];
+		int vertexIndex = 0;
+		ul = new float[vertexCount];
 		updateObstacles();
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < vertexCount; i++)
 		{
 			ady[i * 4] = i;
 			ady[i * 4 + 1] = i;
@@ -79,337 +79,337 @@ public class WaterCube : MonoBehaviour
 		}
 		// Cap faces are laid out first, front (j 0, z +size) then back (j 1, x mirrored and z
 		// -size), each as a (res+1) by (res+1) grid indexed l + k*(res+1) + j*(res+1)^2.
-		float num3 = size;
+		float extent = size;
 		for (int j = 0; j < 2; j++)
 		{
 			for (int k = 0; k < res + 1; k++)
 			{
 				for (int l = 0; l < res + 1; l++)
 				{
-					float num4 = (float)l / (float)res * 2f - 1f;
-					float num5 = (float)k / (float)res * 2f - 1f;
-					float num6 = 1f;
+					float x = (float)l / (float)res * 2f - 1f;
+					float y = (float)k / (float)res * 2f - 1f;
+					float z = 1f;
 					if (j == 1)
 					{
-						num4 = 0f - num4;
-						num6 = 0f - num6;
+						x = 0f - x;
+						z = 0f - z;
 					}
-					vertices[num2] = new Vector3(num4 * num3, num5 * num3, num6 * num3);
-					int num7 = l - 1 + k * (res + 1) + j * (res + 1) * (res + 1);
-					int num8 = l + 1 + k * (res + 1) + j * (res + 1) * (res + 1);
-					int num9 = l + (k - 1) * (res + 1) + j * (res + 1) * (res + 1);
-					int num10 = l + (k + 1) * (res + 1) + j * (res + 1) * (res + 1);
+					vertices[vertexIndex] = new Vector3(x * extent, y * extent, z * extent);
+					int leftNeighbour = l - 1 + k * (res + 1) + j * (res + 1) * (res + 1);
+					int rightNeighbour = l + 1 + k * (res + 1) + j * (res + 1) * (res + 1);
+					int downNeighbour = l + (k - 1) * (res + 1) + j * (res + 1) * (res + 1);
+					int upNeighbour = l + (k + 1) * (res + 1) + j * (res + 1) * (res + 1);
 					// On a cap edge the left/right/down/up neighbour lies in one of the side
 					// bands, whose indices start after 2*(res+1)^2. These offsets must match the
 					// band layout built below, or the viscosity averaging links unrelated
 					// vertices.
 					if (l == 0)
 					{
-						num7 = num2;
+						leftNeighbour = vertexIndex;
 						if (k < res)
 						{
 							if (j == 0)
 							{
-								num7 = (res + 1) * (res + 1) * 2 + 0 * res + (res - 1) * k + res - 2;
+								leftNeighbour = (res + 1) * (res + 1) * 2 + 0 * res + (res - 1) * k + res - 2;
 							}
 							else
 							{
-								num7 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + (res - 1) * (res - k);
+								leftNeighbour = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + (res - 1) * (res - k);
 							}
 						}
 						else if (j == 0)
 						{
-							num7 = (res + 1) * (res + 1) * 2 + (res - 1) * res + 0 + res - 2;
+							leftNeighbour = (res + 1) * (res + 1) * 2 + (res - 1) * res + 0 + res - 2;
 						}
 						else
 						{
-							num7 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0;
+							leftNeighbour = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0;
 						}
 					}
 					if (l == res)
 					{
-						num8 = num2;
+						rightNeighbour = vertexIndex;
 						if (k < res)
 						{
 							if (j == 0)
 							{
-								num8 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + (res - 1) * (res - k) + res - 2;
+								rightNeighbour = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + (res - 1) * (res - k) + res - 2;
 							}
 							else
 							{
-								num8 = (res + 1) * (res + 1) * 2 + 0 * res + (res - 1) * k;
+								rightNeighbour = (res + 1) * (res + 1) * 2 + 0 * res + (res - 1) * k;
 							}
 						}
 						else if (j == 0)
 						{
-							num8 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0 + res - 2;
+							rightNeighbour = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0 + res - 2;
 						}
 						else
 						{
-							num8 = (res + 1) * (res + 1) * 2 + (res - 1) * res + 0;
+							rightNeighbour = (res + 1) * (res + 1) * 2 + (res - 1) * res + 0;
 						}
 					}
 					if (k == 0)
 					{
-						num9 = num2;
+						downNeighbour = vertexIndex;
 						if (j == 0)
 						{
 							if (l > 0)
 							{
-								num9 = (res + 1) * (res + 1) * 2 + 3 * (res - 1) * res + (res - 1) * (res - l) + res - 2;
+								downNeighbour = (res + 1) * (res + 1) * 2 + 3 * (res - 1) * res + (res - 1) * (res - l) + res - 2;
 							}
 							else
 							{
-								num9 = (res + 1) * (res + 1) * 2 + 0 * res + 0 + res - 2;
+								downNeighbour = (res + 1) * (res + 1) * 2 + 0 * res + 0 + res - 2;
 							}
 						}
 						else if (l < res)
 						{
-							num9 = (res + 1) * (res + 1) * 2 + 3 * (res - 1) * res + (res - 1) * l;
+							downNeighbour = (res + 1) * (res + 1) * 2 + 3 * (res - 1) * res + (res - 1) * l;
 						}
 						else
 						{
-							num9 = (res + 1) * (res + 1) * 2 + 0 * res + 0;
+							downNeighbour = (res + 1) * (res + 1) * 2 + 0 * res + 0;
 						}
 					}
 					if (k == res)
 					{
-						num10 = num2;
+						upNeighbour = vertexIndex;
 						if (j == 0)
 						{
 							if (l < res)
 							{
-								num10 = (res + 1) * (res + 1) * 2 + (res - 1) * res + (res - 1) * l + res - 2;
+								upNeighbour = (res + 1) * (res + 1) * 2 + (res - 1) * res + (res - 1) * l + res - 2;
 							}
 							else
 							{
-								num10 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0 + res - 2;
+								upNeighbour = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0 + res - 2;
 							}
 						}
 						else if (l > 0)
 						{
-							num10 = (res + 1) * (res + 1) * 2 + (res - 1) * res + (res - 1) * (res - l);
+							upNeighbour = (res + 1) * (res + 1) * 2 + (res - 1) * res + (res - 1) * (res - l);
 						}
 						else
 						{
-							num10 = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0;
+							upNeighbour = (res + 1) * (res + 1) * 2 + 2 * (res - 1) * res + 0;
 						}
 					}
-					ady[num2 * 4] = num7;
-					ady[num2 * 4 + 1] = num8;
-					ady[num2 * 4 + 2] = num9;
-					ady[num2 * 4 + 3] = num10;
-					num2++;
+					ady[vertexIndex * 4] = leftNeighbour;
+					ady[vertexIndex * 4 + 1] = rightNeighbour;
+					ady[vertexIndex * 4 + 2] = downNeighbour;
+					ady[vertexIndex * 4 + 3] = upNeighbour;
+					vertexIndex++;
 				}
 			}
 		}
 		// Cap triangles: two per grid cell, six indices each, written into the first 2*res*res*6
 		// slots of the index array.
-		int num11 = 0;
-		int num12 = 0;
+		int indexCount = 0;
+		int faceStart = 0;
 		for (int m = 0; m < 2; m++)
 		{
 			for (int n = 0; n < res; n++)
 			{
-				for (int num13 = 0; num13 < res; num13++)
+				for (int column = 0; column < res; column++)
 				{
-					array[num11++] = num12 + n * (res + 1) + num13;
-					array[num11++] = num12 + n * (res + 1) + num13 + 1;
-					array[num11++] = num12 + (n + 1) * (res + 1) + num13 + 1;
-					array[num11++] = num12 + n * (res + 1) + num13;
-					array[num11++] = num12 + (n + 1) * (res + 1) + num13 + 1;
-					array[num11++] = num12 + (n + 1) * (res + 1) + num13;
+					triangles[indexCount++] = faceStart + n * (res + 1) + column;
+					triangles[indexCount++] = faceStart + n * (res + 1) + column + 1;
+					triangles[indexCount++] = faceStart + (n + 1) * (res + 1) + column + 1;
+					triangles[indexCount++] = faceStart + n * (res + 1) + column;
+					triangles[indexCount++] = faceStart + (n + 1) * (res + 1) + column + 1;
+					triangles[indexCount++] = faceStart + (n + 1) * (res + 1) + column;
 				}
 			}
-			num12 += (res + 1) * (res + 1);
+			faceStart += (res + 1) * (res + 1);
 		}
 		// Side bands 0..3 wrap around the cube as the -x, +y, +x and -y faces. Each holds res rows
-		// (num15) by res-1 inner columns (num16 1..res-1); the cap edge vertices are shared, not
+		// by res-1 inner columns (column 1..res-1); the cap edge vertices are shared, not
 		// duplicated.
-		for (int num14 = 0; num14 < 4; num14++)
+		for (int band = 0; band < 4; band++)
 		{
-			for (int num15 = 0; num15 < res; num15++)
+			for (int row = 0; row < res; row++)
 			{
-				for (int num16 = 1; num16 < res; num16++)
+				for (int column = 1; column < res; column++)
 				{
-					float num17 = (float)num16 / (float)res * 2f - 1f;
-					float num18 = (float)num15 / (float)res * 2f - 1f;
-					switch (num14)
+					float columnCoord = (float)column / (float)res * 2f - 1f;
+					float rowCoord = (float)row / (float)res * 2f - 1f;
+					switch (band)
 					{
 					case 0:
-						vertices[num2] = new Vector3(0f - num3, num18 * num3, num17 * num3);
+						vertices[vertexIndex] = new Vector3(0f - extent, rowCoord * extent, columnCoord * extent);
 						break;
 					case 1:
-						vertices[num2] = new Vector3(num18 * num3, num3, num17 * num3);
+						vertices[vertexIndex] = new Vector3(rowCoord * extent, extent, columnCoord * extent);
 						break;
 					case 2:
-						vertices[num2] = new Vector3(num3, (0f - num18) * num3, num17 * num3);
+						vertices[vertexIndex] = new Vector3(extent, (0f - rowCoord) * extent, columnCoord * extent);
 						break;
 					case 3:
-						vertices[num2] = new Vector3((0f - num18) * num3, 0f - num3, num17 * num3);
+						vertices[vertexIndex] = new Vector3((0f - rowCoord) * extent, 0f - extent, columnCoord * extent);
 						break;
 					}
-					int num19 = 2 * (res + 1) * (res + 1) + num14 * (res - 1) * res + num15 * (res - 1) + num16 - 1 - 1;
-					int num20 = 2 * (res + 1) * (res + 1) + num14 * (res - 1) * res + num15 * (res - 1) + num16 - 1 + 1;
-					int num21 = 2 * (res + 1) * (res + 1) + num14 * (res - 1) * res + (num15 - 1) * (res - 1) + num16 - 1;
-					int num22 = 2 * (res + 1) * (res + 1) + num14 * (res - 1) * res + (num15 + 1) * (res - 1) + num16 - 1;
+					int leftNeighbour = 2 * (res + 1) * (res + 1) + band * (res - 1) * res + row * (res - 1) + column - 1 - 1;
+					int rightNeighbour = 2 * (res + 1) * (res + 1) + band * (res - 1) * res + row * (res - 1) + column - 1 + 1;
+					int downNeighbour = 2 * (res + 1) * (res + 1) + band * (res - 1) * res + (row - 1) * (res - 1) + column - 1;
+					int upNeighbour = 2 * (res + 1) * (res + 1) + band * (res - 1) * res + (row + 1) * (res - 1) + column - 1;
 					// The first and last inner columns border the back and front caps
 					// respectively, so those neighbours point into the cap grids.
-					if (num16 == 1)
+					if (column == 1)
 					{
-						num19 = num2;
-						switch (num14)
+						leftNeighbour = vertexIndex;
+						switch (band)
 						{
 						case 0:
-							num19 = (res + 1) * (res + 1) + num15 * (res + 1) + res;
+							leftNeighbour = (res + 1) * (res + 1) + row * (res + 1) + res;
 							break;
 						case 1:
-							num19 = (res + 1) * (res + 1) + res * (res + 1) + res - num15;
+							leftNeighbour = (res + 1) * (res + 1) + res * (res + 1) + res - row;
 							break;
 						case 2:
-							num19 = (res + 1) * (res + 1) + (res - num15) * (res + 1);
+							leftNeighbour = (res + 1) * (res + 1) + (res - row) * (res + 1);
 							break;
 						case 3:
-							num19 = (res + 1) * (res + 1) + 0 + num15;
+							leftNeighbour = (res + 1) * (res + 1) + 0 + row;
 							break;
 						}
 					}
-					if (num16 == res - 1)
+					if (column == res - 1)
 					{
-						num20 = num2;
-						switch (num14)
+						rightNeighbour = vertexIndex;
+						switch (band)
 						{
 						case 0:
-							num20 = 0 * (res + 1) + num15 * (res + 1);
+							rightNeighbour = 0 * (res + 1) + row * (res + 1);
 							break;
 						case 1:
-							num20 = 0 * (res + 1) + res * (res + 1) + num15;
+							rightNeighbour = 0 * (res + 1) + res * (res + 1) + row;
 							break;
 						case 2:
-							num20 = 0 * (res + 1) + (res - num15) * (res + 1) + res;
+							rightNeighbour = 0 * (res + 1) + (res - row) * (res + 1) + res;
 							break;
 						case 3:
-							num20 = 0 * (res + 1) + 0 + res - num15;
+							rightNeighbour = 0 * (res + 1) + 0 + res - row;
 							break;
 						}
 					}
 					// Row 0 and row res-1 continue into the previous and next band, wrapping
 					// modulo 4.
-					if (num15 == 0)
+					if (row == 0)
 					{
-						int num23 = num14 - 1;
-						if (num23 < 0)
+						int previousBand = band - 1;
+						if (previousBand < 0)
 						{
-							num23 += 4;
+							previousBand += 4;
 						}
-						num21 = 2 * (res + 1) * (res + 1) + num23 * (res - 1) * res + (res - 1) * (res - 1) + num16 - 1;
+						downNeighbour = 2 * (res + 1) * (res + 1) + previousBand * (res - 1) * res + (res - 1) * (res - 1) + column - 1;
 					}
-					if (num15 == res - 1)
+					if (row == res - 1)
 					{
-						int num24 = num14 + 1;
-						if (num24 >= 4)
+						int nextBand = band + 1;
+						if (nextBand >= 4)
 						{
-							num24 -= 4;
+							nextBand -= 4;
 						}
-						num22 = 2 * (res + 1) * (res + 1) + num24 * (res - 1) * res + 0 + num16 - 1;
+						upNeighbour = 2 * (res + 1) * (res + 1) + nextBand * (res - 1) * res + 0 + column - 1;
 					}
-					ady[num2 * 4] = num19;
-					ady[num2 * 4 + 1] = num20;
-					ady[num2 * 4 + 2] = num21;
-					ady[num2 * 4 + 3] = num22;
-					num2++;
+					ady[vertexIndex * 4] = leftNeighbour;
+					ady[vertexIndex * 4 + 1] = rightNeighbour;
+					ady[vertexIndex * 4 + 2] = downNeighbour;
+					ady[vertexIndex * 4 + 3] = upNeighbour;
+					vertexIndex++;
 				}
 			}
 		}
-		// num25 is where the side-band vertices start. array2 and array3 list the front and back
-		// cap edge vertices in band order, so band strips can be stitched to the caps.
-		int num25 = num12;
-		int[] array2 = new int[res * 4];
-		int[] array3 = new int[res * 4];
-		for (int num26 = 0; num26 < res; num26++)
+		// bandsStart is where the side-band vertices start. frontEdge and backEdge list the front
+		// and back cap edge vertices in band order, so band strips can be stitched to the caps.
+		int bandsStart = faceStart;
+		int[] frontEdge = new int[res * 4];
+		int[] backEdge = new int[res * 4];
+		for (int i = 0; i < res; i++)
 		{
-			array2[num26 + res * 2] = (res - num26) * (res + 1) + res;
-			array3[num26] = num26 * (res + 1) + res + (res + 1) * (res + 1);
-			array2[num26 + res] = num26 + res * (res + 1);
-			array3[num26 + res] = res - num26 + res * (res + 1) + (res + 1) * (res + 1);
-			array2[num26] = num26 * (res + 1);
-			array3[num26 + res * 2] = (res - num26) * (res + 1) + (res + 1) * (res + 1);
-			array2[num26 + res * 3] = res - num26;
-			array3[num26 + res * 3] = num26 + (res + 1) * (res + 1);
+			frontEdge[i + res * 2] = (res - i) * (res + 1) + res;
+			backEdge[i] = i * (res + 1) + res + (res + 1) * (res + 1);
+			frontEdge[i + res] = i + res * (res + 1);
+			backEdge[i + res] = res - i + res * (res + 1) + (res + 1) * (res + 1);
+			frontEdge[i] = i * (res + 1);
+			backEdge[i + res * 2] = (res - i) * (res + 1) + (res + 1) * (res + 1);
+			frontEdge[i + res * 3] = res - i;
+			backEdge[i + res * 3] = i + (res + 1) * (res + 1);
 		}
-		for (int num27 = 0; num27 < 4; num27++)
+		for (int band = 0; band < 4; band++)
 		{
-			int num28 = (num27 + 1) % 4;
-			int num29 = num25 + num28 * (res - 1) * res;
-			num12 = num25 + num27 * (res - 1) * res;
-			for (int num30 = 0; num30 < res; num30++)
+			int nextBand = (band + 1) % 4;
+			int nextBandStart = bandsStart + nextBand * (res - 1) * res;
+			faceStart = bandsStart + band * (res - 1) * res;
+			for (int row = 0; row < res; row++)
 			{
 				// Column -1 and column res-2 are the strips that join a band to the back and front
 				// caps. The last row joins the next band's first row.
-				for (int num31 = -1; num31 < res - 1; num31++)
+				for (int column = -1; column < res - 1; column++)
 				{
-					int num32 = num12 + num30 * (res - 1) + num31;
-					int num33 = num12 + num30 * (res - 1) + num31 + 1;
-					int num34 = num12 + (num30 + 1) * (res - 1) + num31 + 1;
-					int num35 = num12 + (num30 + 1) * (res - 1) + num31;
-					if (num30 == res - 1)
+					int bottomLeft = faceStart + row * (res - 1) + column;
+					int bottomRight = faceStart + row * (res - 1) + column + 1;
+					int topRight = faceStart + (row + 1) * (res - 1) + column + 1;
+					int topLeft = faceStart + (row + 1) * (res - 1) + column;
+					if (row == res - 1)
 					{
-						num34 = num29 + num31 + 1;
-						num35 = num29 + num31;
+						topRight = nextBandStart + column + 1;
+						topLeft = nextBandStart + column;
 					}
-					if (num31 == -1)
+					if (column == -1)
 					{
-						num32 = array3[num27 * res + num30];
-						if (num30 < res - 1)
+						bottomLeft = backEdge[band * res + row];
+						if (row < res - 1)
 						{
-							num35 = array3[num27 * res + num30 + 1];
+							topLeft = backEdge[band * res + row + 1];
 						}
 						else
 						{
-							num35 = array3[num28 * res + 0];
+							topLeft = backEdge[nextBand * res + 0];
 						}
 					}
-					else if (num31 == res - 2)
+					else if (column == res - 2)
 					{
-						num33 = array2[num27 * res + num30];
-						if (num30 < res - 1)
+						bottomRight = frontEdge[band * res + row];
+						if (row < res - 1)
 						{
-							num34 = array2[num27 * res + num30 + 1];
+							topRight = frontEdge[band * res + row + 1];
 						}
 						else
 						{
-							num34 = array2[num28 * res + 0];
+							topRight = frontEdge[nextBand * res + 0];
 						}
 					}
-					array[num11++] = num32;
-					array[num11++] = num33;
-					array[num11++] = num34;
-					array[num11++] = num32;
-					array[num11++] = num34;
-					array[num11++] = num35;
+					triangles[indexCount++] = bottomLeft;
+					triangles[indexCount++] = bottomRight;
+					triangles[indexCount++] = topRight;
+					triangles[indexCount++] = bottomLeft;
+					triangles[indexCount++] = topRight;
+					triangles[indexCount++] = topLeft;
 				}
 			}
-			num12 += (res - 1) * res;
+			faceStart += (res - 1) * res;
 		}
 		// overt keeps the rest positions. ComputeU normalizes it in place into directions, so it
 		// must be copied from vertices before that call.
-		overt = new Vector3[num];
-		for (int num36 = 0; num36 < num; num36++)
+		overt = new Vector3[vertexCount];
+		for (int i = 0; i < vertexCount; i++)
 		{
-			overt[num36] = vertices[num36];
+			overt[i] = vertices[i];
 		}
 		m_mesh.vertices = vertices;
-		m_mesh.triangles = array;
+		m_mesh.triangles = triangles;
 		m_mesh.RecalculateNormals();
-		u = new float[num];
-		v = new float[num];
-		ou = new float[num];
+		u = new float[vertexCount];
+		v = new float[vertexCount];
+		ou = new float[vertexCount];
 		// Target total height that volume conservation pulls the sum of u back towards.
-		ivol = water_h * (float)num;
-		for (int num37 = 0; num37 < vertices.Length; num37++)
+		ivol = water_h * (float)vertexCount;
+		for (int i = 0; i < vertices.Length; i++)
 		{
-			v[num37] = 0f;
-			u[num37] = water_h;
+			v[i] = 0f;
+			u[i] = water_h;
 		}
 		ComputeU();
 	}
