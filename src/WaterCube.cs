@@ -422,14 +422,14 @@ public class WaterCube : MonoBehaviour
 	private void ComputeU()
 	{
 		float num = size;
-		float num2 = (float)hardness * 2f;
-		float num3 = 1f / num2;
-		float num4 = Mathf.Pow(num, num2);
+		float exponent = (float)hardness * 2f;
+		float inverseExponent = 1f / exponent;
+		float sizePower = Mathf.Pow(num, exponent);
 		for (int i = 0; i < vertices.Length; i++)
 		{
 			overt[i] /= overt[i].magnitude;
-			float num5 = Mathf.Pow(overt[i].x, num2) + Mathf.Pow(overt[i].y, num2) + Mathf.Pow(overt[i].z, num2);
-			ou[i] = Mathf.Pow(num4 / num5, num3);
+			float directionPower = Mathf.Pow(overt[i].x, exponent) + Mathf.Pow(overt[i].y, exponent) + Mathf.Pow(overt[i].z, exponent);
+			ou[i] = Mathf.Pow(sizePower / directionPower, inverseExponent);
 		}
 	}
 
@@ -456,25 +456,25 @@ public class WaterCube : MonoBehaviour
 					// Random.Range with ints excludes the max, so the result is 1 or 2. Source 0
 					// is never chosen, and the bound check skips the sound when fewer sources
 					// exist.
-					int num = Random.Range(1, 3);
-					if (num <= sounds.Length - 1)
+					int soundIndex = Random.Range(1, 3);
+					if (soundIndex <= sounds.Length - 1)
 					{
-						sounds[num].Play();
+						sounds[soundIndex].Play();
 					}
 				}
-				GameObject gameObject = Object.Instantiate(splash, hitInfo.point, base.transform.rotation);
-				gameObject.transform.LookAt(gameObject.transform.position - hitInfo.normal);
+				GameObject splashObject = Object.Instantiate(splash, hitInfo.point, base.transform.rotation);
+				splashObject.transform.LookAt(splashObject.transform.position - hitInfo.normal);
 			}
 			if (!click_waves)
 			{
 				return;
 			}
-			Vector3 vector = base.transform.InverseTransformPoint(hitInfo.point);
+			Vector3 clickPoint = base.transform.InverseTransformPoint(hitInfo.point);
 			for (int i = 0; i < vertices.Length; i++)
 			{
 				// Raises every displaced vertex within 1.2 local units of the click by a random
 				// amount up to obstacle_perturb.
-				if (i < overt.Length && i < u.Length && i < ou.Length && (overt[i] * (u[i] * deform_factor + ou[i]) - vector).magnitude < 1.2f)
+				if (i < overt.Length && i < u.Length && i < ou.Length && (overt[i] * (u[i] * deform_factor + ou[i]) - clickPoint).magnitude < 1.2f)
 				{
 					u[i] += obstacle_perturb * Random.Range(0f, 1f);
 				}
@@ -499,60 +499,60 @@ public class WaterCube : MonoBehaviour
 		}
 		for (int j = 0; j < obstacles.Length; j++)
 		{
-			GameObject gameObject = obstacles[j];
-			if (!gameObject)
+			GameObject obstacle = obstacles[j];
+			if (!obstacle)
 			{
 				continue;
 			}
-			CapsuleCollider component = gameObject.GetComponent<CapsuleCollider>();
-			if (!component)
+			CapsuleCollider capsuleCollider = obstacle.GetComponent<CapsuleCollider>();
+			if (!capsuleCollider)
 			{
 				continue;
 			}
 			// Converts the capsule radius into this cube's local units using only the x scale of
 			// each transform.
-			float radius = component.radius * gameObject.transform.lossyScale[0] / base.transform.lossyScale[0];
-			Vector3 vector = base.transform.InverseTransformPoint(gameObject.transform.position);
+			float radius = capsuleCollider.radius * obstacle.transform.lossyScale[0] / base.transform.lossyScale[0];
+			Vector3 localPos = base.transform.InverseTransformPoint(obstacle.transform.position);
 			// Obstacle motion since the last step. The capsule sweeps from the previous position
 			// to the current one, so fast obstacles still touch every vertex they passed.
-			Vector3 vector2 = vector - prev_obst[j];
+			Vector3 motion = localPos - prev_obst[j];
 			Capsule capsule = new Capsule();
-			capsule.set(vector, prev_obst[j], radius);
-			if ((bool)splash && vector2.magnitude > 0.001)
+			capsule.set(localPos, prev_obst[j], radius);
+			if ((bool)splash && motion.magnitude > 0.001)
 			{
-				Vector3 vector3 = base.transform.TransformPoint(prev_obst[j]);
-				Vector3 vector4 = gameObject.transform.position - vector3;
-				Ray ray = new Ray(vector3, vector4 / vector4.magnitude);
-				if (box.Raycast(ray, out var hitInfo, vector4.magnitude))
+				Vector3 previousWorldPos = base.transform.TransformPoint(prev_obst[j]);
+				Vector3 worldMotion = obstacle.transform.position - previousWorldPos;
+				Ray ray = new Ray(previousWorldPos, worldMotion / worldMotion.magnitude);
+				if (box.Raycast(ray, out var hitInfo, worldMotion.magnitude))
 				{
 					// Indexes 1 or 2 with no length check, so this needs at least three
 					// AudioSources on the object.
 					sounds[Random.Range(1, 3)].Play();
-					GameObject gameObject2 = Object.Instantiate(splash, hitInfo.point, base.transform.rotation);
-					gameObject2.transform.LookAt(gameObject2.transform.position - hitInfo.normal);
+					GameObject splashObject = Object.Instantiate(splash, hitInfo.point, base.transform.rotation);
+					splashObject.transform.LookAt(splashObject.transform.position - hitInfo.normal);
 				}
 			}
 			for (int k = 0; k < vertices.Length; k++)
 			{
 				// Pushes vertices out or in by how much the motion points along their direction,
 				// scaled by closeness to the swept capsule axis.
-				float num = Vector3.Dot(vector2, overt[k]) * capsule.influence(overt[k] * (u[k] * deform_factor + ou[k]));
-				u[k] += obstacle_perturb * num;
+				float push = Vector3.Dot(motion, overt[k]) * capsule.influence(overt[k] * (u[k] * deform_factor + ou[k]));
+				u[k] += obstacle_perturb * push;
 			}
 		}
 		for (int l = 0; l < iterations; l++)
 		{
-			float num2 = 0f;
+			float totalHeight = 0f;
 			for (int m = 0; m < vertices.Length; m++)
 			{
-				num2 += u[m];
+				totalHeight += u[m];
 			}
 			// Spreads the volume error evenly: if the sum is 10 above ivol over 1538 vertices,
 			// each vertex drops by 10/1538 times volume_conservation.
-			float num3 = (0f - (num2 - ivol)) / (float)vertices.Length;
+			float correction = (0f - (totalHeight - ivol)) / (float)vertices.Length;
 			for (int n = 0; n < vertices.Length; n++)
 			{
-				u[n] += num3 * volume_conservation;
+				u[n] += correction * volume_conservation;
 				// Relaxes each height towards its four neighbours' mean, then clamps it to [min_h,
 				// max_h].
 				u[n] += ((u[ady[n * 4]] + u[ady[n * 4 + 1]] + u[ady[n * 4 + 2]] + u[ady[n * 4 + 3]]) / 4f - u[n]) * viscocity;
@@ -566,21 +566,21 @@ public class WaterCube : MonoBehaviour
 				}
 			}
 		}
-		for (int num4 = 0; num4 < vertices.Length; num4++)
+		for (int i = 0; i < vertices.Length; i++)
 		{
 			// Velocity is rebuilt from the actual height change, so the smoothing and clamping
 			// also damp v.
-			v[num4] = (u[num4] - ul[num4]) / dt;
-			vertices[num4] = overt[num4] * (u[num4] * deform_factor + ou[num4]);
+			v[i] = (u[i] - ul[i]) / dt;
+			vertices[i] = overt[i] * (u[i] * deform_factor + ou[i]);
 		}
 		m_mesh.vertices = vertices;
 		m_mesh.RecalculateNormals();
 		// Stored after the mesh update so the next step measures motion over exactly one step.
-		for (int num5 = 0; num5 < obstacles.Length; num5++)
+		for (int j = 0; j < obstacles.Length; j++)
 		{
-			if ((bool)obstacles[num5])
+			if ((bool)obstacles[j])
 			{
-				prev_obst[num5] = base.transform.InverseTransformPoint(obstacles[num5].transform.position);
+				prev_obst[j] = base.transform.InverseTransformPoint(obstacles[j].transform.position);
 			}
 		}
 	}
