@@ -421,10 +421,9 @@ public class WaterCube : MonoBehaviour
 	/// </summary>
 	private void ComputeU()
 	{
-		float num = size;
 		float exponent = (float)hardness * 2f;
 		float inverseExponent = 1f / exponent;
-		float sizePower = Mathf.Pow(num, exponent);
+		float sizePower = Mathf.Pow(size, exponent);
 		for (int i = 0; i < vertices.Length; i++)
 		{
 			overt[i] /= overt[i].magnitude;
