@@ -86,8 +86,8 @@ public class WaterCube : MonoBehaviour
 			{
 				for (int l = 0; l < res + 1; l++)
 				{
-					float x = (float)l / (float)res * 2f - 1f;
-					float y = (float)k / (float)res * 2f - 1f;
+					float x = (float)l / res * 2f - 1f;
+					float y = (float)k / res * 2f - 1f;
 					float z = 1f;
 					if (j == 1)
 					{
@@ -232,8 +232,8 @@ public class WaterCube : MonoBehaviour
 			{
 				for (int column = 1; column < res; column++)
 				{
-					float columnCoord = (float)column / (float)res * 2f - 1f;
-					float rowCoord = (float)row / (float)res * 2f - 1f;
+					float columnCoord = (float)column / res * 2f - 1f;
+					float rowCoord = (float)row / res * 2f - 1f;
 					switch (band)
 					{
 					case 0:
@@ -421,7 +421,7 @@ public class WaterCube : MonoBehaviour
 	/// </summary>
 	private void ComputeU()
 	{
-		float exponent = (float)hardness * 2f;
+		float exponent = hardness * 2f;
 		float inverseExponent = 1f / exponent;
 		float sizePower = Mathf.Pow(size, exponent);
 		for (int i = 0; i < vertices.Length; i++)
