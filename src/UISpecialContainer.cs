@@ -164,18 +164,18 @@ public class UISpecialContainer : MonoBehaviour
                     {
                         // Each part is the share of width plus height, e.g. 1920x1080 gives 0.64
                         // and 0.36.
-                        scale.x = (float)sw / (sw + sh);
-                        scale.y = (float)sh / (sw + sh);
+                        scale.x = sw / (sw + sh);
+                        scale.y = sh / (sw + sh);
                     }
                     else if (item.fitWidth)
                     {
-                        scale.x = (float)sw / (sw + sh);
-                        scale.y = (float)sw / (sw + sh);
+                        scale.x = sw / (sw + sh);
+                        scale.y = sw / (sw + sh);
                     }
                     else if (item.fitHeight)
                     {
-                        scale.x = (float)sh / (sw + sh);
-                        scale.y = (float)sh / (sw + sh);
+                        scale.x = sh / (sw + sh);
+                        scale.y = sh / (sw + sh);
                     }
 
                     Vector3 newScale = new Vector3(scale.x * item.customMultiplier, scale.y * item.customMultiplier, 1);
