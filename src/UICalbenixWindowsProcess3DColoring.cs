@@ -152,7 +152,7 @@ public class UICalbenixWindowsProcess3DColoring : MonoBehaviour {
 	public void TouchButtonSendEmail()
 	{
 		if (WelveLorInfo.CheckInternetFast (false, true)) {
-			textEmailUser.text = (string)email;
+			textEmailUser.text = email;
 
 			REST_Calbenix api = DataController.instance.restCalbenix;
 			api.UseLoader (false);
