@@ -74,7 +74,7 @@ public class WordSearchDynamic : ChallengeDynamic
         randomColors = new Color[8];
         for (int j = 0; j < randomColors.Length; j++)
         {
-            randomColors[j] = Color.HSVToRGB(((float)j / (float)randomColors.Length), 0.5f, 1f);
+            randomColors[j] = Color.HSVToRGB(((float)j / randomColors.Length), 0.5f, 1f);
             randomColors[j].a = 0.5f;
         }
 
