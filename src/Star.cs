@@ -32,9 +32,9 @@ public class Star : Experience {
     void Start()
     {
         // The Animator sits on the first child, not on this object.
-        GameObject gameObject = transform.GetChild(0).gameObject;
+        GameObject child = transform.GetChild(0).gameObject;
 
-        anim = gameObject.GetComponent<Animator>();
+        anim = child.GetComponent<Animator>();
         soundsHandler = GetComponent<SoundsHandler>();
         
         // The eyes follow the camera only if an object named "ARCamera" exists; otherwise eyes
