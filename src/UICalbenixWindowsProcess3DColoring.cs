@@ -262,8 +262,8 @@ public class UICalbenixWindowsProcess3DColoring : MonoBehaviour {
         if (areaKeyboard.height != 0 && statusMovedCanvas == false)
         {
             statusMovedCanvas = true;
-            float aux = heightCanvas - areaKeyboard.height;
-            r.localPosition = new Vector2(0, aux - areaKeyboard.height);
+            float heightAboveKeyboard = heightCanvas - areaKeyboard.height;
+            r.localPosition = new Vector2(0, heightAboveKeyboard - areaKeyboard.height);
         }
     }
 

@@ -332,8 +332,8 @@ public class UIViewsController : Experience
             statusMovedCanvas = true;
             // The canvas is raised to canvas height minus twice the keyboard height. For a 1920
             // canvas: 1920 - 768 = 1152, then 1152 - 768 = 384.
-            float aux = (heightCanvas - areaKeyboard.height);
-            r.localPosition = new Vector2(0, aux - areaKeyboard.height);
+            float heightAboveKeyboard = (heightCanvas - areaKeyboard.height);
+            r.localPosition = new Vector2(0, heightAboveKeyboard - areaKeyboard.height);
         }
     }
 
