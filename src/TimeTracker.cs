@@ -344,8 +344,8 @@ public class TimeTracker : REST
             string file = Path.Combine(Application.persistentDataPath, NAME_CHILDREN_TIMER_TRACKER);
             if (File.Exists(file))
             {
-                string aux = File.ReadAllText(file);
-                tracked = JsonUtility.FromJson<TimesTracked>(aux);
+                string json = File.ReadAllText(file);
+                tracked = JsonUtility.FromJson<TimesTracked>(json);
                 // JsonUtility can leave the list null, for example when the file has no
                 // childrenTimes field, so it is replaced with an empty list.
                 if(tracked.childrenTimes == null){
