@@ -54,11 +54,11 @@ public class VIS_NAT_Home_Adopt_Camera : MonoBehaviour
             charControl.SimpleMove(transform.forward * joystick.Y * moveSpeed);
 
             //  ROTATE WITH JOYSTIC
-            float temp = joystick.X;
+            float absX = joystick.X;
             // Absolute value of X gives a 0.25 dead zone for turning: X = 0.2 turns nothing, X = 1
             // turns 70 degrees per second.
-            temp = temp < 0 ? temp * -1 : temp;
-            if (temp > 0.25f)
+            absX = absX < 0 ? absX * -1 : absX;
+            if (absX > 0.25f)
                 yRotation += joystick.X * rotateSpeed * Time.deltaTime;
 
             transform.rotation = Quaternion.Euler(0, yRotation, 0);
