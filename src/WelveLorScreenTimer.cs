@@ -33,8 +33,7 @@ public class WelveLorScreenTimer : MonoBehaviour
 
     private string PlayerPrefChildId()
     {
-        var s = "SCREEN_TIME" + childId;
-        return s;
+        return "SCREEN_TIME" + childId;
     }
 
     /// <summary>
