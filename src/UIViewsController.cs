@@ -2458,8 +2458,7 @@ public class UIViewsController : Experience
 
     public bool IsIPhone()
     {
-        bool res = false;
-        return res;
+        return false;
     }
 
     #endregion
