@@ -9,12 +9,12 @@ public class UIButtonExitChallenge : Challenge {
     }
 
     void ResizeView() {
-        // Reads the width even though the variable is named height; both branches include 145, and
-        // the first one wins there.
-        int height = (int) this.GetComponent<RectTransform>().rect.width;
-        if (height <= 145) {
+        // The width is truncated to whole pixels. Both branches include 145, and the first one
+        // wins there.
+        int width = (int) this.GetComponent<RectTransform>().rect.width;
+        if (width <= 145) {
             contButtons.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-        } else if (height >= 145 && height <= 200) {
+        } else if (width >= 145 && width <= 200) {
             contButtons.transform.localScale = new Vector3(0.85f, 0.85f, 0.85f);
         }
     }
