@@ -52,15 +52,15 @@ public class UIWindowsWinFIL : MonoBehaviour
 
     public void SetPercentage()
     {
-        int timeTemp = 0;
-        int t1 = ChallengeController.instance.timePlayingInSeconds;
+        int totalSeconds = 0;
+        int seconds = ChallengeController.instance.timePlayingInSeconds;
         // Total seconds played. Up to 70 s gives 15%, up to 150 s gives 10%, and anything longer
         // gives 5%.
-        timeTemp = ChallengeController.instance.timePlayingInMinutes * 60 + t1;
+        totalSeconds = ChallengeController.instance.timePlayingInMinutes * 60 + seconds;
 
-        if (timeTemp <= 70)
+        if (totalSeconds <= 70)
             textNumber.text = "15%";
-        else if (timeTemp <= 150)
+        else if (totalSeconds <= 150)
             textNumber.text = "10%";
         else
             textNumber.text = "5%";
