@@ -10,8 +10,7 @@ public class Letter_I : Letter
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);
         gen.AddText3D(this.gameObject, cha, sub, wc, fl, onlySound, this);
 
-        string tmp = this.wordId;
-        if (tmp == "island")
+        if (this.wordId == "island")
         {
             island = this.GetComponent<Island_Experience>();
             if (island == null)

@@ -13,8 +13,7 @@ public class Letter_N : Letter
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);
         gen.AddText3D(this.gameObject, cha, sub, wc, fl, onlySound, this);
 
-        string tmp = this.wordId;
-        if (tmp == "nest")
+        if (this.wordId == "nest")
         {
             nest = this.GetComponent<Nest_Experience>();
             if (nest == null)

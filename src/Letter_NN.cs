@@ -12,8 +12,7 @@ public class Letter_NN : Letter
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);
         gen.AddText3D(this.gameObject, cha, sub, wc, fl, onlySound, this);
 
-        string tmp = this.wordId;
-        if (tmp == "nnandu")
+        if (this.wordId == "nnandu")
         {
             NNandu_Experience nnandu = this.gameObject.AddComponent<NNandu_Experience>();
             gen.AddCharacterExp(nnandu.GetCharacter());
