@@ -14,8 +14,8 @@ public class Letter_G : Letter
         cha = "G";
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);
         gen.AddText3D(this.gameObject, cha, sub, wc, fl, onlySound, this);
-        string tmp = this.wordId;
-        if (tmp == "guitar")
+        string word = this.wordId;
+        if (word == "guitar")
         {
             // Reuses an experience already on this object so calling Create twice does not stack
             // duplicates.
@@ -25,7 +25,7 @@ public class Letter_G : Letter
             gen.AddCharacterExp(guitar.GetCharacter());
             gen.AddEnvironment(guitar.GetEnvironment());
         }
-        else if (tmp == "dolphin")
+        else if (word == "dolphin")
         {
             dolphin = this.GetComponent<Dolphin_Experience>();
             if (dolphin == null)

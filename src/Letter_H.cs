@@ -23,8 +23,8 @@ public class Letter_H : Letter
 
         gen.AddText3D(this.gameObject, cha, sub, wc, fl, onlySound, this);
 
-        string tmp = this.wordId;
-        if (tmp == "home")
+        string word = this.wordId;
+        if (word == "home")
         {
             home = this.GetComponent<Home_Experience>();
             if (home == null)
@@ -37,7 +37,7 @@ public class Letter_H : Letter
             gen.AddEnvironment(home.GetEnvironment());
         }
 
-        else if (tmp == "hippopotamus")
+        else if (word == "hippopotamus")
         {
             hippo = this.GetComponent<Hippopotamus_Experience>();
             if (hippo == null)

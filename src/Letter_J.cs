@@ -15,8 +15,8 @@ public class Letter_J : Letter
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);
 
         gen.AddText3D(this.gameObject, cha, sub, wc, fl, onlySound, this);
-        string tmp = this.wordId;
-        if (tmp == "jaguar")
+        string word = this.wordId;
+        if (word == "jaguar")
         {
             jaguar = this.GetComponent<Jaguar_Experience>();
             if (jaguar == null)
@@ -24,7 +24,7 @@ public class Letter_J : Letter
             gen.AddCharacterExp(jaguar.GetCharacter());
             gen.AddEnvironment(jaguar.GetEnvironment());
         }
-        else if (tmp == "crocodile")
+        else if (word == "crocodile")
         {
             croco = this.GetComponent<Crocodile_Experience>();
             if (croco == null)

@@ -23,8 +23,8 @@ public class Letter_L : Letter
 
         gen.AddText3D(this.gameObject, cha, sub, wc, fl, onlySound, this);
 
-        string tmp = this.wordId;
-        if (tmp == "lizard")
+        string word = this.wordId;
+        if (word == "lizard")
         {
             lizard = this.GetComponent<Lizard_Experience>();
             if (lizard == null)
@@ -32,7 +32,7 @@ public class Letter_L : Letter
             // The lizard scene adds only a character, with no environment, unlike lion.
             gen.AddCharacterExp(lizard.GetCharacter());
         }
-        else if (tmp == "lion")
+        else if (word == "lion")
         {
             lion = this.GetComponent<Lion_Experience>();
             if (lion == null)

@@ -15,8 +15,8 @@ public class Letter_O : Letter
         SetExperience("", TYPE_EXP.LETTER, WORD_FROM.TEXT_CHARACTERS);
         gen.AddText3D(this.gameObject, cha, sub, wc, fl, onlySound, this);
         
-        string tmp = this.wordId;
-        if (tmp == "organ")
+        string word = this.wordId;
+        if (word == "organ")
         {
             organ = this.GetComponent<Organ_Experience>();
             
@@ -26,7 +26,7 @@ public class Letter_O : Letter
             gen.MoveText3D(true);
             gen.AddCharacterExp(organ.GetCharacter());
         }
-        else if (tmp == "jaguar")
+        else if (word == "jaguar")
         {
             jaguar = this.GetComponent<Jaguar_Experience>();
 
