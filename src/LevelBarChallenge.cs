@@ -242,7 +242,7 @@ public class LevelBarChallenge : MonoBehaviour
                 // Filling toward more wins takes fillTime seconds, while moving down takes
                 // restFillTime seconds.
                 incrementTime -= Time.deltaTime / ((currentIncrement < tempWin) ? fillTime : restFillTime);
-                currentIncrement = Mathf.Lerp(prevIncrement, (float) tempWin, Mathf.Clamp01(1 - incrementTime));
+                currentIncrement = Mathf.Lerp(prevIncrement, tempWin, Mathf.Clamp01(1 - incrementTime));
 
                 if (incrementTime <= 0)
                 {

@@ -365,7 +365,7 @@ public class REST_School : REST
                 {
                     IntelligenceData inte = new IntelligenceData();
                     inte.name = DataController.instance.intelligencesInformation.intelligences[j].slug;
-                    inte.proIntePlataform = (float)childInteObtained[i].score;
+                    inte.proIntePlataform = childInteObtained[i].score;
                     childIntelligencesObtained.Add(inte);
                 }
             }
