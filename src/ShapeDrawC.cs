@@ -247,7 +247,7 @@ public class ShapeDrawC : DDrawer
                 if (generate_guide) {
                     Vector2 lastp = new Vector2 (0, 0);
                     for (int j = 0; j < nn; j++) { 
-                        Vector2 p = DStrokes.cri (p3, p0, p1, p2, (float)j / (float)nn);
+                        Vector2 p = DStrokes.cri (p3, p0, p1, p2, (float)j / nn);
                         // Skips samples closer than point_line_sep to the last drawn one, thinning
                         // dense stretches.
                         if (j == 0 || Vector2.Distance (lastp, p) > point_line_sep) {
