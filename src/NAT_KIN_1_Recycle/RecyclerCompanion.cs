@@ -148,9 +148,9 @@ namespace NAT_KIN_1_Recycle {
 
             public override void Update() {
                 RecyclerCompanion obp = ((RecyclerCompanion)parent);
-                Vector3 fv = ((OWS)obp).transform.localToWorldMatrix.MultiplyVector(obp.forward_vector).normalized;
+                Vector3 fv = obp.transform.localToWorldMatrix.MultiplyVector(obp.forward_vector).normalized;
 
-                Vector3 p = ((OWS)obp).transform.position;
+                Vector3 p = obp.transform.position;
                 p.y = 0;
 
                 float dis = Vector3.Distance(p, target_pos);
@@ -177,7 +177,7 @@ namespace NAT_KIN_1_Recycle {
                     }
                 }
 
-                ((OWS)obp).transform.Rotate(new Vector3(0, a, 0));
+                obp.transform.Rotate(new Vector3(0, a, 0));
 
                 // The turn ends once within about 5.7° (cos 5.7° ≈ 0.995). fv is the heading from
                 // before this frame's rotation.
