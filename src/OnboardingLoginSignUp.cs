@@ -772,7 +772,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
                 {
                     UIViewsController.instance.SetMessage("SIGN_UP", 3);
 
-                    REST_SignUp rest = (REST_SignUp)DataController.instance.GetComponent<REST_SignUp>();
+                    REST_SignUp rest = DataController.instance.GetComponent<REST_SignUp>();
                     rest.UseLoader(true);
                     UnityEngine.Networking.UnityWebRequest api =
                         rest.POST_ResendEmailConfirmation_UWR();
@@ -1484,7 +1484,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
     {
         Debug.Log("<user><children> = DownloadChildrenProfilesThatReadyHave()");
 
-        REST_Children rest = (REST_Children)DataController.instance.GetComponent<REST_Children>();
+        REST_Children rest = DataController.instance.GetComponent<REST_Children>();
         UIViewsController.instance.SetMessage("SYN_NORMAL", 1);
 
         rest.UseLoader(true);
@@ -1552,7 +1552,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
     {
         Debug.Log("<user><children> = DownloadChildrenProfiles - Onboarding ");
 
-        REST_Children rest = (REST_Children)DataController.instance.GetComponent<REST_Children>();
+        REST_Children rest = DataController.instance.GetComponent<REST_Children>();
         UIViewsController.instance.SetMessage("SYN_NORMAL", 1);
 
         rest.UseLoader(true);
@@ -1989,7 +1989,7 @@ public class OnboardingLoginSignUp : MonoBehaviour
     /// </summary>
     private void SendChild(int pos, List<Children> toSend)
     {
-        REST_Children rest = (REST_Children)DataController.instance.GetComponent<REST_Children>();
+        REST_Children rest = DataController.instance.GetComponent<REST_Children>();
         rest.UseLoader(true);
         UnityEngine.Networking.UnityWebRequest api =
             rest.POST_AddChild_UWR(toSend[pos]);
