@@ -106,8 +106,8 @@ public class REST_Children : REST
       if (sendData != null)
       {
          byte[] bodyRaw = Encoding.UTF8.GetBytes(sendData);
-         request.uploadHandler = (UploadHandler)new UploadHandlerRaw(bodyRaw);
-         request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+         request.uploadHandler = new UploadHandlerRaw(bodyRaw);
+         request.downloadHandler = new DownloadHandlerBuffer();
          request.SetRequestHeader("Content-Type", "application/json");
 
          request.SetRequestHeader("Authorization", "JWT " + GetJWT());
@@ -133,7 +133,7 @@ public class REST_Children : REST
 
       if (data.isNetworkError || data.isHttpError)
       {
-         REST.code = (long)data.responseCode;
+         REST.code = data.responseCode;
          switch (REST.code)
          {
             case 401:
@@ -231,8 +231,8 @@ public class REST_Children : REST
       if (sendData != null)
       {
          byte[] bodyRaw = Encoding.UTF8.GetBytes(sendData);
-         request.uploadHandler = (UploadHandler)new UploadHandlerRaw(bodyRaw);
-         request.downloadHandler = (DownloadHandler)new UnityEngine.Networking.DownloadHandlerBuffer();
+         request.uploadHandler = new UploadHandlerRaw(bodyRaw);
+         request.downloadHandler = new UnityEngine.Networking.DownloadHandlerBuffer();
          request.SetRequestHeader("Content-Type", "application/json");
 
          request.SetRequestHeader("Authorization", "JWT " + jwtAux);
@@ -367,7 +367,7 @@ public class REST_Children : REST
 
       if (data.isNetworkError   || data.isHttpError)
       {
-         REST.code = (long)data.responseCode;
+         REST.code = data.responseCode;
          switch (REST.code)
          {
             case 401:
@@ -427,7 +427,7 @@ public class REST_Children : REST
 
       jwtAux = GetJWT();
 
-      request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+      request.downloadHandler = new DownloadHandlerBuffer();
 
       request.SetRequestHeader("Authorization", "JWT " + jwtAux);
 
@@ -541,8 +541,8 @@ public class REST_Children : REST
       if (sendData != null)
       {
          byte[] bodyRaw = Encoding.UTF8.GetBytes(sendData);
-         request.uploadHandler = (UploadHandler)new UploadHandlerRaw(bodyRaw);
-         request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+         request.uploadHandler = new UploadHandlerRaw(bodyRaw);
+         request.downloadHandler = new DownloadHandlerBuffer();
          request.SetRequestHeader("Content-Type", "application/json");
 
          request.SetRequestHeader("Authorization", "JWT " + jwtAux);

@@ -94,8 +94,8 @@ public class REST_Intelligences : REST
       if (sendData != null)
       {
          byte[] bodyRaw = Encoding.UTF8.GetBytes(sendData);
-         request.uploadHandler = (UploadHandler)new UploadHandlerRaw(bodyRaw);
-         request.downloadHandler = (DownloadHandler)new UnityEngine.Networking.DownloadHandlerBuffer();
+         request.uploadHandler = new UploadHandlerRaw(bodyRaw);
+         request.downloadHandler = new UnityEngine.Networking.DownloadHandlerBuffer();
          request.SetRequestHeader("Content-Type", "application/json");
 
          request.SetRequestHeader("Authorization", "JWT " + jwtAux);
@@ -213,7 +213,7 @@ public class REST_Intelligences : REST
 
       jwtAux = GetJWT();
 
-      request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+      request.downloadHandler = new DownloadHandlerBuffer();
 
       request.SetRequestHeader("Authorization", "JWT " + jwtAux);
 
@@ -309,7 +309,7 @@ public class REST_Intelligences : REST
 
       jwtAux = GetJWT();
 
-      request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+      request.downloadHandler = new DownloadHandlerBuffer();
 
       request.SetRequestHeader("Authorization", "JWT " + jwtAux);
 
@@ -430,7 +430,7 @@ public class REST_Intelligences : REST
 
       jwtAux = GetJWT();
 
-      request.downloadHandler = (DownloadHandler)new DownloadHandlerBuffer();
+      request.downloadHandler = new DownloadHandlerBuffer();
 
       request.SetRequestHeader("Authorization", "JWT " + jwtAux);
 
