@@ -48,9 +48,9 @@ public class MagicHat : Experience
         DisableSightWords(objects[3]);
 
         // Indices 4 to 6 are the letter prefabs; Update relies on id >= 4 to pick them out.
-        objects[4] = this.GetPrefab("letter_a", "LN") as GameObject;
-        objects[5] = this.GetPrefab("letter_b", "LN") as GameObject;
-        objects[6] = this.GetPrefab("letter_c", "LN") as GameObject;
+        objects[4] = this.GetPrefab("letter_a", "LN");
+        objects[5] = this.GetPrefab("letter_b", "LN");
+        objects[6] = this.GetPrefab("letter_c", "LN");
 
         SetAudioMagic();
     }
