@@ -398,16 +398,16 @@ public abstract class RelationActivityChallengeBase : Challenge
         {
             // While a drag is active, the line ends at the hovered handle if there is one,
             // otherwise at the pointer.
-            Vector3 v3 = default(Vector3);
+            Vector3 pointerPosition = default(Vector3);
             var scale = transform.localScale.x;
            
             if (endHandle != null)
             {
                 CanvasUtils.UpdateLineTransform(line, startHandle.mark.transform.position, endHandle.mark.transform.position, scale);
             }
-            else if (RectTransformUtility.ScreenPointToWorldPointInRectangle(GetComponent<RectTransform>(), Input.mousePosition, null, out v3))
+            else if (RectTransformUtility.ScreenPointToWorldPointInRectangle(GetComponent<RectTransform>(), Input.mousePosition, null, out pointerPosition))
             {
-                CanvasUtils.UpdateLineTransform(line, startHandle.mark.transform.position, v3, scale);
+                CanvasUtils.UpdateLineTransform(line, startHandle.mark.transform.position, pointerPosition, scale);
             }
 
 
