@@ -9,7 +9,7 @@ public class Sheep_Noun : Experience
     [HideInInspector]
     private WelveLorGeneration pg;
     private Sheep_Noun_Experience sne;
-    private bool aux;
+    private bool showingFlock;
 
     // Start is called before the first frame update
     void Start()
@@ -21,7 +21,7 @@ public class Sheep_Noun : Experience
         Transform parent = transform.parent.transform.parent.transform.parent;
 
         pg = parent.GetComponent<WelveLorGeneration>();
-        // Starts in the single-sheep state, matching aux being false and the flock created
+        // Starts in the single-sheep state, matching showingFlock being false and the flock created
         // inactive.
         pg.CreateWord3D(DataController.instance.GetTextNameCharacter("sheep"), soundsHandler.GetSound("sheep_individual_noun"), false);
         sne = parent.GetComponent<Sheep_Noun_Experience>();
@@ -31,17 +31,17 @@ public class Sheep_Noun : Experience
     {
         // Each tap flips the state, swapping the 3D word, its spoken clip and the flock's
         // visibility together.
-        if (!aux)
+        if (!showingFlock)
         {
             pg.CreateWord3D(DataController.instance.GetTextNameCharacter("flock"), soundsHandler.GetSound("sheep_colective_noun"), false);
             sne.ShowSheeps(true);
-            aux = true;
+            showingFlock = true;
         }
         else
         {
             pg.CreateWord3D(DataController.instance.GetTextNameCharacter("sheep"), soundsHandler.GetSound("sheep_individual_noun"), false);
             sne.ShowSheeps(false);
-            aux = false;
+            showingFlock = false;
         }
     }
 
