@@ -10,10 +10,10 @@ public class LVFP_FacePart : MonoBehaviour
     {
         // OnMouseDown only fires on an object that has a collider, so one is added here.
         BoxCollider bc = gameObject.AddComponent<BoxCollider>();
-        string name = transform.name;
+        string partName = transform.name;
 
 		// Hair gets a larger BoxCollider
-		if (name == "hair")
+		if (partName == "hair")
 		{
 			// Hair covers a wide area, so its box is wider and shallower than the 0.1 cube used
 			// for the other parts.
