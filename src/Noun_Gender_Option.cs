@@ -12,8 +12,8 @@ public class Noun_Gender_Option : MonoBehaviour {
     public void Set(string id) {
         this.id = id;
         transform.name = id;
-        string name = DataController.instance.GetTextNameCharacter(id);
-        transform.GetChild(0).GetComponent<Text>().text = StringUtils.IsOwnName(id) ? name : name.ToLower();
+        string localizedName = DataController.instance.GetTextNameCharacter(id);
+        transform.GetChild(0).GetComponent<Text>().text = StringUtils.IsOwnName(id) ? localizedName : localizedName.ToLower();
     }
 
     public void Click() {
