@@ -34,9 +34,9 @@ public class Lizard_Experience : Letter
 
         // The collider and tap script go on the rig's COG joint so the capsule follows the
         // animated body; renaming any node in this path throws here.
-        var collider = PreFab.transform.Find("Lizard").transform.Find("CHAMeLEON_RIG").transform.Find("JOINTS").transform.Find("COG_Joint").gameObject;
-        AddCapsuleCollider(collider, new Vector3(-0.15f, 0.1f, 0f), 0.3f, 1.1f, 0);
-        collider.AddComponent<Lizard>();
+        var cogJoint = PreFab.transform.Find("Lizard").transform.Find("CHAMeLEON_RIG").transform.Find("JOINTS").transform.Find("COG_Joint").gameObject;
+        AddCapsuleCollider(cogJoint, new Vector3(-0.15f, 0.1f, 0f), 0.3f, 1.1f, 0);
+        cogJoint.AddComponent<Lizard>();
         SoundsHandler s = PreFab.GetComponent<SoundsHandler>();
         SetAudioEnvironmenByClip(PreFab, s.GetSound("lizard_environment"));
 
