@@ -515,11 +515,11 @@ public class REST_School : REST
             {
                 // The course may sit in another level or be queued for deletion. Its folder is
                 // then moved instead of recreated, and it drops out of the deletion queue.
-                CoursesLevel aux = HaveCourseInSchool(sccl.id);
-                if(aux != null)
+                CoursesLevel existingCourse = HaveCourseInSchool(sccl.id);
+                if(existingCourse != null)
                 {
                     Debug.Log(" - In school, review to move");
-                    MoveCourseToLevel(aux, lv);
+                    MoveCourseToLevel(existingCourse, lv);
                 }
                 else
                 {
@@ -634,7 +634,7 @@ public class REST_School : REST
         limB = schoolChildrenCourseObtained.Count;
 
         Children serverChild;
-        SchoolChildLocation scl, aux;
+        SchoolChildLocation scl, existingLocation;
 
         if(limA > 0)
         {
@@ -682,10 +682,10 @@ public class REST_School : REST
             {
                 // Looks the child up in schoolLocation as filled so far this sync, so only
                 // children from courses reviewed earlier can be found and moved.
-                aux = HaveChildInSchool(serverChild.id);
-                if (aux != null)
+                existingLocation = HaveChildInSchool(serverChild.id);
+                if (existingLocation != null)
                 {
-                    MoveChildToCourse(aux, sc);
+                    MoveChildToCourse(existingLocation, sc);
                 }
                 sc.children.Add(serverChild);
             }
