@@ -12,25 +12,25 @@ public class Bear_Experience : Letter
 
 	public GameObject GetCharacter(GameObject obj = null)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(obj);
-		SetScale(gameObject, 1f, 1f, 1f);
-		SetPosition(gameObject, 0f, -0.09f, -0.31f);
-		SetRotation(gameObject, 0f, 180f, 0f);
+		GameObject character = UnityEngine.Object.Instantiate(obj);
+		SetScale(character, 1f, 1f, 1f);
+		SetPosition(character, 0f, -0.09f, -0.31f);
+		SetRotation(character, 0f, 180f, 0f);
 		// The collider lets Bear.OnMouseDown receive taps.
-		AddSphereCollider(gameObject, 0.7f, 0f, 0.5f, 0f);
-		gameObject.AddComponent<Bear>();
-		return gameObject;
+		AddSphereCollider(character, 0.7f, 0f, 0.5f, 0f);
+		character.AddComponent<Bear>();
+		return character;
 	}
 
 	public GameObject GetEnvironment(GameObject obj = null)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(obj);
-		SetScale(gameObject, 0.39f, 0.39f, 0.39f);
-		SetPosition(gameObject, 0f, -0.89f, 0.13f);
-		SetRotation(gameObject, 0f, 180f, 0f);
+		GameObject environment = UnityEngine.Object.Instantiate(obj);
+		SetScale(environment, 0.39f, 0.39f, 0.39f);
+		SetPosition(environment, 0f, -0.89f, 0.13f);
+		SetRotation(environment, 0f, 180f, 0f);
 		// The environment prefab must carry a SoundsHandler that holds the clip named
 		// nnandu_environment.
-		SetAudioEnvironmenByClip(gameObject, gameObject.GetComponent<SoundsHandler>().GetSound("nnandu_environment"));
-		return gameObject;
+		SetAudioEnvironmenByClip(environment, environment.GetComponent<SoundsHandler>().GetSound("nnandu_environment"));
+		return environment;
 	}
 }

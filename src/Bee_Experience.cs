@@ -11,17 +11,17 @@ public class Bee_Experience : Letter
 
 	public GameObject GetCharacter(GameObject obj = null)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(obj);
+		GameObject character = UnityEngine.Object.Instantiate(obj);
 		// Scale, placement and the collider are set only in challenge mode. Otherwise the prefab
 		// keeps its own transform and gets no collider here.
 		if (PleIQARController.arInChallenge)
 		{
-			SetScale(gameObject, 2f, 2f, 2f);
-			SetPosition(gameObject, 0f, -1f, 0f);
-			SetRotation(gameObject, 0f, 180f, 0f);
-			AddSphereCollider(gameObject, 0.4f, 0f, 0.6f, 0f);
+			SetScale(character, 2f, 2f, 2f);
+			SetPosition(character, 0f, -1f, 0f);
+			SetRotation(character, 0f, 180f, 0f);
+			AddSphereCollider(character, 0.4f, 0f, 0.6f, 0f);
 		}
-		gameObject.AddComponent<Bee>();
-		return gameObject;
+		character.AddComponent<Bee>();
+		return character;
 	}
 }
