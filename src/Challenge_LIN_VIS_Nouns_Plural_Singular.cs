@@ -335,9 +335,9 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 		g03_dropObject.transform.GetComponent<BoxCollider2D>().size = g03_shelf.cellSize / 2f;
 		g03_shelfObject.transform.GetChild(0).GetComponent<Text>().fontSize = Mathf.RoundToInt(blockSize / 8f);
 		g03_dropObject.transform.GetChild(0).GetComponent<Text>().fontSize = Mathf.RoundToInt(blockSize / 8f);
-		GridLayoutGroup component = g01_shelfObject.transform.parent.GetComponent<GridLayoutGroup>();
-		component.cellSize = Vector2.one * blockSize * 0.8f;
-		component.spacing = new Vector2(blockSize / 6f, blockSize / 3f);
+		GridLayoutGroup shelfGrid = g01_shelfObject.transform.parent.GetComponent<GridLayoutGroup>();
+		shelfGrid.cellSize = Vector2.one * blockSize * 0.8f;
+		shelfGrid.spacing = new Vector2(blockSize / 6f, blockSize / 3f);
 		g01_shelfObject.GetComponent<BoxCollider2D>().size = Vector2.one * blockSize * 0.7f;
 		g01_dropZone.sizeDelta = new Vector2(blockSize * 1.5f, blockSize * 1.2f);
 		g01_dropZone.GetChild(0).GetComponent<GridLayoutGroup>().cellSize = Vector2.one * blockSize / 2.5f;
@@ -354,9 +354,9 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 		rectButtonReady.sizeDelta = new Vector2(blockSize, blockSize / 3f);
 		dropBlockColorInitial = dropBlock.color;
 		Text[] array = resize;
-		foreach (Text obj in array)
+		foreach (Text text in array)
 		{
-			obj.fontSize = Mathf.RoundToInt(blockSize / 8f);
+			text.fontSize = Mathf.RoundToInt(blockSize / 8f);
 		}
 		// Hidden and non-interactive until StartGame has built the first round.
 		m_canvasGroupMain.interactable = false;
@@ -392,25 +392,25 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 				UnityEngine.Object.Destroy(item.gameObject);
 			}
 		}
-		foreach (Transform item2 in g01_droppedImageIcon.transform.parent)
+		foreach (Transform item in g01_droppedImageIcon.transform.parent)
 		{
-			if (item2.gameObject.activeInHierarchy)
+			if (item.gameObject.activeInHierarchy)
 			{
-				UnityEngine.Object.Destroy(item2.gameObject);
+				UnityEngine.Object.Destroy(item.gameObject);
 			}
 		}
-		foreach (Transform item3 in g03_dropObject.transform.parent)
+		foreach (Transform item in g03_dropObject.transform.parent)
 		{
-			if (item3.gameObject.activeInHierarchy)
+			if (item.gameObject.activeInHierarchy)
 			{
-				UnityEngine.Object.Destroy(item3.gameObject);
+				UnityEngine.Object.Destroy(item.gameObject);
 			}
 		}
-		foreach (Transform item4 in g03_shelfObject.transform.parent)
+		foreach (Transform item in g03_shelfObject.transform.parent)
 		{
-			if (item4.gameObject.activeInHierarchy)
+			if (item.gameObject.activeInHierarchy)
 			{
-				UnityEngine.Object.Destroy(item4.gameObject);
+				UnityEngine.Object.Destroy(item.gameObject);
 			}
 		}
 		objectsPutted = new List<string>();
@@ -478,9 +478,9 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 				// "leaf_s".
 				pickedWord = list[UnityEngine.Random.Range(0, list.Count)];
 				wordRepeatedTimes = 0;
-				foreach (string item2 in list)
+				foreach (string word in list)
 				{
-					if (item2 == pickedWord)
+					if (word == pickedWord)
 					{
 						wordRepeatedTimes++;
 					}
@@ -492,11 +492,11 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 				// The spawn order is shuffled after counting, so it does not reveal the answer.
 				MathUtils.Shuffle(list);
 				g01_targetText.text = DataController.instance.GetTextNameCharacter(pickedWord);
-				foreach (string item3 in list)
+				foreach (string word in list)
 				{
-					NPS_Shelf_Object component2 = UnityEngine.Object.Instantiate(g01_shelfObject, g01_shelfObject.transform.parent).GetComponent<NPS_Shelf_Object>();
-					component2.Set(vfs.Get<Sprite>("sticker_" + item3 + "_1"), item3, blockSize);
-					component2.gameObject.SetActive(value: true);
+					NPS_Shelf_Object shelfObject = UnityEngine.Object.Instantiate(g01_shelfObject, g01_shelfObject.transform.parent).GetComponent<NPS_Shelf_Object>();
+					shelfObject.Set(vfs.Get<Sprite>("sticker_" + word + "_1"), word, blockSize);
+					shelfObject.gameObject.SetActive(value: true);
 				}
 				break;
 			case 1:
@@ -523,9 +523,9 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 				}
 				pickedWord = list[UnityEngine.Random.Range(0, list.Count)];
 				wordRepeatedTimes = 0;
-				foreach (string item4 in list)
+				foreach (string word in list)
 				{
-					if (item4 == pickedWord)
+					if (word == pickedWord)
 					{
 						wordRepeatedTimes++;
 					}
@@ -536,16 +536,16 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 				}
 				MathUtils.Shuffle(list);
 				g01_targetText.text = DataController.instance.GetTextNameCharacter(pickedWord);
-				foreach (string item5 in list)
+				foreach (string word in list)
 				{
-					NPS_Shelf_Object component3 = UnityEngine.Object.Instantiate(g01_shelfObject, g01_shelfObject.transform.parent).GetComponent<NPS_Shelf_Object>();
-					component3.Set(vfs.Get<Sprite>("sticker_" + item5 + "_1"), item5, blockSize);
-					component3.gameObject.SetActive(value: true);
+					NPS_Shelf_Object shelfObject = UnityEngine.Object.Instantiate(g01_shelfObject, g01_shelfObject.transform.parent).GetComponent<NPS_Shelf_Object>();
+					shelfObject.Set(vfs.Get<Sprite>("sticker_" + word + "_1"), word, blockSize);
+					shelfObject.gameObject.SetActive(value: true);
 				}
 				break;
 			case 2:
 			{
-				string[] array;
+				string[] words;
 				instruction = "companion_drag_drop_shelf_phrase";
 				part1.SetActive(value: false);
 				part2.SetActive(value: true);
@@ -559,16 +559,16 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 				}
 				currentPhrase = phrases[phraseIndex];
 				phraseIndex++;
-				array = currentPhrase.GetAllWordsScrambled();
-				foreach (string arg in array)
+				words = currentPhrase.GetAllWordsScrambled();
+				foreach (string word in words)
 				{
-					NPS_Word_Drag component = UnityEngine.Object.Instantiate(toDrag, toDrag.transform.parent).GetComponent<NPS_Word_Drag>();
-					component.Set(arg);
-					component.gameObject.SetActive(value: true);
+					NPS_Word_Drag wordDrag = UnityEngine.Object.Instantiate(toDrag, toDrag.transform.parent).GetComponent<NPS_Word_Drag>();
+					wordDrag.Set(word);
+					wordDrag.gameObject.SetActive(value: true);
 				}
 				// Creates one empty drop slot per sequence word. The loop value itself is unused.
-				array = currentPhrase.sequence;
-				foreach (string text in array)
+				words = currentPhrase.sequence;
+				foreach (string text in words)
 				{
 					UnityEngine.Object.Instantiate(g03_dropObject.gameObject, g03_dropObject.transform.parent).gameObject.SetActive(value: true);
 				}
@@ -578,12 +578,12 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 			}
 			m_canvasGroupMain.alpha = 1f;
 			ChallengeController.instance.ShowUICanvas();
-			float num = 0f;
+			float messageDuration = 0f;
 			// The general introduction plays only on the first round. The level instruction waits
 			// for it to finish.
 			if (!onceInstruction)
 			{
-				num = UIViewsController.instance.companionMsg.ShowMessageByID("companion_play_with_sing_plur", soundsVfs);
+				messageDuration = UIViewsController.instance.companionMsg.ShowMessageByID("companion_play_with_sing_plur", soundsVfs);
 				onceInstruction = true;
 			}
 			// The grid is enabled for one short frame so it positions the new items, then disabled
@@ -591,9 +591,9 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 			yield return new WaitForSeconds(0.1f);
 			glg.enabled = false;
 			m_canvasGroupMain.interactable = true;
-			yield return new WaitForSeconds(num);
-			num = UIViewsController.instance.companionMsg.ShowMessageByID(instruction, soundsVfs);
-			yield return new WaitForSeconds(num);
+			yield return new WaitForSeconds(messageDuration);
+			messageDuration = UIViewsController.instance.companionMsg.ShowMessageByID(instruction, soundsVfs);
+			yield return new WaitForSeconds(messageDuration);
 		}
 	}
 
@@ -603,9 +603,9 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 	/// </summary>
 	public void PutObject01(string id, Sprite spr)
 	{
-		Image component = UnityEngine.Object.Instantiate(g01_droppedImageIcon.gameObject, g01_droppedImageIcon.gameObject.transform.parent).GetComponent<Image>();
-		component.sprite = spr;
-		component.gameObject.SetActive(value: true);
+		Image droppedIcon = UnityEngine.Object.Instantiate(g01_droppedImageIcon.gameObject, g01_droppedImageIcon.gameObject.transform.parent).GetComponent<Image>();
+		droppedIcon.sprite = spr;
+		droppedIcon.gameObject.SetActive(value: true);
 		objectsPutted.Add(id);
 		switch (currentLevel)
 		{
@@ -712,20 +712,20 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 	/// </summary>
 	public void Validate03()
 	{
-		int num = 0;
-		bool flag = false;
+		int slotIndex = 0;
+		bool mismatch = false;
 		foreach (Transform item in g03_dropObject.transform.parent)
 		{
 			if (item.gameObject.activeInHierarchy)
 			{
-				if (item.GetChild(0).name != currentPhrase.sequence[num])
+				if (item.GetChild(0).name != currentPhrase.sequence[slotIndex])
 				{
-					flag = true;
+					mismatch = true;
 				}
-				num++;
+				slotIndex++;
 			}
 		}
-		if (flag)
+		if (mismatch)
 		{
 			OnDropWrong("phrase");
 		}
