@@ -353,8 +353,7 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 		g01_droppedImageIcon.gameObject.SetActive(value: false);
 		rectButtonReady.sizeDelta = new Vector2(blockSize, blockSize / 3f);
 		dropBlockColorInitial = dropBlock.color;
-		Text[] array = resize;
-		foreach (Text text in array)
+		foreach (Text text in resize)
 		{
 			text.fontSize = Mathf.RoundToInt(blockSize / 8f);
 		}
@@ -363,8 +362,7 @@ public class Challenge_LIN_VIS_Nouns_Plural_Singular : Challenge
 		m_canvasGroupMain.alpha = 0f;
 		part1.SetActive(value: true);
 		part2.SetActive(value: false);
-		Image[] array2 = shelfes;
-		foreach (Image image in array2)
+		foreach (Image image in shelfes)
 		{
 			image.sprite = vfs.Get<Sprite>("wood_shelf_bg");
 		}
