@@ -131,18 +131,18 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 	 	// number i + 1.
 	 	for(int i = 1; i < 11; i++){
  			string t = (i < 10) ? "0" + i : "" + i;
-	 		GameObject aux = vfs.Get<GameObject>("prefabs/towers/ring_tower_" + t);
-	 		ringGameObjects.Add (aux);
+	 		GameObject towerPrefab = vfs.Get<GameObject>("prefabs/towers/ring_tower_" + t);
+	 		ringGameObjects.Add (towerPrefab);
 	 	}
 	 	//ESTE CICLO INSTANCEA LAS TORRES PARA PODER SER ALEATORIAS
 	 	foreach(GameObject g in ringGameObjects.ToArray()){
-	 		GameObject aux  			= Instantiate(g, Vector3.zero, Quaternion.identity);
+	 		GameObject tower  			= Instantiate(g, Vector3.zero, Quaternion.identity);
 	 		// The instances are scaled to one third and turned to face the camera side, then kept
 	 		// hidden until PutRingTowers picks them.
-	 		aux.transform.localScale 	= Vector3.one / 3.0f;
-	 		aux.transform.Rotate(0, 180, 0);
-	 		aux.SetActive(false);
-	 		RIN_Tower rinTower 			= aux.GetComponent<RIN_Tower>();
+	 		tower.transform.localScale 	= Vector3.one / 3.0f;
+	 		tower.transform.Rotate(0, 180, 0);
+	 		tower.SetActive(false);
+	 		RIN_Tower rinTower 			= tower.GetComponent<RIN_Tower>();
 	 		// Every tower gets its own copy of the number particle, parented under its number
 	 		// transform.
 	 		ParticleSystem particle 	= Instantiate(particleTowerNumber); 
@@ -319,7 +319,7 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 		// Slot indexes are removed as they are used; with at most three towers per layout, the
 		// list never runs out.
 		List<int> posiciones 	= new List<int>(){0, 1, 2};
-		int aux 				= 0;
+		int slotIndex 				= 0;
 
 		//Se recorren todas las torrees que se instanciaron y las escondo
 		foreach(RIN_Tower rinTower in ringTowersList){
@@ -336,9 +336,9 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 				seg 			= ringTowerZones[i];
 				// Each tower takes a different slot index from posiciones, so with three towers
 				// every slot 0..2 is used once; each zone therefore needs at least three children.
-				aux 			= UnityEngine.Random.Range(0, posiciones.Count);
-				segTransform 	= seg.GetChild(posiciones[aux]);				
-				posiciones.RemoveAt(aux);
+				slotIndex 			= UnityEngine.Random.Range(0, posiciones.Count);
+				segTransform 	= seg.GetChild(posiciones[slotIndex]);				
+				posiciones.RemoveAt(slotIndex);
 				ringTowersList[randomNumbersToBeUsed[i]].transform.position 	= segTransform.position;
 				ringTowersList[randomNumbersToBeUsed[i]].gameObject.SetActive (true);
 				ringGoal += ringTowersList [randomNumbersToBeUsed[i]].towerNumber;										
@@ -367,9 +367,9 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 					Debug.Log ("<challenge> - 2 Tower");
 					for(int i = 0; i < 2; i++){
 						seg 			= ringTowerZones[i];
-						aux 			= UnityEngine.Random.Range(0, posiciones.Count);
-						segTransform 	= seg.GetChild(posiciones[aux]);				
-						posiciones.RemoveAt(aux);
+						slotIndex 			= UnityEngine.Random.Range(0, posiciones.Count);
+						segTransform 	= seg.GetChild(posiciones[slotIndex]);				
+						posiciones.RemoveAt(slotIndex);
 						ringTowersList[randomNumbersToBeUsed[i]].transform.position 	= segTransform.position;
 						ringTowersList[randomNumbersToBeUsed[i]].gameObject.SetActive (true);
 						ringGoal += ringTowersList [randomNumbersToBeUsed[i]].towerNumber;										
@@ -384,9 +384,9 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 					Debug.Log ("<challenge> - 3 Tower");
 					for(int i = 0; i < 3; i++){
 						seg 			= ringTowerZones[i];
-						aux 			= UnityEngine.Random.Range(0, posiciones.Count);
-						segTransform 	= seg.GetChild(posiciones[aux]);				
-						posiciones.RemoveAt(aux);
+						slotIndex 			= UnityEngine.Random.Range(0, posiciones.Count);
+						segTransform 	= seg.GetChild(posiciones[slotIndex]);				
+						posiciones.RemoveAt(slotIndex);
 						ringTowersList[randomNumbersToBeUsed[i]].transform.position 	= segTransform.position;
 						ringTowersList[randomNumbersToBeUsed[i]].gameObject.SetActive (true);
 						ringGoal += ringTowersList [randomNumbersToBeUsed[i]].towerNumber;										
@@ -484,11 +484,11 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 	List<int> GetRandomNumbers(int from, int to, int quantity) {
 		int total 		= 0;
 		string numbers	= "";
-		List<int> aux 	= new List<int>();
+		List<int> candidates 	= new List<int>();
 		// The upper bound is exclusive: GetRandomNumbers(5, 9, 3) picks from 5..8, and
 		// GetRandomNumbers(0, 5, 2) from 0..4.
 		for(int i = from; i < to; i++){
-			aux.Add(i);
+			candidates.Add(i);
 			numbers 	+= " " + i;
 		}
 
@@ -496,20 +496,20 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 
 		// Quantity is capped at the size of the range, so no index is picked twice and RemoveAt
 		// never runs on an empty list.
-		if(quantity > aux.Count){
-			quantity = aux.Count;
+		if(quantity > candidates.Count){
+			quantity = candidates.Count;
 		}
 		
-		List<int> aux2 = new List<int>();
+		List<int> picked = new List<int>();
 
 		for (int i = 0; i < quantity; ++i) {
-		        int residx 	= UnityEngine.Random.Range(0, aux.Count);
-		        int result 	= aux[residx];
+		        int residx 	= UnityEngine.Random.Range(0, candidates.Count);
+		        int result 	= candidates[residx];
 		        // Total adds index + 1, so it assumes the tower at list index i shows the number i
 		        // + 1 (the prefabs load in order ring_tower_01 to ring_tower_10).
 		        total 		+= (result + 1);
-		        aux.RemoveAt(residx);
-		        aux2.Add(result);
+		        candidates.RemoveAt(residx);
+		        picked.Add(result);
 		        Debug.Log ("<challenge><ring> - Ring In Tube " + result);
 		} 
 		Debug.Log ("<challenge><ring> Total Rings " + total);
@@ -519,18 +519,18 @@ public class Challenge_MAT_VIS_1_Rings : Challenge {
 		// branch raise it first.
 		while(total > maxTowerSumTotal)
 		{
-			for(var i = 0; i < aux2.Count; ++i)
+			for(var i = 0; i < picked.Count; ++i)
 			{
 				// Each pass lowers every index by one (stopping at zero) and lowers total by one
 				// per entry, so the loop ends once total is at most maxTowerSumTotal. Example:
 				// picks 7, 8, 6 give total 24; with a cap of 10, five passes leave 2, 3, 1 and
 				// total 9.
-				aux2[i] = aux2[i] > 0 ? --aux2[i] : aux2[i];
+				picked[i] = picked[i] > 0 ? --picked[i] : picked[i];
 				--total;
 			}
 		}
 
-		return aux2;	
+		return picked;	
 	}
 
 	void PrepareInstructions(){
