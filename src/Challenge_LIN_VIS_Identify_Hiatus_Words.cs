@@ -476,14 +476,14 @@ public class Challenge_LIN_VIS_Identify_Hiatus_Words : Challenge
             //Create and shuffle
             if (correctsArray.Length == 0 && incorrectsArray.Length == 0)
             {
-                string[] array1 = corrects.Split(',');
-                string[] array2 = incorrects.Split(',');
-                array1.Shuffle();
-                array2.Shuffle();
+                string[] correctWords = corrects.Split(',');
+                string[] incorrectWords = incorrects.Split(',');
+                correctWords.Shuffle();
+                incorrectWords.Shuffle();
 
                 //one pair from each
-                correctsArray = array1;
-                incorrectsArray = array2;
+                correctsArray = correctWords;
+                incorrectsArray = incorrectWords;
             }
 
             // There is no bounds check: calls must stay within the shorter list; the second Hiatus
