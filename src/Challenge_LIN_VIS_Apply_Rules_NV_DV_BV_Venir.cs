@@ -296,15 +296,15 @@ public class Challenge_LIN_VIS_Apply_Rules_NV_DV_BV_Venir : Challenge
 
             foreach (PairWord w in wordsInGame)
             {
-                GameObject obj1 = Instantiate(prefabL, prefabL.transform.parent);
-                obj1.name = w.value;
-                obj1.transform.GetChild(0).GetComponent<Text>().text = w.GetValue();
-                obj1.SetActive(true);
+                GameObject left = Instantiate(prefabL, prefabL.transform.parent);
+                left.name = w.value;
+                left.transform.GetChild(0).GetComponent<Text>().text = w.GetValue();
+                left.SetActive(true);
 
-                GameObject obj2 = Instantiate(prefabR, prefabR.transform.parent);
-                obj2.name = w.value;
-                obj2.transform.GetChild(0).GetComponent<Text>().text = w.GetDesc();
-                obj2.SetActive(true);
+                GameObject right = Instantiate(prefabR, prefabR.transform.parent);
+                right.name = w.value;
+                right.transform.GetChild(0).GetComponent<Text>().text = w.GetDesc();
+                right.SetActive(true);
             }
 
             // The upper bound of Random.Range with ints is exclusive, so childCount - 1 never
