@@ -289,17 +289,17 @@ public class Challenge_LIN_VIS_Information_Integration_Cards_1 : Challenge
                 poolWords[i] = poolWordsTemp[i];
             }
 
-            bool flag = false;
+            bool included = false;
             foreach (int palabra in poolWords)
             {
                 if (palabra == countWords)
                 {
-                    flag = true;
+                    included = true;
                     break;
                 }
             }
 
-            if (!flag)
+            if (!included)
             {
                 // The int Random.Range upper bound is exclusive, so with Length - 1 the last slot
                 // (index 4) is never overwritten; indices 0 to 3 can be.
@@ -314,17 +314,17 @@ public class Challenge_LIN_VIS_Information_Integration_Cards_1 : Challenge
                 poolSyllables[i] = poolSyllablesTemp[i];
             }
 
-            flag = false;
+            included = false;
             foreach (int palabra in poolSyllables)
             {
                 if (palabra == countSyllables)
                 {
-                    flag = true;
+                    included = true;
                     break;
                 }
             }
 
-            if (!flag)
+            if (!included)
             {
                 poolSyllables[Random.Range(0, poolSyllables.Length - 1)] = countSyllables;
             }
