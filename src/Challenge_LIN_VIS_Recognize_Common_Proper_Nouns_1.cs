@@ -195,7 +195,7 @@ public class Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 : Challenge
         // highlighted as a hint on each further miss until a correct answer resets the count.
         if (miskates >= 3)
         {
-            bool flag = false;
+            bool highlighted = false;
             foreach (var c in currentPattern.words)
             {
                 if (c.kind == currentMode && !foundWords.Contains(c))
@@ -205,13 +205,13 @@ public class Challenge_LIN_VIS_Recognize_Common_Proper_Nouns_1 : Challenge
                         if (!selector.Marked(index))
                         {
                             selector.SetHL(index, index + c.text.Length - 1);
-                            flag = true;
+                            highlighted = true;
                             break;
                         }
                     }
                 }
 
-                if (flag)
+                if (highlighted)
                 {
                     break;
                 }
