@@ -66,12 +66,12 @@ public class Challenge_LIN_VIS_Identify_Syllable_Word_1 : RelationActivityChalle
 
         for (int i = 0; i < numOptions; i++)
         {
-            bool    flag    = false;
+            bool    found   = false;
             string  id      = "";
             string  sl      = "";
 
             // First pass takes an unseen picture whose syllable is not yet on the board.
-            for (int x = 0; !flag && x < imageIds.Length; x++)
+            for (int x = 0; !found && x < imageIds.Length; x++)
             {
                 id  = imageIds[x];
                 sl  = matchings[id];
@@ -79,23 +79,23 @@ public class Challenge_LIN_VIS_Identify_Syllable_Word_1 : RelationActivityChalle
                 {
                     syllables.Add(sl);
                     usedExamples.Add(id);
-                    flag = true;
+                    found = true;
                 }
             }
 
             // When every picture with a free syllable has been seen, reuse a seen one so the round
             // still fills up. If no free syllable exists at all, id and sl keep the last picture
             // tried and its syllable is not added.
-            if (!flag)
+            if (!found)
             {
-                for (int x = 0; !flag && x < imageIds.Length; x++)
+                for (int x = 0; !found && x < imageIds.Length; x++)
                 {
                     id  = imageIds[x];
                     sl  = matchings[id];
                     if (!syllables.Contains(sl))
                     {
                         syllables.Add(sl);
-                        flag = true;
+                        found = true;
                     }
                 }
             }
