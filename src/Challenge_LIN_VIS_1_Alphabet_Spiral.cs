@@ -587,13 +587,13 @@ public class Challenge_LIN_VIS_1_Alphabet_Spiral : Challenge {
         var parentObject = new GameObject ("_roads");
 
         for (int i = 0; i < poolAmount; i++) {
-            GameObject gameObject = (GameObject) Instantiate (chunkGameObjectPrefab);
-            gameObject.name = chunkGameObjectPrefab.name;
+            GameObject chunkObject = (GameObject) Instantiate (chunkGameObjectPrefab);
+            chunkObject.name = chunkGameObjectPrefab.name;
 
-            SPI_Chunk chunk = gameObject.GetComponent<SPI_Chunk> ();
+            SPI_Chunk chunk = chunkObject.GetComponent<SPI_Chunk> ();
 
-            gameObject.transform.SetParent (parentObject.transform);
-            gameObject.SetActive (false);
+            chunkObject.transform.SetParent (parentObject.transform);
+            chunkObject.SetActive (false);
 
             listOfChunksPooled.Add (chunk);
         }
