@@ -173,7 +173,7 @@ public class Abril_Hub : Experience{
 
     public void CreateHub(INTELLIGENCE inte, string t){
         Debug.Log("<abril><hub> - CreateHub() " + inte + " " + t);
-        GameObject hub = (GameObject)(Instantiate(GetPrefab("Cube In All/Hub", "EX")));
+        GameObject hub = Instantiate(GetPrefab("Cube In All/Hub", "EX"));
         // With rotate90 the hub is moved 0.8 back and tilted 75 degrees around X.
         if(PleIQTrackableEventHandler.rotate90){
             SetPosition(hub, 0, -0.032f, -0.8f);

@@ -455,7 +455,7 @@ public class Challenge_INTER_KIN_Lead_Flock_1 : Challenge
             // Only the first birdsPositions.Length pooled birds are activated. The others stay
             // inactive from DisablePooling.
             for (int i = 0; i < birdsPositions.Length; i++)
-                birdList[i].Init(birdsPositions[i], (int)i);
+                birdList[i].Init(birdsPositions[i], i);
 
 
             // Any earlier SpawnFaces loop is stopped through its handle before a new one starts.

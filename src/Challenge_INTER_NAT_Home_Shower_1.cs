@@ -284,7 +284,7 @@ public class Challenge_INTER_NAT_Home_Shower_1 : Challenge
 
 		foreach (string button in this.gridButtons)
 		{
-			GameObject temp = (GameObject)GameObject.Instantiate(this.buttonPrefab, this.gridContainerButtons.transform);
+			GameObject temp = GameObject.Instantiate(this.buttonPrefab, this.gridContainerButtons.transform);
 			temp.transform.GetChild(0).GetComponent<Image>().sprite = this.vfs.Get<Sprite>("icon_" + button, true);
 			temp.name = button;
 			// The listener reads temp.name at click time, which equals the button slug set just

@@ -369,7 +369,7 @@ public class Challenge_KIN_VIS_Modeling_Clay_1 : Challenge
 			rowSmall = false;
 			numSmall = 0;
 
-			GameObject row = (GameObject)Instantiate(rowLineContainer);
+			GameObject row = Instantiate(rowLineContainer);
 			rectRow = row.GetComponent<RectTransform>();
 
 			finalNumRows += 1;
@@ -472,7 +472,7 @@ public class Challenge_KIN_VIS_Modeling_Clay_1 : Challenge
 			GameObject row = null;
 			UICalbenixItemObject3DInfo info = items [itemIndex];
 
-			row = (GameObject)Instantiate (uiCalbenixItemGridOption);
+			row = Instantiate (uiCalbenixItemGridOption);
 			UICalbenixItemGridOptionModeling newTemplate = row.GetComponent<UICalbenixItemGridOptionModeling> ();
 
 			newTemplate.mainScript = this;

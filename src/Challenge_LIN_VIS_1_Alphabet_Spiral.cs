@@ -587,7 +587,7 @@ public class Challenge_LIN_VIS_1_Alphabet_Spiral : Challenge {
         var parentObject = new GameObject ("_roads");
 
         for (int i = 0; i < poolAmount; i++) {
-            GameObject chunkObject = (GameObject) Instantiate (chunkGameObjectPrefab);
+            GameObject chunkObject = Instantiate (chunkGameObjectPrefab);
             chunkObject.name = chunkGameObjectPrefab.name;
 
             SPI_Chunk chunk = chunkObject.GetComponent<SPI_Chunk> ();

@@ -795,7 +795,7 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
 
         for (int i = 0; i < numCardsForGrid; i++)
         {
-            cont = (GameObject)Instantiate(cardPrefab);
+            cont = Instantiate(cardPrefab);
             card = cont.transform.GetChild(0).gameObject;
             card.AddComponent<Challenge_C1_Card>();
             if (numRandom == i)

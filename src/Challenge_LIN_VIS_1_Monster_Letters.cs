@@ -1276,7 +1276,7 @@ public class Challenge_LIN_VIS_1_Monster_Letters : Challenge
     {
         for (int i = 0; i < options.Count; i++)
         {
-            GameObject card = Instantiate(cardModel, (Transform)lettersMenu.scrollRect.content);
+            GameObject card = Instantiate(cardModel, lettersMenu.scrollRect.content);
             MenuCardItem cardMenuItem = card.GetComponent<MenuCardItem>();
             cardMenuItem.itemId = options[i].ToString();
 

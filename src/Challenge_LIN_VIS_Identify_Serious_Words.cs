@@ -188,7 +188,7 @@ public class Challenge_LIN_VIS_Identify_Serious_Words : Challenge {
 										// subset of the same pool.
 										MathUtils.Shuffle(elements);
 										
-					obj3d = Instantiate ((GameObject)vfs.Get<GameObject> ("cx_cal40_beto"), obj3dContainer.transform);
+					obj3d = Instantiate (vfs.Get<GameObject> ("cx_cal40_beto"), obj3dContainer.transform);
 					UIViewsController.instance.DisplayRenderTexture(cameraRender, rawImageCharacter);
 					GameObjectProps.Layers.SetLayerAllChildren (obj3d, 14);
 				}

@@ -237,7 +237,7 @@ public class Challenge_LIN_VIS_Identify_Words_Start_Capital_Letter_1 : LIN_VIS_C
 	/// the audioId doubles as its id.
 	/// </summary>
 	protected LIN_VIS_Capture_Final_Syllable_1.ObjectBubble AddObject(Word w, bool isCorrect) {
-		GameObject newObject = (GameObject) Instantiate(bubblePrefab);
+		GameObject newObject = Instantiate(bubblePrefab);
 		ObjectBubble bubble = newObject.GetComponent<ObjectBubble>();
 		TMP_Text text = bubble.GetComponentInChildren<TMP_Text>();
 		text.text = w.text;

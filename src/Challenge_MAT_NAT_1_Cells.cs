@@ -210,7 +210,7 @@ public class Challenge_MAT_NAT_1_Cells : Challenge {
 		while (n > 0) {
 			Vector3 spawnPos = new Vector3(Random.Range(topRight.x, bottomLeft.x), Random.Range(topRight.y, bottomLeft.y), 0);
 
-			var spawnedObject = (GameObject)Instantiate(MetaBallPrefab, spawnPos, Quaternion.identity);
+			var spawnedObject = Instantiate(MetaBallPrefab, spawnPos, Quaternion.identity);
 			spawnedObject.transform.parent = CellsContainer.transform;
 
 			spawnedObject.GetComponent<CollisionDetector>().parent = this;

@@ -558,7 +558,7 @@ public class Challenge_MUS_LIN_1_Xylophone: Challenge
 
         foreach(char c in cs)
         {
-            GameObject lw = (GameObject)Instantiate(Resources.Load(letters_path+c) as GameObject);
+            GameObject lw = Instantiate(Resources.Load(letters_path+c) as GameObject);
             lw.transform.SetParent(last_ow.transform);
             lw.layer = 8;
 

@@ -193,7 +193,7 @@ public class Challenge_NAT_VIS_Sources_Energy_1 : RelationActivityChallengeBase 
 
     void PutBadge(RectTransform parent, string text = "Text")
     {
-        var b = (GameObject) Instantiate(Header);
+        var b = Instantiate(Header);
 
         b.transform.SetParent(parent);
 
