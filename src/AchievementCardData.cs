@@ -188,7 +188,7 @@ public class ACUnique : AchievementCard
 
             }
             // For example, 4 achievements out of 5 questions gives 0.8 * 100 = 80.
-            achievementPercentage = ((float)(totalAchievementsCard) / (float)(totalQuestionsCard)) * 100;
+            achievementPercentage = ((float)(totalAchievementsCard) / totalQuestionsCard) * 100;
         }
     }
 

@@ -93,7 +93,7 @@ public class AssetBundleItemCheckerStandard : MonoBehaviour
             else
             {
                 // Counts both fetched and already present images, e.g. 3 of 4 done gives 0.75.
-                valueProgress = ((float)downloadedImages / (float)imageItems.Count);
+                valueProgress = ((float)downloadedImages / imageItems.Count);
                 progressBar.fillAmount = valueProgress;
             }
         }

@@ -27,7 +27,7 @@ class CameraSizeFixer : MonoBehaviour
 		// When animated, the size set each frame is taken as the base before fitting.
 		if ( animatedSize ) sourceSize = cam.orthographicSize; // For animated Cams
 
-		float aspectRatio = (float)Screen.width / (float)Screen.height;
+		float aspectRatio = (float)Screen.width / Screen.height;
 		// On narrower screens the view grows so the source width stays visible; on wider ones the
 		// source values are restored.
 		if ( aspectRatio < sourceAspectRatio )

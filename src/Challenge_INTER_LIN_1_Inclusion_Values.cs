@@ -860,7 +860,7 @@ public class Challenge_INTER_LIN_1_Inclusion_Values : Challenge
     {
         currentPlanetScreenPercentage = initialPlanetScreenPercentage +
                                         (finalPlanetScreenPercentage - initialPlanetScreenPercentage) *
-                                        (internalCitizen.Count > initialHappyCitizen ? (float)internalCitizen.Count / (float)communityByLevel[level] : 0f);
+                                        (internalCitizen.Count > initialHappyCitizen ? (float)internalCitizen.Count / communityByLevel[level] : 0f);
 
         float interpolator = 0.0f;
 
@@ -872,7 +872,7 @@ public class Challenge_INTER_LIN_1_Inclusion_Values : Challenge
 
         Vector2 lastScale = planetLand.localScale;
 
-        Vector2 newScale = Vector2.one + Vector2.one * (internalCitizen.Count > initialHappyCitizen ? (float)internalCitizen.Count / (float)communityByLevel[level] : 0f) * scaleToApply;
+        Vector2 newScale = Vector2.one + Vector2.one * (internalCitizen.Count > initialHappyCitizen ? (float)internalCitizen.Count / communityByLevel[level] : 0f) * scaleToApply;
         while (interpolator < 1.0f)
         {
             interpolator += Time.deltaTime / duration;

@@ -231,7 +231,7 @@ public class Challenge_NAT_KIN_1_Recycle : Challenge
 
         cam = main.GetComponent<Camera>();
 
-        float aspect = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / Screen.height;
         // The expression parses as 2 / (z * sin(fov/2) * aspect), with z the depth of trash_up in
         // front of the camera. Together with the next lines, mov_fac works out to nearClip * z *
         // sin(fov/2) * aspect / 2. For example, with near 0.3, z 1, fov 60 and aspect 1.5, that is
@@ -570,7 +570,7 @@ public class Challenge_NAT_KIN_1_Recycle : Challenge
 
         float w = elements.Length * cont_sep;
         float q = 1;
-        float aspect = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / Screen.height;
         // Shrinks the whole row when it is wider than the allowed fraction of the screen. For
         // example, 5 containers at 0.1 give w = 0.5. On a portrait screen with aspect 0.5 the
         // limit is 0.4, so q = 0.8.
