@@ -1813,18 +1813,15 @@ public class ChallengeController : MonoBehaviour
         // With Resources the path uses the app language folder and the id as the file name.
         if (vfs != null)
         {
-            AudioClip audioClip = vfs.Get<AudioClip>(congratId);
-            return audioClip;
+            return vfs.Get<AudioClip>(congratId);
         }
         else if (ABManager.GetInstance() != null)
         {
-            AudioClip audioClip = ABManager.GetInstance().GetAsset<AudioClip>(congratId);
-            return audioClip;
+            return ABManager.GetInstance().GetAsset<AudioClip>(congratId);
         }
         else
         {
-            AudioClip audioClip = Resources.Load<AudioClip>("AssetBundle/Sounds Companion/Congratulations/" + WelveLorInfo.instance.LANGUAGE_APP + "/" + congratId);
-            return audioClip;
+            return Resources.Load<AudioClip>("AssetBundle/Sounds Companion/Congratulations/" + WelveLorInfo.instance.LANGUAGE_APP + "/" + congratId);
         }
     }
 
