@@ -1093,8 +1093,7 @@ public class Challenge_INTER_LIN_1_Inclusion_Values : Challenge
         yield return new WaitWhile(() =>
         {
             citizenAnimation = citizen.GetComponentInChildren<UILittleCharacterAnimations>();
-            bool isNull = citizenAnimation == null;
-            return isNull;
+            return citizenAnimation == null;
         });
 
         citizenAnimation.AnimateMove();

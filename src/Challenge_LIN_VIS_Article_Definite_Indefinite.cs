@@ -437,8 +437,7 @@ public class Challenge_LIN_VIS_Article_Definite_Indefinite : Challenge {
 		public string GetAudioString(){
 			// Audio keys are "p_" + id unless audioReplace is set, e.g. the level 2 octopus plays
 			// "p_octopus_2".
-			string audio = "p_" + (string.IsNullOrEmpty(audioReplace) ? id : audioReplace);
-			return audio;
+			return "p_" + (string.IsNullOrEmpty(audioReplace) ? id : audioReplace);
 		}
 	}
 
