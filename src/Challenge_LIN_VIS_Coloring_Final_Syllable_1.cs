@@ -287,7 +287,7 @@ public class Challenge_LIN_VIS_Coloring_Final_Syllable_1 : Challenge
 
         yield return new WaitForSeconds(audioSource.clip.length + 1);
 
-        // Ends after TOTAL_STEPS (5) rounds, matching the level bar's Level(1, 5), even though
+        // Ends after TOTAL_STEPS (5) rounds, as many as the level bar shows, even though
         // steps holds more words. The modulo in SetStep allows any length.
         if (current_step == TOTAL_STEPS - 1)
         {
@@ -452,7 +452,7 @@ public class Challenge_LIN_VIS_Coloring_Final_Syllable_1 : Challenge
 
         ChallengeController.instance.leverBar.SetLevelInfo(
             new NorriRex.Level[] {
-                new NorriRex.Level(1, 5)
+                new NorriRex.Level(1, TOTAL_STEPS)
             }, 0
         );
         UIViewsController.instance.companionMsg.SetBannerBlueColours();
