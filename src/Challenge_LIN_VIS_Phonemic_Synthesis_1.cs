@@ -396,9 +396,9 @@ public class Challenge_LIN_VIS_Phonemic_Synthesis_1 : Challenge
         ChallengeController.instance.challengeInitiated = true;
         ChallengeController.instance.PlayTimer();
         ChallengeController.instance.ShowUICanvas();
-        ChallengeController.instance.leverBar.SetLevelInfo(MathUtils.MapArray(new int[3], (int element, int index) =>
+        ChallengeController.instance.leverBar.SetLevelInfo(MathUtils.MapArray(new int[numberOfLevels], (int element, int index) =>
         {
-            return new NorriRex.Level(index + 1, 2);
+            return new NorriRex.Level(index + 1, optionsPerLevel);
         }), 0, false);
 
         // Removes one regional pair before the queue is built: house/cup outside Chile, or
