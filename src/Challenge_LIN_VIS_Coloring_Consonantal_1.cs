@@ -40,10 +40,10 @@ public class Challenge_LIN_VIS_Coloring_Consonantal_1 : Challenge
     };
 
     Dictionary<string, int> colorsForObject = new Dictionary<string, int>() {
-        {"pelican", 2},
-        {"penguin", 7},
-        {"octopus", 3},
-        {"fish", 5}
+        {"pelican", Orange},
+        {"penguin", Black},
+        {"octopus", Purple},
+        {"fish", Yellow}
     };
     int correctImage, wrongImage;
     string[] words = new string[ 2 ];

@@ -68,21 +68,21 @@ public class Challenge_LIN_VIS_Coloring_Final_Syllable_1 : Challenge
     string[] chileOnly = new string[] { "chili", "avocado", "peanut" };
 
     Dictionary<string, int> colorsForObject = new Dictionary<string, int>() {
-        {"ball", 4},
-        {"avocado",8},//coffe
-        {"rocket",5},//yellow
-        {"tomato",4},
-        {"peanut",10},//lBrown
-        {"crocodile",1},//green
-        {"nnandu",8},//coffe
-        {"bamboo",1},//green
-        {"igloo",0},//blue
-        {"fox",2},//orange
-        {"rhino",9},//pink
-        {"chili",1},//green
-        {"chair",10},//lBrown
-        {"yeti",0},//blue
-        {"broccoli",1}//green
+        {"ball", Red},
+        {"avocado", Coffee},
+        {"rocket", Yellow},
+        {"tomato", Red},
+        {"peanut", LightBrown},
+        {"crocodile", Green},
+        {"nnandu", Coffee},
+        {"bamboo", Green},
+        {"igloo", Blue},
+        {"fox", Orange},
+        {"rhino", Pink},
+        {"chili", Green},
+        {"chair", LightBrown},
+        {"yeti", Blue},
+        {"broccoli", Green}
     };
     int correctImage, wrongImage;
     WI[] words = new WI[ 2 ];

@@ -30,15 +30,14 @@ public class Challenge_LIN_VIS_Coloring_Syllables_1 : Challenge  {
         {"sandals", new string[]{"CHA", "LAS"}}
       };
     /// <summary>
-    /// Values index colorPalette.colors and use the colour constants below, so blouse 5 is Yellow
-    /// and skirt 9 is Pink.
+    /// Values index colorPalette.colors through the colour constants below.
     /// </summary>
     Dictionary<string, int> colorsForObject = new Dictionary<string, int>{
-        {"blouse", 5},
-        {"skirt", 9},
-        {"glasses", 8},
-        {"necklace", 0},
-        {"sandals", 1}
+        {"blouse", Yellow},
+        {"skirt", Pink},
+        {"glasses", Coffee},
+        {"necklace", Blue},
+        {"sandals", Green}
     };
     const int Blue = 0;
     const int Green = 1;
