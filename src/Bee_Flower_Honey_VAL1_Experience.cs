@@ -9,9 +9,9 @@ public class Bee_Flower_Honey_VAL1_Experience : Letter
 		SetPosition(group, 0f, -1f, 0f);
 		// There must be an AsyncExperienceLoader on this object or a parent. Its bank supplies the
 		// flower, bee and honey prefabs.
-		AsyncExperienceLoader componentInParent = GetComponentInParent<AsyncExperienceLoader>();
+		AsyncExperienceLoader loader = GetComponentInParent<AsyncExperienceLoader>();
 		string name = "/Objects/flower";
-		GameObject flower = UnityEngine.Object.Instantiate(componentInParent.bank.GetAsset<GameObject>(name));
+		GameObject flower = UnityEngine.Object.Instantiate(loader.bank.GetAsset<GameObject>(name));
 		SetParent(flower, group, false);
 		SetScale(flower, 0.199f, 0.199f, 0.199f);
 		SetPosition(flower, 0f, -0.078f, 0f);
@@ -19,7 +19,7 @@ public class Bee_Flower_Honey_VAL1_Experience : Letter
 		AddSphereCollider(flower, 3.192f, 0f, 2.86f, 0.05f);
 		flower.AddComponent<Flower>();
 		name = "/Objects/bee";
-		GameObject bee = UnityEngine.Object.Instantiate(componentInParent.bank.GetAsset<GameObject>(name));
+		GameObject bee = UnityEngine.Object.Instantiate(loader.bank.GetAsset<GameObject>(name));
 		SetParent(bee, group, false);
 		SetScale(bee, 1f, 1f, 1f);
 		SetPosition(bee, -0.7f, 0.5f, -0.35f);
@@ -29,7 +29,7 @@ public class Bee_Flower_Honey_VAL1_Experience : Letter
 		// card.
 		bee.AddComponent<Bee>();
 		name = "/Objects/honey";
-		GameObject honey = UnityEngine.Object.Instantiate(componentInParent.bank.GetAsset<GameObject>(name));
+		GameObject honey = UnityEngine.Object.Instantiate(loader.bank.GetAsset<GameObject>(name));
 		// The honey is parented to the bee's jnt_COG_01 joint so it follows the bee's animation.
 		// The path bee_joints/grp_scale_joint/jnt_COG_01 must exist in the bee prefab.
 		SetParent(honey, bee.transform.Find("bee_joints").gameObject.transform.Find("grp_scale_joint").gameObject.transform.Find("jnt_COG_01").gameObject, false);
