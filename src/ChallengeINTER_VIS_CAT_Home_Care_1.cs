@@ -430,14 +430,14 @@ public class Challenge_INTER_VIS_Home_Care_1 : Challenge
 		buttonPrefab.GetComponent<Image>().sprite = vfs.Get<Sprite>("btn_base");
 		foreach (string iconID in gridButtons)
 		{
-			GameObject temp = Instantiate(buttonPrefab, gridContainerButtons.transform);
-			temp.transform.GetChild(0).GetComponent<Image>().sprite = vfs.Get<Sprite>("icon_" + iconID);
-			temp.name = iconID;
-			// temp.name is read when clicked, and the name was set just above to the icon id, so
+			GameObject buttonObject = Instantiate(buttonPrefab, gridContainerButtons.transform);
+			buttonObject.transform.GetChild(0).GetComponent<Image>().sprite = vfs.Get<Sprite>("icon_" + iconID);
+			buttonObject.name = iconID;
+			// buttonObject.name is read when clicked, and it was set just above to the icon id, so
 			// each button reports its own id.
-			temp.GetComponent<Button>().onClick.AddListener(() => OnIntroductoryButton(temp.name));
-			temp.SetActive(true);
-			buttonsGridImagesBase.Add(temp.GetComponent<Image>());
+			buttonObject.GetComponent<Button>().onClick.AddListener(() => OnIntroductoryButton(buttonObject.name));
+			buttonObject.SetActive(true);
+			buttonsGridImagesBase.Add(buttonObject.GetComponent<Image>());
 		}
 
 		/* Assign buttons to components: btn continue */

@@ -284,17 +284,17 @@ public class Challenge_INTER_NAT_Home_Shower_1 : Challenge
 
 		foreach (string button in this.gridButtons)
 		{
-			GameObject temp = GameObject.Instantiate(this.buttonPrefab, this.gridContainerButtons.transform);
-			temp.transform.GetChild(0).GetComponent<Image>().sprite = this.vfs.Get<Sprite>("icon_" + button, true);
-			temp.name = button;
-			// The listener reads temp.name at click time, which equals the button slug set just
-			// above.
-			temp.GetComponent<Button>().onClick.AddListener(() =>
+			GameObject buttonObject = GameObject.Instantiate(this.buttonPrefab, this.gridContainerButtons.transform);
+			buttonObject.transform.GetChild(0).GetComponent<Image>().sprite = this.vfs.Get<Sprite>("icon_" + button, true);
+			buttonObject.name = button;
+			// The listener reads buttonObject.name at click time, which equals the button slug set
+			// just above.
+			buttonObject.GetComponent<Button>().onClick.AddListener(() =>
 			{
-				this.OnIntroductoryButton(temp.name);
+				this.OnIntroductoryButton(buttonObject.name);
 			});
-			temp.SetActive(true);
-			buttonsGridImagesBase.Add(temp.GetComponent<Image>());
+			buttonObject.SetActive(true);
+			buttonsGridImagesBase.Add(buttonObject.GetComponent<Image>());
 		}
 
 		this.buttonContinue.GetComponent<Button>().onClick.AddListener(() =>
@@ -361,20 +361,20 @@ public class Challenge_INTER_NAT_Home_Shower_1 : Challenge
 
 	public void OnIntroductoryButton(string btn)
 	{
-		string temp = btn;
+		string baseItem = btn;
 		// Cat-specific button names share the intro text and voice of the base item.
-		if (temp.EndsWith("_cat"))
+		if (baseItem.EndsWith("_cat"))
 		{
-			temp = temp.Replace("_cat", "");
+			baseItem = baseItem.Replace("_cat", "");
 		}
 
 		UIViewsController.instance.companionMsg.HideMessageNow();
 
-		string txtIntro = DataController.instance.GetTextActivities("intro_" + temp);
+		string txtIntro = DataController.instance.GetTextActivities("intro_" + baseItem);
 		UIViewsController.instance.companionMsg.SetLinesByLeght(txtIntro);
 		UIViewsController.instance.companionMsg.ShowMessage(0f);
 
-		AudioClip clip = this.soundsVfs.Get<AudioClip>("intro_" + temp, true);
+		AudioClip clip = this.soundsVfs.Get<AudioClip>("intro_" + baseItem, true);
 		this.companionVoice = new VoiceSeq(clip);
 		if (this.companionVoice != null)
 		{
