@@ -54,20 +54,20 @@ public class Challenge_LIN_VIS_Read_Words_CL_1 : Challenge
 		/// </summary>
 		public string[] GetAnswers(int fillAmount = 1)
 		{
-			List<string> temp = new List<string>();
-			string[] correctAsnwer = new string[] { "cla", "cle", "cli", "clo", "clu" };
-			MathUtils.Shuffle(correctAsnwer);
+			List<string> answers = new List<string>();
+			string[] syllables = new string[] { "cla", "cle", "cli", "clo", "clu" };
+			MathUtils.Shuffle(syllables);
 			int count = 0;
 			// With fillAmount 1 the result is one shuffled distractor followed by the correct
 			// syllable, so two pills per round.
-			fillAmount = fillAmount > correctAsnwer.Length - 1 ? correctAsnwer.Length - 1 : fillAmount;
+			fillAmount = fillAmount > syllables.Length - 1 ? syllables.Length - 1 : fillAmount;
 
-			foreach (string s in correctAsnwer)
+			foreach (string s in syllables)
 			{
 				if (s != correct)
 				{
 					count++;
-					temp.Add(s);
+					answers.Add(s);
 					if (fillAmount == count)
 						break;
 				}
@@ -75,9 +75,9 @@ public class Challenge_LIN_VIS_Read_Words_CL_1 : Challenge
 
 			// The correct answer is appended last, so screen order depends on the grid and colour,
 			// not on position in this array.
-			temp.Add(correct);
+			answers.Add(correct);
 
-			return temp.ToArray();
+			return answers.ToArray();
 		}
 
 		public string GetWord()
