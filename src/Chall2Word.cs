@@ -75,9 +75,9 @@ public class Chall2Word : MonoBehaviour
             nw = hh;
         }
 
-        float temp = s.Length * nw;
+        float rowWidth = s.Length * nw;
         // This centres the row: with a width of 500, 4 tiles of 80 start 90 in.
-        float offset = (ww - temp) / 2;
+        float offset = (ww - rowWidth) / 2;
 
         for (var i = 0; i < s.Length; i++)
         {
