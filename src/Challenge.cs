@@ -92,10 +92,10 @@ public class Challenge : Experience
     {
         for (int i = 0; i < options.Length; i++)
         {
-            int tmp = Random.Range(0, options.Length);
-            string x = options[i];
-            options[i] = options[tmp];
-            options[tmp] = x;
+            int rand = Random.Range(0, options.Length);
+            string temp = options[i];
+            options[i] = options[rand];
+            options[rand] = temp;
         }
     }
 
@@ -103,10 +103,10 @@ public class Challenge : Experience
     {
         for (int i = 0; i < options.Length; i++)
         {
-            int tmp = Random.Range(0, options.Length);
-            char x = options[i];
-            options[i] = options[tmp];
-            options[tmp] = x;
+            int rand = Random.Range(0, options.Length);
+            char temp = options[i];
+            options[i] = options[rand];
+            options[rand] = temp;
         }
     }
 
@@ -114,10 +114,10 @@ public class Challenge : Experience
     {
         for (int i = 0; i < options.Length; i++)
         {
-            int tmp = Random.Range(0, options.Length);
-            int x = options[i];
-            options[i] = options[tmp];
-            options[tmp] = x;
+            int rand = Random.Range(0, options.Length);
+            int temp = options[i];
+            options[i] = options[rand];
+            options[rand] = temp;
         }
     }
 
