@@ -257,10 +257,10 @@ public class Challenge_LIN_VIS_Article_Definite_Indefinite : Challenge {
 					uiImageLv1.sprite = current.GetSprite(vfs);
 					uiImageLv1.name = current.id;
 					foreach(string s in current.GetOptions()){
-						GameObject temp = Instantiate(prefabOptionLv1, prefabOptionLv1.transform.parent);
-						temp.name = s;
-						temp.transform.GetChild(0).GetComponent<Text>().text = StringUtils.UCFirst(s);
-						temp.SetActive(true);
+						GameObject option = Instantiate(prefabOptionLv1, prefabOptionLv1.transform.parent);
+						option.name = s;
+						option.transform.GetChild(0).GetComponent<Text>().text = StringUtils.UCFirst(s);
+						option.SetActive(true);
 					}
 					break;
 				case 1:
@@ -272,12 +272,12 @@ public class Challenge_LIN_VIS_Article_Definite_Indefinite : Challenge {
 					uiImageLv2.sprite = current.GetSprite(vfs);
 					uiImageLv2.name = current.id;
 					foreach(string s in current.GetOptions()){
-						GameObject temp = Instantiate(prefabOptionLv2, prefabOptionLv2.transform.parent);
-						temp.name = s;
+						GameObject option = Instantiate(prefabOptionLv2, prefabOptionLv2.transform.parent);
+						option.name = s;
 						// Level 3 keeps lowercase options, since the article may not open the
 						// sentence.
-						temp.transform.GetChild(0).GetComponent<Text>().text = currentLevel == 1 ? StringUtils.UCFirst(s) : s; 
-						temp.SetActive(true);
+						option.transform.GetChild(0).GetComponent<Text>().text = currentLevel == 1 ? StringUtils.UCFirst(s) : s; 
+						option.SetActive(true);
 					}
 					uiPhraseText.text = current.GetPhraseIncomplete();
 					uiPhraseText.name = current.id;
