@@ -717,31 +717,31 @@ public class Challenge_MAT_VIS_1_Sum_Sets : Challenge
         int first = currentEquation.first;
         int second = currentEquation.second;
         List<int> optionsPool = new List<int>();
-        List<int> aux = new List<int>();
+        List<int> distractors = new List<int>();
         correctOptionsNumbers = new List<int>();
 
         if (isAnswer)
         {
             for (int i = countFrom; i <= countTo; i++)
             {
-                if (i != response) aux.Add(i);
+                if (i != response) distractors.Add(i);
             }
-            MathUtils.Shuffle(aux);
+            MathUtils.Shuffle(distractors);
             // Takes answerAmount - 1 distractors when the range holds more than that; otherwise
             // every distractor in the range is used. With countFrom 1, countTo 5 and response 3
             // there are four others, so all four are used and the pool ends as 1 to 5.
-            if (aux.Count > (answerAmount - 1))
+            if (distractors.Count > (answerAmount - 1))
             {
                 int inc = 0;
                 while (optionsPool.Count < (answerAmount - 1))
                 {
-                    optionsPool.Add(aux[inc]);
+                    optionsPool.Add(distractors[inc]);
                     inc++;
                 }
             }
             else
             {
-                optionsPool = aux;
+                optionsPool = distractors;
             }
             optionsPool.Add(response);
             MathUtils.Shuffle(optionsPool);
@@ -752,24 +752,24 @@ public class Challenge_MAT_VIS_1_Sum_Sets : Challenge
             {
                 // The range filter only excludes addends; an addend outside countFrom..countTo
                 // still gets a card because it is added below regardless.
-                if (i != first && i != second) aux.Add(i);
+                if (i != first && i != second) distractors.Add(i);
             }
-            MathUtils.Shuffle(aux);
+            MathUtils.Shuffle(distractors);
             // Phase one needs both addends among the cards, so only answerAmount - 2 distractors
             // are drawn. When first equals second, the card appears twice and both copies count as
             // right.
-            if (aux.Count > (answerAmount - 2))
+            if (distractors.Count > (answerAmount - 2))
             {
                 int inc = 0;
                 while (optionsPool.Count < (answerAmount - 2))
                 {
-                    optionsPool.Add(aux[inc]);
+                    optionsPool.Add(distractors[inc]);
                     inc++;
                 }
             }
             else
             {
-                optionsPool = aux;
+                optionsPool = distractors;
             }
             correctOptionsNumbers.Add(first);
             correctOptionsNumbers.Add(second);
