@@ -459,7 +459,7 @@ public class ChallengeLevelCompleted : Challenge
 		// Reset on every comparison, so a leftover true from an earlier run is cleared.
 		needWaitToContinueChallenge = false;
 		
-		bool b = false;
+		bool sameMinutes = false;
 		
 		// Minutes are compared first. Seconds only decide the result when the minutes are equal,
 		// and an equal total time is not a record.
@@ -467,14 +467,14 @@ public class ChallengeLevelCompleted : Challenge
 		{			
 			if (ChallengeController.instance.timePlayingInMinutes == ChallengeController.instance.challengeData.bestTimeMinutes)
 			{
-				b = true;
+				sameMinutes = true;
 			}
 			else
 			{
-				b = false;
+				sameMinutes = false;
 			}
 			
-			if (b)
+			if (sameMinutes)
 			{
 				if (ChallengeController.instance.timePlayingInSeconds < ChallengeController.instance.challengeData.bestTimeSeconds)
 				{
