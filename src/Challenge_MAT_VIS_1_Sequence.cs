@@ -352,20 +352,20 @@ public class Challenge_MAT_VIS_1_Sequence : Challenge
 
         // Never blank more holes than are open, or the loop below would never end.
         if (holesToFill > currentOpensInGrid) holesToFill = currentOpensInGrid;
-        int h2 = holesToFill;
+        int holesLeft = holesToFill;
 
         List<int> finalCloseHoles = new List<int>();
 
         // Picks at random until enough open holes are closed; a hole already closed is just
         // skipped.
-        while (h2 > 0)
+        while (holesLeft > 0)
         {
             Challenge_MAT_VIS_1_Hole hole = holes[Random.Range(0, holes.Count)];
             if (hole.IsOpen())
             {
                 hole.Close();
                 finalCloseHoles.Add(hole.GetNumber());
-                h2 -= 1;
+                holesLeft -= 1;
             }
         }
 
