@@ -1632,9 +1632,9 @@ public class ChallengeController : MonoBehaviour
             if (File.Exists(pathFile))
             {
                 Debug.Log("<data><files><intelligence> - Exist file we refresh in " + pathFile + " " + listInte[j].proIntePlataform);
-                IntelligenceData intell1 = DataController.instance.GetIntelligenceDataFromFile(pathFile);
-                intell1.proIntePlataform = listInte[j].proIntePlataform;
-                DataController.instance.SaveToDisk(pathFile, JsonUtility.ToJson(intell1, DataController.PRETTY_FORMAT_JSON));
+                IntelligenceData intelligence = DataController.instance.GetIntelligenceDataFromFile(pathFile);
+                intelligence.proIntePlataform = listInte[j].proIntePlataform;
+                DataController.instance.SaveToDisk(pathFile, JsonUtility.ToJson(intelligence, DataController.PRETTY_FORMAT_JSON));
             }
             else
             {
