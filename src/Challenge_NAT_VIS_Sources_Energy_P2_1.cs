@@ -166,21 +166,21 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.dropTarget.sizeDelta = new Vector2(this.blockSize, this.blockSize);
     // Collider radius tracks the target size so the drop hit area matches the visible circle.
     this.dropTarget.GetComponent<CircleCollider2D>().radius = this.blockSize / 2f;
-    RectTransform component = this.msgBox.GetComponent<RectTransform>();
-    component.sizeDelta = new Vector2(this.blockSize * 3f, this.blockSize * 2.5f);
-    component.anchoredPosition = new Vector2(0.0f, this.blockSize);
-    GameObject gameObject = Object.Instantiate<GameObject>(this.vfs.Get<GameObject>("battery"), this.batteryContainer.transform);
+    RectTransform msgBoxRect = this.msgBox.GetComponent<RectTransform>();
+    msgBoxRect.sizeDelta = new Vector2(this.blockSize * 3f, this.blockSize * 2.5f);
+    msgBoxRect.anchoredPosition = new Vector2(0.0f, this.blockSize);
+    GameObject battery = Object.Instantiate<GameObject>(this.vfs.Get<GameObject>("battery"), this.batteryContainer.transform);
     // Battery and its first child go on layer 13, presumably so a dedicated camera renders them.
-    gameObject.layer = 13;
-    gameObject.transform.GetChild(0).gameObject.layer = 13;
-    gameObject.transform.rotation = Quaternion.Euler(0.0f, 74f, 0.0f);
+    battery.layer = 13;
+    battery.transform.GetChild(0).gameObject.layer = 13;
+    battery.transform.rotation = Quaternion.Euler(0.0f, 74f, 0.0f);
     GameObject go = Object.Instantiate<GameObject>(this.vfs.Get<GameObject>("models/cylinder/Cylinder"), this.batteryContainer.transform);
     go.transform.localScale = new Vector3(0.2f, 0.35f, 0.2f);
     go.transform.localPosition = new Vector3(0.0f, -0.108f, -0.305f);
     go.transform.localRotation = Quaternion.Euler(0.0f, 0.0f, 0.0f);
-    GameObject gameObject1 = go.transform.Find("cells").gameObject;
+    GameObject cells = go.transform.Find("cells").gameObject;
     // Cells prefab children are cleared so the battery meter starts empty.
-    this.DestroyChilds(gameObject1);
+    this.DestroyChilds(cells);
     this.m_batterySourceEnergy = go.GetComponent<BatterySourceEnergy>();
     this.m_batterySourceEnergy.m_audioSource.clip = this.soundsVfs.Get<AudioClip>("dial_up");
     // On tablets the battery is shifted left by widthCanvas/2000 world units, so a 2000-wide
@@ -288,27 +288,27 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.m_batterySourceEnergy.Reset();
     // The hidden "EnergyIcon" and "PlantIcon" children are templates cloned each stage, so they
     // are kept while the clones are destroyed.
-    foreach (Transform transform in this.iconsButtonsContainer.transform)
+    foreach (Transform child in this.iconsButtonsContainer.transform)
     {
-      if (transform.name != "EnergyIcon")
-        Object.Destroy((Object) transform.gameObject);
+      if (child.name != "EnergyIcon")
+        Object.Destroy((Object) child.gameObject);
     }
-    foreach (Transform transform in (Transform) this.containerPlants)
+    foreach (Transform child in (Transform) this.containerPlants)
     {
-      if (transform.name != "PlantIcon")
-        Object.Destroy((Object) transform.gameObject);
+      if (child.name != "PlantIcon")
+        Object.Destroy((Object) child.gameObject);
     }
-    foreach (Transform transform in this.enviromentContainer.transform)
-      Object.Destroy((Object) transform.gameObject);
+    foreach (Transform child in this.enviromentContainer.transform)
+      Object.Destroy((Object) child.gameObject);
     if ((Object) this.powerPlace != (Object) null)
     {
-      foreach (Transform transform in this.powerPlace.transform)
-        Object.Destroy((Object) transform.gameObject);
+      foreach (Transform child in this.powerPlace.transform)
+        Object.Destroy((Object) child.gameObject);
     }
     if ((Object) this.powerPlaceAlt != (Object) null)
     {
-      foreach (Transform transform in this.powerPlaceAlt.transform)
-        Object.Destroy((Object) transform.gameObject);
+      foreach (Transform child in this.powerPlaceAlt.transform)
+        Object.Destroy((Object) child.gameObject);
     }
     this.dropZone.SetActive(true);
     // Stops the looping plant sound started in PutPowerPlants.
@@ -329,12 +329,12 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.DisableIcons();
     this.m_batterySourceEnergy.Reset();
     this.SetInteractionEnabled(true);
-    foreach (Transform bpiMono in (Transform) this.containerPlants)
+    foreach (Transform child in (Transform) this.containerPlants)
     {
       // Restores plant cards that were hidden during the failed attempt, skipping the inactive
       // template.
-      if (!bpiMono.gameObject.activeInHierarchy && bpiMono.name != "PlantIcon")
-        bpiMono.gameObject.SetActive(true);
+      if (!child.gameObject.activeInHierarchy && child.name != "PlantIcon")
+        child.gameObject.SetActive(true);
     }
     foreach (ButtonPlantIcon bpi in this.bpiList)
       bpi.EnableDrag();
@@ -381,15 +381,15 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
       this.pps = this.powerPlantStages[this.count];
       this.dropTarget.anchoredPosition = new Vector2(this.pps.dropTargetPosition.x * this.blockSize, this.pps.dropTargetPosition.y * this.blockSize);
       ++this.count;
-      GameObject gameObject = Object.Instantiate<GameObject>(this.vfs.Get<GameObject>("prefabs/" + this.pps.enviroment), this.enviromentContainer.transform);
+      GameObject environment = Object.Instantiate<GameObject>(this.vfs.Get<GameObject>("prefabs/" + this.pps.enviroment), this.enviromentContainer.transform);
       // The environment prefab supplies the spots where plants are spawned; these references are
       // replaced on every stage.
-      foreach (Transform transform in gameObject.transform)
+      foreach (Transform child in environment.transform)
       {
-        if (transform.name == "power_place")
-          this.powerPlace = transform.gameObject;
-        else if (transform.name == "power_place_alt")
-          this.powerPlaceAlt = transform.gameObject;
+        if (child.name == "power_place")
+          this.powerPlace = child.gameObject;
+        else if (child.name == "power_place_alt")
+          this.powerPlaceAlt = child.gameObject;
       }
       // Shuffles the stage arrays in place, so icon and plant order also changes on later replays.
       MathUtils.Shuffle<EnergyIcon>(this.pps.icons);
@@ -435,18 +435,18 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
   private void PutPowerPlants(EnergyPlant ep, bool useAlt = false)
   {
     this.dropZone.SetActive(false);
-    string str1 = ep.idRaw;
+    string prefabId = ep.idRaw;
     AudioClip audioClip;
     // Hydroelectric and wave plants use different prefab names; every branch leaves audioClip
     // null, so the sound always comes from the first spawned prefab's SoundsHandler.
     switch (ep.idRaw)
     {
       case "hydroelectric":
-        str1 = "dam";
+        prefabId = "dam";
         audioClip = (AudioClip) null;
         break;
       case "wave":
-        str1 = "tilda";
+        prefabId = "tilda";
         audioClip = (AudioClip) null;
         break;
       default:
@@ -454,18 +454,18 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
         break;
     }
     // Each child of the chosen placement spot receives one plant copy.
-    GameObject gameObject = useAlt ? this.powerPlaceAlt : this.powerPlace;
-    foreach (Transform transform in gameObject.transform)
+    GameObject place = useAlt ? this.powerPlaceAlt : this.powerPlace;
+    foreach (Transform spot in place.transform)
     {
-      GameObject go = Object.Instantiate<GameObject>(this.vfs.Get<GameObject>("power_" + str1), transform);
+      GameObject go = Object.Instantiate<GameObject>(this.vfs.Get<GameObject>("power_" + prefabId), spot);
       go.transform.localPosition = Vector3.zero;
       if ((Object) audioClip == (Object) null)
         audioClip = go.GetComponent<SoundsHandler>().GetSound();
-      Animator component = go.GetComponent<Animator>();
-      if ((Object) component != (Object) null)
+      Animator animator = go.GetComponent<Animator>();
+      if ((Object) animator != (Object) null)
       {
-        component.SetInteger("id", 1);
-        component.SetTrigger("go");
+        animator.SetInteger("id", 1);
+        animator.SetTrigger("go");
       }
       go.GetComponent<ParticlesHandler>().Play();
     }
@@ -510,19 +510,19 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.dropImage.gameObject.SetActive(true);
     this.dropImageGood.SetActive(false);
     this.dropImageBad.SetActive(false);
-    EnergyIcon energyIcon = (EnergyIcon) null;
+    EnergyIcon matchingIcon = (EnergyIcon) null;
     // The battery reading uses the resource amount whose id matches the plant; a plant with no
     // matching resource skips the battery animation and goes straight to feedback.
     foreach (EnergyIcon icon in this.pps.icons)
     {
       if (ep.idRaw == icon.idRaw)
       {
-        energyIcon = icon;
+        matchingIcon = icon;
         break;
       }
     }
-    if (energyIcon != null)
-      this.m_batterySourceEnergy.SetBar(ep, energyIcon.GetLastPower());
+    if (matchingIcon != null)
+      this.m_batterySourceEnergy.SetBar(ep, matchingIcon.GetLastPower());
     else
       this.OnBatteryAnimationComplete(ep);
   }
