@@ -68,7 +68,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
   {
     // Short delay before configuring, so the scene has a frame to lay out before canvas sizes are
     // read.
-    yield return (object) new WaitForSeconds(0.2f);
+    yield return new WaitForSeconds(0.2f);
     Challenge.complexity = Challenge.TypeComplexity.Moderate;
     this.ConfigActivity();
   }
@@ -79,7 +79,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.soundsVfs = new VFS();
     // With an asset-bundle manager present, paths are relative to the bundle and the language
     // folder is searched first; otherwise assets come from the local AssetBundle folders.
-    if ((Object) ABManager.GetInstance() != (Object) null)
+    if (ABManager.GetInstance() != null)
     {
       this.vfs.useAB = true;
       this.soundsVfs.useAB = true;
@@ -206,7 +206,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     AudioClip audioClip = this.soundsVfs.Get<AudioClip>("Instructions/" + i18id);
     UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextActivities(i18id));
     float time = 1f;
-    if ((bool) (Object) audioClip)
+    if ((bool) audioClip)
     {
       this.aEnv.clip = audioClip;
       this.aEnv.Play();
@@ -234,7 +234,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.msgBoxImage.sprite = this.vfs.Get<Sprite>("textures/" + imageName);
     this.msgBox.SetActive(true);
     float length = 5f;
-    if ((bool) (Object) audioClip)
+    if ((bool) audioClip)
     {
       this.aEnv.clip = audioClip;
       this.aEnv.Play();
@@ -257,14 +257,14 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     foreach (AudioClip c in audio)
     {
       // Missing clips are skipped without a pause, so a sequence may play only one clip.
-      if (!((Object) c == (Object) null))
+      if (!(c == null))
       {
         this.aEnv.clip = c;
         this.aEnv.Play();
-        yield return (object) new WaitForSeconds(c.length + pause);
+        yield return new WaitForSeconds(c.length + pause);
       }
     }
-    this.aEnv.clip = (AudioClip) null;
+    this.aEnv.clip = null;
   }
 
   public void SetInteractionEnabled(bool status)
@@ -291,24 +291,24 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     foreach (Transform child in this.iconsButtonsContainer.transform)
     {
       if (child.name != "EnergyIcon")
-        Object.Destroy((Object) child.gameObject);
+        Object.Destroy(child.gameObject);
     }
-    foreach (Transform child in (Transform) this.containerPlants)
+    foreach (Transform child in this.containerPlants)
     {
       if (child.name != "PlantIcon")
-        Object.Destroy((Object) child.gameObject);
+        Object.Destroy(child.gameObject);
     }
     foreach (Transform child in this.enviromentContainer.transform)
-      Object.Destroy((Object) child.gameObject);
-    if ((Object) this.powerPlace != (Object) null)
+      Object.Destroy(child.gameObject);
+    if (this.powerPlace != null)
     {
       foreach (Transform child in this.powerPlace.transform)
-        Object.Destroy((Object) child.gameObject);
+        Object.Destroy(child.gameObject);
     }
-    if ((Object) this.powerPlaceAlt != (Object) null)
+    if (this.powerPlaceAlt != null)
     {
       foreach (Transform child in this.powerPlaceAlt.transform)
-        Object.Destroy((Object) child.gameObject);
+        Object.Destroy(child.gameObject);
     }
     this.dropZone.SetActive(true);
     // Stops the looping plant sound started in PutPowerPlants.
@@ -329,7 +329,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.DisableIcons();
     this.m_batterySourceEnergy.Reset();
     this.SetInteractionEnabled(true);
-    foreach (Transform child in (Transform) this.containerPlants)
+    foreach (Transform child in this.containerPlants)
     {
       // Restores plant cards that were hidden during the failed attempt, skipping the inactive
       // template.
@@ -339,7 +339,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     foreach (ButtonPlantIcon bpi in this.bpiList)
       bpi.EnableDrag();
     // The icons become usable only after the instruction finishes speaking.
-    yield return (object) new WaitForSeconds(this.ShowCompanionMessage("sources_energy_take_a_look"));
+    yield return new WaitForSeconds(this.ShowCompanionMessage("sources_energy_take_a_look"));
     this.EnableIcons();
   }
 
@@ -356,18 +356,18 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
   private IEnumerator StartGame(float startDelay = 0.5f)
   {
     this.DisableIcons();
-    yield return (object) new WaitForSeconds(startDelay);
+    yield return new WaitForSeconds(startDelay);
     this.ClearGame();
     UIViewsController.instance.companionMsg.HideMessageNow();
     // After the fourth stage the challenge ends instead of loading a stage; the finishChallenge
     // check below then skips stage setup.
     if (this.count == 4)
     {
-      Debug.Log((object) "<challenge> - GAME COMPLETE");
+      Debug.Log("<challenge> - GAME COMPLETE");
       ChallengeController.instance.finishChallenge = true;
       ChallengeController.instance.HideUICanvas();
       this.SetCameraElements3DInLevelCompleted(2, this.GetComponent<Canvas>());
-      yield return (object) new WaitForSeconds(Challenge.timeShowLevelCompleted);
+      yield return new WaitForSeconds(Challenge.timeShowLevelCompleted);
       this.FinishLevelCompleted(this.GetComponent<Canvas>(), 2);
     }
     if (!ChallengeController.instance.finishChallenge)
@@ -414,19 +414,19 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
       }
       // One frame-ish wait lets the horizontal layout place the icons before it is disabled,
       // freezing their positions.
-      yield return (object) new WaitForSeconds(0.1f);
+      yield return new WaitForSeconds(0.1f);
       foreach (ButtonEnergyIcon bei in this.beiList)
         bei.DisableVerticalLayout();
       this.m_horizontalLayoutGroup.enabled = false;
       // Only the first stage speaks the instruction; later stages show the text for a fixed 3
       // seconds.
       if (this.count == 1)
-        yield return (object) new WaitForSeconds(this.ShowCompanionMessage("sources_energy_take_a_look") + 1f);
+        yield return new WaitForSeconds(this.ShowCompanionMessage("sources_energy_take_a_look") + 1f);
       else
       {
         UIViewsController.instance.companionMsg.SetLinesByLeght(DataController.instance.GetTextActivities("sources_energy_take_a_look"));
         UIViewsController.instance.companionMsg.ShowMessage(0.0f, false);
-        yield return (object) new WaitForSeconds(3f);
+        yield return new WaitForSeconds(3f);
       }
       this.EnableIcons();
     }
@@ -443,14 +443,14 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     {
       case "hydroelectric":
         prefabId = "dam";
-        audioClip = (AudioClip) null;
+        audioClip = null;
         break;
       case "wave":
         prefabId = "tilda";
-        audioClip = (AudioClip) null;
+        audioClip = null;
         break;
       default:
-        audioClip = (AudioClip) null;
+        audioClip = null;
         break;
     }
     // Each child of the chosen placement spot receives one plant copy.
@@ -459,10 +459,10 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     {
       GameObject go = Object.Instantiate<GameObject>(this.vfs.Get<GameObject>("power_" + prefabId), spot);
       go.transform.localPosition = Vector3.zero;
-      if ((Object) audioClip == (Object) null)
+      if (audioClip == null)
         audioClip = go.GetComponent<SoundsHandler>().GetSound();
       Animator animator = go.GetComponent<Animator>();
-      if ((Object) animator != (Object) null)
+      if (animator != null)
       {
         animator.SetInteger("id", 1);
         animator.SetTrigger("go");
@@ -510,7 +510,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.dropImage.gameObject.SetActive(true);
     this.dropImageGood.SetActive(false);
     this.dropImageBad.SetActive(false);
-    EnergyIcon matchingIcon = (EnergyIcon) null;
+    EnergyIcon matchingIcon = null;
     // The battery reading uses the resource amount whose id matches the plant; a plant with no
     // matching resource skips the battery animation and goes straight to feedback.
     foreach (EnergyIcon icon in this.pps.icons)
@@ -549,9 +549,9 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
         if (ep.type == EnergyPlant.energyType.ideal)
         {
           this.GoodChoice();
-          yield return (object) new WaitForSeconds(2f);
+          yield return new WaitForSeconds(2f);
           this.ShowCompanionMessage("sources_energy_high_" + ep.idRaw);
-          yield return (object) new WaitForSeconds(2f);
+          yield return new WaitForSeconds(2f);
           // On the coast, a wind plant is built at the alternate spot.
           this.PutPowerPlants(ep, ep.idRaw == "wind");
           break;
@@ -560,17 +560,17 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
         if (ep.type != EnergyPlant.energyType.none)
           break;
         this.BadChoice();
-        yield return (object) new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
-        yield return (object) new WaitForSeconds(this.ShowExplanation("sources_energy_high_gas", "huge-gas-oil-processing-plant-with-burning-torches-pipes-distillation-complex"));
+        yield return new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
+        yield return new WaitForSeconds(this.ShowExplanation("sources_energy_high_gas", "huge-gas-oil-processing-plant-with-burning-torches-pipes-distillation-complex"));
         this.TryAgain();
         break;
       case "cannon_and_river":
         if (ep.type == EnergyPlant.energyType.ideal)
         {
           this.GoodChoice();
-          yield return (object) new WaitForSeconds(2f);
+          yield return new WaitForSeconds(2f);
           this.ShowCompanionMessage("sources_energy_high_" + ep.idRaw);
-          yield return (object) new WaitForSeconds(2f);
+          yield return new WaitForSeconds(2f);
           this.PutPowerPlants(ep);
           break;
         }
@@ -579,13 +579,13 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
         this.BadChoice();
         if (ep.idRaw == "crude_oil")
         {
-          yield return (object) new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
-          yield return (object) new WaitForSeconds(this.ShowExplanation("sources_energy_high_crude_oil", "crude-oil-hand-due-crude-oil-leak-oil-ans-gas-process"));
+          yield return new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
+          yield return new WaitForSeconds(this.ShowExplanation("sources_energy_high_crude_oil", "crude-oil-hand-due-crude-oil-leak-oil-ans-gas-process"));
         }
         else
         {
-          yield return (object) new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
-          yield return (object) new WaitForSeconds(this.ShowExplanation("sources_energy_resource_not_available", "huge-gas-oil-processing-plant-with-burning-torches-pipes-distillation-complex"));
+          yield return new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
+          yield return new WaitForSeconds(this.ShowExplanation("sources_energy_resource_not_available", "huge-gas-oil-processing-plant-with-burning-torches-pipes-distillation-complex"));
         }
         this.TryAgain();
         break;
@@ -593,9 +593,9 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
         if (ep.type == EnergyPlant.energyType.ideal)
         {
           this.GoodChoice();
-          yield return (object) new WaitForSeconds(2f);
+          yield return new WaitForSeconds(2f);
           this.ShowCompanionMessage("sources_energy_high_" + ep.idRaw);
-          yield return (object) new WaitForSeconds(2f);
+          yield return new WaitForSeconds(2f);
           this.PutPowerPlants(ep);
           break;
         }
@@ -604,13 +604,13 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
         this.BadChoice();
         if (ep.idRaw == "wave")
         {
-          yield return (object) new WaitForSeconds(this.ShowCompanionMessage("companion_try_again"));
-          yield return (object) new WaitForSeconds(this.ShowExplanation("sources_energy_resource_not_available", "lights-sea-background-waves"));
+          yield return new WaitForSeconds(this.ShowCompanionMessage("companion_try_again"));
+          yield return new WaitForSeconds(this.ShowExplanation("sources_energy_resource_not_available", "lights-sea-background-waves"));
         }
         else
         {
-          yield return (object) new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
-          yield return (object) new WaitForSeconds(this.ShowExplanation("sources_energy_low_coal", "coal-power-plant-high-pipes-with-black-smoke-moving-up-polluting-atmosphere"));
+          yield return new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
+          yield return new WaitForSeconds(this.ShowExplanation("sources_energy_low_coal", "coal-power-plant-high-pipes-with-black-smoke-moving-up-polluting-atmosphere"));
         }
         this.TryAgain();
         break;
@@ -620,21 +620,21 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
           if (ep.type == EnergyPlant.energyType.acceptable)
           {
             this.BadChoice();
-            yield return (object) new WaitForSeconds(this.ShowCompanionMessage("sources_energy_there_is_a_better_option"));
-            yield return (object) new WaitForSeconds(this.ShowExplanation("sources_energy_low_solar", "black-rain-abstract-dark-power"));
+            yield return new WaitForSeconds(this.ShowCompanionMessage("sources_energy_there_is_a_better_option"));
+            yield return new WaitForSeconds(this.ShowExplanation("sources_energy_low_solar", "black-rain-abstract-dark-power"));
             this.TryAgain();
             break;
           }
           this.BadChoice();
-          yield return (object) new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
-          yield return (object) new WaitForSeconds(this.ShowExplanation("sources_energy_low_crude_oil", "smoke-from-smoke-stack-representing-pollution"));
+          yield return new WaitForSeconds(this.ShowCompanionMessage("sources_energy_not_sustainable"));
+          yield return new WaitForSeconds(this.ShowExplanation("sources_energy_low_crude_oil", "smoke-from-smoke-stack-representing-pollution"));
           this.TryAgain();
           break;
         }
         this.GoodChoice();
-        yield return (object) new WaitForSeconds(2f);
+        yield return new WaitForSeconds(2f);
         this.ShowCompanionMessage("sources_energy_high_" + ep.idRaw);
-        yield return (object) new WaitForSeconds(2f);
+        yield return new WaitForSeconds(2f);
         this.PutPowerPlants(ep);
         break;
       default:
@@ -647,7 +647,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
   /// </summary>
   private void GoodChoice()
   {
-    Debug.Log((object) "<challenge> - GoodChoice()");
+    Debug.Log("<challenge> - GoodChoice()");
     this.aEnv.PlayOneShot(this.GetAudioClip("Touch/card_success", "EN"));
     this.aEnv.PlayOneShot(ChallengeController.instance.GetAudioClipRandomCongratulation());
     this.dropImageGood.SetActive(true);
@@ -660,7 +660,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
   /// </summary>
   private void BadChoice()
   {
-    Debug.Log((object) "<challenge> - BadChoice()");
+    Debug.Log("<challenge> - BadChoice()");
     this.aEnv.PlayOneShot(this.soundsVfs.Get<AudioClip>("power_fail"));
     this.m_batterySourceEnergy.Shake();
     this.dropImageBad.SetActive(true);
