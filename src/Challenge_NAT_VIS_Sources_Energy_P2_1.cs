@@ -213,10 +213,9 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
       time = audioClip.length;
     }
     UIViewsController.instance.companionMsg.ShowMessage(time, false);
-    UnityAction unityAction = onComplete;
-    if (unityAction != null)
+    if (onComplete != null)
     {
-      unityAction();
+      onComplete();
       return 0.0f;
     }
     return time;
