@@ -651,7 +651,7 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.aEnv.PlayOneShot(ChallengeController.instance.GetAudioClipRandomCongratulation());
     this.dropImageGood.SetActive(true);
     ChallengeController.instance.leverBar.IncreaseLevelBar();
-    ChallengeController.instance.SetOptionInCard("LOCATE_POWER_PLANT", true, "UAC_FEL1P2");
+    ChallengeController.instance.SetOptionInCard(OPTION_NAME, true, SLUG_AC2);
   }
 
   /// <summary>
@@ -663,6 +663,6 @@ public class Challenge_NAT_VIS_Sources_Energy_p2_1 : Challenge
     this.aEnv.PlayOneShot(this.soundsVfs.Get<AudioClip>("power_fail"));
     this.m_batterySourceEnergy.Shake();
     this.dropImageBad.SetActive(true);
-    ChallengeController.instance.SetOptionInCard("LOCATE_POWER_PLANT", false, "UAC_FEL1P2");
+    ChallengeController.instance.SetOptionInCard(OPTION_NAME, false, SLUG_AC2);
   }
 }
