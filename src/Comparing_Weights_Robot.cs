@@ -53,12 +53,12 @@ public class Comparing_Weights_Robot : MonoBehaviour
 		// startDelay holds the motion for one second after SetWeightTo. Reset never sets it.
 		if (Challenge_MAT_VIS_Comparing_Weights_1.instance.scaling && !(startDelay > Time.time))
 		{
-			float num = Mathf.Lerp(yStartPos, yPos, t);
+			float tubeY = Mathf.Lerp(yStartPos, yPos, t);
 			// The weight as a fraction of maxValue (the *100 and /100 cancel). For example, 6 of
 			// 12 gives 0.5, which turns the dial 180 degrees. This is not clamped, so values above
 			// 12 turn it past a full circle.
-			float value = (float)(isReset ? 0 : this.value) * 100f / (float)maxValue / 100f;
-			float num2 = Mathf.Lerp(lastRotationValue, value * 360f, t);
+			float weightFraction = (float)(isReset ? 0 : this.value) * 100f / (float)maxValue / 100f;
+			float dialAngle = Mathf.Lerp(lastRotationValue, weightFraction * 360f, t);
 			if (t < 1f)
 			{
 				SetEyeWeight();
@@ -91,8 +91,8 @@ public class Comparing_Weights_Robot : MonoBehaviour
 					isReset = false;
 				}
 			}
-			tube.localPosition = new Vector3(tube.localPosition.x, num, tube.localPosition.z);
-			dial.localRotation = Quaternion.Euler(0f, 0f, num2);
+			tube.localPosition = new Vector3(tube.localPosition.x, tubeY, tube.localPosition.z);
+			dial.localRotation = Quaternion.Euler(0f, 0f, dialAngle);
 		}
 	}
 
@@ -112,10 +112,10 @@ public class Comparing_Weights_Robot : MonoBehaviour
 		bubbleExplosion.Play();
 		value = _value;
 		yStartPos = tube.localPosition.y;
-		float num = (float)value * 100f / (float)maxValue / 100f;
+		float weightFraction = (float)value * 100f / (float)maxValue / 100f;
 		// Lerp clamps the fraction to 0..1, so the tube stops at positionMax for any value of 12
 		// or more.
-		yPos = Mathf.Lerp(positionMin, positionMax, num);
+		yPos = Mathf.Lerp(positionMin, positionMax, weightFraction);
 		lastRotationValue = 0f;
 		Challenge_MAT_VIS_Comparing_Weights_1.instance.scaling = true;
 		t = 0f;
