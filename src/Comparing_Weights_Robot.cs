@@ -57,7 +57,7 @@ public class Comparing_Weights_Robot : MonoBehaviour
 			// The weight as a fraction of maxValue (the *100 and /100 cancel). For example, 6 of
 			// 12 gives 0.5, which turns the dial 180 degrees. This is not clamped, so values above
 			// 12 turn it past a full circle.
-			float weightFraction = (float)(isReset ? 0 : this.value) * 100f / (float)maxValue / 100f;
+			float weightFraction = (float)(isReset ? 0 : this.value) * 100f / maxValue / 100f;
 			float dialAngle = Mathf.Lerp(lastRotationValue, weightFraction * 360f, t);
 			if (t < 1f)
 			{
@@ -112,7 +112,7 @@ public class Comparing_Weights_Robot : MonoBehaviour
 		bubbleExplosion.Play();
 		value = _value;
 		yStartPos = tube.localPosition.y;
-		float weightFraction = (float)value * 100f / (float)maxValue / 100f;
+		float weightFraction = (float)value * 100f / maxValue / 100f;
 		// Lerp clamps the fraction to 0..1, so the tube stops at positionMax for any value of 12
 		// or more.
 		yPos = Mathf.Lerp(positionMin, positionMax, weightFraction);
