@@ -237,9 +237,9 @@ public class Challenge_PK3_GME_RIN : Challenge
         {
             if (ringTower.gameObject.activeInHierarchy)
             {
-                Vector3 temp = ringTower.transform.position;
-                temp.x -= 4f;
-                LeanTween.move(ringTower.gameObject, temp, 2f).setEase(LeanTweenType.easeInCirc);
+                Vector3 slideOutPos = ringTower.transform.position;
+                slideOutPos.x -= 4f;
+                LeanTween.move(ringTower.gameObject, slideOutPos, 2f).setEase(LeanTweenType.easeInCirc);
             }
         }
 
@@ -315,7 +315,7 @@ public class Challenge_PK3_GME_RIN : Challenge
         List<int> randowTowersNumber = new List<int>();
         List<int> zonesTemp = new List<int> { 0, 1, 2};
 
-        int temp = 0;
+        int slotIndex = 0;
         foreach (RIN_Tower tower in ringTowersList)
         {
             tower.Restore();
@@ -341,9 +341,9 @@ public class Challenge_PK3_GME_RIN : Challenge
                 {
                     towerZone = ringTowerZones[i];
 
-                    temp = Random.Range(0, zonesTemp.Count);
-                    towerZoneChild = towerZone.GetChild(zonesTemp[temp]);
-                    zonesTemp.RemoveAt(temp);
+                    slotIndex = Random.Range(0, zonesTemp.Count);
+                    towerZoneChild = towerZone.GetChild(zonesTemp[slotIndex]);
+                    zonesTemp.RemoveAt(slotIndex);
 
                     ringTowersList[randowTowersNumber[i]].transform.position = towerZoneChild.position;
                     ringTowersList[randowTowersNumber[i]].transform.gameObject.SetActive(true);
@@ -359,9 +359,9 @@ public class Challenge_PK3_GME_RIN : Challenge
                 {
                     towerZone = ringTowerZones[i];
                     
-                    temp = Random.Range(0, zonesTemp.Count);
-                    towerZoneChild = towerZone.GetChild(zonesTemp[temp]);
-                    zonesTemp.RemoveAt(temp);
+                    slotIndex = Random.Range(0, zonesTemp.Count);
+                    towerZoneChild = towerZone.GetChild(zonesTemp[slotIndex]);
+                    zonesTemp.RemoveAt(slotIndex);
 
                     ringTowersList[randowTowersNumber[i]].transform.position = towerZoneChild.position;
                     ringTowersList[randowTowersNumber[i]].transform.gameObject.SetActive(true);
@@ -377,11 +377,11 @@ public class Challenge_PK3_GME_RIN : Challenge
             {
                 // Each active tower is moved 4 units to +x and tweened back, and throws unlock
                 // when that tween time runs out.
-                Vector3 temp2 = ringTower.transform.position;
+                Vector3 restPos = ringTower.transform.position;
                 Vector3 newPos = ringTower.transform.position;
                 newPos.x += 4f;
                 ringTower.transform.position = newPos;
-                LeanTween.move(ringTower.gameObject, temp2, time).setEase(LeanTweenType.easeOutCirc);
+                LeanTween.move(ringTower.gameObject, restPos, time).setEase(LeanTweenType.easeOutCirc);
             }
         }
 
