@@ -375,9 +375,9 @@ public class Challenge_VIS_NAT_Pet_Take_Care_1 : Challenge
             // waits for the whole greeting; later rounds tween it there over 1 s.
             case 0:
 
-                Vector3 temp1 = companionInWorldStartPosition;
-                temp1.x -= 1;
-                companion3dPosition.position = temp1;
+                Vector3 companionPos = companionInWorldStartPosition;
+                companionPos.x -= 1;
+                companion3dPosition.position = companionPos;
 
                 //  COMPANION SPEECH
                 yield return new WaitForSeconds(UIViewsController.instance.companionMsg.ShowMessageByID("companion_lets_learn_pet_parts", soundsVfs, true));
@@ -386,9 +386,9 @@ public class Challenge_VIS_NAT_Pet_Take_Care_1 : Challenge
 
             default:
 
-                Vector3 temp2 = companionInWorldStartPosition;
-                temp2.x -= 1;
-                LeanTween.move(companion3dPosition.gameObject, temp2, 1f).setEaseInSine();
+                Vector3 companionTarget = companionInWorldStartPosition;
+                companionTarget.x -= 1;
+                LeanTween.move(companion3dPosition.gameObject, companionTarget, 1f).setEaseInSine();
 
                 break;
         }
