@@ -421,21 +421,21 @@ public class Challenge_VIS_KIN_Identify_Volumes_1 : Challenge
     // 2 shows 1 + 5 = 6. Each count must match the number of ClickUI children in the chosen group,
     // because the loop below indexes optionsToShow by button index. A level past 2 falls back to
     // the six-button group without trimming, which would give 9 options.
-    GameObject gameObject = sixButtonsValues;
+    GameObject buttonGroup = sixButtonsValues;
     switch (level)
     {
       case 0:
-        gameObject = threeButtonsValues;
+        buttonGroup = threeButtonsValues;
         uniqueShapes = uniqueShapes.Take(2).ToList();
         break;
 
       case 1:
-        gameObject = fourButtonsValues;
+        buttonGroup = fourButtonsValues;
         uniqueShapes = uniqueShapes.Take(3).ToList();
         break;
 
       case 2:
-        gameObject = sixButtonsValues;
+        buttonGroup = sixButtonsValues;
         uniqueShapes = uniqueShapes.Take(5).ToList();
         break;
     }
@@ -446,13 +446,13 @@ public class Challenge_VIS_KIN_Identify_Volumes_1 : Challenge
     // position.
     MathUtils.Shuffle(optionsToShow);
 
-    gameObject.SetActive(true);
+    buttonGroup.SetActive(true);
     checkmark.AlphaZero();
-    gameObject.GetComponent<FadingUI>().FadeInGroup();
+    buttonGroup.GetComponent<FadingUI>().FadeInGroup();
 
     // Buttons are paired with options by position. If a group had more buttons than options,
     // optionsToShow[i] would go out of range.
-    var buttons = gameObject.GetComponentsInChildren<ClickUI>();
+    var buttons = buttonGroup.GetComponentsInChildren<ClickUI>();
 
     for (int i = 0; i < buttons.Length; i++)
     {
@@ -603,9 +603,9 @@ public class Challenge_VIS_KIN_Identify_Volumes_1 : Challenge
         pictureHolderImage.color = Color.Lerp(Color.white, alphaZero, interpolator);
         yield return null;
       }
-      Image aux = this.pictureHolderImage;
+      Image oldImage = this.pictureHolderImage;
       this.pictureHolderImage = newImage;
-      Destroy(aux.gameObject);
+      Destroy(oldImage.gameObject);
     }
   }
 }
