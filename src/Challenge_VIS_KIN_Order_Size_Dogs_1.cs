@@ -219,16 +219,16 @@ public class Challenge_VIS_KIN_Order_Size_Dogs_1 : Challenge
         // rank.
         foreach (DogSize item in dogsInGame.OrderBy(o => o.size).ToList())
         {
-            GameObject tmp = item.CreateDog(vfs, container3d);
+            GameObject dog = item.CreateDog(vfs, container3d);
             // Dogs sit on layer 1 while they are placed and shuffled, and are moved to layer 0
             // once the round is ready.
-            tmp.layer = 1;
-            foreach (Transform child in tmp.transform)
+            dog.layer = 1;
+            foreach (Transform child in dog.transform)
             {
                 child.gameObject.layer = 1;
             }
-            tmp.name = item.dogId;
-            tmp.AddComponent<Challenge_VIS_KIN_Dog>();
+            dog.name = item.dogId;
+            dog.AddComponent<Challenge_VIS_KIN_Dog>();
         }
 
         // This gives LayoutGroup3D time to position the children before their ranks and first

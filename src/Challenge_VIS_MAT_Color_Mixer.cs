@@ -508,7 +508,7 @@ public class Challenge_VIS_MAT_Color_Mixer : Challenge
         aEnv.PlayOneShot(soundsVfs.Get<AudioClip>("water_pour_loop"));
         emptyBucket.SetFill(amount, color);
         pourEffect.GetComponent<ProceduralImage>().color = bucketColor;
-        List<GameObject> temp = new List<GameObject>();
+        List<GameObject> drops = new List<GameObject>();
 
         // 30 drops are emitted 0.02 s apart, about 0.6 s in all. Each drop is offset half a block
         // sideways depending on the zone, so the stream leaves from the tilted bucket's lip.
@@ -527,7 +527,7 @@ public class Challenge_VIS_MAT_Color_Mixer : Challenge
             pe.SetActive(true);
             LeanTween.move(pe, uiBucketEmpty.transform.position, 1f).setEaseInOutSine();
             LeanTween.scale(pe, Vector2.zero, 2f);
-            temp.Add(pe);
+            drops.Add(pe);
 
             yield return new WaitForSeconds(0.02f);
         }
@@ -537,7 +537,7 @@ public class Challenge_VIS_MAT_Color_Mixer : Challenge
         // aEnv.
         yield return new WaitForSeconds(2f);
         aEnv.Stop();
-        foreach (GameObject g in temp)
+        foreach (GameObject g in drops)
         {
             Destroy(g);
         }
