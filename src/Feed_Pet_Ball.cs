@@ -71,12 +71,12 @@ public class Feed_Pet_Ball : MonoBehaviour
                                                    Input.mousePosition.x,
                                                    Input.mousePosition.y,
                                                 screenPoint.z);
-        var temp = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
+        var newPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
         // Positions at or below ground height are ignored so the ball cannot be dragged under the
         // floor.
-        if (temp.y > 0)
+        if (newPosition.y > 0)
         {
-            transform.position = temp;
+            transform.position = newPosition;
         }
     }
     private void OnMouseUp()

@@ -119,13 +119,13 @@ public class Feed_Pet_Food : MonoBehaviour
                                                    Input.mousePosition.x,
                                                    Input.mousePosition.y,
                                                 screenPoint.z);
-        var temp = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
+        var newPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
         // Dragging is kept on the z = 0 plane.
-        temp.z = 0;
-        if (temp.y > 0)
+        newPosition.z = 0;
+        if (newPosition.y > 0)
         {
             dragging = true;
-            transform.position = temp;
+            transform.position = newPosition;
         }
         else
         {

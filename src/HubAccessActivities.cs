@@ -238,24 +238,24 @@ public class HubAccessActivities : MonoBehaviour
         // Set first so DisplayChallenge and DisplayStory ignore taps until the delayed coroutine
         // clears it.
         doing = true;
-        GameObject transform;
+        GameObject whiteCircle;
         // An existing WhiteCircleIntro clone under ARCamera is reused so only one transition
         // object exists; otherwise one is instantiated and parented there.
         if (GameObject.Find("ARCamera").transform.Find(
             "WhiteCircleIntro(Clone)") != null)
         {
-            transform = GameObject.Find("ARCamera").transform.Find(
+            whiteCircle = GameObject.Find("ARCamera").transform.Find(
                 "WhiteCircleIntro(Clone)").gameObject;
         }
         else
         {
-            transform = Instantiate(Resources.Load("Prefabs/Transitions/WhiteCircleIntro"))
+            whiteCircle = Instantiate(Resources.Load("Prefabs/Transitions/WhiteCircleIntro"))
                 as GameObject;
             // Passing false keeps the prefab's local transform relative to the camera.
-            transform.transform.SetParent(GameObject.Find("ARCamera").transform, false);
+            whiteCircle.transform.SetParent(GameObject.Find("ARCamera").transform, false);
         }
 
-        transform.GetComponent<WhiteCircleIntro>().DisplayIntro();
+        whiteCircle.GetComponent<WhiteCircleIntro>().DisplayIntro();
     }
     #endregion
 }
