@@ -108,9 +108,9 @@ public class CoinsController : MonoBehaviour
             }
         }
 
-        currentAmount = (int)coins;
-        targetAmount = (int)currentAmount + coinsNew;
-        coins = (int)targetAmount;
+        currentAmount = coins;
+        targetAmount = currentAmount + coinsNew;
+        coins = targetAmount;
   
         coinsWon += coinsNew;
         Debug.LogWarning("<coins> - AddCoinsByChallenge() lv: " + level + " " + coins + " " + coinsWon);
@@ -160,7 +160,7 @@ public class CoinsController : MonoBehaviour
     public void RemoveCoins( int coinsToRemove)
     {
         int target = coins - coinsToRemove;
-        coins = (int)target;
+        coins = target;
         ChildrensController.instance.childPlaying.coins = coins;
         ChildrensController.instance.SaveDataChildInUser();
 
