@@ -171,8 +171,8 @@ public class Cover_LNN1_Water : MonoBehaviour {
             for (int u = 0; u < res + 1; u++)
                 for (int v = 0; v < res + 1; v++)
                 {
-                    float x = ((float)v / (float)res) * 2 - 1;
-                    float y = ((float)u / (float)res) * 2 - 1;
+                    float x = ((float)v / res) * 2 - 1;
+                    float y = ((float)u / res) * 2 - 1;
                     float z = 1;
                     if (j == 1) { x = -x; z = -z; }
 
@@ -295,8 +295,8 @@ public class Cover_LNN1_Water : MonoBehaviour {
             for (int i = 0; i < res; i++)
                 for (int j = 1; j < res; j++)
                 {
-                    float x = ((float)j / (float)res) * 2 - 1;
-                    float y = ((float)i / (float)res) * 2 - 1;
+                    float x = ((float)j / res) * 2 - 1;
+                    float y = ((float)i / res) * 2 - 1;
 
                     switch (u)
                     {
@@ -496,8 +496,8 @@ public class Cover_LNN1_Water : MonoBehaviour {
 
     // Compute the depth of a point outside the mesh in certain direction
     private void ComputeU() {
-        float r = (float)size;
-        float n = (float)hardness * 2;
+        float r = size;
+        float n = hardness * 2;
         float p = 1 / n;
         float pr = Mathf.Pow(r, n);
 
