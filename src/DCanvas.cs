@@ -94,7 +94,7 @@ public class DCanvas
     /// above 2, valid_c is 0 and the result is NaN.
     /// </summary>
     public float getEval(){
-        return (float)valid_pixels/(float)valid_c;
+        return (float)valid_pixels/valid_c;
     }
     //Parameters
     private int w, h;           //Width and height

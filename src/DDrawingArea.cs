@@ -32,7 +32,7 @@ public class DDrawingArea
         canvasWidth = (int)screenRec.width;
         canvasHeight = (int)screenRec.height;
         // A zero-height rect makes this division by zero, giving infinity or NaN.
-        aspectRatio = (float)canvasWidth / (float)canvasHeight;
+        aspectRatio = (float)canvasWidth / canvasHeight;
     }
 
     /// <summary>

@@ -29,7 +29,7 @@ public class DFillTester
     /// drawing.
     /// </summary>
     public float getCalif(){
-        return (float)valid_pixels/(float)pixels.Length;
+        return (float)valid_pixels/pixels.Length;
     }
     float dis(Color a,Color b){
         return Mathf.Sqrt(

@@ -50,7 +50,7 @@ public class DStrokes{
         Vector2 lap = a;
         float sum = 0;
         for(int i = 1; i < steps; i++){
-            float t = ((float)i)/((float)(steps-1));
+            float t = ((float)i)/(steps-1);
             Vector2 p = cri(a, b, c, d, t);
             sum += (p - lap).magnitude;
             lap = p;
@@ -127,7 +127,7 @@ public class DStrokes{
         float err = 0f;
 
         for(int i = 0; i < steps; i++){
-            float t = (float)(i+1) / (float)(steps+2);
+            float t = (float)(i+1) / (steps+2);
             Vector2 target = cri(a, b, c, d, t);
             Vector2 pr = (b + (c-b)*t);
             float terr = (target - pr).magnitude;
