@@ -279,13 +279,13 @@ public class Challenge_VIS_MAT_Step_Drawing_1 : Challenge
         if (WelveLorInfo.IsTablet())
         {
             numArtelsByRow = 3;
-            division = (float)countGrids / (float)numArtelsByRow;
+            division = (float)countGrids / numArtelsByRow;
             numRows = Mathf.CeilToInt(division);
         }
         else
         {
             numArtelsByRow = 2;
-            division = (float)countGrids / (float)numArtelsByRow;
+            division = (float)countGrids / numArtelsByRow;
 
             // Any count divided by 2 is a multiple of 0.5, so this branch rounds up. For 5
             // objects, 2.5 gives 3 rows.

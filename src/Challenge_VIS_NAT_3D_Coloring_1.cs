@@ -182,11 +182,11 @@ public class Challenge_VIS_NAT_3D_Coloring_1 : Challenge {
 		float valueRows = 0;
 		if (WelveLorInfo.IsTablet()) {
 			itensByRow = 3;
-			valueRows = ((float)objectsLength / (float)itensByRow);
+			valueRows = ((float)objectsLength / itensByRow);
 			totRows = Mathf.CeilToInt(valueRows);
 		} else {
 			itensByRow = 2;
-			valueRows = ((float)objectsLength / (float)itensByRow);
+			valueRows = ((float)objectsLength / itensByRow);
 			// On phones, with 5 objects 5/2 = 2.5 and 2.5 % 0.5 is 0, so this rounds up to 3 rows;
 			// every count divided by 2 passes this test.
 			if(valueRows % 0.5f == 0){

@@ -961,7 +961,7 @@ public class QuestionData{
         
         // If attempts is 0, this division gives NaN, and NaN then falls through to ach 0. For
         // example, 3 successes out of 5 attempts give 60, so ach is 1.
-        rte = ((float)success / (float)attempts) * 100f;//promedio
+        rte = ((float)success / attempts) * 100f;//promedio
 
         if (rte >= 50f)
             ach = 1;

@@ -23,7 +23,7 @@ public class ContentDownloader : MonoBehaviour
     {
         // Completed bundles plus the fraction of the current one: with 10 bundles, 3 done and the
         // fourth half done gives 0.35, shown as 35.
-        float j = (float)loaded / (float)toLoad;
+        float j = (float)loaded / toLoad;
         if (www != null)
         {
             j += www.downloadProgress / (float)toLoad;
