@@ -135,8 +135,7 @@ public class VoiceSeq {
             int s0 = (int)fs % animation.Length;
             int s1 = (s0 + 1) % animation.Length;
             float ls = fs - s0;
-            float v = Mathf.Lerp(animation[s0],animation[s1],ls);
-            return v;
+            return Mathf.Lerp(animation[s0],animation[s1],ls);
         }
         return 0;
     }

@@ -124,7 +124,6 @@ public class Cover_FSC56_T1 : Letter
     /// </summary>
     private GameObject GetLocation(GameObject c)
 	{
-		GameObject location = c.transform.Find("Companion_Container").transform.Find("Body_Controller").transform.Find("Body").gameObject;
-        return location;
+		return c.transform.Find("Companion_Container").transform.Find("Body_Controller").transform.Find("Body").gameObject;
     }
 }

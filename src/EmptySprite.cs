@@ -20,7 +20,6 @@ public static class EmptySprite
         Texture2D tex = new Texture2D(1, 1);
         tex.SetPixel(0, 0, Color.white);
         tex.Apply();
-        var sp = Sprite.Create(tex, new Rect(0, 0, 1, 1), Vector2.zero);
-        return sp;
+        return Sprite.Create(tex, new Rect(0, 0, 1, 1), Vector2.zero);
     }
 }
