@@ -226,7 +226,7 @@ public class DynamicFreeTracing : MonoBehaviour
                             limDistance = dynamic.maxError;
 
 
-                        float distance = (dynamic.pattern[strokeIndex][dynamic.pattern[strokeIndex].Length - 1] - (Vector2)mousePos).magnitude;
+                        float distance = (dynamic.pattern[strokeIndex][dynamic.pattern[strokeIndex].Length - 1] - mousePos).magnitude;
                         if (distance < limDistance)
                         {
                             // In cursive mode the line is extended to the exact end point only
