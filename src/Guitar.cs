@@ -13,8 +13,8 @@ public class Guitar : Experience
     bool guitarInInside = true;
     bool guitarInOutside = true;
 
-    int num;
-    int numOld = -1;
+    int chord;
+    int previousChord = -1;
     bool firstTime = true;
 
     public override void SetColor(Color c)
@@ -47,8 +47,8 @@ public class Guitar : Experience
 
             if (firstTime)
             {
-                // num is still 0 on the first frame, so the A chord always plays once at start.
-                sounds[num].Play();
+                // chord is still 0 on the first frame, so the A chord always plays once at start.
+                sounds[chord].Play();
                 firstTime = false;
             }
 
@@ -69,22 +69,22 @@ public class Guitar : Experience
     void OnMouseDown()
     {
         // 0 to 5 only, so the G chord at index 6 is never picked on tap.
-        num = Random.Range(0, 6);
-        if (numOld == -1)
+        chord = Random.Range(0, 6);
+        if (previousChord == -1)
         {
-            sounds[num].Play();
+            sounds[chord].Play();
         }
         else
         {
             // Stops the previous chord so only one plays at a time.
-            if (sounds[numOld].isPlaying)
+            if (sounds[previousChord].isPlaying)
             {
-                sounds[numOld].Stop();
+                sounds[previousChord].Stop();
             }
-            sounds[num].Play();
+            sounds[chord].Play();
         }
 
-        numOld = num;
+        previousChord = chord;
 
     }
 
