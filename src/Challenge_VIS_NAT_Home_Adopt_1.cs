@@ -772,7 +772,7 @@ public class Challenge_VIS_NAT_Home_Adopt_1 : Challenge {
         public LostPet(string n, PetRealistic.PetAnimations a, PetRealistic.PetEffect fx, LostPetWeather w, LostPetQuestion[] q, string overrideDefaultTitle = "", string prop = "")
         {
 
-            string[] catFoods = new string[7]{
+            string[] catBreeds = new string[7]{
                 "cat_black",
                 "cat_calico",
                 "cat_gray",
@@ -782,7 +782,7 @@ public class Challenge_VIS_NAT_Home_Adopt_1 : Challenge {
                 "cat_white"
             };
 
-            string[] dogFoods = new string[10]{
+            string[] dogBreeds = new string[10]{
                 "dog_toy_terrier",
                 "dog_shepherd",
                 "dog_labrador",
@@ -795,23 +795,23 @@ public class Challenge_VIS_NAT_Home_Adopt_1 : Challenge {
                 "dog_akita"
             };
 
-            string[] temp = new string[0];
+            string[] breeds = new string[0];
 
             // n must be "cat" or "dog". Any other value leaves an empty list, and indexing it
             // throws.
             switch (n)
             {
                 case "cat":
-                    temp = catFoods;
+                    breeds = catBreeds;
                     break;
                 case "dog":
-                    temp = dogFoods;
+                    breeds = dogBreeds;
                     break;
             }
 
             // The breed is picked once, when the definition is constructed. A retry reuses the
             // same breed for each definition.
-            name = temp[UnityEngine.Random.Range(0, temp.Length)];
+            name = breeds[UnityEngine.Random.Range(0, breeds.Length)];
             specialProp = prop;
             effect = fx;
             weather = w;
