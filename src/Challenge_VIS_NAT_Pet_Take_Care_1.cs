@@ -269,19 +269,19 @@ public class Challenge_VIS_NAT_Pet_Take_Care_1 : Challenge
     //  INTRODUCTORY BUTTON - UPDATE BUTTON HIGHLIGHTED AND VOICE
     public void OnIntroductoryButton(string btn)
     {
-        string temp = btn;
+        string key = btn;
 
         // A "_cat" suffix is stripped so cat buttons reuse the same intro text and audio keys.
-        if (temp.EndsWith("_cat"))
-            temp = temp.Replace("_cat", "");
+        if (key.EndsWith("_cat"))
+            key = key.Replace("_cat", "");
 
         UIViewsController.instance.companionMsg.HideMessageNow();
 
-        string textCompanion = DataController.instance.GetTextActivities("intro_" + temp);
+        string textCompanion = DataController.instance.GetTextActivities("intro_" + key);
         UIViewsController.instance.companionMsg.SetLinesByLeght(textCompanion);
         UIViewsController.instance.companionMsg.ShowMessage(0);
 
-        AudioClip acTemp = soundsVfs.Get<AudioClip>("intro_" + temp);
+        AudioClip acTemp = soundsVfs.Get<AudioClip>("intro_" + key);
         companionVoice = new VoiceSeq(acTemp);
 
         if (companionVoice != null)
@@ -347,12 +347,12 @@ public class Challenge_VIS_NAT_Pet_Take_Care_1 : Challenge
         if (obj3dPet == null)
         {
             // One of the three pets for the current slug is picked at random.
-            GameObject temp = Instantiate(vfs.Get<GameObject>(pets[UnityEngine.Random.Range(0, pets.Length)]), container3d);
-            MathUtils.FixObjectIntoSphere(temp, 0.3f);
-            temp.transform.localRotation = Quaternion.Euler(0, 160, 0);
-            temp.transform.localPosition = new Vector3(0, 0, 1);
-            obj3dPet = temp.GetComponent<PetRealistic>();
-            obj3dPetParts = temp.GetComponent<PetRealisticDragPoints>();
+            GameObject pet = Instantiate(vfs.Get<GameObject>(pets[UnityEngine.Random.Range(0, pets.Length)]), container3d);
+            MathUtils.FixObjectIntoSphere(pet, 0.3f);
+            pet.transform.localRotation = Quaternion.Euler(0, 160, 0);
+            pet.transform.localPosition = new Vector3(0, 0, 1);
+            obj3dPet = pet.GetComponent<PetRealistic>();
+            obj3dPetParts = pet.GetComponent<PetRealisticDragPoints>();
             obj3dPet.PlayEffect(PetRealistic.PetEffect.Happy, true);
 
             GameObject tempHealthCareWorld = Instantiate(vfs.Get<GameObject>("world_3d_vet"));
