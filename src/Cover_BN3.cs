@@ -10,7 +10,7 @@ public class Cover_BN3 : Letter
     public GameObject GetEnvironment()
     {
         // Needs an AsyncExperienceLoader on a parent, whose bank supplies the cover model.
-        AsyncExperienceLoader aux = GetComponentInParent<AsyncExperienceLoader>();        
+        AsyncExperienceLoader loader = GetComponentInParent<AsyncExperienceLoader>();        
         GameObject auxObject = new GameObject("Group");
 
         // One loaded asset is instantiated twice; only the name, position and offset differ
@@ -31,7 +31,7 @@ public class Cover_BN3 : Letter
         SetPosition(cloud2, 0.65f, -0.63f, 0.36f);
         SetRotation(cloud2, -90, 0, -30);
 
-        GameObject cover = Instantiate(aux.bank.GetAsset<GameObject>("/Objects/cover_bn3_ar"));
+        GameObject cover = Instantiate(loader.bank.GetAsset<GameObject>("/Objects/cover_bn3_ar"));
         SetParent(cover, auxObject, false);
         SetScale(cover, 0.1f, 0.1f, 0.1f);
         SetPosition(cover, 0f, -1, 0f);

@@ -22,7 +22,7 @@ public class Cover_CAL12 : Letter
 
     public GameObject GetCharacter(GameObject obj = null)
     {
-        AsyncExperienceLoader aux = GetComponentInParent<AsyncExperienceLoader>();
+        AsyncExperienceLoader loader = GetComponentInParent<AsyncExperienceLoader>();
         GameObject g = new GameObject("Group");
         GameObject room = Instantiate(obj);
         SetParent(room, g, false);
@@ -56,7 +56,7 @@ public class Cover_CAL12 : Letter
         cic.showTransformation = false;
         cic.typeCompanion = "Normal";
         string objName = "/Objects/cx_cal12_abril";
-        GameObject ch = Instantiate(aux.bank.GetAsset<GameObject>(objName));
+        GameObject ch = Instantiate(loader.bank.GetAsset<GameObject>(objName));
         SetParent(ch, g, false);
         SetScale(ch, 0.26f, 0.26f, 0.26f);
         SetPosition(ch, 0.247f, -0.975f, -0.108f);
