@@ -435,7 +435,7 @@ public class DCanvas
                     if(brushNoise>0){
                         A = Mathf.Clamp01(Mathf.Lerp(
                             A,
-                            A*rand(new Vector2((float)p.x/w,(float)p.y/this.h)*brushNoiseDetail),
+                            A*rand(new Vector2(p.x/w,p.y/this.h)*brushNoiseDetail),
                             brushNoise
                         ));
                     }
