@@ -13,22 +13,22 @@ public class Instancer : MonoBehaviour {
     public void Load ()
     {
         ob = Instantiate(prefab);
-        RectTransform ob2 = ob.GetComponent<RectTransform>();
-        RectTransform squaredImage2 = this.GetComponent<RectTransform>();
-        ob2.transform.SetParent(squaredImage2);
-        ob2.anchoredPosition = squaredImage2.anchoredPosition;
-        ob2.anchoredPosition3D= squaredImage2.anchoredPosition3D;
+        RectTransform instanceRect = ob.GetComponent<RectTransform>();
+        RectTransform placeholderRect = this.GetComponent<RectTransform>();
+        instanceRect.transform.SetParent(placeholderRect);
+        instanceRect.anchoredPosition = placeholderRect.anchoredPosition;
+        instanceRect.anchoredPosition3D= placeholderRect.anchoredPosition3D;
         // Anchors are set before the offsets and sizeDelta, because offsets are relative to the
         // anchors.
-        ob2.anchorMax = new Vector2(1, 1);
-        ob2.anchorMin = new Vector2(0, 0);
-        ob2.offsetMax = new Vector2(1, 1);
-        ob2.offsetMin = new Vector2(0, 0);
-        ob2.pivot = squaredImage2.pivot;
-        ob2.sizeDelta = Vector2.zero;
-        ob2.position = squaredImage2.position;
-        ob2.rotation = squaredImage2.rotation;
-        ob2.localScale = Vector3.one;
+        instanceRect.anchorMax = new Vector2(1, 1);
+        instanceRect.anchorMin = new Vector2(0, 0);
+        instanceRect.offsetMax = new Vector2(1, 1);
+        instanceRect.offsetMin = new Vector2(0, 0);
+        instanceRect.pivot = placeholderRect.pivot;
+        instanceRect.sizeDelta = Vector2.zero;
+        instanceRect.position = placeholderRect.position;
+        instanceRect.rotation = placeholderRect.rotation;
+        instanceRect.localScale = Vector3.one;
     }
 
 }
