@@ -481,9 +481,9 @@ namespace LIN_VIS_Integration_Syllables_Space_1 {
 			syllable2dPrefab = vfs.Get<GameObject>("Prefabs/Syllable2D", true);
 
 			planetsContainer = Instantiate(vfs.Get<GameObject>("Prefabs/Planets", true));
-			var gun2 = Instantiate(vfs.Get<GameObject>("Prefabs/GunContainer", true), cam.transform, false);
-			gun2.transform.localPosition = new Vector3(0, 0, 0.017f);
-			gun = gun2.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>();
+			var gunContainer = Instantiate(vfs.Get<GameObject>("Prefabs/GunContainer", true), cam.transform, false);
+			gunContainer.transform.localPosition = new Vector3(0, 0, 0.017f);
+			gun = gunContainer.GetComponent<LIN_VIS_Capture_Final_Syllable_1.Gun>();
 
 			bgAudio.clip = soundsVfs.Get<AudioClip>("background_music", true);
 			bgAudio.Play();
