@@ -42,20 +42,20 @@ public class Ducks_Experience : Letter {
         SetRotation (o, 0f, 180f, 0f);
 
 
-        GameObject o1 = GameObject.Instantiate (GetPrefab ("Elements/water_cube", "EX")) as GameObject;
-        WaterCube WC = o1.GetComponent<WaterCube> ();
+        GameObject water = GameObject.Instantiate (GetPrefab ("Elements/water_cube", "EX")) as GameObject;
+        WaterCube WC = water.GetComponent<WaterCube> ();
         // Only the duck c is passed to the water as an obstacle.
         controller = c;
         WC.obstacles = new GameObject[]{ controller };
         WC.updateObstacles ();
-        SetParent (o1, g, false);
-        SetScale (o1, 0.7f, 0.7f, 0.7f);
-        SetPosition (o1, 0f, -0.6f, 0f);
-        SetAudioEnvironment (o1, "Elements/water_cube/water_loop");
+        SetParent (water, g, false);
+        SetScale (water, 0.7f, 0.7f, 0.7f);
+        SetPosition (water, 0f, -0.6f, 0f);
+        SetAudioEnvironment (water, "Elements/water_cube/water_loop");
         // As with the dolphin, indexes 1 and 2 assume one AudioSource exists before these two are
         // added.
-        AddAudioSources (o1, 2);
-        sounds = o1.GetComponents<AudioSource> ();
+        AddAudioSources (water, 2);
+        sounds = water.GetComponents<AudioSource> ();
         sounds[1].clip = Resources.Load ("Sounds/Elements/water_cube/splash_1") as AudioClip;
         sounds[2].clip = Resources.Load ("Sounds/Elements/water_cube/splash_2") as AudioClip;
 
