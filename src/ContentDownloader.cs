@@ -26,7 +26,7 @@ public class ContentDownloader : MonoBehaviour
         float j = (float)loaded / toLoad;
         if (www != null)
         {
-            j += www.downloadProgress / (float)toLoad;
+            j += www.downloadProgress / toLoad;
         }
         progressBar.SetProgress(j * 100f);
     }

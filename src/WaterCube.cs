@@ -405,7 +405,7 @@ public class WaterCube : MonoBehaviour
 		v = new float[vertexCount];
 		ou = new float[vertexCount];
 		// Target total height that volume conservation pulls the sum of u back towards.
-		ivol = water_h * (float)vertexCount;
+		ivol = water_h * vertexCount;
 		for (int i = 0; i < vertices.Length; i++)
 		{
 			v[i] = 0f;
@@ -548,7 +548,7 @@ public class WaterCube : MonoBehaviour
 			}
 			// Spreads the volume error evenly: if the sum is 10 above ivol over 1538 vertices,
 			// each vertex drops by 10/1538 times volume_conservation.
-			float correction = (0f - (totalHeight - ivol)) / (float)vertices.Length;
+			float correction = (0f - (totalHeight - ivol)) / vertices.Length;
 			for (int n = 0; n < vertices.Length; n++)
 			{
 				u[n] += correction * volume_conservation;
