@@ -403,7 +403,6 @@ public partial class AchievementCardInfo
 					new CardHeader("UAC_RIPSTV"),
 					new CardHeader("UAC_RIPSTC"),
 					new CardHeader("UAC_RIPSTP"),
-					new CardHeader("UAC_RIPSTP"),
 					new CardHeader("UAC_RIPSTT")
 				}, editAnswer: true)
 			});

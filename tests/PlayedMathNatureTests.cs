@@ -256,6 +256,15 @@ public class PlayedMathNatureTests
         });
     }
 
+    // Played so, the instruments keep each of their four families' cards once in the child's cards file.
+    [Fact]
+    public void TheMusicalInstrumentsKeepEachCardOnce()
+    {
+        TheMusicalInstrumentsPlayToTheirEnd();
+        var cards = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(ParentDevice.ChildFile("cards", ChildrensController.instance.childPlaying.id)))["cards"]["unique"].AsArray();
+        Assert.Equal(new[] { "UAC_RIPSTC", "UAC_RIPSTP", "UAC_RIPSTT", "UAC_RIPSTV" }, cards.Select(c => (string)c["id"]).OrderBy(id => id));
+    }
+
     // The ecosystems: a wrong ecosystem's button, then the right one for each animal, and "next" once it shows.
     [Fact]
     public void TheEcosystemsPlayToTheirEnd()
