@@ -142,7 +142,7 @@ public class UIStory : MonoBehaviour {
     }
 
     public void PlayKeywordSound () {
-        barStory.Decrease ();
+        FindObjectOfType<Story> ().keywordAudioSource.Play ();
     }
     #endregion
     #region UI States
