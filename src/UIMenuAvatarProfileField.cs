@@ -264,8 +264,8 @@ public class UIMenuAvatarProfileField : MonoBehaviour {
         inputNameChildren.Select ();
         inputNameChildren.ActivateInputField ();
         inputNameChildren.contentType = InputField.ContentType.Name;
-        // oldName is filled only while empty, so it holds the name from before the first edit,
-        // which CloseInput compares against.
+        // oldName is filled only while empty, so it holds the name from before the first edit
+        // until a rename is saved, which CloseInput compares against.
         if (oldName == "") {
             oldName = nameInitialCompleted;
         }

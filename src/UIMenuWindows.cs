@@ -938,6 +938,7 @@ public class UIMenuWindows : Experience
                                     if(UIViewsController.instance.displayedWindowsLoading){
                                         UIViewsController.instance.HideWindowsLoading();
                                     }
+                                    avp.oldName = avp.nameInitialCompleted;
                                     DataController.instance.SaveUserData();
 
                                     // Log

@@ -371,6 +371,27 @@ public class AccountTests
         Assert.Equal(new[] { sofia }, DataController.instance.parent.childrens.Select(c => c.id));
     }
 
+    // Offline, the parent renames the child in the menu and then back to the name it had: each name is kept and shown.
+    [Fact]
+    public void OfflineRenamingAChildAndBackKeepsAndShowsEachName()
+    {
+        Extra.ParentInMain();
+        ParentDevice.OpenMenu();
+        var field = UIMenuWindows.profilesField.Single();
+        Servers.Server.Unreachable = true;
+        try
+        {
+            foreach (var name in new[] { "Tomas Diaz", "Tomas" })
+            {
+                field.editButton.GetComponent<Button>().Tap();
+                field.inputNameChildren.Type(name);
+                Run.Until(() => !field.inputNameChildren.interactable && (string)JsonNode.Parse(SavedUser())["childrens"][0]["name"] == name, 30, name);
+                Assert.Equal(name, field.inputNameChildren.text);
+            }
+        }
+        finally { Servers.Server.Unreachable = false; }
+    }
+
     [Fact]
     public void LicenceWhoseDateHasPassedRefusesLogin()
     {
