@@ -118,7 +118,7 @@ public class HubGeneration : Experience
         //Pleiq -> Calbenix
         else if(DataController.appType.Equals(APPTYPE.CALBENIX)){
             Debug.Log("<hub> - AddHubButtons() - IsCalbenixMode");
-            List<ActivityCalbenixInfo> hubs = WelveLorInfo.instance.accessInfo.hubsCalbenix;
+            List<ActivityCalbenixInfo> hubs = new List<ActivityCalbenixInfo>(WelveLorInfo.instance.accessInfo.hubsCalbenix);
             if(!DataController.instance.hidePetLineCalbenix){
                 hubs.AddRange(WelveLorInfo.instance.accessInfo.hubsCalbenixPets);
             }

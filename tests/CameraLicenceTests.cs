@@ -275,4 +275,16 @@ public class CameraLicenceTests
         Assert.Equal(new[] { "LIN_VIS_Read_Texts_Fluently" }, UnityEngine.Object.FindObjectsOfType<HubButtonInfo>().Select(b => b.infoActivity.slugActivity));
         exceptions.None();
     }
+
+    // A Calbenix parent holds the clay page up twice: its hub is built each time (the pets' hubs searched with it), and
+    // the Calbenix hub list stays as the app read it.
+    [Fact]
+    public void ACalbenixPageHubBuiltTwiceLeavesTheCalbenixHubsAsRead()
+    {
+        Play.FreshDevice("calbenix-hub-twice");
+        Play.CalbenixInMain("APLA1");
+        int hubs = WelveLorInfo.instance.accessInfo.hubsCalbenix.Count;
+        for (int i = 0; i < 2; i++) Scan(PleIQDataTrackable.ReviewPA(PleIQARController.PlaCalbenix, 0));
+        Assert.Equal(hubs, WelveLorInfo.instance.accessInfo.hubsCalbenix.Count);
+    }
 }
