@@ -781,7 +781,7 @@ public class REST_School : REST
                     // Deletions run as coroutines, so they may complete after SaveSchoolData has
                     // already been called.
                     StartCoroutine(DataController.instance.DeleteFolderChild(null,scle));
-                    DeletedChildInSchoolChildren(scle.child_id);
+                    DeletedChildInSchoolChildren(scle.child_id, scle.course_id);
                 }
                 moved = false;
             }
@@ -833,11 +833,11 @@ public class REST_School : REST
         DataController.instance.SaveSchoolData();
     }
 
-    private void DeletedChildInSchoolChildren(string id)
+    private void DeletedChildInSchoolChildren(string id, string courseId)
     {
         for (int i = DataController.instance.schoolChildren.Count - 1; i >= 0; i--)
         {
-            if (DataController.instance.schoolChildren[i].id.Equals(id))
+            if (DataController.instance.schoolChildren[i].id.Equals(id) && DataController.instance.schoolChildren[i].course_id.Equals(courseId))
             {
                 DataController.instance.schoolChildren.RemoveAt(i);
             }

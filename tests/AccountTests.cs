@@ -461,4 +461,27 @@ public class AccountTests
         Assert.Equal(new[] { "Sofia", "Tomas" }, course.children.Select(c => c.name).OrderBy(n => n));
         Assert.Contains(unique, File.ReadAllText(Path.Combine(Application.persistentDataPath, "school_user_info_unique_acount.json")));
     }
+
+    // A student the school moved to another course since the last login is kept among the school's children as the app
+    // opens again and syncs.
+    [Fact]
+    public void AStudentMovedToAnotherCourseStaysAmongTheSchoolsChildrenAfterTheOpeningSync()
+    {
+        var screen = OpenLogin();
+        string unique = Account();
+        Servers.Server.MakeSchool(unique, "coordinator", "Kinder", "K-A", "Tomas");
+        Servers.Server.MakeSchool(unique, "coordinator", "Pre", "K-B");
+        LogIn(screen, unique, Password);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main");
+        string tomas = DataController.instance.schoolChildren.Single().id;
+
+        Servers.Server.MoveStudent(unique, "Tomas", "K-B");
+        Host.Reset(Scenes.First);
+        Host.SceneBuilder = Scenes.Build;
+        Scenes.Build(Scenes.First);
+        Run.Until(() => SceneManager.GetActiveScene().name == "Main" &&
+                        DataController.instance.school.levels.SelectMany(l => l.courses).Single(c => c.name == "K-B").children.Count == 1);
+        Host.Run(30);
+        Assert.Contains(tomas, DataController.instance.schoolChildren.Select(c => c.id));
+    }
 }

@@ -152,6 +152,19 @@ namespace Server
             }
         }
 
+        /// <summary>Moves the school account's student of that name to its course of that name, as the school's platform would. Only tests call it.</summary>
+        public void MoveStudent(string email, string student, string course)
+        {
+            lock (gate)
+            {
+                var courses = accounts[email].levels.SelectMany(l => l.courses).ToList();
+                var from = courses.First(c => c.students.Any(s => s.name == student)).students;
+                var child = from.First(s => s.name == student);
+                from.Remove(child);
+                courses.First(c => c.name == course).students.Add(child);
+            }
+        }
+
         /// <summary>Gives the account a Calbenix product until expiry, as an accepted Calbenix code would. Only tests call it.</summary>
         public void GrantCalbenixProduct(string email, string productSlug, DateTime expiry)
         {
