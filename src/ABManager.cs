@@ -416,9 +416,9 @@ public class ABManager : MonoBehaviour
         if (onUwr != null) onUwr(www);
         // The cached copy is tried first; if it fails and a cached version existed, that version
         // is cleared and the bundle is fetched once more. A second failure is not retried and
-        // falls through to the error branch below.
+        // falls through to the error branch below. A cancelled request is not read or retried.
         yield return www.SendWebRequest();
-        if ((www.isNetworkError || www.isHttpError) && wasCached )
+        if (!(onLoaded == null && cancelDownload) && (www.isNetworkError || www.isHttpError) && wasCached )
         {
             Debug.LogWarning("<assetbundles> - redownloading AssetBundle becasuse of error!");
             Caching.ClearCachedVersion(cab.name, cab.hash);
