@@ -1332,15 +1332,15 @@ public class UIController : Experience
                             {
                                 Destroy(child.gameObject);
                             }
-                            Letter parse = WelveLorGeneration.experience.GetComponent<Letter>();
-                            parse.SetWord(parse.wordFrom); 
+                            Letter parse = WelveLorGeneration.experience.GetComponent<WelveLorGeneration>().letterScript;
                             if (parse != null)
                             {
+                                parse.SetWord(parse.wordFrom); 
                                 WelveLorGeneration gen = WelveLorGeneration.experience.GetComponent<WelveLorGeneration>();
                                 gen.iteration = 1;
                                 gen.continueWord = true;
                                 gen.wordFinish = false;
-                                gen.AddText3D(WelveLorGeneration.experience.gameObject, parse.cha, parse.sub, true, true, false, null, null, false, true);
+                                gen.AddText3D(WelveLorGeneration.experience.gameObject, parse.cha, parse.sub, true, true, false, parse, null, false, true);
 
                                 if (PleIQDataTrackable.trackableFound.Contains("number"))
                                 {

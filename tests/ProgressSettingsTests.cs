@@ -306,6 +306,22 @@ public class ProgressSettingsTests
         Assert.Equal("Seu país", DataController.instance.GetTextUI("ui_your_country"));
     }
 
+    // The main language chosen on the camera screen while a cube's face shows its experience opens Main again.
+    [Fact]
+    public void TheMainLanguageChosenWhileAFaceShowsOpensMainAgain()
+    {
+        Play.FreshDevice("language-face");
+        Play.ParentInMain();
+        var marker = Play.Marker("cube_04_letter_s");
+        marker.SetStatus(Vuforia.TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => marker.GetComponent<Sun_Experience>() != null);
+        Play.Loaded.Clear();
+
+        ParentDevice.UI.transform.Find("ButtonLanguages").GetComponent<UnityEngine.UI.Button>().Tap();
+        ParentDevice.UI.buttonPrimaryLang.Tap();
+        Run.Until(() => Play.Loaded.LastOrDefault() == "Main");
+    }
+
     // A parent with no role yet is asked for it when Main opens, and the choice is sent; the country chosen in the menu is
     // kept (pref COUNTRY) and sent, then the app synchronizes again.
     [Fact]
