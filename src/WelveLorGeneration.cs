@@ -374,8 +374,9 @@ public class WelveLorGeneration : Experience
 
     /// <summary>
     /// Replaces the current word under the existing Text object. text must already exist from a
-    /// previous AddText3D call. In the two-line branch, word is the destroyed object, and a
-    /// destroyed object's transform cannot be used.
+    /// previous AddText3D call. In the two-line branch, the layout lines before CreateTwoWords
+    /// reach the previous word, which is destroyed at the end of the frame, and are skipped when
+    /// there is none; CreateTwoWords builds and lays out the new word.
     /// </summary>
     public void CreateWord3D(string wordText, AudioClip clip, bool onlySound = false)
     {
@@ -402,11 +403,14 @@ public class WelveLorGeneration : Experience
                 wordLenghtLarge = wordLenghtLineTwo;
             }
             MoveText3D(true);
-            word.transform.SetParent(text.transform, false);
-            word.transform.localPosition = new Vector3(0, 0, 0);
-            word.transform.localScale = new Vector3(1, 1, 1);
-            AddBoxCollider(word, wordLength + 0.5f, 1f, 0.4f, new Vector3(wordLength / 1.9f, 0, 0));
-            word.AddComponent<Substantive>();
+            if (word != null)
+            {
+                word.transform.SetParent(text.transform, false);
+                word.transform.localPosition = new Vector3(0, 0, 0);
+                word.transform.localScale = new Vector3(1, 1, 1);
+                AddBoxCollider(word, wordLength + 0.5f, 1f, 0.4f, new Vector3(wordLength / 1.9f, 0, 0));
+                word.AddComponent<Substantive>();
+            }
             if (PleIQTrackableEventHandler.rotate90) text.transform.localRotation = Quaternion.Euler(ROTATION_X + 90, 0, 0);
             else text.transform.localEulerAngles = new Vector3(ROTATION_X, 0, 0);
             pos = 0; //POSICION X de los cubos
