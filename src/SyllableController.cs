@@ -677,7 +677,7 @@ using UnityEngine.UI;
 						output.text += words[j].ToString();
 					}
 
-					if (skipStartLetterIncrement)
+					if (skipStartLetterIncrement && j == index)
 					{
 						j++;
 					}
