@@ -231,12 +231,12 @@ public class ShapeDrawC : DDrawer
                 }
 
 
+                if (i == 0) {
+                    AddGuide (p0, DStrokes.crit (p3, p0, p1, p2, 0));
+                }
                 // Only the last segment of the last stroke adds the end guide.
                 if(i == ps.Length - 2 && stn == points.Length - 1) {
                     AddGuide (p1, DStrokes.crit (p3, p0, p1, p2, 1));
-                }
-                if (i == 0) {
-                    AddGuide (p0, DStrokes.crit (p3, p0, p1, p2, 0));
                 }
 
                
