@@ -21,14 +21,13 @@ public class UIAvatar : MonoBehaviour {
     }
 
     /// <summary>
-    /// The previous ring is only cleared, and lastAvatar only moved, when lastAvatar is already
-    /// set, so it stays null if it starts null.
+    /// The previous ring is cleared when lastAvatar is set; this avatar then becomes lastAvatar.
     /// </summary>
     public void AvatarTouch() {
         if (lastAvatar != null) {
             lastAvatar.GetComponent<UIAvatar>().ActiveGreyRing(false);
-            lastAvatar = this.gameObject;
         }
+        lastAvatar = this.gameObject;
         ActiveGreyRing(true);
     }
 
