@@ -58,9 +58,9 @@ public class MovTo : MonoBehaviour
         
         if (nm)
         {
+            mov = false;
             if (cb != null)
                 cb();
-            mov = false;
         }
     }
 }

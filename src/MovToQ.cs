@@ -42,11 +42,11 @@ public class MovToQ : MonoBehaviour
 		if (t >= 1)
         {
 			t = 1;
-			// The callback runs before this frame's position is set, and the position is still set
-			// to the end point after it.
+			// The callback runs before this frame's position is set; unless it starts another move,
+			// the position is still set to the end point after it.
+			mov = false;
 			if (cb != null)
 				cb();
-			mov = false;
 		}
 
 		float tt = 1 - t;
