@@ -845,10 +845,9 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
                             {
                                 spritesAdded.Add(sp.name);
                                 imagesToFillList.Remove(sp);
-                                // sp.name[0] is the first letter of the slug, not of the
-                                // translated word, so this only approximates the rule that fillers
-                                // must not match the target letter.
-                                if (!sp.name[0].Equals(letter))
+                                // The first letter of the translated word, as TouchCard reads
+                                // it, so no filler matches the target letter.
+                                if (!WelveLorInfo.ReviewLetterAcent(GetCardOption(sp.name).wordTranslate[0]).Equals(letter))
                                 {
                                     break;
                                 }

@@ -455,6 +455,43 @@ public class PlayedSyllablesTests
         Play.ToTheEnd("LIN_VIS_1_Cards", LetterCards());
     }
 
+    // In Spanish some words start with another letter than their slug (cat, "Gato"; house, "Casa"): no grid holds one as a
+    // filler beside the round's right card. Played fifteen times, as the letters and fillers are drawn at random.
+    [Fact]
+    public void TheLetterCardsGridsHoldOneRightCardInSpanish()
+    {
+        Play.FreshDevice("letter-cards-one");
+        Play.ParentInMain("ES");
+        for (int i = 0; i < 15; i++)
+        {
+            var touch = LetterCards();
+            Play.ToTheEnd("LIN_VIS_1_Cards", () =>
+            {
+                Assert.True(RightCards() <= 1, "a grid holds more than one right card");
+                touch();
+            });
+        }
+    }
+
+    /// <summary>How many cards on the letter cards' grid match the round's letter, while the grid takes touches.</summary>
+    public static int RightCards()
+    {
+        var game = Object.FindObjectOfType<Challenge_LIN_VIS_1_Cards>();
+        if (game == null || !game.canvasRaycaster.enabled) return 0;
+        var letter = char.ToLower(Get<char>(game, "letter"));
+        return Object.FindObjectsOfType<Challenge_C1_Card>().Count(c => Matches(c, letter));
+    }
+
+    /// <summary>Whether the card's word starts with the letter (in a book's mode, where a vowel's round asks for the word that
+    /// ends with it, ends with it).</summary>
+    static bool Matches(Challenge_C1_Card card, char letter)
+    {
+        card.SetId();
+        var word = DataController.instance.GetTextNameCharacter(card.wordId);
+        bool first = DataController.instance.IsNormalMode();
+        return word.Length > 0 && WelveLorInfo.ReviewLetterAcent(first ? word[0] : word[word.Length - 1]) == letter;
+    }
+
     /// <summary>
     /// The letter cards' touch: a card whose word does not match the letter once, in the first round whose grid holds one (a
     /// grid may hold only right cards), and each round's card whose word does; `wrong` tells whether the wrong one was taken.
@@ -473,17 +510,9 @@ public class PlayedSyllablesTests
             var game = Object.FindObjectOfType<Challenge_LIN_VIS_1_Cards>();
             if (game == null || !game.canvasRaycaster.enabled) return;
             var letter = char.ToLower(Get<char>(game, "letter"));
-            // In a book's mode a vowel's round asks for the word that ends with it.
-            bool first = DataController.instance.IsNormalMode();
-            bool Matches(Challenge_C1_Card card)
-            {
-                card.SetId();
-                var word = DataController.instance.GetTextNameCharacter(card.wordId);
-                return word.Length > 0 && WelveLorInfo.ReviewLetterAcent(first ? word[0] : word[word.Length - 1]) == letter;
-            }
-            var touched = (wrong.Value ? null : cards.FirstOrDefault(c => !Matches(c))) ?? cards.FirstOrDefault(Matches);
+            var touched = (wrong.Value ? null : cards.FirstOrDefault(c => !Matches(c, letter))) ?? cards.FirstOrDefault(c => Matches(c, letter));
             if (touched == null) return;
-            wrong.Value |= !Matches(touched);
+            wrong.Value |= !Matches(touched, letter);
             touched.GetComponent<UnityEngine.EventSystems.EventTrigger>().OnPointerDown(Pointer(touched));
         };
     }
