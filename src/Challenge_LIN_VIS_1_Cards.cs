@@ -874,7 +874,9 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
                             if (!spritesAdded.Contains(name) && !name.Contains(correctOption.wordId))
                             {
                                 spritesAdded.Add(name);
-                                if (!sp.name[0].Equals(letter))
+                                // The last letter of the translated word, as TouchCard reads it.
+                                string word = GetCardOption(sp.name).wordTranslate;
+                                if (!WelveLorInfo.ReviewLetterAcent(word[word.Length - 1]).Equals(letter))
                                 {
                                     // A picture leaves the pool only once taken: skipped ones stay, so range's indexes
                                     // keep pointing inside the pool for a later range[j].

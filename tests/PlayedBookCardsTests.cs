@@ -8,11 +8,36 @@ using Object = UnityEngine.Object;
 public class PlayedBookCardsTests
 {
     // A parent owning TLN1's workbook code chooses the book on the shelf (Spanish, whose five vowels each end a word of the
-    // book's list); then a card whose word does not end with the round's vowel once, in the first round whose grid holds one
-    // (a filler is kept off only when its slug starts with the vowel, so a grid may hold only right cards), and each round's
+    // book's list); then a card whose word does not end with the round's vowel once, in the first round, and each round's
     // card whose word does.
     [Fact]
     public void TheLetterCardsPlayToTheirEndInTheBooksMode()
+    {
+        TheBook();
+        var wrong = new System.Runtime.CompilerServices.StrongBox<bool>();
+        Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong));
+        Assert.True(wrong.Value, "no wrong card was touched");
+    }
+
+    // No grid holds a filler whose word ends with the round's vowel beside its right card (guitar, "Guitarra", and turtle,
+    // "Tortuga", in A's round). Played five times, as the vowels and fillers are drawn at random.
+    [Fact]
+    public void TheLetterCardsGridsHoldOneRightCardInTheBooksMode()
+    {
+        TheBook();
+        for (int i = 0; i < 5; i++)
+        {
+            var touch = PlayedSyllablesTests.LetterCards();
+            Play.ToTheEnd("LIN_VIS_1_Cards", () =>
+            {
+                Assert.True(PlayedSyllablesTests.RightCards() <= 1, "a grid holds more than one right card");
+                touch();
+            });
+        }
+    }
+
+    /// <summary>A parent owning TLN1's workbook code chooses the book on the shelf; Main comes back in the book's mode.</summary>
+    static void TheBook()
     {
         Extra.ParentInMain(CameraLicenceTests.Own("CXA-"));
         Extra.Shelf();
@@ -21,10 +46,6 @@ public class PlayedBookCardsTests
         Assert.False(DataController.instance.IsNormalMode());
         // Main in the book's mode settles first: the child's progress that it asks the server for comes back.
         Run.For(5);
-
-        var wrong = new System.Runtime.CompilerServices.StrongBox<bool>();
-        Play.ToTheEnd("LIN_VIS_1_Cards", PlayedSyllablesTests.LetterCards(wrong));
-        Assert.True(wrong.Value, "no wrong card was touched");
     }
     // The Magic Words in BN3's mode (page 5's MagicWords hub opens its level 3, the cubes' level 1 having no script in src):
     // the cubes stacked in turns with the companion (a cube touched in the companion's turn first, then the child's cubes

@@ -493,8 +493,8 @@ public class PlayedSyllablesTests
     }
 
     /// <summary>
-    /// The letter cards' touch: a card whose word does not match the letter once, in the first round whose grid holds one (a
-    /// grid may hold only right cards), and each round's card whose word does; `wrong` tells whether the wrong one was taken.
+    /// The letter cards' touch: a card whose word does not match the letter once, in the first round whose grid holds one, and
+    /// each round's card whose word does; `wrong` tells whether the wrong one was taken.
     /// </summary>
     public static Action LetterCards(System.Runtime.CompilerServices.StrongBox<bool> wrong = null)
     {
