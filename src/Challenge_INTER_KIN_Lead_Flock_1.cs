@@ -351,8 +351,8 @@ public class Challenge_INTER_KIN_Lead_Flock_1 : Challenge
             UIViewsController.instance.companionMsg.HideMessageNow();
 
             currentLevel++;
-            // With three levels, this is already true when currentLevel becomes 3 after stage 2 is
-            // won. Stage 3 is then not played through this path.
+            // Only stage 3's win is found here: EndCinematic keeps currentLevel at 3 after it, but moves
+            // it past stages 1 and 2 to a level with no win yet. currentLevel then becomes 4.
             if (currentLevel >= challengeLevels.Length) {
                 Debug.Log("<challenge> - GAME COMPLETE!!");
                 ChallengeController.instance.finishChallenge = true;
