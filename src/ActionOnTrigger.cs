@@ -23,7 +23,7 @@ public class ActionOnTrigger : MonoBehaviour
 
     /// <summary>
     /// Instance IDs of bodies already seen; with repeats disallowed, any body only passes
-    /// validation once until Reset.
+    /// enter validation once until Reset.
     /// </summary>
     private List<int> enteredGameobjects = new List<int>();
 
@@ -45,7 +45,7 @@ public class ActionOnTrigger : MonoBehaviour
         if (other.attachedRigidbody == null) return;
         GameObject attachedRigidbodyGO = other.attachedRigidbody.gameObject;
 
-        if (ValidateTrigger(attachedRigidbodyGO))
+        if (ValidateTrigger(attachedRigidbodyGO, false))
         {
             if (actionOnTriggerStay != null)
                 actionOnTriggerStay(attachedRigidbodyGO);
@@ -56,7 +56,7 @@ public class ActionOnTrigger : MonoBehaviour
     {
         if (other.attachedRigidbody == null) return;
         GameObject attachedRigidbodyGO = other.attachedRigidbody.gameObject;
-        if (ValidateTrigger(attachedRigidbodyGO))
+        if (ValidateTrigger(attachedRigidbodyGO, false))
         {
             if (actionOnTriggerExit != null)
                 actionOnTriggerExit(attachedRigidbodyGO);
@@ -64,13 +64,13 @@ public class ActionOnTrigger : MonoBehaviour
     }
 
     /// <summary>
-    /// Enter, Stay and Exit share this list, so without repeats a body that passed on enter is
-    /// rejected on stay and exit.
+    /// Only Enter checks and fills the list, so without repeats a body that passed on enter still
+    /// passes on stay and exit.
     /// </summary>
-    bool ValidateTrigger(GameObject attachedRigidbodyGO) {
+    bool ValidateTrigger(GameObject attachedRigidbodyGO, bool onEnter = true) {
         bool isValidTrigger = true;
 
-        if (canRepeatTriggerEnterGameobject == false)
+        if (canRepeatTriggerEnterGameobject == false && onEnter)
         {
             if (enteredGameobjects.Contains(attachedRigidbodyGO.GetInstanceID()))
             {
