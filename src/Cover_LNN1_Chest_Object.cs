@@ -84,8 +84,9 @@ public class Cover_LNN1_Chest_Object : MonoBehaviour
         seconds = (int)(timerLife % 60);
 
         if(runEliminate){
-            // time falls by 1/lifetime per second, so shrinking from full size takes about
-            // lifetime seconds; once the scale goes negative the object is destroyed.
+            // time falls by 1/lifetime per second, so shrinking from full size (scaleTarget times
+            // start_scale) takes about scaleTarget * lifetime seconds; once the scale goes negative
+            // the object is destroyed.
             if(transform.localScale.x >= 0){
                 time -= Time.deltaTime / lifetime;
                 transform.localScale = start_scale * time;
@@ -94,9 +95,9 @@ public class Cover_LNN1_Chest_Object : MonoBehaviour
                 Destroy(gameObject);
             }
         }else{
-            // Grows while the x scale is at most scaleTarget; a start_scale.x above 1.4 stops
-            // growth below full size.
-            if(transform.localScale.x <= scaleTarget){
+            // Grows while the x scale is at most scaleTarget times start_scale, the size the chest
+            // gave it.
+            if(transform.localScale.x <= start_scale.x * scaleTarget){
                 time += Time.deltaTime / lifetime;
                 transform.localScale = start_scale * time;
             }
