@@ -315,8 +315,8 @@ public class Challenge_VIS_NAT_3D_Coloring_1 : Challenge {
 		haveProduct = false;
 		haveAMAR1 = DataController.instance.HaveProductCalbenix( ARTELMODE.AMAR1 );
 		haveACOL1 = DataController.instance.HaveProductCalbenix( ARTELMODE.ACOL1 );
-		// The loop variable is unused; the same status is set once per owned product, and the item
-		// is never updated when the list is empty.
+		// The loop variable is unused; the same decision is made once per owned product, and the
+		// status is set once after it, so an empty list shows the item locked.
 		foreach ( var i in DataController.instance.parent.calbenix_products ) {
 			if( item.infoObject.product == ARTELMODE.ACOL1 ){
 				if( haveACOL1 )
@@ -325,12 +325,12 @@ public class Challenge_VIS_NAT_3D_Coloring_1 : Challenge {
 				if ( haveAMAR1 )
 					haveProduct = true; 
 			}
-
-			if( haveProduct )
-				item.SetEnabled( yellowColor );
-			else
-				item.SetDisabled( greyColor, matGreyScale );
 		}
+
+		if( haveProduct )
+			item.SetEnabled( yellowColor );
+		else
+			item.SetDisabled( greyColor, matGreyScale );
 	}
 	public void TouchButtonBack() {
 		// Back closes the challenge from the grid, view 0; from the AR view, 1, it returns to the
