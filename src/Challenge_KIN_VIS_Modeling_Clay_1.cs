@@ -530,8 +530,8 @@ public class Challenge_KIN_VIS_Modeling_Clay_1 : Challenge
 		haveAPLA2 = DataController.instance.HaveProductCalbenix (ARTELMODE.APLA2);
 		haveAPLA3 = DataController.instance.HaveProductCalbenix (ARTELMODE.APLA3);
 
-		// The same decision is repeated once per owned product entry; with an empty product list
-		// the item is neither enabled nor disabled.
+		// The same decision is repeated once per owned product entry and the status is set once
+		// after it, so an empty product list shows the item locked.
 		foreach (CalbenixProductInfo product in DataController.instance.parent.calbenix_products) {
 
 			if (item.info.product == ARTELMODE.APLA1) {
@@ -547,17 +547,17 @@ public class Challenge_KIN_VIS_Modeling_Clay_1 : Challenge
 					haveProduct = true;
 				}
 			}
+		}
 
-			if (haveProduct) {
-				item.SetEnabled (redColor);
-				// A stored value of 1 under "modeling_clay_<slug>" marks the model as completed
-				// and turns it green.
-				if (PlayerPrefs.GetInt ("modeling_clay_" + item.info.slugObject3D) == 1) {
-					item.SetCompleted ();
-				}
-			} else {
-				item.SetDisabled (greyColor, matGreyScale);
+		if (haveProduct) {
+			item.SetEnabled (redColor);
+			// A stored value of 1 under "modeling_clay_<slug>" marks the model as completed
+			// and turns it green.
+			if (PlayerPrefs.GetInt ("modeling_clay_" + item.info.slugObject3D) == 1) {
+				item.SetCompleted ();
 			}
+		} else {
+			item.SetDisabled (greyColor, matGreyScale);
 		}
 	}
 

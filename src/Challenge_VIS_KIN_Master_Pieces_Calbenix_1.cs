@@ -783,8 +783,8 @@ public class Challenge_VIS_KIN_Master_Pieces_Calbenix_1 : Challenge {
         haveACOL1 = DataController.instance.HaveProductCalbenix(ARTELMODE.ACOL1);
 
         // The result depends only on the item's product and the two ownership flags, not on the
-        // loop variable, so every pass sets the same state. If calbenix_products is empty, neither
-        // SetEnabled nor SetDisabled is called and the cover keeps its prefab state.
+        // loop variable, so every pass reaches the same decision. The state is set once after the
+        // loop, so an empty calbenix_products shows the cover locked.
         foreach (CalbenixProductInfo product in DataController.instance.parent.calbenix_products) {
             if (item.infoObject.product == ARTELMODE.ACOL1) {
                 if (haveACOL1) {
@@ -797,12 +797,12 @@ public class Challenge_VIS_KIN_Master_Pieces_Calbenix_1 : Challenge {
                     }
                 }
             }
+        }
 
-            if (haveProduct) {
-                item.SetEnabled();
-            } else {
-                item.SetDisabled();
-            }
+        if (haveProduct) {
+            item.SetEnabled();
+        } else {
+            item.SetDisabled();
         }
     }
 
