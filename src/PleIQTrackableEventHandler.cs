@@ -571,6 +571,9 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
     public void OnTrackingLost()
     {
         PleIQDataTrackable.trackableLost = true; // Used to reset the relationships
+        // The static generation belongs to the last found marker, which may be another one still
+        // shown, so the lost path works on this marker's own generation.
+        WelveLorGeneration lostGeneration = mTrackableBehaviour.gameObject.GetComponent<WelveLorGeneration>();
 
         if (!mTrackableBehaviour.TrackableName.Contains("number") && PlayerPrefs.GetInt("SIGHT_WORD") == 1)
         {
@@ -578,7 +581,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
         }
 
         // Stops word continuation so that, on return, the found path calls ContinueWord again.
-        if (generation != null && (!generation.wordFinish && generation.continueWord) == true ) generation.continueWord = false;
+        if (lostGeneration != null && (!lostGeneration.wordFinish && lostGeneration.continueWord) == true ) lostGeneration.continueWord = false;
 
         Renderer[] rendererComponents = GetComponentsInChildren<Renderer>(true);
         Collider[] colliderComponents = GetComponentsInChildren<Collider>(true);
@@ -640,7 +643,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
         if (gameObject.activeSelf && playedFirstTracking)
         {
             PleIQReminderPlayTracking.ResetCounterReminderPlay();
-            generation.trackable = PleIQDataTrackable.lastTrackable;
+            if (lostGeneration != null) lostGeneration.trackable = PleIQDataTrackable.lastTrackable;
 
             if (this.mTrackableBehaviour != null && this.mTrackableBehaviour.gameObject != null && this.mTrackableBehaviour.gameObject.activeSelf)
             {

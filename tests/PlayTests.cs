@@ -329,6 +329,44 @@ public class PlayTests
     }
 
     [Fact]
+    public void AFaceBackInViewWhileAnotherIsShownKeepsItsExperience()
+    {
+        Play.FreshDevice("face-back");
+        Play.TrialInMain();
+
+        var sun = Play.Marker("cube_04_letter_s");
+        var xylophone = Play.Marker("cube_05_letter_x");
+        sun.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => sun.GetComponent<Sun_Experience>() != null);
+        xylophone.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => xylophone.GetComponent<Xylophone_Experience>() != null);
+        sun.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Run.For(0.5f);
+        sun.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.For(3);
+
+        Assert.NotNull(sun.GetComponent<Sun_Experience>());
+        Assert.NotNull(sun.transform.Find("Character"));
+    }
+
+    [Fact]
+    public void AFaceOutOfViewLeavesTheShownFacesWordSpelling()
+    {
+        Play.FreshDevice("face-word");
+        Play.TrialInMain();
+
+        var sun = Play.Marker("cube_04_letter_s");
+        var xylophone = Play.Marker("cube_05_letter_x");
+        sun.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => sun.GetComponent<Sun_Experience>() != null);
+        xylophone.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.For(0.2f);
+        sun.SetStatus(TrackableBehaviour.Status.NO_POSE);
+
+        Run.Until(() => xylophone.GetComponentsInChildren<LetterInSubstantive>().Length == "xylophone".Length, 10);
+    }
+
+    [Fact]
     public void TheCompanionRemindsAChildWhoLeavesTheCameraIdle()
     {
         Play.FreshDevice("reminder");
