@@ -832,8 +832,10 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
 
         PleIQDataTrackable.displayingExp = false; // desactived flag
 
-        Destroy(generation.letterScript);
-        Destroy(obj.GetComponent<WelveLorGeneration>());
+        // obj's own generation: the static one may belong to another marker still shown.
+        WelveLorGeneration objGeneration = obj.GetComponent<WelveLorGeneration>();
+        if (objGeneration != null) Destroy(objGeneration.letterScript);
+        Destroy(objGeneration);
 
         if (obj.name.Equals("Cover_TLN1"))
         {
@@ -893,7 +895,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
             soundsInPause.Clear();
         }
 
-        if (resetGeneration) generation.generated = false;
+        if (resetGeneration && objGeneration != null) objGeneration.generated = false;
     }
 
     /// <summary>

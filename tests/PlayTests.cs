@@ -367,6 +367,30 @@ public class PlayTests
     }
 
     [Fact]
+    public void AClearedFaceLeavesTheNextShownFaceToResume()
+    {
+        Play.FreshDevice("face-cleared");
+        Play.TrialInMain();
+
+        var sun = Play.Marker("cube_04_letter_s");
+        var xylophone = Play.Marker("cube_05_letter_x");
+        sun.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => sun.GetComponent<Sun_Experience>() != null);
+        sun.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Run.For(0.5f);
+        xylophone.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.For(3);
+        Assert.Null(sun.GetComponent<Sun_Experience>());
+        xylophone.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Run.For(0.5f);
+        xylophone.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.For(3);
+
+        Assert.Single(xylophone.GetComponents<Xylophone_Experience>());
+        Assert.Single(xylophone.transform.Cast<Transform>(), t => t.name == "Text");
+    }
+
+    [Fact]
     public void TheCompanionRemindsAChildWhoLeavesTheCameraIdle()
     {
         Play.FreshDevice("reminder");
