@@ -61,7 +61,7 @@ public class Beto_Hiatus : Experience
 			SetRandomObject();
             SetObject();
 			StartCoroutine(Run());
-			beto.ShowHelpUp();
+			StartCoroutine(beto.ShowHelpUp());
 		}
     }
 	
