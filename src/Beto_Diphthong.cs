@@ -65,7 +65,7 @@ public class Beto_Diphthong : Experience
 			SetRandomObject();
             SetObject();
 			StartCoroutine(Run());
-            beto.ShowHelpUp();
+            StartCoroutine(beto.ShowHelpUp());
 		}
     }
 
