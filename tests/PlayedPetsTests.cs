@@ -175,7 +175,7 @@ public class PlayedPetsTests
     // The flock: its play button (once the scene is set up), then the leader pressed where the touch camera shows it and
     // steered (held, the pointer before it) into a bad face's cloud's way, then into good ones', each stage until the flock's
     // bar is full; the engine's trigger as a bird's collider meets a face's. It posts no attempt: its concepts' calls are empty
-    // (Challenge_INTER_KIN_Lead_Flock_1.cs:540-546), so it records no option.
+    // (Challenge_INTER_KIN_Lead_Flock_1.cs:546-552), so it records no option.
     [Fact]
     public void TheFlockPlaysToItsEnd()
     {
