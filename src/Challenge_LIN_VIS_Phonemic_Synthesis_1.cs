@@ -74,8 +74,8 @@ public class Challenge_LIN_VIS_Phonemic_Synthesis_1 : Challenge
     /// </summary>
     Dictionary<string, string> wordPhonemes = new Dictionary<string, string>
     {
-         {"house", "s" },
-         {"cup", "s" },
+         {"house", "c_2" },
+         {"cup", "t" },
 
         {"duck", "p" },
         {"cat", "g_1" },
