@@ -779,12 +779,11 @@ public class Challenge_LIN_VIS_1_Cards : Challenge
         GameObject card;
         GameObject cont;
 
-        foreach (LetterOptionHandler loh in optionsToPlay)
+        // The fillers come from the level's pictures (PrepareListSprite), copied so taking one
+        // leaves the level's list whole.
+        foreach (HandlerCardImage hci in imagesSourcesList)
         {
-            foreach (HandlerCardImage hci in loh.imagesCards)
-            {
-                imagesToFillList.Add(hci);
-            }
+            imagesToFillList.Add(hci);
         }
         
         // Seeds the used list with the correct image so a filler never duplicates it.

@@ -473,6 +473,24 @@ public class PlayedSyllablesTests
         }
     }
 
+    // A level's grid shows only the pictures of its difficulty: the words' first pictures on levels 1 and 2, up to their
+    // second on level 3 (the picture's number ends the card's name, as PrepareListSprite reads it).
+    [Fact]
+    public void TheLetterCardsGridsShowTheirLevelsPictures()
+    {
+        Play.FreshDevice("letter-cards-level");
+        Play.ParentInMain();
+        var touch = LetterCards();
+        Play.ToTheEnd("LIN_VIS_1_Cards", () =>
+        {
+            var game = Object.FindObjectOfType<Challenge_LIN_VIS_1_Cards>();
+            if (game != null && game.canvasRaycaster.enabled)
+                foreach (var card in Object.FindObjectsOfType<Challenge_C1_Card>())
+                    Assert.True(card.name[card.name.Length - 1] - '0' <= Get<int>(game, "numType"), card.name + " on a grid of pictures up to " + Get<int>(game, "numType"));
+            touch();
+        });
+    }
+
     /// <summary>How many cards on the letter cards' grid match the round's letter, while the grid takes touches.</summary>
     public static int RightCards()
     {
