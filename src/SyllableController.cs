@@ -550,8 +550,8 @@ using UnityEngine.UI;
 			StartCoroutine(AnimateTextWordsCR(text, output, pauseTime, hexColor, soundVfs));
 		}
 		/// <summary>
-		/// Highlights one word at a time. Audio lookup runs inside the inner loop, so the current
-		/// word's clip can be played again for each following word.
+		/// Highlights one word at a time. Audio lookup runs inside the inner loop, at the current
+		/// word only, so each word's clip plays once.
 		/// </summary>
 		private IEnumerator AnimateTextWordsCR(string text, Text output, float pauseTime, string hexColor, VFS soundVfs)
 		{
@@ -584,7 +584,7 @@ using UnityEngine.UI;
 					}
 
 					// if voice 
-					if (soundVfs != null)
+					if (soundVfs != null && j == index)
 					{
 						if (aEnv == null)
 						{
