@@ -63,7 +63,7 @@ public class ABManager : MonoBehaviour
 
         var b = assetinfo[path];
         if (b.data == null)
-            b.data = (UnityEngine.Object) b.bundle.LoadAsset<T>(b.full_name);
+            b.data = typeof(T) == typeof(Sprite) ? b.bundle.LoadAsset<Texture2D>(b.full_name) : (UnityEngine.Object) b.bundle.LoadAsset<T>(b.full_name);
 
         if (typeof(T) == typeof(Sprite))
         {
