@@ -616,9 +616,9 @@ public class ABManager : MonoBehaviour
                 {
                     if (asset_bundle.name == assetName)
                     {
-                        // Convert.ChangeType requires IConvertible unless T is the object's exact
-                        // type. When several assets share the name, the first one wins.
-                        a = (T)System.Convert.ChangeType(asset_bundle, typeof(T));
+                        // T may be the object's type or any type it derives from. When several
+                        // assets share the name, the first one wins.
+                        a = (T)(object)asset_bundle;
                         break;
                     }
                 }
@@ -749,7 +749,7 @@ public class ABManager : MonoBehaviour
 
         List<T> result = new List<T>();
         List<UnityEngine.Object> r = readyAssets[bundle];
-        result.AddRange(r.Select(o => (T)Convert.ChangeType(o, typeof(T))));
+        result.AddRange(r.Select(o => (T)(object)o));
         return result;
     }
 }

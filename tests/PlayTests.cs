@@ -59,6 +59,20 @@ public class PlayTests
         Assert.True(Directory.Exists(Path.Combine(Application.persistentDataPath, "UnityCache", "Shared", "challenges-lin_vis_dobble_1")));
     }
 
+    [Fact]
+    public void AnActivitysLoadedBundleGivesItsAssetsAsABaseType()
+    {
+        Play.FreshDevice("bundles-base-type");
+        Play.ParentInMain();
+
+        Play.OpenCard("LIN_VIS_Dobble_1");
+        Run.Until(() => SceneManager.GetActiveScene().name == "Challenge_Explanation");
+        var manager = ABManager.GetInstance();
+
+        Assert.Equal(manager.GetAssets("challenges/lin_vis_dobble_1"), manager.GetList<Object>("challenges/lin_vis_dobble_1"));
+        Assert.Equal("sticker_magnifier_1", manager.GetAsset<Texture>("challenges/lin_vis_dobble_1", "sticker_magnifier_1").name);
+    }
+
     /// <summary>The download progress that the Loader's bar is given each frame, from the Loader's first frame until done.</summary>
     static List<float> Progress(System.Func<bool> done)
     {
