@@ -704,8 +704,8 @@ public class ABManager : MonoBehaviour
     public Sprite GetSprite(string bundleName, string assetName)
     {
         bundleName = bundleName.ToLower();
-        // The asset name is lowercased, but the names of loaded objects keep their own case, so a
-        // match needs those names to be lowercase already.
+        // The asset name is lowercased, and so is each loaded object's name (which keeps its own
+        // case) when compared, so the match ignores case.
         assetName = assetName.ToLower();
         Debug.Log("Getting sprite from asset bundle");
         if (!readyAssets.ContainsKey(bundleName))
@@ -723,7 +723,7 @@ public class ABManager : MonoBehaviour
             for (int i = 0; i < assetsList.Count; i++)
             {
                 Debug.Log("bundle[i].name: " + assetsList[i].name);
-                if (assetsList[i].name == assetName)
+                if (assetsList[i].name.ToLower() == assetName)
                 {
                     Debug.Log("Asset found: " + assetsList[i].name);
                     Texture2D t = (Texture2D)assetsList[i];
