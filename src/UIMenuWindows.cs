@@ -923,13 +923,13 @@ public class UIMenuWindows : Experience
                                     rc.UseLoader(true);
                                     UnityWebRequest requestSaveData = rc.PUT_RefreshDataChild_UWR(childToChange, "name");
                                     // The add-child wait routine is reused here for the rename
-                                    // PUT. Only code 1 sets DataController.action; any other code
-                                    // leaves action as it was, so Update dispatches on that
-                                    // earlier value.
+                                    // PUT. Its code becomes DataController.action, which Update
+                                    // dispatches on.
                                     StartCoroutine(rc.WaitForRequest_AddChild_UWR(requestSaveData, code => {
                                         if(code == 1){
                                             DataController.action = 1;
                                         }else{
+                                            DataController.action = code;
                                             Debug.LogError("ERROR");
                                         }
                                         DataController.haveResponse = true;
@@ -1040,12 +1040,13 @@ public class UIMenuWindows : Experience
                     DataController.typeAction = "RemoveProfileChild";
                     UnityWebRequest requestDeleteChild = rc.DELETE_DeleteChild_UWR(idToDeleted);
                     rc.UseLoader(true);
-                    // As with rename, a non-1 code leaves DataController.action untouched, and
-                    // ActionRemoveProfileChild then acts on whatever value was already there.
+                    // As with rename, the code becomes DataController.action, which
+                    // ActionRemoveProfileChild acts on.
                     IEnumerator waitForRequestDeleteChild = rc.WaitForRequest_DeleteChild_UWR(requestDeleteChild, code => {
                         if(code == 1){
                             DataController.action = 1;
                         }else{
+                            DataController.action = code;
                             Debug.LogError("ERROR");
                         }
                         DataController.haveResponse = true;

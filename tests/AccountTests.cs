@@ -392,6 +392,23 @@ public class AccountTests
         finally { Servers.Server.Unreachable = false; }
     }
 
+    // The session ends on the server (logged out on another device) and the parent then renames the child: the rename is
+    // refused, so the app goes back to Login.
+    [Fact]
+    public void RenameRefusedForAnExpiredSessionSendsBackToLogin()
+    {
+        Extra.ParentInMain();
+        ParentDevice.OpenMenu();
+        var field = UIMenuWindows.profilesField.Single();
+        Run.Call("DELETE", "users/logout", token: ParentDevice.Token);
+
+        field.editButton.GetComponent<Button>().Tap();
+        field.inputNameChildren.Type("Tomas Diaz");
+        Run.Until(() => SceneManager.GetActiveScene().name == "Login");
+
+        Assert.Equal(0, PlayerPrefs.GetInt("LOGED_USER"));
+    }
+
     [Fact]
     public void LicenceWhoseDateHasPassedRefusesLogin()
     {
