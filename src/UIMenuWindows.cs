@@ -1079,8 +1079,8 @@ public class UIMenuWindows : Experience
             }
         }
         /// <summary>
-        /// Runs from Update after the delete reply. Only code 1 removes the child locally and
-        /// rebuilds the list. The log clean-up at the end runs for every code, including failures.
+        /// Runs from Update after the delete reply. Only code 1 removes the child locally, clears
+        /// its stored logs and rebuilds the list.
         /// </summary>
         private void ActionRemoveProfileChild(){
             switch(DataController.action){
@@ -1099,6 +1099,7 @@ public class UIMenuWindows : Experience
                     Destroy(avp.gameObject);
                     HideRemoveConfirmationWindow();
                     ResetAvatarsProfilesFields();
+                    StartCoroutine(ElvoNix.WelveLorLogs.DeletedChildLogs(idToDeleted, done => {}));
                     break;
                 case 0:
                     PlayError();
@@ -1121,9 +1122,6 @@ public class UIMenuWindows : Experience
                 default:
                     break;
             }
-                // Outside the switch, so it runs even when the server refused or failed the
-                // delete.
-                StartCoroutine(ElvoNix.WelveLorLogs.DeletedChildLogs(idToDeleted, done => {}));
         }
     #endregion
 

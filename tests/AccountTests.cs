@@ -392,6 +392,36 @@ public class AccountTests
         finally { Servers.Server.Unreachable = false; }
     }
 
+    // Offline, the parent renames the child not in play; back online, the server refuses its delete (maintenance): the
+    // child stays, with its rename still waiting to be sent.
+    [Fact]
+    public void RefusedChildDeleteKeepsTheChildAndItsPendingRename()
+    {
+        string sofia = null;
+        Extra.ParentInMain(_ => sofia = (string)Run.Call("POST", "children", "{\"child\":{\"name\":\"Sofia\",\"age\":4,\"color\":\"green\"}}", ParentDevice.Token)["id"]);
+        ParentDevice.OpenMenu();
+        var menu = Object.FindObjectOfType<UIMenuWindows>();
+        var field = UIMenuWindows.profilesField.Single(f => f.code == sofia);
+        Servers.Server.Unreachable = true;
+        field.editButton.GetComponent<Button>().Tap();
+        field.inputNameChildren.Type("Sofia Diaz");
+        Run.Until(() => !field.inputNameChildren.interactable && SavedUser().Contains("Sofia Diaz"));
+        Servers.Server.InMaintenance = true;
+        Servers.Server.Unreachable = false;
+        try
+        {
+            field.removeButton.GetComponent<Button>().Tap();
+            menu.windowRemoveConfirmation.transform.Find("Button_RemoveChildrenProfile").GetComponent<Button>().Tap();
+            Run.Until(() => Sent("DELETE /children/" + sofia) == 1);
+            Run.For(2);
+        }
+        finally { Servers.Server.InMaintenance = false; }
+
+        Assert.Contains(sofia, DataController.instance.parent.childrens.Select(c => c.id));
+        Assert.Contains(sofia, SavedUser());
+        Assert.Contains(DataController.instance.logs.childrenlogs, l => l.child.id == sofia && l.type == "name");
+    }
+
     // The session ends on the server (logged out on another device) and the parent then renames the child: the rename is
     // refused, so the app goes back to Login.
     [Fact]
