@@ -790,7 +790,7 @@ public class UIMenuWindows : Experience
                     Debug.LogError("<uimenuwindows><children> - Childrens < 0");
                 }
             }else if(WelveLorInfo.USER_TYPE_APP.Equals("SCHOOL")){
-                if(ChildrensController.instance.coursePlaying.children.Count > 0){
+                if(idCourseSelected != "" || ChildrensController.instance.coursePlaying.children.Count > 0){
                     if(idCourseSelected != ""){
                         List<Children> childrenCourseSelected = new List<Children>();
                         childrenCourseSelected = DataController.instance.GetChildrenCourse(idCourseSelected);
