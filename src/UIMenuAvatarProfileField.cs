@@ -308,8 +308,9 @@ public class UIMenuAvatarProfileField : MonoBehaviour {
 
     public void AddEventOnClickButtonRemove (GameObject bt) {
         button = bt.GetComponent<Button> ();
-        // Each call adds another listener and keeps earlier ones, so one click runs
-        // RemoveProfileChild once per call made.
+        // The warning's button is shared by every field: earlier listeners are dropped, so one
+        // click runs RemoveProfileChild once.
+        button.onClick.RemoveAllListeners ();
         button.onClick.AddListener (() => uiMenuController.RemoveProfileChild ());
     }
 

@@ -422,6 +422,30 @@ public class AccountTests
         Assert.Contains(DataController.instance.logs.childrenlogs, l => l.child.id == sofia && l.type == "name");
     }
 
+    // Offline, the parent deletes two of the three children not in play, in turn: each confirm deletes only the child whose
+    // warning it closes.
+    [Fact]
+    public void OfflineDeletingTwoChildrenInTurnKeepsTheThird()
+    {
+        var ids = new System.Collections.Generic.List<string>();
+        Extra.ParentInMain(_ => { foreach (var name in new[] { "Sofia", "Luis", "Ana" }) ids.Add((string)Run.Call("POST", "children", "{\"child\":{\"name\":\"" + name + "\",\"age\":4,\"color\":\"green\"}}", ParentDevice.Token)["id"]); });
+        ParentDevice.OpenMenu();
+        var menu = Object.FindObjectOfType<UIMenuWindows>();
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try
+        {
+            foreach (var id in ids.Take(2))
+            {
+                UIMenuWindows.profilesField.Single(f => f.code == id).removeButton.GetComponent<Button>().Tap();
+                menu.windowRemoveConfirmation.transform.Find("Button_RemoveChildrenProfile").GetComponent<Button>().Tap();
+                Run.For(2);
+            }
+        }
+        finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
+
+        Assert.Equal(new[] { ParentDevice.ChildId, ids[2] }, DataController.instance.parent.childrens.Select(c => c.id));
+    }
+
     // The session ends on the server (logged out on another device) and the parent then renames the child: the rename is
     // refused, so the app goes back to Login.
     [Fact]
