@@ -797,13 +797,14 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
                     break;
                 }
 
-                if (mTrackableBehaviour != null && mTrackableBehaviour.gameObject != null && isTracking)
+                if (mTrackableBehaviour != null && mTrackableBehaviour.gameObject != null && wasTracked)
                 {
                     WelveLorGeneration generationAux = mTrackableBehaviour.gameObject.GetComponent<WelveLorGeneration>();
 
-                    // The generation's trackable equal to the current found name means this marker
-                    // came back, so the experience is kept.
-                    if (generationAux != null && generationAux.trackable == PleIQDataTrackable.trackableFound)
+                    // This marker's own wasTracked, set again when it is shown on return, means it
+                    // came back, so the experience is kept (the static isTracking and found name
+                    // belong to whichever marker came last).
+                    if (generationAux != null)
                     {
                         break;
                     }

@@ -364,6 +364,51 @@ public class PlayTests
     }
 
     [Fact]
+    public void AFaceBackInViewKeepsItsExperienceWhenAnotherIsFoundAfterIt()
+    {
+        Play.FreshDevice("face-back-then-other");
+        Play.TrialInMain();
+
+        var sun = Play.Marker("cube_04_letter_s");
+        var xylophone = Play.Marker("cube_05_letter_x");
+        sun.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => sun.GetComponent<Sun_Experience>() != null);
+        sun.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Run.For(0.2f);
+        sun.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.For(0.2f);
+        xylophone.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.For(3);
+
+        Assert.NotNull(sun.GetComponent<Sun_Experience>());
+        Assert.NotNull(sun.transform.Find("Character"));
+    }
+
+    [Fact]
+    public void AnEighthCubeFaceBackInViewKeepsItsExperienceWhenAnotherComesAndGoes()
+    {
+        Play.FreshDevice("face-back-eighth");
+        Play.TrialInMain();
+        // StillAreTracking skips cube 8, so the other face's lost leaves the static isTracking false.
+
+        var plus = Play.Marker("cube_08_symbol_plus");
+        var xylophone = Play.Marker("cube_05_letter_x");
+        plus.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => plus.transform.childCount > 0);
+        plus.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Run.For(0.2f);
+        plus.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.For(0.2f);
+        xylophone.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.For(0.2f);
+        xylophone.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Run.For(3);
+
+        Assert.NotNull(plus.GetComponent<WelveLorGeneration>());
+        Assert.True(plus.transform.childCount > 0);
+    }
+
+    [Fact]
     public void AFaceOutOfViewLeavesTheShownFacesWordSpelling()
     {
         Play.FreshDevice("face-word");
