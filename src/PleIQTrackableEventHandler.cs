@@ -602,7 +602,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
             //Info to resume experience
             PleIQDataTrackable.lastTrackable = mTrackableBehaviour.TrackableName;
 
-            if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES") && PleIQDataTrackable.trackableFound.Contains("letter_n"))
+            if (WelveLorInfo.instance.LANGUAGE_APP.Equals("ES") && PleIQDataTrackable.lastTrackable.Contains("letter_n"))
             {
                 PleIQDataTrackable.displayButtonNN = false;
 
@@ -613,7 +613,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
                 }
             }
 
-            if (PleIQDataTrackable.trackableFound.Contains("cube_07_companion") || PleIQDataTrackable.trackableFound.Contains("ja_marker_girls_book"))
+            if (PleIQDataTrackable.lastTrackable.Contains("cube_07_companion") || PleIQDataTrackable.lastTrackable.Contains("ja_marker_girls_book"))
             {
                 if (!ChallengeController.instance.challengeInitiated)
                 {
@@ -701,7 +701,7 @@ public class PleIQTrackableEventHandler : MonoBehaviour, ITrackableEventHandler
         }
 
         if ((DataController.instance.IsCalbenixMode() && DataController.calbenixMode == ARTELMODE.ADIV1) &&
-         PleIQDataTrackable.trackableFound.Contains("marker_calbenix_cover_adiv1") &&
+         PleIQDataTrackable.lastTrackable.Contains("marker_calbenix_cover_adiv1") &&
           PlayerPrefs.GetInt("FIRST_TIME_ADIV1") == 0)
         {
             PlayerPrefs.SetInt("FIRST_TIME_ADIV1", 1);

@@ -409,6 +409,65 @@ public class PlayTests
     }
 
     [Fact]
+    public void AFaceOutOfViewLeavesTheShownCompanionsSwitchButtons()
+    {
+        Play.FreshDevice("face-switch");
+        Play.TrialInMain();
+        var ui = Object.FindObjectOfType<UIController>();
+
+        var xylophone = Play.Marker("cube_05_letter_x");
+        var companion = Play.Marker("cube_07_companion");
+        xylophone.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => xylophone.GetComponent<Xylophone_Experience>() != null);
+        companion.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => ui.btSwitchInter.activeSelf);
+        xylophone.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Host.Frame();
+
+        Assert.True(ui.btSwitchInter.activeSelf);
+        Assert.True(ui.btSwitchIntra.activeSelf);
+    }
+
+    [Fact]
+    public void TheEnyeFaceOutOfViewTakesItsSwitchButtonAfterAnotherFaceWasFound()
+    {
+        Play.FreshDevice("face-enye");
+        Play.TrialInMain("ES");
+        var ui = Object.FindObjectOfType<UIController>();
+
+        var nest = Play.Marker("cube_03_letter_n");
+        var xylophone = Play.Marker("cube_05_letter_x");
+        nest.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => ui.btSwitchNN.gameObject.activeSelf);
+        xylophone.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => xylophone.GetComponent<WelveLorGeneration>() != null);
+        nest.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Host.Frame();
+
+        Assert.False(ui.btSwitchNN.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ThePetsBookCoverOutOfViewAfterAPageWasFoundEndsItsFirstTimePrompt()
+    {
+        Extra.ParentInMain(email => Servers.Server.GrantCalbenixProduct(email, "ADIV1", System.DateTime.Today.AddYears(1)));
+        Extra.Shelf(APPTYPE.CALBENIX);
+        var book = Object.FindObjectOfType<UIController>().gridShelf.itemsCalbenix.Single(c => c.slugItem == "ADIV1").GetComponent<Button>();
+        book.Tap();
+        Run.Until(() => !Takes(book));
+
+        var cover = Play.Marker("marker_calbenix_cover_adiv1");
+        cover.SetStatus(TrackableBehaviour.Status.TRACKED);
+        Run.Until(() => cover.GetComponent<WelveLorGeneration>() != null);
+        Play.Marker("marker_calbenix_adiv1_01").SetStatus(TrackableBehaviour.Status.TRACKED);
+        Host.Frame();
+        cover.SetStatus(TrackableBehaviour.Status.NO_POSE);
+        Host.Frame();
+
+        Assert.Equal(1, PlayerPrefs.GetInt("FIRST_TIME_ADIV1"));
+    }
+
+    [Fact]
     public void AFaceOutOfViewLeavesTheShownFacesWordSpelling()
     {
         Play.FreshDevice("face-word");
