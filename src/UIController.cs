@@ -1332,11 +1332,11 @@ public class UIController : Experience
                             {
                                 Destroy(child.gameObject);
                             }
-                            Letter parse = WelveLorGeneration.experience.GetComponent<WelveLorGeneration>().letterScript;
+                            WelveLorGeneration gen = WelveLorGeneration.experience.GetComponent<WelveLorGeneration>();
+                            Letter parse = gen.letterScript;
                             if (parse != null)
                             {
                                 parse.SetWord(parse.wordFrom); 
-                                WelveLorGeneration gen = WelveLorGeneration.experience.GetComponent<WelveLorGeneration>();
                                 gen.iteration = 1;
                                 gen.continueWord = true;
                                 gen.wordFinish = false;
